@@ -1,0 +1,517 @@
+using System;
+using System.Runtime.InteropServices;
+using AstSTEELAUTOMATIONLib;
+using JointDesignUtils;
+
+namespace NAJointDesign
+{
+  public partial class BracingToPlateDesign : INodeStressAppModule, INodeStressAppAutoConnection
+  {
+    /// <summary>
+    /// Sizes the fillet weld between the column and the gusset for one torsor (m_dHc, m_dVc, m_dMc
+    /// at nTorsorsIndex). It starts from an elastic estimate and increases the size until the
+    /// minimum size, maximum size and strength checks pass together. fillerData is updated in
+    /// place.
+    /// </summary>
+    private eJointStatus presizeWeldOnColumn(ref BracingToPlateDesign.JointFillerData fillerData, JointDesignReport Report, bool bMemberConnection, int nTorsorsIndex)
+    {
+      eJointStatus eJointStatus = eJointStatus.kCreatedLoaded;
+      // The thickness defaults to the gusset plate. Connection type 1 takes the plate thickness
+      // and height from the PWBM1 fields. Type 5 takes the flange thickness of the section named
+      // in fillerData.
+      double num1 = fillerData.dGussetThickness;
+      double dGussetHeight = this.m_dGussetHeight;
+      double num2 = fillerData.dWeldColumnGusset;
+      double a = fillerData.dWeldColumnGusset;
+      if (fillerData.nConnectionAtMember1 == 1)
+      {
+        num1 = fillerData.dThicknessPWBM1;
+        if (fillerData.nHeightLayoutPWBM1 == 1)
+          dGussetHeight = fillerData.dHeightPWBM1;
+        else if (fillerData.nHeightLayoutPWBM1 == 2)
+          dGussetHeight = this.m_dGussetHeight + fillerData.dHeightOffset1PWBM1 + fillerData.dHeightOffset2PWBM1;
+      }
+      else if (fillerData.nConnectionAtMember1 == 5)
+      {
+        // For type 5 the weld length follows the bolt column: both edge distances plus the spacing
+        // times the gaps between bolts. With edge distances of 40 and 40, four bolts and a spacing
+        // of 75, the length is 40 + 40 + 3 × 75 = 305.
+        dGussetHeight = fillerData.dEdgeDistance2C_BB_BW_WB_M1 + fillerData.dEdgeDistance1C_BB_BW_WB_M1 + (double) (fillerData.nNumberOfBoltsC_BB_BW_WB_M1 - 1) * fillerData.dSpacingC_BB_BW_WB_M1;
+        // The profile object is created from its COM class id, so the section type and size
+        // strings must name a profile the catalog knows.
+        DSCPROFILESACCESSCOMLib.ProfType profType = (DSCPROFILESACCESSCOMLib.ProfType) Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("3E53EA3B-BA1F-4619-8948-D531F759105B")));
+        profType.createProfType(fillerData.sSectionTypeC_BB_BW_WB_M1, fillerData.sSectionSizeC_BB_BW_WB_M1);
+        num1 = profType.getGeometricalData(DSCPROFILESACCESSCOMLib.eProfCommonData.kFlange);
+      }
+      bool Rotated;
+      Utils.isMainBeamRotated((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 0], (IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 2], out Rotated, true);
+      // For a rotated column the web thickness faces the gusset; otherwise the flange thickness
+      // does.
+      double num3 = !Rotated ? ((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 0]).getProfType().getGeometricalData(eProfCommonData.kTf) : ((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 0]).getProfType().getGeometricalData(eProfCommonData.kTw);
+      // Type 5 gets one weld line; every other type gets two, one on each face of the plate.
+      int num4 = 1;
+      if (fillerData.nConnectionAtMember1 != 5)
+        num4 = 2;
+      int NumberOfGussets;
+      // Type 0 doubles the gusset count when nCentered is 2. Types above 2 count two pieces when
+      // no angle count is given.
+      if (fillerData.nConnectionAtMember1 == 0)
+      {
+        NumberOfGussets = fillerData.nCentered != 2 ? 1 : 2;
+      }
+      else
+      {
+        NumberOfGussets = 1;
+        if (fillerData.nConnectionAtMember1 > 2)
+          NumberOfGussets = fillerData.nNumberOfAnglesC_BB_BW_WB_M1 == 0 ? 2 : 1;
+      }
+      double[] Thicknesses = new double[2];
+      double[] Fus = new double[2];
+      Thicknesses[0] = num1;
+      Thicknesses[1] = num3;
+      Fus[0] = this.m_PlateMaterial.Fu;
+      Fus[1] = this.m_ColumnMaterial.Fu;
+      // Elastic section modulus basis: I = t·h³/12, taken over the weld throat size and weld
+      // length. For t = 6 and h = 300 this gives 6 × 27 000 000 / 12 = 13 500 000.
+      double num5 = num2 * Math.Pow(dGussetHeight, 3.0) / 12.0;
+      // Force per unit area from each component, split evenly over all gussets and weld lines. The
+      // stored weld size must be nonzero, since every term divides by it or by I.
+      double num6 = this.m_dHc[nTorsorsIndex] / (double) (NumberOfGussets * num4) / dGussetHeight / num2;
+      double num7 = this.m_dVc[nTorsorsIndex] / (double) (NumberOfGussets * num4) / dGussetHeight / num2;
+      // Bending stress at the weld end, M·(h/2)/I. The moment is scaled by 1000 before use.
+      double num8 = 1000.0 * this.m_dMc[nTorsorsIndex] / (double) (NumberOfGussets * num4) / num5 * 0.5 * dGussetHeight;
+      // The axial and bending parts act in the same direction and add. The shear is combined with
+      // them as a vector sum.
+      double num9 = Math.Pow(Math.Pow(num6 + num8, 2.0) + Math.Pow(num7, 2.0), 0.5);
+      double val1_1 = 0.0;
+      if (this.m_NAStandard == NAStandard.kAISC)
+      {
+        double num10 = 0.75;
+        // The required size under AISC uses the 0.75 resistance factor. The other branch drops the
+        // factor and applies the divide-by-two and times-two weights instead.
+        val1_1 = num9 / num10 / (double) num4 / (0.6 * (double) this.m_dfFEXX * Math.Cos(45.0)) / dGussetHeight;
+      }
+      else
+        val1_1 = num9 / (double) (num4 * 2) / (0.6 * (double) this.m_dfFEXX * Math.Cos(45.0)) / dGussetHeight * 2.0;
+      // The estimate can only raise the size, never lower it below the value stored on the joint.
+      if (num2 < val1_1)
+        num2 = val1_1;
+      int index = 0;
+      // Each sizing pass adds a chapter to this scratch report rather than to the caller's. A run
+      // of failed passes therefore does not pile up in the design report.
+      JointDesignReport Report1 = new JointDesignReport(new UnitsManager(this.m_joint.Units));
+      Report1.Name = Prompts.Instance["CurrentReport"];
+      Report1.AddLoadCase("");
+      string Subtitle = Prompts.Instance["JCheck_WeldOnColumnGusset"];
+      if (bMemberConnection)
+        Subtitle = Prompts.Instance["JCheck_ColumnEp"];
+      // At most ten passes. The size grows by 1 per pass in metric, or by 1.5875 (one sixteenth of
+      // an inch in millimetres) otherwise. From a start of 6 the metric size can reach at most 16.
+      while (eJointStatus != eJointStatus.kAutoConnectPresized && index < 10)
+      {
+        Report1.AddChapter(Subtitle);
+        Report1.ConnectionCapacity.resetValues();
+        WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), Report1, this.m_NAStandard, this.m_DesignSystem, dGussetHeight, num2, this.m_dfFEXX, num4, Thicknesses, Fus, false)
+        {
+          NumberOfIdenticalConnObjs = NumberOfGussets
+        };
+        // The three check results are OR-combined into one status. The loop and the branch below
+        // treat the joint as sized only when the combined value equals kAutoConnectPresized. A
+        // pass that does not meet that keeps the loop going.
+        eJointStatus = weldCheck.CheckMinWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
+        eJointStatus |= weldCheck.CheckMaxWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
+        eJointStatus |= weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHc[nTorsorsIndex], this.m_dVc[nTorsorsIndex], this.m_dMc[nTorsorsIndex]) != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
+        // The size is only increased when a pass did not reach kAutoConnectPresized. After a
+        // passing pass num2 is exactly the size that was checked.
+        if (eJointStatus != eJointStatus.kAutoConnectPresized)
+        {
+          if (this.m_DesignSystem == DesignSystem.kMetric)
+            ++num2;
+          else
+            num2 += 1.5875;
+        }
+        ++index;
+      }
+      // When no size passed within ten tries, the joint parameter and filler data go back to the
+      // size read on entry (a). The checks are then run once more so the report shows a final
+      // chapter.
+      if (eJointStatus != eJointStatus.kAutoConnectPresized)
+      {
+        this.m_joint.SetJointParam(a, "ColumnGusset");
+        fillerData.dWeldColumnGusset = a;
+        Report1.AddChapter(Subtitle);
+        Report1.ConnectionCapacity.resetValues();
+        WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), Report1, this.m_NAStandard, this.m_DesignSystem, dGussetHeight, num2, this.m_dfFEXX, num4, Thicknesses, Fus, false)
+        {
+          NumberOfIdenticalConnObjs = NumberOfGussets
+        };
+        eJointStatus = weldCheck.CheckMinWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
+        eJointStatus |= weldCheck.CheckMaxWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
+        eJointStatus |= weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHc[nTorsorsIndex], this.m_dVc[nTorsorsIndex], this.m_dMc[nTorsorsIndex]) != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
+      }
+      else
+      {
+        // On success the grown size is written to both the joint parameter and the filler data.
+        // Later steps that read fillerData.dWeldColumnGusset then see the same value as the model.
+        this.m_joint.SetJointParam(num2, "ColumnGusset");
+        fillerData.dWeldColumnGusset = num2;
+      }
+      Report.ConnectionCapacity.setNecessaryValuesFrom(Report1.ConnectionCapacity);
+      Report.AddChapter(Subtitle);
+      // The chapter just added to the caller's report is overwritten with the last chapter of the
+      // scratch report. Only the final attempt reaches the design report; the earlier passes stay
+      // in Report1.
+      Report.Chapter[Report.Chapter.Length - 1] = Report1.Chapter[Report1.Chapter.Length - 1];
+      // The weld is listed only for the first torsor. Calls for further load cases would otherwise
+      // add duplicate entries.
+      if (nTorsorsIndex == 0)
+        this.m_WeldsThickness.Add(new WeldInfo()
+        {
+          Name = Prompts.Instance["JCheck_WeldOnColumnGusset"],
+          Thickness = num2
+        });
+      return eJointStatus;
+    }
+
+    /// <summary>
+    /// Sizes the weld between the base plate or beam and the gusset for one torsor (m_dHb, m_dVb,
+    /// m_dMb), following the same estimate-then-grow scheme as the column weld. The weld length is
+    /// the gusset width.
+    /// </summary>
+    private eJointStatus presizeWeldOnBasePlate(ref BracingToPlateDesign.JointFillerData fillerData, JointDesignReport Report, bool bMemberConnection, int nTorsorsIndex)
+    {
+      eJointStatus eJointStatus = eJointStatus.kCreatedLoaded;
+      double num1 = 0.0;
+      double dGussetWidth = this.m_dGussetWidth;
+      double num2 = fillerData.dWeldBasePlateGusset;
+      double a = fillerData.dWeldBasePlateGusset;
+      // The second input object may be a plate or a beam. A beam gives its web or flange thickness
+      // depending on rotation, the same way as the column side.
+      if (((IStressModuleJoint) this.m_joint).InputObjects[(object) 1].IsKindOf(eClassType.kPlateType))
+      {
+        num1 = ((IPlate) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 1]).Thickness;
+      }
+      else
+      {
+        bool Rotated;
+        Utils.isMainBeamRotated((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 1], (IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 2], out Rotated, true);
+        num1 = !Rotated ? ((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 1]).getProfType().getGeometricalData(eProfCommonData.kTf) : ((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 1]).getProfType().getGeometricalData(eProfCommonData.kTw);
+      }
+      int num3 = 1;
+      if (fillerData.nConnectionAtMember2 != 5)
+        num3 = 2;
+      int NumberOfGussets;
+      if (fillerData.nConnectionAtMember2 == 0)
+      {
+        NumberOfGussets = fillerData.nCentered != 2 ? 1 : 2;
+      }
+      else
+      {
+        NumberOfGussets = 1;
+        if (fillerData.nConnectionAtMember2 > 2)
+          NumberOfGussets = fillerData.nNumberOfAnglesC_BB_BW_WB_M2 == 0 ? 2 : 1;
+      }
+      double[] Thicknesses = new double[2];
+      double[] Fus = new double[2];
+      // The gusset thickness comes first and the base member second, with the matching Fu values
+      // in the same order. The check pairs the two arrays by index.
+      Thicknesses[0] = fillerData.dGussetThickness;
+      Thicknesses[1] = num1;
+      Fus[0] = this.m_PlateMaterial.Fu;
+      Fus[1] = this.m_BasePlateMaterial.Fu;
+      double num4 = num2 * Math.Pow(dGussetWidth, 3.0) / 12.0;
+      double num5 = this.m_dHb[nTorsorsIndex] / (double) (NumberOfGussets * num3) / dGussetWidth / num2;
+      double num6 = this.m_dVb[nTorsorsIndex] / (double) (NumberOfGussets * num3) / dGussetWidth / num2;
+      double num7 = 1000.0 * this.m_dMb[nTorsorsIndex] / (double) (NumberOfGussets * num3) / num4 * 0.5 * dGussetWidth;
+      double num8 = Math.Pow(Math.Pow(num5 + num7, 2.0) + Math.Pow(num6, 2.0), 0.5);
+      double val1_1 = 0.0;
+      if (this.m_NAStandard == NAStandard.kAISC)
+      {
+        double num9 = 0.75;
+        val1_1 = num8 / num9 / (double) num3 / (0.6 * (double) this.m_dfFEXX * Math.Cos(45.0)) / dGussetWidth;
+      }
+      else
+        val1_1 = num8 / (double) num3 / (0.6 * (double) this.m_dfFEXX * Math.Cos(45.0)) / dGussetWidth * 2.0;
+      if (num2 < val1_1)
+        num2 = val1_1;
+      int index = 0;
+      JointDesignReport Report1 = new JointDesignReport(new UnitsManager(this.m_joint.Units));
+      Report1.Name = Prompts.Instance["CurrentReport"];
+      Report1.AddLoadCase("");
+      string Subtitle = Prompts.Instance["JCheck_WeldOnBeamBasePlate"];
+      if (bMemberConnection)
+        Subtitle = Prompts.Instance["JCheck_BasePlConnection"];
+      while (eJointStatus != eJointStatus.kAutoConnectPresized && index < 10)
+      {
+        Report1.AddChapter(Subtitle);
+        Report1.ConnectionCapacity.resetValues();
+        WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), Report1, this.m_NAStandard, this.m_DesignSystem, dGussetWidth, num2, this.m_dfFEXX, num3, Thicknesses, Fus, false)
+        {
+          NumberOfIdenticalConnObjs = NumberOfGussets
+        };
+        eJointStatus = weldCheck.CheckMinWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
+        eJointStatus |= weldCheck.CheckMaxWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
+        eJointStatus |= weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHb[nTorsorsIndex], this.m_dVb[nTorsorsIndex], this.m_dMb[nTorsorsIndex]) != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
+        if (eJointStatus != eJointStatus.kAutoConnectPresized)
+        {
+          if (this.m_DesignSystem == DesignSystem.kMetric)
+            ++num2;
+          else
+            num2 += 1.5875;
+        }
+        ++index;
+      }
+      // A failed search restores the size read on entry, so the model keeps its previous weld.
+      if (eJointStatus != eJointStatus.kAutoConnectPresized)
+      {
+        this.m_joint.SetJointParam(a, "PlateBeam_Gusset");
+        fillerData.dWeldBasePlateGusset = a;
+        Report1.AddChapter(Subtitle);
+        Report1.ConnectionCapacity.resetValues();
+        WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), Report1, this.m_NAStandard, this.m_DesignSystem, dGussetWidth, num2, this.m_dfFEXX, num3, Thicknesses, Fus, false)
+        {
+          NumberOfIdenticalConnObjs = NumberOfGussets
+        };
+        eJointStatus = weldCheck.CheckMinWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
+        eJointStatus |= weldCheck.CheckMaxWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
+        eJointStatus |= weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHb[nTorsorsIndex], this.m_dVb[nTorsorsIndex], this.m_dMb[nTorsorsIndex]) != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
+      }
+      else
+      {
+        this.m_joint.SetJointParam(num2, "PlateBeam_Gusset");
+        fillerData.dWeldBasePlateGusset = num2;
+      }
+      Report.ConnectionCapacity.setNecessaryValuesFrom(Report1.ConnectionCapacity);
+      Report.AddChapter(Subtitle);
+      Report.Chapter[Report.Chapter.Length - 1] = Report1.Chapter[Report1.Chapter.Length - 1];
+      if (nTorsorsIndex == 0)
+        this.m_WeldsThickness.Add(new WeldInfo()
+        {
+          Name = Prompts.Instance["JCheck_WeldOnBeamBasePlate"],
+          Thickness = num2
+        });
+      return eJointStatus;
+    }
+
+    /// <summary>
+    /// Sizes the weld on the gusset for either the column side (bAtColumn) or the base side. It
+    /// starts from the current column or base weld size in fillerData and writes the result back to
+    /// the same field.
+    /// </summary>
+    private eJointStatus presizeWeldOnGusset(
+      ref BracingToPlateDesign.JointFillerData fillerData,
+      JointDesignReport Report,
+      ref RectangularBoltPattern BoltPattern,
+      bool bAtColumn,
+      int nTorsorsIndex)
+    {
+      eJointStatus eJointStatus = eJointStatus.kCreatedLoaded;
+      double val1_1 = 0.0;
+      double val1_2 = 0.0;
+      double dGussetThickness = 0.0;
+      double num1 = 0.0;
+      int num2 = 1;
+      if (bAtColumn)
+      {
+        val1_1 = fillerData.dThicknessPWBM1;
+        val1_2 = this.m_dGussetHeight;
+        dGussetThickness = fillerData.dWeldColumnGusset;
+        // Types 3, 4 and 5 take their length from the bolt column and their thickness from the
+        // section flange. Type 2 uses the sum of the bolt pattern row distances when there are
+        // any. All other types use the PWBM height layout.
+        if (fillerData.nConnectionAtMember1 == 5 || fillerData.nConnectionAtMember1 == 4 || fillerData.nConnectionAtMember1 == 3)
+        {
+          val1_2 = fillerData.dEdgeDistance2C_BB_BW_WB_M1 + fillerData.dEdgeDistance1C_BB_BW_WB_M1 + (double) (fillerData.nNumberOfBoltsC_BB_BW_WB_M1 - 1) * fillerData.dSpacingC_BB_BW_WB_M1;
+          DSCPROFILESACCESSCOMLib.ProfType profType = (DSCPROFILESACCESSCOMLib.ProfType) Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("3E53EA3B-BA1F-4619-8948-D531F759105B")));
+          profType.createProfType(fillerData.sSectionTypeC_BB_BW_WB_M1, fillerData.sSectionSizeC_BB_BW_WB_M1);
+          val1_1 = profType.getGeometricalData(DSCPROFILESACCESSCOMLib.eProfCommonData.kFlange);
+        }
+        else if (fillerData.nConnectionAtMember1 == 2)
+        {
+          // With no intermediate rows the gusset height or width read above is kept as the length.
+          if (BoltPattern.IntermedDistRows.Length != 0)
+          {
+            val1_2 = 0.0;
+            for (int index = 0; index < BoltPattern.IntermedDistRows.Length; ++index)
+              val1_2 += BoltPattern.IntermedDistRows[index];
+          }
+          // Every type except 3, 4 and 5 has two weld lines.
+          num2 = 2;
+        }
+        else
+        {
+          switch (fillerData.nHeightLayoutPWBM1)
+          {
+            case 0:
+              val1_2 = this.m_dGussetHeight;
+              break;
+            case 1:
+              val1_2 = fillerData.dHeightPWBM1;
+              break;
+            default:
+              // On the column side the two height offsets are added to the gusset height.
+              val1_2 = this.m_dGussetHeight + fillerData.dHeightOffset1PWBM1 + fillerData.dHeightOffset2PWBM1;
+              break;
+          }
+          num2 = 2;
+        }
+      }
+      else
+      {
+        val1_1 = fillerData.dThicknessPWBM2;
+        val1_2 = this.m_dGussetWidth;
+        dGussetThickness = fillerData.dWeldBasePlateGusset;
+        if (fillerData.nConnectionAtMember2 == 5 || fillerData.nConnectionAtMember2 == 4 || fillerData.nConnectionAtMember2 == 3)
+        {
+          val1_2 = fillerData.dEdgeDistance2C_BB_BW_WB_M2 + fillerData.dEdgeDistance1C_BB_BW_WB_M2 + (double) (fillerData.nNumberOfBoltsC_BB_BW_WB_M2 - 1) * fillerData.dSpacingC_BB_BW_WB_M2;
+          DSCPROFILESACCESSCOMLib.ProfType profType = (DSCPROFILESACCESSCOMLib.ProfType) Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("3E53EA3B-BA1F-4619-8948-D531F759105B")));
+          profType.createProfType(fillerData.sSectionTypeC_BB_BW_WB_M2, fillerData.sSectionSizeC_BB_BW_WB_M2);
+          val1_1 = profType.getGeometricalData(DSCPROFILESACCESSCOMLib.eProfCommonData.kFlange);
+        }
+        else if (fillerData.nConnectionAtMember2 == 2)
+        {
+          if (BoltPattern.IntermedDistRows.Length != 0)
+          {
+            val1_2 = 0.0;
+            for (int index = 0; index < BoltPattern.IntermedDistRows.Length; ++index)
+              val1_2 += BoltPattern.IntermedDistRows[index];
+          }
+          num2 = 2;
+        }
+        else
+        {
+          switch (fillerData.nHeightLayoutPWBM2)
+          {
+            case 0:
+              val1_2 = this.m_dGussetWidth;
+              break;
+            case 1:
+              val1_2 = fillerData.dHeightPWBM2;
+              break;
+            default:
+              // On the base side the two offsets are subtracted from the gusset width.
+              val1_2 = this.m_dGussetWidth - fillerData.dHeightOffset1PWBM2 - fillerData.dHeightOffset2PWBM2;
+              break;
+          }
+          num2 = 2;
+        }
+      }
+      // The starting size is kept so it can be restored when no size passes.
+      double num3 = dGussetThickness;
+      double[] Thicknesses = new double[2];
+      double[] Fus = new double[2];
+      Thicknesses[0] = fillerData.dGussetThickness;
+      Thicknesses[1] = val1_1;
+      Fus[0] = this.m_PlateMaterial.Fu;
+      // The second Fu depends only on the member 1 connection type. Types up to 2 use the plate
+      // material and higher types use the angle material.
+      Fus[1] = fillerData.nConnectionAtMember1 <= 2 ? this.m_PlateMaterial.Fu : this.m_AngleMaterial.Fu;
+      int NumberOfGussets = 1;
+      // A separate gusset count is kept for each side: types above 2 count two pieces when no
+      // angle count is given.
+      if (fillerData.nConnectionAtMember1 > 2 & bAtColumn)
+        NumberOfGussets = fillerData.nNumberOfAnglesC_BB_BW_WB_M1 == 0 ? 2 : 1;
+      else if (fillerData.nConnectionAtMember2 > 2 & !bAtColumn)
+        NumberOfGussets = fillerData.nNumberOfAnglesC_BB_BW_WB_M2 == 0 ? 2 : 1;
+      double val1_3;
+      double num4;
+      double val1_4;
+      double num5;
+      if (bAtColumn)
+      {
+        val1_3 = dGussetThickness * Math.Pow(val1_2, 3.0) / 12.0;
+        num4 = this.m_dHc[nTorsorsIndex] / (double) (NumberOfGussets * num2) / val1_2 / dGussetThickness;
+        val1_4 = this.m_dVc[nTorsorsIndex] / (double) (NumberOfGussets * num2) / val1_2 / dGussetThickness;
+        num5 = 1000.0 * this.m_dMc[nTorsorsIndex] / (double) (NumberOfGussets * num2) / val1_3 * 0.5 * val1_2;
+      }
+      else
+      {
+        val1_3 = dGussetThickness * Math.Pow(val1_2, 3.0) / 12.0;
+        num4 = this.m_dHb[nTorsorsIndex] / (double) (NumberOfGussets * num2) / val1_2 / dGussetThickness;
+        val1_4 = this.m_dVb[nTorsorsIndex] / (double) (NumberOfGussets * num2) / val1_2 / dGussetThickness;
+        num5 = 1000.0 * this.m_dMb[nTorsorsIndex] / (double) (NumberOfGussets * num2) / val1_3 * 0.5 * val1_2;
+      }
+      double num6 = Math.Pow(Math.Pow(num4 + num5, 2.0) + Math.Pow(val1_4, 2.0), 0.5);
+      double val1_5 = 0.0;
+      if (this.m_NAStandard == NAStandard.kAISC)
+      {
+        double num7 = 0.75;
+        val1_5 = num6 / num7 / (double) num2 / (0.6 * (double) this.m_dfFEXX * Math.Cos(45.0)) / val1_2;
+      }
+      else
+        val1_5 = num6 / (double) num2 / (0.6 * (double) this.m_dfFEXX * Math.Cos(45.0)) / val1_2 * 2.0;
+      if (dGussetThickness < val1_5)
+        dGussetThickness = val1_5;
+      int index1 = 0;
+      JointDesignReport Report1 = new JointDesignReport(new UnitsManager(this.m_joint.Units));
+      Report1.Name = Prompts.Instance["CurrentReport"];
+      Report1.AddLoadCase("");
+      string Subtitle = Prompts.Instance["JCheck_ColumnGuss"];
+      if (!bAtColumn)
+        Subtitle = Prompts.Instance["JCheck_BasePlateGuss"];
+      while (eJointStatus != eJointStatus.kAutoConnectPresized && index1 < 10)
+      {
+        Report1.AddChapter(Subtitle);
+        Report1.ConnectionCapacity.resetValues();
+        WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), Report1, this.m_NAStandard, this.m_DesignSystem, val1_2, dGussetThickness, this.m_dfFEXX, num2, Thicknesses, Fus, false)
+        {
+          NumberOfIdenticalConnObjs = NumberOfGussets
+        };
+        eJointStatus = weldCheck.CheckMinWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
+        eJointStatus |= weldCheck.CheckMaxWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
+        // The strength check takes the column or base torsor to match the side being sized.
+        eJointStatus |= bAtColumn ? (weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHc[nTorsorsIndex], this.m_dVc[nTorsorsIndex], this.m_dMc[nTorsorsIndex]) != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized) : (weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHb[nTorsorsIndex], this.m_dVb[nTorsorsIndex], this.m_dMb[nTorsorsIndex]) != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized);
+        if (eJointStatus != eJointStatus.kAutoConnectPresized)
+        {
+          if (this.m_DesignSystem == DesignSystem.kMetric)
+            ++dGussetThickness;
+          else
+            dGussetThickness += 1.5875;
+        }
+        ++index1;
+      }
+      if (eJointStatus != eJointStatus.kAutoConnectPresized)
+      {
+        if (bAtColumn)
+        {
+          this.m_joint.SetJointParam(num3, "ColumnGusset");
+          fillerData.dWeldColumnGusset = num3;
+        }
+        else
+        {
+          this.m_joint.SetJointParam(num3, "PlateBeam_Gusset");
+          fillerData.dWeldBasePlateGusset = num3;
+        }
+        Report1.AddChapter(Subtitle);
+        Report1.ConnectionCapacity.resetValues();
+        WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), Report1, this.m_NAStandard, this.m_DesignSystem, val1_2, dGussetThickness, this.m_dfFEXX, num2, Thicknesses, Fus, false)
+        {
+          NumberOfIdenticalConnObjs = NumberOfGussets
+        };
+        eJointStatus = weldCheck.CheckMinWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
+        eJointStatus |= weldCheck.CheckMaxWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
+        eJointStatus |= bAtColumn ? (weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHc[nTorsorsIndex], this.m_dVc[nTorsorsIndex], this.m_dMc[nTorsorsIndex]) != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized) : (weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHb[nTorsorsIndex], this.m_dVb[nTorsorsIndex], this.m_dMb[nTorsorsIndex]) != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized);
+      }
+      else if (bAtColumn)
+      {
+        this.m_joint.SetJointParam(dGussetThickness, "ColumnGusset");
+        fillerData.dWeldColumnGusset = dGussetThickness;
+      }
+      else
+      {
+        this.m_joint.SetJointParam(dGussetThickness, "PlateBeam_Gusset");
+        fillerData.dWeldBasePlateGusset = dGussetThickness;
+      }
+      Report.ConnectionCapacity.setNecessaryValuesFrom(Report1.ConnectionCapacity);
+      Report.AddChapter(Subtitle);
+      Report.Chapter[Report.Chapter.Length - 1] = Report1.Chapter[Report1.Chapter.Length - 1];
+      if (nTorsorsIndex == 0)
+        this.m_WeldsThickness.Add(new WeldInfo()
+        {
+          Name = Prompts.Instance["JCheck_WeldOnColumnGusset"],
+          Thickness = dGussetThickness
+        });
+      return eJointStatus;
+    }
+  }
+}
