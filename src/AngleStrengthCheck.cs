@@ -1,5 +1,6 @@
 #region
 
+using System;
 using AstDocReport;
 using JointDesignUtils;
 
@@ -62,7 +63,7 @@ internal class AngleStrengthCheck
     /// </summary>
     public CheckState Check( double P )
     {
-        var CheckState = (CheckState)0;
+        CheckState CheckState = 0;
 
         // The minimum-length condition is reported only when the check is not on the main beam.
         if ( !m_bCheckingOnMainBeam )
@@ -102,7 +103,7 @@ internal class AngleStrengthCheck
     /// </summary>
     private CheckState Check_ShearYieldingStrength( double P )
     {
-        var CheckState = (CheckState)0;
+        CheckState CheckState = 0;
         var dfPhiFactor = 1.0; //Phi = 1 (see Par D.6.5)(Dec.03 version)
         const double dfOmegaFactor = 1.5;
         // Ag = L·t. For example, 8.5 × 0.25 gives 2.125, and with Fy = 36 that is an LRFD capacity
@@ -114,7 +115,7 @@ internal class AngleStrengthCheck
         m_Report.AddParagraph(
             GenericString.Format( Prompts.Instance["JCheck_GrossAreaFormulaVals"],
                 dfGrossAreaMinRuptureRect, m_dfAngleLength, m_dfAngleThickness ),
-            ParagraphStatus.Center );
+            ParagraphStatus.Normal );
 
         if ( m_CheckStandard == NAStandard.LRFD )
         {
@@ -124,7 +125,7 @@ internal class AngleStrengthCheck
             m_Report.AddParagraph(
                 GenericString.Format( Prompts.Instance["JCheck_LRFD_ShearYieldingStrengthFormulaVals"],
                     P, dfPhiFactor, m_dfYieldingStress, dfGrossAreaMinRuptureRect, NumberOfIdenticalConnObjs ),
-                ParagraphStatus.Center );
+                ParagraphStatus.Normal );
 
             CheckState |= m_Report.Inequality1_GR( "Inequality_Force",
                 P, dfPhiFactor * NumberOfIdenticalConnObjs * 0.6 * m_dfYieldingStress * dfGrossAreaMinRuptureRect );
@@ -138,7 +139,7 @@ internal class AngleStrengthCheck
             m_Report.AddParagraph(
                 GenericString.Format( Prompts.Instance["JCheck_ASD_ShearYieldingStrengthFormulaVals"],
                     P, m_dfYieldingStress, dfGrossAreaMinRuptureRect, dfOmegaFactor, NumberOfIdenticalConnObjs ),
-                ParagraphStatus.Center );
+                ParagraphStatus.Normal );
 
             CheckState |= m_Report.Inequality1_GR( "Inequality_Force",
                 P, NumberOfIdenticalConnObjs * 0.6 * m_dfYieldingStress * dfGrossAreaMinRuptureRect / dfOmegaFactor );
@@ -152,7 +153,7 @@ internal class AngleStrengthCheck
     /// </summary>
     private CheckState Check_ShearRuptureStrength( double P )
     {
-        var CheckState = (CheckState)0;
+        CheckState CheckState = 0;
         var dfPhiFactor = 0.75;
         const double dfOmegaFactor = 2.0;
         // The net area removes one hole height for each of the nv bolt rows along the angle
@@ -165,7 +166,7 @@ internal class AngleStrengthCheck
         m_Report.AddParagraph(
             GenericString.Format( Prompts.Instance["JCheck_NetAreaFormulaVals"],
                 dfNetAreaMinShearRuptureRect, m_dfAngleLength, m_BoltPattern.nv, m_BoltPattern.Hole.VertLength[ConnObjIndex],
-                m_dfAngleThickness ), ParagraphStatus.Center );
+                m_dfAngleThickness ), ParagraphStatus.Normal );
         
         if ( m_CheckStandard == NAStandard.LRFD )
         {
@@ -175,7 +176,7 @@ internal class AngleStrengthCheck
             m_Report.AddParagraph(
                 GenericString.Format( Prompts.Instance["JCheck_LRFD_ShearRuptureStrengthFormulaVals"],
                     P, dfPhiFactor, m_dfTensileStrength, dfNetAreaMinShearRuptureRect, NumberOfIdenticalConnObjs ),
-                ParagraphStatus.Center );
+                ParagraphStatus.Normal );
 
             CheckState |= m_Report.Inequality1_GR( "Inequality_Force",
                 P, dfPhiFactor * NumberOfIdenticalConnObjs * 0.6 * m_dfTensileStrength * dfNetAreaMinShearRuptureRect );
@@ -189,7 +190,7 @@ internal class AngleStrengthCheck
             m_Report.AddParagraph(
                 GenericString.Format( Prompts.Instance["JCheck_ASD_ShearRuptureStrengthFormulaVals"],
                     P, m_dfTensileStrength, dfNetAreaMinShearRuptureRect, dfOmegaFactor,
-                    NumberOfIdenticalConnObjs ), ParagraphStatus.Center );
+                    NumberOfIdenticalConnObjs ), ParagraphStatus.Normal );
 
             CheckState |= m_Report.Inequality1_GR( "Inequality_Force",
                 P, NumberOfIdenticalConnObjs * 0.6 * m_dfTensileStrength * dfNetAreaMinShearRuptureRect / dfOmegaFactor );
@@ -204,7 +205,7 @@ internal class AngleStrengthCheck
     /// </summary>
     private CheckState Check_BlockShearRuptureStrength( double P )
     {
-        var CheckState = (CheckState)0;
+        CheckState CheckState = 0;
         var dfPhiFactor = 0.75;
         const double dfOmegaFactor = 2.0;
 
@@ -259,7 +260,7 @@ internal class AngleStrengthCheck
             GenericString.Format( Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthFormulaVals"],
                 dfFinalStress, m_dfTensileStrength, dfNetAreaT, dfUBS, dfNetAreaL, m_dfYieldingStress,
                 dfGrossAreaT, NumberOfIdenticalConnObjs ),
-            ParagraphStatus.Center );
+            ParagraphStatus.Normal );
         // This comparison only documents which expression governs. Its CheckState is not added to
         // the result.
         m_Report.Inequality2_GO( "Inequality_Force", dfFinalStressUltimate, dfFinalStressYieldingTension );
@@ -268,14 +269,14 @@ internal class AngleStrengthCheck
         m_Report.AddParagraph(
             GenericString.Format(
                 Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthRnCalcFormulaVals"],
-                dfFinalStressUltimate, dfFinalStressYieldingTension, dfFinalStress ), ParagraphStatus.Center );
+                dfFinalStressUltimate, dfFinalStressYieldingTension, dfFinalStress ), ParagraphStatus.Normal );
 
         if ( m_CheckStandard == NAStandard.LRFD )
         {
             m_Report.AddParagraph( Prompts.Instance["JCheck_LRFD_BlockShearRuptureStrengthFormula"] );
             m_Report.AddParagraph(
                 GenericString.Format( Prompts.Instance["JCheck_LRFD_BlockShearRuptureStrengthFormulaVals"],
-                    P, dfPhiFactor, dfFinalStress ), ParagraphStatus.Center );
+                    P, dfPhiFactor, dfFinalStress ), ParagraphStatus.Normal );
 
             CheckState |= m_Report.Inequality1_GR( "Inequality_Force", P, dfPhiFactor * dfFinalStress );
         }
@@ -286,7 +287,7 @@ internal class AngleStrengthCheck
             m_Report.AddParagraph(
                 GenericString.Format( Prompts.Instance["JCheck_ASD_BlockShearRuptureStrengthFormulaVals"],
                     P,
-                    dfFinalStress, dfOmegaFactor ), ParagraphStatus.Center );
+                    dfFinalStress, dfOmegaFactor ), ParagraphStatus.Normal );
 
             CheckState |= m_Report.Inequality1_GR( "Inequality_Force", P, dfFinalStress / dfOmegaFactor );
         }
@@ -300,7 +301,7 @@ internal class AngleStrengthCheck
     /// </summary>
     private CheckState VerifyConditions()
     {
-        var CheckState = (CheckState)0;
+        CheckState CheckState = 0;
 
         m_Report.AddSection( Prompts.Instance["Conditions"] );
         m_Report.AddParagraph( Prompts.Instance["Conditions_MinAngleLength"] );

@@ -1,5 +1,6 @@
 #region
 
+using System;
 using AstDocReport;
 using JointDesignUtils;
 
@@ -65,7 +66,7 @@ internal class AxialLoadCheck
     /// </summary>
     public CheckState Check( double AxialLoad )
     {
-        var CheckState = (CheckState)0;
+        CheckState CheckState = 0;
 
         //11-2-99.- If Prying check has been selected then do it first if not then
         //          do the object strength on axial load check
@@ -105,7 +106,7 @@ internal class AxialLoadCheck
     /// </summary>
     private CheckState Check_ObjectStrengthOnAxialLoad( double P )
     {
-        var CheckState = (CheckState)0;
+        CheckState CheckState = 0;
         var dfPhiFactor = 0.75;
         const double dfOmegaFactor = 2.0;
         var dfNetAreaT = ( m_BoltPattern4ObjectStrength.ehL + ( m_BoltPattern4ObjectStrength.sh
@@ -146,7 +147,7 @@ internal class AxialLoadCheck
             GenericString.Format( Prompts.Instance["JCheck_AngleStrengthOnAxialLoadFormulaVals"],
                 dfFinalStress,
                 m_dfObjectTensileStrength, dfNetAreaT, dfUBS, dfNetAreaL, m_dfObjectYieldingStress, dfGrossAreaT,
-                NumberOfIdenticalConnObjs ), ParagraphStatus.Center );
+                NumberOfIdenticalConnObjs ), ParagraphStatus.Normal );
         // This comparison is report-only. Its CheckState is discarded.
         m_Report.Inequality2_GO( "Inequality_Force", dfFinalStressUltimate, dfFinalStressYieldingTension );
 
@@ -154,14 +155,14 @@ internal class AxialLoadCheck
         m_Report.AddParagraph(
             GenericString.Format(
                 Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthRnCalcFormulaVals"],
-                dfFinalStressUltimate, dfFinalStressYieldingTension, dfFinalStress ), ParagraphStatus.Center );
+                dfFinalStressUltimate, dfFinalStressYieldingTension, dfFinalStress ), ParagraphStatus.Normal );
 
         if ( m_CheckStandard == NAStandard.LRFD )
         {
             m_Report.AddParagraph( Prompts.Instance["JCheck_LRFD_AxialBlockShearRuptureStrengthFormula"] );
             m_Report.AddParagraph(
                 GenericString.Format( Prompts.Instance["JCheck_LRFD_BlockShearRuptureStrengthFormulaVals"],
-                    P, dfPhiFactor, dfFinalStress ), ParagraphStatus.Center );
+                    P, dfPhiFactor, dfFinalStress ), ParagraphStatus.Normal );
 
             CheckState |= m_Report.Inequality1_GR( "Inequality_AxialForce", P, dfPhiFactor * dfFinalStress );
         }
@@ -171,7 +172,7 @@ internal class AxialLoadCheck
             m_Report.AddParagraph(
                 GenericString.Format( Prompts.Instance["JCheck_ASD_BlockShearRuptureStrengthFormulaVals"],
                     P,
-                    dfFinalStress, dfOmegaFactor ), ParagraphStatus.Center );
+                    dfFinalStress, dfOmegaFactor ), ParagraphStatus.Normal );
 
             CheckState |= m_Report.Inequality1_GR( "Inequality_AxialForce", P, dfFinalStress / dfOmegaFactor );
         }
@@ -185,7 +186,7 @@ internal class AxialLoadCheck
     /// </summary>
     private CheckState Check_Prying( double P )
     {
-        var CheckState = (CheckState)0;
+        CheckState CheckState = 0;
         var dfPhiFactor = 0.75;
         var dfOmegaFactor = 2.0;
         var dfPryingCoeff = 0.0;
@@ -229,7 +230,7 @@ internal class AxialLoadCheck
                         GenericString.Format( Prompts.Instance["JCheck_LRFD_PryingTensileStrengthFormulaVals"],
                             i4Cnt,
                             dfBoltTensileStress,
-                            BoltArea, dfPryingCoeff, dfTemp, dfPhiFactor ), ParagraphStatus.Center );
+                            BoltArea, dfPryingCoeff, dfTemp, dfPhiFactor ), ParagraphStatus.Normal );
                 }
                 else
                 {
@@ -241,7 +242,7 @@ internal class AxialLoadCheck
                         GenericString.Format( Prompts.Instance["JCheck_ASD_PryingTensileStrengthFormulaVals"],
                             i4Cnt,
                             dfBoltTensileStress,
-                            BoltArea, dfPryingCoeff, dfTemp, dfOmegaFactor ), ParagraphStatus.Center );
+                            BoltArea, dfPryingCoeff, dfTemp, dfOmegaFactor ), ParagraphStatus.Normal );
                 }
 
                 // i4Cnt numbers the bolts in the report across all rows and all identical objects,

@@ -2,6 +2,7 @@ using Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess;
 using AstDocReport;
 using AstSTEELAUTOMATIONLib;
 using JointDesignUtils;
+using CheckState = JointDesignUtils.CheckState;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -61,11 +62,11 @@ namespace NAJointDesign
             m_sCaseName = new string[1];
             m_dfP_proj = new double[1];
             m_dfV_proj = new double[1];
-            m_DesignSystem = DesignSystem.Metric;
+            m_DesignSystem = DesignSystem.ELMetric;
             m_NAStandard = NAStandard.LRFD;
-            m_DetailedReportFormat = eDetailedReportFormat.RTF;
-            m_ConclusionReportFormat = eTextReportFormat.LONG;
-            m_DisplayOptions = eDisplayOptions.UNITS_AT_CALCULATION;
+            m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
+            m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
+            m_DisplayOptions = eDisplayOptions.eFormulaResultAndVerificationFormula;
             m_dfFEXX = 413.685;
             m_dfMPlastic = 0.0;
             m_dfMElastic = 0.0;
@@ -123,7 +124,7 @@ namespace NAJointDesign
         /// </summary>
         public eJointStatus ExportJoint()
         {
-            return eJointStatus.JST_NON_CONVERGENT;
+            return eJointStatus.eJointStatus_UNKNOWN;
         }
 
         public void InitializeDesignModuleData()
@@ -194,12 +195,12 @@ namespace NAJointDesign
 
             if (nOutputFormat == 0)
             {
-                m_DetailedReportFormat = eDetailedReportFormat.RTF;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
                 return m_joint.GetModuleOutputFileName(this) + ".rtf";
             }
             else
             {
-                m_DetailedReportFormat = eDetailedReportFormat.HTML;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
                 return m_joint.GetModuleOutputFileName(this) + ".html";
             }
         }
@@ -232,7 +233,7 @@ namespace NAJointDesign
             item.title = 88136;
             // The host receives only the window handle. The form stays referenced in the field
             // until FreeUserPages disposes it, and disposing it sooner would destroy that handle.
-            item.hWnd = (long)m_pTorsorsPage.Handle;
+            item.hWnd = (int)m_pTorsorsPage.Handle;
             pagesRet.Add(item);
         }
 
@@ -243,7 +244,7 @@ namespace NAJointDesign
             m_pSettingsPage.setJoint(this);
             RulePage item = m_joint.CreateRulePage();
             item.title = 88140;
-            item.hWnd = (long)m_pSettingsPage.Handle;
+            item.hWnd = (int)m_pSettingsPage.Handle;
             pagesSettingsRet.Add(item);
         }
 
@@ -251,12 +252,12 @@ namespace NAJointDesign
         {
             m_SimpleTorsorsPage = new SimpleTorsorsDlg(true);
             m_SimpleTorsorsPage.setJoint(this);
-            pageRet.hWnd = (long)m_SimpleTorsorsPage.Handle ;
+            pageRet.hWnd = (int)m_SimpleTorsorsPage.Handle ;
         }
 
         public eJointStatus ImportJoint()
         {
-            return eJointStatus.JST_NON_CONVERGENT;
+            return eJointStatus.eJointStatus_UNKNOWN;
         }
 
         private JointDesignReport GenerateReportDescription()
@@ -278,7 +279,7 @@ namespace NAJointDesign
 
         public eJointStatus CheckJoint()
         {
-            eJointStatus jstatus = eJointStatus.JST_NON_CONVERGENT;
+            eJointStatus jstatus = eJointStatus.eJointStatus_UNKNOWN;
             int nBaseLayout = 0;
             nBaseLayout = (int)Utils.getJointParameter(m_joint, "SecondaryConcreteObject", 0);
 
@@ -308,7 +309,7 @@ namespace NAJointDesign
             UtilsBase.addForcesAtEdges();
             UtilsBase.addLoadingCases(Report, GenericString, m_dfM, m_dfP, m_dfV, m_sCaseName);
             if (!UtilsBase.checkInputForces(Report, m_joint, this, m_DetailedReportFormat, m_sCaseName))
-                return eJointStatus.JST_NON_CONVERGENT;
+                return eJointStatus.eJointStatus_UNKNOWN;
 
             UtilsBase.addJointDescription(Report, this, GenericString);
             UtilsBase.addJointDetailPictures(Report, m_joint, this, m_DetailedReportFormat, "NABasePlate_NSAModule");
@@ -317,9 +318,9 @@ namespace NAJointDesign
             readFillerData(ref fillerData);
             RectangularBoltPattern BoltPatternOnBeam;
             getBoltPattern(fillerData, out BoltPatternOnBeam);
-            // The status starts as JST_CHECK_OK and each step is merged with |=, so a flag raised
+            // The status starts as eJointStatus_OK and each step is merged with |=, so a flag raised
             // by any step stays in the joint status.
-            jstatus = eJointStatus.JST_CHECK_OK;
+            jstatus = eJointStatus.eJointStatus_OK;
             for (int i = 0; i < m_sCaseName.Length; i++)
             {
                 Report.AddLoadCase(GenericString.Format(Prompts.Instance["LoadingCaseName"].ToString(), m_sCaseName[i]));
@@ -340,12 +341,12 @@ namespace NAJointDesign
             Report.SetSupportMathMl(true);
             Report.SetDisplayFormula(m_DisplayOptions);
 
-            if (m_ConclusionReportFormat == eTextReportFormat.LONG)
+            if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
                 Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
             else
                 Report.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
 
-            if (m_DetailedReportFormat == eDetailedReportFormat.RTF)
+            if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
                 Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
             else
                 Report.GenerateDetailedReport(m_joint.GetModuleOutputFileName(this) + ".html");
@@ -354,7 +355,7 @@ namespace NAJointDesign
 
         public eJointStatus PresizeJoint()
         {
-            eJointStatus jstatus = eJointStatus.JST_NON_CONVERGENT;
+            eJointStatus jstatus = eJointStatus.eJointStatus_UNKNOWN;
             int nBaseLayout = 0;
             nBaseLayout = (int)Utils.getJointParameter(m_joint, "SecondaryConcreteObject", 0);
 
@@ -371,7 +372,7 @@ namespace NAJointDesign
             if (m_sCaseName.Length == 0)
             {
                 UtilsBase.checkInputForces(GenerateReportDescription(), m_joint, this, m_DetailedReportFormat, m_sCaseName);
-                return eJointStatus.JST_NON_CONVERGENT;
+                return eJointStatus.eJointStatus_UNKNOWN;
             }
 
             JointFillerData fillerData = new JointFillerData();
@@ -389,7 +390,7 @@ namespace NAJointDesign
             do
             {
                 m_bRedoAllChecking = false;
-                jstatus = eJointStatus.JST_CHECK_OK;
+                jstatus = eJointStatus.eJointStatus_OK;
                 JointDesignReport Report = GenerateReportDescription();
                 List<string> objInfos = new List<string>();
                 objInfos.Add(AstCrtlDb.Instance.readUPS_PRP(130001));
@@ -426,12 +427,12 @@ namespace NAJointDesign
                 Report.SetSupportMathMl(true);
                 Report.SetDisplayFormula(m_DisplayOptions);
 
-                if (m_ConclusionReportFormat == eTextReportFormat.LONG)
+                if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
                     Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
                 else
                     Report.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
 
-                if (m_DetailedReportFormat == eDetailedReportFormat.RTF)
+                if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
                     Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
                 else
                     Report.GenerateDetailedReport(m_joint.GetModuleOutputFileName(this) + ".html");
@@ -737,14 +738,14 @@ namespace NAJointDesign
             m_DisplayOptions = (eDisplayOptions)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "DisplayOptions", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignDisplayOptions"));
 
             if (0 == nBoltThread)
-                m_BoltThreadCondition = eBoltThreadCondition.Included;
+                m_BoltThreadCondition = eBoltThreadCondition.eFigureOutBoltThreadCondition;
             else
-                m_BoltThreadCondition = eBoltThreadCondition.Excluded;
+                m_BoltThreadCondition = eBoltThreadCondition.eThreadedPartAssumedToLieInTheShearPlane;
 
             if (nConclusionFormat == 0)
-                m_ConclusionReportFormat = eTextReportFormat.LONG;
+                m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
             else
-                m_ConclusionReportFormat = eTextReportFormat.SHORT;
+                m_ConclusionReportFormat = eTextReportFormat.eShortFormat;
 
             if (nDefaultNAStandard == 0)
                 m_NAStandard = NAStandard.LRFD;
@@ -752,9 +753,9 @@ namespace NAJointDesign
                 m_NAStandard = NAStandard.ASD;
 
             if (nReportFormat == 0)
-                m_DetailedReportFormat = eDetailedReportFormat.RTF;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
             else
-                m_DetailedReportFormat = eDetailedReportFormat.HTML;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
 
 
             int nBaseLayout = 0;
@@ -788,7 +789,7 @@ namespace NAJointDesign
                 m_dSupportArea = 100;
             }
 
-            m_DesignSystem = DesignSystem.Metric;
+            m_DesignSystem = DesignSystem.ELMetric;
             Utils.getDesignSystem(m_joint, ref m_DesignSystem);
             m_dfFEXX = Utils.getFEXXValue(sWeldElectrode);
             // AutomaticValues defaults to 1 (a single case derived from the beam) unless the joint
@@ -1181,7 +1182,7 @@ namespace NAJointDesign
         /// </summary>
         private eJointStatus presizeBoltsOnBeam(JointFillerData fillerData, ref RectangularBoltPattern BoltPattern, JointDesignReport Report, int nTorsorsIndex)
         {
-            eJointStatus jstatus = eJointStatus.JST_CHECK_KO;
+            eJointStatus jstatus = eJointStatus.eJointStatus_CHECK;
             double dDistEdge = m_BeamData.H;
 
             double[] tens = new double[2];
@@ -1208,7 +1209,7 @@ namespace NAJointDesign
             // Steps to the next library diameter until the bolts pass or no larger diameter exists
             // (bIsValid false). Each load case restarts from the diameter readFillerData read,
             // because fillerData arrives by value.
-            while (!(jstatus == eJointStatus.JST_CHECK_OK) && bIsValid)
+            while (!(jstatus == eJointStatus.eJointStatus_OK) && bIsValid)
             {
                 getBoltPattern(fillerData, out BoltPattern);
                 report.AddChapter(Prompts.Instance["JCheck_BoltChecking"].ToString());
@@ -1265,17 +1266,17 @@ namespace NAJointDesign
                 if (m_dfP[nTorsorsIndex] < 0 || Utils.Equals(m_dfP[nTorsorsIndex], 0.0))
                     BoltStrengh.OnlyShearForceExists = true;
 
-                jstatus = BoltStrengh.VerifyConditions() == CheckState.NoProblem ? eJointStatus.JST_CHECK_OK : eJointStatus.JST_CHECK_KO;
+                jstatus = BoltStrengh.VerifyConditions() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
                 // When the preconditions fail, the combined-force verification still runs so the
                 // chapter carries its full detail; only its result is dropped.
-                if (jstatus == eJointStatus.JST_CHECK_OK)
-                    jstatus = BoltStrengh.BoltStrengthVerificationAtCombinedForces2(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.NoProblem ? eJointStatus.JST_CHECK_OK : eJointStatus.JST_CHECK_KO;
+                if (jstatus == eJointStatus.eJointStatus_OK)
+                    jstatus = BoltStrengh.BoltStrengthVerificationAtCombinedForces2(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 else
                     BoltStrengh.BoltStrengthVerificationAtCombinedForces2(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]);
 
                 // if the bolt is not capable, increment its size
-                if (jstatus != eJointStatus.JST_CHECK_OK)
+                if (jstatus != eJointStatus.eJointStatus_OK)
                 {
                     double dInitialDiam = fillerData.dAnchorDiameter;
                     BoltPattern.BoltDiameter = Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess.AstorBase.Instance.getNextAvailableBoltDiameter(sStandard, sCategory, sGrade, dInitialDiam, out bIsValid);
@@ -1287,7 +1288,7 @@ namespace NAJointDesign
 
             // On failure the starting diameter goes back to the joint and into the pattern rebuilt
             // below, and the final check reports against that diameter.
-            if (jstatus != eJointStatus.JST_CHECK_OK)
+            if (jstatus != eJointStatus.eJointStatus_OK)
             {
                 Joint.SetJointParam(dDiameter, "AnchorDiameter");
                 fillerData.dAnchorDiameter = dDiameter;
@@ -1339,13 +1340,13 @@ namespace NAJointDesign
             if (m_dfP[nTorsorsIndex] < 0 || Utils.Equals(m_dfP[nTorsorsIndex], 0.0))
                 BoltStrenghRes.OnlyShearForceExists = true;
 
-            if (jstatus == eJointStatus.JST_CHECK_OK)
-                jstatus = BoltStrenghRes.VerifyConditions() == CheckState.NoProblem ? eJointStatus.JST_CHECK_OK : eJointStatus.JST_CHECK_KO;
+            if (jstatus == eJointStatus.eJointStatus_OK)
+                jstatus = BoltStrenghRes.VerifyConditions() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             else
                 BoltStrenghRes.VerifyConditions();
 
-            if (jstatus == eJointStatus.JST_CHECK_OK)
-                jstatus = BoltStrenghRes.BoltStrengthVerificationAtCombinedForces2(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.NoProblem ? eJointStatus.JST_CHECK_OK : eJointStatus.JST_CHECK_KO;
+            if (jstatus == eJointStatus.eJointStatus_OK)
+                jstatus = BoltStrenghRes.BoltStrengthVerificationAtCombinedForces2(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             else
                 BoltStrenghRes.BoltStrengthVerificationAtCombinedForces2(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]);
 
@@ -1404,15 +1405,15 @@ namespace NAJointDesign
 
             BoltStrengh.VerifyConditions();
 
-            if (BoltStrengh.BoltStrengthVerificationAtCombinedForces2(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) != CheckState.NoProblem)
-                return eJointStatus.JST_CHECK_KO;
+            if (BoltStrengh.BoltStrengthVerificationAtCombinedForces2(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) != CheckState.OK)
+                return eJointStatus.eJointStatus_CHECK;
 
-            return eJointStatus.JST_CHECK_OK;
+            return eJointStatus.eJointStatus_OK;
         }
 
         private eJointStatus presizeWebWeldOnBeam(JointDesignReport Report, JointFillerData fillerData, int nTorsorsIndex)
         {
-            eJointStatus jstatus = eJointStatus.JST_CHECK_KO;
+            eJointStatus jstatus = eJointStatus.eJointStatus_CHECK;
             double dWeldSize = fillerData.dWeldWebValue;
             double dInitialWeld = dWeldSize;
 
@@ -1452,7 +1453,7 @@ namespace NAJointDesign
             report.Name = Prompts.Instance["CurrentReport"].ToString();
             report.AddLoadCase("");
             // At most 10 checks are made. Each failure adds 1.0 in metric, or 1.5875 otherwise.
-            while ((jstatus != eJointStatus.JST_CHECK_OK) && (i < 10))
+            while ((jstatus != eJointStatus.eJointStatus_OK) && (i < 10))
             {
                 report.AddChapter(Prompts.Instance["JCheck_WeldCheckingOnWeb"].ToString());
                 report.ConnectionCapacity.resetValues();
@@ -1461,11 +1462,11 @@ namespace NAJointDesign
                 weld.doCheckMaxWeldSize = false;
                 // The weld carries the vector sum of the raw V and P, not the projected forces
                 // used by the bolt checks.
-                jstatus = weld.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.NoProblem ? eJointStatus.JST_CHECK_OK : eJointStatus.JST_CHECK_KO;
+                jstatus = weld.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                if (jstatus != eJointStatus.JST_CHECK_OK)
+                if (jstatus != eJointStatus.eJointStatus_OK)
                 {
-                    if (m_DesignSystem == DesignSystem.Metric)
+                    if (m_DesignSystem == DesignSystem.ELMetric)
                         dWeldSize += 1.0;
                     else
                         dWeldSize += 1.5875; // 1/16 inch
@@ -1475,7 +1476,7 @@ namespace NAJointDesign
 
             // On failure the joint keeps the starting size. A fresh report replaces the scratch
             // one, so the copied chapter holds a single check instead of every attempt.
-            if (jstatus != eJointStatus.JST_CHECK_OK)
+            if (jstatus != eJointStatus.eJointStatus_OK)
             {
                 Joint.SetJointParam(dInitialWeld, "WeldWebValue");
                 fillerData.dWeldWebValue = dInitialWeld;
@@ -1488,7 +1489,7 @@ namespace NAJointDesign
                 WeldStrengthCheck weldRes = new WeldStrengthCheck(NAJoints.BasePlate, new UnitsManager(Joint.Units), report, m_NAStandard, m_DesignSystem, dThickness, dWeldSize, m_dfFEXX, numSides, tens, dfFu, false);
                 weldRes.NumberOfIdenticalConnObjs = 1;
                 weldRes.doCheckMaxWeldSize = false;
-                jstatus = weldRes.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.NoProblem ? eJointStatus.JST_CHECK_OK : eJointStatus.JST_CHECK_KO;
+                jstatus = weldRes.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -1535,7 +1536,7 @@ namespace NAJointDesign
             WeldStrengthCheck weld = new WeldStrengthCheck(NAJoints.BasePlate, new UnitsManager(Joint.Units), Report, m_NAStandard, m_DesignSystem, dWebH, dWeldSize, m_dfFEXX, numSides, tens, dfFu, false);
             weld.NumberOfIdenticalConnObjs = 1;
             weld.doCheckMaxWeldSize = false;
-            eJointStatus jstatus = weld.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.NoProblem ? eJointStatus.JST_CHECK_OK : eJointStatus.JST_CHECK_KO;
+            eJointStatus jstatus = weld.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
             if (nTorsorsIndex == 0)
             {
@@ -1550,9 +1551,9 @@ namespace NAJointDesign
         
         private eJointStatus presizeFlangeTopWeldOnBeam(JointDesignReport Report, JointFillerData fillerData, int nTorsorsIndex)
         {
-            // With nAllAround set to 1 the flange welds are not presized. JST_NON_CONVERGENT is
+            // With nAllAround set to 1 the flange welds are not presized. eJointStatus_UNKNOWN is
             // returned, and the caller still merges it with |= into the joint status.
-            eJointStatus jstatus = eJointStatus.JST_NON_CONVERGENT;
+            eJointStatus jstatus = eJointStatus.eJointStatus_UNKNOWN;
             if (1 == fillerData.nAllAround)
             {
                 return jstatus;
@@ -1592,7 +1593,7 @@ namespace NAJointDesign
             report.Name = Prompts.Instance["CurrentReport"].ToString();
             report.AddLoadCase("");
 
-            while ((jstatus != eJointStatus.JST_CHECK_OK) && (i < 10))
+            while ((jstatus != eJointStatus.eJointStatus_OK) && (i < 10))
             {
                 report.AddChapter(Prompts.Instance["JCheck_WeldCheckingOnTopFlange"].ToString());
                 report.ConnectionCapacity.resetValues();
@@ -1600,11 +1601,11 @@ namespace NAJointDesign
                 WeldStrengthCheck weld = new WeldStrengthCheck(NAJoints.BasePlate, new UnitsManager(Joint.Units), report, m_NAStandard, m_DesignSystem, dThickness, dWeldSize, m_dfFEXX, numSides, tens, dfFu, false);
                 weld.NumberOfIdenticalConnObjs = 1;
                 weld.doCheckMaxWeldSize = false;
-                jstatus = weld.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.NoProblem ? eJointStatus.JST_CHECK_OK : eJointStatus.JST_CHECK_KO;
+                jstatus = weld.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                if (jstatus != eJointStatus.JST_CHECK_OK)
+                if (jstatus != eJointStatus.eJointStatus_OK)
                 {
-                    if (m_DesignSystem == DesignSystem.Metric)
+                    if (m_DesignSystem == DesignSystem.ELMetric)
                         dWeldSize += 1.0;
                     else
                         dWeldSize += 1.5875; // 1/16 inch
@@ -1612,7 +1613,7 @@ namespace NAJointDesign
                 i++;
             }
 
-            if (jstatus != eJointStatus.JST_CHECK_OK)
+            if (jstatus != eJointStatus.eJointStatus_OK)
             {
                 Joint.SetJointParam(dInitialWeld, "WeldFlangeTopValue");
                 fillerData.dWeldFlangeTopValue = dInitialWeld;
@@ -1626,7 +1627,7 @@ namespace NAJointDesign
                 WeldStrengthCheck weldRes = new WeldStrengthCheck(NAJoints.BasePlate, new UnitsManager(Joint.Units), report, m_NAStandard, m_DesignSystem, dThickness, dWeldSize, m_dfFEXX, numSides, tens, dfFu, false);
                 weldRes.NumberOfIdenticalConnObjs = 1;
                 weldRes.doCheckMaxWeldSize = false;
-                jstatus = weldRes.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.NoProblem ? eJointStatus.JST_CHECK_OK : eJointStatus.JST_CHECK_KO;
+                jstatus = weldRes.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -1651,9 +1652,9 @@ namespace NAJointDesign
 
         private eJointStatus checkFlangeTopWeldOnBeam(JointDesignReport Report, JointFillerData fillerData, int nTorsorsIndex)
         {
-            // Only nAllAround 0 checks this weld; any other value returns JST_NON_CONVERGENT
+            // Only nAllAround 0 checks this weld; any other value returns eJointStatus_UNKNOWN
             // without adding a chapter.
-            eJointStatus jstatus = eJointStatus.JST_NON_CONVERGENT;
+            eJointStatus jstatus = eJointStatus.eJointStatus_UNKNOWN;
             if (fillerData.nAllAround == 0)
             {
                 Report.AddChapter(Prompts.Instance["JCheck_WeldCheckingOnTopFlange"].ToString());
@@ -1671,7 +1672,7 @@ namespace NAJointDesign
                 WeldStrengthCheck weld = new WeldStrengthCheck(NAJoints.BasePlate, new UnitsManager(Joint.Units), Report, m_NAStandard, m_DesignSystem, dThickness, dWeldSize, m_dfFEXX, numSides, tens, dfFu, false);
                 weld.NumberOfIdenticalConnObjs = 1;
                 weld.doCheckMaxWeldSize = false;
-                jstatus = weld.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.NoProblem ? eJointStatus.JST_CHECK_OK : eJointStatus.JST_CHECK_KO;
+                jstatus = weld.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
                 if (nTorsorsIndex == 0)
                 {
@@ -1687,7 +1688,7 @@ namespace NAJointDesign
 
         private eJointStatus presizeFlangeBottomWeldOnBeam(JointDesignReport Report, JointFillerData fillerData, int nTorsorsIndex)
         {
-            eJointStatus jstatus = eJointStatus.JST_NON_CONVERGENT;
+            eJointStatus jstatus = eJointStatus.eJointStatus_UNKNOWN;
             if (1 == fillerData.nAllAround)
             {
                 return jstatus;
@@ -1728,7 +1729,7 @@ namespace NAJointDesign
             report.Name = Prompts.Instance["CurrentReport"].ToString();
             report.AddLoadCase("");
 
-            while ((jstatus != eJointStatus.JST_CHECK_OK) && (i < 10))
+            while ((jstatus != eJointStatus.eJointStatus_OK) && (i < 10))
             {
                 report.AddChapter(Prompts.Instance["JCheck_WeldCheckingOnBottomFlange"].ToString());
                 report.ConnectionCapacity.resetValues();
@@ -1736,11 +1737,11 @@ namespace NAJointDesign
                 WeldStrengthCheck weld = new WeldStrengthCheck(NAJoints.BasePlate, new UnitsManager(Joint.Units), report, m_NAStandard, m_DesignSystem, dThickness, dWeldSize, m_dfFEXX, numSides, tens, dfFu,false);
                 weld.NumberOfIdenticalConnObjs = 1;
                 weld.doCheckMaxWeldSize = false;
-                jstatus = weld.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.NoProblem ? eJointStatus.JST_CHECK_OK : eJointStatus.JST_CHECK_KO;
+                jstatus = weld.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                if (jstatus != eJointStatus.JST_CHECK_OK)
+                if (jstatus != eJointStatus.eJointStatus_OK)
                 {
-                    if (m_DesignSystem == DesignSystem.Metric)
+                    if (m_DesignSystem == DesignSystem.ELMetric)
                         dWeldSize += 1.0;
                     else
                         dWeldSize += 1.5875; // 1/16 inch
@@ -1748,7 +1749,7 @@ namespace NAJointDesign
                 i++;
             }
 
-            if (jstatus != eJointStatus.JST_CHECK_OK)
+            if (jstatus != eJointStatus.eJointStatus_OK)
             {
                 Joint.SetJointParam(dInitialWeld, "WeldFlangeBottomValue");
                 fillerData.dWeldFlangeBottomValue = dInitialWeld;
@@ -1762,7 +1763,7 @@ namespace NAJointDesign
                 WeldStrengthCheck weldRes = new WeldStrengthCheck(NAJoints.BasePlate, new UnitsManager(Joint.Units), report, m_NAStandard, m_DesignSystem, dThickness, dWeldSize, m_dfFEXX, numSides, tens, dfFu,false);
                 weldRes.NumberOfIdenticalConnObjs = 1;
                 weldRes.doCheckMaxWeldSize = false;
-                jstatus = weldRes.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.NoProblem ? eJointStatus.JST_CHECK_OK : eJointStatus.JST_CHECK_KO;
+                jstatus = weldRes.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -1787,7 +1788,7 @@ namespace NAJointDesign
 
         private eJointStatus checkFlangeBottomWeldOnBeam(JointDesignReport Report, JointFillerData fillerData, int nTorsorsIndex)
         {
-            eJointStatus jstatus = eJointStatus.JST_NON_CONVERGENT;
+            eJointStatus jstatus = eJointStatus.eJointStatus_UNKNOWN;
             if (fillerData.nAllAround == 0)
             {
                 Report.AddChapter(Prompts.Instance["JCheck_WeldCheckingOnBottomFlange"].ToString());
@@ -1804,7 +1805,7 @@ namespace NAJointDesign
                 WeldStrengthCheck weld = new WeldStrengthCheck(NAJoints.BasePlate, new UnitsManager(Joint.Units), Report, m_NAStandard, m_DesignSystem, dThickness, dWeldSize, m_dfFEXX, numSides, tens, dfFu, false);
                 weld.NumberOfIdenticalConnObjs = 1;
                 weld.doCheckMaxWeldSize = false;
-                jstatus = weld.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.NoProblem ? eJointStatus.JST_CHECK_OK : eJointStatus.JST_CHECK_KO;
+                jstatus = weld.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
                 if (nTorsorsIndex == 0)
                 {
@@ -1839,7 +1840,7 @@ namespace NAJointDesign
             BoltStrengh.ConcreteClass = m_sConcreteClass;
             BoltStrengh.SupportArea = m_dSupportArea;
 
-            eJointStatus jstatus = BoltStrengh.ColumnBasesAndBearingOnConcrete(m_dfP[nTorsorsIndex]) == CheckState.NoProblem ? eJointStatus.JST_CHECK_OK : eJointStatus.JST_CHECK_KO;
+            eJointStatus jstatus = BoltStrengh.ColumnBasesAndBearingOnConcrete(m_dfP[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             // checkBasePlate reads this field, so this method must run first for the same load
             // case. presizeColumnBases does not set it.
             m_dNominalBearingStrength = BoltStrengh.NominalBearingStrength;
@@ -1852,7 +1853,7 @@ namespace NAJointDesign
         /// </summary>
         private eJointStatus presizeColumnBases(JointDesignReport Report, RectangularBoltPattern BoltPattern, JointFillerData fillerData, int nTorsorsIndex)
         {
-            eJointStatus jstatus = eJointStatus.JST_CHECK_OK;
+            eJointStatus jstatus = eJointStatus.eJointStatus_OK;
             double dRed = fillerData.dBaseLength * fillerData.dBaseWidth;
             double dRed2 = fillerData.dBaseLength / fillerData.dBaseWidth;
             double[] tens = new double[2];
@@ -1880,11 +1881,11 @@ namespace NAJointDesign
             else
                 BoltStrengh.PlateArea = fillerData.dBaseLength * fillerData.dBaseWidth;
 
-            jstatus = BoltStrengh.ColumnBasesAndBearingOnConcrete(m_dfP[nTorsorsIndex]) == CheckState.NoProblem ? eJointStatus.JST_CHECK_OK : eJointStatus.JST_CHECK_KO;
+            jstatus = BoltStrengh.ColumnBasesAndBearingOnConcrete(m_dfP[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
             // If the current plate already bears the load, the scratch chapter is copied and the
             // plate keeps its size.
-            if (eJointStatus.JST_CHECK_OK == jstatus)
+            if (eJointStatus.eJointStatus_OK == jstatus)
             {
                 Report.ConnectionCapacity.setNecessaryValuesFrom(report.ConnectionCapacity);
                 Report.AddChapter(Prompts.Instance["ColumnVerification"].ToString());
@@ -1943,7 +1944,7 @@ namespace NAJointDesign
                 fillerData.dBaseWidth = dNewWidth;
                 Joint.SetJointParam(fillerData.dBaseWidth, "BaseWidth");
 
-                jstatus = BoltStrenghRes.ColumnBasesAndBearingOnConcrete(m_dfP[nTorsorsIndex]) == CheckState.NoProblem ? eJointStatus.JST_CHECK_OK : eJointStatus.JST_CHECK_KO;
+                jstatus = BoltStrenghRes.ColumnBasesAndBearingOnConcrete(m_dfP[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
 
             return jstatus;
@@ -1982,7 +1983,7 @@ namespace NAJointDesign
 
             BasePlate.NominalBearingStrength = this.m_dNominalBearingStrength;
             BasePlate.UsedForChecking = bCheck;
-            eJointStatus jstatus = BasePlate.Check_BasePlateResistanceAtBending(m_dfP[nTorsorIndex], m_dfM[nTorsorIndex]) == CheckState.NoProblem ? eJointStatus.JST_CHECK_OK : eJointStatus.JST_CHECK_KO;
+            eJointStatus jstatus = BasePlate.Check_BasePlateResistanceAtBending(m_dfP[nTorsorIndex], m_dfM[nTorsorIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
             // In presize mode (bCheck false) the thickness the check arrived at is written back to
             // the joint.
@@ -2431,7 +2432,7 @@ namespace NAJointDesign
             beamNormal.Normalize();
 
             // compute normals to be used according to the beam end
-            if (BeamEnd == eBeamEnd.kEnd)
+            if (BeamEnd == eBeamEnd.eBeamEndEnd)
                 beamNormal.Multiply(-1);
 
             IVector3d normal = (IVector3d)new DSCGEOMCOMLib.Vector3dClass();

@@ -81,10 +81,10 @@ namespace NAJointDesign
         /// </summary>
         public CheckState Check(double P)
         {
-            CheckState returnState = CheckState.Pass;
+            CheckState returnState = CheckState.OK;
 
             // The plate-thickness condition is verified only for these two joint types.
-            if (m_NAJoint == NAJoints.Single || m_NAJoint == NAJoints.ThroughPlate)
+            if (m_NAJoint == NAJoints.ShearPlate || m_NAJoint == NAJoints.ThroughPlate)
                 returnState |= VerifyConditions();
 
             m_Report.AddSection(Prompts.Instance["JCheck_ShearYieldingStrength"]);
@@ -109,7 +109,7 @@ namespace NAJointDesign
 
         private CheckState Check_ShearYieldingStrength(double P)
         {
-            CheckState returnState = CheckState.Pass;
+            CheckState returnState = CheckState.OK;
             // Shear yielding uses phi 1.0 for LRFD and omega 1.5 for ASD, so both designs give the
             // same ratio of strength to nominal strength (1/1.5 against 1.0 times the same load).
             double dfPhiV = 1.0, dfOmegaV = 1.5;
@@ -118,7 +118,7 @@ namespace NAJointDesign
             double dfAg = m_dfHeight * m_dfThickness;
 
             m_Report.AddParagraph(Prompts.Instance["JCheck_GrossAreaFormula"]);
-            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_GrossAreaFormulaVals"], dfAg, m_dfHeight, m_dfThickness), ParagraphStatus.Formula);
+            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_GrossAreaFormulaVals"], dfAg, m_dfHeight, m_dfThickness), ParagraphStatus.Normal);
 
             //LRFD
             if (m_CheckStandard == NAStandard.LRFD)
@@ -126,7 +126,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_ShearYieldingStrengthFormula1Obj"]
                     + " " + Prompts.Instance["Ref_JCheck_ShearYieldingStrength"]);
                 m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_ShearYieldingStrengthFormulaVals1Obj"],
-                    P, dfPhiV, m_dfYieldingStress, dfAg), ParagraphStatus.Formula);
+                    P, dfPhiV, m_dfYieldingStress, dfAg), ParagraphStatus.Normal);
                 returnState |= m_Report.Inequality1_GR("Inequality_Force", P, dfPhiV * 0.6 * m_dfYieldingStress * dfAg);
             }
             //ASD
@@ -135,7 +135,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_ShearYieldingStrengthFormula1Obj"]
                     + " " + Prompts.Instance["Ref_JCheck_ShearYieldingStrength"]);
                 m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_ShearYieldingStrengthFormulaVals1Obj"],
-                    P, m_dfYieldingStress, dfAg, dfOmegaV), ParagraphStatus.Formula);
+                    P, m_dfYieldingStress, dfAg, dfOmegaV), ParagraphStatus.Normal);
                 returnState |= m_Report.Inequality1_GR("Inequality_Force", P, 0.6 * m_dfYieldingStress * dfAg / dfOmegaV);
             }
 
@@ -144,14 +144,14 @@ namespace NAJointDesign
 
         private CheckState Check_ShearRuptureStrength(double P)
         {
-            CheckState returnState = CheckState.Pass;
+            CheckState returnState = CheckState.OK;
             double dfPhiV = 0.75, dfOmegaV = 2.0;
             // A full hole length is removed for every row. Example: (300 - 3·22)·8 = 1872.
             double dfAn = (m_dfHeight - m_BoltPattern.nv * m_BoltPattern.Hole.VertLength[ConnObjIndex]) * m_dfThickness;
 
             m_Report.AddParagraph(Prompts.Instance["JCheck_NetAreaFormula"]);
             m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_NetAreaFormulaVals"],
-                dfAn, m_dfHeight, m_BoltPattern.nv, m_BoltPattern.Hole.VertLength[ConnObjIndex], m_dfThickness), ParagraphStatus.Formula);
+                dfAn, m_dfHeight, m_BoltPattern.nv, m_BoltPattern.Hole.VertLength[ConnObjIndex], m_dfThickness), ParagraphStatus.Normal);
 
             //LRFD
             if (m_CheckStandard == NAStandard.LRFD)
@@ -159,7 +159,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_ShearRuptureStrengthFormula1Obj"]
                     + " " + Prompts.Instance["Ref_JCheck_ShearRuptureStrength"]);
                 m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_ShearRuptureStrengthFormulaVals1Obj"],
-                    P, dfPhiV, m_dfTensileStrength, dfAn), ParagraphStatus.Formula);
+                    P, dfPhiV, m_dfTensileStrength, dfAn), ParagraphStatus.Normal);
                 returnState |= m_Report.Inequality1_GR("Inequality_Force", P, dfPhiV * 0.6 * m_dfTensileStrength * dfAn);
             }
             //ASD
@@ -168,7 +168,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_ShearRuptureStrengthFormula1Obj"]
                     + " " + Prompts.Instance["Ref_JCheck_ShearRuptureStrength"]);
                 m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_ShearRuptureStrengthFormulaVals1Obj"],
-                    P, m_dfTensileStrength, dfAn, dfOmegaV), ParagraphStatus.Formula);
+                    P, m_dfTensileStrength, dfAn, dfOmegaV), ParagraphStatus.Normal);
                 returnState |= m_Report.Inequality1_GR("Inequality_Force", P, 0.6 * m_dfTensileStrength * dfAn / dfOmegaV);
             }
 
@@ -177,7 +177,7 @@ namespace NAJointDesign
 
         private CheckState Check_BlockShearRuptureStrength(double P)
         {
-            CheckState returnState = CheckState.Pass;
+            CheckState returnState = CheckState.OK;
             double dfPhiV = 0.75, dfOmegaV = 2.0;
 
             // Only nv - 0.5 holes are removed because the last hole is split by the tension plane.
@@ -206,7 +206,7 @@ namespace NAJointDesign
             m_Report.AddParagraph(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthFormula1Obj"]
                 + " " + Prompts.Instance["Ref_JCheck_BlockShearRuptureStrength"]);
             m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthFormulaVals1Obj"],
-                dfRnCalc, m_dfTensileStrength, dfAnvCalc, dfUbs, dfAntCalc, m_dfYieldingStress, dfAgvCalc), ParagraphStatus.Formula);
+                dfRnCalc, m_dfTensileStrength, dfAnvCalc, dfUbs, dfAntCalc, m_dfYieldingStress, dfAgvCalc), ParagraphStatus.Normal);
 
             // This only shows in the report which expression is smaller. Its result does not
             // affect the returned state.
@@ -214,20 +214,20 @@ namespace NAJointDesign
 
             m_Report.AddParagraph(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthRnCalcFormula1Obj"]);
             m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthRnCalcFormulaVals"],
-                dfRnCalcVal1, dfRnCalcVal2, dfRnCalc), ParagraphStatus.Formula);
+                dfRnCalcVal1, dfRnCalcVal2, dfRnCalc), ParagraphStatus.Normal);
 
             //LRFD
             if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_BlockShearRuptureStrengthFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BlockShearRuptureStrengthFormulaVals"], P, dfPhiV, dfRnCalc), ParagraphStatus.Formula);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BlockShearRuptureStrengthFormulaVals"], P, dfPhiV, dfRnCalc), ParagraphStatus.Normal);
                 returnState |= m_Report.Inequality1_GR("Inequality_Force", P, dfPhiV * dfRnCalc);
             }
             //ASD
             else
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_BlockShearRuptureStrengthFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BlockShearRuptureStrengthFormulaVals"], P, dfRnCalc, dfOmegaV), ParagraphStatus.Formula);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BlockShearRuptureStrengthFormulaVals"], P, dfRnCalc, dfOmegaV), ParagraphStatus.Normal);
                 returnState |= m_Report.Inequality1_GR("Inequality_Force", P, dfRnCalc / dfOmegaV);
             }
 
@@ -236,7 +236,7 @@ namespace NAJointDesign
 
         private CheckState VerifyConditions()
         {
-            CheckState returnState = CheckState.Pass;
+            CheckState returnState = CheckState.OK;
 
             m_Report.AddSection(Prompts.Instance["Conditions"]);
 
@@ -266,13 +266,13 @@ namespace NAJointDesign
         /// </summary>
         public CheckState Check_BlockTensionRuptureStrength(double P)
         {
-            CheckState returnState = CheckState.Pass;
+            CheckState returnState = CheckState.OK;
             double dfPhiTfu = 0.75, dfOmegaTfu = 2.0;
 
             double dfAntCalc;
-            // The US and other branches differ only in the allowance added to the bolt diameter to
+            // The metric and imperial branches differ only in the allowance added to the bolt diameter to
             // get the hole size.
-            if (m_DesignSystem == DesignSystem.US)
+            if (m_DesignSystem == DesignSystem.ELMetric)
             {
                 dfAntCalc = m_BoltPattern.nv * ((m_BoltPattern.nh - 1) * m_BoltPattern.sh + m_BoltPattern.ehR -
                     (m_BoltPattern.nh - 0.5) * (m_BoltPattern.BoltDiameter + 2.0)) * m_dfThickness;
@@ -289,7 +289,7 @@ namespace NAJointDesign
                 dfUbs = 0.5;
 
             double dfAnvCalc;
-            if (m_DesignSystem == DesignSystem.US)
+            if (m_DesignSystem == DesignSystem.ELMetric)
             {
                 dfAnvCalc = (m_dfHeight - m_BoltPattern.nv * (m_BoltPattern.BoltDiameter + 2.0) -
                     (m_BoltPattern.IntermedDistRows[m_BoltPattern.nv / 2] - (m_BoltPattern.BoltDiameter + 2.0))) * m_dfThickness;
@@ -312,26 +312,26 @@ namespace NAJointDesign
             m_Report.AddParagraph(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthFormula1Obj"]
                 + " " + Prompts.Instance["Ref_BlockTensionRuptureStrength"]);
             m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthFormulaVals1Obj"],
-                dfRnCalc, m_dfTensileStrength, dfAnvCalc, dfUbs, dfAntCalc, m_dfYieldingStress, dfAgvCalc), ParagraphStatus.Formula);
+                dfRnCalc, m_dfTensileStrength, dfAnvCalc, dfUbs, dfAntCalc, m_dfYieldingStress, dfAgvCalc), ParagraphStatus.Normal);
 
             m_Report.Inequality2_GO("Inequality_Force", dfRnCalcVal1, dfRnCalcVal2);
 
             m_Report.AddParagraph(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthRnCalcFormula"]);
             m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthRnCalcFormulaVals"],
-                dfRnCalcVal1, dfRnCalcVal2, dfRnCalc), ParagraphStatus.Formula);
+                dfRnCalcVal1, dfRnCalcVal2, dfRnCalc), ParagraphStatus.Normal);
 
             //LRFD
             if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_BlockTensionRuptureStrengthFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BlockTensionRuptureStrengthFormulaVals"], P, dfPhiTfu, dfRnCalc), ParagraphStatus.Formula);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BlockTensionRuptureStrengthFormulaVals"], P, dfPhiTfu, dfRnCalc), ParagraphStatus.Normal);
                 returnState |= m_Report.Inequality1_GR("Inequality_Force", P, dfPhiTfu * dfRnCalc);
             }
             //ASD
             else
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_BlockTensionRuptureStrengthFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BlockTensionRuptureStrengthFormulaVals"], P, dfRnCalc, dfOmegaTfu), ParagraphStatus.Formula);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BlockTensionRuptureStrengthFormulaVals"], P, dfRnCalc, dfOmegaTfu), ParagraphStatus.Normal);
                 returnState |= m_Report.Inequality1_GR("Inequality_Force", P, dfRnCalc / dfOmegaTfu);
             }
 

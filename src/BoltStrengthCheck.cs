@@ -78,7 +78,7 @@ namespace NAJointDesign
                     if (m_BoltPattern.BoltDiameter <= 25.4)
                     {
                         m_Report.AddParagraph(Prompts.Instance["Conditions_Bolts_DistanceFlangeBolt_Extend1"]);
-                        if (m_DesignSystem == DesignSystem.dsMetric)
+                        if (m_DesignSystem == DesignSystem.ELMetric)
                             d = m_BoltPattern.BoltDiameter + 10;
                         else
                             d = m_BoltPattern.BoltDiameter + 12.7;
@@ -86,7 +86,7 @@ namespace NAJointDesign
                     else
                     {
                         m_Report.AddParagraph(Prompts.Instance["Conditions_Bolts_DistanceFlangeBolt_Extend2"]);
-                        if (m_DesignSystem == DesignSystem.dsMetric)
+                        if (m_DesignSystem == DesignSystem.ELMetric)
                             d = 20;
                         else
                             d = 19.049999999999997;
@@ -97,7 +97,7 @@ namespace NAJointDesign
 
             // Pattern limits for the current bolt. Metric values round up to 5 mm steps and
             // imperial ones to 1/8 inch (3.175 mm); all lengths are in millimetres.
-            if (m_DesignSystem == DesignSystem.dsMetric)
+            if (m_DesignSystem == DesignSystem.ELMetric)
             {
                 // Example: a 20 mm bolt gives 2d = 40, which stays 40 after rounding. A 22 mm bolt
                 // gives 44, which rounds up to 45.
@@ -320,16 +320,16 @@ namespace NAJointDesign
             if (!bNoTitle)
                 m_Report.AddSection(Prompts.Instance["JCheck_BoltStrengthVerification"]);
 
-            if (m_CheckStandard == NAStandard.nsLRFD)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_BoltStrengthVerificationFormula"] + " " + Prompts.Instance["Ref_JCheck_LRFD_BoltStrengthVerificationFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BoltStrengthVerificationFormulaVals"], P, Phi, C, rn, m_nNumberOfIdenticalConnObjs), AstDocReport.ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BoltStrengthVerificationFormulaVals"], P, Phi, C, rn, m_nNumberOfIdenticalConnObjs), AstDocReport.ParagraphStatus.Normal);
                 cs |= m_Report.Inequality1_GR("Inequality_Force", P, m_nNumberOfIdenticalConnObjs * Phi * C * rn);
             }
             else
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_BoltStrengthVerificationFormula"] + " " + Prompts.Instance["Ref_JCheck_ASD_BoltStrengthVerificationFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BoltStrengthVerificationFormulaVals"], P, C, rn, Omega, m_nNumberOfIdenticalConnObjs), AstDocReport.ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BoltStrengthVerificationFormulaVals"], P, C, rn, Omega, m_nNumberOfIdenticalConnObjs), AstDocReport.ParagraphStatus.Normal);
                 cs |= m_Report.Inequality1_GR("Inequality_Force", P, ((m_nNumberOfIdenticalConnObjs * C * rn) / Omega));
             }
 
@@ -361,16 +361,16 @@ namespace NAJointDesign
             double ru;
             getRU(out ru, V_proj, P_proj, V);
 
-            if (m_CheckStandard == NAStandard.nsLRFD)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_BoltStrengthVerificationFormula_Elastic"] + " " + Prompts.Instance["Ref_JCheck_LRFD_BoltStrengthVerificationFormula_Elastic"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BoltStrengthVerificationFormulaVals_Elastic"], ru, Phi, f_shear), AstDocReport.ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BoltStrengthVerificationFormulaVals_Elastic"], ru, Phi, f_shear), AstDocReport.ParagraphStatus.Normal);
                 cs |= m_Report.Inequality1_GR("Inequality_Force", ru, Phi * f_shear);
             }
             else
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_BoltStrengthVerificationFormula_Elastic"] + " " + Prompts.Instance["Ref_JCheck_ASD_BoltStrengthVerificationFormula_Elastic"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BoltStrengthVerificationFormulaVals_Elastic"], ru, f_shear, Omega), AstDocReport.ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BoltStrengthVerificationFormulaVals_Elastic"], ru, f_shear, Omega), AstDocReport.ParagraphStatus.Normal);
                 cs |= m_Report.Inequality1_GR("Inequality_Force", ru, (f_shear / Omega));
             }
 
@@ -395,16 +395,16 @@ namespace NAJointDesign
             if (!bNoTitle)
                 m_Report.AddSection(Prompts.Instance["JCheck_BoltStrengthVerification"]);
 
-            if (m_CheckStandard == NAStandard.nsLRFD)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_BoltStrengthVerificationFormula_Bracing"] + " " + Prompts.Instance["Ref_JCheck_LRFD_BoltStrengthVerificationFormula_Bracing"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BoltStrengthVerificationFormula_Bracing_Vals"], dP, Phi, (m_BoltPattern.nv * m_BoltPattern.nh), rnv), AstDocReport.ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BoltStrengthVerificationFormula_Bracing_Vals"], dP, Phi, (m_BoltPattern.nv * m_BoltPattern.nh), rnv), AstDocReport.ParagraphStatus.Normal);
                 cs |= m_Report.Inequality1_GR("Inequality_Force", dP, (Phi * rnv * (m_BoltPattern.nv * m_BoltPattern.nh)));
             }
             else
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_BoltStrengthVerificationFormula_Bracing"] + " " + Prompts.Instance["Ref_JCheck_ASD_BoltStrengthVerificationFormula_Bracing"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BoltStrengthVerificationFormula_Bracing_Vals"], dP, (m_BoltPattern.nv * m_BoltPattern.nh), rnv, Omega), AstDocReport.ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BoltStrengthVerificationFormula_Bracing_Vals"], dP, (m_BoltPattern.nv * m_BoltPattern.nh), rnv, Omega), AstDocReport.ParagraphStatus.Normal);
                 cs |= m_Report.Inequality1_GR("Inequality_Force", dP, ((rnv * (m_BoltPattern.nv * m_BoltPattern.nh)) / Omega));
             }
 
@@ -432,13 +432,13 @@ namespace NAJointDesign
             if (!bNoTitle)
                 m_Report.AddSection(Prompts.Instance["JCheck_BoltStrengthVerification"]);
 
-            if (m_CheckStandard == NAStandard.nsLRFD)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 if (((m_NAJoint == NAJoints.SpliceJoint) && (m_bBoltsOnMain)))
                     m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_BoltGroupStrengthVerificationFormula_SpliceJoint"]);
                 else
                     m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_BoltGroupStrengthVerificationFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BoltGroupStrengthVerificationFormulaVals"], P, Phi, onlynLSubGroups, rn, m_nNumberOfIdenticalConnObjs), AstDocReport.ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BoltGroupStrengthVerificationFormulaVals"], P, Phi, onlynLSubGroups, rn, m_nNumberOfIdenticalConnObjs), AstDocReport.ParagraphStatus.Normal);
                 cs |= m_Report.Inequality1_GR("Inequality_Force", P, (m_nNumberOfIdenticalConnObjs * Phi * onlynLSubGroups * rn));
             }
             else
@@ -447,7 +447,7 @@ namespace NAJointDesign
                     m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_BoltGroupStrengthVerificationFormula_SpliceJoint"]);
                 else
                     m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_BoltGroupStrengthVerificationFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BoltGroupStrengthVerificationFormulaVals"], P, onlynLSubGroups, rn, Omega, m_nNumberOfIdenticalConnObjs), AstDocReport.ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BoltGroupStrengthVerificationFormulaVals"], P, onlynLSubGroups, rn, Omega, m_nNumberOfIdenticalConnObjs), AstDocReport.ParagraphStatus.Normal);
                 cs |= m_Report.Inequality1_GR("Inequality_Force", P, ((m_nNumberOfIdenticalConnObjs * onlynLSubGroups * rn) / Omega));
             }
 
@@ -586,7 +586,7 @@ namespace NAJointDesign
             dMaxEdgeDist1 = 0.0;
             AstorJointsCalculation.Instance.GetMinimumBoltEdgeDistance(m_BoltPattern.BoltDiameter, m_DesignSystem, out dMinimumEdgeDistance);
 
-            if (m_DesignSystem == DesignSystem.dsMetric)
+            if (m_DesignSystem == DesignSystem.ELMetric)
             {
                 // HSS joints use the thinnest object. All other joints use object 0.
                 if (((m_NAJoint == NAJoints.HSSBracingSimple) || (m_NAJoint == NAJoints.HSSBracingComplex)))
@@ -620,7 +620,7 @@ namespace NAJointDesign
                                  double[] TensileStrengths,
                                  double[] Thicknesses,
                                  bool bBoltsOnMain,
-                                 double dfLoadAngle)
+                                 double dfLoadAngle = 0.0)
         {
             m_NAJoint = _NAJoint;
             m_Report = Report;
@@ -651,7 +651,7 @@ namespace NAJointDesign
             }
             // default values in case of undefined check
             m_sBoltStandard = "ASTM A325";
-            m_ThreadCondition = eBoltThreadCondition.btcIncludedInShear;
+            m_ThreadCondition = eBoltThreadCondition.eFigureOutBoltThreadCondition;
             m_bBoltsOnMain = bBoltsOnMain;
             m_dfLoadAngle = dfLoadAngle;
         }
@@ -815,7 +815,7 @@ namespace NAJointDesign
         /// <param name="V_proj">Projected shear forces</param>
         /// <param name="V">Normal shear force</param>
         /// <returns>Check status</returns>
-        public CheckState Check(double P, double P_proj, double V_proj, double V)
+        public CheckState Check(double P, double P_proj, double V_proj, double V = 0.0)
         {
             CheckState checkState = 0;
             CheckState checkState2 = 0;
@@ -875,7 +875,7 @@ namespace NAJointDesign
 
             m_Report.AddSection(Prompts.Instance["JCheck_BoltBearingChecking"]);
             m_Report.AddParagraph(Prompts.Instance["JCheck_BoltBearingChecking_Formula"] + " " + Prompts.Instance["Ref_JCheck_BoltBearingChecking"]);
-            m_Report.AddParagraph("", AstDocReport.ParagraphStatus.psNormal);
+            m_Report.AddParagraph("", AstDocReport.ParagraphStatus.Normal);
 
             for (int i = 0; i < m_nNumberOfConnObjs; i++)
             {
@@ -967,8 +967,8 @@ namespace NAJointDesign
                 }
                 // The report formula repeats the spacing expression used inside
                 // BoltSpacingBearingStrength, so the two must change together.
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_BoltBearingFormula"], BoltMinimumRowSpacing - m_BoltPattern.Hole.VertLength[i], m_ConnObjThickness[i], m_ConnObjTensileStrength[i], m_BoltPattern.BoltDiameter, m_ConnObjThickness[i], m_ConnObjTensileStrength[i]), AstDocReport.ParagraphStatus.psNormal);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["Inequality_Force"], BoltSpacingBearingStrength[i], BoltsBearingUltimateStrengthLimit[i]), AstDocReport.ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_BoltBearingFormula"], BoltMinimumRowSpacing - m_BoltPattern.Hole.VertLength[i], m_ConnObjThickness[i], m_ConnObjTensileStrength[i], m_BoltPattern.BoltDiameter, m_ConnObjThickness[i], m_ConnObjTensileStrength[i]), AstDocReport.ParagraphStatus.Normal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["Inequality_Force"], BoltSpacingBearingStrength[i], BoltsBearingUltimateStrengthLimit[i]), AstDocReport.ParagraphStatus.Normal);
 
 
 
@@ -978,7 +978,7 @@ namespace NAJointDesign
                 // gable wall end plate.
                 if ((i != 1) || (!m_bSkipBoltEdgeDistanceBearing4Beam) || (m_NAJoint != NAJoints.GableWallEndPlate))
                 {
-                    m_Report.AddParagraph("", AstDocReport.ParagraphStatus.psNormal);
+                    m_Report.AddParagraph("", AstDocReport.ParagraphStatus.Normal);
 
                     if ((i == 0) || ((i == 2) && ((m_NAJoint == NAJoints.DoubleSideClipAngle) || (m_NAJoint == NAJoints.DoubleSideEndPlate)) || (((m_NAJoint == NAJoints.BracingToPlate) || (m_NAJoint == NAJoints.SingleGusset) || (m_NAJoint == NAJoints.DoubleGusset) || (m_NAJoint == NAJoints.TripleGusset)) && (BoltCheckingOnAdditionalObject))))
                     {
@@ -1076,34 +1076,34 @@ namespace NAJointDesign
                     // Picks which edge expression is shown in the report. It mirrors the branches
                     // in BoltEdgeDistanceBearingStrength.
                     if ((m_NAJoint != NAJoints.GableWallEndPlate) && (m_NAJoint != NAJoints.BracingToPlate) && (m_NAJoint != NAJoints.SingleGusset) && (m_NAJoint != NAJoints.DoubleGusset) && (m_NAJoint != NAJoints.TripleGusset) && (m_NAJoint != NAJoints.HSSBracingSimple) && (m_NAJoint != NAJoints.HSSBracingComplex))
-                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_BoltBearingFormula"], m_BoltPattern.evT + m_BoltVerticalTopOffset[i] - m_BoltPattern.Hole.VertLength[i] / 2, m_ConnObjThickness[i], m_ConnObjTensileStrength[i], m_BoltPattern.BoltDiameter, m_ConnObjThickness[i], m_ConnObjTensileStrength[i]), AstDocReport.ParagraphStatus.psNormal);
+                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_BoltBearingFormula"], m_BoltPattern.evT + m_BoltVerticalTopOffset[i] - m_BoltPattern.Hole.VertLength[i] / 2, m_ConnObjThickness[i], m_ConnObjTensileStrength[i], m_BoltPattern.BoltDiameter, m_ConnObjThickness[i], m_ConnObjTensileStrength[i]), AstDocReport.ParagraphStatus.Normal);
                     else
                     {
                         if (((m_NAJoint == NAJoints.BracingToPlate) || (m_NAJoint == NAJoints.SingleGusset) || (m_NAJoint == NAJoints.DoubleGusset) || (m_NAJoint == NAJoints.TripleGusset) || (m_NAJoint == NAJoints.HSSBracingSimple) || (m_NAJoint == NAJoints.HSSBracingComplex) || (m_NAJoint == NAJoints.HSSBracingComplex)) && (!BoltCheckingOnAdditionalObject))
                         {
                             if (i == 0)
-                                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_BoltBearingFormula"], m_BoltPattern.IntermedDistRows[m_BoltPattern.IntermedDistRows.Length - 1] - m_BoltPattern.Hole.VertLength[i] / 2, m_ConnObjThickness[i], m_ConnObjTensileStrength[i], m_BoltPattern.BoltDiameter, m_ConnObjThickness[i], m_ConnObjTensileStrength[i]), AstDocReport.ParagraphStatus.psNormal);
+                                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_BoltBearingFormula"], m_BoltPattern.IntermedDistRows[m_BoltPattern.IntermedDistRows.Length - 1] - m_BoltPattern.Hole.VertLength[i] / 2, m_ConnObjThickness[i], m_ConnObjTensileStrength[i], m_BoltPattern.BoltDiameter, m_ConnObjThickness[i], m_ConnObjTensileStrength[i]), AstDocReport.ParagraphStatus.Normal);
                             else
-                                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_BoltBearingFormula"], m_BoltPattern.IntermedDistRows[0] - m_BoltPattern.Hole.VertLength[i] / 2, m_ConnObjThickness[i], m_ConnObjTensileStrength[i], m_BoltPattern.BoltDiameter, m_ConnObjThickness[i], m_ConnObjTensileStrength[i]), AstDocReport.ParagraphStatus.psNormal);
+                                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_BoltBearingFormula"], m_BoltPattern.IntermedDistRows[0] - m_BoltPattern.Hole.VertLength[i] / 2, m_ConnObjThickness[i], m_ConnObjTensileStrength[i], m_BoltPattern.BoltDiameter, m_ConnObjThickness[i], m_ConnObjTensileStrength[i]), AstDocReport.ParagraphStatus.Normal);
                         }
                         else
                         {
                             if (i != 0)
-                                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_BoltBearingFormula"], m_BoltPattern.evT + m_BoltVerticalTopOffset[i] - m_BoltPattern.Hole.VertLength[i] / 2, m_ConnObjThickness[i], m_ConnObjTensileStrength[i], m_BoltPattern.BoltDiameter, m_ConnObjThickness[i], m_ConnObjTensileStrength[i]), AstDocReport.ParagraphStatus.psNormal);
+                                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_BoltBearingFormula"], m_BoltPattern.evT + m_BoltVerticalTopOffset[i] - m_BoltPattern.Hole.VertLength[i] / 2, m_ConnObjThickness[i], m_ConnObjTensileStrength[i], m_BoltPattern.BoltDiameter, m_ConnObjThickness[i], m_ConnObjTensileStrength[i]), AstDocReport.ParagraphStatus.Normal);
                             else
-                                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_BoltBearingFormula"], Math.Min(m_BoltPattern.IntermedDistRows[0], m_BoltPattern.IntermedDistRows[m_BoltPattern.IntermedDistRows.Length - 1]) - m_BoltPattern.Hole.VertLength[i] / 2, m_ConnObjThickness[i], m_ConnObjTensileStrength[i], m_BoltPattern.BoltDiameter, m_ConnObjThickness[i], m_ConnObjTensileStrength[i]), AstDocReport.ParagraphStatus.psNormal);
+                                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_BoltBearingFormula"], Math.Min(m_BoltPattern.IntermedDistRows[0], m_BoltPattern.IntermedDistRows[m_BoltPattern.IntermedDistRows.Length - 1]) - m_BoltPattern.Hole.VertLength[i] / 2, m_ConnObjThickness[i], m_ConnObjTensileStrength[i], m_BoltPattern.BoltDiameter, m_ConnObjThickness[i], m_ConnObjTensileStrength[i]), AstDocReport.ParagraphStatus.Normal);
                         }
                     }
-                    m_Report.AddParagraph(GenericString.Format(Prompts.Instance["Inequality_Force"], BoltEdgeDistanceBearingStrength[i], BoltsBearingUltimateStrengthLimit[i]), AstDocReport.ParagraphStatus.psNormal);
+                    m_Report.AddParagraph(GenericString.Format(Prompts.Instance["Inequality_Force"], BoltEdgeDistanceBearingStrength[i], BoltsBearingUltimateStrengthLimit[i]), AstDocReport.ParagraphStatus.Normal);
                     rn = Math.Min(Math.Min(BoltEdgeDistanceBearingStrength[i], BoltsBearingUltimateStrengthLimit[i]), rn);
                 }
 
-                m_Report.AddParagraph("", AstDocReport.ParagraphStatus.psNormal);
+                m_Report.AddParagraph("", AstDocReport.ParagraphStatus.Normal);
             }
 
 
-            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_BoltBearingRnCalcFormulaVals2"], rn), AstDocReport.ParagraphStatus.psNormal);
-            m_Report.AddParagraph("", AstDocReport.ParagraphStatus.psNormal);
+            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_BoltBearingRnCalcFormulaVals2"], rn), AstDocReport.ParagraphStatus.Normal);
+            m_Report.AddParagraph("", AstDocReport.ParagraphStatus.Normal);
             // HSS joints pick the strength check from the HSSJointCheck flag combination and
             // return early. A combination that matches none of the listed ones falls to the group
             // check.
@@ -1274,7 +1274,7 @@ namespace NAJointDesign
             Utils.GetNominalShearStressFor(m_sBoltStandard, (eBoltThreadCondition)(m_ThreadCondition), out ndshear_stress);
 
             double shear_min, dshear_stress;
-            if (m_CheckStandard == NAStandard.nsLRFD)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 // Reduced stress is 1.3F − F × f / (Phi × ns), capped at the nominal F.
                 dshear_stress = (1.3 * ndshear_stress) - (ndshear_stress * FRxy / (Phi * ns));
@@ -1295,17 +1295,17 @@ namespace NAJointDesign
             double dRN;
             dRN = (m_nNumberOfBolts * ndshear_stress + dRN1);
 
-            if (m_CheckStandard == NAStandard.nsLRFD)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_BasePlateBoltsFormula"]);
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_BasePlateBoltsFormulaExtended"] + " " + Prompts.Instance[sLRFD]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BasePlateBoltsFormulaVals"], ndshear_stress, ndshear_stress, FRxy, Phi, ns, ndshear_stress), AstDocReport.ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BasePlateBoltsFormulaVals"], ndshear_stress, ndshear_stress, FRxy, Phi, ns, ndshear_stress), AstDocReport.ParagraphStatus.Normal);
 
                 // This inequality is report-only; its result is not ORed into cs.
                 m_Report.Inequality2_GO("Inequality_Stress", dshear_stress, ndshear_stress);
 
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_MomentEndPlateBoltsFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_MomentEndPlateBoltsFormulaVals"], Vproj, Phi, dRN), AstDocReport.ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_MomentEndPlateBoltsFormulaVals"], Vproj, Phi, dRN), AstDocReport.ParagraphStatus.Normal);
                 cs |= m_Report.Inequality1_GR("Inequality_Force", Vproj, Phi * dRN);
             }
             else
@@ -1315,7 +1315,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BasePlateBoltsFormulaVals"], ndshear_stress, Omega, ndshear_stress, FRxy, ns, ndshear_stress));
                 m_Report.Inequality2_GO("Inequality_Stress", dshear_stress, ndshear_stress);
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_MomentEndPlateBoltsFormula2"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_MomentEndPlateBoltsFormulaVals"], Vproj, Phi, dRN), AstDocReport.ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_MomentEndPlateBoltsFormulaVals"], Vproj, Phi, dRN), AstDocReport.ParagraphStatus.Normal);
                 cs |= m_Report.Inequality1_GR("Inequality_Force", Vproj, Phi * dRN);
             }
 
@@ -1333,13 +1333,13 @@ namespace NAJointDesign
             // stored first, so the NominalBearingStrength property reflects it.
             if (m_dSupportArea < m_dPlateArea)
             {
-                if (m_CheckStandard == NAStandard.nsLRFD)
+                if (m_CheckStandard == NAStandard.LRFD)
                     m_dNominalBearingStrength = (0.85 * dstrenghtConcrete * m_dPlateArea * Math.Sqrt(m_dSupportArea / m_dPlateArea));
                 else
                     m_dNominalBearingStrength = (0.35 * dstrenghtConcrete * m_dPlateArea * Math.Sqrt(m_dSupportArea / m_dPlateArea));
                 m_Report.AddParagraph(Prompts.Instance["JCheck_BasePlateAreaCondition"] + " " + Prompts.Instance[sASD]);
-                m_Report.AddParagraph(Prompts.Instance["Verification_Failed"], AstDocReport.ParagraphStatus.psError);
-                return CheckState.csFailed;
+                m_Report.AddParagraph(Prompts.Instance["Verification_Failed"], AstDocReport.ParagraphStatus.Failed);
+                return CheckState.KO;
             }
 
             const double Phi = 0.6;
@@ -1349,19 +1349,19 @@ namespace NAJointDesign
             // areas take no factor.
             if (m_dSupportArea > m_dPlateArea)
             {
-                if (m_CheckStandard == NAStandard.nsLRFD)
+                if (m_CheckStandard == NAStandard.LRFD)
                     m_dNominalBearingStrength = (0.85 * dstrenghtConcrete * m_dPlateArea * Math.Sqrt(m_dSupportArea / m_dPlateArea));
                 else
                     m_dNominalBearingStrength = (0.35 * dstrenghtConcrete * m_dPlateArea * Math.Sqrt(m_dSupportArea / m_dPlateArea));
             }
             else
             {
-                if (m_CheckStandard == NAStandard.nsLRFD)
+                if (m_CheckStandard == NAStandard.LRFD)
                     m_dNominalBearingStrength = (0.85 * dstrenghtConcrete * m_dPlateArea);
                 else
                     m_dNominalBearingStrength = (0.35 * dstrenghtConcrete * m_dPlateArea);
             }
-            if (m_CheckStandard == NAStandard.nsLRFD)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_BasePlateBearingFormula"] + " " + Prompts.Instance[sASD]);
                 cs |= m_Report.Inequality1_GR("Inequality_Force", dP, Phi * m_dNominalBearingStrength);
@@ -1415,7 +1415,7 @@ namespace NAJointDesign
             double ndshear_stress = ShearStress;
 
             double dshear_stress;
-            if (m_CheckStandard == NAStandard.nsLRFD)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 // If the reduced stress is not positive, the full nominal stress is used instead.
                 // Example: F = 372, ns = 620, f = 200 gives 483.6 − 160 = 323.6, below the 372
@@ -1441,16 +1441,16 @@ namespace NAJointDesign
             // 450.
             dRN = (NumberOfIdenticalConnObjs * CC * dshear_RN);
 
-            if (m_CheckStandard == NAStandard.nsLRFD)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_MomentEndPlateBoltsFormula"] + " " + Prompts.Instance[sLRFD]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_MomentEndPlateBoltsFormulaVals"], Vproj, Phi, dRN), AstDocReport.ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_MomentEndPlateBoltsFormulaVals"], Vproj, Phi, dRN), AstDocReport.ParagraphStatus.Normal);
                 cs |= m_Report.Inequality1_GR("Inequality_Force", Vproj, Phi * dRN);
             }
             else
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_MomentEndPlateBoltsFormula"] + " " + Prompts.Instance[sASD]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_MomentEndPlateBoltsFormulaVals"], Vproj, dRN, Omega), AstDocReport.ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_MomentEndPlateBoltsFormulaVals"], Vproj, dRN, Omega), AstDocReport.ParagraphStatus.Normal);
                 cs |= m_Report.Inequality1_GR("Inequality_Force", Vproj, dRN / Omega);
             }
             return cs;

@@ -1,6 +1,6 @@
 using System;
 using JointDesignUtils;
-using NAUtils;
+using static NAJointDesign.NAUtils;
 using AstDocReport;
 
 namespace NAJointDesign
@@ -72,7 +72,7 @@ namespace NAJointDesign
             // The auto design system works in whole millimetres with a 5 mm rounding step. The
             // other branch uses the same rules in inch-based values (12.7 = 1/2 in, 3.175 = 1/8
             // in, 304.8 = 12 in).
-            if (m_DesignSystem == DesignSystem.kAutoDesign)
+            if (m_DesignSystem == DesignSystem.ELMetric)
             {
                 // Utils.Equals is used for the boundary so that a diameter stored as 24.0000001
                 // still counts as 24 and takes the d + 10 branch.
@@ -137,7 +137,7 @@ namespace NAJointDesign
         // Verfiy bolt receiving shear and moment
         private CheckState VerifyBolts(double M, double P, double V)
         {
-            CheckState cs = CheckState.kCSNoCheck;
+            CheckState cs = CheckState.OK;
 
             // LRFD uses the resistance factor 0.75 and ASD uses the safety factor 2.0. Both
             // factors are applied to the summed capacity of all bolts.
@@ -164,7 +164,7 @@ namespace NAJointDesign
             // * FnV minus the tension term is zero or less, FuM stays at the full FnV and no
             // reduction is applied.
             double FuM = FnV;
-            if (m_CheckStandard == NAStandard.kUSLRFD)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 // This is the combined tension and shear reduction. For example, with FnV = 372,
                 // Ft = 620 and Tu_b = 200, the LRFD value is 1.3 * 372 - 372 * 200 / (0.75 * 620)
@@ -193,11 +193,11 @@ namespace NAJointDesign
             double BoltForceTotal = BoltForceShear + BoltForceMoment;
 
             // Compare applied shear and nominal capacity
-            if (m_CheckStandard == NAStandard.kUSLRFD)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_MomentEndPlateBoltsFormula"]);
                 m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_MomentEndPlateBoltsFormulaVals"], V, PHI, BoltForceTotal),
-                    ParagraphStatus.kVariable);
+                    ParagraphStatus.Normal);
                 cs |= m_Report.Inequality1_GR("Inequality_Force", V, PHI * BoltForceTotal);
 
             }
@@ -205,7 +205,7 @@ namespace NAJointDesign
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_MomentEndPlateBoltsFormula"]);
                 m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_MomentEndPlateBoltsFormulaVals"], V, BoltForceTotal, OMEGA),
-                    ParagraphStatus.kVariable);
+                    ParagraphStatus.Normal);
                 cs |= m_Report.Inequality1_GR("Inequality_Force", V, BoltForceTotal / OMEGA);
             }
 
@@ -234,9 +234,9 @@ namespace NAJointDesign
         /// </summary>
         private CheckState VerifyEdgeDistances()
         {
-            CheckState cs = CheckState.kCSNoCheck;
+            CheckState cs = CheckState.OK;
             double dfMinVertEdgeDist, dfMaxHorzEdgeDist, dfMaxVertEdgeDist;
-            if (m_DesignSystem == DesignSystem.kAutoDesign)
+            if (m_DesignSystem == DesignSystem.ELMetric)
             {
                 if (OnlyShearForceExists == true)
                 {
@@ -380,7 +380,7 @@ namespace NAJointDesign
         /// </summary>
         public CheckState Check(double M, double P, double V)
         {
-            CheckState cs = CheckState.kCSNoCheck;
+            CheckState cs = CheckState.OK;
             // Verify the design conditions only for connections specified
             if (m_NAJoint != NAJoints.BracingToPlate && m_NAJoint != NAJoints.SingleGusset 
                 && m_NAJoint != NAJoints.HSSBracingSimple && m_NAJoint != NAJoints.HSSBracingComplex)

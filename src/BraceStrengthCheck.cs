@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 
 using JointDesignUtils;
-using NAUtils;
+using static NAJointDesign.NAUtils;
 using AstDocReport;
 
 namespace NAJointDesign
@@ -84,7 +84,7 @@ namespace NAJointDesign
         // Main check function
         public CheckState Check(double P)
         {
-            CheckState cs = CheckState.kCSNoCheck;
+            CheckState cs = CheckState.OK;
 
             // Check yielding strength
             m_Report.AddSection(Prompts.Instance["JCheck_TensionYieldingStrength"]);
@@ -93,7 +93,7 @@ namespace NAJointDesign
             // Rupture and block shear are only checked for bolted brace joints that have at least
             // one bolt row and column. Otherwise only yielding is checked.
             if ((m_NAJoint == NAJoints.BracingToPlate || m_NAJoint == NAJoints.SingleGusset ||
-                 m_NAJoint == NAJoints.LineConnection) && m_BoltPattern.nv != 0 && m_BoltPattern.nh != 0)
+                 m_NAJoint == NAJoints.DoubleGusset) && m_BoltPattern.nv != 0 && m_BoltPattern.nh != 0)
             {
                 m_Report.AddSection(Prompts.Instance["JCheck_TensionRuptureStrength"]);
                 cs |= Check_TensionRuptureStrength(P);
@@ -116,14 +116,14 @@ namespace NAJointDesign
         // Check for block shear rupture
         private CheckState Check_BlockTensionRuptureStrength(double P)
         {
-            CheckState cs = CheckState.kCSNoCheck;
+            CheckState cs = CheckState.OK;
 
             double PHI = 0.75;
             double OMEGA = 2.0;
             // This is the extra hole allowance added to each hole length: 2 mm, or 1/16 in (1.5875
             // mm) in the American regional system.
             double dLengthDiffStandardHole = 2;
-            if (m_DesignSystem == DesignSystem.kAmericanRegional)
+            if (m_DesignSystem == DesignSystem.Imperial)
                 dLengthDiffStandardHole = 1.5875;
 
             // Area subjected to shear
@@ -154,24 +154,24 @@ namespace NAJointDesign
                                     Prompts.Instance["Ref_JCheck_BraceUltimateBlockShearRuptureStrengthFormula"]);
             m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_BraceUltimateBlockShearRuptureStrengthVals"], m_BraceMaterial.Fu, Avn, FFactorOfAnt,
                                     m_BraceMaterial.Fu, Ant, m_BraceMaterial.Fy, Avg, FFactorOfAnt, m_BraceMaterial.Fu, Ant),
-                                    ParagraphStatus.kVariable);
+                                    ParagraphStatus.Normal);
             m_Report.Inequality2_GO("Inequality_Force", BlockShearRupStrengthOption1, BlockShearRupStrengthOption2);
 
             // Display calculation of nominal strength
             m_Report.AddParagraph(Prompts.Instance["JCheck_RnCalcFormula"]);
             m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthRnCalcFormulaVals"], BlockShearRupStrengthOption1,
-                                                        BlockShearRupStrengthOption2, BlockShearRupStrengthMin), ParagraphStatus.kVariable);
+                                                        BlockShearRupStrengthOption2, BlockShearRupStrengthMin), ParagraphStatus.Normal);
 
-            if (m_CheckStandard == NAStandard.kUSLRFD)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_BlockTensionRuptureStrengthFormulaBrace"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BlockTensionRuptureStrengthFormulaVals"], P, PHI, BlockShearRupStrengthMin), ParagraphStatus.kVariable);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BlockTensionRuptureStrengthFormulaVals"], P, PHI, BlockShearRupStrengthMin), ParagraphStatus.Normal);
                 cs |= m_Report.Inequality1_GR("Inequality_Force", P, PHI * BlockShearRupStrengthMin);
             }
             else
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_BlockTensionRuptureStrengthFormulaBrace"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BlockTensionRuptureStrengthFormulaVals"], P, BlockShearRupStrengthMin, OMEGA), ParagraphStatus.kVariable);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BlockTensionRuptureStrengthFormulaVals"], P, BlockShearRupStrengthMin, OMEGA), ParagraphStatus.Normal);
                 cs |= m_Report.Inequality1_GR("Inequality_Force", P, BlockShearRupStrengthMin / OMEGA);
             }
             return cs;
@@ -180,7 +180,7 @@ namespace NAJointDesign
         // For HSSBracingSimple and HSSBracingComplex
         private CheckState Check_TensionRuptureStrengthHSSBracingSimple(double P)
         {
-            CheckState cs = CheckState.kCSNoCheck;
+            CheckState cs = CheckState.OK;
 
             double PHI = 0.75;
             double OMEGA = 2.0;
@@ -240,12 +240,12 @@ namespace NAJointDesign
             // For plate double, only webs of the butt strap is enough for consideration.
             flange_web_applied = (m_dSectionalArea - 2.0 * (m_dButtStrapThick + m_dGap) * thickness);
 
-            if (m_CheckStandard == NAStandard.kUSLRFD)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_BraceTensionRupture"] + " " + Prompts.Instance["Ref_JCheck_BraceTensionRupture"]);
                 m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BraceTensionRuptureVals"],
                                         P, PHI, m_nNumberOfIdenticalConnObjs, modular_factor, m_BraceMaterial.Fu, flange_web_applied),
-                                        ParagraphStatus.kVariable);
+                                        ParagraphStatus.Normal);
 
                 cs |= m_Report.Inequality1_GR("Inequality_Force", P, PHI * m_nNumberOfIdenticalConnObjs * modular_factor * m_BraceMaterial.Fu * flange_web_applied);
             }
@@ -254,7 +254,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_BraceTensionRupture"] + " " + Prompts.Instance["Ref_JCheck_BraceTensionRupture"]);
                 m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BraceTensionRuptureVals"],
                                         P, m_nNumberOfIdenticalConnObjs, modular_factor, m_BraceMaterial.Fu, flange_web_applied, OMEGA),
-                                        ParagraphStatus.kVariable);
+                                        ParagraphStatus.Normal);
 
                 cs |= m_Report.Inequality1_GR("Inequality_Force", P, m_nNumberOfIdenticalConnObjs * modular_factor * m_BraceMaterial.Fu * flange_web_applied / OMEGA);
             }
@@ -264,7 +264,7 @@ namespace NAJointDesign
         // Check for tension rupture (only for bolted connectio., not for welded connection)
         private CheckState Check_TensionRuptureStrength(double P)
         {
-            CheckState cs = CheckState.kCSNoCheck;
+            CheckState cs = CheckState.OK;
 
             double PHI = 0.75;
             double OMEGA = 2.0;
@@ -273,7 +273,7 @@ namespace NAJointDesign
             m_Report.AddParagraph(Prompts.Instance["JCheck_BraceNetAreaFormula"]);
 
             double dLengthDiffStandardHole = 2;
-            if (m_DesignSystem == DesignSystem.kAmericanRegional)
+            if (m_DesignSystem == DesignSystem.Imperial)
                 dLengthDiffStandardHole = 1.5875;
 
             // Area calculation
@@ -283,19 +283,19 @@ namespace NAJointDesign
             m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_BraceNetAreaVals"], Ae, m_dSectionalArea,
                                                         m_BoltPattern.nv, m_BoltPattern.sv, m_BoltPattern.nv,
                                                         m_BoltPattern.Hole.VertLength[0], dLengthDiffStandardHole, m_BraceProfData.tw),
-                                                        ParagraphStatus.kVariable);
+                                                        ParagraphStatus.Normal);
 
             // An "F" section takes no reduction. Every other shape takes a fixed 0.6 shear-lag
             // factor.
             double FFactorOfAe = (m_BraceProfData.SectionShape == "F") ? 1.0 : 0.6;
 
-            if (m_CheckStandard == NAStandard.kUSLRFD)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 // F section don't need shear-lag factor since they have fitting a flat plates to their feet
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_BraceTensionRupture"] + " " + Prompts.Instance["Ref_TensionRuptureStrength"]);
                 m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BraceTensionRuptureVals"], P, PHI,
                                                         m_nNumberOfIdenticalConnObjs, FFactorOfAe, m_BraceMaterial.Fu, Ae),
-                                                        ParagraphStatus.kVariable);
+                                                        ParagraphStatus.Normal);
 
                 cs |= m_Report.Inequality1_GR("Inequality_Force", P, PHI * m_nNumberOfIdenticalConnObjs * FFactorOfAe * m_BraceMaterial.Fu * Ae);
             }
@@ -304,7 +304,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_BraceTensionRupture"] + " " + Prompts.Instance["Ref_TensionRuptureStrength"]);
                 m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BraceTensionRuptureVals"], P,
                                                         m_nNumberOfIdenticalConnObjs, FFactorOfAe, m_BraceMaterial.Fu, Ae, OMEGA),
-                                                        ParagraphStatus.kVariable);
+                                                        ParagraphStatus.Normal);
 
                 cs |= m_Report.Inequality1_GR("Inequality_Force", P, m_nNumberOfIdenticalConnObjs * FFactorOfAe * m_BraceMaterial.Fu * Ae / OMEGA);
             }
@@ -314,7 +314,7 @@ namespace NAJointDesign
         // Check the yield strength based on design spec
         private CheckState Check_TensionYieldingStrength(double P)
         {
-            CheckState cs = CheckState.kCSNoCheck;
+            CheckState cs = CheckState.OK;
 
             // Yielding uses PHI 0.9 and OMEGA 1.67, not the 0.75 and 2.0 used for the rupture
             // checks.
@@ -323,12 +323,12 @@ namespace NAJointDesign
 
             // display Ag formula
             m_Report.AddParagraph(Prompts.Instance["JCheck_BraceGrossAreaFormula"]);
-            if (m_CheckStandard == NAStandard.kUSLRFD)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_BraceTensionYield"] + " " + Prompts.Instance["Ref_TensionYieldingStrength"]);
                 m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BraceTensionYieldVals"], P, PHI,
                                                         m_nNumberOfIdenticalConnObjs, m_BraceMaterial.Fy, m_dSectionalArea),
-                                                        ParagraphStatus.kVariable);
+                                                        ParagraphStatus.Normal);
 
                 cs |= m_Report.Inequality1_GR("Inequality_Force", P, PHI * m_nNumberOfIdenticalConnObjs * m_BraceMaterial.Fy * m_dSectionalArea);
             }
@@ -337,7 +337,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_BraceTensionYield"] + " " + Prompts.Instance["Ref_TensionYieldingStrength"]);
                 m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BraceTensionYieldVals"], P,
                                                         m_nNumberOfIdenticalConnObjs, m_BraceMaterial.Fy, m_dSectionalArea, OMEGA),
-                                                        ParagraphStatus.kVariable);
+                                                        ParagraphStatus.Normal);
                 cs |= m_Report.Inequality1_GR("Inequality_Force", P, m_nNumberOfIdenticalConnObjs * m_BraceMaterial.Fy * m_dSectionalArea / OMEGA);
             }
             return cs;

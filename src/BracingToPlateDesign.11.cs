@@ -41,7 +41,7 @@ namespace NAJointDesign
             IPoint3d gussetPoint1 = cs.Origin;
             // When the cut is at the start end, the brace X axis is reversed. After this,
             // axisVec11 points the same way relative to the connected end in both cases.
-            if (beamEnd == eBeamEnd.eStartBeamEnd)
+            if (beamEnd == eBeamEnd.eEndStart)
             {
                 axisVec11.Multiply(-1);
             }
@@ -77,10 +77,10 @@ namespace NAJointDesign
                 // The brace reference points are first flattened onto a plane through the main
                 // member origin, normal to the brace axis.
                 EndGeneratingPlane.CreateFromPointAndNormal(mainMember.PhysicalCSMid.Origin, axisVec11);
-                currentMember.getRefAxisWCS(eProfRefAxis.eProfRefAxis_0pct, out IPoint3d refAxisPt0, out _);
-                currentMember.getRefAxisWCS(eProfRefAxis.eProfRefAxis_50pct, out IPoint3d refAxisPt50, out _);
-                currentMember.getRefAxisWCS(eProfRefAxis.eProfRefAxis_100pct, out IPoint3d refAxisPt100, out _);
-                currentMember.getRefAxisWCS(eProfRefAxis.eProfRefAxis_50pct_Top, out IPoint3d TopRefPoint, out _);
+                currentMember.getRefAxisWCS(eProfRefAxis.eProfRefAxis_BackTop, out IPoint3d refAxisPt0, out _);
+                currentMember.getRefAxisWCS(eProfRefAxis.eProfRefAxis_BackBottom, out IPoint3d refAxisPt50, out _);
+                currentMember.getRefAxisWCS(eProfRefAxis.eProfRefAxis_FrontTop, out IPoint3d refAxisPt100, out _);
+                currentMember.getRefAxisWCS(eProfRefAxis.eProfRefAxis_FrontBottom, out IPoint3d TopRefPoint, out _);
                 refAxisPt0.orthoProject(EndGeneratingPlane);
                 refAxisPt50.orthoProject(EndGeneratingPlane);
                 refAxisPt100.orthoProject(EndGeneratingPlane);
@@ -154,7 +154,7 @@ namespace NAJointDesign
             plane1.CreateFromPointAndNormal(gussetPoint1, gussetDirection);
             IVector3d axisVec2;
             IPoint3d point2;
-            if (m_joint.InputObjects[1].IsKindOf(eClassType.eOlePlate))
+            if (m_joint.InputObjects[1].IsKindOf(eClassType.kPlateClassType))
             {
                 IPlate currentPlate = (IPlate)m_joint.InputObjects[1];
                 axisVec2 = currentPlate.getBaseContour().Normal();
@@ -166,7 +166,7 @@ namespace NAJointDesign
                     // The line along the plate normal crosses both faces of the plate. After
                     // sorting, the first and last hits are the two faces, and the face closer to
                     // the brace point becomes point2.
-                    IPoint3dArray points = currentPlate.getAstModeler(eBodyContext.eBC_3DRep).intersectWithLine(line1);
+                    IPoint3dArray points = currentPlate.getAstModeler(eBodyContext.eUnNotched).intersectWithLine(line1);
                     JointDesignUtils.Utils.SortPoints(ref points, axisVec2);
                     if (points.Count > 0)
                     {
@@ -290,7 +290,7 @@ namespace NAJointDesign
             {
                 // The line runs outward from point1 through the Whitmore point. The nearest hit on
                 // the brace body gives the remaining length. With no hits, dLWhitmore stays 0.
-                IPoint3dArray anyPoints = currentMember.getAstModeler(eBodyContext.eBC_3DRep).intersectWithLine(whitmoreLine);
+                IPoint3dArray anyPoints = currentMember.getAstModeler(eBodyContext.eUnNotched).intersectWithLine(whitmoreLine);
                 if (anyPoints.Count > 0)
                 {
                     JointDesignUtils.Utils.SortPoints(ref anyPoints, vec);
@@ -339,7 +339,7 @@ namespace NAJointDesign
             EVG.Multiply(-1);
             EVG.Normalize();
             IPoint3d memberEndPoint1, memberEndPoint2;
-            if (beamEnd == eBeamEnd.eEndBeamEnd)
+            if (beamEnd == eBeamEnd.eBeamEndEnd)
             {
                 memberEndPoint1 = currentMember.EndPoint;
                 memberEndPoint2 = currentMember.StartPoint;
@@ -378,7 +378,7 @@ namespace NAJointDesign
             #region Method 1
             try
             {
-                IAstModeler currentObjectModel = currentMember.getAstModeler(eBodyContext.eBC_2DShapeRep);
+                IAstModeler currentObjectModel = currentMember.getAstModeler(eBodyContext.eUnNotched);
                 IPoint3dArray jPoints1 = currentObjectModel.intersectWithLine(whitmoreLine);
                 if (jPoints1.Count > 0)
                 {
@@ -399,7 +399,7 @@ namespace NAJointDesign
                     gussetGeneratingPlane.CreateFromPointAndNormal(mainMember.PhysicalCSMid.Origin, gussetDirection);
                     iPoint1.Project(gussetGeneratingPlane, axisVec11);
                     point11.setFrom(iPoint1);
-                    IAstModeler mainObjectModel = mainMember.getAstModeler(eBodyContext.eBC_3DRep);
+                    IAstModeler mainObjectModel = mainMember.getAstModeler(eBodyContext.eUnNotched);
                     whitmoreLine.CreateFromVectorAndPoint(iPoint1, gussetPerpVector);
                     // The perpendicular line through the gusset point crosses the main member. Its
                     // first and last hits bound the two stiffener sides, and each width is
@@ -455,12 +455,12 @@ namespace NAJointDesign
             #region Method 2.New
             catch (Exception)
             {
-                // This runs when the 2D shape intersection throws. The brace outer profile is
+                // This runs when the body intersection throws. The brace outer profile is
                 // placed at the cut end, flattened onto the plane through point1, and crossed with
                 // the perpendicular line.
                 IAugPolygon3d outerPolygon = currentMember.getProfType().getOuterAugPolygon(true, 0.0001, false, false);//Get outerPolygon
                 outerPolygon.TransformBy(currentMember.getMatSysAsXY2Sys());
-                if (beamEnd == eBeamEnd.eStartBeamEnd)
+                if (beamEnd == eBeamEnd.eEndStart)
                     outerPolygon.TransformBy(currentMember.PhysicalCSStart.Matrix3d);
                 else
                     outerPolygon.TransformBy(currentMember.PhysicalCSEnd.Matrix3d);
@@ -499,9 +499,9 @@ namespace NAJointDesign
                     // brace Y or Z axis, and its W value otherwise. Half of that value is laid off
                     // on each side of the projected origin.
                     if (b1 || b2)
-                        webThickness = profType.getGeometricalData(eProfCommonData.eProfCommon_H);
+                        webThickness = profType.getGeometricalData(eProfCommonData.kProfHeight);
                     else
-                        webThickness = profType.getGeometricalData(eProfCommonData.eProfCommon_W);
+                        webThickness = profType.getGeometricalData(eProfCommonData.kWidth);
                     IPlane webPlane = new planeClass();
                     webPlane.CreateFromPointAndNormal(iPoint1, mainMember.PhysicalCSMid.XAxis);
                     origin.orthoProject(webPlane);

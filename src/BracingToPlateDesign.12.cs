@@ -48,7 +48,7 @@ namespace NAJointDesign
 			IPoint3d point;
 			try
 			{
-				IAstModeler modeler = braceLeft.getAstModeler(eBodyContext.eCurModelDraw);
+				IAstModeler modeler = braceLeft.getAstModeler(eBodyContext.eUnNotched);
 				IPoint3dArray points = modeler.intersectWithLine(line);
 				if (points.Count > 0)
 				{
@@ -58,7 +58,7 @@ namespace NAJointDesign
 				}
 				else
 				{
-					dBraceHeight = braceLeft.getProfType().getGeometricalData(eProfCommonData.CD_HEIGHT);
+					dBraceHeight = braceLeft.getProfType().getGeometricalData(eProfCommonData.kProfHeight);
 				}
 			}
 			catch (Exception exception)
@@ -69,14 +69,14 @@ namespace NAJointDesign
 				Utils.isMainBeamRotated(braceLeft, mainbeam, out res, true);
 				if (!res)
 				{
-					dBraceHeight = braceLeft.getProfType().getGeometricalData(eProfCommonData.CD_HEIGHT) / 2;
+					dBraceHeight = braceLeft.getProfType().getGeometricalData(eProfCommonData.kProfHeight) / 2;
 				}
 				else
 				{
-					dBraceHeight = braceLeft.getProfType().getGeometricalData(eProfCommonData.CD_WIDTH) / 2;
+					dBraceHeight = braceLeft.getProfType().getGeometricalData(eProfCommonData.kWidth) / 2;
 				}
 			}
-			if (endSegment == eBeamEnd.eBeamEnd_END)
+			if (endSegment == eBeamEnd.eBeamEndEnd)
 			{
 				// When the cut lies at the main beam's end, the axis is reversed. Later offsets by
 				// dCutBack and by the bolt breadth move along this direction.
@@ -97,10 +97,10 @@ namespace NAJointDesign
 				plane.CreateFromPointAndNormal(braceLeft.PhysicalCSMid.Origin, mainBeamYAxis);
 				IPoint3d points1, points2, points3, points4;
 				IVector3d vec;
-				mainbeam.getRefAxisWCS(eProfRefAxis.ePRAD_BOTTOM_FLANGE_ON, out points1, out vec);
-				mainbeam.getRefAxisWCS(eProfRefAxis.ePRAD_WEB_ON, out points2, out vec);
-				mainbeam.getRefAxisWCS(eProfRefAxis.ePRAD_TOP_FLANGE_ON, out points3, out vec);
-				mainbeam.getRefAxisWCS(eProfRefAxis.ePRAD_TOP_FLANGE_END, out points4, out vec);
+				mainbeam.getRefAxisWCS(eProfRefAxis.eProfRefAxis_BackTop, out points1, out vec);
+				mainbeam.getRefAxisWCS(eProfRefAxis.eProfRefAxis_BackBottom, out points2, out vec);
+				mainbeam.getRefAxisWCS(eProfRefAxis.eProfRefAxis_FrontTop, out points3, out vec);
+				mainbeam.getRefAxisWCS(eProfRefAxis.eProfRefAxis_FrontBottom, out points4, out vec);
 				points1.orthoProject(plane);
 				points2.orthoProject(plane);
 				points3.orthoProject(plane);
@@ -172,7 +172,7 @@ namespace NAJointDesign
 			plane2 = (IPlane)new planeClass();
 			plane3 = (IPlane)new planeClass();
 			plane2.CreateFromPointAndNormal(originBraceCutCS, yAxisCutCS);
-			if (m_joint.InputObjects[1].IsKindOf(eClassType.CLASS_PLATE))
+			if (m_joint.InputObjects[1].IsKindOf(eClassType.kPlateClassType))
 			{
 				IPlate plateLeft = (IPlate)m_joint.InputObjects[1];
 				IAugPolygon3d bottomPolygon = plateLeft.getBaseContour();
@@ -184,7 +184,7 @@ namespace NAJointDesign
 				line.CreateFromVectorAndPoint(point, yAxis);
 				try
 				{
-					IPoint3dArray points = plateLeft.getAstModeler(eBodyContext.eCurModelDraw).intersectWithLine(line);
+					IPoint3dArray points = plateLeft.getAstModeler(eBodyContext.eUnNotched).intersectWithLine(line);
 					// plane1 is reused here. Of the two outermost hits on the plate normal, the
 					// face nearer the plane through originMainBeam becomes point.
 					Utils.SortPoints(ref points, yAxis);
@@ -264,7 +264,7 @@ namespace NAJointDesign
 				{
 					ILine3d l1 = (ILine3d)new Line3dClass();
 					l1.CreateFromVectorAndPoint(point, yAxis);
-					IPoint3dArray concurPoints = ((IBeam)m_joint.InputObjects[1]).getAstModeler(eBodyContext.eCurModelDraw).intersectWithLine(l1);
+					IPoint3dArray concurPoints = ((IBeam)m_joint.InputObjects[1]).getAstModeler(eBodyContext.eUnNotched).intersectWithLine(l1);
 					if (concurPoints.Count>0)
 					{
 						// For a girder, the full span between the first and last hits is used, not
@@ -273,7 +273,7 @@ namespace NAJointDesign
 					}
 					else
 					{
-						dGirderLength = ((IBeam)m_joint.InputObjects[1]).getProfType().getGeometricalData(eProfCommonData.CD_HEIGHT) / 2;
+						dGirderLength = ((IBeam)m_joint.InputObjects[1]).getProfType().getGeometricalData(eProfCommonData.kProfHeight) / 2;
 					}
 				}
 				catch (Exception exception)
@@ -282,11 +282,11 @@ namespace NAJointDesign
 					Utils.isMainBeamRotated((IBeam)m_joint.InputObjects[1], braceLeft, out res, true);
 					if (!res)
 					{
-						dGirderLength = ((IBeam)m_joint.InputObjects[1]).getProfType().getGeometricalData(eProfCommonData.CD_HEIGHT) / 2;
+						dGirderLength = ((IBeam)m_joint.InputObjects[1]).getProfType().getGeometricalData(eProfCommonData.kProfHeight) / 2;
 					}
 					else
 					{
-						dGirderLength = ((IBeam)m_joint.InputObjects[1]).getProfType().getGeometricalData(eProfCommonData.CD_WIDTH) / 2;
+						dGirderLength = ((IBeam)m_joint.InputObjects[1]).getProfType().getGeometricalData(eProfCommonData.kWidth) / 2;
 					}
 				}
 			}
@@ -298,7 +298,7 @@ namespace NAJointDesign
 			// plate or girder plane. It is the gusset corner that every size is measured from.
 			proj31.orthoProject(plane2);//Project對板厚投影
 			proj31.orthoProject(plane3);//Project對板厚投影
-			if (m_joint.InputObjects[1].IsKindOf(eClassType.CLASS_PLATE))
+			if (m_joint.InputObjects[1].IsKindOf(eClassType.kPlateClassType))
 			{
 				IPoint3d point1 = (IPoint3d)new Point3dClass();
 				IPoint3d point2 = (IPoint3d)new Point3dClass();
@@ -320,7 +320,7 @@ namespace NAJointDesign
 				try
 				{
 					line.CreateFromVectorAndPoint(point2, vec1);
-					IPoint3dArray concurPoints = platelt.getAstModeler(eBodyContext.eCurModelDraw).intersectWithLine(line);
+					IPoint3dArray concurPoints = platelt.getAstModeler(eBodyContext.eUnNotched).intersectWithLine(line);
 					Utils.SortPoints(ref concurPoints, yAxis);
 					if (concurPoints.Count > 0)
 					{
@@ -358,7 +358,7 @@ namespace NAJointDesign
 				l5.CreateFromVectorAndPoint(proj31, yAxis);
 				try
 				{
-					IAstModeler AstModeler = ((IBeam)m_joint.InputObjects[1]).getAstModeler(eBodyContext.eCurModelDraw);
+					IAstModeler AstModeler = ((IBeam)m_joint.InputObjects[1]).getAstModeler(eBodyContext.eUnNotched);
 					IPoint3dArray concurPoints = AstModeler.intersectWithLine(l5);
 					if (concurPoints.Count > 0)
 					{
@@ -457,7 +457,7 @@ namespace NAJointDesign
 
 				try
 				{
-					IPoint3dArray concurPoints = structure1.getAstModeler(eBodyContext.eCurModelDraw).intersectWithLine(line);
+					IPoint3dArray concurPoints = structure1.getAstModeler(eBodyContext.eUnNotched).intersectWithLine(line);
 					if (concurPoints.Count > 0)
 					{
 						IVector3d vec4;

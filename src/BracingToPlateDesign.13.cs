@@ -39,40 +39,40 @@ namespace NAJointDesign
 
             // Any stored value other than "excluded" is treated as "not excluded", so unknown
             // integers never reach the enum field.
-            if (nBoltMethodValue == (int)eBoltThreadCondition.eBoltThreadConditionExcluded)
+            if (nBoltMethodValue == (int)eBoltThreadCondition.eFigureOutBoltThreadCondition)
             {
-                m_BoltThreadCondition = eBoltThreadCondition.eBoltThreadConditionExcluded;
+                m_BoltThreadCondition = eBoltThreadCondition.eFigureOutBoltThreadCondition;
             }
             else
             {
-                m_BoltThreadCondition = eBoltThreadCondition.eBoltThreadConditionNotExcluded;
+                m_BoltThreadCondition = eBoltThreadCondition.eThreadedPartAssumedToLieInTheShearPlane;
             }
 
             // Only an exact match picks the standard format; every other value falls back to
             // extended.
-            if (nConclusionReportFormat == (int)eTextReportFormat.eTextReportFormat_Standard)
-                m_ConclusionReportFormat = eTextReportFormat.eTextReportFormat_Standard;
+            if (nConclusionReportFormat == (int)eTextReportFormat.eNormalFormat)
+                m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
             else
-                m_ConclusionReportFormat = eTextReportFormat.eTextReportFormat_Extended;
+                m_ConclusionReportFormat = eTextReportFormat.eShortFormat;
 
 
-            // Only the USA value selects US rules; any other stored integer means European rules.
-            if (nNAStandard == (int)NAStandard.USA)
-                m_NAStandard = NAStandard.USA;
+            // Only the LRFD value selects LRFD; any other stored integer means ASD.
+            if (nNAStandard == (int)NAStandard.LRFD)
+                m_NAStandard = NAStandard.LRFD;
             else
-                m_NAStandard = NAStandard.EUR;
+                m_NAStandard = NAStandard.ASD;
 
 
-            // Only an exact match picks the summary; everything else gives the full calculation
+            // Only an exact match picks the RTF report; everything else gives the HTML
             // report.
-            if (nDetailedReportFormat == (int)eDetailedReportFormat.eDetailedReportFormat_NiceSummary)
-                m_DetailedReportFormat = eDetailedReportFormat.eDetailedReportFormat_NiceSummary;
+            if (nDetailedReportFormat == (int)eDetailedReportFormat.eDetailedRTFReport)
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
             else
-                m_DetailedReportFormat = eDetailedReportFormat.eDetailedReportFormat_CalculationReport;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
 
             //Get OS unit setting for design system
-            m_DesignSystem = DesignSystem.SI;            
-            // SI is set first so the field still holds a defined system if the call leaves it
+            m_DesignSystem = DesignSystem.ELMetric;            
+            // ELMetric is set first so the field still holds a defined system if the call leaves it
             // unchanged.
             Utils.getDesignSystem(m_joint, ref m_DesignSystem);
             // FEXX is derived from the electrode string after the joint's stored electrode has

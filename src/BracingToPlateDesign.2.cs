@@ -18,7 +18,7 @@ namespace NAJointDesign
         /// </summary>
         public eJointStatus PresizeJoint()
         {
-            // Statuses are OR-combined, so a single DidNotPass from any check stays in the result.
+            // Statuses are OR-combined, so a single eJointStatus_CHECK from any check stays in the result.
             eJointStatus compute_ticks = 0;
             // The joint needs at least three input objects, because later code reads
             // InputObjects[0] and [2] as beams and InputObjects[1] as the brace side.
@@ -26,7 +26,7 @@ namespace NAJointDesign
                 return 0;
             this.setDefaultValues(false, out _);
             // With no load cases there is nothing to presize. The input forces are only checked
-            // and reported, and the method returns NotComputed.
+            // and reported, and the method returns eJointStatus_UNKNOWN.
             if (this.m_sCaseName.Length == 0)
             {
                 UtilsBase.checkInputForces((JointDesignReportBase)this.GenerateReportDescription(), this.m_joint, (INodeStressAppModule)this, this.m_DetailedReportFormat, this.m_sCaseName);
@@ -52,16 +52,16 @@ namespace NAJointDesign
             {
                 this.m_bRedoAllChecking = false;
                 // Reset on every pass, so only the statuses of the last pass are returned.
-                compute_ticks = eJointStatus.Computed;
+                compute_ticks = eJointStatus.eJointStatus_OK;
                 // The factors are all zero and are passed only to the loading cases section of the
                 // report.
                 double[] fFactor = new double[this.m_sCaseName.Length];
                 for (int index = 0; index < fFactor.Length; ++index)
                     fFactor[index] = 0.0;
                 JointDesignReport Report = this.GenerateReportDescription();
-                // The second connected element label depends on whether input object 1 is a sail
+                // The second connected element label depends on whether input object 1 is a plate
                 // connection.
-                if (m_joint.InputObjects[1].IsKindOf(eClassType.kSailConnectionType))
+                if (m_joint.InputObjects[1].IsKindOf(eClassType.kPlateClassType))
                 {
                     UtilsBase.addConnectedElements(Report, this.m_joint, this.m_UnitFormattableString, new List<string>()
             {
@@ -251,11 +251,11 @@ namespace NAJointDesign
 
                 // Both reports share the module output file name and differ only in extension. The
                 // format settings choose full or short text, and RTF or HTML.
-                if (this.m_ConclusionReportFormat == eTextReportFormat.kFull)
+                if (this.m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
                     Report.GenerateConclusionReport(this.m_joint.GetModuleOutputFileName((INodeStressAppModule)this) + ".txt");
                 else
                     Report.GenerateShortReport(this.m_joint.GetModuleOutputFileName((INodeStressAppModule)this) + ".txt");
-                if (this.m_DetailedReportFormat == eDetailedReportFormat.kFull)
+                if (this.m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
                     Report.GenerateDetailedRTFReport(this.m_joint.GetModuleOutputFileName((INodeStressAppModule)this) + ".rtf");
                 else
                     Report.GenerateDetailedReport(this.m_joint.GetModuleOutputFileName((INodeStressAppModule)this) + ".html");
@@ -323,9 +323,9 @@ namespace NAJointDesign
             axialLoadCheck.ObjectIsPlate = true;
             axialLoadCheck.ShowChapterTitle = false;
             if (bAtColumn)
-                compute_ticks = axialLoadCheck.Check(this.m_dHc[nTorsorsIndex]) == CheckState.kValid ? eJointStatus.Computed : eJointStatus.DidNotPass;
+                compute_ticks = axialLoadCheck.Check(this.m_dHc[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             else
-                compute_ticks = axialLoadCheck.Check(this.m_dHb[nTorsorsIndex]) == CheckState.kValid ? eJointStatus.Computed : eJointStatus.DidNotPass;
+                compute_ticks = axialLoadCheck.Check(this.m_dHb[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             return compute_ticks;
         }
 
@@ -343,9 +343,9 @@ namespace NAJointDesign
           bool bAtColumn,
           int nTorsorsIndex)
         {
-            // Unlike the end plate check, this one starts from NotComputed. Both branches below
+            // Unlike the end plate check, this one starts from eJointStatus_UNKNOWN. Both branches below
             // overwrite it.
-            eJointStatus compute_ticks = eJointStatus.NotComputed;
+            eJointStatus compute_ticks = eJointStatus.eJointStatus_UNKNOWN;
             string Standard = (string)JointDesignUtils.Utils.getJointParameter(this.m_joint, "MemberBoltsStandard", (object)ASDefaultsProvider.Instance.GetDefaultString(401, "Norm"));
             string Material = (string)JointDesignUtils.Utils.getJointParameter(this.m_joint, "MemberBoltsMaterial", (object)ASDefaultsProvider.Instance.GetDefaultString(401, "Material"));
             double dLegBasePlateGusset = 0.0;
@@ -372,12 +372,12 @@ namespace NAJointDesign
                 // A zero angle count is treated as two identical angles and any other value as
                 // one, so the checked force is shared by two angles only when the count is zero.
                 axialLoadCheck.NumberOfIdenticalConnObjs = fillerData.nNumberOfAnglesC_BB_BW_WB_M1 == 0 ? 2 : 1;
-                compute_ticks = axialLoadCheck.Check(this.m_dHc[nTorsorsIndex]) == CheckState.kValid ? eJointStatus.Computed : eJointStatus.DidNotPass;
+                compute_ticks = axialLoadCheck.Check(this.m_dHc[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
                 axialLoadCheck.NumberOfIdenticalConnObjs = fillerData.nNumberOfAnglesC_BB_BW_WB_M2 == 0 ? 2 : 1;
-                compute_ticks = axialLoadCheck.Check(this.m_dHb[nTorsorsIndex]) == CheckState.kValid ? eJointStatus.Computed : eJointStatus.DidNotPass;
+                compute_ticks = axialLoadCheck.Check(this.m_dHb[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             return compute_ticks;
         }
@@ -490,12 +490,12 @@ namespace NAJointDesign
                 weldStrengthCheck.NumberOfIdenticalConnObjs = fillerData.nNumberOfAnglesC_BB_BW_WB_M2 == 0 ? 2 : 1;
             // The minimum-size result is assigned first. Later checks are OR-combined, so a
             // failure from any of them is kept.
-            compute_ticks = weldStrengthCheck.CheckMinWeldSize() == CheckState.kValid ? eJointStatus.Computed : eJointStatus.DidNotPass;
-            compute_ticks |= weldStrengthCheck.CheckMaxWeldSize() == CheckState.kValid ? eJointStatus.Computed : eJointStatus.DidNotPass;
+            compute_ticks = weldStrengthCheck.CheckMinWeldSize() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+            compute_ticks |= weldStrengthCheck.CheckMaxWeldSize() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             if (bAtColumn)
-                compute_ticks |= weldStrengthCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHc[nTorsorsIndex], this.m_dVc[nTorsorsIndex], this.m_dMc[nTorsorsIndex]) == CheckState.kValid ? eJointStatus.Computed : eJointStatus.DidNotPass;
+                compute_ticks |= weldStrengthCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHc[nTorsorsIndex], this.m_dVc[nTorsorsIndex], this.m_dMc[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             else
-                compute_ticks |= weldStrengthCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHb[nTorsorsIndex], this.m_dVb[nTorsorsIndex], this.m_dMb[nTorsorsIndex]) == CheckState.kValid ? eJointStatus.Computed : eJointStatus.DidNotPass;
+                compute_ticks |= weldStrengthCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHb[nTorsorsIndex], this.m_dVb[nTorsorsIndex], this.m_dMb[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             // Weld sizes are recorded only once, on the first load case, because the weld size
             // does not change with the load case.
             if (nTorsorsIndex == 0) 
@@ -537,15 +537,15 @@ namespace NAJointDesign
                 dPlateThickness = profType.getGeometricalData(DSCPROFILESACCESSCOMLib.eProfCommonData.kFlange);
             }
             bool RotatedInvertedH = false;
-            // When the main beam is rotated or inverted, the net web thickness is used instead of
-            // the web thickness.
+            // When the main beam is rotated or inverted, its web thickness is used instead of its
+            // flange thickness.
             Utils.isMainBeamRotated((IBeam)m_joint.InputObjects[0], (IBeam)m_joint.InputObjects[2], out RotatedInvertedH, true);
 
             double dWebTickness;
             if (!RotatedInvertedH)
-                dWebTickness = ((IBeam)this.m_joint.InputObjects[0]).getProfType().getGeometricalData(AstSTEELAUTOMATIONLib.eProfCommonData.kWeb);
+                dWebTickness = ((IBeam)this.m_joint.InputObjects[0]).getProfType().getGeometricalData(AstSTEELAUTOMATIONLib.eProfCommonData.kFlange);
             else
-                dWebTickness = ((IBeam)this.m_joint.InputObjects[0]).getProfType().getGeometricalData(AstSTEELAUTOMATIONLib.eProfCommonData.kWebNetto);
+                dWebTickness = ((IBeam)this.m_joint.InputObjects[0]).getProfType().getGeometricalData(AstSTEELAUTOMATIONLib.eProfCommonData.kWeb);
             int nNumberOfIdenticalWeldsSet = 1;
             // Only angles welded to the column (type 5) use a single weld set. Every other case
             // uses two.
@@ -573,7 +573,7 @@ namespace NAJointDesign
 
             // All three checks always run, because | does not short-circuit. Their statuses are
             // combined.
-            eJointStatus compute_ticks = (weldStrengthCheck.CheckMinWeldSize() == CheckState.kValid ? eJointStatus.Computed : eJointStatus.DidNotPass) | (weldStrengthCheck.CheckMaxWeldSize() == CheckState.kValid ? eJointStatus.Computed : eJointStatus.DidNotPass) | (weldStrengthCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHc[nTorsorsIndex], this.m_dVc[nTorsorsIndex], this.m_dMc[nTorsorsIndex]) == CheckState.kValid ? eJointStatus.Computed : eJointStatus.DidNotPass);
+            eJointStatus compute_ticks = (weldStrengthCheck.CheckMinWeldSize() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK) | (weldStrengthCheck.CheckMaxWeldSize() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK) | (weldStrengthCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHc[nTorsorsIndex], this.m_dVc[nTorsorsIndex], this.m_dMc[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK);
 
             if (nTorsorsIndex == 0)
             {

@@ -15,7 +15,7 @@ namespace NAJointDesign
     /// </summary>
     private eJointStatus presizeWeldOnColumn(ref BracingToPlateDesign.JointFillerData fillerData, JointDesignReport Report, bool bMemberConnection, int nTorsorsIndex)
     {
-      eJointStatus eJointStatus = eJointStatus.kCreatedLoaded;
+      eJointStatus eJointStatus = eJointStatus.eJointStatus_UNKNOWN;
       // The thickness defaults to the gusset plate. Connection type 1 takes the plate thickness
       // and height from the PWBM1 fields. Type 5 takes the flange thickness of the section named
       // in fillerData.
@@ -47,7 +47,7 @@ namespace NAJointDesign
       Utils.isMainBeamRotated((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 0], (IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 2], out Rotated, true);
       // For a rotated column the web thickness faces the gusset; otherwise the flange thickness
       // does.
-      double num3 = !Rotated ? ((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 0]).getProfType().getGeometricalData(eProfCommonData.kTf) : ((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 0]).getProfType().getGeometricalData(eProfCommonData.kTw);
+      double num3 = !Rotated ? ((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 0]).getProfType().getGeometricalData(eProfCommonData.kFlange) : ((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 0]).getProfType().getGeometricalData(eProfCommonData.kWeb);
       // Type 5 gets one weld line; every other type gets two, one on each face of the plate.
       int num4 = 1;
       if (fillerData.nConnectionAtMember1 != 5)
@@ -84,7 +84,7 @@ namespace NAJointDesign
       // them as a vector sum.
       double num9 = Math.Pow(Math.Pow(num6 + num8, 2.0) + Math.Pow(num7, 2.0), 0.5);
       double val1_1 = 0.0;
-      if (this.m_NAStandard == NAStandard.kAISC)
+      if (this.m_NAStandard == NAStandard.LRFD)
       {
         double num10 = 0.75;
         // The required size under AISC uses the 0.75 resistance factor. The other branch drops the
@@ -107,7 +107,7 @@ namespace NAJointDesign
         Subtitle = Prompts.Instance["JCheck_ColumnEp"];
       // At most ten passes. The size grows by 1 per pass in metric, or by 1.5875 (one sixteenth of
       // an inch in millimetres) otherwise. From a start of 6 the metric size can reach at most 16.
-      while (eJointStatus != eJointStatus.kAutoConnectPresized && index < 10)
+      while (eJointStatus != eJointStatus.eJointStatus_OK && index < 10)
       {
         Report1.AddChapter(Subtitle);
         Report1.ConnectionCapacity.resetValues();
@@ -116,16 +116,16 @@ namespace NAJointDesign
           NumberOfIdenticalConnObjs = NumberOfGussets
         };
         // The three check results are OR-combined into one status. The loop and the branch below
-        // treat the joint as sized only when the combined value equals kAutoConnectPresized. A
+        // treat the joint as sized only when the combined value equals eJointStatus_OK. A
         // pass that does not meet that keeps the loop going.
-        eJointStatus = weldCheck.CheckMinWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
-        eJointStatus |= weldCheck.CheckMaxWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
-        eJointStatus |= weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHc[nTorsorsIndex], this.m_dVc[nTorsorsIndex], this.m_dMc[nTorsorsIndex]) != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
-        // The size is only increased when a pass did not reach kAutoConnectPresized. After a
+        eJointStatus = weldCheck.CheckMinWeldSize() != CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
+        eJointStatus |= weldCheck.CheckMaxWeldSize() != CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
+        eJointStatus |= weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHc[nTorsorsIndex], this.m_dVc[nTorsorsIndex], this.m_dMc[nTorsorsIndex]) != CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
+        // The size is only increased when a pass did not reach eJointStatus_OK. After a
         // passing pass num2 is exactly the size that was checked.
-        if (eJointStatus != eJointStatus.kAutoConnectPresized)
+        if (eJointStatus != eJointStatus.eJointStatus_OK)
         {
-          if (this.m_DesignSystem == DesignSystem.kMetric)
+          if (this.m_DesignSystem == DesignSystem.ELMetric)
             ++num2;
           else
             num2 += 1.5875;
@@ -135,7 +135,7 @@ namespace NAJointDesign
       // When no size passed within ten tries, the joint parameter and filler data go back to the
       // size read on entry (a). The checks are then run once more so the report shows a final
       // chapter.
-      if (eJointStatus != eJointStatus.kAutoConnectPresized)
+      if (eJointStatus != eJointStatus.eJointStatus_OK)
       {
         this.m_joint.SetJointParam(a, "ColumnGusset");
         fillerData.dWeldColumnGusset = a;
@@ -145,9 +145,9 @@ namespace NAJointDesign
         {
           NumberOfIdenticalConnObjs = NumberOfGussets
         };
-        eJointStatus = weldCheck.CheckMinWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
-        eJointStatus |= weldCheck.CheckMaxWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
-        eJointStatus |= weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHc[nTorsorsIndex], this.m_dVc[nTorsorsIndex], this.m_dMc[nTorsorsIndex]) != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
+        eJointStatus = weldCheck.CheckMinWeldSize() != CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
+        eJointStatus |= weldCheck.CheckMaxWeldSize() != CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
+        eJointStatus |= weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHc[nTorsorsIndex], this.m_dVc[nTorsorsIndex], this.m_dMc[nTorsorsIndex]) != CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
       }
       else
       {
@@ -180,14 +180,14 @@ namespace NAJointDesign
     /// </summary>
     private eJointStatus presizeWeldOnBasePlate(ref BracingToPlateDesign.JointFillerData fillerData, JointDesignReport Report, bool bMemberConnection, int nTorsorsIndex)
     {
-      eJointStatus eJointStatus = eJointStatus.kCreatedLoaded;
+      eJointStatus eJointStatus = eJointStatus.eJointStatus_UNKNOWN;
       double num1 = 0.0;
       double dGussetWidth = this.m_dGussetWidth;
       double num2 = fillerData.dWeldBasePlateGusset;
       double a = fillerData.dWeldBasePlateGusset;
       // The second input object may be a plate or a beam. A beam gives its web or flange thickness
       // depending on rotation, the same way as the column side.
-      if (((IStressModuleJoint) this.m_joint).InputObjects[(object) 1].IsKindOf(eClassType.kPlateType))
+      if (((IStressModuleJoint) this.m_joint).InputObjects[(object) 1].IsKindOf(eClassType.kPlateClassType))
       {
         num1 = ((IPlate) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 1]).Thickness;
       }
@@ -195,7 +195,7 @@ namespace NAJointDesign
       {
         bool Rotated;
         Utils.isMainBeamRotated((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 1], (IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 2], out Rotated, true);
-        num1 = !Rotated ? ((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 1]).getProfType().getGeometricalData(eProfCommonData.kTf) : ((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 1]).getProfType().getGeometricalData(eProfCommonData.kTw);
+        num1 = !Rotated ? ((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 1]).getProfType().getGeometricalData(eProfCommonData.kFlange) : ((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 1]).getProfType().getGeometricalData(eProfCommonData.kWeb);
       }
       int num3 = 1;
       if (fillerData.nConnectionAtMember2 != 5)
@@ -225,7 +225,7 @@ namespace NAJointDesign
       double num7 = 1000.0 * this.m_dMb[nTorsorsIndex] / (double) (NumberOfGussets * num3) / num4 * 0.5 * dGussetWidth;
       double num8 = Math.Pow(Math.Pow(num5 + num7, 2.0) + Math.Pow(num6, 2.0), 0.5);
       double val1_1 = 0.0;
-      if (this.m_NAStandard == NAStandard.kAISC)
+      if (this.m_NAStandard == NAStandard.LRFD)
       {
         double num9 = 0.75;
         val1_1 = num8 / num9 / (double) num3 / (0.6 * (double) this.m_dfFEXX * Math.Cos(45.0)) / dGussetWidth;
@@ -241,7 +241,7 @@ namespace NAJointDesign
       string Subtitle = Prompts.Instance["JCheck_WeldOnBeamBasePlate"];
       if (bMemberConnection)
         Subtitle = Prompts.Instance["JCheck_BasePlConnection"];
-      while (eJointStatus != eJointStatus.kAutoConnectPresized && index < 10)
+      while (eJointStatus != eJointStatus.eJointStatus_OK && index < 10)
       {
         Report1.AddChapter(Subtitle);
         Report1.ConnectionCapacity.resetValues();
@@ -249,12 +249,12 @@ namespace NAJointDesign
         {
           NumberOfIdenticalConnObjs = NumberOfGussets
         };
-        eJointStatus = weldCheck.CheckMinWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
-        eJointStatus |= weldCheck.CheckMaxWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
-        eJointStatus |= weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHb[nTorsorsIndex], this.m_dVb[nTorsorsIndex], this.m_dMb[nTorsorsIndex]) != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
-        if (eJointStatus != eJointStatus.kAutoConnectPresized)
+        eJointStatus = weldCheck.CheckMinWeldSize() != CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
+        eJointStatus |= weldCheck.CheckMaxWeldSize() != CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
+        eJointStatus |= weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHb[nTorsorsIndex], this.m_dVb[nTorsorsIndex], this.m_dMb[nTorsorsIndex]) != CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
+        if (eJointStatus != eJointStatus.eJointStatus_OK)
         {
-          if (this.m_DesignSystem == DesignSystem.kMetric)
+          if (this.m_DesignSystem == DesignSystem.ELMetric)
             ++num2;
           else
             num2 += 1.5875;
@@ -262,7 +262,7 @@ namespace NAJointDesign
         ++index;
       }
       // A failed search restores the size read on entry, so the model keeps its previous weld.
-      if (eJointStatus != eJointStatus.kAutoConnectPresized)
+      if (eJointStatus != eJointStatus.eJointStatus_OK)
       {
         this.m_joint.SetJointParam(a, "PlateBeam_Gusset");
         fillerData.dWeldBasePlateGusset = a;
@@ -272,9 +272,9 @@ namespace NAJointDesign
         {
           NumberOfIdenticalConnObjs = NumberOfGussets
         };
-        eJointStatus = weldCheck.CheckMinWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
-        eJointStatus |= weldCheck.CheckMaxWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
-        eJointStatus |= weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHb[nTorsorsIndex], this.m_dVb[nTorsorsIndex], this.m_dMb[nTorsorsIndex]) != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
+        eJointStatus = weldCheck.CheckMinWeldSize() != CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
+        eJointStatus |= weldCheck.CheckMaxWeldSize() != CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
+        eJointStatus |= weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHb[nTorsorsIndex], this.m_dVb[nTorsorsIndex], this.m_dMb[nTorsorsIndex]) != CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
       }
       else
       {
@@ -305,7 +305,7 @@ namespace NAJointDesign
       bool bAtColumn,
       int nTorsorsIndex)
     {
-      eJointStatus eJointStatus = eJointStatus.kCreatedLoaded;
+      eJointStatus eJointStatus = eJointStatus.eJointStatus_UNKNOWN;
       double val1_1 = 0.0;
       double val1_2 = 0.0;
       double dGussetThickness = 0.0;
@@ -433,7 +433,7 @@ namespace NAJointDesign
       }
       double num6 = Math.Pow(Math.Pow(num4 + num5, 2.0) + Math.Pow(val1_4, 2.0), 0.5);
       double val1_5 = 0.0;
-      if (this.m_NAStandard == NAStandard.kAISC)
+      if (this.m_NAStandard == NAStandard.LRFD)
       {
         double num7 = 0.75;
         val1_5 = num6 / num7 / (double) num2 / (0.6 * (double) this.m_dfFEXX * Math.Cos(45.0)) / val1_2;
@@ -449,7 +449,7 @@ namespace NAJointDesign
       string Subtitle = Prompts.Instance["JCheck_ColumnGuss"];
       if (!bAtColumn)
         Subtitle = Prompts.Instance["JCheck_BasePlateGuss"];
-      while (eJointStatus != eJointStatus.kAutoConnectPresized && index1 < 10)
+      while (eJointStatus != eJointStatus.eJointStatus_OK && index1 < 10)
       {
         Report1.AddChapter(Subtitle);
         Report1.ConnectionCapacity.resetValues();
@@ -457,20 +457,20 @@ namespace NAJointDesign
         {
           NumberOfIdenticalConnObjs = NumberOfGussets
         };
-        eJointStatus = weldCheck.CheckMinWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
-        eJointStatus |= weldCheck.CheckMaxWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
+        eJointStatus = weldCheck.CheckMinWeldSize() != CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
+        eJointStatus |= weldCheck.CheckMaxWeldSize() != CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
         // The strength check takes the column or base torsor to match the side being sized.
-        eJointStatus |= bAtColumn ? (weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHc[nTorsorsIndex], this.m_dVc[nTorsorsIndex], this.m_dMc[nTorsorsIndex]) != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized) : (weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHb[nTorsorsIndex], this.m_dVb[nTorsorsIndex], this.m_dMb[nTorsorsIndex]) != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized);
-        if (eJointStatus != eJointStatus.kAutoConnectPresized)
+        eJointStatus |= bAtColumn ? (weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHc[nTorsorsIndex], this.m_dVc[nTorsorsIndex], this.m_dMc[nTorsorsIndex]) != CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK) : (weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHb[nTorsorsIndex], this.m_dVb[nTorsorsIndex], this.m_dMb[nTorsorsIndex]) != CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK);
+        if (eJointStatus != eJointStatus.eJointStatus_OK)
         {
-          if (this.m_DesignSystem == DesignSystem.kMetric)
+          if (this.m_DesignSystem == DesignSystem.ELMetric)
             ++dGussetThickness;
           else
             dGussetThickness += 1.5875;
         }
         ++index1;
       }
-      if (eJointStatus != eJointStatus.kAutoConnectPresized)
+      if (eJointStatus != eJointStatus.eJointStatus_OK)
       {
         if (bAtColumn)
         {
@@ -488,9 +488,9 @@ namespace NAJointDesign
         {
           NumberOfIdenticalConnObjs = NumberOfGussets
         };
-        eJointStatus = weldCheck.CheckMinWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
-        eJointStatus |= weldCheck.CheckMaxWeldSize() != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized;
-        eJointStatus |= bAtColumn ? (weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHc[nTorsorsIndex], this.m_dVc[nTorsorsIndex], this.m_dMc[nTorsorsIndex]) != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized) : (weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHb[nTorsorsIndex], this.m_dVb[nTorsorsIndex], this.m_dMb[nTorsorsIndex]) != CheckState.kPassed ? eJointStatus.kJointPreSized : eJointStatus.kAutoConnectPresized);
+        eJointStatus = weldCheck.CheckMinWeldSize() != CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
+        eJointStatus |= weldCheck.CheckMaxWeldSize() != CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
+        eJointStatus |= bAtColumn ? (weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHc[nTorsorsIndex], this.m_dVc[nTorsorsIndex], this.m_dMc[nTorsorsIndex]) != CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK) : (weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHb[nTorsorsIndex], this.m_dVb[nTorsorsIndex], this.m_dMb[nTorsorsIndex]) != CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK);
       }
       else if (bAtColumn)
       {

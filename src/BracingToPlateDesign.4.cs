@@ -4,7 +4,7 @@ using AstSTEELAUTOMATIONLib;
 using DSCGEOMCOMLib;
 using DSCPROFILESACCESSCOMLib;
 using JointDesignUtils;
-using NAJointDesign.Mcd.Design;
+using CheckState = JointDesignUtils.CheckState;
 using System;
 using System.Windows.Forms;
 using static NAJointDesign.BracingToPlateDesign;
@@ -46,7 +46,7 @@ namespace NAJointDesign
             dFus[0] = m_PlateMaterial.Fu;
             dFus[1] = m_BasePlateMaterial.Fu;
 
-            WeldStrengthCheck WeldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(m_joint.Units), Report, m_NAStandard, m_DesignSystem, dWeldBasePlateGussetLength, dWeldBasePlateGussetThickness, m_dfFEXX, nConnectionWithAWF, dThicknesses, dFus, false, eStressTypeAtBeamConnection.kShearForce);
+            WeldStrengthCheck WeldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(m_joint.Units), Report, m_NAStandard, m_DesignSystem, dWeldBasePlateGussetLength, dWeldBasePlateGussetThickness, m_dfFEXX, nConnectionWithAWF, dThicknesses, dFus, false);
             // With connection type 0, a centered value of 2 means the gusset weld is duplicated.
             // The other types count one object, or two when nNumberOfAnglesC_BB_BW_WB_M2 is 0.
             if (fillerData.nConnectionAtMember2 == 0)
@@ -58,9 +58,9 @@ namespace NAJointDesign
                     WeldCheck.NumberOfIdenticalConnObjs = fillerData.nNumberOfAnglesC_BB_BW_WB_M2 == 0 ? 2 : 1;
             }
 
-            int nStatus1 = WeldCheck.CheckMinWeldSize() == CheckState.Satisfied ? 2 : 3;
-            int nStatus2 = WeldCheck.CheckMaxWeldSize() == CheckState.Satisfied ? 2 : 3;
-            int nStatus3 = WeldCheck.CheckWeldStrength_ElasticMethod_Bracing(m_dHb[nTorsorsIndex], m_dVb[nTorsorsIndex], m_dMb[nTorsorsIndex]) == CheckState.Satisfied ? 2 : 3;
+            int nStatus1 = WeldCheck.CheckMinWeldSize() == CheckState.OK ? 2 : 3;
+            int nStatus2 = WeldCheck.CheckMaxWeldSize() == CheckState.OK ? 2 : 3;
+            int nStatus3 = WeldCheck.CheckWeldStrength_ElasticMethod_Bracing(m_dHb[nTorsorsIndex], m_dVb[nTorsorsIndex], m_dMb[nTorsorsIndex]) == CheckState.OK ? 2 : 3;
             // Each status is 2 when satisfied and 3 otherwise, so OR-ing them gives 2 only when
             // all three checks pass; any failure sets the low bit and the result is 3. This relies
             // on the eJointStatus values matching those numbers.
@@ -129,7 +129,7 @@ namespace NAJointDesign
 
             // The brace force is checked as an absolute value, so tension and compression are
             // treated alike for the weld.
-            eJointStatus status = WeldCheck.Check(Math.Abs(m_dfP[nTorsorsIndex])) == CheckState.Satisfied ? eJointStatus.kPass : eJointStatus.kFail;
+            eJointStatus status = WeldCheck.Check(Math.Abs(m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             if (nTorsorsIndex == 0)
                 m_WeldsThickness.Add(new WeldInfo { Name = AstCrtlDb.Instance.readUPS_PRP(89535), Thickness = dWeldDiagonalGussetThickness });
 
@@ -138,7 +138,7 @@ namespace NAJointDesign
 
         private eJointStatus presizeWeldAtBrace(ref JointFillerData fillerData, JointDesignReport Report, RectangularBoltPattern BoltPattern, int nTorsorsIndex)
         {
-            eJointStatus status = eJointStatus.kFail;
+            eJointStatus status = eJointStatus.eJointStatus_CHECK;
 
             bool isMainBeamRotated = false;
             JointDesignUtils.Utils.isMainBeamRotated((IBeam)((IAstObjectsArr)m_joint.InputObjects)[2], (IBeam)((IAstObjectsArr)m_joint.InputObjects)[0], out isMainBeamRotated, true);
@@ -168,10 +168,10 @@ namespace NAJointDesign
 
             double dCalcDiagonalGussetWeldThickness = 0;
 
-            if (m_NAStandard == NAStandard.AISC)
+            if (m_NAStandard == NAStandard.LRFD)
             {
                 double dPhi = 0.75;
-                // The AISC branch divides the brace force by phi (0.75) times 0.60·FEXX times the
+                // The LRFD branch divides the brace force by phi (0.75) times 0.60·FEXX times the
                 // throat factor cos 45° times the weld length. For example, P = 100, FEXX = 0.48
                 // and length = 200 in consistent units give 100 / (0.75·0.60·0.48·0.7071·200) ≈
                 // 3.27.
@@ -181,7 +181,7 @@ namespace NAJointDesign
             {
                 double dSafetyFactor = 2;
                 // This branch uses a safety factor of 2 in place of phi. The divisor is
-                // 0.60·FEXX·cos 45°·length / 2, so the result is 1/0.75 times the AISC value for
+                // 0.60·FEXX·cos 45°·length / 2, so the result is 1/0.75 times the LRFD value for
                 // the same inputs.
                 dCalcDiagonalGussetWeldThickness = m_dfP[nTorsorsIndex] / (nConnectionWithAWF * 0.60 * m_dfFEXX * System.Math.Cos(System.Math.PI / 4) * dWeldDiagonalGussetLength / dSafetyFactor);
             }
@@ -198,10 +198,10 @@ namespace NAJointDesign
             ReportTmp.Name = Prompts.Instance["CurrentReport"];
             ReportTmp.AddLoadCase("");
 
-            // The loop runs at most 10 trials. Each failed trial adds 1 mm (DesignWise) or 1/16 in
+            // The loop runs at most 10 trials. Each failed trial adds 1 mm (ELMetric) or 1/16 in
             // expressed in mm (25.4/16 = 1.5875). A start of 5 mm can therefore reach no more than
             // 14 mm in the metric case.
-            while (status != eJointStatus.kPass && n < 10)
+            while (status != eJointStatus.eJointStatus_OK && n < 10)
             {
                 // Every trial adds its chapter to the scratch report, not to the caller's report.
                 // Only the last chapter is copied across after the loop.
@@ -213,10 +213,10 @@ namespace NAJointDesign
                 WeldCheck.WeldThicknessAdditional = dWeldDiagonalGussetThickness;
                 WeldCheck.WeldLengthAdditional = dWeldDiagonalGussetLength;
 
-                status = WeldCheck.Check(Math.Abs(m_dfP[nTorsorsIndex])) == CheckState.Satisfied ? eJointStatus.kPass : eJointStatus.kFail;
-                if (status != eJointStatus.kPass)
+                status = WeldCheck.Check(Math.Abs(m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                if (status != eJointStatus.eJointStatus_OK)
                 {
-                    if (m_DesignSystem == DesignSystem.DesignWise)
+                    if (m_DesignSystem == DesignSystem.ELMetric)
                         dWeldDiagonalGussetThickness += 1.0;
                     else
                         dWeldDiagonalGussetThickness += (1.0 / 16.0) * 25.4;
@@ -227,7 +227,7 @@ namespace NAJointDesign
             // When no trial passes, the joint parameter and the filler data go back to the
             // original size, and that size is checked again in a fresh report. The report then
             // shows the failing user value and not the last increment.
-            if (status != eJointStatus.kPass)
+            if (status != eJointStatus.eJointStatus_OK)
             {
                 m_joint.SetJointParam(dInitWeldThicknessDiagonalGusset, "WeldThicknessDiagonalGusset");
                 fillerData.dWeldThicknessDiagonalGusset = dInitWeldThicknessDiagonalGusset;
@@ -243,7 +243,7 @@ namespace NAJointDesign
                 WeldCheck.WeldThicknessAdditional = fillerData.dWeldThicknessDiagonalGusset;
                 WeldCheck.WeldLengthAdditional = dWeldDiagonalGussetLength;
 
-                status = WeldCheck.Check(Math.Abs(m_dfP[nTorsorsIndex])) == CheckState.Satisfied ? eJointStatus.kPass : eJointStatus.kFail;
+                status = WeldCheck.Check(Math.Abs(m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -271,20 +271,20 @@ namespace NAJointDesign
 
         private eJointStatus checkBraceAndGusset(JointFillerData fillerData, JointDesignReport Report, RectangularBoltPattern BoltPattern, int nTorsorsIndex)
         {
-            eJointStatus status = eJointStatus.kPass;
+            eJointStatus status = eJointStatus.eJointStatus_OK;
 
             ProfileData diagMemberProfData = new ProfileData((IBeam)((IAstObjectsArr)m_joint.InputObjects)[2]);
             int nIdenticalObjectsAdditional = (int)((IAstObjectsArr)m_joint.InputObjects).Count - 2;
 
             // The brace tension check runs only for a bolted brace, which needs a bolt grid in
-            // both directions. For a welded brace, status stays kPass until the gusset check.
+            // both directions. For a welded brace, status stays eJointStatus_OK until the gusset check.
             if (BoltPattern.nv != 0 && BoltPattern.nh != 0)
             {
                 Report.AddChapter(Prompts.Instance["JCheck_BraceTensionStrength"]);
                 BraceStrengthCheck BraceCheck = new BraceStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(m_joint.Units), Report, m_NAStandard, m_DesignSystem, BoltPattern, diagMemberProfData, m_DiagonalMaterial);
                 BraceCheck.SectionalArea = diagMemberProfData.SectionalArea;
                 BraceCheck.NumberOfIdenticalConnObjs = nIdenticalObjectsAdditional;
-                status = BraceCheck.Check(Math.Abs(m_dfP[nTorsorsIndex])) == CheckState.Satisfied ? eJointStatus.kPass : eJointStatus.kFail;
+                status = BraceCheck.Check(Math.Abs(m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
 
             Report.AddChapter(Prompts.Instance["JCheck_GussetTensionStrength"]);
@@ -319,8 +319,8 @@ namespace NAJointDesign
             GussetCheck.L3 = dTg3;
 
             // This OR-combine is meant to keep an earlier brace failure. It relies on the bit
-            // pattern of kPass and kFail.
-            status |= GussetCheck.Check(m_dfP[nTorsorsIndex]) == CheckState.Satisfied ? eJointStatus.kPass : eJointStatus.kFail;
+            // pattern of eJointStatus_OK and eJointStatus_CHECK.
+            status |= GussetCheck.Check(m_dfP[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
             return status;
         }
@@ -390,9 +390,9 @@ namespace NAJointDesign
             AngleCheck.UseSubSections = true;
             // On the column side, the angle or end plate is checked against the column shear
             // m_dVc. The base-plate variant uses m_dVb.
-            if (AngleCheck.Check(m_dVc[nTorsorsIndex]) != CheckState.Satisfied)
-                return eJointStatus.kFail;
-            return eJointStatus.kPass;
+            if (AngleCheck.Check(m_dVc[nTorsorsIndex]) != CheckState.OK)
+                return eJointStatus.eJointStatus_CHECK;
+            return eJointStatus.eJointStatus_OK;
         }
 
         private eJointStatus checkAngleOrPlateOnBasePlate(JointFillerData fillerData, JointDesignReport Report, RectangularBoltPattern BoltPattern, bool bWeldedAtMain, bool bEndPlate, int nTorsorsIndex)
@@ -452,9 +452,9 @@ namespace NAJointDesign
             else
                 AngleCheck.NumberOfIdenticalConnObjs = fillerData.nNumberOfAnglesC_BB_BW_WB_M2 == 0 ? 2 : 1;
             AngleCheck.UseSubSections = true;
-            if (AngleCheck.Check(m_dVb[nTorsorsIndex]) != CheckState.Satisfied)
-                return eJointStatus.kFail;
-            return eJointStatus.kPass;
+            if (AngleCheck.Check(m_dVb[nTorsorsIndex]) != CheckState.OK)
+                return eJointStatus.eJointStatus_CHECK;
+            return eJointStatus.eJointStatus_OK;
         }
 
 
@@ -473,7 +473,7 @@ namespace NAJointDesign
             int nNumberOfIdenticalConnObjs = fillerData.nCentered == 2 ? 2 : 1;
 
             Report.AddChapter(Prompts.Instance["JCheck_BoltChecking"]);
-            BoltStrengthCheck BoltCheck = new BoltStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(m_joint.Units), Report, m_NAStandard, m_DesignSystem, BoltPattern, dFus, dThicknesses);
+            BoltStrengthCheck BoltCheck = new BoltStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(m_joint.Units), Report, m_NAStandard, m_DesignSystem, BoltPattern, dFus, dThicknesses, false);
             BoltCheck.ThreadCondition = m_BoltThreadCondition;
             BoltCheck.BoltStandard = (string)JointDesignUtils.Utils.getJointParameter(m_joint, "DiagonalBoltsStandard", JointDesignUtils.ASDefaultsProvider.Instance.GetDefaultString(ASDefaultsProvider.eASDefaultSectionID.kStructuralBoltBasic, "Norm"));
             BoltCheck.BoltMaterial = (string)JointDesignUtils.Utils.getJointParameter(m_joint, "MemberBoltsMaterial", JointDesignUtils.ASDefaultsProvider.Instance.GetDefaultString(ASDefaultsProvider.eASDefaultSectionID.kStructuralBoltBasic, "Material"));
@@ -483,9 +483,9 @@ namespace NAJointDesign
             // still passed in for both components.
             if (m_dfP[nTorsorsIndex] < 0 || JointDesignUtils.Utils.Equals((double)m_dfP[nTorsorsIndex], (double)0.0))
                 BoltCheck.OnlyShearForceExists = true;
-            if (BoltCheck.Check(Math.Abs(m_dfP[nTorsorsIndex]), Math.Abs(m_dfP[nTorsorsIndex]), m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) != CheckState.Satisfied)
-                return eJointStatus.kFail;
-            return eJointStatus.kPass;
+            if (BoltCheck.Check(Math.Abs(m_dfP[nTorsorsIndex]), Math.Abs(m_dfP[nTorsorsIndex]), m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) != CheckState.OK)
+                return eJointStatus.eJointStatus_CHECK;
+            return eJointStatus.eJointStatus_OK;
         }
     }
 }

@@ -20,7 +20,7 @@ namespace NAJointDesign
                                                 bool bFromColumnConnection,
                                                 int nTorsorsIndex)
         {                
-            eJointStatus jointStatus = eJointStatus.jsChecked_NOT_OK;
+            eJointStatus jointStatus = eJointStatus.eJointStatus_CHECK;
 
             #region Check from FromColumnConnection
             double[] dTickness = new double[2];
@@ -88,7 +88,7 @@ namespace NAJointDesign
             Check.Moment = dM;
             // Shear is the resultant of N and V; for example N = 30 and V = 40 give 50. N is
             // passed for both axial arguments.
-            jointStatus = (Check.Check(Math.Sqrt(dN * dN + dV * dV), dV, dN, dN) == CheckState.ccsOK) ? eJointStatus.jsChecked_OK : eJointStatus.jsChecked_NOT_OK;
+            jointStatus = (Check.Check(Math.Sqrt(dN * dN + dV * dV), dV, dN, dN) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
         #endregion
             return jointStatus;
         }
@@ -118,7 +118,7 @@ namespace NAJointDesign
 
             // When input object 1 is a plate its thickness is used; otherwise the beam's flange or
             // web is used, depending on whether it is rotated relative to the diagonal.
-            if (m_joint.InputObjects[1].IsKindOf(eClassType.kPlate))
+            if (m_joint.InputObjects[1].IsKindOf(eClassType.kPlateClassType))
                 dTickness[1] = (m_joint.InputObjects[1] as IPlate).Thickness;
             else
             {
@@ -164,9 +164,9 @@ namespace NAJointDesign
             // The three results are combined with bitwise OR, so the combined status depends on
             // how eJointStatus values are numbered; the order of evaluation also fixes the order
             // the checks write into the report.
-            eJointStatus result = ((Check.VerifyConditions() == CheckState.ccsOK) ? eJointStatus.jsChecked_OK : eJointStatus.jsChecked_NOT_OK) | 
-                                  ((ChkM.Check(m_dMb[nTorsorsIndex], m_dHb[nTorsorsIndex], m_dVb[nTorsorsIndex]) == CheckState.ccsOK) ? eJointStatus.jsChecked_OK : eJointStatus.jsChecked_NOT_OK) | 
-                                    ((Check.BoltBearingVerification(m_dHb[nTorsorsIndex], 0, m_dHb[nTorsorsIndex], m_dVb[nTorsorsIndex], m_dVb[nTorsorsIndex]) == CheckState.ccsOK) ? eJointStatus.jsChecked_OK : eJointStatus.jsChecked_NOT_OK);
+            eJointStatus result = ((Check.VerifyConditions() == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK) | 
+                                  ((ChkM.Check(m_dMb[nTorsorsIndex], m_dHb[nTorsorsIndex], m_dVb[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK) | 
+                                    ((Check.BoltBearingVerification(m_dHb[nTorsorsIndex], 0, m_dHb[nTorsorsIndex], m_dVb[nTorsorsIndex], m_dVb[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK);
 
             return result;
         }
@@ -229,9 +229,9 @@ namespace NAJointDesign
             Check.BoltStandard = (string)Utils.getJointParameter(m_joint, "MemberBoltsStandard", ASDefaultsProvider.Instance.GetDefaultString(401, "Norm"));
             Check.BoltMaterial = (string)Utils.getJointParameter(m_joint, "MemberBoltsMaterial", ASDefaultsProvider.Instance.GetDefaultString(401, "Material"));
 
-            eJointStatus result = ((Check.VerifyConditions() == CheckState.ccsOK) ? eJointStatus.jsChecked_OK : eJointStatus.jsChecked_NOT_OK) |
-                                  ((ChkM.Check(m_dMc[nTorsorsIndex], m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex]) == CheckState.ccsOK) ? eJointStatus.jsChecked_OK : eJointStatus.jsChecked_NOT_OK) |
-                                  ((Check.BoltBearingVerification(m_dVc[nTorsorsIndex], 0, m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dVc[nTorsorsIndex]) == CheckState.ccsOK) ? eJointStatus.jsChecked_OK : eJointStatus.jsChecked_NOT_OK);
+            eJointStatus result = ((Check.VerifyConditions() == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK) |
+                                  ((ChkM.Check(m_dMc[nTorsorsIndex], m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK) |
+                                  ((Check.BoltBearingVerification(m_dVc[nTorsorsIndex], 0, m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dVc[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK);
 
             return result;
         }
@@ -243,7 +243,7 @@ namespace NAJointDesign
         /// </summary>
         private eJointStatus presizeBolts(ref JointFillerData fillerData, JointDesignReport Report, ref RectangularBoltPattern BoltPattern, int nTorsorsIndex)
         {            
-            eJointStatus jointStatus = eJointStatus.jsChecked_NOT_OK;
+            eJointStatus jointStatus = eJointStatus.eJointStatus_CHECK;
             double[] dTickness = new double[2];
             double[] dFu = new double[2];            
 
@@ -273,7 +273,7 @@ namespace NAJointDesign
             // Non-short-circuit & keeps both conditions evaluated; the loop ends when the check
             // passes or when getNextAvailableBoltDiameter reports through loop that no larger
             // diameter exists.
-            while ((jointStatus != eJointStatus.jsChecked_OK) & loop)
+            while ((jointStatus != eJointStatus.eJointStatus_OK) & loop)
             {
                 // The pattern is rebuilt from fillerData each pass, so the diameter raised at the
                 // end of the previous pass takes effect here.
@@ -301,9 +301,9 @@ namespace NAJointDesign
 
                 // Axial force enters as its absolute value for both tension arguments, while shear
                 // is passed with its sign.
-                jointStatus = (ChkBolts4Tube.Check(Math.Abs(m_dfP[nTorsorsIndex]), Math.Abs(m_dfP[nTorsorsIndex]), m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.ccsOK) ? eJointStatus.jsChecked_OK : eJointStatus.jsChecked_NOT_OK;
+                jointStatus = (ChkBolts4Tube.Check(Math.Abs(m_dfP[nTorsorsIndex]), Math.Abs(m_dfP[nTorsorsIndex]), m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                if (jointStatus != eJointStatus.jsChecked_OK)
+                if (jointStatus != eJointStatus.eJointStatus_OK)
                 {
                     #region Bolt diameter is incremented untill bolt checking achieves ok, or no larger bolt diameter is available
                     double dDiameter = fillerData.dBoltDiameter;
@@ -320,7 +320,7 @@ namespace NAJointDesign
 
             // If no size passed, the starting diameter is written back to both the joint parameter
             // and fillerData, so a failed sizing leaves the diameter as it was on entry.
-            if (jointStatus != eJointStatus.jsChecked_OK) //check is not OK, restore original bolt dimaneter
+            if (jointStatus != eJointStatus.eJointStatus_OK) //check is not OK, restore original bolt dimaneter
             {
                 m_joint.SetJointParam(dBoltInitialDiameter, "DiagonalBoltsDiameter");
                 fillerData.dBoltDiameter = dBoltInitialDiameter;
@@ -349,7 +349,7 @@ namespace NAJointDesign
             if (m_dfP[nTorsorsIndex] < 0 || Utils.Equals(m_dfP[nTorsorsIndex], 0))
                 ChkBoltsAfter4Plug.OnlyShearForceExists = true;
 
-            jointStatus = (ChkBoltsAfter4Plug.Check(Math.Abs(m_dfP[nTorsorsIndex]), Math.Abs(m_dfP[nTorsorsIndex]), m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.ccsOK) ? eJointStatus.jsChecked_OK : eJointStatus.jsChecked_NOT_OK;
+            jointStatus = (ChkBoltsAfter4Plug.Check(Math.Abs(m_dfP[nTorsorsIndex]), Math.Abs(m_dfP[nTorsorsIndex]), m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
             // Only the last chapter of the working report is copied into the caller's report, so
             // chapters added during the sizing passes stay out of the final report.

@@ -8,6 +8,7 @@ using AstSTEELAUTOMATIONLib;
 using DSCPROFILESACCESSCOMLib;
 
 using JointDesignUtils;
+using CheckState = JointDesignUtils.CheckState;
 
 
 namespace NAJointDesign
@@ -18,7 +19,7 @@ namespace NAJointDesign
     eJointStatus presizeBoltsOnGusset(ref JointFillerData fillerData, JointDesignReport Report, ref RectangularBoltPattern BoltPattern
       , bool bFromColumnConnection, int nTorsorsIndex)
     {
-      eJointStatus JointStatus = eJointStatus.NotApplied;
+      eJointStatus JointStatus = eJointStatus.eJointStatus_UNKNOWN;
       // get data
       string sBoltStandard = (string)Utils.getJointParameter(m_joint, "MemberBoltsStandard", ASDefaultsProvider.Instance.GetDefaultString(401 /*MB_DB_IDX_BOLT*/, "Norm"));
       string sBoltSet = (string)Utils.getJointParameter(m_joint, "MemberBoltsSet", ASDefaultsProvider.Instance.GetDefaultString(401 /*MB_DB_IDX_BOLT*/, "Garnitur"));
@@ -60,7 +61,7 @@ namespace NAJointDesign
 
       // The loop ends on the first diameter that passes, or when the next larger size is no longer
       // changed by the catalog lookup, so it cannot run past the largest bolt size.
-      while (JointStatus != eJointStatus.Correct && bDiameterChanged)
+      while (JointStatus != eJointStatus.eJointStatus_OK && bDiameterChanged)
       {
         CheckReport.AddChapter(sTitle);
         // Capacity is reset on each pass so values from a failed trial size do not carry into the
@@ -101,7 +102,7 @@ namespace NAJointDesign
           AnglePlCheck.Moment = m_dMc[nTorsorsIndex];
           // The resultant is sqrt(V² + H²). For example, V = 30 and H = 40 give 50.
           JointStatus = AnglePlCheck.Check(Math.Sqrt(m_dVc[nTorsorsIndex] * m_dVc[nTorsorsIndex] + m_dHc[nTorsorsIndex] * m_dHc[nTorsorsIndex]),
-            m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dVc[nTorsorsIndex]) == CheckState.Correct ? eJointStatus.Correct : eJointStatus.Wrong;
+            m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dVc[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
         }
         else
         {
@@ -111,10 +112,10 @@ namespace NAJointDesign
           }
           AnglePlCheck.Moment = m_dMb[nTorsorsIndex];
           JointStatus = AnglePlCheck.Check(Math.Sqrt(m_dVb[nTorsorsIndex] * m_dVb[nTorsorsIndex] + m_dHb[nTorsorsIndex] * m_dHb[nTorsorsIndex]),
-          m_dHb[nTorsorsIndex], m_dVb[nTorsorsIndex], m_dVb[nTorsorsIndex]) == CheckState.Correct ? eJointStatus.Correct : eJointStatus.Wrong;
+          m_dHb[nTorsorsIndex], m_dVb[nTorsorsIndex], m_dVb[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
         }
         
-        if (JointStatus != eJointStatus.Correct)
+        if (JointStatus != eJointStatus.eJointStatus_OK)
         {
           //Compute new diameter 
           double dBoltDiameter = fillerData.dMemberBoltsDiameter;
@@ -129,7 +130,7 @@ namespace NAJointDesign
       }
       //Getting the last size of Report if the joint status is not correct it means the last report has been deleted
       //and it is necessary to get it from Report again.
-      if (JointStatus != eJointStatus.Correct)
+      if (JointStatus != eJointStatus.eJointStatus_OK)
       {
         (m_joint as IStressModuleJoint).SetJointParam(dOldBoltDiameter, "MemberBoltsDiameter");
         fillerData.dMemberBoltsDiameter = dOldBoltDiameter;
@@ -165,7 +166,7 @@ namespace NAJointDesign
           }
           AnglePlCheck.Moment = m_dMc[nTorsorsIndex];
           JointStatus = AnglePlCheck.Check(Math.Sqrt(m_dVc[nTorsorsIndex] * m_dVc[nTorsorsIndex] + m_dHc[nTorsorsIndex] * m_dHc[nTorsorsIndex]),
-            m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dVc[nTorsorsIndex]) == CheckState.Correct ? eJointStatus.Correct : eJointStatus.Wrong;
+            m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dVc[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
         }
         else
@@ -176,7 +177,7 @@ namespace NAJointDesign
           }
           AnglePlCheck.Moment = m_dMb[nTorsorsIndex];
           JointStatus = AnglePlCheck.Check(Math.Sqrt(m_dVb[nTorsorsIndex] * m_dVb[nTorsorsIndex] + m_dHb[nTorsorsIndex] * m_dHb[nTorsorsIndex]),
-            m_dHb[nTorsorsIndex], m_dVb[nTorsorsIndex], m_dVb[nTorsorsIndex]) == CheckState.Correct ? eJointStatus.Correct : eJointStatus.Wrong;
+            m_dHb[nTorsorsIndex], m_dVb[nTorsorsIndex], m_dVb[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
         }
        
       }
@@ -202,8 +203,8 @@ namespace NAJointDesign
     eJointStatus presizeBoltsOnColumn(ref JointFillerData fillerData, JointDesignReport Report, ref RectangularBoltPattern BoltPattern,
       ref double dLeftOffset, ref double dRightOffset, double dAngleThickness, bool bEndPlate, int nTorsorsIndex)
     {
-      eJointStatus JointStatus = eJointStatus.NotApplied;
-      eJointStatus MainStatus = eJointStatus.NotApplied;
+      eJointStatus JointStatus = eJointStatus.eJointStatus_UNKNOWN;
+      eJointStatus MainStatus = eJointStatus.eJointStatus_UNKNOWN;
       // get data
       string sBoltStandard = (string)Utils.getJointParameter(m_joint, "MemberBoltsStandard", ASDefaultsProvider.Instance.GetDefaultString(401 /*MB_DB_IDX_BOLT*/, "Norm"));
       string sBoltSet = (string)Utils.getJointParameter(m_joint, "MemberBoltsSet", ASDefaultsProvider.Instance.GetDefaultString(401 /*MB_DB_IDX_BOLT*/, "Garnitur"));
@@ -235,7 +236,7 @@ namespace NAJointDesign
       CheckReport.AddLoadCase("");
 
       // The loop stops at the first passing diameter or when the catalog offers no larger size.
-      while (JointStatus != eJointStatus.Correct && bDiameterChanged)
+      while (JointStatus != eJointStatus.eJointStatus_OK && bDiameterChanged)
       {
         CheckReport.AddChapter(Prompts.Instance["JCheck_ColumnEp"]);
         CheckReport.ConnectionCapacity.resetValues();
@@ -264,7 +265,7 @@ namespace NAJointDesign
 
         EndPlCheck_Moment.BoltStandard = sBoltStandard;
         EndPlCheck_Moment.BoltMaterial = sBoltMaterial;
-        EndPlCheck_Moment.SecBeamWidth = ((m_joint.InputObjects as IAstObjectsArr)[2] as IBeam).getProfType().getGeometricalData(AstSTEELAUTOMATIONLib.eProfCommonData.kTotalProfWidth);
+        EndPlCheck_Moment.SecBeamWidth = ((m_joint.InputObjects as IAstObjectsArr)[2] as IBeam).getProfType().getGeometricalData(AstSTEELAUTOMATIONLib.eProfCommonData.kWidth);
         // Index 1 of the horizontal offsets holds the pattern's edge offsets on the column side.
         EndPlCheck_Moment.BoltHorizontalRightOffset[1] = dRightOffset;
         EndPlCheck_Moment.BoltHorizontalLeftOffset[1] = dLeftOffset;
@@ -285,16 +286,16 @@ namespace NAJointDesign
 
         // The column flange conditions set MainStatus first. The moment end-plate check and the
         // bearing check then decide whether the diameter is accepted.
-        JointStatus = ColumnFlChk.VerifyConditions() == CheckState.Correct ? eJointStatus.Correct : eJointStatus.Wrong;
+        JointStatus = ColumnFlChk.VerifyConditions() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
         MainStatus = JointStatus;
-        JointStatus = EndPlCheck_Moment.Check(m_dMc[nTorsorsIndex], m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex]) == CheckState.Correct ? eJointStatus.Correct : eJointStatus.Wrong;
-        JointStatus |= ColumnFlChk.BoltBearingVerification(m_dVc[nTorsorsIndex], 0.0, m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dVc[nTorsorsIndex]) == CheckState.Correct ? eJointStatus.Correct : eJointStatus.Wrong;
+        JointStatus = EndPlCheck_Moment.Check(m_dMc[nTorsorsIndex], m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+        JointStatus |= ColumnFlChk.BoltBearingVerification(m_dVc[nTorsorsIndex], 0.0, m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dVc[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
         // The returned value merges the condition check with the strength checks, while only
         // JointStatus drives the resizing loop.
         MainStatus |= JointStatus;
 
-        if (JointStatus != eJointStatus.Correct)
+        if (JointStatus != eJointStatus.eJointStatus_OK)
         {
           //Compute new diameter 
           double dBoltDiameter = fillerData.dMemberBoltsDiameter;
@@ -307,7 +308,7 @@ namespace NAJointDesign
       }
       //Getting the last size of Report if the joint status is not correct it means the last report has been deleted
       //and it is necessary to get it from Report again.
-      if (JointStatus != eJointStatus.Correct)
+      if (JointStatus != eJointStatus.eJointStatus_OK)
       {
 
         (m_joint as IStressModuleJoint).SetJointParam(dOldBoltDiameter, "MemberBoltsDiameter");
@@ -334,7 +335,7 @@ namespace NAJointDesign
 
         EndPlCheck_Moment.BoltStandard = sBoltStandard;
         EndPlCheck_Moment.BoltMaterial = sBoltMaterial;
-        EndPlCheck_Moment.SecBeamWidth = ((m_joint.InputObjects as IAstObjectsArr)[2] as IBeam).getProfType().getGeometricalData(AstSTEELAUTOMATIONLib.eProfCommonData.kTotalProfWidth);
+        EndPlCheck_Moment.SecBeamWidth = ((m_joint.InputObjects as IAstObjectsArr)[2] as IBeam).getProfType().getGeometricalData(AstSTEELAUTOMATIONLib.eProfCommonData.kWidth);
         EndPlCheck_Moment.BoltHorizontalRightOffset[1] = dRightOffset;
         EndPlCheck_Moment.BoltHorizontalLeftOffset[1] = dLeftOffset;
         ColumnFlChk.BoltCheckingOnAdditionalObject = true;
@@ -352,10 +353,10 @@ namespace NAJointDesign
         ColumnFlChk.BoltStandard = sBoltStandard;
         ColumnFlChk.BoltMaterial = sBoltMaterial;
 
-        JointStatus = ColumnFlChk.VerifyConditions() == CheckState.Correct ? eJointStatus.Correct : eJointStatus.Wrong;
+        JointStatus = ColumnFlChk.VerifyConditions() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
         MainStatus = JointStatus;
-        JointStatus |= EndPlCheck_Moment.Check(m_dMc[nTorsorsIndex], m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex]) == CheckState.Correct ? eJointStatus.Correct : eJointStatus.Wrong;
-        JointStatus |= ColumnFlChk.BoltBearingVerification(m_dVc[nTorsorsIndex], 0.0, m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dVc[nTorsorsIndex]) == CheckState.Correct ? eJointStatus.Correct : eJointStatus.Wrong;
+        JointStatus |= EndPlCheck_Moment.Check(m_dMc[nTorsorsIndex], m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+        JointStatus |= ColumnFlChk.BoltBearingVerification(m_dVc[nTorsorsIndex], 0.0, m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dVc[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
         MainStatus |= JointStatus;
       }

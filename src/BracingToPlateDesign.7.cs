@@ -36,16 +36,16 @@ namespace NAJointDesign
 			// value is recomputed inside the loop.
 			dPlThOrTWForMaterials[0] = (bEndPlate == true) ? fillerData.dThicknessPWBM2 : dBMSIZE;
 
-			if (m_joint.InputObjects[1].IsKindOf(eClassType.kASDPlate))
+			if (m_joint.InputObjects[1].IsKindOf(eClassType.kPlateClassType))
 				dPlThOrTWForMaterials[1] = (m_joint.InputObjects[1] as IPlate).Thickness;
 			else
 			{
 				bool bborRotated;
 				Utils.isMainBeamRotated(m_joint.InputObjects[1] as IBeam, m_joint.InputObjects[2] as IBeam, out bborRotated, true);
 				if (!bborRotated)
-					dPlThOrTWForMaterials[1] = (m_joint.InputObjects[1] as IBeam).getProfType().getGeometricalData(eProfCommonData.kWeb);
+					dPlThOrTWForMaterials[1] = (m_joint.InputObjects[1] as IBeam).getProfType().getGeometricalData(eProfCommonData.kFlange);
 				else
-					dPlThOrTWForMaterials[1] = (m_joint.InputObjects[1] as IBeam).getProfType().getGeometricalData(eProfCommonData.kFlangeThickness);
+					dPlThOrTWForMaterials[1] = (m_joint.InputObjects[1] as IBeam).getProfType().getGeometricalData(eProfCommonData.kWeb);
 			}
 
 			bool bCheck = true;
@@ -56,7 +56,7 @@ namespace NAJointDesign
 			// first apply the beams minimum bolts standards and check connection
 			//while connection bolts diameter is less than minimum or connection bolts are not conform try ( all bolts values from the database
 
-			while (Status != eJointStatus.igConformConn && bCheck)
+			while (Status != eJointStatus.eJointStatus_OK && bCheck)
 			{
 				TempReport.AddChapter(Prompts.Instance["JCheck_BasePlConnection"]);
 				TempReport.ConnectionCapacity.resetValues();
@@ -81,7 +81,7 @@ namespace NAJointDesign
 
 				BoltCheckingOnBasePlate.BoltStandard = (string)Utils.getJointParameter(m_joint, "MemberBoltsStandard", ASDefaultsProvider.Instance.GetDefaultString(401, "Norm"));
 				BoltCheckingOnBasePlate.BoltMaterial = (string)Utils.getJointParameter(m_joint, "MemberBoltsMaterial", ASDefaultsProvider.Instance.GetDefaultString(401, "Material"));
-				BoltCheckingOnBasePlate.SecBeamWidth = (m_joint.InputObjects[2] as IBeam).getProfType().getGeometricalData(eProfCommonData.kFlangeWidth);
+				BoltCheckingOnBasePlate.SecBeamWidth = (m_joint.InputObjects[2] as IBeam).getProfType().getGeometricalData(eProfCommonData.kWidth);
 				BoltCheckingOnBasePlate.BoltHorizontalRightOffset[1] = dRightOffset;
 				BoltCheckingOnBasePlate.BoltHorizontalLeftOffset[1] = dLeftOffset;
 
@@ -103,13 +103,13 @@ namespace NAJointDesign
 				// The three check results are merged with bitwise OR into Status, so a failure in
 				// any one of them marks the whole connection as not conform. InitialStatus keeps
 				// the merged result of all three checks.
-				Status = (BoltCheckingOnConnObjs.VerifyConditions() == 0) ? eJointStatus.igConformConn : eJointStatus.igNotConformConn;
+				Status = (BoltCheckingOnConnObjs.VerifyConditions() == 0) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 				InitialStatus = Status;
-				Status |= (BoltCheckingOnBasePlate.Check(m_dMb[nTorsorsIndex], m_dHb[nTorsorsIndex], m_dVb[nTorsorsIndex]) == 0) ? eJointStatus.igConformConn : eJointStatus.igNotConformConn;
-				Status |= (BoltCheckingOnConnObjs.BoltBearingVerification(m_dHb[nTorsorsIndex], 0, m_dHb[nTorsorsIndex], m_dVb[nTorsorsIndex], m_dVb[nTorsorsIndex]) == 0) ? eJointStatus.igConformConn : eJointStatus.igNotConformConn;
+				Status |= (BoltCheckingOnBasePlate.Check(m_dMb[nTorsorsIndex], m_dHb[nTorsorsIndex], m_dVb[nTorsorsIndex]) == 0) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+				Status |= (BoltCheckingOnConnObjs.BoltBearingVerification(m_dHb[nTorsorsIndex], 0, m_dHb[nTorsorsIndex], m_dVb[nTorsorsIndex], m_dVb[nTorsorsIndex]) == 0) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 				InitialStatus |= Status;
 
-				if (Status != eJointStatus.igConformConn)
+				if (Status != eJointStatus.eJointStatus_OK)
 				{
 					double dMSIZEInitial = fillerData.dMemberBoltsDiameter;
 					// bCheck comes back false when the bolt database has no larger diameter, which
@@ -123,7 +123,7 @@ namespace NAJointDesign
 			}
 
 			// return status result, with all calculus for the initial bolts diameter
-			if (Status != eJointStatus.igConformConn)
+			if (Status != eJointStatus.eJointStatus_OK)
 			{
 				m_joint.SetJointParam(dMSIZE, "MemberBoltsDiameter");
 				fillerData.dMemberBoltsDiameter = dMSIZE;
@@ -151,7 +151,7 @@ namespace NAJointDesign
 
 				BoltCheckingOnBasePlate.BoltStandard = (string)Utils.getJointParameter(m_joint, "MemberBoltsStandard", ASDefaultsProvider.Instance.GetDefaultString(401, "Norm"));
 				BoltCheckingOnBasePlate.BoltMaterial = (string)Utils.getJointParameter(m_joint, "MemberBoltsMaterial", ASDefaultsProvider.Instance.GetDefaultString(401, "Material"));
-				BoltCheckingOnBasePlate.SecBeamWidth = (m_joint.InputObjects[2] as IBeam).getProfType().getGeometricalData(eProfCommonData.kFlangeWidth);
+				BoltCheckingOnBasePlate.SecBeamWidth = (m_joint.InputObjects[2] as IBeam).getProfType().getGeometricalData(eProfCommonData.kWidth);
 				BoltCheckingOnBasePlate.BoltHorizontalRightOffset[1] = dRightOffset;
 				BoltCheckingOnBasePlate.BoltHorizontalLeftOffset[1] = dLeftOffset;
 
@@ -170,10 +170,10 @@ namespace NAJointDesign
 				BoltCheckingOnConnObjs.BoltMaterial = BoltMaterial;
 				BoltCheckingOnConnObjs.BoltsOnBasePlate = true;
 
-				Status = (BoltCheckingOnConnObjs.VerifyConditions() == 0) ? eJointStatus.igConformConn : eJointStatus.igNotConformConn;
+				Status = (BoltCheckingOnConnObjs.VerifyConditions() == 0) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 				InitialStatus = Status;
-				Status |= (BoltCheckingOnBasePlate.Check(m_dMb[nTorsorsIndex], m_dHb[nTorsorsIndex], m_dVb[nTorsorsIndex]) == 0) ? eJointStatus.igConformConn : eJointStatus.igNotConformConn;
-				Status |= (BoltCheckingOnConnObjs.BoltBearingVerification(m_dHb[nTorsorsIndex], 0, m_dHb[nTorsorsIndex], m_dVb[nTorsorsIndex], m_dVb[nTorsorsIndex]) == 0) ? eJointStatus.igConformConn : eJointStatus.igNotConformConn;
+				Status |= (BoltCheckingOnBasePlate.Check(m_dMb[nTorsorsIndex], m_dHb[nTorsorsIndex], m_dVb[nTorsorsIndex]) == 0) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+				Status |= (BoltCheckingOnConnObjs.BoltBearingVerification(m_dHb[nTorsorsIndex], 0, m_dHb[nTorsorsIndex], m_dVb[nTorsorsIndex], m_dVb[nTorsorsIndex]) == 0) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 				InitialStatus |= Status;
 			}
 			else
@@ -197,7 +197,7 @@ namespace NAJointDesign
 		/// Splits the bolt rows into an upper group that resists moment and a lower group that
 		/// resists shear. It returns the lever arm between the centroids of the two groups.
 		/// </summary>
-		private static void computeBoltData4ColumnFlange_BeamSituation(RectangularBoltPattern BoltPattern, out double dfDistBtwWeightCenters, out int nNumberOfMomentCapableBolts, out int nNumberOfShearCapableBolts)
+		internal static void computeBoltData4ColumnFlange_BeamSituation(RectangularBoltPattern BoltPattern, out double dfDistBtwWeightCenters, out int nNumberOfMomentCapableBolts, out int nNumberOfShearCapableBolts)
 		{
 			dfDistBtwWeightCenters = 0;
 			nNumberOfMomentCapableBolts = 0;
@@ -344,9 +344,9 @@ namespace NAJointDesign
 			// For a rotated main beam, its profile height lies across the plate, so the height is
 			// used as the width instead of the flange width.
 			if (!bRotated)
-				dfWidth = (m_joint.InputObjects[0] as IBeam).getProfType().getGeometricalData(eProfCommonData.kFlangeWidth);
+				dfWidth = (m_joint.InputObjects[0] as IBeam).getProfType().getGeometricalData(eProfCommonData.kWidth);
 			else
-				dfWidth = (m_joint.InputObjects[0] as IBeam).getProfType().getGeometricalData(eProfCommonData.kHeight);
+				dfWidth = (m_joint.InputObjects[0] as IBeam).getProfType().getGeometricalData(eProfCommonData.kProfHeight);
 
 			double dfSecondBeamWidth = 0;
 			// When bolts are set on the gauge line, the gauge is read from the profile. Otherwise

@@ -16,6 +16,7 @@ namespace NAJointDesign
     public partial class BracingToPlateDesign : INodeStressAppModule, INodeStressAppAutoConnection
     {
         #region Private classes and enums
+#if false
         /// <summary>
         /// Input for one joint check, filled by readFillerData. It is a struct, so a check that
         /// takes it by value gets its own copy of the scalar fields, but the arrays inside are
@@ -117,17 +118,11 @@ namespace NAJointDesign
             public bool bIsColumnPlateClipAngle, bIsColumnStiffened;
             public bool bIsBasePlateClipAngle, bIsBasePlateStiffened;
         };
+#endif
 
         #endregion
         #region members
         private UnitFormattableString m_UnitFormattableString;
-
-        /// <summary>
-        /// Null until GenerateReportDescription has run.
-        /// </summary>
-        private UnitFormattableString GenericString => m_UnitFormattableString;
-
-        private StressModuleJoint m_joint;
 
         private NAStandardDlg m_pSettingsPage;            // For quick access to the settings page
         private TorsorsDlg m_pTorsorsPage;                // For quick access to the torsors page
@@ -175,11 +170,11 @@ namespace NAJointDesign
         public BracingToPlateDesign()
         {
             m_dfFEXX = 413.685;
-            m_DesignSystem = DesignSystem.eRectangular;
-            m_NAStandard = NAStandard.eLRFD;
-            m_BoltThreadCondition = eBoltThreadCondition.eInCheck;
-            m_DetailedReportFormat = eDetailedReportFormat.eRTFReport;
-            m_ConclusionReportFormat = eTextReportFormat.eText;
+            m_DesignSystem = DesignSystem.ELMetric;
+            m_NAStandard = NAStandard.LRFD;
+            m_BoltThreadCondition = eBoltThreadCondition.eFigureOutBoltThreadCondition;
+            m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
+            m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
             m_DisplayOptions = (eDisplayOptions)4;
 
             // Single-entry arrays, so the per-case arrays are never null before the defaults or
@@ -250,7 +245,7 @@ namespace NAJointDesign
         // ------------------------------------------------
         public eJointStatus ExportJoint()
         {
-            return eJointStatus.eUnknown;
+            return eJointStatus.eJointStatus_UNKNOWN;
         }
 
         // ------------------------------------------------
@@ -330,15 +325,15 @@ namespace NAJointDesign
 
             // Stored report format for the joint, set from the application default the first time.
             // Any value other than RTF gives HTML.
-            int nReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", ASDefaultsProvider.Instance.GetDefaultInt((int)eDetailedReportFormat.eRTFReport, "JointDesignReportFormat"));
-            if (nReportFormat == (int)eDetailedReportFormat.eRTFReport)
+            int nReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", ASDefaultsProvider.Instance.GetDefaultInt((int)eDetailedReportFormat.eDetailedRTFReport, "JointDesignReportFormat"));
+            if (nReportFormat == (int)eDetailedReportFormat.eDetailedRTFReport)
             {
-                m_DetailedReportFormat = eDetailedReportFormat.eRTFReport;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
                 return m_joint.GetModuleOutputFileName(this) + ".rtf";
             }
             else
             {
-                m_DetailedReportFormat = eDetailedReportFormat.eHTMLReport;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
                 return m_joint.GetModuleOutputFileName(this) + ".html";
             }
         }
@@ -403,7 +398,7 @@ namespace NAJointDesign
         // ------------------------------------------------
         public eJointStatus ImportJoint()
         {
-            return eJointStatus.eUnknown;
+            return eJointStatus.eJointStatus_UNKNOWN;
         }
 
         // ------------------------------------------------
@@ -420,7 +415,7 @@ namespace NAJointDesign
             m_UnitFormattableString = new(new UnitsManager(m_joint.Units));
 
             // Every standard other than LRFD is reported as ASD.
-            if (m_NAStandard == NAStandard.eLRFD)
+            if (m_NAStandard == NAStandard.LRFD)
                 jointReport.SubTitle = Prompts.Instance["Standard_LRFD"];
             else
                 jointReport.SubTitle = Prompts.Instance["Standard_ASD"];
@@ -434,15 +429,15 @@ namespace NAJointDesign
         // CheckJoint
         public eJointStatus CheckJoint()
         {
-            eJointStatus JointStatus = eJointStatus.eUnknown;
+            eJointStatus JointStatus = eJointStatus.eJointStatus_UNKNOWN;
 
             // With fewer than three input objects the check stops here, before any report or
-            // status work, and returns eUnknown.
+            // status work, and returns eJointStatus_UNKNOWN.
             if (m_joint.InputObjects.Count < 3)
-                return eJointStatus.eUnknown;
-            // Statuses are merged with |= for every check below, so the result starts as eWarnings
+                return eJointStatus.eJointStatus_UNKNOWN;
+            // Statuses are merged with |= for every check below, so the result starts as eJointStatus_OK
             // and can only gain flags, never lose them.
-            JointStatus = eJointStatus.eWarnings;
+            JointStatus = eJointStatus.eJointStatus_OK;
             // CaseData is sized from m_sCaseName after setDefaultValues runs, so it matches the
             // case count in use for this check.
             setDefaultValues(true, out bool _);
@@ -461,9 +456,9 @@ namespace NAJointDesign
 
             UtilsBase.addForcesAtEdges();
             UtilsBase.addLoadingCases(jointReport, GenericString, CaseData, m_dfP, m_dfV, m_sCaseName);
-            // If the forces are rejected, no report files are written and the status is eUnknown.
+            // If the forces are rejected, no report files are written and the status is eJointStatus_UNKNOWN.
             if (!UtilsBase.checkInputForces(jointReport, m_joint, this, m_DetailedReportFormat, m_sCaseName))
-                return eJointStatus.eUnknown;
+                return eJointStatus.eJointStatus_UNKNOWN;
 
             UtilsBase.addJointDescription(jointReport, this, GenericString);
 
@@ -656,14 +651,14 @@ namespace NAJointDesign
 
             // Both short report forms write to the same .txt name that GetLastReportFilename
             // returns for the quick report.
-            if (m_ConclusionReportFormat == eTextReportFormat.eText)
+            if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
                 jointReport.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
             else
                 jointReport.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
 
             // GetLastReportFilename can change m_DetailedReportFormat from stored joint data,
             // which keeps this extension in step with the name it returns.
-            if (m_DetailedReportFormat == eDetailedReportFormat.eRTFReport)
+            if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
                 jointReport.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
             else
                 jointReport.GenerateDetailedReport(m_joint.GetModuleOutputFileName(this) + ".html");

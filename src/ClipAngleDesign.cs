@@ -6,6 +6,7 @@ using DSCROOTSCOMLib;
 using JointDesignUtils;
 using ASTCONTROLSLib;
 using DSCPROFILESACCESSCOMLib;
+using eProfCommonData = DSCPROFILESACCESSCOMLib.eProfCommonData;
 using DSCGEOMCOMLib;
 using DotNetRoots;
 using AstDocReport;
@@ -126,11 +127,11 @@ namespace NAJointDesign
         /// </summary>
         public ClipAngleDesign()
         {
-            m_DesignSystem = DesignSystem.Metric;
+            m_DesignSystem = DesignSystem.ELMetric;
             m_NAStandard = NAStandard.LRFD;
-            m_DetailedReportFormat = eDetailedReportFormat.RTF;
-            m_ConclusionReportFormat = eTextReportFormat.Normal;
-            m_DisplayOptions = eDisplayOptions.Mathml;
+            m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
+            m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
+            m_DisplayOptions = eDisplayOptions.eFormulaResultAndVerificationFormula;
 
             m_dfFEXX = 413.685;
             m_dfTRPlastic = 50;
@@ -151,7 +152,7 @@ namespace NAJointDesign
 
             m_dfSecBeamMinHeight = 200;
             m_dfAngleLength = 200;
-            m_BoltThreadCondition = eBoltThreadCondition.BoltThreadCanBeInShearPlane;
+            m_BoltThreadCondition = eBoltThreadCondition.eFigureOutBoltThreadCondition;
             m_dfHoleTolerance = 0.0;
             m_dfBoltDiameter = 16;
             m_nBoltStagger = 0;
@@ -216,7 +217,7 @@ namespace NAJointDesign
 
         public eJointStatus ExportJoint()
         {
-            return eJointStatus.JointStatus_None;
+            return eJointStatus.eJointStatus_UNKNOWN;
         }
 
         public void FreeUserPages()
@@ -285,10 +286,10 @@ namespace NAJointDesign
                 int iReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignReportFormat"));
                 if (iReportFormat == 0)
                 {
-                    m_DetailedReportFormat = eDetailedReportFormat.RTF;
+                    m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
                     return m_joint.GetModuleOutputFileName((INodeStressAppModule)this) + ".rtf";
                 }
-                m_DetailedReportFormat = eDetailedReportFormat.HTML;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
                 return m_joint.GetModuleOutputFileName((INodeStressAppModule)this) + ".html";
 
                 #endregion
@@ -361,7 +362,7 @@ namespace NAJointDesign
 
         public eJointStatus ImportJoint()
         {
-            return eJointStatus.JointStatus_None;
+            return eJointStatus.eJointStatus_UNKNOWN;
         }
 
         private JointDesignReport GenerateReportDescription()
@@ -387,14 +388,14 @@ namespace NAJointDesign
         /// </summary>
         public eJointStatus CheckJoint()
         {
-            eJointStatus nJointStatus = eJointStatus.JointStatus_None;
+            eJointStatus nJointStatus = eJointStatus.eJointStatus_UNKNOWN;
 
             #region Connected elements verification
             
             // InputObjects[0] is the main beam and [1] the secondary beam throughout.
             if (m_joint.InputObjects.Count != 2)
                 return nJointStatus;
-            nJointStatus = eJointStatus.JointStatus_ResultsOK;
+            nJointStatus = eJointStatus.eJointStatus_OK;
 
             bool bShowLoadCaseName;
             setDefaultValues(true, out bShowLoadCaseName);
@@ -414,7 +415,7 @@ namespace NAJointDesign
 
             UtilsBase.addLoadingCases(Report, m_UnitFormattableString, dfAxV, m_dfP, m_dfV, m_sCaseName);
             if (UtilsBase.checkInputForces(Report, m_joint, this, m_DetailedReportFormat, m_sCaseName) == false)
-                return eJointStatus.JointStatus_None;
+                return eJointStatus.eJointStatus_UNKNOWN;
             #endregion
 
             #region Calculation of the plate dimmensions
@@ -454,44 +455,44 @@ namespace NAJointDesign
                 // Check bolts on main beam
                 if (nWeldedAt == 0 || nWeldedAt == 2)
                 {
-                    if (checkBoltsOnMain(Report, BoltPatternOnMain, I) == eJointStatus.JointStatus_ResultsNotOK)
-                        nJointStatus = eJointStatus.JointStatus_ResultsNotOK;
+                    if (checkBoltsOnMain(Report, BoltPatternOnMain, I) == eJointStatus.eJointStatus_CHECK)
+                        nJointStatus = eJointStatus.eJointStatus_CHECK;
                 }
 
                 // Check bolts on secondary beam
                 if (nWeldedAt == 0 || nWeldedAt == 1)			
                 {
-                    if (checkBoltsOnSec(Report, BoltPatternOnSec, I) == eJointStatus.JointStatus_ResultsNotOK)
-                        nJointStatus = eJointStatus.JointStatus_ResultsNotOK;
+                    if (checkBoltsOnSec(Report, BoltPatternOnSec, I) == eJointStatus.eJointStatus_CHECK)
+                        nJointStatus = eJointStatus.eJointStatus_CHECK;
                 }
 
                 // Angle strength check on main beam
-                if (checkAngleOnMain(Report, BoltPatternOnMain, I) == eJointStatus.JointStatus_ResultsNotOK)
-                    nJointStatus = eJointStatus.JointStatus_ResultsNotOK;
+                if (checkAngleOnMain(Report, BoltPatternOnMain, I) == eJointStatus.eJointStatus_CHECK)
+                    nJointStatus = eJointStatus.eJointStatus_CHECK;
 
                 // Angle strength check on secondary beam
-                if (checkAngleOnSec(Report, BoltPatternOnSec, I) == eJointStatus.JointStatus_ResultsNotOK)
-                    nJointStatus = eJointStatus.JointStatus_ResultsNotOK;				
+                if (checkAngleOnSec(Report, BoltPatternOnSec, I) == eJointStatus.eJointStatus_CHECK)
+                    nJointStatus = eJointStatus.eJointStatus_CHECK;				
 
                 // Beam strength check
-                if (checkBeam(Report, BoltPatternOnSec, I) == eJointStatus.JointStatus_ResultsNotOK)
-                    nJointStatus = eJointStatus.JointStatus_ResultsNotOK;
+                if (checkBeam(Report, BoltPatternOnSec, I) == eJointStatus.eJointStatus_CHECK)
+                    nJointStatus = eJointStatus.eJointStatus_CHECK;
 
-                if (checkCopedBeamWebStrength(Report, I) == eJointStatus.JointStatus_ResultsNotOK)
-                    nJointStatus = eJointStatus.JointStatus_ResultsNotOK;
+                if (checkCopedBeamWebStrength(Report, I) == eJointStatus.eJointStatus_CHECK)
+                    nJointStatus = eJointStatus.eJointStatus_CHECK;
 
                 // Weld strength check on main beam
                 if (nWeldedAt == 1 || nWeldedAt == 3)			
                 {
-                    if (checkWeldOnMain(Report, I) == eJointStatus.JointStatus_ResultsNotOK)
-                        nJointStatus = eJointStatus.JointStatus_ResultsNotOK;
+                    if (checkWeldOnMain(Report, I) == eJointStatus.eJointStatus_CHECK)
+                        nJointStatus = eJointStatus.eJointStatus_CHECK;
                 }
                                     
                 // Weld strength check on secondary beam
                 if (nWeldedAt == 2 || nWeldedAt == 3)
                 {	
-                    if (checkWeldOnSec(Report, I) == eJointStatus.JointStatus_ResultsNotOK)
-                        nJointStatus = eJointStatus.JointStatus_ResultsNotOK;
+                    if (checkWeldOnSec(Report, I) == eJointStatus.eJointStatus_CHECK)
+                        nJointStatus = eJointStatus.eJointStatus_CHECK;
                 }
 
                 // Check axial load 
@@ -506,8 +507,8 @@ namespace NAJointDesign
                 // Axial checks apply only to a positive projected axial force. The Equals test
                 // keeps values within tolerance of zero out.
                 if ( m_dfP_proj[I] > 0 && !Utils.Equals(m_dfP_proj[I], 0)
-                    && checkAxialLoad(Report, BoltPatternOnMain, BoltPatternOnSec, bPryingChck, bAngleStrengthOnAxialLoad, I) == eJointStatus.JointStatus_ResultsNotOK)
-                    nJointStatus = eJointStatus.JointStatus_ResultsNotOK;                                            
+                    && checkAxialLoad(Report, BoltPatternOnMain, BoltPatternOnSec, bPryingChck, bAngleStrengthOnAxialLoad, I) == eJointStatus.eJointStatus_CHECK)
+                    nJointStatus = eJointStatus.eJointStatus_CHECK;                                            
             }
             #endregion
 
@@ -518,11 +519,11 @@ namespace NAJointDesign
 
             Report.SetSupportMathMl(true);
             Report.SetDisplayFormula(m_DisplayOptions);
-            if (m_ConclusionReportFormat == eTextReportFormat.Normal)
+            if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
                 Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName((INodeStressAppModule)this) + ".txt");
             else
                 Report.GenerateShortReport(m_joint.GetModuleOutputFileName((INodeStressAppModule)this) + ".txt");
-            if (m_DetailedReportFormat == eDetailedReportFormat.RTF)
+            if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
                 Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName((INodeStressAppModule)this) + ".rtf");
             else
                 Report.GenerateDetailedReport(m_joint.GetModuleOutputFileName((INodeStressAppModule)this) + ".html");
@@ -536,7 +537,7 @@ namespace NAJointDesign
         /// </summary>
         public eJointStatus PresizeJoint()
         {
-            eJointStatus nJointStatus = eJointStatus.JointStatus_None;
+            eJointStatus nJointStatus = eJointStatus.eJointStatus_UNKNOWN;
             if (m_joint.InputObjects.Count != 2)
                 return nJointStatus;
             bool bShowLoadCaseName;
@@ -549,7 +550,7 @@ namespace NAJointDesign
             if (m_sCaseName.Length == 0)
             {
                 UtilsBase.checkInputForces(GenerateReportDescription(), m_joint, this, m_DetailedReportFormat, m_sCaseName);
-                return eJointStatus.JointStatus_None;
+                return eJointStatus.eJointStatus_UNKNOWN;
             }
             bool bColumnBeamSitation = false;
             Vector3dClass vAux = new Vector3dClass();
@@ -692,7 +693,7 @@ namespace NAJointDesign
             // assigned only afterwards, for the strength check.
             BoltCheck.VerfiyConditions = false;
 
-            nStatus = BoltCheck.VerifyConditions() == CheckState.OK ? eJointStatus.JointStatus_ResultsOK : eJointStatus.JointStatus_ResultsNotOK;
+            nStatus = BoltCheck.VerifyConditions() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             BoltCheck.BoltVerticalTopOffset[1] = getBoltRowsStartDistOffsetToBeam(BoltPattern, true);
 
             // A zero or negative projected axial force is treated as shear only. The combined
@@ -702,15 +703,15 @@ namespace NAJointDesign
 
             // Once the geometric conditions fail, the strength check still runs so its output
             // reaches the report. Its result cannot turn the status back to OK.
-            if (nStatus == eJointStatus.JointStatus_ResultsOK)
-                nStatus = BoltCheck.Check(m_dfV_proj[nTorsorsIndex], 0, 0, 0) == CheckState.OK ? eJointStatus.JointStatus_ResultsOK : eJointStatus.JointStatus_ResultsNotOK;
+            if (nStatus == eJointStatus.eJointStatus_OK)
+                nStatus = BoltCheck.Check(m_dfV_proj[nTorsorsIndex], 0, 0, 0) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             else
                 BoltCheck.Check(m_dfV_proj[nTorsorsIndex], 0, 0, 0);
 
             if (m_dfP_proj[nTorsorsIndex] > 0 && !Utils.Equals(m_dfP_proj[nTorsorsIndex], 0))
             {
-                if (nStatus == eJointStatus.JointStatus_ResultsOK)
-                    nStatus = BoltCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK ? eJointStatus.JointStatus_ResultsOK : eJointStatus.JointStatus_ResultsNotOK;
+                if (nStatus == eJointStatus.eJointStatus_OK)
+                    nStatus = BoltCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 else
                     BoltCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]);
             }
@@ -755,9 +756,9 @@ namespace NAJointDesign
             // give 500. The projected values and V are passed separately.
             double dfResultant = Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex]);
             if (BoltCheck.Check(dfResultant, m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], m_dfV[nTorsorsIndex]) != CheckState.OK)
-                return eJointStatus.JointStatus_ResultsNotOK;
+                return eJointStatus.eJointStatus_CHECK;
 
-            return eJointStatus.JointStatus_ResultsOK;
+            return eJointStatus.eJointStatus_OK;
         }
 
         private eJointStatus checkAngleOnMain(JointDesignReport Report, RectangularBoltPattern BoltPattern, int nTorsorsIndex)
@@ -778,9 +779,9 @@ namespace NAJointDesign
             AngleCheck.NumberOfIdenticalConnObjs = (int)Utils.getJointParameter(m_joint, "NoAngles", 0) == 0 ? 2 : 1;
 
             if (AngleCheck.Check(m_dfV_proj[nTorsorsIndex]) != CheckState.OK)
-                return eJointStatus.JointStatus_ResultsNotOK;
+                return eJointStatus.eJointStatus_CHECK;
 
-            return eJointStatus.JointStatus_ResultsOK;
+            return eJointStatus.eJointStatus_OK;
         }
 
         private eJointStatus checkAngleOnSec(JointDesignReport Report, RectangularBoltPattern BoltPattern, int nTorsorsIndex)
@@ -801,9 +802,9 @@ namespace NAJointDesign
             AngleCheck.NumberOfIdenticalConnObjs = (int)Utils.getJointParameter(m_joint, "NoAngles", 0) == 0 ? 2 : 1;
 
             if (AngleCheck.Check(m_dfV_proj[nTorsorsIndex]) != CheckState.OK)
-                return eJointStatus.JointStatus_ResultsNotOK;
+                return eJointStatus.eJointStatus_CHECK;
 
-            return eJointStatus.JointStatus_ResultsOK;
+            return eJointStatus.eJointStatus_OK;
         }
 
         /// <summary>
@@ -830,9 +831,9 @@ namespace NAJointDesign
             BeamCheck.BoltHorizontalLeftOffset = -m_dfCutBack;
 
             if (BeamCheck.Check(m_dfV_proj[nTorsorsIndex]) != CheckState.OK)
-                return eJointStatus.JointStatus_ResultsNotOK;
+                return eJointStatus.eJointStatus_CHECK;
 
-            return eJointStatus.JointStatus_ResultsOK;
+            return eJointStatus.eJointStatus_OK;
         }
 
         private eJointStatus checkCopedBeamWebStrength(JointDesignReport Report, int nTorsorsIndex)
@@ -860,7 +861,7 @@ namespace NAJointDesign
             if (nTopCope > 1 || m_dfTopCopeDepth < 0 || Utils.Equals(m_dfTopCopeDepth, 0) || m_dfTopCopeLength < 0 || Utils.Equals(m_dfTopCopeLength, 0))
             {
                 if (nBottomCope > 1 || m_dfBottomCopeDepth < 0 || Utils.Equals(m_dfBottomCopeDepth, 0) || m_dfBottomCopeLength < 0 || Utils.Equals(m_dfBottomCopeLength, 0))
-                    return eJointStatus.JointStatus_ResultsOK;
+                    return eJointStatus.eJointStatus_OK;
             }
 
             Report.AddChapter(Prompts.Instance["JCheck_CopedBeamWebStrengthChecking"]);
@@ -882,9 +883,9 @@ namespace NAJointDesign
             CopeCheck.Snet = ElasticModulus.GetElasticModulus((IBeam)m_joint.InputObjects[1], m_dfTopCopeDepth, m_dfBottomCopeDepth, ptConnection);
 
             if (CopeCheck.Check(m_dfV_proj[nTorsorsIndex]) != CheckState.OK)
-                return eJointStatus.JointStatus_ResultsNotOK;
+                return eJointStatus.eJointStatus_CHECK;
 
-            return eJointStatus.JointStatus_ResultsOK;
+            return eJointStatus.eJointStatus_OK;
         }
 
         private eJointStatus checkWeldOnMain(JointDesignReport Report, int nTorsorsIndex)
@@ -906,7 +907,7 @@ namespace NAJointDesign
             WeldCheck.NumberOfIdenticalConnObjs = (int)Utils.getJointParameter(m_joint, "NoAngles", 0) == 0 ? 2 : 1;
 
             double dfResultant = Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex]);
-            eJointStatus nStatus = WeldCheck.Check(dfResultant) == CheckState.OK ? eJointStatus.JointStatus_ResultsOK : eJointStatus.JointStatus_ResultsNotOK;
+            eJointStatus nStatus = WeldCheck.Check(dfResultant) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
             // Weld sizes are listed from the first load case only, so each weld appears once in
             // the summary.
@@ -941,7 +942,7 @@ namespace NAJointDesign
             WeldCheck.NumberOfIdenticalConnObjs = nAngles;
 
             double dfResultant = Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex]);
-            eJointStatus nStatus = WeldCheck.Check(dfResultant) == CheckState.OK ? eJointStatus.JointStatus_ResultsOK : eJointStatus.JointStatus_ResultsNotOK;
+            eJointStatus nStatus = WeldCheck.Check(dfResultant) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
             if (nTorsorsIndex == 0)
                 m_WeldsThickness.Add(new WeldInfo() { Name = Prompts.Instance["JCheck_WeldCheckingOnSecondary"], Thickness = dfWeldSize });
@@ -961,9 +962,9 @@ namespace NAJointDesign
             AxialCheck.NumberOfIdenticalConnObjs = (int)Utils.getJointParameter(m_joint, "NoAngles", 0) == 0 ? 2 : 1;
 
             if (AxialCheck.Check(m_dfP_proj[nTorsorsIndex]) != CheckState.OK)
-                return eJointStatus.JointStatus_ResultsNotOK;
+                return eJointStatus.eJointStatus_CHECK;
 
-            return eJointStatus.JointStatus_ResultsOK;
+            return eJointStatus.eJointStatus_OK;
         }
 
         #endregion
@@ -991,14 +992,14 @@ namespace NAJointDesign
             m_DisplayOptions = (eDisplayOptions)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "DisplayOptions", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignDisplayOptions"));
 
             if (nBoltThreadCondition == 0)
-                m_BoltThreadCondition = eBoltThreadCondition.BoltThreadCanBeInShearPlane;
+                m_BoltThreadCondition = eBoltThreadCondition.eFigureOutBoltThreadCondition;
             else
-                m_BoltThreadCondition = eBoltThreadCondition.BoltThreadExcludedFromShearPlane;
+                m_BoltThreadCondition = eBoltThreadCondition.eThreadedPartAssumedToLieInTheShearPlane;
 
             if (nConclusionReportFormat == 0)
-                m_ConclusionReportFormat = eTextReportFormat.Normal;
+                m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
             else
-                m_ConclusionReportFormat = eTextReportFormat.Short;
+                m_ConclusionReportFormat = eTextReportFormat.eShortFormat;
 
             if (nDefaultNAStandard == 0)
                 m_NAStandard = NAStandard.LRFD;
@@ -1006,12 +1007,12 @@ namespace NAJointDesign
                 m_NAStandard = NAStandard.ASD;
 
             if (nReportFormat == 0)
-                m_DetailedReportFormat = eDetailedReportFormat.RTF;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
             else
-                m_DetailedReportFormat = eDetailedReportFormat.HTML;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
 
             // The design system starts as metric, and getDesignSystem receives it by reference.
-            m_DesignSystem = DesignSystem.Metric;
+            m_DesignSystem = DesignSystem.ELMetric;
             Utils.getDesignSystem(m_joint, ref m_DesignSystem);
             m_dfFEXX = Utils.getFEXXValue(sWeldElectrode);
 
@@ -1843,7 +1844,7 @@ namespace NAJointDesign
         /// </summary>
         private eJointStatus presizeBolts(JointDesignReport Report, ref RectangularBoltPattern BoltPattern, bool bBoltsOnMain, int nTorsorsIndex)
         {
-            eJointStatus nStatus = eJointStatus.JointStatus_ResultsNotOK;
+            eJointStatus nStatus = eJointStatus.eJointStatus_CHECK;
             double[] dfFu = new double[2];
             double[] dfThickness = new double[2];
             string sChapterKey = "JCheck_BoltCheckingOnMain";
@@ -1885,7 +1886,7 @@ namespace NAJointDesign
 
             // Each pass rebuilds the pattern from m_dfBoltDiameter and moves to the next available
             // diameter after a failure. It ends on OK or when no next diameter exists.
-            while (nStatus != eJointStatus.JointStatus_ResultsOK && bNextDiameterAvailable)
+            while (nStatus != eJointStatus.eJointStatus_OK && bNextDiameterAvailable)
             {
                 if (bBoltsOnMain)
                     getBoltPatternOnMainBeam(out BoltPattern);
@@ -1929,18 +1930,18 @@ namespace NAJointDesign
                 if (bBoltsOnMain)
                 {
                     BoltCheck.VerfiyConditions = false;
-                    nStatus = BoltCheck.VerifyConditions() == CheckState.OK ? eJointStatus.JointStatus_ResultsOK : eJointStatus.JointStatus_ResultsNotOK;
+                    nStatus = BoltCheck.VerifyConditions() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                     BoltCheck.BoltVerticalTopOffset[1] = getBoltRowsStartDistOffsetToBeam(BoltPattern, bBoltsOnMain);
 
-                    if (nStatus == eJointStatus.JointStatus_ResultsOK)
-                        nStatus = BoltCheck.Check(m_dfV_proj[nTorsorsIndex], 0, 0, 0) == CheckState.OK ? eJointStatus.JointStatus_ResultsOK : eJointStatus.JointStatus_ResultsNotOK;
+                    if (nStatus == eJointStatus.eJointStatus_OK)
+                        nStatus = BoltCheck.Check(m_dfV_proj[nTorsorsIndex], 0, 0, 0) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                     else
                         BoltCheck.Check(m_dfV_proj[nTorsorsIndex], 0, 0, 0);
 
                     if (m_dfP_proj[nTorsorsIndex] > 0 && !Utils.Equals(m_dfP_proj[nTorsorsIndex], 0))
                     {
-                        if (nStatus == eJointStatus.JointStatus_ResultsOK)
-                            nStatus = BoltCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK ? eJointStatus.JointStatus_ResultsOK : eJointStatus.JointStatus_ResultsNotOK;
+                        if (nStatus == eJointStatus.eJointStatus_OK)
+                            nStatus = BoltCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                         else
                             BoltCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]);
                     }
@@ -1948,10 +1949,10 @@ namespace NAJointDesign
                 else
                 {
                     double dfResultant = Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex]);
-                    nStatus = BoltCheck.Check(dfResultant, m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.OK ? eJointStatus.JointStatus_ResultsOK : eJointStatus.JointStatus_ResultsNotOK;
+                    nStatus = BoltCheck.Check(dfResultant, m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 }
 
-                if (nStatus != eJointStatus.JointStatus_ResultsOK)
+                if (nStatus != eJointStatus.eJointStatus_OK)
                 {
                     double dfCurrentDiameter = m_dfBoltDiameter;
                     BoltPattern.BoltDiameter = AstorBase.Instance.getNextAvailableBoltDiameter(sBoltStandard, sBoltSet, sBoltMaterial, dfCurrentDiameter, out bNextDiameterAvailable);
@@ -1963,7 +1964,7 @@ namespace NAJointDesign
             // If no size passes, the initial diameter and group 1 count are written back and the
             // check is rerun with them. The copied chapter and capacity then describe the joint as
             // it is left.
-            if (nStatus != eJointStatus.JointStatus_ResultsOK)
+            if (nStatus != eJointStatus.eJointStatus_OK)
             {
                 m_joint.SetJointParam(dfInitialBoltDiameter, "BoltsDiameter");
                 m_dfBoltDiameter = dfInitialBoltDiameter;
@@ -2012,18 +2013,18 @@ namespace NAJointDesign
                 if (bBoltsOnMain)
                 {
                     BoltCheck.VerfiyConditions = false;
-                    nStatus = BoltCheck.VerifyConditions() == CheckState.OK ? eJointStatus.JointStatus_ResultsOK : eJointStatus.JointStatus_ResultsNotOK;
+                    nStatus = BoltCheck.VerifyConditions() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                     BoltCheck.BoltVerticalTopOffset[1] = getBoltRowsStartDistOffsetToBeam(BoltPattern, bBoltsOnMain);
 
-                    if (nStatus == eJointStatus.JointStatus_ResultsOK)
-                        nStatus = BoltCheck.Check(m_dfV_proj[nTorsorsIndex], 0, 0, 0) == CheckState.OK ? eJointStatus.JointStatus_ResultsOK : eJointStatus.JointStatus_ResultsNotOK;
+                    if (nStatus == eJointStatus.eJointStatus_OK)
+                        nStatus = BoltCheck.Check(m_dfV_proj[nTorsorsIndex], 0, 0, 0) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                     else
                         BoltCheck.Check(m_dfV_proj[nTorsorsIndex], 0, 0, 0);
 
                     if (m_dfP_proj[nTorsorsIndex] > 0 && !Utils.Equals(m_dfP_proj[nTorsorsIndex], 0))
                     {
-                        if (nStatus == eJointStatus.JointStatus_ResultsOK)
-                            nStatus = BoltCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK ? eJointStatus.JointStatus_ResultsOK : eJointStatus.JointStatus_ResultsNotOK;
+                        if (nStatus == eJointStatus.eJointStatus_OK)
+                            nStatus = BoltCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                         else
                             BoltCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]);
                     }
@@ -2031,7 +2032,7 @@ namespace NAJointDesign
                 else
                 {
                     double dfResultant = Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex]);
-                    nStatus = BoltCheck.Check(dfResultant, m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.OK ? eJointStatus.JointStatus_ResultsOK : eJointStatus.JointStatus_ResultsNotOK;
+                    nStatus = BoltCheck.Check(dfResultant, m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 }
             }
             else
@@ -2053,7 +2054,7 @@ namespace NAJointDesign
         /// </summary>
         private eJointStatus presizeWeld(JointDesignReport Report, bool bWeldOnMain, int nTorsorsIndex)
         {
-            eJointStatus nStatus = eJointStatus.JointStatus_None;
+            eJointStatus nStatus = eJointStatus.eJointStatus_UNKNOWN;
             double dfWeldSize = ASDefaultsProvider.Instance.GetDefaultDouble(800, "Thickness");
             double dfWeldLength;
             if (bWeldOnMain)
@@ -2115,17 +2116,17 @@ namespace NAJointDesign
             CurrentReport.AddLoadCase("");
 
             // At most 10 trials, stepping by 1 in metric and by 1.5875 otherwise.
-            for (int nIteration = 0; nStatus != eJointStatus.JointStatus_ResultsOK && nIteration < 10; nIteration++)
+            for (int nIteration = 0; nStatus != eJointStatus.eJointStatus_OK && nIteration < 10; nIteration++)
             {
                 CurrentReport.AddChapter(Prompts.Instance[sChapterKey]);
                 CurrentReport.ConnectionCapacity.resetValues();
                 WeldStrengthCheck WeldCheck = new WeldStrengthCheck(NAJoints.ClipAngle, new UnitsManager(m_joint.Units), CurrentReport, m_NAStandard, m_DesignSystem, dfWeldLength, dfWeldSize, m_dfFEXX, nWeldsNo, dfThickness, dfFu, bBothSides);
                 WeldCheck.NumberOfIdenticalConnObjs = nAngles;
-                nStatus = WeldCheck.Check(dfResultant) == CheckState.OK ? eJointStatus.JointStatus_ResultsOK : eJointStatus.JointStatus_ResultsNotOK;
+                nStatus = WeldCheck.Check(dfResultant) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                if (nStatus != eJointStatus.JointStatus_ResultsOK)
+                if (nStatus != eJointStatus.eJointStatus_OK)
                 {
-                    if (m_DesignSystem == DesignSystem.Metric)
+                    if (m_DesignSystem == DesignSystem.ELMetric)
                         dfWeldSize++;
                     else
                         dfWeldSize += 1.5875;
@@ -2134,13 +2135,13 @@ namespace NAJointDesign
 
             // After 10 failures the initial size is written back and rechecked, so the copied
             // chapter matches the joint.
-            if (nStatus != eJointStatus.JointStatus_ResultsOK)
+            if (nStatus != eJointStatus.eJointStatus_OK)
             {
                 CurrentReport.AddChapter(Prompts.Instance[sChapterKey]);
                 CurrentReport.ConnectionCapacity.resetValues();
                 WeldStrengthCheck WeldCheck = new WeldStrengthCheck(NAJoints.ClipAngle, new UnitsManager(m_joint.Units), CurrentReport, m_NAStandard, m_DesignSystem, dfWeldLength, dfInitialWeldSize, m_dfFEXX, nWeldsNo, dfThickness, dfFu, bBothSides);
                 WeldCheck.NumberOfIdenticalConnObjs = nAngles;
-                nStatus = WeldCheck.Check(dfResultant) == CheckState.OK ? eJointStatus.JointStatus_ResultsOK : eJointStatus.JointStatus_ResultsNotOK;
+                nStatus = WeldCheck.Check(dfResultant) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
                 if (bWeldOnMain)
                     m_joint.SetJointParam(dfInitialWeldSize, "WeldSizeMain");
@@ -2252,7 +2253,7 @@ namespace NAJointDesign
         /// </summary>
         private eJointStatus doJointPresize()
         {
-            eJointStatus nJointStatus = eJointStatus.JointStatus_ResultsOK;
+            eJointStatus nJointStatus = eJointStatus.eJointStatus_OK;
             RectangularBoltPattern BoltPatternOnMain, BoltPatternOnSec;
             SetPresizeValues(out BoltPatternOnMain, out BoltPatternOnSec);
             computeAngleLength();
@@ -2279,41 +2280,41 @@ namespace NAJointDesign
                 {
                     // presizeBolts replaces the pattern through ref, so the angle, beam and axial
                     // checks below use the final diameter.
-                    if (presizeBolts(Report, ref BoltPatternOnMain, true, I) == eJointStatus.JointStatus_ResultsNotOK)
-                        nJointStatus = eJointStatus.JointStatus_ResultsNotOK;
+                    if (presizeBolts(Report, ref BoltPatternOnMain, true, I) == eJointStatus.eJointStatus_CHECK)
+                        nJointStatus = eJointStatus.eJointStatus_CHECK;
                 }
 
                 // Presize bolts on secondary beam
                 if (nWeldedAt == 0 || nWeldedAt == 1)
                 {
-                    if (presizeBolts(Report, ref BoltPatternOnSec, false, I) == eJointStatus.JointStatus_ResultsNotOK)
-                        nJointStatus = eJointStatus.JointStatus_ResultsNotOK;
+                    if (presizeBolts(Report, ref BoltPatternOnSec, false, I) == eJointStatus.eJointStatus_CHECK)
+                        nJointStatus = eJointStatus.eJointStatus_CHECK;
                 }
 
-                if (checkAngleOnMain(Report, BoltPatternOnMain, I) == eJointStatus.JointStatus_ResultsNotOK)
-                    nJointStatus = eJointStatus.JointStatus_ResultsNotOK;
+                if (checkAngleOnMain(Report, BoltPatternOnMain, I) == eJointStatus.eJointStatus_CHECK)
+                    nJointStatus = eJointStatus.eJointStatus_CHECK;
 
-                if (checkAngleOnSec(Report, BoltPatternOnSec, I) == eJointStatus.JointStatus_ResultsNotOK)
-                    nJointStatus = eJointStatus.JointStatus_ResultsNotOK;
+                if (checkAngleOnSec(Report, BoltPatternOnSec, I) == eJointStatus.eJointStatus_CHECK)
+                    nJointStatus = eJointStatus.eJointStatus_CHECK;
 
-                if (checkBeam(Report, BoltPatternOnSec, I) == eJointStatus.JointStatus_ResultsNotOK)
-                    nJointStatus = eJointStatus.JointStatus_ResultsNotOK;
+                if (checkBeam(Report, BoltPatternOnSec, I) == eJointStatus.eJointStatus_CHECK)
+                    nJointStatus = eJointStatus.eJointStatus_CHECK;
 
-                if (checkCopedBeamWebStrength(Report, I) == eJointStatus.JointStatus_ResultsNotOK)
-                    nJointStatus = eJointStatus.JointStatus_ResultsNotOK;
+                if (checkCopedBeamWebStrength(Report, I) == eJointStatus.eJointStatus_CHECK)
+                    nJointStatus = eJointStatus.eJointStatus_CHECK;
 
                 // Presize weld on main beam
                 if (nWeldedAt == 1 || nWeldedAt == 3)
                 {
-                    if (presizeWeld(Report, true, I) == eJointStatus.JointStatus_ResultsNotOK)
-                        nJointStatus = eJointStatus.JointStatus_ResultsNotOK;
+                    if (presizeWeld(Report, true, I) == eJointStatus.eJointStatus_CHECK)
+                        nJointStatus = eJointStatus.eJointStatus_CHECK;
                 }
 
                 // Presize weld on secondary beam
                 if (nWeldedAt == 2 || nWeldedAt == 3)
                 {
-                    if (presizeWeld(Report, false, I) == eJointStatus.JointStatus_ResultsNotOK)
-                        nJointStatus = eJointStatus.JointStatus_ResultsNotOK;
+                    if (presizeWeld(Report, false, I) == eJointStatus.eJointStatus_CHECK)
+                        nJointStatus = eJointStatus.eJointStatus_CHECK;
                 }
 
                 bool bPryingChck = true;
@@ -2325,8 +2326,8 @@ namespace NAJointDesign
                     bAngleStrengthOnAxialLoad = false;
 
                 if (m_dfP_proj[I] > 0 && !Utils.Equals(m_dfP_proj[I], 0)
-                    && checkAxialLoad(Report, BoltPatternOnMain, BoltPatternOnSec, bPryingChck, bAngleStrengthOnAxialLoad, I) == eJointStatus.JointStatus_ResultsNotOK)
-                    nJointStatus = eJointStatus.JointStatus_ResultsNotOK;
+                    && checkAxialLoad(Report, BoltPatternOnMain, BoltPatternOnSec, bPryingChck, bAngleStrengthOnAxialLoad, I) == eJointStatus.eJointStatus_CHECK)
+                    nJointStatus = eJointStatus.eJointStatus_CHECK;
             }
 
             UtilsBase.SetParametersConnectionCapacity(m_joint, this, Report);
@@ -2336,11 +2337,11 @@ namespace NAJointDesign
 
             Report.SetSupportMathMl(true);
             Report.SetDisplayFormula(m_DisplayOptions);
-            if (m_ConclusionReportFormat == eTextReportFormat.Normal)
+            if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
                 Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName((INodeStressAppModule)this) + ".txt");
             else
                 Report.GenerateShortReport(m_joint.GetModuleOutputFileName((INodeStressAppModule)this) + ".txt");
-            if (m_DetailedReportFormat == eDetailedReportFormat.RTF)
+            if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
                 Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName((INodeStressAppModule)this) + ".rtf");
             else
                 Report.GenerateDetailedReport(m_joint.GetModuleOutputFileName((INodeStressAppModule)this) + ".html");
@@ -2371,7 +2372,7 @@ namespace NAJointDesign
             double dfMinEdgeDist;
             // The minimum edge distance is 1.75 d passed through roundValueUp with a step of 5 in
             // metric and 3.175 otherwise; 1.75 × 16 = 28 before rounding.
-            if (m_DesignSystem == DesignSystem.Metric)
+            if (m_DesignSystem == DesignSystem.ELMetric)
                 dfMinEdgeDist = Utils.roundValueUp(1.75 * m_dfBoltDiameter, 5);
             else
                 dfMinEdgeDist = Utils.roundValueUp(1.75 * m_dfBoltDiameter, 3.175);

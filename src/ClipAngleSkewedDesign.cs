@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using AstSTEELAUTOMATIONLib;
 using AstDocReport;
 using JointDesignUtils;
+using CheckState = JointDesignUtils.CheckState;
 using Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess;
 
 namespace NAJointDesign
@@ -62,9 +63,9 @@ namespace NAJointDesign
     /// </summary>
     public ClipAngleSkewedDesign()
     {
-      m_DetailedReportFormat = eDetailedReportFormat.eDetailedReportFormatRTF;
-      m_ConclusionReportFormat = eTextReportFormat.eTextReportFormat;
-      m_DisplayOptions = eDisplayOptions.eNoEquation;
+      m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
+      m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
+      m_DisplayOptions = eDisplayOptions.eFormulaResultAndVerificationFormula;
       m_nRecalculateSimpleMaxTorsor = 0;
       m_dfLegLengthOnMain = 75.0;
       m_dfLegLengthOnSec = 75.0;
@@ -118,7 +119,7 @@ namespace NAJointDesign
 
     public eJointStatus ExportJoint()
     {
-      return eJointStatus.eJointNotCreated;
+      return eJointStatus.eJointStatus_UNKNOWN;
     }
 
     public void InitializeDesignModuleData()
@@ -189,12 +190,12 @@ namespace NAJointDesign
         "ReportFormat", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignReportFormat"));
       if (0 == nDetailedReportFormat)
       {
-        m_DetailedReportFormat = eDetailedReportFormat.eDetailedReportFormatRTF;
+        m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
         return m_joint.GetModuleOutputFileName(this) + ".rtf";
       }
       else
       {
-        m_DetailedReportFormat = eDetailedReportFormat.eDetailedReportFormatHTML;
+        m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
         return m_joint.GetModuleOutputFileName(this) + ".html";
       }
     }
@@ -254,7 +255,7 @@ namespace NAJointDesign
 
     public eJointStatus ImportJoint()
     {
-      return eJointStatus.eJointNotCreated;
+      return eJointStatus.eJointStatus_UNKNOWN;
     }
 
     private JointDesignReport GenerateReportDescription()
@@ -264,7 +265,7 @@ namespace NAJointDesign
        m_UnitFormattableString = new UnitFormattableString(new UnitsManager(m_joint.Units));
 
       // Only LRFD metric gets the LRFD subtitle. Every other standard is reported as ASD.
-      if (m_NAStandard == NAStandard.NorthAmericanLRFDMetric)
+      if (m_NAStandard == NAStandard.LRFD)
         jointDesignReport.SubTitle = Prompts.Instance["Standard_LRFD"];
       else
         jointDesignReport.SubTitle = Prompts.Instance["Standard_ASD"];
@@ -280,10 +281,10 @@ namespace NAJointDesign
     /// </summary>
     public eJointStatus CheckJoint()
     {
-      eJointStatus eState = eJointStatus.eJointNotCreated;
+      eJointStatus eState = eJointStatus.eJointStatus_UNKNOWN;
       if (m_joint.InputObjects.Count != 2)
-        return eJointStatus.eJointNotCreated;
-      eState = eJointStatus.eJointOk;
+        return eJointStatus.eJointStatus_UNKNOWN;
+      eState = eJointStatus.eJointStatus_OK;
 
       // Default and computed values
       setDefaultValues(true, out bool bShowLoadCaseName);
@@ -303,7 +304,7 @@ namespace NAJointDesign
       UtilsBase.addLoadingCases(Report, GenericString, dfEfficiency, m_dfP, m_dfV, m_sCaseName);
 
       if (!UtilsBase.checkInputForces(Report, m_joint, this, m_DetailedReportFormat, m_sCaseName))
-        return eJointStatus.eJointNotCreated;
+        return eJointStatus.eJointStatus_UNKNOWN;
 
       UtilsBase.addJointDescription(Report, this, GenericString);
       UtilsBase.addJointDetailPictures(Report, m_joint, this, m_DetailedReportFormat, "NAClipAngleSkewed_NSAModule");
@@ -341,45 +342,45 @@ namespace NAJointDesign
         if ((nConnectionType == 0) || (nConnectionType == 2))
         {
           // Check bolts strength on main.
-          if (checkBoltsOnMain(Report, BoltPatternOnMain, iCount) == eJointStatus.eJointNOk)
-            eState = eJointStatus.eJointNOk;
+          if (checkBoltsOnMain(Report, BoltPatternOnMain, iCount) == eJointStatus.eJointStatus_CHECK)
+            eState = eJointStatus.eJointStatus_CHECK;
         }
 
         if ((nConnectionType == 0) || (nConnectionType == 1))
         {
           // Check bolts strength on secondary.
-          if (checkBoltsOnSec(Report, BoltPatternOnSec, iCount) == eJointStatus.eJointNOk)
-            eState = eJointStatus.eJointNOk;
+          if (checkBoltsOnSec(Report, BoltPatternOnSec, iCount) == eJointStatus.eJointStatus_CHECK)
+            eState = eJointStatus.eJointStatus_CHECK;
         }
 
         // Check angle strength on main (and secondary beam weld).
-        if (checkAngleOnMain(Report, BoltPatternOnMain, iCount) == eJointStatus.eJointNOk)
-          eState = eJointStatus.eJointNOk;
+        if (checkAngleOnMain(Report, BoltPatternOnMain, iCount) == eJointStatus.eJointStatus_CHECK)
+          eState = eJointStatus.eJointStatus_CHECK;
 
         // Check angle strength on secondary (and main beam weld).
-        if (checkAngleOnSec(Report, BoltPatternOnSec, iCount) == eJointStatus.eJointNOk)
-          eState = eJointStatus.eJointNOk;
+        if (checkAngleOnSec(Report, BoltPatternOnSec, iCount) == eJointStatus.eJointStatus_CHECK)
+          eState = eJointStatus.eJointStatus_CHECK;
 
         // Check beam strength.
-        if (checkBeam(Report, BoltPatternOnSec, iCount) == eJointStatus.eJointNOk)
-          eState = eJointStatus.eJointNOk;
+        if (checkBeam(Report, BoltPatternOnSec, iCount) == eJointStatus.eJointStatus_CHECK)
+          eState = eJointStatus.eJointStatus_CHECK;
 
         // Check coped beam web strength.
-        if (checkCopedBeamWebStrength(Report, iCount) == eJointStatus.eJointNOk)
-          eState = eJointStatus.eJointNOk;
+        if (checkCopedBeamWebStrength(Report, iCount) == eJointStatus.eJointStatus_CHECK)
+          eState = eJointStatus.eJointStatus_CHECK;
 
         if ((nConnectionType == 1) || (nConnectionType == 3))
         {
           // Check weld on main.
-          if (checkWeldOnMain(Report, iCount) == eJointStatus.eJointNOk)
-            eState = eJointStatus.eJointNOk;
+          if (checkWeldOnMain(Report, iCount) == eJointStatus.eJointStatus_CHECK)
+            eState = eJointStatus.eJointStatus_CHECK;
         }
 
         if ((nConnectionType == 2) || (nConnectionType == 3))
         {
           // Check weld on secondary.
-          if (checkWeldOnSec(Report, iCount) == eJointStatus.eJointNOk)
-            eState = eJointStatus.eJointNOk;
+          if (checkWeldOnSec(Report, iCount) == eJointStatus.eJointStatus_CHECK)
+            eState = eJointStatus.eJointStatus_CHECK;
         }
 
         bool bConcentrateBoltsOnMain = true, bConcentrateBoltsOnSec = true;
@@ -393,8 +394,8 @@ namespace NAJointDesign
         if ((m_dfP_proj[iCount] > 0) && !Utils.Equals(m_dfP_proj[iCount], 0.0))
         {
           if (checkAxialLoad(Report, BoltPatternOnMain, BoltPatternOnSec, bConcentrateBoltsOnMain, bConcentrateBoltsOnSec, iCount)
-              == eJointStatus.eJointNOk)
-            eState = eJointStatus.eJointNOk;
+              == eJointStatus.eJointStatus_CHECK)
+            eState = eJointStatus.eJointStatus_CHECK;
         }
       }
       // insert source for capacity used
@@ -408,12 +409,12 @@ namespace NAJointDesign
       Report.SetSupportMathMl(true);
 
       Report.SetDisplayFormula(m_DisplayOptions);
-      if (m_ConclusionReportFormat == eTextReportFormat.eTextReportFormat)
+      if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
         Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
       else
         Report.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
 
-      if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedReportFormatRTF)
+      if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
         Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
       else
         Report.GenerateDetailedReport(m_joint.GetModuleOutputFileName(this) + ".html");
@@ -429,7 +430,7 @@ namespace NAJointDesign
     public eJointStatus PresizeJoint()
     {
       if (m_joint.InputObjects.Count != 2)
-        return eJointStatus.eJointNotCreated;
+        return eJointStatus.eJointStatus_UNKNOWN;
 
       // Default and computed values
       setDefaultValues(false, out bool bShowLoadCaseName);
@@ -439,7 +440,7 @@ namespace NAJointDesign
       {
         UtilsBase.checkInputForces(GenerateReportDescription(), m_joint, this,
                                    m_DetailedReportFormat, m_sCaseName);
-        return eJointStatus.eJointNotCreated;
+        return eJointStatus.eJointStatus_UNKNOWN;
       }
 
       // Change the bolt diameter and the gauge (stagger) after having verified the rest of the strengths.
@@ -473,7 +474,7 @@ namespace NAJointDesign
     /// </summary>
     private eJointStatus doJointPresize()
     {
-      eJointStatus eState = eJointStatus.eJointOk;
+      eJointStatus eState = eJointStatus.eJointStatus_OK;
       double[] dfEfficiency = new double[m_sCaseName.Length];
 
       // Get situation values
@@ -508,44 +509,44 @@ namespace NAJointDesign
         if ((nConnectionType == 0) || (nConnectionType == 2))
         {
           // Bolts presizing on main.
-          if (presizeBolts(Report, ref BoltPatternOnMain, true, iCount) == eJointStatus.eJointNOk)
-            eState = eJointStatus.eJointNOk;
+          if (presizeBolts(Report, ref BoltPatternOnMain, true, iCount) == eJointStatus.eJointStatus_CHECK)
+            eState = eJointStatus.eJointStatus_CHECK;
         }
         if ((nConnectionType == 0) || (nConnectionType == 1))
         {
           // Bolts presizing on secondary.
-          if (presizeBolts(Report, ref BoltPatternOnSec, false, iCount) == eJointStatus.eJointNOk)
-            eState = eJointStatus.eJointNOk;
+          if (presizeBolts(Report, ref BoltPatternOnSec, false, iCount) == eJointStatus.eJointStatus_CHECK)
+            eState = eJointStatus.eJointStatus_CHECK;
         }
 
         // Check angle strength on main (and secondary beam weld).
-        if (checkAngleOnMain(Report, BoltPatternOnMain, iCount) == eJointStatus.eJointNOk)
-          eState = eJointStatus.eJointNOk;
+        if (checkAngleOnMain(Report, BoltPatternOnMain, iCount) == eJointStatus.eJointStatus_CHECK)
+          eState = eJointStatus.eJointStatus_CHECK;
 
         // Check angle strength on secondary (and main beam weld).
-        if (checkAngleOnSec(Report, BoltPatternOnSec, iCount) == eJointStatus.eJointNOk)
-          eState = eJointStatus.eJointNOk;
+        if (checkAngleOnSec(Report, BoltPatternOnSec, iCount) == eJointStatus.eJointStatus_CHECK)
+          eState = eJointStatus.eJointStatus_CHECK;
 
         // Check beam strength.
-        if (checkBeam(Report, BoltPatternOnSec, iCount) == eJointStatus.eJointNOk)
-          eState = eJointStatus.eJointNOk;
+        if (checkBeam(Report, BoltPatternOnSec, iCount) == eJointStatus.eJointStatus_CHECK)
+          eState = eJointStatus.eJointStatus_CHECK;
 
         // Check coped beam web strength.
-        if (checkCopedBeamWebStrength(Report, iCount) == eJointStatus.eJointNOk)
-          eState = eJointStatus.eJointNOk;
+        if (checkCopedBeamWebStrength(Report, iCount) == eJointStatus.eJointStatus_CHECK)
+          eState = eJointStatus.eJointStatus_CHECK;
 
         if ((nConnectionType == 1) || (nConnectionType == 3))
         {
           // Weld presizing on main.
-          if (presizeWeld(Report, true, iCount) == eJointStatus.eJointNOk)
-            eState = eJointStatus.eJointNOk;
+          if (presizeWeld(Report, true, iCount) == eJointStatus.eJointStatus_CHECK)
+            eState = eJointStatus.eJointStatus_CHECK;
         }
 
         if ((nConnectionType == 2) || (nConnectionType == 3))
         {
           // Weld presizing on secondary.
-          if (presizeWeld(Report, false, iCount) == eJointStatus.eJointNOk)
-            eState = eJointStatus.eJointNOk;
+          if (presizeWeld(Report, false, iCount) == eJointStatus.eJointStatus_CHECK)
+            eState = eJointStatus.eJointStatus_CHECK;
         }
 
         bool bConcentrateBoltsOnMain = true, bConcentrateBoltsOnSec = true;
@@ -556,8 +557,8 @@ namespace NAJointDesign
         if ((m_dfP_proj[iCount] > 0) && !Utils.Equals(m_dfP_proj[iCount], 0.0))
         {
           if (checkAxialLoad(Report, BoltPatternOnMain, BoltPatternOnSec, bConcentrateBoltsOnMain,
-                             bConcentrateBoltsOnSec, iCount) == eJointStatus.eJointNOk)
-            eState = eJointStatus.eJointNOk;
+                             bConcentrateBoltsOnSec, iCount) == eJointStatus.eJointStatus_CHECK)
+            eState = eJointStatus.eJointStatus_CHECK;
         }
       }
       // insert source for capacity used
@@ -570,12 +571,12 @@ namespace NAJointDesign
       // Output particularities for displaying equations:
       Report.SetSupportMathMl(true);
       Report.SetDisplayFormula(m_DisplayOptions);
-      if (m_ConclusionReportFormat == eTextReportFormat.eTextReportFormat)
+      if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
         Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
       else
         Report.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
 
-      if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedReportFormatRTF)
+      if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
         Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
       else
         Report.GenerateDetailedReport(m_joint.GetModuleOutputFileName(this) + ".html");
@@ -758,7 +759,7 @@ namespace NAJointDesign
 
       // Geometry is verified first. Later checks still run after a geometry failure so the report
       // shows them, but the state stays NOk.
-      eState = BoltCheck.VerifyConditions() == CheckState.eUnChecked ? eJointStatus.eJointOk : eJointStatus.eJointNOk;
+      eState = BoltCheck.VerifyConditions() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
       // Set only after VerifyConditions, so the geometric verification runs with a zero row
       // offset.
@@ -766,17 +767,17 @@ namespace NAJointDesign
       if ((m_dfP_proj[nTorsorsIndex] < 0) || Utils.Equals(m_dfP_proj[nTorsorsIndex], 0.0))
         BoltCheck.OnlyShearForceExists = true;
 
-      if (eState == eJointStatus.eJointOk)
-        eState = BoltCheck.Check(m_dfV_proj[nTorsorsIndex], 0.0, 0.0, 0.0) == CheckState.eUnChecked ? eJointStatus.eJointOk : eJointStatus.eJointNOk;
+      if (eState == eJointStatus.eJointStatus_OK)
+        eState = BoltCheck.Check(m_dfV_proj[nTorsorsIndex], 0.0, 0.0, 0.0) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
       else
         BoltCheck.Check(m_dfV_proj[nTorsorsIndex], 0.0, 0.0, 0.0);
       
       // Combined shear and axial is checked only for positive projected axial force.
       if ((m_dfP_proj[nTorsorsIndex] > 0) && !Utils.Equals(m_dfP_proj[nTorsorsIndex], 0.0))
       {
-        if (eState == eJointStatus.eJointOk)
+        if (eState == eJointStatus.eJointStatus_OK)
           eState = BoltCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex])
-                   == CheckState.eUnChecked ? eJointStatus.eJointOk : eJointStatus.eJointNOk;
+                   == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
         else
           BoltCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]);
       }
@@ -840,9 +841,9 @@ namespace NAJointDesign
       if (BoltCheck.Check
       (
         Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex]),
-          m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.eUnChecked)
-        return eJointStatus.eJointOk;
-      return eJointStatus.eJointNOk;
+          m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.OK)
+        return eJointStatus.eJointStatus_OK;
+      return eJointStatus.eJointStatus_CHECK;
     }
 
     private eJointStatus checkAngleOnMain(JointDesignReport Report,
@@ -866,9 +867,9 @@ namespace NAJointDesign
                                                              strengthOfConnectedMembers,
                                                              connMemberYieldingStrength, true /*on main*/);
       AngleCheck.NumberOfIdenticalConnObjs = (int)Utils.getJointParameter(m_joint, "NoAngles", 0) == 0 ? 2 : 1;
-      if (AngleCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.eUnChecked)
-        return eJointStatus.eJointOk;
-      return eJointStatus.eJointNOk;
+      if (AngleCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.OK)
+        return eJointStatus.eJointStatus_OK;
+      return eJointStatus.eJointStatus_CHECK;
     }
 
     private eJointStatus checkAngleOnSec(JointDesignReport Report,
@@ -892,9 +893,9 @@ namespace NAJointDesign
                                                              strengthOfConnectedMembers, connMemberYieldingStrength,
                                                              false /*on secondary*/);
       AngleCheck.NumberOfIdenticalConnObjs = (int)Utils.getJointParameter(m_joint, "NoAngles", 0) == 0 ? 2 : 1;
-      if (AngleCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.eUnChecked)
-        return eJointStatus.eJointOk;
-      return eJointStatus.eJointNOk;
+      if (AngleCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.OK)
+        return eJointStatus.eJointStatus_OK;
+      return eJointStatus.eJointStatus_CHECK;
     }
 
     private eJointStatus checkBeam(JointDesignReport Report,
@@ -916,8 +917,8 @@ namespace NAJointDesign
                                                           bIsOnFlange);
       BeamCheck.BoltVerticalTopOffset = getBoltRowsStartDistOffsetToBeam(BoltPattern, false);
       BeamCheck.BoltHorizontalLeftOffset = -m_dfCutBack;
-      if (BeamCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.eUnChecked) return eJointStatus.eJointOk;
-      return eJointStatus.eJointNOk;
+      if (BeamCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.OK) return eJointStatus.eJointStatus_OK;
+      return eJointStatus.eJointStatus_CHECK;
     }
 
     /// <summary>
@@ -954,7 +955,7 @@ namespace NAJointDesign
       {
         if (nBottomCope > (int)eCopeType.eStraight || m_dfBottomCopeDepth < 0 || Utils.Equals(m_dfBottomCopeDepth, 0.0) ||
             m_dfBottomCopeLength < 0 || Utils.Equals(m_dfBottomCopeLength, 0.0))
-          return eJointStatus.eJointOk;
+          return eJointStatus.eJointStatus_OK;
       }
 
       Report.AddChapter(Prompts.Instance["JCheck_CopedBeamWebStrengthChecking"]);
@@ -972,7 +973,7 @@ namespace NAJointDesign
       ((IBeam)m_joint.InputObjects[1]).getCutOuterCS(true, (IBeam)m_joint.InputObjects[0], -1, out Ccs, out eEnd, true);
       ILine3d pLine = (ILine3d)new DSCGEOMCOMLib.Line3dClass();
       pLine.CreateFromVectorAndPoint(Ccs.Origin, Ccs.ZAxis);
-      IPoint3dArray pInters = ((IBeam)m_joint.InputObjects[0]).getAstModeler(eBodyContext.eProfileBody).intersectWithLine(pLine);
+      IPoint3dArray pInters = ((IBeam)m_joint.InputObjects[0]).getAstModeler(eBodyContext.eUnNotched).intersectWithLine(pLine);
       Utils.SortPoints(ref pInters, Ccs.ZAxis);
       IPoint3d pntSec = (IPoint3d)new DSCGEOMCOMLib.Point3dClass();
       pntSec.setFrom(Ccs.Origin);
@@ -981,8 +982,8 @@ namespace NAJointDesign
 
       CopedBeamWebCheck.Snet = ElasticModulus.GetElasticModulus((IBeam)m_joint.InputObjects[1], m_dfTopCopeDepth, m_dfBottomCopeDepth, pntSec);
 
-      if (CopedBeamWebCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.eUnChecked) return eJointStatus.eJointOk;
-      return eJointStatus.eJointNOk;
+      if (CopedBeamWebCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.OK) return eJointStatus.eJointStatus_OK;
+      return eJointStatus.eJointStatus_CHECK;
     }
 
     /// <summary>
@@ -1014,9 +1015,9 @@ namespace NAJointDesign
       WeldCheck.NumberOfIdenticalConnObjs = (int)Utils.getJointParameter(m_joint, "NoAngles", 0) == 0 ? 2 : 1;
       eJointStatus eTempState = WeldCheck.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex]
                                                           + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) ==
-                                CheckState.eUnChecked
-                               ? eJointStatus.eJointOk
-                               : eJointStatus.eJointNOk;
+                                CheckState.OK
+                               ? eJointStatus.eJointStatus_OK
+                               : eJointStatus.eJointStatus_CHECK;
       if (nTorsorsIndex == 0)
         m_WeldsThickness.Add(new WeldInfo()
         {
@@ -1061,9 +1062,9 @@ namespace NAJointDesign
       WeldCheck.NumberOfIdenticalConnObjs = nAngles;
       eJointStatus eTempState = WeldCheck.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex]
                                                           + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) ==
-                                CheckState.eUnChecked
-                               ? eJointStatus.eJointOk
-                               : eJointStatus.eJointNOk;
+                                CheckState.OK
+                               ? eJointStatus.eJointStatus_OK
+                               : eJointStatus.eJointStatus_CHECK;
       if (nTorsorsIndex == 0)
         m_WeldsThickness.Add(new WeldInfo()
         {
@@ -1188,9 +1189,9 @@ namespace NAJointDesign
       if (nClips == (int)eClipAngleType.e2Clip)
         AxialCheck.NumberOfIdenticalConnObjs = 2;
 
-      if (AxialCheck.Check(m_dfP_proj[nTorsorsIndex]) == CheckState.eUnChecked)
-        return eJointStatus.eJointOk;
-      return eJointStatus.eJointNOk;
+      if (AxialCheck.Check(m_dfP_proj[nTorsorsIndex]) == CheckState.OK)
+        return eJointStatus.eJointStatus_OK;
+      return eJointStatus.eJointStatus_CHECK;
     }
 
     // No modification, only computing values.
@@ -1560,8 +1561,8 @@ namespace NAJointDesign
     {
       IBeam MainBeam = (IBeam)m_joint.InputObjects[0];
       IBeam SecBeam = (IBeam)m_joint.InputObjects[1];
-      IAstModeler mainModel = SecBeam.getAstModeler(eBodyContext.eProfileBody);
-      IAstModeler secModel = SecBeam.getAstModeler(eBodyContext.eCutoutsBody);
+      IAstModeler mainModel = SecBeam.getAstModeler(eBodyContext.eUnNotched);
+      IAstModeler secModel = SecBeam.getAstModeler(eBodyContext.eShortening);
 
       ICS3d pCSCut, pCSEnd;
       eBeamEnd eEnd;
@@ -1589,7 +1590,7 @@ namespace NAJointDesign
       }
       // At the start end the beam X axis points away from the joint, so both directions are
       // reversed.
-      if (eEnd == eBeamEnd.eEndSTART)
+      if (eEnd == eBeamEnd.eEndStart)
       {
         cutFeatureDirection.Multiply(-1);
         fromSec.Multiply(-1);
@@ -1612,7 +1613,7 @@ namespace NAJointDesign
       if (m_ProfilesData[1].SectionShape == "W" || m_ProfilesData[1].SectionShape == "C" || m_ProfilesData[1].SectionShape == "U")
       {
         IVector3d pYDir;
-        SecBeam.getRefAxisWCS(eProfRefAxis.eProfBottomRefAxis, out pCenterPoint, out pYDir);
+        SecBeam.getRefAxisWCS(eProfRefAxis.eWeb, out pCenterPoint, out pYDir);
       }
 
       pCenterPoint.Project((IPlane)pplaneMainNet, cutFeatureDirection);
@@ -1727,16 +1728,16 @@ namespace NAJointDesign
       m_DisplayOptions = (eDisplayOptions)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "DisplayOptions",
         ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignDisplayOptions"));
 
-      m_BoltThreadCondition = nJointThreadType == 0 ? eBoltThreadCondition.eExcluded : eBoltThreadCondition.eIncluded;
+      m_BoltThreadCondition = nJointThreadType == 0 ? eBoltThreadCondition.eFigureOutBoltThreadCondition : eBoltThreadCondition.eThreadedPartAssumedToLieInTheShearPlane;
 
-      m_ConclusionReportFormat = iTempShort == (int)eTextReportFormat.eTextReportFormat
-                                   ? eTextReportFormat.eTextReportFormat
-                                   : eTextReportFormat.eTextReportFormat4Word;
+      m_ConclusionReportFormat = iTempShort == (int)eTextReportFormat.eNormalFormat
+                                   ? eTextReportFormat.eNormalFormat
+                                   : eTextReportFormat.eShortFormat;
 
       // 0 selects LRFD and any other value selects ASD.
-      m_NAStandard = nDefaultNAStandard == 0 ? NAStandard.NorthAmericanLRFDMetric : NAStandard.NorthAmericanASDMetric;
-      m_DetailedReportFormat = iTemp == 0 ? eDetailedReportFormat.eDetailedReportFormatRTF : eDetailedReportFormat.eDetailedReportFormatHTML;
-      m_DesignSystem = DesignSystem.DesignSystemUS;
+      m_NAStandard = nDefaultNAStandard == 0 ? NAStandard.LRFD : NAStandard.ASD;
+      m_DetailedReportFormat = iTemp == 0 ? eDetailedReportFormat.eDetailedRTFReport : eDetailedReportFormat.eDetailedHTMLReport;
+      m_DesignSystem = DesignSystem.ELMetric;
 
       Utils.getDesignSystem(m_joint, ref m_DesignSystem);
 
@@ -1808,7 +1809,7 @@ namespace NAJointDesign
           ILine3d pLine = (ILine3d)new DSCGEOMCOMLib.Line3dClass();
           pLine.CreateFromVectorAndPoint(pCCut.Origin, pCCut.ZAxis);
           IPoint3dArray pInters =
-            (m_joint.InputObjects[0] as IBeam).getAstModeler(eBodyContext.eProfileBody).intersectWithLine(pLine);
+            (m_joint.InputObjects[0] as IBeam).getAstModeler(eBodyContext.eUnNotched).intersectWithLine(pLine);
           Utils.SortPoints(ref pInters, pCCut.ZAxis);
           IPoint3d pntSec = (IPoint3d)new DSCGEOMCOMLib.Point3dClass();
           pntSec.setFrom(pCCut.Origin);
@@ -2154,7 +2155,7 @@ namespace NAJointDesign
                                       Boolean bBoltsOnMain, int nTorsorsIndex)
     {
       // Not checked yet...
-      eJointStatus eState = eJointStatus.eJointNOk;
+      eJointStatus eState = eJointStatus.eJointStatus_CHECK;
 
       double[] dfTensileStrengthOfConnectedMembers = new double[2];
       double[] dfMemberThickness = new double[2];
@@ -2202,7 +2203,7 @@ namespace NAJointDesign
       bolts_CurrentReport.Name = Prompts.Instance["CurrentReport"];
       bolts_CurrentReport.AddLoadCase("");
       // eState starts as NOk, so at least one attempt always runs.
-      while ((eState != eJointStatus.eJointOk) & bContinue)
+      while ((eState != eJointStatus.eJointStatus_OK) & bContinue)
       {
         // Get bolt pattern.
         if (bBoltsOnMain)
@@ -2243,19 +2244,19 @@ namespace NAJointDesign
           if ((m_dfP_proj[nTorsorsIndex] < 0) || Utils.Equals(m_dfP_proj[nTorsorsIndex], 0.0))
             BoltCheck.OnlyShearForceExists = true;
           BoltCheck.VerfiyConditions = false;
-          eState = BoltCheck.VerifyConditions() == JointDesignUtils.CheckState.eUnChecked ? eJointStatus.eJointOk : eJointStatus.eJointNOk;
+          eState = BoltCheck.VerifyConditions() == JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
           // As in checkBoltsOnMain, the row offset is set only after VerifyConditions.
           BoltCheck.BoltVerticalTopOffset[1] = getBoltRowsStartDistOffsetToBeam(BoltPattern, bBoltsOnMain);
-          if (eState == eJointStatus.eJointOk)
-            eState = BoltCheck.Check(m_dfV_proj[nTorsorsIndex], 0.0, 0.0, 0.0) == JointDesignUtils.CheckState.eUnChecked ? eJointStatus.eJointOk : eJointStatus.eJointNOk;
+          if (eState == eJointStatus.eJointStatus_OK)
+            eState = BoltCheck.Check(m_dfV_proj[nTorsorsIndex], 0.0, 0.0, 0.0) == JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
           else
             BoltCheck.Check(m_dfV_proj[nTorsorsIndex], 0.0, 0.0, 0.0);
 
           if ((m_dfP_proj[nTorsorsIndex] > 0) && !Utils.Equals(m_dfP_proj[nTorsorsIndex], 0.0))
           {
-            if (eState == eJointStatus.eJointOk)
+            if (eState == eJointStatus.eJointStatus_OK)
               eState = BoltCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex])
-                       == JointDesignUtils.CheckState.eUnChecked ? eJointStatus.eJointOk : eJointStatus.eJointNOk;
+                       == JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             else
               BoltCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]);
           }
@@ -2267,12 +2268,12 @@ namespace NAJointDesign
           eState = BoltCheck.Check
           (
             Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex]),
-            m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], m_dfV[nTorsorsIndex]) == JointDesignUtils.CheckState.eUnChecked
-              ? eJointStatus.eJointOk
-              : eJointStatus.eJointNOk;
+            m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], m_dfV[nTorsorsIndex]) == JointDesignUtils.CheckState.OK
+              ? eJointStatus.eJointStatus_OK
+              : eJointStatus.eJointStatus_CHECK;
         }
 
-        if (eState != eJointStatus.eJointOk)
+        if (eState != eJointStatus.eJointStatus_OK)
         {
           // Increase the bolt diameter and start again...
           double dfBoltsDiameterStd = m_dfBoltDiameter;
@@ -2285,7 +2286,7 @@ namespace NAJointDesign
         }
       }
 
-      if (eState != eJointStatus.eJointOk)
+      if (eState != eJointStatus.eJointStatus_OK)
       {
         // Reset the bolt diameter and the distance
         m_joint.SetJointParam(prevDiameter, "BoltsDiameter");
@@ -2330,19 +2331,19 @@ namespace NAJointDesign
           if ((m_dfP_proj[nTorsorsIndex] < 0) || Utils.Equals(m_dfP_proj[nTorsorsIndex], 0.0))
             BoltCheck.OnlyShearForceExists = true;
           BoltCheck.VerfiyConditions = false;
-          eState = BoltCheck.VerifyConditions() == JointDesignUtils.CheckState.eUnChecked ? eJointStatus.eJointOk : eJointStatus.eJointNOk;
+          eState = BoltCheck.VerifyConditions() == JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
           BoltCheck.BoltVerticalTopOffset[1] = getBoltRowsStartDistOffsetToBeam(BoltPattern, bBoltsOnMain);
-          if (eState == eJointStatus.eJointOk)
-            eState = BoltCheck.Check(m_dfV_proj[nTorsorsIndex], 0.0, 0.0, 0.0) == JointDesignUtils.CheckState.eUnChecked ? eJointStatus.eJointOk : eJointStatus.eJointNOk;
+          if (eState == eJointStatus.eJointStatus_OK)
+            eState = BoltCheck.Check(m_dfV_proj[nTorsorsIndex], 0.0, 0.0, 0.0) == JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
           else
             BoltCheck.Check(m_dfV_proj[nTorsorsIndex], 0.0, 0.0, 0.0);
 
           if ((m_dfP_proj[nTorsorsIndex] > 0) && !Utils.Equals(m_dfP_proj[nTorsorsIndex], 0.0))
           {
-            if (eState == eJointStatus.eJointOk)
+            if (eState == eJointStatus.eJointStatus_OK)
               eState =
                 BoltCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex])
-                == JointDesignUtils.CheckState.eUnChecked ? eJointStatus.eJointOk : eJointStatus.eJointNOk;
+                == JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             else
               BoltCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]);
           }
@@ -2355,9 +2356,9 @@ namespace NAJointDesign
                    (
                      Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex]),
                      m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex],
-                     m_dfV[nTorsorsIndex]) == JointDesignUtils.CheckState.eUnChecked
-                     ? eJointStatus.eJointOk
-                     : eJointStatus.eJointNOk;
+                     m_dfV[nTorsorsIndex]) == JointDesignUtils.CheckState.OK
+                     ? eJointStatus.eJointStatus_OK
+                     : eJointStatus.eJointStatus_CHECK;
         }
       }
       else
@@ -2385,7 +2386,7 @@ namespace NAJointDesign
     private eJointStatus presizeWeld(JointDesignReport Report, Boolean bWeldOnMain, int nTorsorsIndex)
     {
       // Set welding values here
-      eJointStatus eState = eJointStatus.eJointNotCreated;
+      eJointStatus eState = eJointStatus.eJointStatus_UNKNOWN;
 
       // weld thickness, legSize ->
       double dWeldThickness = ASDefaultsProvider.Instance.GetDefaultDouble(800, "Thickness");
@@ -2430,7 +2431,7 @@ namespace NAJointDesign
       // Weld tolerance verification start
       double minThickness = dWeldThickness;
       double minLength = 0.0;
-      if (m_NAStandard == NAStandard.NorthAmericanLRFDMetric)
+      if (m_NAStandard == NAStandard.LRFD)
       {
         // verification based on LRFD p 7-8 ->
         double dPhiR = 0.75; // LRFD
@@ -2453,7 +2454,7 @@ namespace NAJointDesign
       JointDesignReport Weld_CurrentReport = new JointDesignReport(new UnitsManager(m_joint.Units));
       Weld_CurrentReport.Name = Prompts.Instance["CurrentReport"];
       Weld_CurrentReport.AddLoadCase("");
-      for (int iiCount = 0; (eState != eJointStatus.eJointOk) && (iiCount < 10); iiCount++)
+      for (int iiCount = 0; (eState != eJointStatus.eJointStatus_OK) && (iiCount < 10); iiCount++)
       {
         Weld_CurrentReport.AddChapter(Prompts.Instance[sChapterName]);
         Weld_CurrentReport.ConnectionCapacity.resetValues();
@@ -2464,21 +2465,21 @@ namespace NAJointDesign
         WeldCheck.NumberOfIdenticalConnObjs = nAngles;
 
         eState = WeldCheck.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) ==
-                 JointDesignUtils.CheckState.eUnChecked
-                   ? eJointStatus.eJointOk
-                   : eJointStatus.eJointNOk;
+                 JointDesignUtils.CheckState.OK
+                   ? eJointStatus.eJointStatus_OK
+                   : eJointStatus.eJointStatus_CHECK;
         // The step is 1 in the US design system and 1.5875 otherwise. At most 10 steps are added.
-        if (eState != eJointStatus.eJointOk)
+        if (eState != eJointStatus.eJointStatus_OK)
         {
           // Increase the weld SIZE and start again...
-          if (m_DesignSystem == DesignSystem.DesignSystemUS)
+          if (m_DesignSystem == DesignSystem.ELMetric)
             ++dWeldThickness;
           else
             dWeldThickness += 1.5875;
         }
       }
 
-      if (eState != eJointStatus.eJointOk)
+      if (eState != eJointStatus.eJointStatus_OK)
       {
         // Still not OK: restore the initial weld thickness
         Weld_CurrentReport.AddChapter(Prompts.Instance[sChapterName]);
@@ -2489,9 +2490,9 @@ namespace NAJointDesign
                                                             memberThickness, tensileStrengthOfConnectedMembers, bOnlySecdClip);
         WeldCheck.NumberOfIdenticalConnObjs = nAngles;
         eState = WeldCheck.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] +
-                                           m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == JointDesignUtils.CheckState.eUnChecked
-                   ? eJointStatus.eJointOk
-                   : eJointStatus.eJointNOk;
+                                           m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == JointDesignUtils.CheckState.OK
+                   ? eJointStatus.eJointStatus_OK
+                   : eJointStatus.eJointStatus_CHECK;
 
         // On failure the size from before the steps is stored on the joint.
         if (bWeldOnMain) // Main
@@ -2645,7 +2646,7 @@ namespace NAJointDesign
                               (dfHorizontalSpacing * (nVertNoBoltsGr1 - 1));
 
       // Get vertical local minimum distance between the bolt holes. inter distance + step for plates + 1/4" steps for slotted holes
-      if (m_DesignSystem == DesignSystem.DesignSystemUS)
+      if (m_DesignSystem == DesignSystem.ELMetric)
         dGripLengthMinVert = Utils.roundValueUp(1.75 * m_dfBoltDiameter, 5.0);
       else
         dGripLengthMinVert = Utils.roundValueUp(1.75 * m_dfBoltDiameter, 3.175);

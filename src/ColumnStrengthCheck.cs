@@ -90,7 +90,7 @@ namespace NAJointDesign
             // LRFD compares P with phi·Fn, while ASD compares P with Fn/Omega. The two value
             // prompts take their arguments in different orders (P, phi, Fn against P, Fn, Omega),
             // so keep the order matched to each prompt.
-            if (m_CheckStandard == NAStandard.LRFD_AISC360_16)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_ColumnWebBucklingFormula"] + " " + Prompts.Instance["Ref_JCheck_ColumnWebCrippling"]);
                 m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_ColumnWebBucklingFormulaVals"], P, dfAllow_LRFD, Fn), ParagraphStatus.Normal);
@@ -122,7 +122,7 @@ namespace NAJointDesign
             else
                 Fn = (2.5 * m_ColumnProfData.k + dfTotalThickness) * m_ColumnMaterial.Fy * m_ColumnProfData.tw;
 
-            if (m_CheckStandard == NAStandard.LRFD_AISC360_16)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_ColumnWebBucklingFormula"] + " " + Prompts.Instance["Ref_JCheck_ColumnWebLocalYielding"]);
                 m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_ColumnWebBucklingFormulaVals"], P, dfAllow_LRFD, Fn), ParagraphStatus.Normal);
@@ -151,7 +151,7 @@ namespace NAJointDesign
             if (m_dfDistSecBeam2ColTop < 10 * m_ColumnProfData.tf || Utils.Equals(m_dfDistSecBeam2ColTop, 10 * m_ColumnProfData.tf)) // d <= 10 * tf
                 Fn *= 0.5;
 
-            if (m_CheckStandard == NAStandard.LRFD_AISC360_16)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_ColumnWebBucklingFormula"] + " " + Prompts.Instance["Ref_JCheck_ColumnFlangeLocalBending"]);
                 m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_ColumnWebBucklingFormulaVals"], P, dfAllow_LRFD, Fn), ParagraphStatus.Normal);
@@ -184,7 +184,7 @@ namespace NAJointDesign
             // strength by 8.
             double Fn = 24 * Math.Pow(m_ColumnProfData.tw, 3d) * Math.Pow(m_ColumnMaterial.E * m_ColumnMaterial.Fy, 0.5d) / h;
 
-            if (m_CheckStandard == NAStandard.LRFD_AISC360_16)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_ColumnWebBucklingFormula"] + " " + Prompts.Instance["Ref_JCheck_ColumnWebCompressionBuckling"]);
                 m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_ColumnWebBucklingFormulaVals"], P, dfAllow_LRFD, Fn), ParagraphStatus.Normal);
@@ -211,7 +211,7 @@ namespace NAJointDesign
             // The axial reference is A·Fy, reduced to 0.6·A·Fy under ASD. P is measured against
             // this same value both for the branch threshold and for the reduction factor.
             double AxialForceLmt = m_dfColumnSectionArea * m_ColumnMaterial.Fy;
-            if (m_CheckStandard == NAStandard.ASD_AISC360_16)
+            if (m_CheckStandard == NAStandard.ASD)
                 AxialForceLmt *= 0.6;
 
             // Up to 0.4 of the axial reference the full 0.6·Fy·H·tw applies. Above it the strength
@@ -222,7 +222,7 @@ namespace NAJointDesign
             else
                 Fn = 0.6 * m_ColumnMaterial.Fy * m_ColumnProfData.H * m_ColumnProfData.tw * (1.4 - P / AxialForceLmt);
 
-            if (m_CheckStandard == NAStandard.LRFD_AISC360_16)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 // Panel shear writes its formula and values through the crippling prompt keys and
                 // the compression buckling reference key. Changing those prompt texts also changes

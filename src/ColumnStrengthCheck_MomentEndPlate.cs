@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using JointDesignUtils;
+using CheckState = JointDesignUtils.CheckState;
 using AstDocReport;
 using System.Linq;
 
@@ -107,7 +108,7 @@ namespace NAJointDesign
             m_dfPlateWidth = dfPlateWidth;
             // The weld-size tables are picked from this flag. Any design system other than
             // Imperial uses the millimetre table.
-            if (_DesignSystem == DesignSystem.ImperialSystem)
+            if (_DesignSystem == DesignSystem.Imperial)
             {
                 m_bMMChecking = false;
             }
@@ -130,14 +131,14 @@ namespace NAJointDesign
         }
 
         /// <summary>
-        /// P is the flange force the connection applies. The result is Failed if any check that
+        /// P is the flange force the connection applies. The result is KO if any check that
         /// still applies fails after the stiffener and doubler checks have been allowed to replace
         /// the bare-column failures.
         /// </summary>
         public CheckState Check(double P)
         {
-            CheckState sts = CheckState.Ignored;
-            CheckState sts_wds = CheckState.Ignored;
+            CheckState sts = CheckState.OK;
+            CheckState sts_wds = CheckState.OK;
 
             //Web panel shear
             m_Report.AddSection(Prompts.Instance["JCheck_ColumnWebPanelShear"]);
@@ -168,9 +169,9 @@ namespace NAJointDesign
             // Stiffeners are checked only when a column check failed. sts is reset first, so a
             // stiffener check that passes replaces the column failure instead of being OR-ed onto
             // it.
-            if (m_bTransverseStiff && sts == CheckState.Failed)
+            if (m_bTransverseStiff && sts == CheckState.KO)
             {
-                sts = CheckState.Ignored;
+                sts = CheckState.OK;
 
                 //Transverse Stiffeners
                 m_Report.AddChapter(Prompts.Instance["JCheck_TraStiff"]);
@@ -181,10 +182,10 @@ namespace NAJointDesign
                 sts |= Check_TraStiff_Welds(P);
             }
             // Doublers run before sloped stiffeners. If the doubler checks pass, sts_wds is no
-            // longer Failed and the sloped-stiffener checks are skipped.
-            if (m_bWebDoubler && sts_wds == CheckState.Failed)
+            // longer KO and the sloped-stiffener checks are skipped.
+            if (m_bWebDoubler && sts_wds == CheckState.KO)
             {
-                sts_wds = CheckState.Ignored;
+                sts_wds = CheckState.OK;
 
                 //Web Doublers
                 m_Report.AddChapter(Prompts.Instance["JCheck_WebDbl"]);
@@ -192,9 +193,9 @@ namespace NAJointDesign
             }
             // Reached only when there were no doublers and shear failed, or when the doubler
             // checks themselves failed.
-            if (m_bSlopedStiff && sts_wds == CheckState.Failed)
+            if (m_bSlopedStiff && sts_wds == CheckState.KO)
             {
-                sts_wds = CheckState.Ignored;
+                sts_wds = CheckState.OK;
 
                 //Sloped Stiffeners
                 m_Report.AddChapter(Prompts.Instance["JCheck_SlopStiff"]);
@@ -220,7 +221,7 @@ namespace NAJointDesign
         /// </summary>
         private CheckState Check_ColumnWebCrippling(double P, out double Rn)
         {
-            CheckState sts = CheckState.Ignored;
+            CheckState sts = CheckState.OK;
             double dfPhi = 0.75;
             double dfOmega = 2.0;
             // For example, tf = 12, plate thickness 20 and weld 8 give d1 = 12 + 40 + 16 = 68.
@@ -255,24 +256,24 @@ namespace NAJointDesign
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_LRFD_ColumnWebBucklingFormulaVals"],
                         P, dfPhi, Rn),
-                        ParagraphStatus.Calculation);
+                        ParagraphStatus.Normal);
 
                 // With transverse stiffeners present, a failure is reported only as information,
                 // because Check then checks the stiffeners in place of this result.
                 if (!m_bTransverseStiff)
                 {
                     sts |= m_Report.Inequality1_GR("Inequality_Force", P, dfPhi * Rn);
-                    if (sts == CheckState.Failed)
+                    if (sts == CheckState.KO)
                     {
-                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning);
+                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Failed);
                     }
                 }
                 else
                 {
                     sts |= m_Report.Inequality4_GO("Inequality_Force", P, dfPhi * Rn);
-                    if (sts == CheckState.Failed)
+                    if (sts == CheckState.KO)
                     {
-                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning_Info);
+                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning);
                     }
                 }
             }
@@ -282,22 +283,22 @@ namespace NAJointDesign
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_ASD_ColumnWebBucklingFormulaVals"],
                         P, Rn, dfOmega),
-                        ParagraphStatus.Calculation);
+                        ParagraphStatus.Normal);
 
                 if (!m_bTransverseStiff)
                 {
                     sts |= m_Report.Inequality1_GR("Inequality_Force", P, Rn / dfOmega);
-                    if (sts == CheckState.Failed)
+                    if (sts == CheckState.KO)
                     {
-                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning);
+                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Failed);
                     }
                 }
                 else
                 {
                     sts |= m_Report.Inequality4_GO("Inequality_Force", P, Rn / dfOmega);
-                    if (sts == CheckState.Failed)
+                    if (sts == CheckState.KO)
                     {
-                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning_Info);
+                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning);
                     }
                 }
             }
@@ -310,7 +311,7 @@ namespace NAJointDesign
         /// </summary>
         private CheckState Check_ColumnWebLocalYielding(double P, out double Rn)
         {
-            CheckState sts = CheckState.Ignored;
+            CheckState sts = CheckState.OK;
             double dfPhi = 1.0;
             double dfOmega = 1.50;
             double dfd1 = m_SecBeamProfData.tf + 2 * m_dfPlateThickness + 2 * m_dfWeldThickness;
@@ -333,22 +334,22 @@ namespace NAJointDesign
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_LRFD_ColumnWebBucklingFormulaVals"],
                         P, dfPhi, Rn),
-                        ParagraphStatus.Calculation);
+                        ParagraphStatus.Normal);
 
                 if (!m_bTransverseStiff)
                 {
                     sts |= m_Report.Inequality1_GR("Inequality_Force", P, dfPhi * Rn);
-                    if (sts == CheckState.Failed)
+                    if (sts == CheckState.KO)
                     {
-                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning);
+                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Failed);
                     }
                 }
                 else
                 {
                     sts |= m_Report.Inequality4_GO("Inequality_Force", P, dfPhi * Rn);
-                    if (sts == CheckState.Failed)
+                    if (sts == CheckState.KO)
                     {
-                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning_Info);
+                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning);
                     }
                 }
             }
@@ -358,22 +359,22 @@ namespace NAJointDesign
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_ASD_ColumnWebBucklingFormulaVals"],
                         P, Rn, dfOmega),
-                        ParagraphStatus.Calculation);
+                        ParagraphStatus.Normal);
 
                 if (!m_bTransverseStiff)
                 {
                     sts |= m_Report.Inequality1_GR("Inequality_Force", P, Rn / dfOmega);
-                    if (sts == CheckState.Failed)
+                    if (sts == CheckState.KO)
                     {
-                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning);
+                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Failed);
                     }
                 }
                 else
                 {
                     sts |= m_Report.Inequality4_GO("Inequality_Force", P, Rn / dfOmega);
-                    if (sts == CheckState.Failed)
+                    if (sts == CheckState.KO)
                     {
-                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning_Info);
+                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning);
                     }
                 }
             }
@@ -386,7 +387,7 @@ namespace NAJointDesign
         /// </summary>
         private CheckState Check_ColumnFlangeLocalBending(double P, out double Rn)
         {
-            CheckState sts = CheckState.Ignored;
+            CheckState sts = CheckState.OK;
             double dfPhi = 0.90;
             double dfOmega = 1.67;
 
@@ -403,22 +404,22 @@ namespace NAJointDesign
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_LRFD_ColumnWebBucklingFormulaVals"],
                         P, dfPhi, Rn),
-                        ParagraphStatus.Calculation);
+                        ParagraphStatus.Normal);
 
                 if (!m_bTransverseStiff)
                 {
                     sts |= m_Report.Inequality1_GR("Inequality_Force", P, dfPhi * Rn);
-                    if (sts == CheckState.Failed)
+                    if (sts == CheckState.KO)
                     {
-                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning);
+                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Failed);
                     }
                 }
                 else
                 {
                     sts |= m_Report.Inequality4_GO("Inequality_Force", P, dfPhi * Rn);
-                    if (sts == CheckState.Failed)
+                    if (sts == CheckState.KO)
                     {
-                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning_Info);
+                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning);
                     }
                 }
             }
@@ -428,22 +429,22 @@ namespace NAJointDesign
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_ASD_ColumnWebBucklingFormulaVals"],
                         P, Rn, dfOmega),
-                        ParagraphStatus.Calculation);
+                        ParagraphStatus.Normal);
 
                 if (!m_bTransverseStiff)
                 {
                     sts |= m_Report.Inequality1_GR("Inequality_Force", P, Rn / dfOmega);
-                    if (sts == CheckState.Failed)
+                    if (sts == CheckState.KO)
                     {
-                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning);
+                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Failed);
                     }
                 }
                 else
                 {
                     sts |= m_Report.Inequality4_GO("Inequality_Force", P, Rn / dfOmega);
-                    if (sts == CheckState.Failed)
+                    if (sts == CheckState.KO)
                     {
-                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning_Info);
+                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning);
                     }
                 }
             }
@@ -452,7 +453,7 @@ namespace NAJointDesign
 
         private CheckState Check_ColumnWebBuckling(double P, out double Rn)
         {
-            CheckState sts = CheckState.Ignored;
+            CheckState sts = CheckState.OK;
             double dfPhi = 0.9;
             double dfOmega = 1.67;
             double dfGamma = m_ColumnProfData.H;
@@ -474,22 +475,22 @@ namespace NAJointDesign
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_LRFD_ColumnWebBucklingFormulaVals"],
                         P, dfPhi, Rn),
-                        ParagraphStatus.Calculation);
+                        ParagraphStatus.Normal);
 
                 if (!m_bTransverseStiff)
                 {
                     sts |= m_Report.Inequality1_GR("Inequality_Force", P, dfPhi * Rn);
-                    if (sts == CheckState.Failed)
+                    if (sts == CheckState.KO)
                     {
-                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning);
+                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Failed);
                     }
                 }
                 else
                 {
                     sts |= m_Report.Inequality4_GO("Inequality_Force", P, dfPhi * Rn);
-                    if (sts == CheckState.Failed)
+                    if (sts == CheckState.KO)
                     {
-                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning_Info);
+                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning);
                     }
                 }
             }
@@ -499,22 +500,22 @@ namespace NAJointDesign
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_ASD_ColumnWebBucklingFormulaVals"],
                         P, Rn, dfOmega),
-                        ParagraphStatus.Calculation);
+                        ParagraphStatus.Normal);
 
                 if (!m_bTransverseStiff)
                 {
                     sts |= m_Report.Inequality1_GR("Inequality_Force", P, Rn / dfOmega);
-                    if (sts == CheckState.Failed)
+                    if (sts == CheckState.KO)
                     {
-                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning);
+                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Failed);
                     }
                 }
                 else
                 {
                     sts |= m_Report.Inequality4_GO("Inequality_Force", P, Rn / dfOmega);
-                    if (sts == CheckState.Failed)
+                    if (sts == CheckState.KO)
                     {
-                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning_Info);
+                        m_Report.AddParagraph(Prompts.Instance["JRequired_TradStiff"], ParagraphStatus.Warning);
                     }
                 }
             }
@@ -527,7 +528,7 @@ namespace NAJointDesign
         /// </summary>
         private CheckState Check_ColumnWebPanelShear(double P, out double Rn)
         {
-            CheckState sts = CheckState.Ignored;
+            CheckState sts = CheckState.OK;
             double dfPhi = 0.90;
             double dfOmega = 1.67;
 
@@ -558,23 +559,23 @@ namespace NAJointDesign
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_LRFD_ColumnWebCripplingFormulaVals"],
                         P, dfPhi, Rn),
-                        ParagraphStatus.Calculation);
+                        ParagraphStatus.Normal);
                 // When doublers or sloped stiffeners are present, a failure is only informational,
                 // because Check then checks those parts in place of this result.
                 if (!m_bSlopedStiff && !m_bWebDoubler)
                 {
                     sts |= m_Report.Inequality1_GR("Inequality_Force", P, dfPhi * Rn);
-                    if (sts == CheckState.Failed)
+                    if (sts == CheckState.KO)
                     {
-                        m_Report.AddParagraph(Prompts.Instance["JRequired_WedDbl_or_SlopedStiff"], ParagraphStatus.Warning);
+                        m_Report.AddParagraph(Prompts.Instance["JRequired_WedDbl_or_SlopedStiff"], ParagraphStatus.Failed);
                     }
                 }
                 else
                 {
                     sts |= m_Report.Inequality4_GO("Inequality_Force", P, dfPhi * Rn);
-                    if (sts == CheckState.Failed)
+                    if (sts == CheckState.KO)
                     {
-                        m_Report.AddParagraph(Prompts.Instance["JRequired_WedDbl_or_SlopedStiff"], ParagraphStatus.Warning_Info);
+                        m_Report.AddParagraph(Prompts.Instance["JRequired_WedDbl_or_SlopedStiff"], ParagraphStatus.Warning);
                     }
                 }
             }
@@ -584,22 +585,22 @@ namespace NAJointDesign
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_ASD_ColumnWebCripplingFormulaVals"],
                         P, Rn, dfOmega),
-                        ParagraphStatus.Calculation);
+                        ParagraphStatus.Normal);
 
                 if (!m_bSlopedStiff && !m_bWebDoubler)
                 {
                     sts |= m_Report.Inequality1_GR("Inequality_Force", P, Rn / dfOmega);
-                    if (sts == CheckState.Failed)
+                    if (sts == CheckState.KO)
                     {
-                        m_Report.AddParagraph(Prompts.Instance["JRequired_WedDbl_or_SlopedStiff"], ParagraphStatus.Warning);
+                        m_Report.AddParagraph(Prompts.Instance["JRequired_WedDbl_or_SlopedStiff"], ParagraphStatus.Failed);
                     }
                 }
                 else
                 {
                     sts |= m_Report.Inequality4_GO("Inequality_Force", P, Rn / dfOmega);
-                    if (sts == CheckState.Failed)
+                    if (sts == CheckState.KO)
                     {
-                        m_Report.AddParagraph(Prompts.Instance["JRequired_WedDbl_or_SlopedStiff"], ParagraphStatus.Warning_Info);
+                        m_Report.AddParagraph(Prompts.Instance["JRequired_WedDbl_or_SlopedStiff"], ParagraphStatus.Warning);
                     }
                 }
             }
@@ -612,7 +613,7 @@ namespace NAJointDesign
         /// </summary>
         private CheckState Check_TraStiff(double P)
         {
-            CheckState sts = CheckState.Ignored;
+            CheckState sts = CheckState.OK;
             m_Report.AddSection(Prompts.Instance["Conditions"]);
 
             #region Min Width
@@ -620,7 +621,7 @@ namespace NAJointDesign
             m_Report.AddParagraph(Prompts.Instance["Conditions_TraStiff_MinWidthFormula"]);
             m_Report.AddParagraph(GenericString.Format(
                 Prompts.Instance["Conditions_TraStiff_MinWidthVals"], traStiff.dWidth, Math.Min(m_SecBeamProfData.W, m_dfPlateWidth), m_ColumnProfData.tw),
-                ParagraphStatus.Calculation);
+                ParagraphStatus.Normal);
             // Required width is min(beam flange width, plate width) / 3 - tw / 2. For example,
             // widths 200 and 220 with tw = 10 give 66.7 - 5 = 61.7.
             sts |= m_Report.Inequality1_GR("Inequality_Distance",
@@ -639,7 +640,7 @@ namespace NAJointDesign
             m_Report.AddParagraph(Prompts.Instance["Conditions_TraStiff_MinLenFormula"]);
             m_Report.AddParagraph(GenericString.Format(
                 Prompts.Instance["Conditions_TraStiff_MinLenFormulaVals"], m_ColumnProfData.H, m_ColumnProfData.tf, traStiff.dLength),
-                ParagraphStatus.Calculation);
+                ParagraphStatus.Normal);
             sts |= m_Report.Inequality1_GR("Inequality_Distance",
                 (m_ColumnProfData.H - 2.0 * m_ColumnProfData.tf) / 2, traStiff.dLength);
             #endregion
@@ -649,7 +650,7 @@ namespace NAJointDesign
             m_Report.AddParagraph(Prompts.Instance["Conditions_TraStiff_LocalBuckFormula"]);
             m_Report.AddParagraph(GenericString.Format(
                 Prompts.Instance["Conditions_TraStiff_LocalBuckVals"], traStiff.dLength, traStiff.dThick, traStiff.sMaterial.E, traStiff.sMaterial.Fy),
-                ParagraphStatus.Calculation);
+                ParagraphStatus.Normal);
             // Width-to-thickness limit for the stiffener plate: dLength / dThick must not exceed
             // 0.56 * sqrt(E / Fy).
             sts |= m_Report.Inequality1_GR("Inequality",
@@ -686,7 +687,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_ShearYield_TraStiff_Formula"]);
                 m_Report.AddParagraph(GenericString.Format(
                     Prompts.Instance["JCheck_LRFD_ShearYield_TraStiff_Vals"],
-                    dfPu, dfYieldStrengthBars), ParagraphStatus.Calculation);
+                    dfPu, dfYieldStrengthBars), ParagraphStatus.Normal);
                 sts |= m_Report.Inequality1_GR("Inequality_Force", dfPu, 0.9 * dfYieldStrengthBars);
             }
             else
@@ -694,7 +695,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_ShearYield_TraStiff_Formula"]);
                 m_Report.AddParagraph(GenericString.Format(
                     Prompts.Instance["JCheck_ASD_ShearYield_TraStiff_Vals"],
-                    dfPu, dfYieldStrengthBars), ParagraphStatus.Calculation);
+                    dfPu, dfYieldStrengthBars), ParagraphStatus.Normal);
                 sts |= m_Report.Inequality1_GR("Inequality_Force", dfPu, dfYieldStrengthBars / 1.67);
             }
             #endregion
@@ -709,7 +710,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_TensionCompression_Formula"]);
                 m_Report.AddParagraph(GenericString.Format(
                     Prompts.Instance["JCheck_LRFD_TensionCompression_Vals"],
-                    dfPu, dfYieldStrengthBars), ParagraphStatus.Calculation);
+                    dfPu, dfYieldStrengthBars), ParagraphStatus.Normal);
                 sts |= m_Report.Inequality1_GR("Inequality_Force", dfPu, 0.9 * dfYieldStrengthBars);
             }
             else
@@ -717,7 +718,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_TensionCompression_Formula"]);
                 m_Report.AddParagraph(GenericString.Format(
                     Prompts.Instance["JCheck_ASD_TensionCompression_Vals"],
-                    dfPu, dfYieldStrengthBars), ParagraphStatus.Calculation);
+                    dfPu, dfYieldStrengthBars), ParagraphStatus.Normal);
                 sts |= m_Report.Inequality1_GR("Inequality_Force", dfPu, dfYieldStrengthBars / 1.67);
             }
             #endregion
@@ -731,7 +732,7 @@ namespace NAJointDesign
         /// </summary>
         private CheckState Check_TraStiff_Welds( double P)
         {
-            CheckState sts = CheckState.Ignored;
+            CheckState sts = CheckState.OK;
             // Effective throat area per seam: leg size * cos 45 * net weld length. For example,
             // leg 8 with net length 100 gives about 565.7.
             double dfzee = traStiff.dWeldThickFlange * Math.Cos(45.0 * Utils.PI / 180.0) * (traStiff.dWidth - 1 * traStiff.dCornerSize);
@@ -754,7 +755,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_WeldTensStiffFormula"]);
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_LRFD_WeldTensStiffVals"],
-                        dfTenStrengthBars, dfRw), ParagraphStatus.Calculation);
+                        dfTenStrengthBars, dfRw), ParagraphStatus.Normal);
                 // The flange weld must develop the stiffener's own tension strength, not just the
                 // extra force. The LRFD branch uses a factor of 1.5 on the area times Fy, while
                 // the ASD branch uses 2.0 / 1.67.
@@ -766,7 +767,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_WeldTensStiffFormula"]);
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_ASD_WeldTensStiffVals"],
-                        dfTenStrengthBars, dfRw), ParagraphStatus.Calculation);
+                        dfTenStrengthBars, dfRw), ParagraphStatus.Normal);
                 sts |= m_Report.Inequality1_GR("Inequality_Force", dfTenStrengthBars, dfRw / 2.0);
             }
 
@@ -782,7 +783,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_WeldCompStiffFormula"]);
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_LRFD_WeldCompStiffFormulaVals"], dfPu, dfRw), 
-                        ParagraphStatus.Calculation);
+                        ParagraphStatus.Normal);
                 sts |= m_Report.Inequality1_GR("Inequality_Force", dfPu, dfRw * 0.75);
             }
             else
@@ -791,7 +792,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_WeldCompStiffFormula"]);
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_ASD_WeldCompStiffFormulaVals"], dfPu, dfRw), 
-                        ParagraphStatus.Calculation);
+                        ParagraphStatus.Normal);
                 sts |= m_Report.Inequality1_GR("Inequality_Force", dfPu, dfRw/2.0);
             }
 
@@ -845,7 +846,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_WeldTraStiffWebFormula"]);
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_LRFD_WeldTraStiffWebVals"], dfPu, dfRw), 
-                        ParagraphStatus.Calculation);
+                        ParagraphStatus.Normal);
                 sts |= m_Report.Inequality1_GR("Inequality_Force", dfPu, dfRw * 0.75);
             }
             else
@@ -854,7 +855,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_WeldTraStiffWebFormula"]);
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_ASD_WeldTraStiffWebVals"], dfPu, dfRw), 
-                        ParagraphStatus.Calculation);
+                        ParagraphStatus.Normal);
                 sts |= m_Report.Inequality1_GR("Inequality_Force", dfPu, dfRw / 2.0);
             }
 
@@ -867,14 +868,14 @@ namespace NAJointDesign
         /// </summary>
         private CheckState Check_WebDbl(double P)
         {
-            CheckState sts = CheckState.Ignored;
+            CheckState sts = CheckState.OK;
             m_Report.AddSection(Prompts.Instance["Conditions"]);
             #region Slenderness criteria
             m_Report.AddSubSection(Prompts.Instance["Conditions_WebDblSlend"]);
             m_Report.AddParagraph(Prompts.Instance["Conditions_WebDblSlend_Formula"]);
             m_Report.AddParagraph(GenericString.Format(
                 Prompts.Instance["Conditions_WebDblSlend_Vals"], webDbl.dLength, webDbl.dThick, webDbl.sMaterial.E, webDbl.sMaterial.Fy),
-                ParagraphStatus.Calculation);
+                ParagraphStatus.Normal);
             sts |= m_Report.Inequality1_GR("Inequality",
                 webDbl.dLength / webDbl.dThick, 0.56 * Math.Sqrt(webDbl.sMaterial.E / webDbl.sMaterial.Fy));
             #endregion
@@ -889,7 +890,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["Conditions_WebDblMinExt_Formula"]);
                 m_Report.AddParagraph(GenericString.Format(
                     Prompts.Instance["Conditions_WebDblMinExt_Vals"],
-                    webDbl.dTopOffset, m_ColumnProfData.k, m_dfPlateThickness), ParagraphStatus.Calculation);
+                    webDbl.dTopOffset, m_ColumnProfData.k, m_dfPlateThickness), ParagraphStatus.Normal);
                 // For example, k = 30 and plate thickness 20 require at least 90 + 20 = 110.
                 sts |= m_Report.Inequality1_GR("Inequality_Distance",
                                         webDbl.dTopOffset, 3 * m_ColumnProfData.k + m_dfPlateThickness);
@@ -909,7 +910,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(GenericString.Format(
                     Prompts.Instance["JCheck_LRFD_ShearYield_WebDbl_Vals"],
                     dfPu, dfPuCol), 
-                    ParagraphStatus.Calculation);
+                    ParagraphStatus.Normal);
                 sts |= m_Report.Inequality1_GR("Inequality_Force", dfPu, 0.9 * dfPuCol);
             }
             else
@@ -920,7 +921,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(GenericString.Format(
                     Prompts.Instance["JCheck_ASD_ShearYield_WebDbl_Vals"],
                     dfPu, dfPuCol), 
-                    ParagraphStatus.Calculation);
+                    ParagraphStatus.Normal);
                 sts |= m_Report.Inequality1_GR("Inequality_Force", dfPu, dfPuCol / 1.67);
             }
             #endregion Shear Yielding Strength
@@ -946,7 +947,7 @@ namespace NAJointDesign
                     m_Report.AddParagraph(GenericString.Format(
                             Prompts.Instance["JCheck_LRFD_TensionCompression_Vals"],
                             dfPu2, dfPuCol),
-                            ParagraphStatus.Calculation);
+                            ParagraphStatus.Normal);
                     sts |= m_Report.Inequality1_GR("Inequality_Force", dfPu2, 0.9 * dfPuCol);
                 }
                 else
@@ -955,7 +956,7 @@ namespace NAJointDesign
                     m_Report.AddParagraph(GenericString.Format(
                             Prompts.Instance["JCheck_ASD_TensionCompression_Vals"],
                             dfPu2, dfPuCol),
-                            ParagraphStatus.Calculation);
+                            ParagraphStatus.Normal);
                     sts |= m_Report.Inequality1_GR("Inequality_Force", dfPu2, dfPuCol / 1.67);
                 }
             }
@@ -984,7 +985,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_WeldWebDbl_Formula"]);
                 m_Report.AddParagraph(GenericString.Format(
                     Prompts.Instance["JCheck_LRFD_WeldWebDbl_Vals"],
-                    dfPu, dfPuCol), ParagraphStatus.Calculation);
+                    dfPu, dfPuCol), ParagraphStatus.Normal);
                 sts |= m_Report.Inequality1_GR("Inequality_Force", dfPu, 0.75 * dfPuCol);
             }
             else
@@ -994,7 +995,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_WeldWebDbl_Formula"]);
                 m_Report.AddParagraph(GenericString.Format(
                     Prompts.Instance["JCheck_ASD_WeldWebDbl_Vals"],
-                    dfPu, dfPuCol), ParagraphStatus.Calculation);
+                    dfPu, dfPuCol), ParagraphStatus.Normal);
                 sts |= m_Report.Inequality1_GR("Inequality_Force", dfPu, dfPuCol / 2.0);
             }
             return sts;
@@ -1006,7 +1007,7 @@ namespace NAJointDesign
         /// </summary>
         private CheckState Check_SlopedStiff(double P)
         {
-            CheckState sts = CheckState.Ignored;
+            CheckState sts = CheckState.OK;
             //Compression Buckling
             double dfQn = 0.0;
             // The radius of gyration of a rectangular plate about its thin axis is t / sqrt(12).
@@ -1050,7 +1051,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_SlopStiff_Fromula"]);
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_LRFD_SlopStiff_Vals"],
-                        dfPu, dfTenStrengthBars, Math.Cos(slopStiff.dAlpha)), ParagraphStatus.Calculation);
+                        dfPu, dfTenStrengthBars, Math.Cos(slopStiff.dAlpha)), ParagraphStatus.Normal);
                 // dAlpha goes straight into Math.Cos, so it must be in radians.
                 sts |= m_Report.Inequality1_GR("Inequality_Force", dfPu, 0.9 * dfTenStrengthBars * Math.Cos(slopStiff.dAlpha));
             }
@@ -1061,7 +1062,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_SlopStiff_Fromula"]);
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_ASD_SlopStiff_Vals"],
-                        dfPu, dfTenStrengthBars, Math.Cos(slopStiff.dAlpha)), ParagraphStatus.Calculation);
+                        dfPu, dfTenStrengthBars, Math.Cos(slopStiff.dAlpha)), ParagraphStatus.Normal);
                 sts |= m_Report.Inequality1_GR("Inequality_Force", dfPu, dfTenStrengthBars / 1.67 * Math.Cos(slopStiff.dAlpha));
             }
             #endregion
@@ -1086,7 +1087,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_WeldSlopStiff_Fromula"]);
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_LRFD_WeldSlopStiff_Vals"],
-                        dfPu, dfTenStrengthBars, Math.Cos(slopStiff.dAlpha)), ParagraphStatus.Calculation);
+                        dfPu, dfTenStrengthBars, Math.Cos(slopStiff.dAlpha)), ParagraphStatus.Normal);
                 sts |= m_Report.Inequality1_GR("Inequality_Force", dfPu, 0.75 * dfTenStrengthBars * Math.Cos(slopStiff.dAlpha));
             }
             else
@@ -1096,7 +1097,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_WeldSlopStiff_Fromula"]);
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_ASD_WeldSlopStiff_Vals"],
-                        dfPu, dfTenStrengthBars, Math.Cos(slopStiff.dAlpha)), ParagraphStatus.Calculation);
+                        dfPu, dfTenStrengthBars, Math.Cos(slopStiff.dAlpha)), ParagraphStatus.Normal);
                 sts |= m_Report.Inequality1_GR("Inequality_Force", dfPu, dfTenStrengthBars / 2.0 * Math.Cos(slopStiff.dAlpha));
             }
 
@@ -1121,7 +1122,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_WeldSlopStiff_Fromula"]);
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_LRFD_WeldSlopStiff_Vals"],
-                        dfPu, dfTenStrengthBars, Math.Cos(slopStiff.dAlpha)), ParagraphStatus.Calculation);
+                        dfPu, dfTenStrengthBars, Math.Cos(slopStiff.dAlpha)), ParagraphStatus.Normal);
                 sts |= m_Report.Inequality1_GR("Inequality_Force", dfPu, 0.75 * dfTenStrengthBars * Math.Cos(slopStiff.dAlpha));
             }
             else
@@ -1130,7 +1131,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_WeldSlopStiff_Fromula"]);
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_ASD_WeldSlopStiff_Vals"],
-                        dfPu, dfTenStrengthBars, Math.Cos(slopStiff.dAlpha)), ParagraphStatus.Calculation);
+                        dfPu, dfTenStrengthBars, Math.Cos(slopStiff.dAlpha)), ParagraphStatus.Normal);
                 sts |= m_Report.Inequality1_GR("Inequality_Force", dfPu, dfTenStrengthBars / 2.0 * Math.Cos(slopStiff.dAlpha));
             }
 
@@ -1145,7 +1146,7 @@ namespace NAJointDesign
         /// </summary>
         private CheckState CheckMinWeldSize(double dWeldThick, double dConnObjsMinThick, bool bUseRapportSection)
         {
-            CheckState sts = CheckState.Ignored;
+            CheckState sts = CheckState.OK;
             if (bUseRapportSection)
             {
                 m_Report.AddSection(Prompts.Instance["JCheck_MinimumWeldSize"]);
@@ -1204,7 +1205,7 @@ namespace NAJointDesign
         /// </summary>
         public CheckState CheckMaxWeldSize(double dWeldThick, double dConnObjThick)
         {
-            CheckState sts = CheckState.Ignored;
+            CheckState sts = CheckState.OK;
             m_Report.AddSection(Prompts.Instance["JCheck_MaximumWeldSize"]);
             double dfMaxWeldThick = 0.0;
             if (m_bMMChecking)

@@ -1,6 +1,7 @@
 using AstDocReport;
 using DotNetRoots;
 using JointDesignUtils;
+using CheckState = JointDesignUtils.CheckState;
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
@@ -71,7 +72,7 @@ namespace NAJointDesign
             if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_LocalWebFlexuralYieldingFormula"] + " " + Prompts.Instance["Ref_JCheck_LRFD_LocalWebFlexuralYieldingFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_LocalWebFlexuralYieldingFormulaVals"], P, Eccentricity, phib, m_Material.Fy, Snet),ParagraphStatus.Center);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_LocalWebFlexuralYieldingFormulaVals"], P, Eccentricity, phib, m_Material.Fy, Snet),ParagraphStatus.Normal);
                 // Demand is P·e and capacity is φ·Fy·Snet. Both sides are scaled by 0.001, so the
                 // pass/fail ratio does not change.
                 retState |= m_Report.Inequality1_GR("Inequality_Moment", P * Eccentricity * 0.001, phib * m_Material.Fy * Snet * 0.001);
@@ -79,7 +80,7 @@ namespace NAJointDesign
             else
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_LocalWebFlexuralYieldingFormula"] + " " + Prompts.Instance["Ref_JCheck_LRFD_LocalWebFlexuralYieldingFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_LocalWebFlexuralYieldingFormulaVals"], P, Eccentricity, m_Material.Fy, Snet, omegab), ParagraphStatus.Center);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_LocalWebFlexuralYieldingFormulaVals"], P, Eccentricity, m_Material.Fy, Snet, omegab), ParagraphStatus.Normal);
                 // In the ASD form the capacity is divided by Ω instead of multiplied by φ.
                 retState |= m_Report.Inequality1_GR("Inequality_Moment", P * Eccentricity * 0.001, m_Material.Fy * Snet / omegab * 0.001);
             }
@@ -98,13 +99,13 @@ namespace NAJointDesign
             if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_LocalWebFlexuralRuptureFormula"] + " " + Prompts.Instance["Ref_JCheck_LRFD_LocalWebFlexuralRuptureFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_LocalWebFlexuralRuptureFormulaVals"], P, Eccentricity, phib, m_Material.Fu, Snet), ParagraphStatus.Center);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_LocalWebFlexuralRuptureFormulaVals"], P, Eccentricity, phib, m_Material.Fu, Snet), ParagraphStatus.Normal);
                 retState |= m_Report.Inequality1_GR("Inequality_Moment", P * Eccentricity * 0.001, phib * m_Material.Fu * Snet * 0.001);
             }
             else
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_LocalWebFlexuralRuptureFormula"] + " " + Prompts.Instance["Ref_JCheck_LRFD_LocalWebFlexuralRuptureFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_LocalWebFlexuralRuptureFormulaVals"], P, Eccentricity, m_Material.Fu, Snet, omegab), ParagraphStatus.Center);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_LocalWebFlexuralRuptureFormulaVals"], P, Eccentricity, m_Material.Fu, Snet, omegab), ParagraphStatus.Normal);
                 retState |= m_Report.Inequality1_GR("Inequality_Moment", P * Eccentricity * 0.001, m_Material.Fu * Snet / omegab * 0.001);
             }
             return retState;
@@ -120,7 +121,7 @@ namespace NAJointDesign
             if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_LocalBucklingFormula"] + " " + Prompts.Instance["Ref_JCheck_LRFD_LocalBucklingFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_LocalBucklingFormulaVals"], P, Eccentricity, phib, Fcr, Snet), ParagraphStatus.Center);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_LocalBucklingFormulaVals"], P, Eccentricity, phib, Fcr, Snet), ParagraphStatus.Normal);
                 // The demand side matches the two yielding checks. Only the stress changes, to the
                 // Fcr left by the cope step.
                 retState |= m_Report.Inequality1_GR("Inequality_Moment", P * Eccentricity * 0.001, phib * Fcr * Snet * 0.001);//单位：P kN e mm Fcr Mpa Snet mm^3 满足格式
@@ -128,7 +129,7 @@ namespace NAJointDesign
             else
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_LocalBucklingFormula"] + " " + Prompts.Instance["Ref_JCheck_LRFD_LocalBucklingFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_LocalBucklingFormulaVals"], P, Eccentricity, Fcr, Snet, omegab), ParagraphStatus.Center);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_LocalBucklingFormulaVals"], P, Eccentricity, Fcr, Snet, omegab), ParagraphStatus.Normal);
                 retState |= m_Report.Inequality1_GR("Inequality_Moment", P * Eccentricity * 0.001, Fcr * Snet  / omegab * 0.001);//单位：P kN e mm Fcr Mpa Snet mm^3 满足格式
             }
             return retState;
@@ -171,11 +172,11 @@ namespace NAJointDesign
             // Fcr is stored before the range test, so the buckling check still uses it when the
             // state says not computed.
             this.Fcr = Fcr;
-            // Past these limits the formulas are outside their range. NotComputedYet is then ORed
+            // Past these limits the formulas are outside their range. KO is then ORed
             // into the overall state instead of stopping the check.
             if (dfCopeLength > 2 *m_dfBeamHeight || dfCopeDepth > m_dfBeamHeight / 2)
             {
-                return CheckState.NotComputedYet;
+                return CheckState.KO;
             }
             else
             {
@@ -224,7 +225,7 @@ namespace NAJointDesign
             // already been set either way.
             if (m_dfTopCopeLength > 2 * m_dfBeamHeight || m_dfBottomCopeLength > m_dfBeamHeight / 2)
             {
-                return CheckState.NotComputedYet;
+                return CheckState.KO;
             }
             else
             {

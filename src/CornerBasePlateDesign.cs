@@ -2,6 +2,7 @@ using Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess;
 using AstSTEELAUTOMATIONLib;
 using DSCGEOMCOMLib;
 using JointDesignUtils;
+using CheckState = JointDesignUtils.CheckState;
 using AstDocReport;
 using System;
 using System.Runtime.InteropServices;
@@ -67,10 +68,10 @@ namespace NAJointDesign
 			m_sCaseName = new string[1];
 			m_dfP_proj = new double[1];
 			m_dfV_proj = new double[1];
-			m_DesignSystem = DesignSystem.eMetricDesignSystem;
-			m_NAStandard = NAStandard.eNAStandardLRFD;
-			m_DetailedReportFormat = eDetailedReportFormat.eRTFReport;
-			m_ConclusionReportFormat = eTextReportFormat.eTxtReport;
+			m_DesignSystem = DesignSystem.ELMetric;
+			m_NAStandard = NAStandard.LRFD;
+			m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
+			m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
 			m_DisplayOptions = (eDisplayOptions)4;
 			// Replaced in setDefaultValues by the value derived from the weld electrode.
 			m_dfFEXX = 413.685;
@@ -119,7 +120,7 @@ namespace NAJointDesign
 
 		public AstSTEELAUTOMATIONLib.eJointStatus ExportJoint()
 		{
-			return eJointStatus.eJNTSTAT_unknown;	// Simple case: no export functionality
+			return eJointStatus.eJointStatus_UNKNOWN;	// Simple case: no export functionality
 		}
 
 		public void InitializeDesignModuleData()
@@ -197,14 +198,14 @@ namespace NAJointDesign
 
 			int nReportFormat = (int)JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", JointDesignUtils.ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignReportFormat"));
 
-			if (nReportFormat == (int)eDetailedReportFormat.eRTFReport)
+			if (nReportFormat == (int)eDetailedReportFormat.eDetailedRTFReport)
 			{
-				m_DetailedReportFormat = eDetailedReportFormat.eRTFReport;
+				m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
 				return m_joint.GetModuleOutputFileName(this) + ".rtf";
 			}
 			else
 			{
-				m_DetailedReportFormat = eDetailedReportFormat.eHTMLReport;
+				m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
 				return m_joint.GetModuleOutputFileName(this) + ".html";
 			}
 		}
@@ -271,7 +272,7 @@ namespace NAJointDesign
 
 		public AstSTEELAUTOMATIONLib.eJointStatus ImportJoint()
 		{
-			return eJointStatus.eJNTSTAT_unknown;    // Simple case: no import functionality
+			return eJointStatus.eJointStatus_UNKNOWN;    // Simple case: no import functionality
 		}
 
 
@@ -296,7 +297,7 @@ namespace NAJointDesign
 			{
 				m_UnitFormattableString = new UnitFormattableString(new UnitsManager(Joint.Units));
 
-				if (m_NAStandard == NAStandard.eNAStandardLRFD)
+				if (m_NAStandard == NAStandard.LRFD)
 				{
 					Report.SubTitle = Prompts.Instance["Standard_LRFD"];
 				}
@@ -316,7 +317,7 @@ namespace NAJointDesign
 		/// </summary>
 		public AstSTEELAUTOMATIONLib.eJointStatus CheckJoint()
 		{
-			eJointStatus retVal = eJointStatus.eJNTSTAT_unknown;
+			eJointStatus retVal = eJointStatus.eJointStatus_UNKNOWN;
 			// && binds tighter than ||, so the test reads (no concrete and count != 1) or
 			// (concrete and count != 2). A SecondaryConcreteObject value other than 0 or 1 passes
 			// the test.
@@ -351,7 +352,7 @@ namespace NAJointDesign
 				// A rejected load set stops here with unknown, before any report file is written.
 				if (!UtilsBase.checkInputForces(Report, this.m_joint, this, this.m_DetailedReportFormat, m_sCaseName))
 				{
-					return eJointStatus.eJNTSTAT_unknown;
+					return eJointStatus.eJointStatus_UNKNOWN;
 				}
 				UtilsBase.addJointDescription(Report, this, GenericString);
 				UtilsBase.addJointDetailPictures(Report, m_joint, this, m_DetailedReportFormat, "NACornerBasePlate_NSAModule");
@@ -371,7 +372,7 @@ namespace NAJointDesign
 
 				// Checks start from ok. Every bolt, bearing, plate and weld result is OR-combined
 				// into retVal over all load cases.
-				retVal = eJointStatus.eJNTSTAT_ok;
+				retVal = eJointStatus.eJointStatus_OK;
 
 				bool bCheck = true;
 
@@ -422,7 +423,7 @@ namespace NAJointDesign
 
 			// Any conclusion format other than plain text uses the short report writer. Both
 			// writers target the .txt file.
-			if (m_ConclusionReportFormat == eTextReportFormat.eTxtReport)
+			if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
 			{
 				Report.GenerateConclusionReport(Joint.GetModuleOutputFileName(this) + ".txt");
 			}
@@ -432,7 +433,7 @@ namespace NAJointDesign
 			}
 			// The detailed report extension follows the same rule as GetLastReportFilename: the
 			// RTF value gives .rtf and anything else gives .html.
-			if (m_DetailedReportFormat == eDetailedReportFormat.eRTFReport)
+			if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
 			{
 				Report.GenerateDetailedRTFReport(Joint.GetModuleOutputFileName(this) + ".rtf");
 			}
@@ -450,7 +451,7 @@ namespace NAJointDesign
 		/// </summary>
 		public AstSTEELAUTOMATIONLib.eJointStatus PresizeJoint()
 		{
-			eJointStatus retVal = eJointStatus.eJNTSTAT_unknown;
+			eJointStatus retVal = eJointStatus.eJointStatus_UNKNOWN;
 			int nConcrete = (int)Utils.getJointParameter(Joint, "SecondaryConcreteObject", 0);
 			// If there is an invalid number of supporting elements exit
 			if ((nConcrete == 0) && Joint.InputObjects.Count != 1 || (nConcrete == 1) && Joint.InputObjects.Count != 2)
@@ -495,7 +496,7 @@ namespace NAJointDesign
 			do
 			{
 				m_bRedoAllChecking = false;
-				retVal = eJointStatus.eJNTSTAT_ok;
+				retVal = eJointStatus.eJointStatus_OK;
 
 				Report = this.GenerateReportDescription();
 
@@ -553,7 +554,7 @@ namespace NAJointDesign
 				Report.SetSupportMathMl(true);
 				Report.SetDisplayFormula(m_DisplayOptions);
 
-				if (m_ConclusionReportFormat == eTextReportFormat.eTxtReport)
+				if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
 				{
 					Report.GenerateConclusionReport(Joint.GetModuleOutputFileName(this) + ".txt");
 				}
@@ -561,7 +562,7 @@ namespace NAJointDesign
 				{
 					Report.GenerateShortReport(Joint.GetModuleOutputFileName(this) + ".txt");
 				}
-				if (m_DetailedReportFormat == eDetailedReportFormat.eRTFReport)
+				if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
 				{
 					Report.GenerateDetailedRTFReport(Joint.GetModuleOutputFileName(this) + ".rtf");
 				}
@@ -735,40 +736,40 @@ namespace NAJointDesign
 			// 0 means threads included. Any other value means threads excluded.
 			if (nDefaultBoltThreadCondition == 0)
 			{
-				m_BoltThreadCondition = eBoltThreadCondition.eThreadIncluded;
+				m_BoltThreadCondition = eBoltThreadCondition.eFigureOutBoltThreadCondition;
 			}
 			else
 			{
-				m_BoltThreadCondition = eBoltThreadCondition.eThreadExcluded;
+				m_BoltThreadCondition = eBoltThreadCondition.eThreadedPartAssumedToLieInTheShearPlane;
 			}
 
 			// Only the exact text value keeps plain text; anything else selects markdown. The same
 			// rule applies to the standard (anything not LRFD is ASD) and to the detailed format
 			// (anything not RTF is HTML).
-			if (nDefaultConclusionReportFormat == (int)eTextReportFormat.eTxtReport)
+			if (nDefaultConclusionReportFormat == (int)eTextReportFormat.eNormalFormat)
 			{
-				m_ConclusionReportFormat = eTextReportFormat.eTxtReport;
+				m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
 			}
 			else
 			{
-				m_ConclusionReportFormat = eTextReportFormat.eMarkdownReport;
+				m_ConclusionReportFormat = eTextReportFormat.eShortFormat;
 			}
-			if (nDefaultNAStandard == (int)NAStandard.eNAStandardLRFD)
+			if (nDefaultNAStandard == (int)NAStandard.LRFD)
 			{
-				m_NAStandard = NAStandard.eNAStandardLRFD;
+				m_NAStandard = NAStandard.LRFD;
 			}
 			else
 			{
-				m_NAStandard = NAStandard.eNAStandardASD;
+				m_NAStandard = NAStandard.ASD;
 			}
 
-			if (nDefaultDetailedReportFormat == (int)eDetailedReportFormat.eRTFReport)
+			if (nDefaultDetailedReportFormat == (int)eDetailedReportFormat.eDetailedRTFReport)
 			{
-				m_DetailedReportFormat = eDetailedReportFormat.eRTFReport;
+				m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
 			}
 			else
 			{
-				m_DetailedReportFormat = eDetailedReportFormat.eHTMLReport;
+				m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
 			}
 
 			// If the concrete object's material maps to a known class (index > -1), it overwrites
@@ -800,7 +801,7 @@ namespace NAJointDesign
 
 			// Reset to metric first. getDesignSystem receives it by ref and can change it from the
 			// joint.
-			m_DesignSystem = DesignSystem.eMetricDesignSystem;
+			m_DesignSystem = DesignSystem.ELMetric;
 			Utils.getDesignSystem(m_joint, ref m_DesignSystem);
 
 			// Get FEXX value for welds
@@ -1513,12 +1514,12 @@ namespace NAJointDesign
 		/// </summary>
 		private double getLeftDistToNeutralAxis(JointFillerData fillerData, JointDesignUtils.RectangularBoltPattern boltPattern, bool bSignMPositive)
 		{
+			double dDist;
 			if (1 == fillerData.nLeg2CreateBolts)
 			{
 				double dfAlpha = (fillerData.dPlateLegAngle - 90.0) / 2.0;
 				double dfDepth = this.m_BeamData.H;
 				double dfLeg2 = fillerData.dLegLength1;
-				double dDist;
 				if (JointDesignUtils.Utils.Equals(dfAlpha, 0.0))
 				{
 					double[] BorderDist = new double[boltPattern.IntermedDistCols.Length - 1];
@@ -1916,7 +1917,7 @@ namespace NAJointDesign
 			// larger diameter exists for the standard, set and material. On failure BoltsDiameter
 			// is restored. In both cases a final check with the resulting diameter supplies the
 			// report chapter.
-			eJointStatus retVal = eJointStatus.eJNTSTAT_unknown;
+			eJointStatus retVal = eJointStatus.eJointStatus_UNKNOWN;
 
 			// In this method we used two different values for diameter of bolts
 			// to change already initialized fillerData.dBoltsDiameter we create new variable.
@@ -1959,7 +1960,7 @@ namespace NAJointDesign
 
 			// Patterns are rebuilt on each pass because hole sizes follow the diameter.
 			// Reassigning BoltPattern changes only the local variable, not the caller's pattern.
-			while (retVal != eJointStatus.eJNTSTAT_ok && bIsBoltDiameterStored)
+			while (retVal != eJointStatus.eJointStatus_OK && bIsBoltDiameterStored)
 			{
 
 				// Get the model parameters of the bolt pattern for both legs
@@ -2014,27 +2015,27 @@ namespace NAJointDesign
 				if ((m_dfP[nTorsorsIndex] < 0) || JointDesignUtils.Utils.Equals(m_dfP[nTorsorsIndex], 0.0))
 					sBoltBoltStrengthCheck.OnlyShearForceExists = true;
 
-				if (sBoltBoltStrengthCheck.VerifyConditions() == CheckState.eCheckOk)
+				if (sBoltBoltStrengthCheck.VerifyConditions() == CheckState.OK)
 				{
-					retVal = eJointStatus.eJNTSTAT_ok;
+					retVal = eJointStatus.eJointStatus_OK;
 				}
 				else
 				{
-					retVal = eJointStatus.eJNTSTAT_ko;
+					retVal = eJointStatus.eJointStatus_CHECK;
 				}
-				if (retVal == eJointStatus.eJNTSTAT_ok)
+				if (retVal == eJointStatus.eJointStatus_OK)
 				{
-					if (sBoltBoltStrengthCheck.BoltStrengthVerificationAtCombinedForces2(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.eCheckOk)
-						retVal = eJointStatus.eJNTSTAT_ok;
+					if (sBoltBoltStrengthCheck.BoltStrengthVerificationAtCombinedForces2(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK)
+						retVal = eJointStatus.eJointStatus_OK;
 					else
-						retVal = eJointStatus.eJNTSTAT_ko;
+						retVal = eJointStatus.eJointStatus_CHECK;
 				}
 				else
 				{
 					sBoltBoltStrengthCheck.BoltStrengthVerificationAtCombinedForces2(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]);
 				}
 
-				if (retVal != eJointStatus.eJNTSTAT_ok)
+				if (retVal != eJointStatus.eJointStatus_OK)
 				{
 					double dfDiameterOld = fillerData.dBoltsDiameter;
 					// Each attempt is written to the joint immediately. The final block below
@@ -2044,7 +2045,7 @@ namespace NAJointDesign
 					fillerData.dBoltsDiameter = BoltPattern.BoltDiameter;
 				}
 			}
-			if (retVal != eJointStatus.eJNTSTAT_ok)
+			if (retVal != eJointStatus.eJointStatus_OK)
 			{
 				this.m_joint.SetJointParam(dfDiameter, "BoltsDiameter");
 				fillerData.dBoltsDiameter = dfDiameter;
@@ -2105,19 +2106,19 @@ namespace NAJointDesign
 			if ((m_dfP[nTorsorsIndex] < 0) || JointDesignUtils.Utils.Equals(m_dfP[nTorsorsIndex], 0.0))
 				BoltBoltStrengthCheck.OnlyShearForceExists = true;
 
-			if (BoltBoltStrengthCheck.VerifyConditions() == CheckState.eCheckOk)
+			if (BoltBoltStrengthCheck.VerifyConditions() == CheckState.OK)
 			{
-				retVal = eJointStatus.eJNTSTAT_ok;
+				retVal = eJointStatus.eJointStatus_OK;
 			}
 			else
 			{
-				retVal = eJointStatus.eJNTSTAT_ko;
+				retVal = eJointStatus.eJointStatus_CHECK;
 			}
 
 
 
 			// This combined-force result alone decides the returned status.
-			retVal = (BoltBoltStrengthCheck.BoltStrengthVerificationAtCombinedForces2(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.eCheckOk ? eJointStatus.eJNTSTAT_ok : eJointStatus.eJNTSTAT_ko);
+			retVal = (BoltBoltStrengthCheck.BoltStrengthVerificationAtCombinedForces2(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK);
 			Report.ConnectionCapacity.setNecessaryValuesFrom(localReport.ConnectionCapacity);
 
 			if (bLeft)
@@ -2202,13 +2203,13 @@ namespace NAJointDesign
 			BoltBoltStrengthCheck.VerifyConditions();
 			// The modelled pattern is verified without changes. The status comes from the
 			// combined-force verification using M and the projected P and V.
-			if (BoltBoltStrengthCheck.BoltStrengthVerificationAtCombinedForces2(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.eCheckOk)
+			if (BoltBoltStrengthCheck.BoltStrengthVerificationAtCombinedForces2(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK)
 			{
-				return eJointStatus.eJNTSTAT_ok;
+				return eJointStatus.eJointStatus_OK;
 			}
 			else
 			{
-				return eJointStatus.eJNTSTAT_ko;
+				return eJointStatus.eJointStatus_CHECK;
 			}
 		}
 
@@ -2244,7 +2245,7 @@ namespace NAJointDesign
 			// the nominal bearing strength stored from this check. Only the axial force P enters
 			// the bearing check, together with the concrete class and support area read in
 			// setDefaultValues.
-			eJointStatus retVal = BoltBoltStrengthCheck.ColumnBasesAndBearingOnConcrete(m_dfP[nTorsorsIndex]) == CheckState.eCheckOk ? eJointStatus.eJNTSTAT_ok : eJointStatus.eJNTSTAT_ko;
+			eJointStatus retVal = BoltBoltStrengthCheck.ColumnBasesAndBearingOnConcrete(m_dfP[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
 			// libStand 11.0
 			m_dNominalBearingStrength = BoltBoltStrengthCheck.NominalBearingStrength;
@@ -2261,7 +2262,7 @@ namespace NAJointDesign
 			// The left leg passes H and W, the right leg W and 0.0. With bCheck false the required
 			// thickness is written to PlateThickness; fillerData is a copy, so the caller keeps
 			// its old thickness.
-			eJointStatus retVal = eJointStatus.eJNTSTAT_unknown;
+			eJointStatus retVal = eJointStatus.eJointStatus_UNKNOWN;
 			double dfDepth = this.m_BeamData.H;
 			double dfWidth = this.m_BeamData.W;
 			double dfLeg2 = fillerData.dLegLength1;
@@ -2289,7 +2290,7 @@ namespace NAJointDesign
 				EndBasePlateStrengthCheck.NominalBearingStrength = m_dNominalBearingStrength;
 
 				// Call libStand
-				retVal = EndBasePlateStrengthCheck.Check_BasePlateResistanceAtBending(m_dfP[nTorsorIndex], m_dfM[nTorsorIndex]) == CheckState.eCheckOk ? eJointStatus.eJNTSTAT_ok : eJointStatus.eJNTSTAT_ko;
+				retVal = EndBasePlateStrengthCheck.Check_BasePlateResistanceAtBending(m_dfP[nTorsorIndex], m_dfM[nTorsorIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 				if (!bCheck)
 				{
 					fillerData.dPlateThickness = EndBasePlateStrengthCheck.PlateThickness;
@@ -2308,7 +2309,7 @@ namespace NAJointDesign
 				EndBasePlateStrengthCheck.NominalBearingStrength = m_dNominalBearingStrength;
 
 				// Call libStand
-				retVal = EndBasePlateStrengthCheck.Check_BasePlateResistanceAtBending(m_dfP[nTorsorIndex], m_dfM[nTorsorIndex]) == CheckState.eCheckOk ? eJointStatus.eJNTSTAT_ok : eJointStatus.eJNTSTAT_ko;
+				retVal = EndBasePlateStrengthCheck.Check_BasePlateResistanceAtBending(m_dfP[nTorsorIndex], m_dfM[nTorsorIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 				if (!bCheck)
 				{
 					fillerData.dPlateThickness = EndBasePlateStrengthCheck.PlateThickness;
@@ -2327,7 +2328,7 @@ namespace NAJointDesign
 			// sqrt(P² + V²) needs. Example with FEXX 413.685, web thickness 10 and resultant
 			// 50000: LRFD gives 50000 / (0.75 × 0.6 × 413.685 × 0.7071 × 10) ≈ 38.0, and ASD gives
 			// 50000 / (0.6 × 413.685 × 0.7071 × 10 / 2) ≈ 57.0.
-			eJointStatus retVal = eJointStatus.eJNTSTAT_unknown;
+			eJointStatus retVal = eJointStatus.eJointStatus_UNKNOWN;
 			double dfWeldStart = fillerData.dWeldSize;
 			if (1 == fillerData.nNoWelds)
 			{
@@ -2353,7 +2354,7 @@ namespace NAJointDesign
 
 			double dfDiv2 = 0;
 
-			if (m_NAStandard == NAStandard.eNAStandardLRFD)
+			if (m_NAStandard == NAStandard.LRFD)
 			{
 				double dfDiv1 = 0.75;
 				dfDiv2 = Math.Sqrt(m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex] + m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex]) / (dfDiv1 * nFayingPlanesNumber * 0.6 * m_dfFEXX * Math.Cos(45.0 * Math.PI / 180.0) * dfPlateThickness);
@@ -2375,7 +2376,7 @@ namespace NAJointDesign
 			localReport.AddLoadCase("");
 
 			// Make the checks itself
-			while (retVal != eJointStatus.eJNTSTAT_ok && i < 10)
+			while (retVal != eJointStatus.eJointStatus_OK && i < 10)
 			{
 				localReport.AddChapter(Prompts.Instance["JCheck_WeldCheckingOnWeb"]);
 
@@ -2384,11 +2385,11 @@ namespace NAJointDesign
 
 				BeamWebWeldCheckStrength.NumberOfIdenticalConnObjs = 1;
 				BeamWebWeldCheckStrength.doCheckMaxWeldSize = false;
-				retVal = (BeamWebWeldCheckStrength.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.eCheckOk ? eJointStatus.eJNTSTAT_ok : eJointStatus.eJNTSTAT_ko);
+				retVal = (BeamWebWeldCheckStrength.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK);
 
-				if (retVal != eJointStatus.eJNTSTAT_ok)
+				if (retVal != eJointStatus.eJointStatus_OK)
 				{
-					if (m_DesignSystem == DesignSystem.eMetricDesignSystem)
+					if (m_DesignSystem == DesignSystem.ELMetric)
 					{
 						dfWeldStart += 1.0;
 					}
@@ -2403,7 +2404,7 @@ namespace NAJointDesign
 			}
 
 			//Save the results to the model's parameters
-			if (retVal != eJointStatus.eJNTSTAT_ok)
+			if (retVal != eJointStatus.eJointStatus_OK)
 			{
 				// On failure the parameter reverts to the size read at the start. A fresh local
 				// report then holds a single chapter for one more check.
@@ -2429,7 +2430,7 @@ namespace NAJointDesign
 
 				BeamWebWeldCheckStrength.NumberOfIdenticalConnObjs = 1;
 				BeamWebWeldCheckStrength.doCheckMaxWeldSize = false;
-				retVal = (BeamWebWeldCheckStrength.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.eCheckOk ? eJointStatus.eJNTSTAT_ok : eJointStatus.eJNTSTAT_ko);
+				retVal = (BeamWebWeldCheckStrength.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK);
 			}
 			else if (fillerData.nNoWelds == 0)
 			{
@@ -2490,7 +2491,7 @@ namespace NAJointDesign
 
 			BeamWebWeldCheckStrength.NumberOfIdenticalConnObjs = 1;
 			BeamWebWeldCheckStrength.doCheckMaxWeldSize = false;
-			eJointStatus retVal = BeamWebWeldCheckStrength.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.eCheckOk ? eJointStatus.eJNTSTAT_ok : eJointStatus.eJNTSTAT_ko;
+			eJointStatus retVal = BeamWebWeldCheckStrength.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
 			if (nTorsorsIndex == 0)
 			{
@@ -2507,7 +2508,7 @@ namespace NAJointDesign
 		/// </summary>
 		private AstSTEELAUTOMATIONLib.eJointStatus presizeFlangeTopWeldOnBeam(JointDesignReport Report, JointFillerData fillerData, int nTorsorsIndex)
 		{
-			eJointStatus retVal = eJointStatus.eJNTSTAT_unknown;
+			eJointStatus retVal = eJointStatus.eJointStatus_UNKNOWN;
 			// With a single weld size (NoWelds 0) there is no flange weld to presize, so the
 			// status is unknown and no chapter is added.
 			if (fillerData.nNoWelds == 0)
@@ -2529,7 +2530,7 @@ namespace NAJointDesign
 
 			double dfDiv2 = 0;
 
-			if (m_NAStandard == NAStandard.eNAStandardLRFD)
+			if (m_NAStandard == NAStandard.LRFD)
 			{
 				double dfDiv1 = 0.75;
 				dfDiv2 = Math.Sqrt(m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex] + m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex]) / (dfDiv1 * nFayingPlanesNumber * 0.6 * m_dfFEXX * Math.Cos(45.0 * Math.PI / 180.0) * dfPlateThickness);
@@ -2551,7 +2552,7 @@ namespace NAJointDesign
 			localReport.AddLoadCase("");
 
 			// Make the checks itself
-			while (retVal != eJointStatus.eJNTSTAT_ok && i < 10)
+			while (retVal != eJointStatus.eJointStatus_OK && i < 10)
 			{
 				localReport.AddChapter(Prompts.Instance["JCheck_WeldCheckingOnTopFlange"]);
 
@@ -2561,11 +2562,11 @@ namespace NAJointDesign
 
 				BeamFlangeTopWeldCheckStrength.NumberOfIdenticalConnObjs = 1;
 				BeamFlangeTopWeldCheckStrength.doCheckMaxWeldSize = false;
-				retVal = (BeamFlangeTopWeldCheckStrength.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.eCheckOk ? eJointStatus.eJNTSTAT_ok : eJointStatus.eJNTSTAT_ko);
+				retVal = (BeamFlangeTopWeldCheckStrength.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK);
 
-				if (retVal != eJointStatus.eJNTSTAT_ok)
+				if (retVal != eJointStatus.eJointStatus_OK)
 				{
-					if (m_DesignSystem == DesignSystem.eMetricDesignSystem)
+					if (m_DesignSystem == DesignSystem.ELMetric)
 					{
 						dfWeldStart += 1.0;
 					}
@@ -2580,7 +2581,7 @@ namespace NAJointDesign
 			}
 
 			//Save the results to the model's parameters
-			if (retVal != eJointStatus.eJNTSTAT_ok)
+			if (retVal != eJointStatus.eJointStatus_OK)
 			{
 				this.m_joint.SetJointParam(dfStartWeldSize, "TopFlangeWeldSize");
 				fillerData.dTopFlangeWeldSize = dfStartWeldSize;
@@ -2597,7 +2598,7 @@ namespace NAJointDesign
 
 				BeamFlangeTopWeldCheckStrength.NumberOfIdenticalConnObjs = 1;
 				BeamFlangeTopWeldCheckStrength.doCheckMaxWeldSize = false;
-				retVal = (BeamFlangeTopWeldCheckStrength.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.eCheckOk ? eJointStatus.eJNTSTAT_ok : eJointStatus.eJNTSTAT_ko);
+				retVal = (BeamFlangeTopWeldCheckStrength.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK);
 			}
 			else
 			{
@@ -2618,7 +2619,7 @@ namespace NAJointDesign
 		private AstSTEELAUTOMATIONLib.eJointStatus checkFlangeTopWeldOnBeam(JointDesignReport Report, JointFillerData fillerData, int nTorsorsIndex)
 		{
 			// Returns ok without a chapter when NoWelds is not 1.
-			eJointStatus retVal = eJointStatus.eJNTSTAT_ok;
+			eJointStatus retVal = eJointStatus.eJointStatus_OK;
 			if (1 == fillerData.nNoWelds)
 			{
 				Report.AddChapter(Prompts.Instance["JCheck_WeldCheckingOnTopFlange"]);
@@ -2638,7 +2639,7 @@ namespace NAJointDesign
 				WeldStrengthCheck BeamFlagTopWeldCheckStrength = new WeldStrengthCheck(NAJoints.CornerBasePlate, new UnitsManager(Joint.Units), Report, m_NAStandard, m_DesignSystem, dfPlateThickness, dfWeldStart, m_dfFEXX, nFayingPlanesNumber, dfParameters, dfTensileStrength, false);
 				BeamFlagTopWeldCheckStrength.NumberOfIdenticalConnObjs = 1;
 				BeamFlagTopWeldCheckStrength.doCheckMaxWeldSize = false;
-				retVal = BeamFlagTopWeldCheckStrength.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.eCheckOk ? eJointStatus.eJNTSTAT_ok : eJointStatus.eJNTSTAT_ko;
+				retVal = BeamFlagTopWeldCheckStrength.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 			}
 			return retVal;
 		}
@@ -2648,7 +2649,7 @@ namespace NAJointDesign
 		/// </summary>
 		private AstSTEELAUTOMATIONLib.eJointStatus presizeFlangeBottomWeldOnBeam(JointDesignReport Report, JointFillerData fillerData, int nTorsorsIndex)
 		{
-			eJointStatus retVal = eJointStatus.eJNTSTAT_unknown;
+			eJointStatus retVal = eJointStatus.eJointStatus_UNKNOWN;
 
 			// Check if bottom flange weld is needed.
 			if (fillerData.nNoWelds == 0)
@@ -2674,7 +2675,7 @@ namespace NAJointDesign
 			double dfCosineOfWeldAngle = Math.Cos(45.0 * Math.PI / 180.0);
 
 			double dfStartWeld = 0;
-			if (m_NAStandard == NAStandard.eNAStandardLRFD)
+			if (m_NAStandard == NAStandard.LRFD)
 			{
 				double dfDiv1 = 0.75;
 				dfStartWeld = dfV_or_P / (dfDiv1 * nFayingPlanesNumber * 0.6 * m_dfFEXX * dfPlateThickness * dfCosineOfWeldAngle);
@@ -2696,7 +2697,7 @@ namespace NAJointDesign
 			localReport.AddLoadCase("");
 
 			// Make the checks itself
-			while ((retVal != eJointStatus.eJNTSTAT_ok) && (count < 10))
+			while ((retVal != eJointStatus.eJointStatus_OK) && (count < 10))
 			{
 				localReport.AddChapter(Prompts.Instance["JCheck_WeldCheckingOnBottomFlange"]);
 
@@ -2706,11 +2707,11 @@ namespace NAJointDesign
 
 				BeamFlangeBottomWeldCheckStrength.NumberOfIdenticalConnObjs = 1;
 				BeamFlangeBottomWeldCheckStrength.doCheckMaxWeldSize = false;
-				retVal = (BeamFlangeBottomWeldCheckStrength.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.eCheckOk ? eJointStatus.eJNTSTAT_ok : eJointStatus.eJNTSTAT_ko);
+				retVal = (BeamFlangeBottomWeldCheckStrength.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK);
 
-				if (retVal != eJointStatus.eJNTSTAT_ok)
+				if (retVal != eJointStatus.eJointStatus_OK)
 				{
-					if (m_DesignSystem == DesignSystem.eMetricDesignSystem)
+					if (m_DesignSystem == DesignSystem.ELMetric)
 					{
 						dfWeldStart += 1.0;
 					}
@@ -2725,7 +2726,7 @@ namespace NAJointDesign
 			}
 
 			//Save the results to the model's parameters
-			if (retVal != eJointStatus.eJNTSTAT_ok)
+			if (retVal != eJointStatus.eJointStatus_OK)
 			{
 				this.m_joint.SetJointParam(dfStartWeldSize, "BottomFlangeWeldSize");
 				fillerData.dBottomFlangeWeldSize = dfStartWeldSize;
@@ -2742,7 +2743,7 @@ namespace NAJointDesign
 
 				BeamFlangeBottomWeldCheckStrength.NumberOfIdenticalConnObjs = 1;
 				BeamFlangeBottomWeldCheckStrength.doCheckMaxWeldSize = false;
-				retVal = (BeamFlangeBottomWeldCheckStrength.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.eCheckOk ? eJointStatus.eJNTSTAT_ok : eJointStatus.eJNTSTAT_ko);
+				retVal = (BeamFlangeBottomWeldCheckStrength.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK);
 			}
 			else
 			{
@@ -2763,7 +2764,7 @@ namespace NAJointDesign
 		private AstSTEELAUTOMATIONLib.eJointStatus checkFlangeBottomWeldOnBeam(JointDesignReport Report, JointFillerData fillerData, int nTorsorsIndex)
 		{
 			// Returns ok without a chapter when NoWelds is not 1.
-			eJointStatus retVal = eJointStatus.eJNTSTAT_ok;
+			eJointStatus retVal = eJointStatus.eJointStatus_OK;
 			if (1 == fillerData.nNoWelds)
 			{
 
@@ -2783,7 +2784,7 @@ namespace NAJointDesign
 				WeldStrengthCheck BeamFlagBottomWeldCheckStrength = new WeldStrengthCheck(NAJoints.CornerBasePlate, new UnitsManager(Joint.Units), Report, m_NAStandard, m_DesignSystem, dfPlateThickness, dfWeldStart, m_dfFEXX, nFayingPlanesNumber, dfParameters, dfTensileStrength, false);
 				BeamFlagBottomWeldCheckStrength.NumberOfIdenticalConnObjs = 1;
 				BeamFlagBottomWeldCheckStrength.doCheckMaxWeldSize = false;
-				retVal = BeamFlagBottomWeldCheckStrength.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.eCheckOk ? eJointStatus.eJNTSTAT_ok : eJointStatus.eJNTSTAT_ko;
+				retVal = BeamFlagBottomWeldCheckStrength.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 			}
 			return retVal;
 		}
@@ -2797,7 +2798,7 @@ namespace NAJointDesign
 		private eJointStatus computeCS(out ICS3d csActual)
 
 		{
-			eJointStatus retVal = eJointStatus.eJNTSTAT_ok;
+			eJointStatus retVal = eJointStatus.eJointStatus_OK;
 			csActual = new CS3d();
 			int nHorizontalAlignment = (int)JointDesignUtils.Utils.getJointParameter(this.m_joint, "HorizontalAlignment", 1);
 			double dfLegAngle = (double)JointDesignUtils.Utils.getJointParameter(this.m_joint, "PlateLegAngle", 90.0);
@@ -2917,7 +2918,7 @@ namespace NAJointDesign
 		/// </summary>
 		private eJointStatus findExtremePts(IPoint3dArray points, ICS3d csJoint, int nIndex, ref IPoint3d ptLowLeft, ref IPoint3d ptLowRight, ref IPoint3d ptUpperLeft, ref IPoint3d ptUpperRight)
 		{
-			eJointStatus retVal = eJointStatus.eJNTSTAT_ok;
+			eJointStatus retVal = eJointStatus.eJointStatus_OK;
 			int nBoardsize = points.Count;
 			double YUpperLimit = 0.0;
 			double YLowerLimit = 0.0;
@@ -3034,7 +3035,7 @@ namespace NAJointDesign
 		/// </summary>
 		private eJointStatus computeExtremePts4InputObj(ICS3d csJoint, out IPoint3d ptCenter)
 		{
-			eJointStatus retVal = eJointStatus.eJNTSTAT_ok;
+			eJointStatus retVal = eJointStatus.eJointStatus_OK;
 			IPoint3d SLowerLeft = new Point3d();
 			IPoint3d SLowerRight = new Point3d();
 			IPoint3d SUpperLeft = new Point3d();

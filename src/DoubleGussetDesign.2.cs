@@ -38,48 +38,48 @@ namespace NAJointDesign
             // Only 0 means threads excluded. Any other stored value counts as included.
             if (configBoltThreadCondition == 0)
             {
-                m_BoltThreadCondition = eBoltThreadCondition.Excluded;
+                m_BoltThreadCondition = eBoltThreadCondition.eFigureOutBoltThreadCondition;
             }
             else
             {
-                m_BoltThreadCondition = eBoltThreadCondition.Included;
+                m_BoltThreadCondition = eBoltThreadCondition.eThreadedPartAssumedToLieInTheShearPlane;
             }
 
             // 0 selects the graphic conclusion report. Any other value selects text.
             if (configConclusionReportFormat == 0)
             {
-                m_ConclusionReportFormat = eTextReportFormat.Graphic;
+                m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
             }
             else
             {
-                m_ConclusionReportFormat = eTextReportFormat.Text;
+                m_ConclusionReportFormat = eTextReportFormat.eShortFormat;
             }
 
-            // 0 selects the USA standard. Any other value selects Canada.
+            // 0 selects LRFD. Any other value selects ASD.
             if (configBeamCalculationType == 0)
             {
-                m_NAStandard = NAStandard.USA;
+                m_NAStandard = NAStandard.LRFD;
             }
             else
             {
-                m_NAStandard = NAStandard.Canada;
+                m_NAStandard = NAStandard.ASD;
             }
 
             // 0 selects the detailed report. Any other value selects row mode.
             if (configReportFormat == 0)
             {
-                m_DetailedReportFormat = eDetailedReportFormat.Detailed;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
             }
             else
             {
-                m_DetailedReportFormat = eDetailedReportFormat.RowMode;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
             }
 
             /**
              * get the design system: AISC (LRFD or ASD) or CISC
              */
-            m_DesignSystem = DesignSystem.AISC;
-            // AISC is set first so the ref argument carries a defined value into the call.
+            m_DesignSystem = DesignSystem.ELMetric;
+            // ELMetric is set first so the ref argument carries a defined value into the call.
             Utils.getDesignSystem(m_joint, ref m_DesignSystem);
 
             m_dfFEXX = Utils.getFEXXValue(configWeldElectrode);

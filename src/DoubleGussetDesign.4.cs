@@ -48,11 +48,11 @@ namespace NAJointDesign
             IPoint3d gussetEdge1 = cutCs1.Origin;
             IPoint3d gussetEdge2 = cutCs2.Origin;
 
-            if (end1 == eBeamEnd.eEnd)
+            if (end1 == eBeamEnd.eBeamEndEnd)
             {
                 dirBeam1.Multiply(-1);
             }
-            if (end2 == eBeamEnd.eEnd)
+            if (end2 == eBeamEnd.eBeamEndEnd)
             {
                 dirBeam2.Multiply(-1);
             }
@@ -107,10 +107,10 @@ namespace NAJointDesign
             // find the top of the gusset by the bounding box on Z
             IPoint3d p1, p2, p3, p4;
             IVector3d boundingBoxCsVec3;
-            Beam1.getRefAxisWCS(eProfRefAxis.eProfRefAxTop, out p1, out boundingBoxCsVec3);
-            Beam1.getRefAxisWCS(eProfRefAxis.eProfRefAxBottom, out p2, out boundingBoxCsVec3);
-            Beam1.getRefAxisWCS(eProfRefAxis.eProfRefAxLeft, out p3, out boundingBoxCsVec3);
-            Beam1.getRefAxisWCS(eProfRefAxis.eProfRefAxRight, out p4, out boundingBoxCsVec3);
+            Beam1.getRefAxisWCS(eProfRefAxis.eProfRefAxis_BackTop, out p1, out boundingBoxCsVec3);
+            Beam1.getRefAxisWCS(eProfRefAxis.eProfRefAxis_BackBottom, out p2, out boundingBoxCsVec3);
+            Beam1.getRefAxisWCS(eProfRefAxis.eProfRefAxis_FrontTop, out p3, out boundingBoxCsVec3);
+            Beam1.getRefAxisWCS(eProfRefAxis.eProfRefAxis_FrontBottom, out p4, out boundingBoxCsVec3);
 
             p1.orthoProject(gussetEdgePlane1);
             p2.orthoProject(gussetEdgePlane1);
@@ -170,7 +170,7 @@ namespace NAJointDesign
             gussetEdgeLine1.CreateFromVectorAndPoint(gussetEdge1, vec3InColumnPlaneForBeam1);
             try
             {
-                IPoint3dArray pts = Beam1.getAstModeler(eBodyContext.eProfileContext).intersectWithLine(gussetEdgeLine1);
+                IPoint3dArray pts = Beam1.getAstModeler(eBodyContext.eUnNotched).intersectWithLine(gussetEdgeLine1);
                 if (pts.Count > 0)
                 {
                     double d1Orig = pts[0].DistanceTo(gussetEdge1);
@@ -200,7 +200,7 @@ namespace NAJointDesign
                 // a plane normal to the beam axis before the edge line is intersected with it.
                 IAugPolygon3d augPol = Beam1.getProfType().getOuterAugPolygon(true, 0.0001, false, false);
                 augPol.TransformBy(Beam1.getMatSysAsXY2Sys());
-                if (end1 == eBeamEnd.eEnd)
+                if (end1 == eBeamEnd.eBeamEndEnd)
                 {
                     augPol.TransformBy(Beam1.PhysicalCSStart.Matrix3d);
                 }
@@ -335,10 +335,10 @@ namespace NAJointDesign
                 interElementOnGusset1.Project(diagPlane1, Beam1.PhysicalCSMid.XAxis);
             }
 
-            Beam2.getRefAxisWCS(eProfRefAxis.eProfRefAxTop, out p1, out boundingBoxCsVec3);
-            Beam2.getRefAxisWCS(eProfRefAxis.eProfRefAxBottom, out p2, out boundingBoxCsVec3);
-            Beam2.getRefAxisWCS(eProfRefAxis.eProfRefAxLeft, out p3, out boundingBoxCsVec3);
-            Beam2.getRefAxisWCS(eProfRefAxis.eProfRefAxRight, out p4, out boundingBoxCsVec3);
+            Beam2.getRefAxisWCS(eProfRefAxis.eProfRefAxis_BackTop, out p1, out boundingBoxCsVec3);
+            Beam2.getRefAxisWCS(eProfRefAxis.eProfRefAxis_BackBottom, out p2, out boundingBoxCsVec3);
+            Beam2.getRefAxisWCS(eProfRefAxis.eProfRefAxis_FrontTop, out p3, out boundingBoxCsVec3);
+            Beam2.getRefAxisWCS(eProfRefAxis.eProfRefAxis_FrontBottom, out p4, out boundingBoxCsVec3);
 
             p1.orthoProject(gussetEdgePlane2);
             p2.orthoProject(gussetEdgePlane2);
@@ -391,7 +391,7 @@ namespace NAJointDesign
             gussetEdgeLine2.CreateFromVectorAndPoint(gussetEdge2, vec3InColumnPlaneForBeam2);
             try
             {
-                IPoint3dArray pts = Beam2.getAstModeler(eBodyContext.eProfileContext).intersectWithLine(gussetEdgeLine2);
+                IPoint3dArray pts = Beam2.getAstModeler(eBodyContext.eUnNotched).intersectWithLine(gussetEdgeLine2);
                 if (pts.Count > 0)
                 {
                     double d1Orig = pts[0].DistanceTo(gussetEdge2);
@@ -415,7 +415,7 @@ namespace NAJointDesign
             {
                 IAugPolygon3d augPol = Beam2.getProfType().getOuterAugPolygon(true, 0.0001, false, false);
                 augPol.TransformBy(Beam2.getMatSysAsXY2Sys());
-                if (end2 == eBeamEnd.eEnd)
+                if (end2 == eBeamEnd.eBeamEndEnd)
                 {
                     augPol.TransformBy(Beam2.PhysicalCSStart.Matrix3d);
                 }

@@ -17,7 +17,7 @@ namespace NAJointDesign
         private eJointStatus checkBraceAndGusset(JointFillerData fillerData, JointDesignReport Report,
                 RectangularBoltPattern BoltPattern, int nTorsorsIndex, int nDiagIndex)
         {
-            eJointStatus jointStatus = eJointStatus.esJS_Ok;
+            eJointStatus jointStatus = eJointStatus.eJointStatus_OK;
             // The last input object index is used as the count of identical connected objects,
             // because index 0 is the column and the diagonals follow it.
             int nColumnIndex = ((IAstObjectsArr)m_joint.InputObjects).Count - 1;
@@ -44,11 +44,11 @@ namespace NAJointDesign
                 {
                     // The brace is checked against the magnitude of the axial force, so tension
                     // and compression are treated the same here.
-                    jointStatus = braceCheck.Check(Math.Abs(m_dfP1[nTorsorsIndex])) == CheckState.cs_PASS ? eJointStatus.esJS_Ok : eJointStatus.esJS_Warning;
+                    jointStatus = braceCheck.Check(Math.Abs(m_dfP1[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 }
                 else
                 {
-                    jointStatus = braceCheck.Check(Math.Abs(m_dfP2[nTorsorsIndex])) == CheckState.cs_PASS ? eJointStatus.esJS_Ok : eJointStatus.esJS_Warning;
+                    jointStatus = braceCheck.Check(Math.Abs(m_dfP2[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 }
             }
             if (1 == nDiagIndex)
@@ -139,11 +139,11 @@ namespace NAJointDesign
             {
                 // The results are OR-ed with |=, so a warning from the brace check survives even
                 // when the gusset check passes.
-                jointStatus |= gussetTensionCheck.Check(m_dfP1[nTorsorsIndex]) == CheckState.cs_PASS ? eJointStatus.esJS_Ok : eJointStatus.esJS_Warning;
+                jointStatus |= gussetTensionCheck.Check(m_dfP1[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
-                jointStatus |= gussetTensionCheck.Check(m_dfP2[nTorsorsIndex]) == CheckState.cs_PASS ? eJointStatus.esJS_Ok : eJointStatus.esJS_Warning;
+                jointStatus |= gussetTensionCheck.Check(m_dfP2[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
 
 
@@ -183,7 +183,7 @@ namespace NAJointDesign
             IVector3d XinAxis = ocs.ZAxis;
             IPoint3d pointInOutCs = ocs.Origin;
 
-            if (bEnd == eBeamEnd.FIRST_BEAM_END)
+            if (bEnd == eBeamEnd.eEndStart)
             {
                 // The axis is flipped when the first end meets the column, so it always points the
                 // same way relative to the joint.
@@ -232,10 +232,10 @@ namespace NAJointDesign
 
             IPoint3d pStart, pEnd, pStartL, pEndL;
             IVector3d vLabel;
-            diag1.getRefAxisWCS(eProfRefAxis.PRA_Right_middle_flange_outer_corner_TFBF, out pStart, out vLabel);
-            diag1.getRefAxisWCS(eProfRefAxis.PRA_Left_middle_flange_outer_corner_TFBF, out pEnd, out vLabel);
-            diag1.getRefAxisWCS(eProfRefAxis.PRA_Right_middle_flange_inner_corner_TFBF, out pStartL, out vLabel);
-            diag1.getRefAxisWCS(eProfRefAxis.PRA_Left_middle_flange_inner_corner_TFBF, out pEndL, out vLabel);
+            diag1.getRefAxisWCS(eProfRefAxis.eProfRefAxis_BackTop, out pStart, out vLabel);
+            diag1.getRefAxisWCS(eProfRefAxis.eProfRefAxis_BackBottom, out pEnd, out vLabel);
+            diag1.getRefAxisWCS(eProfRefAxis.eProfRefAxis_FrontTop, out pStartL, out vLabel);
+            diag1.getRefAxisWCS(eProfRefAxis.eProfRefAxis_FrontBottom, out pEndL, out vLabel);
             // The four flange corner edges are first dropped onto a plane through the column
             // origin, then projected along the brace axis onto the offset plane. This keeps the
             // corner lying farthest from its projection, which handles angle and other asymmetric
@@ -301,7 +301,7 @@ namespace NAJointDesign
                 // The solid is intersected along the width axis, and the hit farthest from the
                 // inner point is kept as the outer face. If there is no hit, the method returns
                 // with zero outputs.
-                IPoint3dArray pArray = diag1.getAstModeler(eBodyContext.BODY_CONTEXT_PHYSICAL)
+                IPoint3dArray pArray = diag1.getAstModeler(eBodyContext.eUnNotched)
                                              .intersectWithLine(ZaxisLine);
 
                 if (pArray.Count > 0)
@@ -332,7 +332,7 @@ namespace NAJointDesign
                 // whether the brace axis lines up with a column axis.
                 IAugPolygon3d augPoly3d = diag1.getProfType().getOuterAugPolygon(true, 0.0001, false, false);
                 augPoly3d.TransformBy(diag1.getMatSysAsXY2Sys());
-                if (bEnd == eBeamEnd.FIRST_BEAM_END)
+                if (bEnd == eBeamEnd.eEndStart)
                 {
                     augPoly3d.TransformBy(diag1.PhysicalCSStart.Matrix3d);
                 }
@@ -466,7 +466,7 @@ namespace NAJointDesign
                 IPoint3dArray ia;
                 try
                 {
-                    ia = diag1.getAstModeler(eBodyContext.BODY_CONTEXT_PHYSICAL)
+                    ia = diag1.getAstModeler(eBodyContext.eUnNotched)
                             .intersectWithLine(l1);
                     if (ia.Count > 0)
                     {
@@ -498,7 +498,7 @@ namespace NAJointDesign
                 vLocalFl = ocs.ZAxis;
                 vLocalFl.Multiply(-1);
                 vLocalFl.Normalize();
-                if (bEnd == eBeamEnd.SECOND_BEAM_END)
+                if (bEnd == eBeamEnd.eBeamEndEnd)
                 {
                     pRight = diag1.EndPoint;
                     pLeft = diag1.StartPoint;
@@ -531,7 +531,7 @@ namespace NAJointDesign
                 vdum.Normalize();
                 try
                 {
-                    IAstModeler mdl = diag1.getAstModeler(eBodyContext.BODY_CONTEXT_COMPUTATION);
+                    IAstModeler mdl = diag1.getAstModeler(eBodyContext.eUnNotched);
                     l1 = new Line3dClass();
                     l1.CreateFromVectorAndPoint(origin, axisYorZ);
                     IPoint3dArray pArray = mdl.intersectWithLine(l1);
@@ -556,7 +556,7 @@ namespace NAJointDesign
                         pLeft.Project(pColumnXZAxisPlane, axis);
                         pointL1_1d.setFrom(pLeft);
 
-                        mdl = columnElement.getAstModeler(eBodyContext.BODY_CONTEXT_PHYSICAL);
+                        mdl = columnElement.getAstModeler(eBodyContext.eUnNotched);
                         l1.CreateFromVectorAndPoint(pLeft, axisYorZ);
                         pArray = mdl.intersectWithLine(l1);
                         if (pArray.Count > 0)
@@ -624,7 +624,7 @@ namespace NAJointDesign
                     // depth H about the column origin.
                     IAugPolygon3d augPoly3d = diag1.getProfType().getOuterAugPolygon(true, 0.0001, false, false);
                     augPoly3d.TransformBy(diag1.getMatSysAsXY2Sys());
-                    if (bEnd == eBeamEnd.FIRST_BEAM_END)
+                    if (bEnd == eBeamEnd.eEndStart)
                     {
                         augPoly3d.TransformBy(diag1.PhysicalCSStart.Matrix3d);
                     }

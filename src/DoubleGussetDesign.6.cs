@@ -5,6 +5,7 @@ using DSCGEOMCOMLib;
 using DSCROOTSCOMLib;
 using Autodesk.AdvanceSteel.DotNetRoots.Runtime;
 using JointDesignUtils;
+using CheckState = JointDesignUtils.CheckState;
 using System.Windows.Forms;
 using System.Numerics;
 
@@ -13,7 +14,6 @@ using Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess;
 
 using jda = JointDesignUtils;
 
-using NAJDUtils;
 
 namespace NAJointDesign
 {
@@ -33,7 +33,7 @@ namespace NAJointDesign
                                               int nTorsorsIndex,
                                               int nDiagIndex)
         {
-            eJointStatus eStatus = eJointStatus.JointSafe;
+            eJointStatus eStatus = eJointStatus.eJointStatus_OK;
 
             bool bDiagIsRotated = false;
             // The rotation flag decides which brace wall the weld lands on: the web (tw) when the
@@ -125,13 +125,13 @@ namespace NAJointDesign
             {
                 // The axial force is passed as an absolute value, so tension and compression are
                 // checked alike.
-                eStatus = WeldsCheck.Check(Math.Abs(m_dfP1[nTorsorsIndex])) == CheckState.CSTATE_OK ?
-                    eJointStatus.JointSafe : eJointStatus.JointNotSafe;
+                eStatus = WeldsCheck.Check(Math.Abs(m_dfP1[nTorsorsIndex])) == CheckState.OK ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
-                eStatus = WeldsCheck.Check(Math.Abs(m_dfP2[nTorsorsIndex])) == CheckState.CSTATE_OK ?
-                    eJointStatus.JointSafe : eJointStatus.JointNotSafe;
+                eStatus = WeldsCheck.Check(Math.Abs(m_dfP2[nTorsorsIndex])) == CheckState.OK ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
 
             // Weld sizes are recorded only for the first load case, so each weld appears once in
@@ -161,7 +161,7 @@ namespace NAJointDesign
                                                 int nTorsorsIndex,
                                                 int nDiagIndex)
         {
-            eJointStatus eStatus = eJointStatus.JointNotSafe;
+            eJointStatus eStatus = eJointStatus.eJointStatus_CHECK;
 
             bool bDiagIsRotated = false;
             Utils.isMainBeamRotated((IBeam)m_joint.InputObjects[nDiagIndex], (IBeam)m_joint.InputObjects[0], out bDiagIsRotated, true);
@@ -213,7 +213,7 @@ namespace NAJointDesign
 
             double dRequiredWeldTh = 0;
 
-            if (m_NAStandard == NAStandard.CAN_S37_2004)
+            if (m_NAStandard == NAStandard.LRFD)
             {
                 double dPhi = 0.75;
                 // The required thickness comes from force divided by phi * sides * 0.6 * FEXX *
@@ -246,7 +246,7 @@ namespace NAJointDesign
             // Stops after at most 10 enlargements. In LRFD each step adds 1, so the weld grows by
             // at most 10. Otherwise each step adds 1/16 of 25.4 (1.5875), so the weld grows by at
             // most 15.875.
-            while (eStatus != eJointStatus.JointSafe && nSafety < 10)
+            while (eStatus != eJointStatus.eJointStatus_OK && nSafety < 10)
             {
                 if (1 == nDiagIndex)
                 {
@@ -271,12 +271,12 @@ namespace NAJointDesign
                 WeldsCheck.WeldThicknessAdditional = dWeldTh;
                 WeldsCheck.WeldLengthAdditional = dWeldLength;
 
-                eStatus = WeldsCheck.Check(Math.Abs(dAxialForce)) == CheckState.CSTATE_OK ? eJointStatus.JointSafe : eJointStatus.JointNotSafe;
+                eStatus = WeldsCheck.Check(Math.Abs(dAxialForce)) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                if (eStatus != eJointStatus.JointSafe)
+                if (eStatus != eJointStatus.eJointStatus_OK)
                 {
                     // increase fillet weld size as specified in AISC J2.2b
-                    if (m_DesignSystem == DesignSystem.DESIGN_SYSTEM_LRFD)
+                    if (m_DesignSystem == DesignSystem.ELMetric)
                     {
                         dWeldTh += 1;
                     }
@@ -289,7 +289,7 @@ namespace NAJointDesign
             }
 
             // restore the initial weld size when no good fillet weld size is identified in the loop above
-            if (eStatus != eJointStatus.JointSafe)
+            if (eStatus != eJointStatus.eJointStatus_OK)
             {
                 // assign the initial weld size to joint param and to module property for the weld on the bracing profile
                 if (1 == nDiagIndex)
@@ -335,7 +335,7 @@ namespace NAJointDesign
                                                                              fillerData.dDiagGussetWeldTh2;
                 CheckWeldSecond.WeldLengthAdditional = dWeldLength;
 
-                eStatus = CheckWeldSecond.Check(Math.Abs(dAxialForce)) == CheckState.CSTATE_OK ? eJointStatus.JointSafe : eJointStatus.JointNotSafe;
+                eStatus = CheckWeldSecond.Check(Math.Abs(dAxialForce)) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -463,11 +463,11 @@ namespace NAJointDesign
             BoltsCheck.BoltMaterial = fillerData.sBoltsMaterial;
 
             return
-                (BoltsCheck.VerifyConditions() == CheckState.CSTATE_OK ? eJointStatus.JointSafe : eJointStatus.JointNotSafe) |
+                (BoltsCheck.VerifyConditions() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK) |
                 (BoltsCheck.BoltBearingVerification(m_dfV[nTorsorsIndex], 0,
                                                     m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex],
-                                                    m_dfV[nTorsorsIndex]) == CheckState.CSTATE_OK ?
-                    eJointStatus.JointSafe : eJointStatus.JointNotSafe);
+                                                    m_dfV[nTorsorsIndex]) == CheckState.OK ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK);
         }
         /// <summary>
         /// Pre-sizes the column bolts. It steps through the next larger diameters available in the
@@ -481,7 +481,7 @@ namespace NAJointDesign
                                                  ref double dRightOffset,
                                                  int nTorsorsIndex)
         {
-            eJointStatus eStatus = eJointStatus.JointNotSafe;
+            eJointStatus eStatus = eJointStatus.eJointStatus_CHECK;
             string sBoltStandard = fillerData.sBoltsStandard;
             string sBoltSet = fillerData.sBoltsSet;
             string sBoltMaterial = fillerData.sBoltsMaterial;
@@ -525,7 +525,7 @@ namespace NAJointDesign
 
             // This loop has no iteration counter. It ends only when the checks pass or when the
             // database lookup reports that no further standard diameter is available.
-            while (eStatus != eJointStatus.JointSafe && bUseStandardDiameters == true)
+            while (eStatus != eJointStatus.eJointStatus_OK && bUseStandardDiameters == true)
             {
                 tempReport.AddChapter(Prompts.Instance["JCheck_ColumnEp2"]);
                 tempReport.ConnectionCapacity.resetValues();
@@ -564,16 +564,16 @@ namespace NAJointDesign
                 BoltsCheck.BoltStandard = sBoltStandard;
                 BoltsCheck.BoltMaterial = sBoltMaterial;
 
-                eStatus = BoltsCheck.VerifyConditions() == CheckState.CSTATE_OK ? 
-                    eJointStatus.JointSafe : eJointStatus.JointNotSafe;
+                eStatus = BoltsCheck.VerifyConditions() == CheckState.OK ? 
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
                 eStatus |=  BoltsCheck.BoltBearingVerification(m_dfV[nTorsorsIndex], 0,
                                                                                m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex],
-                                                                               m_dfV[nTorsorsIndex]) == CheckState.CSTATE_OK ?
-                    eJointStatus.JointSafe : eJointStatus.JointNotSafe;  
+                                                                               m_dfV[nTorsorsIndex]) == CheckState.OK ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;  
 
                 // assign new diameter with AST Db if the check is not valid
-                if (eStatus != eJointStatus.JointSafe)
+                if (eStatus != eJointStatus.eJointStatus_OK)
                 {
                     // The next diameter is looked up from the diameter stored in fillerData, which
                     // is updated below. This is what moves the loop forward.
@@ -590,7 +590,7 @@ namespace NAJointDesign
             }
 
             // no suitable bolt diameter found: restore the initial diameter and check it again
-            if (eStatus != eJointStatus.JointSafe)
+            if (eStatus != eJointStatus.eJointStatus_OK)
             {
                 // set back the diameter given by the user as it was not in the checking procedure
                 m_joint.SetJointParam(dBoltDiameter, "BoltsDiameter");
@@ -631,13 +631,13 @@ namespace NAJointDesign
                 BoltsCheck.BoltStandard = sBoltStandard;
                 BoltsCheck.BoltMaterial = sBoltMaterial;
 
-                eStatus = BoltsCheck.VerifyConditions() == CheckState.CSTATE_OK ?
-                    eJointStatus.JointSafe : eJointStatus.JointNotSafe;
+                eStatus = BoltsCheck.VerifyConditions() == CheckState.OK ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
                 eStatus |= BoltsCheck.BoltBearingVerification(m_dfV[nTorsorsIndex], 0,
                                                                                m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex],
-                                                                               m_dfV[nTorsorsIndex]) == CheckState.CSTATE_OK ?
-                    eJointStatus.JointSafe : eJointStatus.JointNotSafe;
+                                                                               m_dfV[nTorsorsIndex]) == CheckState.OK ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -665,7 +665,7 @@ namespace NAJointDesign
                                                  bool bMemberConnection,
                                                  int nTorsorsIndex)
         {
-            eJointStatus eStatus = eJointStatus.JointNotSafe;
+            eJointStatus eStatus = eJointStatus.eJointStatus_CHECK;
 
             double dWeldLength;
 
@@ -743,7 +743,7 @@ namespace NAJointDesign
 
             double dRequiredWeldTh = 0;
 
-            if (m_NAStandard == NAStandard.CAN_S37_2004)
+            if (m_NAStandard == NAStandard.LRFD)
             {
                 double dPhi = 0.75;
                 dRequiredWeldTh = (dTotalStress) / (dPhi * nNumOfWeldSides * 0.6 * m_dfFEXX * Math.Cos(45.0 * Math.PI / 180.0) * dWeldLength);
@@ -773,7 +773,7 @@ namespace NAJointDesign
                 sFilletWeldDescription = Prompts.Instance["JCheck_ColumnEp2"];
             }
 
-            while (eStatus != eJointStatus.JointSafe && nSafety < 10)
+            while (eStatus != eJointStatus.eJointStatus_OK && nSafety < 10)
             {
                 tempReport.AddChapter(sFilletWeldDescription);
                 tempReport.ConnectionCapacity.resetValues();
@@ -791,14 +791,14 @@ namespace NAJointDesign
 
                 // The size must pass the minimum size check, the maximum size check and the
                 // strength check before it is accepted.
-                eStatus = WeldsCheck8.CheckMinWeldSize() == CheckState.CSTATE_OK ? eJointStatus.JointSafe : eJointStatus.JointNotSafe;
-                eStatus |= WeldsCheck8.CheckMaxWeldSize() == CheckState.CSTATE_OK ? eJointStatus.JointSafe : eJointStatus.JointNotSafe;
-                eStatus |= WeldsCheck8.CheckWeldStrength_ElasticMethod_Bracing(m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex]) == CheckState.CSTATE_OK ? eJointStatus.JointSafe : eJointStatus.JointNotSafe;
+                eStatus = WeldsCheck8.CheckMinWeldSize() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                eStatus |= WeldsCheck8.CheckMaxWeldSize() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                eStatus |= WeldsCheck8.CheckWeldStrength_ElasticMethod_Bracing(m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 
-                if (eStatus != eJointStatus.JointSafe)
+                if (eStatus != eJointStatus.eJointStatus_OK)
                 {
                     // increase fillet weld size as specified in AISC J2.2b
-                    if (m_DesignSystem == DesignSystem.DESIGN_SYSTEM_LRFD)
+                    if (m_DesignSystem == DesignSystem.ELMetric)
                     {
                         dFilletWeldTh += 1;
                     }
@@ -811,7 +811,7 @@ namespace NAJointDesign
             }
 
             // restore the initial weld size when no good fillet weld size is identified in the loop above
-            if (eStatus != eJointStatus.JointSafe)
+            if (eStatus != eJointStatus.eJointStatus_OK)
             {
                 // assign the initial weld size to joint param and to module property
                 m_joint.SetJointParam(dInitialWeldTh, "BeamGussetWeldTh");
@@ -833,9 +833,9 @@ namespace NAJointDesign
 
 
                 CheckWeldSecond.NumberOfIdenticalConnObjs = dAdditionalNumberOfIdenticalConnObjs;
-                eStatus = CheckWeldSecond.CheckMinWeldSize() == CheckState.CSTATE_OK ? eJointStatus.JointSafe : eJointStatus.JointNotSafe;
-                eStatus |= CheckWeldSecond.CheckMaxWeldSize() == CheckState.CSTATE_OK ? eJointStatus.JointSafe : eJointStatus.JointNotSafe;
-                eStatus |= CheckWeldSecond.CheckWeldStrength_ElasticMethod_Bracing(m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex]) == CheckState.CSTATE_OK ? eJointStatus.JointSafe : eJointStatus.JointNotSafe;
+                eStatus = CheckWeldSecond.CheckMinWeldSize() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                eStatus |= CheckWeldSecond.CheckMaxWeldSize() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                eStatus |= CheckWeldSecond.CheckWeldStrength_ElasticMethod_Bracing(m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {

@@ -5,14 +5,11 @@ using Autodesk.AdvanceSteel.DotNetRoots.Units;
 using DSCGEOMCOMLib;
 using JointDesignUtils;
 using Microsoft.Win32;
-using NAJointDesign.Modelling_API_Connector__.Classes.Connections.NailedConnector;
-using static NAJointDesign.DSCAuxFuncs;
-using static NAJointDesign.DSRootInputData;
+using SA = AstSTEELAUTOMATIONLib;
 
 namespace NAJointDesign
 {
     #region org и AstSTEELAUTOMATIONLib
-    using SA = AstSTEELAUTOMATIONLib;
 
     using AstSTEELAUTOMATIONLib;
 
@@ -163,12 +160,12 @@ namespace NAJointDesign
             // decide whether tension exists. Shear is passed with its sign.
             if (nDiagIndex == 1)
                 status = Bs.Check(Math.Abs(m_dfP1[nTorsorsIndex]), Math.Abs(m_dfP1[nTorsorsIndex]),
-                               m_dfV1[nTorsorsIndex], m_dfV1[nTorsorsIndex]) == CheckState.UnityCheckOK ?
-                              eJointStatus.ecConditionSuccess : eJointStatus.ecConditionFail;
+                               m_dfV1[nTorsorsIndex], m_dfV1[nTorsorsIndex]) == CheckState.OK ?
+                              eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             else
                 status = Bs.Check(Math.Abs(m_dfP2[nTorsorsIndex]), Math.Abs(m_dfP2[nTorsorsIndex]),
-                                            m_dfV2[nTorsorsIndex], m_dfV2[nTorsorsIndex]) == CheckState.UnityCheckOK ?
-                                                eJointStatus.ecConditionSuccess : eJointStatus.ecConditionFail;
+                                            m_dfV2[nTorsorsIndex], m_dfV2[nTorsorsIndex]) == CheckState.OK ?
+                                                eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             return status;
         }
 
@@ -181,7 +178,7 @@ namespace NAJointDesign
             JointDesignReport Report, ref RectangularBoltPattern BoltPattern,
             int nTorsorsIndex, int nDiagIndex)
         {
-            var status = eJointStatus.ecConditionFail;
+            var status = eJointStatus.eJointStatus_CHECK;
 
             double[] dPlateT = new double[2];
             double[] dPlateFu = new double[2];
@@ -208,7 +205,7 @@ namespace NAJointDesign
 
             // The loop ends when the check passes, or when getNextAvailableBoltDiameter reports
             // through bChanged that it found no different size.
-            while (status != eJointStatus.ecConditionSuccess && bChanged)
+            while (status != eJointStatus.eJointStatus_OK && bChanged)
             {
                 // The pattern is rebuilt from fillerData on every pass because spacing and edge
                 // distances depend on the diameter chosen in the previous pass.
@@ -245,16 +242,16 @@ namespace NAJointDesign
                 }
 
                 if (nDiagIndex == 1)
-                    status = BsCurrentGusset.Check(Math.Abs(m_dfP1[nTorsorsIndex]), Math.Abs(m_dfP1[nTorsorsIndex]), m_dfV1[nTorsorsIndex], m_dfV1[nTorsorsIndex]) == CheckState.UnityCheckOK ?
-                        eJointStatus.ecConditionSuccess : eJointStatus.ecConditionFail;
+                    status = BsCurrentGusset.Check(Math.Abs(m_dfP1[nTorsorsIndex]), Math.Abs(m_dfP1[nTorsorsIndex]), m_dfV1[nTorsorsIndex], m_dfV1[nTorsorsIndex]) == CheckState.OK ?
+                        eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 else
                     status = BsCurrentGusset.Check(Math.Abs(m_dfP2[nTorsorsIndex]), Math.Abs(m_dfP2[nTorsorsIndex]),
-                                                    m_dfV2[nTorsorsIndex], m_dfV2[nTorsorsIndex]) == CheckState.UnityCheckOK ?
-                                                        eJointStatus.ecConditionSuccess : eJointStatus.ecConditionFail;
+                                                    m_dfV2[nTorsorsIndex], m_dfV2[nTorsorsIndex]) == CheckState.OK ?
+                                                        eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
                 // fillerData and the joint parameter are both updated, so the next getBoltPattern
                 // call sees the larger diameter.
-                if (status != eJointStatus.ecConditionSuccess)
+                if (status != eJointStatus.eJointStatus_OK)
                 {
                     double dGDDia = fillerData.dGDDiameter;
                     BoltPattern.BoltDiameter =
@@ -266,7 +263,7 @@ namespace NAJointDesign
 
             // Every available size failed, so the original diameter is put back in fillerData and
             // on the joint.
-            if (status != eJointStatus.ecConditionSuccess)
+            if (status != eJointStatus.eJointStatus_OK)
             {
                 m_joint.SetJointParam(dOldDia, "GDDiameter");
                 fillerData.dGDDiameter = dOldDia;
@@ -314,12 +311,12 @@ namespace NAJointDesign
 
             if (nDiagIndex == 1)
                 status = boltsOnGussetCheck.Check(Math.Abs(m_dfP1[nTorsorsIndex]), Math.Abs(m_dfP1[nTorsorsIndex]),
-                                                m_dfV1[nTorsorsIndex], m_dfV1[nTorsorsIndex]) == CheckState.UnityCheckOK ?
-                                                    eJointStatus.ecConditionSuccess : eJointStatus.ecConditionFail;
+                                                m_dfV1[nTorsorsIndex], m_dfV1[nTorsorsIndex]) == CheckState.OK ?
+                                                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             else
                 status = boltsOnGussetCheck.Check(Math.Abs(m_dfP2[nTorsorsIndex]), Math.Abs(m_dfP2[nTorsorsIndex]),
-                                                m_dfV2[nTorsorsIndex], m_dfV2[nTorsorsIndex]) == CheckState.UnityCheckOK ?
-                                                    eJointStatus.ecConditionSuccess : eJointStatus.ecConditionFail;
+                                                m_dfV2[nTorsorsIndex], m_dfV2[nTorsorsIndex]) == CheckState.OK ?
+                                                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
             // Only the capacities from the final check reach the caller's report. Capacities from
             // the trial passes never do.
@@ -391,11 +388,11 @@ namespace NAJointDesign
 
             // The status is built by OR-ing each check result onto res. Each check's outcome is
             // added to the value and none replaces an earlier one.
-            res |= BsColumn.VerifyConditions() == CheckState.UnityCheckOK ?
-                (int)eJointStatus.ecConditionSuccess : (int)eJointStatus.ecConditionFail;
+            res |= BsColumn.VerifyConditions() == CheckState.OK ?
+                (int)eJointStatus.eJointStatus_OK : (int)eJointStatus.eJointStatus_CHECK;
 
-            res |= BsColumn.BoltBearingVerification(m_dfV[nTorsorsIndex], 0, m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.UnityCheckOK ?
-                (int)eJointStatus.ecConditionSuccess : (int)eJointStatus.ecConditionFail;
+            res |= BsColumn.BoltBearingVerification(m_dfV[nTorsorsIndex], 0, m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.OK ?
+                (int)eJointStatus.eJointStatus_OK : (int)eJointStatus.eJointStatus_CHECK;
 
             return (eJointStatus)res;
         }
@@ -407,7 +404,7 @@ namespace NAJointDesign
         private eJointStatus presizeBoltsExtendedOnColumn(JointFillerData fillerData, JointDesignReport Report,
             RectangularBoltPattern BoltPatternOnColumn, int nTorsorsIndex)
         {
-            eJointStatus status = eJointStatus.ecConditionFail;
+            eJointStatus status = eJointStatus.eJointStatus_CHECK;
 
             double[] dPlateThickness = new double[2];
             double[] dPlateFu = new double[2];
@@ -446,7 +443,7 @@ namespace NAJointDesign
 
             // The loop stops on a pass, or when no different diameter is available, as reported by
             // bChanged.
-            while (status != eJointStatus.ecConditionSuccess && bChanged)
+            while (status != eJointStatus.eJointStatus_OK && bChanged)
             {
                 getBoltPatternOnColumn(fillerData, out BoltPatternOnColumn);
 
@@ -471,15 +468,15 @@ namespace NAJointDesign
 
                 Bs.BoltCheckingOnAdditionalObject = true;
 
-                status = Bs.VerifyConditions() == CheckState.UnityCheckOK ?
-                    eJointStatus.ecConditionSuccess : eJointStatus.ecConditionFail;
+                status = Bs.VerifyConditions() == CheckState.OK ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                status |= Bs.BoltBearingVerification(m_dfV[nTorsorsIndex], 0, m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.UnityCheckOK ?
-                    eJointStatus.ecConditionSuccess : eJointStatus.ecConditionFail;
+                status |= Bs.BoltBearingVerification(m_dfV[nTorsorsIndex], 0, m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.OK ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
                 // The stored diameter is raised, so the pattern rebuilt at the top of the next
                 // pass uses it.
-                if (status != eJointStatus.ecConditionSuccess)
+                if (status != eJointStatus.eJointStatus_OK)
                 {
                     double dBoltDia = fillerData.dBGDiameter;
                     BoltPatternOnColumn.BoltDiameter = AstorBase.Instance.getNextAvailableBoltDiameter(
@@ -491,7 +488,7 @@ namespace NAJointDesign
             }
 
             // Every size failed, so the original column bolt diameter is restored.
-            if (status != eJointStatus.ecConditionSuccess)
+            if (status != eJointStatus.eJointStatus_OK)
             {
                 m_joint.SetJointParam(dOldDiameter, "BGDiameter");
                 fillerData.dBGDiameter = dOldDiameter;
@@ -528,11 +525,11 @@ namespace NAJointDesign
             boltsOnColumnCheck.BoltCheckingOnAdditionalObject = true;
 
             // These results are OR-ed onto the status left by the loop, not assigned fresh.
-            status |= boltsOnColumnCheck.VerifyConditions() == CheckState.UnityCheckOK ?
-                eJointStatus.ecConditionSuccess : eJointStatus.ecConditionFail;
+            status |= boltsOnColumnCheck.VerifyConditions() == CheckState.OK ?
+                eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-            status |= boltsOnColumnCheck.BoltBearingVerification(m_dfV[nTorsorsIndex], 0, m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.UnityCheckOK ?
-                eJointStatus.ecConditionSuccess : eJointStatus.ecConditionFail;
+            status |= boltsOnColumnCheck.BoltBearingVerification(m_dfV[nTorsorsIndex], 0, m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.OK ?
+                eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
             Report.ConnectionCapacity.setNecessaryValuesFrom(reportCurrent.ConnectionCapacity);
 
@@ -602,14 +599,14 @@ namespace NAJointDesign
                                                nLinesNumber, gussetThickness, gussetFu);
             weldGuss.NumberOfIdenticalConnObjs = 1;
 
-            int res = weldGuss.CheckMinWeldSize() == CheckState.UnityCheckOK ?
-                        (int)eJointStatus.ecConditionSuccess : (int)eJointStatus.ecConditionFail;
-            res |= weldGuss.CheckMaxWeldSize() == CheckState.UnityCheckOK ?
-                        (int)eJointStatus.ecConditionSuccess : (int)eJointStatus.ecConditionFail;
+            int res = weldGuss.CheckMinWeldSize() == CheckState.OK ?
+                        (int)eJointStatus.eJointStatus_OK : (int)eJointStatus.eJointStatus_CHECK;
+            res |= weldGuss.CheckMaxWeldSize() == CheckState.OK ?
+                        (int)eJointStatus.eJointStatus_OK : (int)eJointStatus.eJointStatus_CHECK;
 
             res |= weldGuss.
-                CheckWeldStrength_ElasticMethod_Bracing(m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex]) == CheckState.UnityCheckOK ?
-                (int)eJointStatus.ecConditionSuccess : (int)eJointStatus.ecConditionFail;
+                CheckWeldStrength_ElasticMethod_Bracing(m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex]) == CheckState.OK ?
+                (int)eJointStatus.eJointStatus_OK : (int)eJointStatus.eJointStatus_CHECK;
 
             // The weld size is recorded only for the first load case, so it appears once in the
             // weld list.
@@ -631,7 +628,7 @@ namespace NAJointDesign
         private eJointStatus presizeWeldOnGusset(ref JointFillerData fillerData, JointDesignReport Report,
             ref RectangularBoltPattern BoltPattern, int nTorsorsIndex)
         {
-            eJointStatus status = eJointStatus.ecConditionFail;
+            eJointStatus status = eJointStatus.eJointStatus_CHECK;
 
             double thPg9 = 0;
             double columnContourLength = 0;
@@ -698,7 +695,7 @@ namespace NAJointDesign
 
             // LRFD under AISC 360-05 uses phi 0.75. The other branch uses omega 2. Both apply
             // 0.6*FEXX on the throat, which is size*cos45 ≈ 0.707*size.
-            if (m_NAStandard == NAStandard.AISC_360_05)
+            if (m_NAStandard == NAStandard.LRFD)
             {
                 double phi = 0.75;
                 dweldneed = force / (phi * nLinesNumber * 0.6 * m_dfFEXX * Math.Cos(Math.PI / 4) * columnContourLength);
@@ -725,7 +722,7 @@ namespace NAJointDesign
 
             // Growth is capped at 10 tries, so the loop always ends even if the checks keep
             // failing, for example on the max-size limit.
-            while (status != eJointStatus.ecConditionSuccess && nTryCount < 10)
+            while (status != eJointStatus.eJointStatus_OK && nTryCount < 10)
             {
                 reportCurrent.AddChapter(chapterName);
 
@@ -736,20 +733,20 @@ namespace NAJointDesign
                                                    nLinesNumber, gussetThickness, gussetFu, false);
                 weldGuss.NumberOfIdenticalConnObjs = nNumberOfIdenticalConnObjs;
 
-                status = weldGuss.CheckMinWeldSize() == CheckState.UnityCheckOK ?
-                            eJointStatus.ecConditionSuccess : eJointStatus.ecConditionFail;
-                status |= weldGuss.CheckMaxWeldSize() == CheckState.UnityCheckOK ?
-                            eJointStatus.ecConditionSuccess : eJointStatus.ecConditionFail;
+                status = weldGuss.CheckMinWeldSize() == CheckState.OK ?
+                            eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                status |= weldGuss.CheckMaxWeldSize() == CheckState.OK ?
+                            eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
                 status |= weldGuss.
-                    CheckWeldStrength_ElasticMethod_Bracing(m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex]) == CheckState.UnityCheckOK ?
-                    eJointStatus.ecConditionSuccess : eJointStatus.ecConditionFail;
+                    CheckWeldStrength_ElasticMethod_Bracing(m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex]) == CheckState.OK ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                if (status != eJointStatus.ecConditionSuccess)
+                if (status != eJointStatus.eJointStatus_OK)
                 {
-                    // Under ASD the step is 1 unit. Otherwise it is 1/16 inch expressed in mm,
+                    // Under the metric system the step is 1 mm. Otherwise it is 1/16 inch expressed in mm,
                     // which is 1.5875.
-                    if (m_DesignSystem == DesignSystem.ASD)
+                    if (m_DesignSystem == DesignSystem.ELMetric)
                     {
                         dWeldSize += 1;
                     }
@@ -764,7 +761,7 @@ namespace NAJointDesign
 
             // No size passed, so the original size is restored on the joint. The report is then
             // rebuilt using the last size that was tried.
-            if (status != eJointStatus.ecConditionSuccess)
+            if (status != eJointStatus.eJointStatus_OK)
             {
                 m_joint.SetJointParam(dOldWeldSize, "BeamGussetWeldTh");
                 fillerData.dBeamGussetWeldTh = dOldWeldSize;
@@ -780,14 +777,14 @@ namespace NAJointDesign
                                           nLinesNumber, gussetThickness, gussetFu, false);
                 weldGuss.NumberOfIdenticalConnObjs = nNumberOfIdenticalConnObjs;
 
-                status = weldGuss.CheckMinWeldSize() == CheckState.UnityCheckOK ?
-                           eJointStatus.ecConditionSuccess : eJointStatus.ecConditionFail;
-                status |= weldGuss.CheckMaxWeldSize() == CheckState.UnityCheckOK ?
-                            eJointStatus.ecConditionSuccess : eJointStatus.ecConditionFail;
+                status = weldGuss.CheckMinWeldSize() == CheckState.OK ?
+                           eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                status |= weldGuss.CheckMaxWeldSize() == CheckState.OK ?
+                            eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
                 status |= weldGuss.
-                    CheckWeldStrength_ElasticMethod_Bracing(m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex]) == CheckState.UnityCheckOK ?
-                    eJointStatus.ecConditionSuccess : eJointStatus.ecConditionFail;
+                    CheckWeldStrength_ElasticMethod_Bracing(m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex]) == CheckState.OK ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {

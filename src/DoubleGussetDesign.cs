@@ -67,11 +67,11 @@ namespace NAJointDesign
             // stay null until assigned.
             m_sCaseName1 = new string[1];
             m_sCaseName2 = new string[1];
-            m_DesignSystem = JointDesignUtils.DesignSystem.Imperial;
-            m_BoltThreadCondition = JointDesignUtils.eBoltThreadCondition.eOutterThread;
-            m_DetailedReportFormat = JointDesignUtils.eDetailedReportFormat.eDetailedReportRTF;
-            m_ConclusionReportFormat = JointDesignUtils.eTextReportFormat.eConclusionReportTXT;
-            m_DisplayOptions = AstDocReport.eDisplayOptions.eFormatMathML;
+            m_DesignSystem = JointDesignUtils.DesignSystem.ELMetric;
+            m_BoltThreadCondition = JointDesignUtils.eBoltThreadCondition.eFigureOutBoltThreadCondition;
+            m_DetailedReportFormat = JointDesignUtils.eDetailedReportFormat.eDetailedRTFReport;
+            m_ConclusionReportFormat = JointDesignUtils.eTextReportFormat.eNormalFormat;
+            m_DisplayOptions = AstDocReport.eDisplayOptions.eFormulaResultAndVerificationFormula;
             m_dGussetLengthAtColumn = 0;
             dEccentricity1 = 0;
             dEccentricity2 = 0;
@@ -129,7 +129,7 @@ namespace NAJointDesign
         /// </summary>
         public eJointStatus ExportJoint()
         {
-            return eJointStatus.eJointFailed;
+            return eJointStatus.eJointStatus_UNKNOWN;
         }
 
         public void InitializeDesignModuleData()
@@ -205,13 +205,13 @@ namespace NAJointDesign
 
             if (nFormat == 0)
             {
-                m_DetailedReportFormat = JointDesignUtils.eDetailedReportFormat.eDetailedReportRTF;
+                m_DetailedReportFormat = JointDesignUtils.eDetailedReportFormat.eDetailedRTFReport;
 
                 return m_joint.GetModuleOutputFileName(this) + ".rtf";
             }
             else
             {
-                m_DetailedReportFormat = JointDesignUtils.eDetailedReportFormat.eDetailedReportHTML;
+                m_DetailedReportFormat = JointDesignUtils.eDetailedReportFormat.eDetailedHTMLReport;
 
                 return m_joint.GetModuleOutputFileName(this) + ".html";
             }
@@ -283,7 +283,7 @@ namespace NAJointDesign
         /// </summary>
         public eJointStatus ImportJoint()
         {
-            return eJointStatus.eJointFailed;
+            return eJointStatus.eJointStatus_UNKNOWN;
         }
 
         /// <summary>
@@ -309,7 +309,7 @@ namespace NAJointDesign
         {
             // Stays failed if either input-force check returns early. In that case no report file
             // is written.
-            eJointStatus bRetStatus = eJointStatus.eJointFailed;
+            eJointStatus bRetStatus = eJointStatus.eJointStatus_UNKNOWN;
             bool bUseLoadCases;
 
             setDefaultValues(true, out bUseLoadCases);
@@ -328,10 +328,10 @@ namespace NAJointDesign
 
             JointDesignUtils.UtilsBase.addLoadingCases(Report, GenericString, dMaxV13, m_dfP1, m_dfV1, m_sCaseName1);
             if (!JointDesignUtils.UtilsBase.checkInputForces(Report, m_joint, this, m_DetailedReportFormat, m_sCaseName1))
-                return eJointStatus.eJointFailed;
+                return eJointStatus.eJointStatus_UNKNOWN;
             JointDesignUtils.UtilsBase.addLoadingCases(Report, GenericString, dMaxV24, m_dfP2, m_dfV2, m_sCaseName2);
             if (!JointDesignUtils.UtilsBase.checkInputForces(Report, m_joint, this, m_DetailedReportFormat, m_sCaseName2))
-                return eJointStatus.eJointFailed;
+                return eJointStatus.eJointStatus_UNKNOWN;
 
             JointDesignUtils.UtilsBase.addJointDescription(Report, this, GenericString);
             JointDesignUtils.UtilsBase.addJointDetailPictures(Report, m_joint, this, m_DetailedReportFormat, "NADoubleGusset_NSAModule");
@@ -345,7 +345,7 @@ namespace NAJointDesign
 
             // Results are combined with bitwise OR, so a bit set by one check is never cleared by
             // a later check.
-            bRetStatus = eJointStatus.eJointOK;
+            bRetStatus = eJointStatus.eJointStatus_OK;
 
             // This runs after the loading-case tables were added above, so those tables are built
             // before the edge-force arrays are assigned here. The per-case checks below run after
@@ -464,7 +464,7 @@ namespace NAJointDesign
             Report.SetDisplayFormula(m_DisplayOptions);
             // Both formats write to the same .txt name that GetLastReportFilename returns for the
             // quick report.
-            if (m_ConclusionReportFormat == JointDesignUtils.eTextReportFormat.eConclusionReportTXT)
+            if (m_ConclusionReportFormat == JointDesignUtils.eTextReportFormat.eNormalFormat)
             {
                 Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
             }
@@ -472,7 +472,7 @@ namespace NAJointDesign
             {
                 Report.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
             }
-            if (m_DetailedReportFormat == JointDesignUtils.eDetailedReportFormat.eDetailedReportRTF)
+            if (m_DetailedReportFormat == JointDesignUtils.eDetailedReportFormat.eDetailedRTFReport)
             {
                 Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
             }
@@ -486,7 +486,7 @@ namespace NAJointDesign
 
         public eJointStatus PresizeJoint()
         {
-            eJointStatus bRetStatus = eJointStatus.eJointFailed;
+            eJointStatus bRetStatus = eJointStatus.eJointStatus_UNKNOWN;
 
             // Fewer than three input objects fails at once, with no report.
             if (m_joint.InputObjects.Count < 3)
@@ -501,7 +501,7 @@ namespace NAJointDesign
             if (m_sCaseName1.Length == 0 || m_sCaseName2.Length == 0)
             {
                 JointDesignUtils.UtilsBase.checkInputForces(GenerateReportDescription(), m_joint, this, m_DetailedReportFormat, new string[]{ });
-                return eJointStatus.eJointFailed;
+                return eJointStatus.eJointStatus_UNKNOWN;
             }
 
             double[] dMaxV13 = new double[m_sCaseName1.Length];
@@ -533,7 +533,7 @@ namespace NAJointDesign
             do
             {
                 m_bRedoAllChecking = false;
-                bRetStatus = eJointStatus.eJointOK;
+                bRetStatus = eJointStatus.eJointStatus_OK;
 
                 JointDesignReport localJointDesignReport = GenerateReportDescription();
 
@@ -620,7 +620,7 @@ namespace NAJointDesign
                 JointDesignUtils.UtilsBase.addConclusion(localJointDesignReport, bRetStatus);
                 localJointDesignReport.SetSupportMathMl(true);
                 localJointDesignReport.SetDisplayFormula(m_DisplayOptions);
-                if (m_ConclusionReportFormat == JointDesignUtils.eTextReportFormat.eConclusionReportTXT)
+                if (m_ConclusionReportFormat == JointDesignUtils.eTextReportFormat.eNormalFormat)
                 {
                     localJointDesignReport.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
                 }
@@ -628,7 +628,7 @@ namespace NAJointDesign
                 {
                     localJointDesignReport.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
                 }
-                if (m_DetailedReportFormat == JointDesignUtils.eDetailedReportFormat.eDetailedReportRTF)
+                if (m_DetailedReportFormat == JointDesignUtils.eDetailedReportFormat.eDetailedRTFReport)
                 {
                     localJointDesignReport.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
                 }

@@ -3,6 +3,7 @@
 using AstDocReport;
 
 using JointDesignUtils;
+using CheckState = JointDesignUtils.CheckState;
 
 using AstSTEELAUTOMATIONLib;
 
@@ -114,11 +115,11 @@ namespace NAJointDesign
         {
             // Defaults until setDefaultValues runs. The one-element arrays keep the force fields
             // non-null before any load case is read.
-            m_DesignSystem = DesignSystem.SI;
+            m_DesignSystem = DesignSystem.ELMetric;
             m_NAStandard = NAStandard.LRFD;
-            m_DetailedReportFormat = eDetailedReportFormat.RTF;
-            m_ConclusionReportFormat = eTextReportFormat.ConclusionReport;
-            m_DisplayOptions = eDisplayOptions.Mathtype;
+            m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
+            m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
+            m_DisplayOptions = eDisplayOptions.eFormulaResultAndVerificationFormula;
 
             m_nRecalculateSimpleMaxTorsor = 0;
 
@@ -152,7 +153,7 @@ namespace NAJointDesign
 
 
             m_nDefaultUniformLoad = 0;
-            m_BoltThreadCondition = eBoltThreadCondition.NotExcluded;
+            m_BoltThreadCondition = eBoltThreadCondition.eFigureOutBoltThreadCondition;
             m_dfPlateThickness1 = 0.0;
             m_dfPlateThickness2 = 0.0;
 
@@ -230,7 +231,7 @@ namespace NAJointDesign
         /// </summary>
         public eJointStatus ExportJoint()
         {
-            return eJointStatus.JOINT_UNDEFINED;
+            return eJointStatus.eJointStatus_UNKNOWN;
         }
 
         /// <summary>
@@ -324,13 +325,13 @@ namespace NAJointDesign
                                                                     ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignReportFormat")));
                 if (nFormat == 0)
                 {
-                    m_DetailedReportFormat = eDetailedReportFormat.RTF;
+                    m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
 
                     return m_joint.GetModuleOutputFileName(this) + ".rtf";
                 }
                 else
                 {
-                    m_DetailedReportFormat = eDetailedReportFormat.HTML;
+                    m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
 
                     return m_joint.GetModuleOutputFileName(this) + ".html";
                 }
@@ -413,7 +414,7 @@ namespace NAJointDesign
         /// </summary>
         public eJointStatus ImportJoint()
         {
-            return eJointStatus.JOINT_UNDEFINED;
+            return eJointStatus.eJointStatus_UNKNOWN;
         }
 
         // ------------------------------------------------------------------------------------
@@ -444,16 +445,16 @@ namespace NAJointDesign
         public eJointStatus CheckJoint()
         {
             // Runs the full check and writes the conclusion and detailed reports. It returns
-            // JOINT_UNDEFINED without writing files when the joint does not have exactly three
+            // eJointStatus_UNKNOWN without writing files when the joint does not have exactly three
             // input objects or the input forces are rejected.
-            eJointStatus nNISCheckOutcome = eJointStatus.JOINT_UNDEFINED;
+            eJointStatus nNISCheckOutcome = eJointStatus.eJointStatus_UNKNOWN;
 
             if (m_joint.InputObjects.Count != 3)
             {
-                return eJointStatus.JOINT_UNDEFINED;
+                return eJointStatus.eJointStatus_UNKNOWN;
             }
 
-            nNISCheckOutcome = eJointStatus.JOINT_CORRECT;
+            nNISCheckOutcome = eJointStatus.eJointStatus_OK;
 
 
             RectangularBoltPattern BoltPattern;
@@ -480,14 +481,14 @@ namespace NAJointDesign
 
             if (!UtilsBase.checkInputForces(Report, m_joint, this, m_DetailedReportFormat, m_sCaseName1))
             {
-                return eJointStatus.JOINT_UNDEFINED;
+                return eJointStatus.eJointStatus_UNKNOWN;
             }
 
             UtilsBase.addLoadingCases(Report, GenericString, dfP2_Moment, m_dfP2, m_dfV2, m_sCaseName2);
 
             if (!UtilsBase.checkInputForces(Report, m_joint, this, m_DetailedReportFormat, m_sCaseName2))
             {
-                return eJointStatus.JOINT_UNDEFINED;
+                return eJointStatus.eJointStatus_UNKNOWN;
             }
 
             UtilsBase.addJointDescription(Report, this, GenericString);
@@ -505,9 +506,9 @@ namespace NAJointDesign
                 Report.AddLoadCase(GenericString.Format(Prompts.Instance["LoadingCaseName"], m_sCaseName1[n] + " + " + m_sCaseName2[n]));
 
                 ///checking of the bolts
-                if (checkBolts4Beam_BeamSituation(Report, BoltPattern, n) == eJointStatus.JOINT_INCORRECT)
+                if (checkBolts4Beam_BeamSituation(Report, BoltPattern, n) == eJointStatus.eJointStatus_CHECK)
                 {
-                    nNISCheckOutcome = eJointStatus.JOINT_INCORRECT;
+                    nNISCheckOutcome = eJointStatus.eJointStatus_CHECK;
                 }
 
                 for (int IdxSec = 1; IdxSec < 3; IdxSec++)
@@ -546,31 +547,31 @@ namespace NAJointDesign
                     ///plate checking
                     if (IdxSec == 1)
                     {
-                        if (checkPlate4Beam_BeamSituation(Report, BoltPattern, IdxSec, n) == eJointStatus.JOINT_INCORRECT)
+                        if (checkPlate4Beam_BeamSituation(Report, BoltPattern, IdxSec, n) == eJointStatus.eJointStatus_CHECK)
                         {
-                            nNISCheckOutcome = eJointStatus.JOINT_INCORRECT;
+                            nNISCheckOutcome = eJointStatus.eJointStatus_CHECK;
                         }
 
                     }
                     else
                     {
-                        if (checkPlate4Beam_BeamSituation(Report, BoltPattern2, IdxSec, n) == eJointStatus.JOINT_INCORRECT)
+                        if (checkPlate4Beam_BeamSituation(Report, BoltPattern2, IdxSec, n) == eJointStatus.eJointStatus_CHECK)
                         {
-                            nNISCheckOutcome = eJointStatus.JOINT_INCORRECT;
+                            nNISCheckOutcome = eJointStatus.eJointStatus_CHECK;
                         }
 
                     }
 
                     ///checking cross-sections 
-                    if (checkCopedBeamWebStrength(Report, IdxSec, n) == eJointStatus.JOINT_INCORRECT)
+                    if (checkCopedBeamWebStrength(Report, IdxSec, n) == eJointStatus.eJointStatus_CHECK)
                     {
-                        nNISCheckOutcome = eJointStatus.JOINT_INCORRECT;
+                        nNISCheckOutcome = eJointStatus.eJointStatus_CHECK;
                     }
 
                     ///weld checking
-                    if (checkWeld4Beam_BeamSituation(Report, IdxSec, n) == eJointStatus.JOINT_INCORRECT)
+                    if (checkWeld4Beam_BeamSituation(Report, IdxSec, n) == eJointStatus.eJointStatus_CHECK)
                     {
-                        nNISCheckOutcome = eJointStatus.JOINT_INCORRECT;
+                        nNISCheckOutcome = eJointStatus.eJointStatus_CHECK;
                     }
 
                     ///axial load checking
@@ -580,9 +581,9 @@ namespace NAJointDesign
                         // beyond the Utils.Equals tolerance of zero. Compression and zero skip it.
                         if (m_dfP1_proj[n] > 0.0 && !Utils.Equals(m_dfP1_proj[n], 0.0))
                         {
-                            if (checkAxialLoad(Report, BoltPattern, true, IdxSec, n) == eJointStatus.JOINT_INCORRECT)
+                            if (checkAxialLoad(Report, BoltPattern, true, IdxSec, n) == eJointStatus.eJointStatus_CHECK)
                             {
-                                nNISCheckOutcome = eJointStatus.JOINT_INCORRECT;
+                                nNISCheckOutcome = eJointStatus.eJointStatus_CHECK;
                             }
                         }
                     }
@@ -590,9 +591,9 @@ namespace NAJointDesign
                     {
                         if (m_dfP2_proj[n] > 0.0 && !Utils.Equals(m_dfP2_proj[n], 0.0))
                         {
-                            if (checkAxialLoad(Report, BoltPattern2, true, IdxSec, n) == eJointStatus.JOINT_INCORRECT)
+                            if (checkAxialLoad(Report, BoltPattern2, true, IdxSec, n) == eJointStatus.eJointStatus_CHECK)
                             {
-                                nNISCheckOutcome = eJointStatus.JOINT_INCORRECT;
+                                nNISCheckOutcome = eJointStatus.eJointStatus_CHECK;
                             }
                         }
                     }
@@ -609,7 +610,7 @@ namespace NAJointDesign
 
             Report.SetDisplayFormula(m_DisplayOptions);
 
-            if (m_ConclusionReportFormat == eTextReportFormat.ConclusionReport)
+            if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
             {
                 Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
             }
@@ -619,7 +620,7 @@ namespace NAJointDesign
             }
 
 
-            if (m_DetailedReportFormat == eDetailedReportFormat.RTF)
+            if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
             {
                 Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
             }
@@ -633,11 +634,11 @@ namespace NAJointDesign
 
         public eJointStatus PresizeJoint()
         {
-            eJointStatus nNISPresizeOutcome = eJointStatus.JOINT_UNDEFINED;
+            eJointStatus nNISPresizeOutcome = eJointStatus.eJointStatus_UNKNOWN;
 
             if (m_joint.InputObjects.Count != 3)
             {
-                return eJointStatus.JOINT_UNDEFINED;
+                return eJointStatus.eJointStatus_UNKNOWN;
             }
 
             bool bShowLoadCaseName = false;
@@ -652,7 +653,7 @@ namespace NAJointDesign
 
                 UtilsBase.checkInputForces(GenerateReportDescription(), m_joint, this, m_DetailedReportFormat, new string[0]);
 
-                return eJointStatus.JOINT_UNDEFINED;
+                return eJointStatus.eJointStatus_UNKNOWN;
             }
 
 
@@ -743,9 +744,9 @@ namespace NAJointDesign
                     }
                     else
                     {
-                        if (presizeBolts4Beam_BeamSituation(Report, ref BoltPattern, n) == eJointStatus.JOINT_INCORRECT)
+                        if (presizeBolts4Beam_BeamSituation(Report, ref BoltPattern, n) == eJointStatus.eJointStatus_CHECK)
                         {
-                            nNISPresizeOutcome = eJointStatus.JOINT_INCORRECT;
+                            nNISPresizeOutcome = eJointStatus.eJointStatus_CHECK;
                         }
                     }
 
@@ -773,23 +774,23 @@ namespace NAJointDesign
 
                         ///plate checking
 
-                        if (presizePlate4Beam_BeamSituation(Report, BoltPattern3, IdxSec, n) == eJointStatus.JOINT_INCORRECT)
+                        if (presizePlate4Beam_BeamSituation(Report, BoltPattern3, IdxSec, n) == eJointStatus.eJointStatus_CHECK)
                         {
-                            nNISPresizeOutcome = eJointStatus.JOINT_INCORRECT;
+                            nNISPresizeOutcome = eJointStatus.eJointStatus_CHECK;
                         }
 
                         ///checking of cross-sections 
 
-                        if (checkCopedBeamWebStrength(Report, IdxSec, n) == eJointStatus.JOINT_INCORRECT)
+                        if (checkCopedBeamWebStrength(Report, IdxSec, n) == eJointStatus.eJointStatus_CHECK)
                         {
-                            nNISPresizeOutcome = eJointStatus.JOINT_INCORRECT;
+                            nNISPresizeOutcome = eJointStatus.eJointStatus_CHECK;
                         }
 
                         ///weld checking
 
-                        if (presizeWeld4Beam_BeamSituation(Report, IdxSec, n) == eJointStatus.JOINT_INCORRECT)
+                        if (presizeWeld4Beam_BeamSituation(Report, IdxSec, n) == eJointStatus.eJointStatus_CHECK)
                         {
-                            nNISPresizeOutcome = eJointStatus.JOINT_INCORRECT;
+                            nNISPresizeOutcome = eJointStatus.eJointStatus_CHECK;
                         }
                     }
                 }
@@ -805,7 +806,7 @@ namespace NAJointDesign
                 // generate the html with the report outcome
                 Report.SetDisplayFormula(m_DisplayOptions);
 
-                if (m_ConclusionReportFormat == eTextReportFormat.ConclusionReport)
+                if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
                 {
                     Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
                 }
@@ -814,7 +815,7 @@ namespace NAJointDesign
                     Report.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
                 }
 
-                if (m_DetailedReportFormat == eDetailedReportFormat.RTF)
+                if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
                 {
                     Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
                 }
@@ -909,17 +910,17 @@ namespace NAJointDesign
 
             // The preliminary conditions run while BoltVerticalTopOffset[1] is still 0. The offset
             // to the main beam is set only afterwards, for the strength checks.
-            nCheckOutcome = BoltCheckObj.VerifyConditions() == CheckState.PASS ? eJointStatus.JOINT_CORRECT : eJointStatus.JOINT_INCORRECT;
+            nCheckOutcome = BoltCheckObj.VerifyConditions() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
             BoltCheckObj.BoltVerticalTopOffset[1] = getBoltRowsStartDistOffsetToMainBeam();
 
             // After a failure the later checks still run so the report tables are complete. Their
             // results no longer change the status.
-            if (nCheckOutcome == eJointStatus.JOINT_CORRECT)
+            if (nCheckOutcome == eJointStatus.eJointStatus_OK)
             {
-                nCheckOutcome = BoltCheckObj.Check(m_dfV_combined[nTorsorsIndex], 0, 0) == CheckState.PASS
-                                ? eJointStatus.JOINT_CORRECT
-                                : eJointStatus.JOINT_INCORRECT;
+                nCheckOutcome = BoltCheckObj.Check(m_dfV_combined[nTorsorsIndex], 0, 0) == CheckState.OK
+                                ? eJointStatus.eJointStatus_OK
+                                : eJointStatus.eJointStatus_CHECK;
 
 
             }
@@ -933,10 +934,10 @@ namespace NAJointDesign
             // if there is a big moment
             if (m_dfP_combined[nTorsorsIndex] > 0.0 && !Utils.Equals(m_dfP_combined[nTorsorsIndex], 0.0))
             {
-                if (nCheckOutcome == eJointStatus.JOINT_CORRECT)
+                if (nCheckOutcome == eJointStatus.eJointStatus_OK)
                 {
-                    nCheckOutcome = BoltCheckObj.BoltStrengthVerificationAtCombinedForces(m_dfP_combined[nTorsorsIndex], m_dfV_combined[nTorsorsIndex]) == CheckState.PASS ? eJointStatus.JOINT_CORRECT
-                        : eJointStatus.JOINT_INCORRECT;
+                    nCheckOutcome = BoltCheckObj.BoltStrengthVerificationAtCombinedForces(m_dfP_combined[nTorsorsIndex], m_dfV_combined[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK
+                        : eJointStatus.eJointStatus_CHECK;
                 }
                 else
                 {
@@ -956,7 +957,7 @@ namespace NAJointDesign
             RectangularBoltPattern BoltPattern, int nSide, int nTorsorsIndex)
         {
             // the status of the check
-            eJointStatus nCheckOutcome = eJointStatus.JOINT_UNDEFINED;
+            eJointStatus nCheckOutcome = eJointStatus.eJointStatus_UNKNOWN;
 
             double dfMainBeamFaceTh = getMainBeamFaceThickness(nSide);
 
@@ -994,25 +995,25 @@ namespace NAJointDesign
 
             if (nSide == 1)
             {
-                nCheckOutcome = FlangePlateCheckObj.Check(m_dfV1_proj[nTorsorsIndex]) == CheckState.PASS ? eJointStatus.JOINT_CORRECT : eJointStatus.JOINT_INCORRECT;
+                nCheckOutcome = FlangePlateCheckObj.Check(m_dfV1_proj[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
-                nCheckOutcome = FlangePlateCheckObj.Check(m_dfV2_proj[nTorsorsIndex]) == CheckState.PASS ? eJointStatus.JOINT_CORRECT : eJointStatus.JOINT_INCORRECT;
+                nCheckOutcome = FlangePlateCheckObj.Check(m_dfV2_proj[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
 
             return nCheckOutcome;
         }
 
         /// <summary>
-        /// Checks the coped web of one side against its projected shear. It returns JOINT_CORRECT
+        /// Checks the coped web of one side against its projected shear. It returns eJointStatus_OK
         /// without adding a chapter when neither cope has both a positive depth and a positive
         /// length.
         /// </summary>
         private eJointStatus checkCopedBeamWebStrength(JointDesignReport Report, int nSide, int nTorsorsIndex)
         {
             // the status of the check
-            eJointStatus nCheckStatus = eJointStatus.JOINT_UNDEFINED;
+            eJointStatus nCheckStatus = eJointStatus.eJointStatus_UNKNOWN;
 
             string strMaterial;
             double dfPlateClearance;
@@ -1082,7 +1083,7 @@ namespace NAJointDesign
                     if (nBottomCope > 1 || m_dfBottomCopeDepth1 < 0.0 || Utils.Equals(m_dfBottomCopeDepth1, 0.0) || m_dfBottomCopeLength1 < 0.0
                         || Utils.Equals(m_dfBottomCopeLength1, 0.0))
                     {
-                        return eJointStatus.JOINT_CORRECT;
+                        return eJointStatus.eJointStatus_OK;
                     }
                 }
             }
@@ -1094,7 +1095,7 @@ namespace NAJointDesign
                     if (nBottomCope > 1 || m_dfBottomCopeDepth2 < 0.0 || Utils.Equals(m_dfBottomCopeDepth2, 0.0) || m_dfBottomCopeLength2 < 0.0
                         || Utils.Equals(m_dfBottomCopeLength2, 0.0))
                     {
-                        return eJointStatus.JOINT_CORRECT;
+                        return eJointStatus.eJointStatus_OK;
                     }
                 }
             }
@@ -1111,7 +1112,7 @@ namespace NAJointDesign
             // cut origin is used when there are no hits.
             line.CreateFromVectorAndPoint(ResultCS.Origin, ResultCS.ZAxis);
 
-            IPoint3dArray ponturiVerticalIntersect = ((Beam)m_joint.InputObjects[0]).getAstModeler(eBodyContext.eBodyContextDetailed).intersectWithLine(line);
+            IPoint3dArray ponturiVerticalIntersect = ((Beam)m_joint.InputObjects[0]).getAstModeler(eBodyContext.eUnNotched).intersectWithLine(line);
 
             Utils.SortPoints(ref ponturiVerticalIntersect, ResultCS.ZAxis);
 
@@ -1135,7 +1136,7 @@ namespace NAJointDesign
 
                 CopedBeamObj.Snet = ElasticModulus.GetElasticModulus(((Beam)(m_joint.InputObjects[1])), m_dfTopCopeDepth1, m_dfBottomCopeDepth1, cornerPoint);
 
-                nCheckStatus = CopedBeamObj.Check(m_dfV1_proj[nTorsorsIndex]) == CheckState.PASS ? eJointStatus.JOINT_CORRECT : eJointStatus.JOINT_INCORRECT;
+                nCheckStatus = CopedBeamObj.Check(m_dfV1_proj[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -1145,7 +1146,7 @@ namespace NAJointDesign
 
                 CopedBeamObj.Snet = ElasticModulus.GetElasticModulus(((Beam)(m_joint.InputObjects[2])), m_dfTopCopeDepth2, m_dfBottomCopeDepth2, cornerPoint);
 
-                nCheckStatus = CopedBeamObj.Check(m_dfV2_proj[nTorsorsIndex]) == CheckState.PASS ? eJointStatus.JOINT_CORRECT : eJointStatus.JOINT_INCORRECT;
+                nCheckStatus = CopedBeamObj.Check(m_dfV2_proj[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
 
             return nCheckStatus;
@@ -1237,7 +1238,7 @@ namespace NAJointDesign
             wsc.doCheckMaxWeldSize = false;
             wsc.StrengthCheck1Obj = true;
 
-            nCheckOutcome = wsc.Check(dfSituationFct) == CheckState.PASS ? eJointStatus.JOINT_CORRECT : eJointStatus.JOINT_INCORRECT;
+            nCheckOutcome = wsc.Check(dfSituationFct) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
             // Sizes are recorded for load case 0 only, so each side lists its flange and web weld
             // once.
@@ -1288,11 +1289,11 @@ namespace NAJointDesign
 
             if (nSide == 1)
             {
-                nCheckOutcome = ALTensileCheck.Check(m_dfP1_proj[nTorsorsIndex]) == CheckState.PASS ? eJointStatus.JOINT_CORRECT : eJointStatus.JOINT_INCORRECT;
+                nCheckOutcome = ALTensileCheck.Check(m_dfP1_proj[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
-                nCheckOutcome = ALTensileCheck.Check(m_dfP2_proj[nTorsorsIndex]) == CheckState.PASS ? eJointStatus.JOINT_CORRECT : eJointStatus.JOINT_INCORRECT;
+                nCheckOutcome = ALTensileCheck.Check(m_dfP2_proj[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
 
 
@@ -1308,7 +1309,7 @@ namespace NAJointDesign
             int nTorsorsIndex)
         {
             // the status of the check
-            eJointStatus nCheckOutcome = eJointStatus.JOINT_INCORRECT;
+            eJointStatus nCheckOutcome = eJointStatus.eJointStatus_CHECK;
 
 
             // material properties - web, flange, closing plate ultimate stresses 
@@ -1349,7 +1350,7 @@ namespace NAJointDesign
             // The status starts INCORRECT, so at least one attempt always runs. Attempts continue
             // while the bolts fail and a larger diameter exists. bAgain goes false once
             // getNextAvailableBoltDiameter reports no further size.
-            while ((nCheckOutcome != eJointStatus.JOINT_CORRECT) & bAgain)
+            while ((nCheckOutcome != eJointStatus.eJointStatus_OK) & bAgain)
             {
                 // Rebuilt on every attempt because getBoltPattern takes the diameter from
                 // m_dfBoltDiameter, which the previous failed attempt raised. The pattern is
@@ -1392,15 +1393,15 @@ namespace NAJointDesign
                 BoltCheckObj.VerfiyConditions = false;
 
 
-                nCheckOutcome = BoltCheckObj.VerifyConditions() == CheckState.PASS ? eJointStatus.JOINT_CORRECT : eJointStatus.JOINT_INCORRECT;
+                nCheckOutcome = BoltCheckObj.VerifyConditions() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
                 BoltCheckObj.BoltVerticalTopOffset[1] = getBoltRowsStartDistOffsetToMainBeam();
 
-                if (nCheckOutcome == eJointStatus.JOINT_CORRECT)
+                if (nCheckOutcome == eJointStatus.eJointStatus_OK)
                 {
-                    nCheckOutcome = BoltCheckObj.Check(m_dfV_combined[nTorsorsIndex], 0, 0) == CheckState.PASS
-                                    ? eJointStatus.JOINT_CORRECT
-                                    : eJointStatus.JOINT_INCORRECT;
+                    nCheckOutcome = BoltCheckObj.Check(m_dfV_combined[nTorsorsIndex], 0, 0) == CheckState.OK
+                                    ? eJointStatus.eJointStatus_OK
+                                    : eJointStatus.eJointStatus_CHECK;
 
                 }
                 else
@@ -1412,10 +1413,10 @@ namespace NAJointDesign
                 // if there is a big moment
                 if (m_dfP_combined[nTorsorsIndex] > 0.0 && !Utils.Equals(m_dfP_combined[nTorsorsIndex], 0.0))
                 {
-                    if (nCheckOutcome == eJointStatus.JOINT_CORRECT)
+                    if (nCheckOutcome == eJointStatus.eJointStatus_OK)
                     {
-                        nCheckOutcome = BoltCheckObj.BoltStrengthVerificationAtCombinedForces(m_dfP_combined[nTorsorsIndex], m_dfV_combined[nTorsorsIndex]) == CheckState.PASS ? eJointStatus.JOINT_CORRECT
-                            : eJointStatus.JOINT_INCORRECT;
+                        nCheckOutcome = BoltCheckObj.BoltStrengthVerificationAtCombinedForces(m_dfP_combined[nTorsorsIndex], m_dfV_combined[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK
+                            : eJointStatus.eJointStatus_CHECK;
                     }
                     else
                     {
@@ -1424,7 +1425,7 @@ namespace NAJointDesign
                     }
                 }
 
-                if (nCheckOutcome != eJointStatus.JOINT_CORRECT)
+                if (nCheckOutcome != eJointStatus.eJointStatus_OK)
                 {
                     /// increase the bolt diameter to the next diameter
                     double dfBoltsOldDiameter = m_dfBoltDiameter;
@@ -1445,7 +1446,7 @@ namespace NAJointDesign
             // joint, and the row count read on entry is written back. The check then runs once
             // more, so the report chapter shows the restored configuration rather than the last
             // size tried.
-            if (nCheckOutcome != eJointStatus.JOINT_CORRECT)
+            if (nCheckOutcome != eJointStatus.eJointStatus_OK)
             {
                 m_joint.SetJointParam(dfBoltDiameterAux, "BoltsDiameter");
                 m_dfBoltDiameter = dfBoltDiameterAux;
@@ -1490,15 +1491,15 @@ namespace NAJointDesign
 
                 BoltCheckObj.VerfiyConditions = false;
 
-                nCheckOutcome = BoltCheckObj.VerifyConditions() == CheckState.PASS ? eJointStatus.JOINT_CORRECT : eJointStatus.JOINT_INCORRECT;
+                nCheckOutcome = BoltCheckObj.VerifyConditions() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
                 BoltCheckObj.BoltVerticalTopOffset[1] = getBoltRowsStartDistOffsetToMainBeam();
 
-                if (nCheckOutcome == eJointStatus.JOINT_CORRECT)
+                if (nCheckOutcome == eJointStatus.eJointStatus_OK)
                 {
-                    nCheckOutcome = BoltCheckObj.Check(m_dfV_combined[nTorsorsIndex], 0, 0) == CheckState.PASS
-                                    ? eJointStatus.JOINT_CORRECT
-                                    : eJointStatus.JOINT_INCORRECT;
+                    nCheckOutcome = BoltCheckObj.Check(m_dfV_combined[nTorsorsIndex], 0, 0) == CheckState.OK
+                                    ? eJointStatus.eJointStatus_OK
+                                    : eJointStatus.eJointStatus_CHECK;
                 }
                 else
                 {
@@ -1510,10 +1511,10 @@ namespace NAJointDesign
                 // if there is a big moment
                 if (m_dfP_combined[nTorsorsIndex] > 0.0 && !Utils.Equals(m_dfP_combined[nTorsorsIndex], 0.0))
                 {
-                    if (nCheckOutcome == eJointStatus.JOINT_CORRECT)
+                    if (nCheckOutcome == eJointStatus.eJointStatus_OK)
                     {
-                        nCheckOutcome = BoltCheckObj.BoltStrengthVerificationAtCombinedForces(m_dfP_combined[nTorsorsIndex], m_dfV_combined[nTorsorsIndex]) == CheckState.PASS ? eJointStatus.JOINT_CORRECT
-                            : eJointStatus.JOINT_INCORRECT;
+                        nCheckOutcome = BoltCheckObj.BoltStrengthVerificationAtCombinedForces(m_dfP_combined[nTorsorsIndex], m_dfV_combined[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK
+                            : eJointStatus.eJointStatus_CHECK;
                     }
                     else
                     {
@@ -1551,7 +1552,7 @@ namespace NAJointDesign
             RectangularBoltPattern BoltPattern, int nSide, int nTorsorsIndex)
         {
             // the status of the check
-            eJointStatus nCheckOutcome = eJointStatus.JOINT_UNDEFINED;
+            eJointStatus nCheckOutcome = eJointStatus.eJointStatus_UNKNOWN;
 
             double dfPlateThickness;
             double dfMxPl;
@@ -1580,7 +1581,7 @@ namespace NAJointDesign
             // Up to 10 checks. After each failure the plate grows by one step: 1 in SI, 1.5875
             // otherwise. A pass on attempt k leaves the plate k steps thicker than on entry, so at
             // most 9 steps are kept.
-            for (int n = 0; nCheckOutcome != eJointStatus.JOINT_CORRECT && n < 10; n++)
+            for (int n = 0; nCheckOutcome != eJointStatus.eJointStatus_OK && n < 10; n++)
             {
                 ReportToBeErasedLater.AddChapter(Prompts.Instance["JCheck_PlateChecking"]);
 
@@ -1594,11 +1595,11 @@ namespace NAJointDesign
                                                                 BoltPattern, m_DesignSystem, m_dfPlateThickness1, dfMainBeamFaceTh, 
                                                                 m_dfPlateHeight1, m_dfPlateWidth1, m_PlateMaterial1, dfBeamHeight, 0.0);
 
-                    nCheckOutcome = FlangePlateCheckObj.Check(dfMxPl) == CheckState.PASS ? eJointStatus.JOINT_CORRECT : eJointStatus.JOINT_INCORRECT;
+                    nCheckOutcome = FlangePlateCheckObj.Check(dfMxPl) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                    if (nCheckOutcome != eJointStatus.JOINT_CORRECT)
+                    if (nCheckOutcome != eJointStatus.eJointStatus_OK)
                     {
-                        if (m_DesignSystem == DesignSystem.SI)
+                        if (m_DesignSystem == DesignSystem.ELMetric)
                         {
                             m_dfPlateThickness1 += 1;
                         }
@@ -1614,11 +1615,11 @@ namespace NAJointDesign
                                                                 BoltPattern, m_DesignSystem, m_dfPlateThickness2, dfMainBeamFaceTh, 
                                                                 m_dfPlateHeight2, m_dfPlateWidth2, m_PlateMaterial2, dfBeamHeight, 0.0);
 
-                    nCheckOutcome = FlangePlateCheckObj.Check(dfMxPl) == CheckState.PASS ? eJointStatus.JOINT_CORRECT : eJointStatus.JOINT_INCORRECT;
+                    nCheckOutcome = FlangePlateCheckObj.Check(dfMxPl) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                    if (nCheckOutcome != eJointStatus.JOINT_CORRECT)
+                    if (nCheckOutcome != eJointStatus.eJointStatus_OK)
                     {
-                        if (m_DesignSystem == DesignSystem.SI)
+                        if (m_DesignSystem == DesignSystem.ELMetric)
                         {
                             m_dfPlateThickness2 += 1;
                         }
@@ -1633,7 +1634,7 @@ namespace NAJointDesign
             // Ten failures restore the thickness read on entry, both in the field and in the joint
             // parameter. The plate is then checked once more so the reported chapter matches the
             // restored plate.
-            if (nCheckOutcome != eJointStatus.JOINT_CORRECT)
+            if (nCheckOutcome != eJointStatus.eJointStatus_OK)
             {
                 ReportToBeErasedLater.AddChapter(Prompts.Instance["JCheck_PlateChecking"]);
 
@@ -1661,7 +1662,7 @@ namespace NAJointDesign
                                                                 m_dfPlateHeight2, m_dfPlateWidth2, m_PlateMaterial2, dfBeamHeight, 0.0);
                 }
 
-                nCheckOutcome = FlangePlateCheckObj.Check(dfMxPl) == CheckState.PASS ? eJointStatus.JOINT_CORRECT : eJointStatus.JOINT_INCORRECT;
+                nCheckOutcome = FlangePlateCheckObj.Check(dfMxPl) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -1705,7 +1706,7 @@ namespace NAJointDesign
         private eJointStatus presizeWeld4Beam_BeamSituation(JointDesignReport Report, int nSide, int nTorsorsIndex)
         {
             // the status of the check
-            eJointStatus nCheckOutcome = eJointStatus.JOINT_UNDEFINED;
+            eJointStatus nCheckOutcome = eJointStatus.eJointStatus_UNKNOWN;
 
             double dfSituationFct;
 
@@ -1823,7 +1824,7 @@ namespace NAJointDesign
 
             // Up to 10 weld checks. After each failure one size grows by one step: 1 in SI, 1.5875
             // otherwise.
-            for (int iterations = 0; nCheckOutcome != eJointStatus.JOINT_CORRECT && iterations < 10; iterations++)
+            for (int iterations = 0; nCheckOutcome != eJointStatus.eJointStatus_OK && iterations < 10; iterations++)
             {
                 ReportToBeErasedLater2.AddChapter(Prompts.Instance["JCheck_WeldChecking"]);
 
@@ -1844,9 +1845,9 @@ namespace NAJointDesign
                     wsc.StrengthCheck1Obj = true;
 
 
-                    nCheckOutcome = wsc.Check(dfSituationFct) == CheckState.PASS ? eJointStatus.JOINT_CORRECT : eJointStatus.JOINT_INCORRECT;
+                    nCheckOutcome = wsc.Check(dfSituationFct) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                    if (nCheckOutcome != eJointStatus.JOINT_CORRECT)
+                    if (nCheckOutcome != eJointStatus.eJointStatus_OK)
                     {
                         // When a flange weld exists, odd attempts grow the flange size and even
                         // attempts grow the web size. Without one, every step goes to the web. Ten
@@ -1854,7 +1855,7 @@ namespace NAJointDesign
                         // without one 10 steps to the web.
                         if (iterations % 2 == 1 && m_dfWeldLengthOnFlange1 > 0.0 && !Utils.Equals(m_dfWeldLengthOnFlange1, 0.0))
                         {
-                            if (m_DesignSystem == DesignSystem.SI)
+                            if (m_DesignSystem == DesignSystem.ELMetric)
                             {
                                 dfDlWSizeOnFlange_a += 1;
                             }
@@ -1865,7 +1866,7 @@ namespace NAJointDesign
                         }
                         else
                         {
-                            if (m_DesignSystem == DesignSystem.SI)
+                            if (m_DesignSystem == DesignSystem.ELMetric)
                             {
                                 dfDlWSizeOnWeb_a += 1;
                             }
@@ -1889,13 +1890,13 @@ namespace NAJointDesign
                     wsc.StrengthCheck1Obj = true;
 
 
-                    nCheckOutcome = wsc.Check(dfSituationFct) == CheckState.PASS ? eJointStatus.JOINT_CORRECT : eJointStatus.JOINT_INCORRECT;
+                    nCheckOutcome = wsc.Check(dfSituationFct) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                    if (nCheckOutcome != eJointStatus.JOINT_CORRECT)
+                    if (nCheckOutcome != eJointStatus.eJointStatus_OK)
                     {
                         if (iterations % 2 == 1 && m_dfWeldLengthOnFlange2 > 0.0 && !Utils.Equals(m_dfWeldLengthOnFlange2, 0.0))
                         {
-                            if (m_DesignSystem == DesignSystem.SI)
+                            if (m_DesignSystem == DesignSystem.ELMetric)
                             {
                                 dfDlWSizeOnFlange_a += 1;
                             }
@@ -1906,7 +1907,7 @@ namespace NAJointDesign
                         }
                         else
                         {
-                            if (m_DesignSystem == DesignSystem.SI)
+                            if (m_DesignSystem == DesignSystem.ELMetric)
                             {
                                 dfDlWSizeOnWeb_a += 1;
                             }
@@ -1921,7 +1922,7 @@ namespace NAJointDesign
 
             // Ten failures write the initial web and flange sizes back to the joint. The weld is
             // then checked once more for the report.
-            if (nCheckOutcome != eJointStatus.JOINT_CORRECT)
+            if (nCheckOutcome != eJointStatus.eJointStatus_OK)
             {
                 ReportToBeErasedLater2.AddChapter(Prompts.Instance["JCheck_WeldChecking"]);
 
@@ -1958,7 +1959,7 @@ namespace NAJointDesign
                 wsc.StrengthCheck1Obj = true;
 
 
-                nCheckOutcome = wsc.Check(dfSituationFct) == CheckState.PASS ? eJointStatus.JOINT_CORRECT : eJointStatus.JOINT_INCORRECT;
+                nCheckOutcome = wsc.Check(dfSituationFct) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -2318,7 +2319,7 @@ namespace NAJointDesign
 
                 try
                 {
-                    IPoint3dArray pIntersectionPoints = pPhysicalProfObjAux.getAstModeler(eBodyContext.eBodyContextcoarse).intersectWithLine((ILine3d)tmpLine);
+                    IPoint3dArray pIntersectionPoints = pPhysicalProfObjAux.getAstModeler(eBodyContext.eUnNotched).intersectWithLine((ILine3d)tmpLine);
                     Utils.SortPoints(ref pIntersectionPoints, (IVector3d)vWorldZAxis);
 
                     if ((pIntersectionPoints.Count) != 0)
@@ -2578,7 +2579,7 @@ namespace NAJointDesign
 
                 IMatrix3d pMat1 = pPhysicalProfObjAux.getMatSysAsXY2Sys();
 
-                IMatrix3d pMat = pPhysicalProfObjAux.get_PhysicalCSAt(eBeamEnd.eEnd1).Matrix3d;
+                IMatrix3d pMat = pPhysicalProfObjAux.get_PhysicalCSAt(eBeamEnd.eEndStart).Matrix3d;
 
                 pAugPoly.TransformBy(pMat1);
                 pAugPoly.TransformBy(pMat);
@@ -2653,7 +2654,7 @@ namespace NAJointDesign
 
             // At end 2 the beam X axis points away from the cut, so the working vectors are
             // reversed.
-            if (eEnd == eBeamEnd.eEnd2)
+            if (eEnd == eBeamEnd.eBeamEndEnd)
             {
                 vSecBeamXAxis.Multiply(-1.0);
                 vDirVectAux.Multiply(-1.0);
@@ -2679,7 +2680,7 @@ namespace NAJointDesign
             // web instead of the mid origin.
             if (m_ProfilesData[nSide].SectionShape == "W" || m_ProfilesData[nSide].SectionShape == "C" || m_ProfilesData[nSide].SectionShape == "U")
             {
-                secBeam1.getRefAxisWCS(eProfRefAxis.eProfRefAxBelowWeb, out XMidPoint, out var vRefAxis);
+                secBeam1.getRefAxisWCS(eProfRefAxis.eWeb, out XMidPoint, out var vRefAxis);
             }
 
             XMidPoint.Project((IPlane)ZXPlane, vSecBeamXAxis);
@@ -2698,12 +2699,12 @@ namespace NAJointDesign
             IAstModeler pAstModeler;
             IAstModeler pCoarseAstModeler;
 
-            pAstModeler = secBeam1.getAstModeler(eBodyContext.eBodyContextDetailed);
-            pCoarseAstModeler = secBeam1.getAstModeler(eBodyContext.eBodyContextTool);
+            pAstModeler = secBeam1.getAstModeler(eBodyContext.eUnNotched);
+            pCoarseAstModeler = secBeam1.getAstModeler(eBodyContext.eShortening);
 
 
 
-            // The detailed body is cut along a line through the beam centre. The tool body is cut
+            // The unnotched body is cut along a line through the beam centre. The shortened body is cut
             // along a line through the reference point. Both lines run along the beam Z axis
             // projected onto the cut plane.
             IPoint3dArray pILinePointsA = pAstModeler.intersectWithLine((ILine3d)lineB);
@@ -2741,8 +2742,8 @@ namespace NAJointDesign
 
 
 
-            // Each cope length runs from the end hit on the detailed body along the beam axis to
-            // the first hit on the tool body. It is measured in the plane normal to the beam Z
+            // Each cope length runs from the end hit on the unnotched body along the beam axis to
+            // the first hit on the shortened body. It is measured in the plane normal to the beam Z
             // axis.
             if (pILinePointsA.Count > 0)
             {
@@ -3097,8 +3098,8 @@ namespace NAJointDesign
 
                 try
                 {
-                    IAstModeler modelerMainBeam = ((Beam)(m_joint.InputObjects[0])).getAstModeler(eBodyContext.eBodyContextcoarse);
-                    IAstModeler modelerSecBeam = ((Beam)(m_joint.InputObjects[nIdxSearch])).getAstModeler(eBodyContext.eBodyContextcoarse);
+                    IAstModeler modelerMainBeam = ((Beam)(m_joint.InputObjects[0])).getAstModeler(eBodyContext.eUnNotched);
+                    IAstModeler modelerSecBeam = ((Beam)(m_joint.InputObjects[nIdxSearch])).getAstModeler(eBodyContext.eUnNotched);
 
                     IPoint3d p0 = ((Beam)(m_joint.InputObjects[nIdxSearch])).PhysicalCSMid.Origin;
 
@@ -3761,7 +3762,7 @@ namespace NAJointDesign
             double dfMinimEdgeDist = Math.Max(Math.Max(dfEdgePartPlate1A, dfEdgePartPlate1B), Math.Max(dfEdgePartPlate2A, dfEdgePartPlate2B));
 
             double dfAuxDist;
-            if (m_DesignSystem == DesignSystem.SI)
+            if (m_DesignSystem == DesignSystem.ELMetric)
             {
                 // The required distance is 1.75·d, passed to Utils.roundValueUp with 5 in SI or
                 // 3.175 (1/8 in) otherwise. For d 16 the product is 28, already above the 25 left
@@ -3938,20 +3939,20 @@ namespace NAJointDesign
 
             if (nGroupMethod == 0)
             {
-                m_BoltThreadCondition = eBoltThreadCondition.NotExcluded;
+                m_BoltThreadCondition = eBoltThreadCondition.eFigureOutBoltThreadCondition;
             }
             else
             {
-                m_BoltThreadCondition = eBoltThreadCondition.ThreadExcluded;
+                m_BoltThreadCondition = eBoltThreadCondition.eThreadedPartAssumedToLieInTheShearPlane;
             }
 
             if (nConclusionReportFormat == 0)
             {
-                m_ConclusionReportFormat = eTextReportFormat.ConclusionReport;
+                m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
             }
             else
             {
-                m_ConclusionReportFormat = eTextReportFormat.ShortReport;
+                m_ConclusionReportFormat = eTextReportFormat.eShortFormat;
             }
 
             if (defaultStandard == 0)
@@ -3965,15 +3966,15 @@ namespace NAJointDesign
 
             if (nDetailedReportFormat == 0)
             {
-                m_DetailedReportFormat = eDetailedReportFormat.RTF;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
             }
             else
             {
-                m_DetailedReportFormat = eDetailedReportFormat.HTML;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
             }
 
-            // SI is the fallback when the joint reports no design system.
-            m_DesignSystem = DesignSystem.SI;
+            // ELMetric is the fallback when the joint reports no design system.
+            m_DesignSystem = DesignSystem.ELMetric;
             Utils.getDesignSystem(m_joint, ref m_DesignSystem);
 
             m_dfFEXX = Utils.getFEXXValue(strElectrode);
@@ -4164,7 +4165,7 @@ namespace NAJointDesign
                     ((Beam)(m_joint.InputObjects[i])).getCutOuterCS(true, (Beam)(m_joint.InputObjects[0]), -1, out tmpCS, out end);
                     ILine3d line = (ILine3d)new DSCGEOMCOMLib.Line3dClass();
                     line.CreateFromVectorAndPoint(tmpCS.Origin, tmpCS.ZAxis);
-                    IPoint3dArray ponturi = ((Beam)(m_joint.InputObjects[0])).getAstModeler(eBodyContext.eBodyContextDetailed).intersectWithLine(line);
+                    IPoint3dArray ponturi = ((Beam)(m_joint.InputObjects[0])).getAstModeler(eBodyContext.eUnNotched).intersectWithLine(line);
                     Utils.SortPoints(ref ponturi, tmpCS.ZAxis);
 
                     IPoint3d tmpP = (IPoint3d)new DSCGEOMCOMLib.Point3dClass();

@@ -159,13 +159,13 @@ namespace NAJointDesign
             double dGrossArea = m_dfPlateHeight * m_dfPlateThickness;
 
             m_Report.AddParagraph(Prompts.Instance["JCheck_GrossAreaFormula"]);
-            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_GrossAreaFormulaVals"], dGrossArea, m_dfPlateHeight, m_dfPlateThickness), ParagraphStatus.psNormal);
+            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_GrossAreaFormulaVals"], dGrossArea, m_dfPlateHeight, m_dfPlateThickness), ParagraphStatus.Normal);
 
             if (m_CheckStandard == NAStandard.LRFD)
             {
 
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_ShearYieldingStrengthGroupFormula"] + " " + Prompts.Instance["Ref_JCheck_ShearYieldingStrength"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_ShearYieldingStrengthGroupFormulaVals"], P, LRFD_fiYT, m_dfYieldingStress, dGrossArea, NumberOfIdenticalConnObjs, 2), ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_ShearYieldingStrengthGroupFormulaVals"], P, LRFD_fiYT, m_dfYieldingStress, dGrossArea, NumberOfIdenticalConnObjs, 2), ParagraphStatus.Normal);
 
                 State |= m_Report.Inequality1_GR("Inequality_Force",
                              P,
@@ -174,7 +174,7 @@ namespace NAJointDesign
             else
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_ShearYieldingStrengthGroupFormula"] + " " + Prompts.Instance["Ref_JCheck_ShearYieldingStrength"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_ShearYieldingStrengthGroupFormulaVals"], P, m_dfYieldingStress, dGrossArea, ASD_OmegaYT, NumberOfIdenticalConnObjs, 2), ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_ShearYieldingStrengthGroupFormulaVals"], P, m_dfYieldingStress, dGrossArea, ASD_OmegaYT, NumberOfIdenticalConnObjs, 2), ParagraphStatus.Normal);
 
                 State |= m_Report.Inequality1_GR("Inequality_Force",
                              P,
@@ -201,12 +201,12 @@ namespace NAJointDesign
 
             m_Report.AddParagraph(Prompts.Instance["JCheck_NetAreaFormula"]);
             m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_NetAreaFormulaVals"],
-                dNetArea, m_dfPlateHeight, m_BoltPattern.nv, m_BoltPattern.Hole.VertLength[ConnObjIndex], m_dfPlateThickness), ParagraphStatus.psNormal);
+                dNetArea, m_dfPlateHeight, m_BoltPattern.nv, m_BoltPattern.Hole.VertLength[ConnObjIndex], m_dfPlateThickness), ParagraphStatus.Normal);
 
             if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_ShearRuptureStrengthGroupFormula"] + " " + Prompts.Instance["Ref_JCheck_ShearRuptureStrength"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_ShearRuptureStrengthGroupFormulaVals"], P, dUTFactor, m_dfTensileStrength, dNetArea, NumberOfIdenticalConnObjs, 2), ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_ShearRuptureStrengthGroupFormulaVals"], P, dUTFactor, m_dfTensileStrength, dNetArea, NumberOfIdenticalConnObjs, 2), ParagraphStatus.Normal);
 
                 State |= m_Report.Inequality1_GR("Inequality_Force",
                             P,
@@ -215,7 +215,7 @@ namespace NAJointDesign
             else
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_ShearRuptureStrengthGroupFormula"] + " " + Prompts.Instance["Ref_JCheck_ShearRuptureStrength"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_ShearRuptureStrengthGroupFormulaVals"], P, m_dfTensileStrength, dNetArea, ASD_OmegaUT, NumberOfIdenticalConnObjs, 2), ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_ShearRuptureStrengthGroupFormulaVals"], P, m_dfTensileStrength, dNetArea, ASD_OmegaUT, NumberOfIdenticalConnObjs, 2), ParagraphStatus.Normal);
 
                 State |= m_Report.Inequality1_GR("Inequality_Force",
                           P,
@@ -268,26 +268,26 @@ namespace NAJointDesign
             double dLRFD_Rn_2 = (NumberOfIdenticalConnObjs) * (0.6 * m_dfYieldingStress * dAgvArea3 + UT * m_dfTensileStrength * dAntArea2);
             double dLRFD_Rn = Math.Min(dLRFD_Rn_1, dLRFD_Rn_2);
             m_Report.AddParagraph(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthFormula"] + " " + Prompts.Instance["Ref_JCheck_BlockShearRuptureStrength"]);
-            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthFormulaVals"], dLRFD_Rn, m_dfTensileStrength, dAnvArea1, UT, dAntArea2, m_dfYieldingStress, dAgvArea3, NumberOfIdenticalConnObjs), ParagraphStatus.psNormal);
+            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthFormulaVals"], dLRFD_Rn, m_dfTensileStrength, dAnvArea1, UT, dAntArea2, m_dfYieldingStress, dAgvArea3, NumberOfIdenticalConnObjs), ParagraphStatus.Normal);
 
             // The result of this comparison is not ORed into State. It only shows in the report
             // which Rn form governs.
             m_Report.Inequality2_GO("Inequality_Force", dLRFD_Rn_1, dLRFD_Rn_2);
 
             m_Report.AddParagraph(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthRnCalcFormula"]);
-            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthRnCalcFormulaVals"], dLRFD_Rn_1, dLRFD_Rn_2, dLRFD_Rn), ParagraphStatus.psNormal);
+            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthRnCalcFormulaVals"], dLRFD_Rn_1, dLRFD_Rn_2, dLRFD_Rn), ParagraphStatus.Normal);
 
             if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_BlockShearRuptureStrengthFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BlockShearRuptureStrengthFormulaVals"], P, dUTFactor, dLRFD_Rn), ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BlockShearRuptureStrengthFormulaVals"], P, dUTFactor, dLRFD_Rn), ParagraphStatus.Normal);
                 State |= m_Report.Inequality1_GR("Inequality_Force",
                                 P, dUTFactor * dLRFD_Rn);
             }
             else
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_BlockShearRuptureStrengthFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BlockShearRuptureStrengthFormulaVals"], P, dLRFD_Rn, ASD_OmegaUT), ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BlockShearRuptureStrengthFormulaVals"], P, dLRFD_Rn, ASD_OmegaUT), ParagraphStatus.Normal);
                 State |= m_Report.Inequality1_GR("Inequality_Force",
                             P, (dLRFD_Rn / ASD_OmegaUT));
             }
@@ -335,12 +335,12 @@ namespace NAJointDesign
                 m_dfM = P * .001 * PlateBendingLength / (4 * m_Omega_b);
 
             m_Report.AddParagraph(Prompts.Instance["JCheck_NominalStrengthInBendingForEndPlateFormula"]);
-            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_NominalStrengthInBendingForEndPlateFormulaVals"], m_dfMp, m_dfPlateWidth, m_dfPlateThickness, m_dfPlateThickness, m_dfYieldingStress), ParagraphStatus.psNormal);
+            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_NominalStrengthInBendingForEndPlateFormulaVals"], m_dfMp, m_dfPlateWidth, m_dfPlateThickness, m_dfPlateThickness, m_dfYieldingStress), ParagraphStatus.Normal);
 
             if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_EndPlateResistanceAtBendingFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_EndPlateResistanceAtBendingFormulaVals"], m_dfM, m_NAJoins_const, m_dfMp), ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_EndPlateResistanceAtBendingFormulaVals"], m_dfM, m_NAJoins_const, m_dfMp), ParagraphStatus.Normal);
 
                 State |= m_Report.Inequality1_GR("Inequality_Moment",
                              m_dfM,
@@ -349,7 +349,7 @@ namespace NAJointDesign
             else
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_EndPlateResistanceAtBendingFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_EndPlateResistanceAtBendingFormulaVals"], m_dfM, m_dfMp, m_Omega_b), ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_EndPlateResistanceAtBendingFormulaVals"], m_dfM, m_dfMp, m_Omega_b), ParagraphStatus.Normal);
 
                 State |= m_Report.Inequality1_GR("Inequality_Moment",
                              m_dfM,
@@ -374,12 +374,12 @@ namespace NAJointDesign
             double m_dfVp = m_dfPlateWidth * m_dfPlateThickness * 0.6 * m_dfYieldingStress;
 
             m_Report.AddParagraph(Prompts.Instance["JCheck_NominalStrengthInShearForEndPlateFormula"]);
-            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_NominalStrengthInShearForEndPlateFormulaVals"], m_dfVp, m_dfPlateWidth, m_dfPlateThickness, m_dfYieldingStress), ParagraphStatus.psNormal);
+            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_NominalStrengthInShearForEndPlateFormulaVals"], m_dfVp, m_dfPlateWidth, m_dfPlateThickness, m_dfYieldingStress), ParagraphStatus.Normal);
 
             if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_EndPlateResistanceAtShearFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_EndPlateResistanceAtShearFormulaVals"], P, m_NAJoins_const, m_dfVp), ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_EndPlateResistanceAtShearFormulaVals"], P, m_NAJoins_const, m_dfVp), ParagraphStatus.Normal);
 
                 State |= m_Report.Inequality1_GR("Inequality_Force",
                             P,
@@ -388,7 +388,7 @@ namespace NAJointDesign
             else
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_EndPlateResistanceAtShearFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_EndPlateResistanceAtShearFormulaVals"], P, m_dfVp, m_Omega_b), ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_EndPlateResistanceAtShearFormulaVals"], P, m_dfVp, m_Omega_b), ParagraphStatus.Normal);
 
                 State |= m_Report.Inequality1_GR("Inequality_Force",
                              P,
@@ -552,8 +552,8 @@ namespace NAJointDesign
                 lambda_n = (1.49) * Ymin * Math.Sqrt(fp / m_dfYieldingStress);   // [mm]
                 m_Report.AddParagraph(Prompts.Instance["JCheck_PlateThickness"]);
                 m_Report.AddParagraph(Prompts.Instance["JCheck_PlateThicknessBearingInterfaceFormula"] + " " + Prompts.Instance["Ref_JCheck_LRFD_PlateThicknessBearingInterfaceFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessBearingInterfaceFormula1"], Ymin, fp, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessBearingInterfaceFormula2"], lambda_n, m_dfPlateThickness), ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessBearingInterfaceFormula1"], Ymin, fp, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessBearingInterfaceFormula2"], lambda_n, m_dfPlateThickness), ParagraphStatus.Normal);
             }
             else
             {
@@ -566,15 +566,15 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_PlateThickness"]);
                 // ASDAISCP536_2016 page 15.12-37, t
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_PlateThicknessBearingInterfaceFormula"] + " " + Prompts.Instance["Ref_JCheck_ASD_PlateThicknessBearingInterfaceFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_PlateThicknessBearingInterfaceFormula1"], Ymin, fp, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessBearingInterfaceFormula2"], lambda_n, m_dfPlateThickness), ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_PlateThicknessBearingInterfaceFormula1"], Ymin, fp, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessBearingInterfaceFormula2"], lambda_n, m_dfPlateThickness), ParagraphStatus.Normal);
             }
 
 
 
 
             // Empty paragraph used as a spacer between report blocks.
-            m_Report.AddParagraph("", ParagraphStatus.psNormal);
+            m_Report.AddParagraph("", ParagraphStatus.Normal);
 
             m_Report.AddSection(Prompts.Instance["JCheck_BasePlateTensionResistance_Formula"]);
             m_Report.AddParagraph(Prompts.Instance["Message_BasePlate"]);
@@ -598,7 +598,7 @@ namespace NAJointDesign
                                                         m_dfTens_B_New, T_col / m_Omega_b);
             }
 
-            m_Report.AddParagraph("", ParagraphStatus.psNormal);
+            m_Report.AddParagraph("", ParagraphStatus.Normal);
 
             // Eccentricity M/P. P = 0 gives infinity, or NaN when M is also 0.
             m_dfC = m_dfM / m_dfP;
@@ -626,8 +626,8 @@ namespace NAJointDesign
                 else
                     m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_ConcreteBearingStressFormula"]);
 
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ConcreteBearingStressFormulaExtended"], m_dfP, Bplate, a_out), ParagraphStatus.psNormal);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ConcreteBearingStressFormulaExtended1"], P_o), ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ConcreteBearingStressFormulaExtended"], m_dfP, Bplate, a_out), ParagraphStatus.Normal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ConcreteBearingStressFormulaExtended1"], P_o), ParagraphStatus.Normal);
                 // Corner base plates have no branch here, so in this case only the bearing stress
                 // is reported for them.
                 if (m_NAJoint == NAJoints.BasePlate)
@@ -636,7 +636,7 @@ namespace NAJointDesign
                     {
                         m_Report.AddParagraph(Prompts.Instance["JCheck_PlateThickness"]);
                         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula2"] + " " + Prompts.Instance["Ref_JCheck_LRFD_PlateThickness_Ymic"], 2.11));
-                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormulaExtended1"], 2.11, m_dfTensileStrength, da, Bplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
+                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormulaExtended1"], 2.11, m_dfTensileStrength, da, Bplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
                         State |= m_Report.Inequality1_GR("Inequality_Distance",
                                    tp, m_dfPlateThickness);
                     }
@@ -644,7 +644,7 @@ namespace NAJointDesign
                     {
                         m_Report.AddParagraph(Prompts.Instance["JCheck_PlateThickness"]);
                         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_PlateThicknessFormula2"] + " " + Prompts.Instance["Ref_JCheck_ASD_PlateThickness_Ymic"], 2.58));
-                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormulaExtended1"], 2.58, m_dfTensileStrength, da, Bplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
+                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormulaExtended1"], 2.58, m_dfTensileStrength, da, Bplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
                         State |= m_Report.Inequality1_GR("Inequality_Distance",
                                   tp, m_dfPlateThickness);
                     }
@@ -655,7 +655,7 @@ namespace NAJointDesign
                     {
                         m_Report.AddParagraph(Prompts.Instance["JCheck_PlateThickness"]);
                         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula2"], 2.58));
-                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormulaExtended1"], 2.58, m_dfTensileStrength, da, Bplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
+                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormulaExtended1"], 2.58, m_dfTensileStrength, da, Bplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
                         State |= m_Report.Inequality1_GR("Inequality_Distance",
                                    tp, m_dfPlateThickness);
                     }
@@ -663,7 +663,7 @@ namespace NAJointDesign
                     {
                         m_Report.AddParagraph(Prompts.Instance["JCheck_PlateThickness"]);
                         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_PlateThicknessFormula2"], 3.16));
-                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormulaExtended1"], 3.16, m_dfTensileStrength, da, Bplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
+                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormulaExtended1"], 3.16, m_dfTensileStrength, da, Bplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
                         State |= m_Report.Inequality1_GR("Inequality_Distance",
                                    tp, m_dfPlateThickness);
                     }
@@ -677,14 +677,14 @@ namespace NAJointDesign
                         if (m_CheckStandard == NAStandard.LRFD)
                         {
                             m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3"] + " " + Prompts.Instance["Ref_JCheck_LRFD_PlateThickness_Ymare"], 1.49));
-                            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3Extended"], 1.49, Ymin, m_dfP, Bplate, a_out, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
+                            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3Extended"], 1.49, Ymin, m_dfP, Bplate, a_out, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
                             State |= m_Report.Inequality1_GR("Inequality_Distance",
                                        tp, m_dfPlateThickness);
                         }
                         else
                         {
                             m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_PlateThicknessFormula3"] + " " + Prompts.Instance["Ref_JCheck_ASD_PlateThickness_Ymare"], 1.82));
-                            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3Extended"], 1.82, Ymin, m_dfP, Bplate, a_out, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
+                            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3Extended"], 1.82, Ymin, m_dfP, Bplate, a_out, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
                             State |= m_Report.Inequality1_GR("Inequality_Distance",
                                        tp, m_dfPlateThickness);
                         }
@@ -694,14 +694,14 @@ namespace NAJointDesign
                         if (m_CheckStandard == NAStandard.LRFD)
                         {
                             m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3"], 1.82));
-                            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3Extended"], 1.82, Ymin, m_dfP, Bplate, a_out, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
+                            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3Extended"], 1.82, Ymin, m_dfP, Bplate, a_out, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
                             State |= m_Report.Inequality1_GR("Inequality_Distance",
                                        tp, m_dfPlateThickness);
                         }
                         else
                         {
                             m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_PlateThicknessFormula3"], 2.23));
-                            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3Extended"], 2.23, Ymin, m_dfP, Bplate, a_out, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
+                            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3Extended"], 2.23, Ymin, m_dfP, Bplate, a_out, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
                             State |= m_Report.Inequality1_GR("Inequality_Distance",
                                        tp, m_dfPlateThickness);
                         }
@@ -714,14 +714,14 @@ namespace NAJointDesign
                         if (m_CheckStandard == NAStandard.LRFD)
                         {
                             m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula1"] + " " + Prompts.Instance["Ref_JCheck_LRFD_PlateThickness_Ymic"], 2.11));
-                            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormulaExtended1"], 2.11, m_dfP, y - a_out / 2, Bplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
+                            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormulaExtended1"], 2.11, m_dfP, y - a_out / 2, Bplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
                             State |= m_Report.Inequality1_GR("Inequality_Distance",
                                        tp, m_dfPlateThickness);
                         }
                         else
                         {
                             m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_PlateThicknessFormula1"] + " " + Prompts.Instance["Ref_JCheck_ASD_PlateThickness_Ymic"], 2.58));
-                            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormulaExtended1"], 2.58, m_dfP, y - a_out / 2, Bplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
+                            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormulaExtended1"], 2.58, m_dfP, y - a_out / 2, Bplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
                             State |= m_Report.Inequality1_GR("Inequality_Distance",
                                        tp, m_dfPlateThickness);
                         }
@@ -731,14 +731,14 @@ namespace NAJointDesign
                         if (m_CheckStandard == NAStandard.LRFD)
                         {
                             m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula1Tube"], 2.58));
-                            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormulaExtended1"], 2.58, m_dfP, n__ - a_out / 2, Bplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
+                            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormulaExtended1"], 2.58, m_dfP, n__ - a_out / 2, Bplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
                             State |= m_Report.Inequality1_GR("Inequality_Distance",
                                        tp, m_dfPlateThickness);
                         }
                         else
                         {
                             m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_PlateThicknessFormula1Tube"], 3.16));
-                            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormulaExtended1"], 3.16, m_dfP, n__ - a_out / 2, Bplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
+                            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormulaExtended1"], 3.16, m_dfP, n__ - a_out / 2, Bplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
                             State |= m_Report.Inequality1_GR("Inequality_Distance",
                                        tp, m_dfPlateThickness);
                         }
@@ -757,15 +757,15 @@ namespace NAJointDesign
                 else
                     m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_ConcreteBearingStressFormula1"]);
 
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ConcreteBearingStressFormulaExtendedTube"], m_dfP, m_dfPlateArea), ParagraphStatus.psNormal);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ConcreteBearingStressFormulaExtended1"], P_o), ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ConcreteBearingStressFormulaExtendedTube"], m_dfP, m_dfPlateArea), ParagraphStatus.Normal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ConcreteBearingStressFormulaExtended1"], P_o), ParagraphStatus.Normal);
                 if (m_NAJoint == NAJoints.BasePlate)
                 {
                     if (m_CheckStandard == NAStandard.LRFD)
                     {
                         m_Report.AddParagraph(Prompts.Instance["JCheck_PlateThickness"]);
                         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula4"], 1.49));
-                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3Extended"], 1.49, Ymin, m_dfP, Bplate, Lplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
+                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3Extended"], 1.49, Ymin, m_dfP, Bplate, Lplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
                         State |= m_Report.Inequality1_GR("Inequality_Distance",
                                   tp, m_dfPlateThickness);
                     }
@@ -773,7 +773,7 @@ namespace NAJointDesign
                     {
                         m_Report.AddParagraph(Prompts.Instance["JCheck_PlateThickness"]);
                         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_PlateThicknessFormula4"] + " " + Prompts.Instance["Ref_JCheck_LRFD_PlateThickness_Ymare"], 1.82));
-                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3Extended"], 1.82, Ymin, m_dfP, Bplate, Lplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
+                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3Extended"], 1.82, Ymin, m_dfP, Bplate, Lplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
                         State |= m_Report.Inequality1_GR("Inequality_Distance",
                                   tp, m_dfPlateThickness);
                     }
@@ -785,7 +785,7 @@ namespace NAJointDesign
                     {
                         m_Report.AddParagraph(Prompts.Instance["JCheck_PlateThickness"]);
                         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula4Tube"] + " " + Prompts.Instance["Ref_JCheck_ASD_PlateThickness_Ymare"], 1.82));
-                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula4ExtendedTube"], 1.82, Ymin, m_dfP, m_dfPlateArea, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
+                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula4ExtendedTube"], 1.82, Ymin, m_dfP, m_dfPlateArea, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
                         State |= m_Report.Inequality1_GR("Inequality_Distance",
                                   tp, m_dfPlateThickness);
                     }
@@ -794,7 +794,7 @@ namespace NAJointDesign
                         m_Report.AddParagraph(Prompts.Instance["JCheck_PlateThickness"]);
                         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_PlateThicknessFormula4Tube"], 2.23));
 
-                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula4ExtendedTube"], 2.23, Ymin, m_dfP, m_dfPlateArea, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
+                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula4ExtendedTube"], 2.23, Ymin, m_dfP, m_dfPlateArea, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
                         State |= m_Report.Inequality1_GR("Inequality_Distance",
                                   tp, m_dfPlateThickness);
                     }
@@ -817,15 +817,15 @@ namespace NAJointDesign
                 else
                     m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_ConcreteBearingStressFormula"]);
 
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ConcreteBearingStressFormulaExtended"], m_dfP, Bplate, l_plate), ParagraphStatus.psNormal);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ConcreteBearingStressFormulaExtended1"], P_o), ParagraphStatus.psNormal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ConcreteBearingStressFormulaExtended"], m_dfP, Bplate, l_plate), ParagraphStatus.Normal);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ConcreteBearingStressFormulaExtended1"], P_o), ParagraphStatus.Normal);
                 if (m_NAJoint == NAJoints.BasePlate)
                 {
                     if (m_CheckStandard == NAStandard.LRFD)
                     {
                         m_Report.AddParagraph(Prompts.Instance["JCheck_PlateThickness"]);
                         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3"] + " " + Prompts.Instance["Ref_JCheck_LRFD_PlateThickness_Ymare"], 1.49));
-                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3Extended"], 1.49, Ymin, m_dfP, Bplate, l_plate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
+                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3Extended"], 1.49, Ymin, m_dfP, Bplate, l_plate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
                         State |= m_Report.Inequality1_GR("Inequality_Distance",
                                    tp, m_dfPlateThickness);
                     }
@@ -834,7 +834,7 @@ namespace NAJointDesign
                         m_Report.AddParagraph(Prompts.Instance["JCheck_PlateThickness"]);
                         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_PlateThicknessFormula3"] + " " + Prompts.Instance["Ref_JCheck_ASD_PlateThickness_Ymare"], 1.82));
 
-                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3Extended"], 1.82, Ymin, m_dfP, Bplate, l_plate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
+                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3Extended"], 1.82, Ymin, m_dfP, Bplate, l_plate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
                         State |= m_Report.Inequality1_GR("Inequality_Distance",
                                    tp, m_dfPlateThickness);
                     }
@@ -845,7 +845,7 @@ namespace NAJointDesign
                     {
                         m_Report.AddParagraph(Prompts.Instance["JCheck_PlateThickness"]);
                         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3"] + " " + Prompts.Instance["Ref_JCheck_ASD_PlateThickness_Ymare"], 1.82));
-                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3Extended"], 1.82, Ymin, m_dfP, Bplate, l_plate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
+                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3Extended"], 1.82, Ymin, m_dfP, Bplate, l_plate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
                         State |= m_Report.Inequality1_GR("Inequality_Distance",
                                    tp, m_dfPlateThickness);
                     }
@@ -853,7 +853,7 @@ namespace NAJointDesign
                     {
                         m_Report.AddParagraph(Prompts.Instance["JCheck_PlateThickness"]);
                         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_PlateThicknessFormula3"], 2.23));
-                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3Extended"], 2.23, Ymin, m_dfP, Bplate, l_plate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
+                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula3Extended"], 2.23, Ymin, m_dfP, Bplate, l_plate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
                         State |= m_Report.Inequality1_GR("Inequality_Distance",
                                    tp, m_dfPlateThickness);
                     }
@@ -880,14 +880,14 @@ namespace NAJointDesign
                     else
                         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_ConcreteBearingStressFormula"]);
 
-                    m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ConcreteBearingStressFormulaExtended"], m_dfP, Bplate, l_plate), ParagraphStatus.psNormal);
-                    m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ConcreteBearingStressFormulaExtended1"], P_o), ParagraphStatus.psNormal);
+                    m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ConcreteBearingStressFormulaExtended"], m_dfP, Bplate, l_plate), ParagraphStatus.Normal);
+                    m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ConcreteBearingStressFormulaExtended1"], P_o), ParagraphStatus.Normal);
 
                     if (m_CheckStandard == NAStandard.LRFD)
                     {
                         m_Report.AddParagraph(Prompts.Instance["JCheck_PlateThickness"]);
                         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula5"] + " " + Prompts.Instance["Ref_JCheck_LRFD_PlateThickness_Ymare"], 1.49));
-                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula5Extended"], 1.49, Ymin, m_dfP, Bplate, Lplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
+                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula5Extended"], 1.49, Ymin, m_dfP, Bplate, Lplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
                         State |= m_Report.Inequality1_GR("Inequality_Distance",
                                     tp, m_dfPlateThickness);
                     }
@@ -895,7 +895,7 @@ namespace NAJointDesign
                     {
                         m_Report.AddParagraph(Prompts.Instance["JCheck_PlateThickness"]);
                         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_PlateThicknessFormula5"] + " " + Prompts.Instance["Ref_JCheck_ASD_PlateThickness_Ymare"], 1.82));
-                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula5Extended"], 1.82, Ymin, m_dfP, Bplate, Lplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
+                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula5Extended"], 1.82, Ymin, m_dfP, Bplate, Lplate, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
                         State |= m_Report.Inequality1_GR("Inequality_Distance",
                                     tp, m_dfPlateThickness);
                     }
@@ -909,14 +909,14 @@ namespace NAJointDesign
                     else
                         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_ConcreteBearingStressFormula1Tube"]);
 
-                    m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ConcreteBearingStressFormulaExtendedTube1"], Ymin, m_dfP, m_dfPlateArea, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.psNormal);
-                    m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ConcreteBearingStressFormulaExtended1"], P_o), ParagraphStatus.psNormal);
+                    m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ConcreteBearingStressFormulaExtendedTube1"], Ymin, m_dfP, m_dfPlateArea, m_dfYieldingStress, m_dfPlateThickness), ParagraphStatus.Normal);
+                    m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ConcreteBearingStressFormulaExtended1"], P_o), ParagraphStatus.Normal);
 
                     if (m_CheckStandard == NAStandard.LRFD)
                     {
                         m_Report.AddParagraph(Prompts.Instance["JCheck_PlateThickness"]);
                         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula5Tube"], 1.82));
-                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula5ExtendedTube"], 1.82, Ymin, m_dfP, m_dfPlateArea, m_dfYieldingStress, tp), ParagraphStatus.psNormal);
+                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula5ExtendedTube"], 1.82, Ymin, m_dfP, m_dfPlateArea, m_dfYieldingStress, tp), ParagraphStatus.Normal);
                         State |= m_Report.Inequality1_GR("Inequality_Distance",
                                     tp, m_dfPlateThickness);
                     }
@@ -924,7 +924,7 @@ namespace NAJointDesign
                     {
                         m_Report.AddParagraph(Prompts.Instance["JCheck_PlateThickness"]);
                         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_PlateThicknessFormula5Tube"], 2.23));
-                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula5ExtendedTube"], 2.23, Ymin, m_dfP, m_dfPlateArea, m_dfYieldingStress, tp), ParagraphStatus.psNormal);
+                        m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_PlateThicknessFormula5ExtendedTube"], 2.23, Ymin, m_dfP, m_dfPlateArea, m_dfYieldingStress, tp), ParagraphStatus.Normal);
                         State |= m_Report.Inequality1_GR("Inequality_Distance",
                                     tp, m_dfPlateThickness);
                     }

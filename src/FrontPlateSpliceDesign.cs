@@ -2,6 +2,7 @@ using Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess;
 using AstDocReport;
 using AstSTEELAUTOMATIONLib;
 using JointDesignUtils;
+using CheckState = JointDesignUtils.CheckState;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -86,10 +87,10 @@ namespace NAJointDesign
         /// </summary>
         public FrontPlateSpliceDesign()
 		{
-			m_DesignSystem = DesignSystem.DESIGNSYSTEM_METRIC;
-			m_NAStandard = NAStandard.NA_STANDARD_LRFD;
-			m_DetailedReportFormat = eDetailedReportFormat.DETAILED_REPORT_RTF;
-			m_ConclusionReportFormat = eTextReportFormat.TEXT_REPORT_CONCLUSION;
+			m_DesignSystem = DesignSystem.ELMetric;
+			m_NAStandard = NAStandard.LRFD;
+			m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
+			m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
 			m_DisplayOptions = (eDisplayOptions)4;
 
             m_nRecalculateSimpleMaxTorsor = 0;
@@ -162,7 +163,7 @@ namespace NAJointDesign
 		/// </summary>
 		public eJointStatus ExportJoint()
 		{
-			return eJointStatus.JOINTSTATUS_INCOMPLETE;
+			return eJointStatus.eJointStatus_UNKNOWN;
 		}
 
 		public void InitializeDesignModuleData()
@@ -231,13 +232,13 @@ namespace NAJointDesign
 				return m_joint.GetModuleOutputFileName(this) + ".txt";
 
 			object value = Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", (int)ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignReportFormat"));
-			if ((int)value == (int)eDetailedReportFormat.DETAILED_REPORT_RTF)
+			if ((int)value == (int)eDetailedReportFormat.eDetailedRTFReport)
 			{
-				m_DetailedReportFormat = eDetailedReportFormat.DETAILED_REPORT_RTF;
+				m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
 				return m_joint.GetModuleOutputFileName(this) + ".rtf";
 			} 
 		
-			m_DetailedReportFormat = eDetailedReportFormat.DETAILED_REPORT_HTML;
+			m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
 			return m_joint.GetModuleOutputFileName(this) + ".html";
 		}
 
@@ -323,7 +324,7 @@ namespace NAJointDesign
 
         public eJointStatus ImportJoint()
 		{
-			return eJointStatus.JOINTSTATUS_INCOMPLETE;
+			return eJointStatus.eJointStatus_UNKNOWN;
 		}
 
 		/// <summary>
@@ -332,9 +333,9 @@ namespace NAJointDesign
 		/// </summary>
 		public eJointStatus CheckJoint()
 		{
-            eJointStatus nRetVal = eJointStatus.JOINTSTATUS_INCOMPLETE;
+            eJointStatus nRetVal = eJointStatus.eJointStatus_UNKNOWN;
             if (Joint.InputObjects.Count != 2)
-                return eJointStatus.JOINTSTATUS_INCOMPLETE;
+                return eJointStatus.eJointStatus_UNKNOWN;
             
             bool bShowLoadCaseName = false;
             // Must come before computeJointSituation, which reads the profiles and plate height
@@ -351,9 +352,9 @@ namespace NAJointDesign
 
 		public eJointStatus PresizeJoint()
 		{
-            eJointStatus nRetVal = eJointStatus.JOINTSTATUS_INCOMPLETE;
+            eJointStatus nRetVal = eJointStatus.eJointStatus_UNKNOWN;
             if (Joint.InputObjects.Count != 2)
-                return eJointStatus.JOINTSTATUS_INCOMPLETE;
+                return eJointStatus.eJointStatus_UNKNOWN;
 
             bool bShowLoadCaseName = true;
             setDefaultValues(true, out bShowLoadCaseName);
@@ -363,7 +364,7 @@ namespace NAJointDesign
                 // checkInputForces reports the missing forces in a fresh report, and presize stops
                 // as INCOMPLETE.
                 UtilsBase.checkInputForces(GenerateReportDescription(), m_joint, this, m_DetailedReportFormat, m_sCaseName);
-                return eJointStatus.JOINTSTATUS_INCOMPLETE;
+                return eJointStatus.eJointStatus_UNKNOWN;
             }
             // Gauge table entries are tried from the returned index up to index 1. Each try writes
             // plate thickness, gauge, bolts per side and horizontal spacing into the joint, then
@@ -468,7 +469,7 @@ namespace NAJointDesign
             Report.Name = Prompts.Instance["FrontPlateSplice_ReportTitle"];
             m_UnitFormattableString = new UnitFormattableString(new UnitsManager(m_joint.Units));
             
-            if (m_NAStandard == NAStandard.NA_STANDARD_LRFD)
+            if (m_NAStandard == NAStandard.LRFD)
                 Report.SubTitle = Prompts.Instance["Standard_LRFD"];
             else
                 Report.SubTitle = Prompts.Instance["Standard_ASD"];
@@ -484,7 +485,7 @@ namespace NAJointDesign
         {
             // Status starts as OK and only ever moves to NG, so one failing check in any load case
             // or side makes the joint NG.
-            eJointStatus Status = eJointStatus.JOINTSTATUS_CHECK_OK;
+            eJointStatus Status = eJointStatus.eJointStatus_OK;
 
             // input data
             JointDesignReport Report = GenerateReportDescription();
@@ -494,7 +495,7 @@ namespace NAJointDesign
             // Rejected input forces return INCOMPLETE before any check runs and before this method
             // writes its report files.
             if (!UtilsBase.checkInputForces(Report, m_joint, this, m_DetailedReportFormat, m_sCaseName))
-                return eJointStatus.JOINTSTATUS_INCOMPLETE;            
+                return eJointStatus.eJointStatus_UNKNOWN;            
 
             UtilsBase.addJointDescription(Report, this, GenericString);
             UtilsBase.addJointDetailPictures(Report, m_joint, this, m_DetailedReportFormat, "NAFrontPlateSplice_NSAModule");
@@ -514,17 +515,17 @@ namespace NAJointDesign
                         Report.AddChapter(Prompts.Instance["RIGHT_SideCheck_Title"]);
                     Report.AddChapter(Prompts.Instance["ProfileStrengthCheck"]);
                     checkSecondaryBeamProfile(Report, nSide, false);
-                    if (checkBolts4Beam_BeamSituation(Report, BoltPattern, nSide, i) == eJointStatus.JOINTSTATUS_CHECK_NG)
-                        Status = eJointStatus.JOINTSTATUS_CHECK_NG;
-                    if (checkPlate4Beam_BeamSituation(Report, BoltPattern, nSide, i) == eJointStatus.JOINTSTATUS_CHECK_NG)
-                        Status = eJointStatus.JOINTSTATUS_CHECK_NG;
-                    if (checkWeld4Beam_BeamSituation(Report, nSide, i) == eJointStatus.JOINTSTATUS_CHECK_NG)
-                        Status = eJointStatus.JOINTSTATUS_CHECK_NG;
+                    if (checkBolts4Beam_BeamSituation(Report, BoltPattern, nSide, i) == eJointStatus.eJointStatus_CHECK)
+                        Status = eJointStatus.eJointStatus_CHECK;
+                    if (checkPlate4Beam_BeamSituation(Report, BoltPattern, nSide, i) == eJointStatus.eJointStatus_CHECK)
+                        Status = eJointStatus.eJointStatus_CHECK;
+                    if (checkWeld4Beam_BeamSituation(Report, nSide, i) == eJointStatus.eJointStatus_CHECK)
+                        Status = eJointStatus.eJointStatus_CHECK;
                     // The axial-load check runs only when the projected axial force is tension
                     // beyond tolerance.
                     if (m_dfP_proj[i] > 0 && !Utils.Equals(m_dfP_proj[i], 0))
-                        if (checkAxialLoad(Report, BoltPattern, true, nSide, i) == eJointStatus.JOINTSTATUS_CHECK_NG)
-                            Status = eJointStatus.JOINTSTATUS_CHECK_NG;
+                        if (checkAxialLoad(Report, BoltPattern, true, nSide, i) == eJointStatus.eJointStatus_CHECK)
+                            Status = eJointStatus.eJointStatus_CHECK;
                 }
             }
             UtilsBase.SetParametersConnectionCapacity(m_joint, this, Report);
@@ -535,11 +536,11 @@ namespace NAJointDesign
             Report.SetDisplayFormula(m_DisplayOptions);
             // The text and detailed reports share the module output name and are overwritten on
             // every run.
-            if (m_ConclusionReportFormat == eTextReportFormat.TEXT_REPORT_CONCLUSION)
+            if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
                 Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
             else
                 Report.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
-            if (m_DetailedReportFormat == eDetailedReportFormat.DETAILED_REPORT_RTF)
+            if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
                 Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
             else
                 Report.GenerateDetailedReport(m_joint.GetModuleOutputFileName(this) + ".html");
@@ -553,7 +554,7 @@ namespace NAJointDesign
         /// </summary>
         private eJointStatus checkBolts4Beam_BeamSituation(JointDesignReport Report, RectangularBoltPattern BoltPattern, int nSide, int nTorsorsIndex)
         {
-            eJointStatus Status = eJointStatus.JOINTSTATUS_INCOMPLETE;
+            eJointStatus Status = eJointStatus.eJointStatus_UNKNOWN;
             double[] dfTotalThickness = new double[1];
             double[] dfFu = new double[1];
             dfTotalThickness[0] = m_dfPlateThickness;
@@ -576,13 +577,13 @@ namespace NAJointDesign
             if (m_dfP_proj[nTorsorsIndex] < 0 || Utils.Equals(m_dfP_proj[nTorsorsIndex], 0))
                 Check5.OnlyShearForceExists = true;
             Check5.SecBeamWidth = m_ProfilesData[nSide].W;
-            Status = Check5.Check(m_dfV_proj[nTorsorsIndex], 0, 0, 0) == CheckState.CS_CHECK_OK ? eJointStatus.JOINTSTATUS_CHECK_OK : eJointStatus.JOINTSTATUS_CHECK_NG;
+            Status = Check5.Check(m_dfV_proj[nTorsorsIndex], 0, 0, 0) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             if (m_dfP_proj[nTorsorsIndex] > 0 && !Utils.Equals(m_dfP_proj[nTorsorsIndex], 0))
             {
                 // A combined check after a failed shear check still runs so its chapter appears,
                 // but the status stays NG.
-                if (Status == eJointStatus.JOINTSTATUS_CHECK_OK)
-                    Status = Check5.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.CS_CHECK_OK ? eJointStatus.JOINTSTATUS_CHECK_OK : eJointStatus.JOINTSTATUS_CHECK_NG;
+                if (Status == eJointStatus.eJointStatus_OK)
+                    Status = Check5.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 else
                     Check5.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]);
             }
@@ -595,14 +596,14 @@ namespace NAJointDesign
         /// </summary>
         private eJointStatus checkPlate4Beam_BeamSituation(JointDesignReport Report, RectangularBoltPattern BoltPattern, int nSide, int nTorsorsIndex)
         {
-            eJointStatus Status = eJointStatus.JOINTSTATUS_INCOMPLETE;
+            eJointStatus Status = eJointStatus.eJointStatus_UNKNOWN;
             if (nSide == 0)
             {
                 double dWebOrFlange = getMainBeamFaceThickness(0, 1);
                 double dPlateHeight = m_ProfilesData[nSide].H;
                 Report.AddChapter(Prompts.Instance["JCheck_PlateChecking"]);
                 EndPlateStrengthCheck Check3 = new EndPlateStrengthCheck(NAJoints.FrontPlateSplice, new UnitsManager(m_joint.Units), Report, m_NAStandard, BoltPattern, m_DesignSystem, m_dfPlateThickness, dWebOrFlange, m_dfPlateHeight, m_dfPlateWidth, m_PlateMaterial0, dPlateHeight, 0);
-                Status = Check3.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.CS_CHECK_OK ? eJointStatus.JOINTSTATUS_CHECK_OK : eJointStatus.JOINTSTATUS_CHECK_NG;
+                Status = Check3.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -610,7 +611,7 @@ namespace NAJointDesign
                 double dPlateHeight = m_ProfilesData[nSide].H;
                 Report.AddChapter(Prompts.Instance["JCheck_PlateChecking"]);
                 EndPlateStrengthCheck Check3 = new EndPlateStrengthCheck(NAJoints.FrontPlateSplice, new UnitsManager(m_joint.Units), Report, m_NAStandard, BoltPattern, m_DesignSystem, m_dfPlateThickness, dWebOrFlange, m_dfPlateHeight, m_dfPlateWidth, m_PlateMaterial1, dPlateHeight, 0);
-                Status = Check3.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.CS_CHECK_OK ? eJointStatus.JOINTSTATUS_CHECK_OK : eJointStatus.JOINTSTATUS_CHECK_NG;
+                Status = Check3.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             return Status;
         }
@@ -650,7 +651,7 @@ namespace NAJointDesign
             double dShearForce = 0;
             // Resultant of unprojected axial and shear: 30 and 40 give 50.
             dShearForce = Math.Pow((m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex] + m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex]), 0.5);
-            eJointStatus Status = Check4.Check(dShearForce) == CheckState.CS_CHECK_OK ? eJointStatus.JOINTSTATUS_CHECK_OK : eJointStatus.JOINTSTATUS_CHECK_NG;
+            eJointStatus Status = Check4.Check(dShearForce) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             // Sizes are recorded for the first load case only.
             if (nTorsorsIndex == 0)
             {
@@ -704,10 +705,10 @@ namespace NAJointDesign
             Check.ObjectStrengthOnAxialLoad = false;
             Check.ObjectIsPlate = true;
 
-            if (Check.Check(RealAxialLoad) == CheckState.CS_CHECK_OK)
-                return eJointStatus.JOINTSTATUS_CHECK_OK;
+            if (Check.Check(RealAxialLoad) == CheckState.OK)
+                return eJointStatus.eJointStatus_OK;
             else
-                return eJointStatus.JOINTSTATUS_CHECK_NG;
+                return eJointStatus.eJointStatus_CHECK;
         }
 
         /// <summary>
@@ -718,13 +719,13 @@ namespace NAJointDesign
         /// </summary>
         private eJointStatus presizeJoint4Beam_BeamSituation(RectangularBoltPattern BoltPattern, bool bShowLoadCaseName)
         {
-            eJointStatus Status = eJointStatus.JOINTSTATUS_CHECK_OK;
+            eJointStatus Status = eJointStatus.eJointStatus_OK;
             m_bRedoAllChecking = true;
 
             while (m_bRedoAllChecking)
             {
                 m_bRedoAllChecking = false;
-                Status = eJointStatus.JOINTSTATUS_CHECK_OK;
+                Status = eJointStatus.eJointStatus_OK;
 
                 // input data
                 JointDesignReport Report = GenerateReportDescription();
@@ -746,17 +747,17 @@ namespace NAJointDesign
                         checkSecondaryBeamProfile(Report, nSide, false);
                         // BoltPattern is passed by reference. Bolt presize may replace it, and the
                         // plate and axial checks that follow use the replacement.
-                        if (presizeBolts4Beam_BeamSituation(Report, ref BoltPattern, nSide, i) == eJointStatus.JOINTSTATUS_CHECK_NG)
-                            Status = eJointStatus.JOINTSTATUS_CHECK_NG;
-                        if (presizePlate4Beam_BeamSituation(Report, BoltPattern, nSide, i) == eJointStatus.JOINTSTATUS_CHECK_NG)
-                            Status = eJointStatus.JOINTSTATUS_CHECK_NG;
-                        if (presizeWeld4Beam_BeamSituation(Report, nSide, i) == eJointStatus.JOINTSTATUS_CHECK_NG)
-                            Status = eJointStatus.JOINTSTATUS_CHECK_NG;
+                        if (presizeBolts4Beam_BeamSituation(Report, ref BoltPattern, nSide, i) == eJointStatus.eJointStatus_CHECK)
+                            Status = eJointStatus.eJointStatus_CHECK;
+                        if (presizePlate4Beam_BeamSituation(Report, BoltPattern, nSide, i) == eJointStatus.eJointStatus_CHECK)
+                            Status = eJointStatus.eJointStatus_CHECK;
+                        if (presizeWeld4Beam_BeamSituation(Report, nSide, i) == eJointStatus.eJointStatus_CHECK)
+                            Status = eJointStatus.eJointStatus_CHECK;
                         // The axial-load check runs only under tension beyond tolerance. Zero and
                         // compression skip it.
                         if (m_dfP_proj[i] > 0 && !Utils.Equals(m_dfP_proj[i], 0))
-                            if (checkAxialLoad(Report, BoltPattern, true, nSide, i) == eJointStatus.JOINTSTATUS_CHECK_NG)
-                                Status = eJointStatus.JOINTSTATUS_CHECK_NG;
+                            if (checkAxialLoad(Report, BoltPattern, true, nSide, i) == eJointStatus.eJointStatus_CHECK)
+                                Status = eJointStatus.eJointStatus_CHECK;
                     }
                 }
                 UtilsBase.SetParametersConnectionCapacity(m_joint, this, Report);
@@ -765,11 +766,11 @@ namespace NAJointDesign
                 UtilsBase.addConclusion(Report, Status);
                 Report.SetSupportMathMl(true);
                 Report.SetDisplayFormula(m_DisplayOptions);
-                if (m_ConclusionReportFormat == eTextReportFormat.TEXT_REPORT_CONCLUSION)
+                if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
                     Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
                 else
                     Report.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
-                if (m_DetailedReportFormat == eDetailedReportFormat.DETAILED_REPORT_RTF)
+                if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
                     Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
                 else
                     Report.GenerateDetailedReport(m_joint.GetModuleOutputFileName(this) + ".html");
@@ -786,7 +787,7 @@ namespace NAJointDesign
         /// </summary>
         private eJointStatus presizeBolts4Beam_BeamSituation(JointDesignReport Report, ref RectangularBoltPattern BoltPattern, int nSide, int nTorsorsIndex)
         {
-            eJointStatus Status = eJointStatus.JOINTSTATUS_CHECK_NG;
+            eJointStatus Status = eJointStatus.eJointStatus_CHECK;
             double[] dfTotalThickness = new double[1];
             double[] dfFu = new double[1];
             int nOldNoLinesGr1 = (int)Utils.getJointParameter(m_joint, "NoLinesGr1", (int)2);
@@ -810,7 +811,7 @@ namespace NAJointDesign
             TempReportForBolts.AddLoadCase("");
             // Each pass rebuilds the pattern from m_dfBoltDiameter. Row and column distances do
             // not depend on it, so only the diameter and hole sizes change between attempts.
-            while (!(Status == eJointStatus.JOINTSTATUS_CHECK_OK) && bIsBoltDiameterAcceptable)
+            while (!(Status == eJointStatus.eJointStatus_OK) && bIsBoltDiameterAcceptable)
             {
                 getBoltPattern(out BoltPattern, false);
                 // Bolt checking
@@ -831,19 +832,19 @@ namespace NAJointDesign
                 if (dFz < 0 || Utils.Equals(dFz, 0))
                     Check5.OnlyShearForceExists = true;
                 Check5.SecBeamWidth = m_ProfilesData[nSide].W;
-                Status = Check5.Check(dFx, 0, 0, 0) == CheckState.CS_CHECK_OK ? eJointStatus.JOINTSTATUS_CHECK_OK : eJointStatus.JOINTSTATUS_CHECK_NG;
+                Status = Check5.Check(dFx, 0, 0, 0) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 // The combined check runs only when the projected axial force is tension beyond
                 // tolerance. If the shear check already failed, the combined check still runs so
                 // its chapter appears, but it cannot change the status.
                 if (dFz > 0 && !Utils.Equals(dFz, 0))
                 {
-                    if (Status == eJointStatus.JOINTSTATUS_CHECK_OK)
-                        Status = Check5.BoltStrengthVerificationAtCombinedForces(dFz, dFx) == CheckState.CS_CHECK_OK ? eJointStatus.JOINTSTATUS_CHECK_OK : eJointStatus.JOINTSTATUS_CHECK_NG;
+                    if (Status == eJointStatus.eJointStatus_OK)
+                        Status = Check5.BoltStrengthVerificationAtCombinedForces(dFz, dFx) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                     else
                         Check5.BoltStrengthVerificationAtCombinedForces(dFz, dFx);
                 }
 
-                if (Status != eJointStatus.JOINTSTATUS_CHECK_OK)
+                if (Status != eJointStatus.eJointStatus_OK)
                 { // there is no bolt solution for this diameter -> try the next larger one
                     double dDiameter = m_dfBoltDiameter;
                     // When no larger diameter exists the flag ends the loop before that value is
@@ -855,7 +856,7 @@ namespace NAJointDesign
                 }
             }
 
-            if (Status != eJointStatus.JOINTSTATUS_CHECK_OK)//there is no bolt solution for this configuration -> restore the previous values and recheck
+            if (Status != eJointStatus.eJointStatus_OK)//there is no bolt solution for this configuration -> restore the previous values and recheck
             {
                 m_joint.SetJointParam(dOldBoltsDiameter, "BoltsDiameter");
                 m_dfBoltDiameter = dOldBoltsDiameter;
@@ -879,11 +880,11 @@ namespace NAJointDesign
                 if (dFz < 0 || Utils.Equals(dFz, 0))
                     Check5.OnlyShearForceExists = true;
                 Check5.SecBeamWidth = m_ProfilesData[nSide].W;
-                Status = Check5.Check(dFx, 0, 0, 0) == CheckState.CS_CHECK_OK ? eJointStatus.JOINTSTATUS_CHECK_OK : eJointStatus.JOINTSTATUS_CHECK_NG;
+                Status = Check5.Check(dFx, 0, 0, 0) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 if (dFz > 0 && !Utils.Equals(dFz, 0))
                 {
-                    if (Status == eJointStatus.JOINTSTATUS_CHECK_OK)
-                        Status = Check5.BoltStrengthVerificationAtCombinedForces(dFz, dFx) == CheckState.CS_CHECK_OK ? eJointStatus.JOINTSTATUS_CHECK_OK : eJointStatus.JOINTSTATUS_CHECK_NG;
+                    if (Status == eJointStatus.eJointStatus_OK)
+                        Status = Check5.BoltStrengthVerificationAtCombinedForces(dFz, dFx) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                     else
                         Check5.BoltStrengthVerificationAtCombinedForces(dFz, dFx);
                 }
@@ -911,7 +912,7 @@ namespace NAJointDesign
         /// </summary>
         private eJointStatus presizePlate4Beam_BeamSituation(JointDesignReport Report, RectangularBoltPattern BoltPattern, int nSide, int nTorsorsIndex)
         {
-            eJointStatus Status = eJointStatus.JOINTSTATUS_INCOMPLETE;
+            eJointStatus Status = eJointStatus.eJointStatus_UNKNOWN;
             double dOldPlateThickness = m_dfPlateThickness;
             double dWebOrFlange;
             double dFy = m_dfV_proj[nTorsorsIndex];
@@ -927,7 +928,7 @@ namespace NAJointDesign
             TempReportForPlate.AddLoadCase("");
             // Example: metric from 10 checks 10 through 19. Imperial from 12.7 checks up to 12.7 +
             // 9 × 1.5875 = 26.9875.
-            for (int nCount = 0; Status != eJointStatus.JOINTSTATUS_CHECK_OK && nCount < 10; nCount++)
+            for (int nCount = 0; Status != eJointStatus.eJointStatus_OK && nCount < 10; nCount++)
             {
                 TempReportForPlate.AddChapter(Prompts.Instance["JCheck_PlateChecking"]);
                 TempReportForPlate.ConnectionCapacity.resetValues();
@@ -940,17 +941,17 @@ namespace NAJointDesign
                 {
                     Check3 = new EndPlateStrengthCheck(NAJoints.FrontPlateSplice, new UnitsManager(m_joint.Units), TempReportForPlate, m_NAStandard, BoltPattern, m_DesignSystem, m_dfPlateThickness, dWebOrFlange, m_dfPlateHeight, m_dfPlateWidth, m_PlateMaterial1, dPlateHeight, 0);
                 }
-                Status = Check3.Check(dFy) == CheckState.CS_CHECK_OK ? eJointStatus.JOINTSTATUS_CHECK_OK : eJointStatus.JOINTSTATUS_CHECK_NG;
-                if (Status != eJointStatus.JOINTSTATUS_CHECK_OK)
+                Status = Check3.Check(dFy) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                if (Status != eJointStatus.eJointStatus_OK)
                 {
-                    if (m_DesignSystem == DesignSystem.DESIGNSYSTEM_METRIC)
+                    if (m_DesignSystem == DesignSystem.ELMetric)
                         m_dfPlateThickness += 1;
                     else
                         m_dfPlateThickness += 1.5875;   //1/16"
                 }
             }
 
-            if (Status != eJointStatus.JOINTSTATUS_CHECK_OK)
+            if (Status != eJointStatus.eJointStatus_OK)
             {
                 m_joint.SetJointParam(dOldPlateThickness, "PlateThickness");
                 m_dfPlateThickness = dOldPlateThickness;
@@ -965,7 +966,7 @@ namespace NAJointDesign
                 {
                     Check3 = new EndPlateStrengthCheck(NAJoints.FrontPlateSplice, new UnitsManager(m_joint.Units), TempReportForPlate, m_NAStandard, BoltPattern, m_DesignSystem, m_dfPlateThickness, dWebOrFlange, m_dfPlateHeight, m_dfPlateWidth, m_PlateMaterial1, dPlateHeight, 0);
                 }
-                Status = Check3.Check(dFy) == CheckState.CS_CHECK_OK ? eJointStatus.JOINTSTATUS_CHECK_OK : eJointStatus.JOINTSTATUS_CHECK_NG;
+                Status = Check3.Check(dFy) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -984,7 +985,7 @@ namespace NAJointDesign
 
         private eJointStatus presizeWeld4Beam_BeamSituation(JointDesignReport Report, int nSide, int nTorsorsIndex)
         {
-            eJointStatus Status = eJointStatus.JOINTSTATUS_INCOMPLETE;
+            eJointStatus Status = eJointStatus.eJointStatus_UNKNOWN;
             double dShearForce;
             double dfWeldAtWeb = (double)Utils.getJointParameter(m_joint, "WeldThickAtWeb", ASDefaultsProvider.Instance.GetDefaultDouble(800, "Thickness"));
             double dfWeldAtFlange = (double)Utils.getJointParameter(m_joint, "WeldThickAtFlange", ASDefaultsProvider.Instance.GetDefaultDouble(800, "Thickness"));
@@ -1017,7 +1018,7 @@ namespace NAJointDesign
             // Example: V = 100000, FEXX = 482, Lweb = 400, n = 1 gives about 1.63 for LRFD and
             // 2.45 for ASD. The stored sizes are only ever raised to this value, never lowered.
             double dLeg = 0;
-            if (m_NAStandard == NAStandard.NA_STANDARD_LRFD)
+            if (m_NAStandard == NAStandard.LRFD)
                 dLeg = dfVertForce / (0.75 * nObjects * 0.6 * m_dfFEXX * (System.Math.Cos((Math.PI * 45) / 180)) * dWebLength);
             else
                 dLeg = dfVertForce / (nObjects * 0.6 * m_dfFEXX * (System.Math.Cos((Math.PI * 45) / 180)) * dWebLength / 2);
@@ -1034,7 +1035,7 @@ namespace NAJointDesign
             // outside metric. Even counts grow the web weld. Odd counts grow the flange weld, but
             // only when there is flange weld length; otherwise the web weld grows every time. With
             // ten failures and a flange weld, each size grows five times.
-            while (Status != eJointStatus.JOINTSTATUS_CHECK_OK && nCount < 10)
+            while (Status != eJointStatus.eJointStatus_OK && nCount < 10)
             {
                 TempReportForWelds.AddChapter(Prompts.Instance["JCheck_WeldChecking"]);
                 TempReportForWelds.ConnectionCapacity.resetValues();
@@ -1043,19 +1044,19 @@ namespace NAJointDesign
                 Check4.WeldThicknessAdditional = dfWeldAtFlange;
                 Check4.doCheckMaxWeldSize = false;
                 Check4.StrengthCheck1Obj = true;
-                Status = Check4.Check(dShearForce) == CheckState.CS_CHECK_OK ? eJointStatus.JOINTSTATUS_CHECK_OK : eJointStatus.JOINTSTATUS_CHECK_NG;
-                if (Status != eJointStatus.JOINTSTATUS_CHECK_OK)
+                Status = Check4.Check(dShearForce) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                if (Status != eJointStatus.eJointStatus_OK)
                 {
                     if (nCount % 2 == 1 && dFlangeLength > 0 && !Utils.Equals(dFlangeLength, 0))
                     {
-                        if (m_DesignSystem == DesignSystem.DESIGNSYSTEM_METRIC)
+                        if (m_DesignSystem == DesignSystem.ELMetric)
                             dfWeldAtFlange += 1;
                         else
                             dfWeldAtFlange += 1.5875;
                     }
                     else
                     {
-                        if (m_DesignSystem == DesignSystem.DESIGNSYSTEM_METRIC)
+                        if (m_DesignSystem == DesignSystem.ELMetric)
                             dfWeldAtWeb += 1;
                         else
                             dfWeldAtWeb += 1.5875;
@@ -1064,7 +1065,7 @@ namespace NAJointDesign
                 nCount++;
             }
 
-            if (Status != eJointStatus.JOINTSTATUS_CHECK_OK)//no solution found -> restore the previous weld thicknesses and recheck
+            if (Status != eJointStatus.eJointStatus_OK)//no solution found -> restore the previous weld thicknesses and recheck
             {
                 m_joint.SetJointParam(dOldWeldAtWeb, "WeldThickAtWeb");
                 m_joint.SetJointParam(dOldWeldAtFlange, "WeldThickAtFlange");
@@ -1077,7 +1078,7 @@ namespace NAJointDesign
                 Check4.WeldThicknessAdditional = dfWeldAtFlange;
                 Check4.doCheckMaxWeldSize = false;
                 Check4.StrengthCheck1Obj = true;
-                Status = Check4.Check(dShearForce) == CheckState.CS_CHECK_OK ? eJointStatus.JOINTSTATUS_CHECK_OK : eJointStatus.JOINTSTATUS_CHECK_NG;
+                Status = Check4.Check(dShearForce) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -1114,7 +1115,7 @@ namespace NAJointDesign
 
         private eJointStatus checkJoint4ColumnFlange_BeamSituation()
         {
-            eJointStatus Status = eJointStatus.JOINTSTATUS_CHECK_OK;
+            eJointStatus Status = eJointStatus.eJointStatus_OK;
 
             // input data
             JointDesignReport Report = GenerateReportDescription();
@@ -1122,7 +1123,7 @@ namespace NAJointDesign
             UtilsBase.addForcesAtEdges();
             UtilsBase.addLoadingCases(Report, GenericString, m_dfM, m_dfP, m_dfV, m_sCaseName);
             if (!UtilsBase.checkInputForces(Report, m_joint, this, m_DetailedReportFormat, m_sCaseName))
-                return eJointStatus.JOINTSTATUS_INCOMPLETE;
+                return eJointStatus.eJointStatus_UNKNOWN;
             UtilsBase.addJointDescription(Report, this, GenericString);
             
             UtilsBase.addJointDetailPictures(Report, m_joint, this, m_DetailedReportFormat, "NAFrontPlateSplice_NSAModule");
@@ -1141,14 +1142,14 @@ namespace NAJointDesign
                     else
                         Report.AddChapter(Prompts.Instance["RIGHT_SideCheck_Title"]);
 
-                    if (checkBolts4ColumnFlange_BeamSituation(Report, BoltPattern, nSide, i) == eJointStatus.JOINTSTATUS_CHECK_NG)
-                        Status = eJointStatus.JOINTSTATUS_CHECK_NG;
-                    if (checkPlate4ColumnFlange_BeamSituation(Report, BoltPattern, nSide, i) == eJointStatus.JOINTSTATUS_CHECK_NG)
-                        Status = eJointStatus.JOINTSTATUS_CHECK_NG;
-                    if (checkWeld4ColumnFlange_BeamSituation(Report, true, nSide, i) == eJointStatus.JOINTSTATUS_CHECK_NG)
-                        Status = eJointStatus.JOINTSTATUS_CHECK_NG;
-                    if (checkWeld4ColumnFlange_BeamSituation(Report, false, nSide, i) == eJointStatus.JOINTSTATUS_CHECK_NG)
-                        Status = eJointStatus.JOINTSTATUS_CHECK_NG;
+                    if (checkBolts4ColumnFlange_BeamSituation(Report, BoltPattern, nSide, i) == eJointStatus.eJointStatus_CHECK)
+                        Status = eJointStatus.eJointStatus_CHECK;
+                    if (checkPlate4ColumnFlange_BeamSituation(Report, BoltPattern, nSide, i) == eJointStatus.eJointStatus_CHECK)
+                        Status = eJointStatus.eJointStatus_CHECK;
+                    if (checkWeld4ColumnFlange_BeamSituation(Report, true, nSide, i) == eJointStatus.eJointStatus_CHECK)
+                        Status = eJointStatus.eJointStatus_CHECK;
+                    if (checkWeld4ColumnFlange_BeamSituation(Report, false, nSide, i) == eJointStatus.eJointStatus_CHECK)
+                        Status = eJointStatus.eJointStatus_CHECK;
                 }
             }
             UtilsBase.SetParametersConnectionCapacity(m_joint, this, Report);
@@ -1158,11 +1159,11 @@ namespace NAJointDesign
             UtilsBase.addConclusion(Report, Status);
             Report.SetSupportMathMl(true);
             Report.SetDisplayFormula(m_DisplayOptions);
-            if (m_ConclusionReportFormat == eTextReportFormat.TEXT_REPORT_CONCLUSION)
+            if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
                 Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
             else
                 Report.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
-            if (m_DetailedReportFormat == eDetailedReportFormat.DETAILED_REPORT_RTF)
+            if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
                 Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
             else
                 Report.GenerateDetailedReport(m_joint.GetModuleOutputFileName(this) + ".html");
@@ -1194,15 +1195,15 @@ namespace NAJointDesign
             Check5.BoltStandard = (string)Utils.getJointParameter(m_joint, "BoltsStandard", ASDefaultsProvider.Instance.GetDefaultString(401, "Norm"));
             Check5.BoltMaterial = (string)Utils.getJointParameter(m_joint, "BoltsMaterial", ASDefaultsProvider.Instance.GetDefaultString(401, "Material"));
             Check5.SecBeamWidth = m_ProfilesData[nSide].W;
-            if (Check5.Check(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.CS_CHECK_OK)
-                return eJointStatus.JOINTSTATUS_CHECK_OK;
+            if (Check5.Check(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK)
+                return eJointStatus.eJointStatus_OK;
             else
-                return eJointStatus.JOINTSTATUS_CHECK_NG;
+                return eJointStatus.eJointStatus_CHECK;
         }
 
         private eJointStatus checkPlate4ColumnFlange_BeamSituation(JointDesignReport Report, RectangularBoltPattern BoltPattern, int nSide, int nTorsorsIndex)
         {
-            eJointStatus Status = eJointStatus.JOINTSTATUS_INCOMPLETE;
+            eJointStatus Status = eJointStatus.eJointStatus_UNKNOWN;
             
             // Side 0 takes beam 1's face thickness and side 1 takes beam 0's.
             double dWebOrFlange = getMainBeamFaceThickness(nSide == 0 ? 1 : 0, nSide);
@@ -1217,7 +1218,7 @@ namespace NAJointDesign
                 Check3.ColumnSituation = true;
                 Check3.PlateBendingLength = m_dfPlateBendingLength0;
                 
-                Status = Check3.Check(dFy) == CheckState.CS_CHECK_OK ? eJointStatus.JOINTSTATUS_CHECK_OK : eJointStatus.JOINTSTATUS_CHECK_NG;
+                Status = Check3.Check(dFy) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -1225,7 +1226,7 @@ namespace NAJointDesign
                 Check3.ColumnSituation = true;
                 Check3.PlateBendingLength = m_dfPlateBendingLength1;
                 
-                Status = Check3.Check(dFy) == CheckState.CS_CHECK_OK ? eJointStatus.JOINTSTATUS_CHECK_OK : eJointStatus.JOINTSTATUS_CHECK_NG;
+                Status = Check3.Check(dFy) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             return Status;
         }
@@ -1291,10 +1292,10 @@ namespace NAJointDesign
                     Thickness = dfWeldAtWeb
                 });
             }
-            if (Check4.Check(dShearForce) == CheckState.CS_CHECK_OK)
-                return eJointStatus.JOINTSTATUS_CHECK_OK;
+            if (Check4.Check(dShearForce) == CheckState.OK)
+                return eJointStatus.eJointStatus_OK;
             else
-                return eJointStatus.JOINTSTATUS_CHECK_NG;
+                return eJointStatus.eJointStatus_CHECK;
             }
 
         /// <summary>
@@ -1303,12 +1304,12 @@ namespace NAJointDesign
         /// </summary>
         private eJointStatus presizeJoint4ColumnFlange_BeamSituation(RectangularBoltPattern BoltPattern, bool bShowLoadCaseName)
         {
-            eJointStatus Status = eJointStatus.JOINTSTATUS_INCOMPLETE;
+            eJointStatus Status = eJointStatus.eJointStatus_UNKNOWN;
             m_bRedoAllChecking = false;
             do
             {
                 m_bRedoAllChecking = false;
-                Status = eJointStatus.JOINTSTATUS_CHECK_OK;
+                Status = eJointStatus.eJointStatus_OK;
 
                 // input data
                 JointDesignReport Report = GenerateReportDescription();
@@ -1330,20 +1331,20 @@ namespace NAJointDesign
                         else
                             Report.AddChapter(Prompts.Instance["RIGHT_SideCheck_Title"]);
 
-                        if (presizeBolts4ColumnFlange_BeamSituation(Report, ref BoltPattern, nSide, i) == eJointStatus.JOINTSTATUS_CHECK_NG)
-                            Status = eJointStatus.JOINTSTATUS_CHECK_NG;
+                        if (presizeBolts4ColumnFlange_BeamSituation(Report, ref BoltPattern, nSide, i) == eJointStatus.eJointStatus_CHECK)
+                            Status = eJointStatus.eJointStatus_CHECK;
 
                         // Bending lengths are recomputed after bolt presize, because BoltPattern
                         // may have been replaced. They also depend on the sign of this load case's
                         // moment.
                         m_dfPlateBendingLength0 = getPlateBendingLength(BoltPattern, 0, i);
                         m_dfPlateBendingLength1 = getPlateBendingLength(BoltPattern, 1, i);
-                        if (presizePlate4ColumnFlange_BeamSituation(Report, BoltPattern, nSide, i) == eJointStatus.JOINTSTATUS_CHECK_NG)
-                            Status = eJointStatus.JOINTSTATUS_CHECK_NG;
-                        if (presizeWeld4ColumnFlange_BeamSituation(Report, true, nSide, i) == eJointStatus.JOINTSTATUS_CHECK_NG)
-                            Status = eJointStatus.JOINTSTATUS_CHECK_NG;
-                        if (presizeWeld4ColumnFlange_BeamSituation(Report, false, nSide, i) == eJointStatus.JOINTSTATUS_CHECK_NG)
-                            Status = eJointStatus.JOINTSTATUS_CHECK_NG;
+                        if (presizePlate4ColumnFlange_BeamSituation(Report, BoltPattern, nSide, i) == eJointStatus.eJointStatus_CHECK)
+                            Status = eJointStatus.eJointStatus_CHECK;
+                        if (presizeWeld4ColumnFlange_BeamSituation(Report, true, nSide, i) == eJointStatus.eJointStatus_CHECK)
+                            Status = eJointStatus.eJointStatus_CHECK;
+                        if (presizeWeld4ColumnFlange_BeamSituation(Report, false, nSide, i) == eJointStatus.eJointStatus_CHECK)
+                            Status = eJointStatus.eJointStatus_CHECK;
                     }
                 }
                 UtilsBase.SetParametersConnectionCapacity(m_joint, this, Report);
@@ -1352,11 +1353,11 @@ namespace NAJointDesign
                 UtilsBase.addConclusion(Report, Status);
                 Report.SetSupportMathMl(true);
                 Report.SetDisplayFormula(m_DisplayOptions);
-                if (m_ConclusionReportFormat == eTextReportFormat.TEXT_REPORT_CONCLUSION)
+                if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
                     Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
                 else
                     Report.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
-                if (m_DetailedReportFormat == eDetailedReportFormat.DETAILED_REPORT_RTF)
+                if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
                     Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
                 else
                     Report.GenerateDetailedReport(m_joint.GetModuleOutputFileName(this) + ".html");
@@ -1366,7 +1367,7 @@ namespace NAJointDesign
 
         private eJointStatus presizeBolts4ColumnFlange_BeamSituation(JointDesignReport Report, ref RectangularBoltPattern BoltPattern, int nSide, int nTorsorsIndex)
         {
-            eJointStatus Status = eJointStatus.JOINTSTATUS_CHECK_NG;
+            eJointStatus Status = eJointStatus.eJointStatus_CHECK;
 
             int nOldNoLinesGr1 = (int)Utils.getJointParameter(m_joint, "NoLinesGr1", (int)2);
             double dOldBoltsDiameter = m_dfBoltDiameter;
@@ -1394,7 +1395,7 @@ namespace NAJointDesign
             JointDesignReport TempReportForBolts = new JointDesignReport(new UnitsManager(m_joint.Units));
             TempReportForBolts.Name = Prompts.Instance["CurrentReport"];
             TempReportForBolts.AddLoadCase("");
-            while (Status != eJointStatus.JOINTSTATUS_CHECK_OK && bIsBoltDiameterAcceptable)
+            while (Status != eJointStatus.eJointStatus_OK && bIsBoltDiameterAcceptable)
             {
                 getBoltPattern(out BoltPattern, false);
                 TempReportForBolts.AddChapter(Prompts.Instance["JCheck_BoltChecking"]);
@@ -1405,8 +1406,8 @@ namespace NAJointDesign
                 Check5.BoltStandard = (string)Utils.getJointParameter(m_joint, "BoltsStandard", ASDefaultsProvider.Instance.GetDefaultString(401, "Norm"));
                 Check5.BoltMaterial = (string)Utils.getJointParameter(m_joint, "BoltsMaterial", ASDefaultsProvider.Instance.GetDefaultString(401, "Material"));
                 Check5.SecBeamWidth = dFlangeWidth;
-                Status = Check5.Check(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.CS_CHECK_OK ? eJointStatus.JOINTSTATUS_CHECK_OK : eJointStatus.JOINTSTATUS_CHECK_NG;
-                if (Status != eJointStatus.JOINTSTATUS_CHECK_OK)
+                Status = Check5.Check(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                if (Status != eJointStatus.eJointStatus_OK)
                 {// there is no bolt solution for this diameter -> try the next larger one
                     double dDiameter = m_dfBoltDiameter;
                     BoltPattern.BoltDiameter = AstorBase.Instance.getNextAvailableBoltDiameter(strBoltsStandard, strBoltsSet, strBoltsMaterial, dDiameter, out bIsBoltDiameterAcceptable);
@@ -1415,7 +1416,7 @@ namespace NAJointDesign
                 }
             }
 
-            if (Status != eJointStatus.JOINTSTATUS_CHECK_OK)
+            if (Status != eJointStatus.eJointStatus_OK)
             {//there is no bolt solution for this configuration -> restore the previous values and recheck
                 m_joint.SetJointParam(dOldBoltsDiameter, "BoltsDiameter");
                 m_dfBoltDiameter = dOldBoltsDiameter;
@@ -1432,7 +1433,7 @@ namespace NAJointDesign
                 Check5.BoltStandard = (string)Utils.getJointParameter(m_joint, "BoltsStandard", ASDefaultsProvider.Instance.GetDefaultString(401, "Norm"));
                 Check5.BoltMaterial = (string)Utils.getJointParameter(m_joint, "BoltsMaterial", ASDefaultsProvider.Instance.GetDefaultString(401, "Material"));
                 Check5.SecBeamWidth = dFlangeWidth;
-                Status = Check5.Check(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.CS_CHECK_OK ? eJointStatus.JOINTSTATUS_CHECK_OK : eJointStatus.JOINTSTATUS_CHECK_NG;
+                Status = Check5.Check(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else // there is a solution for the bolt diameter
             {
@@ -1449,7 +1450,7 @@ namespace NAJointDesign
 
         private eJointStatus presizePlate4ColumnFlange_BeamSituation(JointDesignReport Report, RectangularBoltPattern BoltPattern, int nSide, int nTorsorsIndex)
         {
-            eJointStatus Status = eJointStatus.JOINTSTATUS_INCOMPLETE;
+            eJointStatus Status = eJointStatus.eJointStatus_UNKNOWN;
             double dOldPlateThickness = m_dfPlateThickness;
 
             double dWebOrFlange;
@@ -1475,7 +1476,7 @@ namespace NAJointDesign
             JointDesignReport TempReportForPlate = new JointDesignReport(new UnitsManager(m_joint.Units));
             TempReportForPlate.Name = Prompts.Instance["CurrentReport"];
             TempReportForPlate.AddLoadCase("");
-            for (int nCount = 0; Status != eJointStatus.JOINTSTATUS_CHECK_OK && nCount < 10; nCount++)
+            for (int nCount = 0; Status != eJointStatus.eJointStatus_OK && nCount < 10; nCount++)
             {
                 TempReportForPlate.AddChapter(Prompts.Instance["JCheck_PlateChecking"]);
                 TempReportForPlate.ConnectionCapacity.resetValues();
@@ -1486,17 +1487,17 @@ namespace NAJointDesign
                 else
                     Check3.PlateBendingLength = m_dfPlateBendingLength1;
                 
-                Status = Check3.Check(dFy) == CheckState.CS_CHECK_OK ? eJointStatus.JOINTSTATUS_CHECK_OK : eJointStatus.JOINTSTATUS_CHECK_NG;
-                if (Status != eJointStatus.JOINTSTATUS_CHECK_OK)
+                Status = Check3.Check(dFy) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                if (Status != eJointStatus.eJointStatus_OK)
                 {
-                    if (m_DesignSystem == DesignSystem.DESIGNSYSTEM_METRIC)
+                    if (m_DesignSystem == DesignSystem.ELMetric)
                         m_dfPlateThickness += 1;
                     else
                         m_dfPlateThickness += 1.5875;   //1/16"
                 }
             }
 
-            if (Status != eJointStatus.JOINTSTATUS_CHECK_OK)
+            if (Status != eJointStatus.eJointStatus_OK)
             {
                 m_joint.SetJointParam(dOldPlateThickness, "PlateThickness");
                 m_dfPlateThickness = dOldPlateThickness;
@@ -1508,7 +1509,7 @@ namespace NAJointDesign
                     Check3.PlateBendingLength = m_dfPlateBendingLength0;
                 else
                     Check3.PlateBendingLength = m_dfPlateBendingLength1;
-                Status = Check3.Check(dFy) == CheckState.CS_CHECK_OK ? eJointStatus.JOINTSTATUS_CHECK_OK : eJointStatus.JOINTSTATUS_CHECK_NG;
+                Status = Check3.Check(dFy) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -1525,7 +1526,7 @@ namespace NAJointDesign
 
         private eJointStatus presizeWeld4ColumnFlange_BeamSituation(JointDesignReport Report, bool bCheckWeldOnWeb, int nSide, int nTorsorsIndex)
         {
-            eJointStatus Status = eJointStatus.JOINTSTATUS_INCOMPLETE;
+            eJointStatus Status = eJointStatus.eJointStatus_UNKNOWN;
             double dShearForce;
             double dfWeldAtWeb = (double)Utils.getJointParameter(m_joint, "WeldThickAtWeb", ASDefaultsProvider.Instance.GetDefaultDouble(800, "Thickness"));
             double dfWeldAtFlange = (double)Utils.getJointParameter(m_joint, "WeldThickAtFlange", ASDefaultsProvider.Instance.GetDefaultDouble(800, "Thickness"));
@@ -1558,7 +1559,7 @@ namespace NAJointDesign
             // computePlateForcesColumnFlange_BeamSituation. Both sizes are raised to the estimate,
             // but only the weld under check grows in the loop and is stored.
             double dWeld;
-            if (m_NAStandard == NAStandard.NA_STANDARD_LRFD)
+            if (m_NAStandard == NAStandard.LRFD)
                 dWeld = m_dfV_proj[nTorsorsIndex] / (0.75 * nObjects * 0.6 * m_dfFEXX * (System.Math.Cos((Math.PI * 45) / 180)) * dWebLength);
             else
                 dWeld = m_dfV_proj[nTorsorsIndex] / (nObjects * 0.6 * m_dfFEXX * (System.Math.Cos((Math.PI * 45) / 180)) * dWebLength / 2);
@@ -1573,7 +1574,7 @@ namespace NAJointDesign
             TempReportForWelds.AddLoadCase("");
             // At most 10 checks, growing only the weld selected by bCheckWeldOnWeb by 1, or 1.5875
             // outside metric. Example: a metric web weld starting at 6 is checked at 6 through 15.
-            while (Status != eJointStatus.JOINTSTATUS_CHECK_OK && nCount < 10)
+            while (Status != eJointStatus.eJointStatus_OK && nCount < 10)
             {
                 TempReportForWelds.ConnectionCapacity.resetValues();
                 WeldStrengthCheck Check4;
@@ -1590,19 +1591,19 @@ namespace NAJointDesign
                 Check4.doCheckMaxWeldSize = false;
                 Check4.StrengthCheck1Obj = true;
                 Check4.ColumnFlangeSituation = true;
-                Status = Check4.Check(dShearForce) == CheckState.CS_CHECK_OK ? eJointStatus.JOINTSTATUS_CHECK_OK : eJointStatus.JOINTSTATUS_CHECK_NG;
-                if (Status != eJointStatus.JOINTSTATUS_CHECK_OK)
+                Status = Check4.Check(dShearForce) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                if (Status != eJointStatus.eJointStatus_OK)
                 {
                     if (!bCheckWeldOnWeb)
                     {
-                        if (m_DesignSystem == DesignSystem.DESIGNSYSTEM_METRIC)
+                        if (m_DesignSystem == DesignSystem.ELMetric)
                             dfWeldAtFlange += 1;
                         else
                             dfWeldAtFlange += 1.5875;
                     }
                     else
                     {
-                        if (m_DesignSystem == DesignSystem.DESIGNSYSTEM_METRIC)
+                        if (m_DesignSystem == DesignSystem.ELMetric)
                             dfWeldAtWeb += 1;
                         else
                             dfWeldAtWeb += 1.5875;
@@ -1611,7 +1612,7 @@ namespace NAJointDesign
                 nCount++;
             }
 
-            if (Status != eJointStatus.JOINTSTATUS_CHECK_OK)//no solution found -> restore the previous weld thickness and recheck
+            if (Status != eJointStatus.eJointStatus_OK)//no solution found -> restore the previous weld thickness and recheck
             {
                 // Only the weld that was searched is written back. The other weld's stored value
                 // is never touched by this call.
@@ -1637,7 +1638,7 @@ namespace NAJointDesign
                 Check4.doCheckMaxWeldSize = false;
                 Check4.StrengthCheck1Obj = true;
                 Check4.ColumnFlangeSituation = true;
-                Status = Check4.Check(dShearForce) == CheckState.CS_CHECK_OK ? eJointStatus.JOINTSTATUS_CHECK_OK : eJointStatus.JOINTSTATUS_CHECK_NG;
+                Status = Check4.Check(dShearForce) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -2157,7 +2158,7 @@ namespace NAJointDesign
                 vGlob.Create(0, 0, 1);
                 try
                 {
-                    IAstModeler abody = beam.getAstModeler(eBodyContext.eBodyContextForModelling);
+                    IAstModeler abody = beam.getAstModeler(eBodyContext.eUnNotched);
                     line1.CreateFromVectorAndPoint((DSCGEOMCOMLib.Point3d)pz, (DSCGEOMCOMLib.Vector3d)vz);
                     IPoint3dArray allIntersectionPoints = abody.intersectWithLine((ILine3d)line1);
                     Utils.SortPoints(ref allIntersectionPoints, (IVector3d)vGlob);/*all Z-positive points are first -> first one is the nearest one*/
@@ -2276,28 +2277,28 @@ namespace NAJointDesign
             int nBoltThreadCondition = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltThreadCondition", (int)0);
             // Whatever bolt check method the configuration returned is replaced by 0.
             m_nBoltCheckMethod = 0;
-            int nDetailedReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", ASDefaultsProvider.Instance.GetDefaultInt((int)eDetailedReportFormat.DETAILED_REPORT_RTF, "JointDesignReportFormat"));
-            int nConclusionReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ConclusionReportFormat", ASDefaultsProvider.Instance.GetDefaultInt((int)eTextReportFormat.TEXT_REPORT_CONCLUSION, "JointDesignConclusionReportFormat"));
+            int nDetailedReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", ASDefaultsProvider.Instance.GetDefaultInt((int)eDetailedReportFormat.eDetailedRTFReport, "JointDesignReportFormat"));
+            int nConclusionReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ConclusionReportFormat", ASDefaultsProvider.Instance.GetDefaultInt((int)eTextReportFormat.eNormalFormat, "JointDesignConclusionReportFormat"));
             m_DisplayOptions = (eDisplayOptions)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "DisplayOptions", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignDisplayOptions"));
             
             if (nBoltThreadCondition == 0)
-                m_BoltThreadCondition = eBoltThreadCondition.BOLT_COUNTED_IN;
+                m_BoltThreadCondition = eBoltThreadCondition.eFigureOutBoltThreadCondition;
             else
-                m_BoltThreadCondition = eBoltThreadCondition.BOLT_EXCLUDED;
+                m_BoltThreadCondition = eBoltThreadCondition.eThreadedPartAssumedToLieInTheShearPlane;
             if (nConclusionReportFormat == 0)
-                m_ConclusionReportFormat = eTextReportFormat.TEXT_REPORT_CONCLUSION;
+                m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
             else
-                m_ConclusionReportFormat = eTextReportFormat.TEXT_REPORT_DETAILED;
+                m_ConclusionReportFormat = eTextReportFormat.eShortFormat;
             
             if (DefaultNAStandard == 0)
-                m_NAStandard = NAStandard.NA_STANDARD_LRFD;
+                m_NAStandard = NAStandard.LRFD;
             else
-                m_NAStandard = NAStandard.NA_STANDARD_ASD;
+                m_NAStandard = NAStandard.ASD;
             if (nDetailedReportFormat == 0)
-                m_DetailedReportFormat = eDetailedReportFormat.DETAILED_REPORT_RTF;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
             else
-                m_DetailedReportFormat = eDetailedReportFormat.DETAILED_REPORT_HTML;
-            m_DesignSystem = DesignSystem.DESIGNSYSTEM_METRIC;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
+            m_DesignSystem = DesignSystem.ELMetric;
             // Metric is only a preset; getDesignSystem may switch it from the joint.
             Utils.getDesignSystem(m_joint, ref m_DesignSystem);
             
@@ -2523,10 +2524,10 @@ namespace NAJointDesign
             plGlobal.CreateFromPointAndNormal(ptOri, vertGlobal);
             ICS3d csProfileLeft, csProfileRight, csIntersect;
             eBeamEnd nBeamEndLeft, nBeamEndRight, nBeamEnd;
-            // Both calls ask for BEAM_END_START. The end actually found is returned in
+            // Both calls ask for eEndStart. The end actually found is returned in
             // nBeamEndLeft and nBeamEndRight, and it decides which way the directions below point.
-            beam1.getCutMiterCS((int)eBeamEnd.BEAM_END_START /*hardcoded value*/, beam2, out csProfileLeft, out csIntersect, out nBeamEndLeft, out nBeamEnd);
-            beam2.getCutMiterCS((int)eBeamEnd.BEAM_END_START /*hardcoded value*/, beam1, out csProfileRight, out csIntersect, out nBeamEndRight, out nBeamEnd);
+            beam1.getCutMiterCS((int)eBeamEnd.eEndStart /*hardcoded value*/, beam2, out csProfileLeft, out csIntersect, out nBeamEndLeft, out nBeamEnd);
+            beam2.getCutMiterCS((int)eBeamEnd.eEndStart /*hardcoded value*/, beam1, out csProfileRight, out csIntersect, out nBeamEndRight, out nBeamEnd);
             ptOri = csProfileLeft.Origin;
             IVector3d ori2ndBeamCScut = csProfileLeft.ZAxis;
             IPoint3d dIntersectLeftStart = (IPoint3d)new DSCGEOMCOMLib.Point3dClass();
@@ -2536,7 +2537,7 @@ namespace NAJointDesign
             dIntersectLeftStart.orthoProject(plGlobal);
             dIntersectLeftEnd.orthoProject(plGlobal);
             IVector3d dLeft, dRight;
-            if (nBeamEndLeft == eBeamEnd.BEAM_END_END)
+            if (nBeamEndLeft == eBeamEnd.eBeamEndEnd)
             {
                 primaryDirection = dIntersectLeftStart.Subtract(dIntersectLeftEnd);
                 dLeft = dLeftStart.Subtract(dLeftEnd);
@@ -2586,7 +2587,7 @@ namespace NAJointDesign
             IPlane planeAlongNormalLeft = (IPlane)new DSCGEOMCOMLib.planeClass();
             planeAlongNormalLeft.CreateFromPointAndNormal(ptOri, vZDirPlate);
             
-            if (nBeamEndRight == eBeamEnd.BEAM_END_END)
+            if (nBeamEndRight == eBeamEnd.eBeamEndEnd)
                 primaryDirection = dRightEnd.Subtract(dRightStart);
             else
                 primaryDirection = dRightStart.Subtract(dRightEnd);
@@ -2674,8 +2675,8 @@ namespace NAJointDesign
             plGlobal.CreateFromPointAndNormal(ptOri, vertGlobal);
             ICS3d csProfileLeft, csProfileRight, csIntersect;
             eBeamEnd nBeamEndLeft, nBeamEndRight, nBeamEnd;
-            beam1.getCutMiterCS((int)eBeamEnd.BEAM_END_START /*hardcoded value*/, beam2, out csProfileLeft, out csIntersect, out nBeamEndLeft, out nBeamEnd);
-            beam2.getCutMiterCS((int)eBeamEnd.BEAM_END_START /*hardcoded value*/, beam1, out csProfileRight, out csIntersect, out nBeamEndRight, out nBeamEnd);
+            beam1.getCutMiterCS((int)eBeamEnd.eEndStart /*hardcoded value*/, beam2, out csProfileLeft, out csIntersect, out nBeamEndLeft, out nBeamEnd);
+            beam2.getCutMiterCS((int)eBeamEnd.eEndStart /*hardcoded value*/, beam1, out csProfileRight, out csIntersect, out nBeamEndRight, out nBeamEnd);
             int nPlateOrientation = (int)Utils.getJointParameter(m_joint, "Orientation", (int)0);
             bool bLeftFlangeInYDirection, bLeftBeamInYDirection;
             getBeamsPositions(out bLeftFlangeInYDirection, out bLeftBeamInYDirection);
@@ -2791,7 +2792,7 @@ namespace NAJointDesign
             web.Project(plane);
             try
             {
-                IAstModeler bodyWeb = beam.getAstModeler(eBodyContext.eBodyContextForModelling);
+                IAstModeler bodyWeb = beam.getAstModeler(eBodyContext.eUnNotched);
                 DSCGEOMCOMLib.Line3d line3d = new DSCGEOMCOMLib.Line3dClass();
                 line3d.CreateFromVectorAndPoint((DSCGEOMCOMLib.Point3d)ptOriWeb, (DSCGEOMCOMLib.Vector3d)web);
                 IPoint3dArray allIntersections = bodyWeb.intersectWithLine((ILine3d)line3d);
@@ -2838,7 +2839,7 @@ namespace NAJointDesign
                     eBeamEnd nBeamEndLeft, nBeamEndRight;
                     IBeam beam1 = (IBeam)m_joint.InputObjects[0];
                     IBeam beam2 = (IBeam)m_joint.InputObjects[1];
-                    beam2.getCutMiterCS((int)eBeamEnd.BEAM_END_START /*hardcoded value*/, beam1, out csMainPlate, out csIntersect, out nBeamEndLeft, out nBeamEndRight);
+                    beam2.getCutMiterCS((int)eBeamEnd.eEndStart /*hardcoded value*/, beam1, out csMainPlate, out csIntersect, out nBeamEndLeft, out nBeamEndRight);
                     IPoint3d ptOri3 = csMainPlate.Origin;
                     IVector3d vX3 = beam1.getSysCSMid().XAxis;
                     IPoint3d ptOri4 = beam1.getSysCSMid().Origin;
@@ -2938,7 +2939,7 @@ namespace NAJointDesign
                     break;
             }
             double dfMin2EdgeDist;
-            if (m_DesignSystem == DesignSystem.DESIGNSYSTEM_METRIC)
+            if (m_DesignSystem == DesignSystem.ELMetric)
                 dfMin2EdgeDist = Utils.roundValueUp(1.75 * m_dfBoltDiameter, 5);
             else
                 dfMin2EdgeDist = Utils.roundValueUp(1.75 * m_dfBoltDiameter, 3.175);

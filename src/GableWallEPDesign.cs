@@ -11,6 +11,7 @@ using AstSTEELAUTOMATIONLib;
 using ASTCONTROLSLib;
 
 using JointDesignUtils;
+using CheckState = JointDesignUtils.CheckState;
 using AstorJC = Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess.AstorJointsCalculation;
 using AstDocReport;
 
@@ -35,8 +36,8 @@ namespace NAJointDesign
         private SimpleTorsorsDlg m_SimpleTorsorsPage;
         #endregion
 
-        private NAStandard m_NAStandard = NAStandard.eLRFD;
-        private DesignSystem m_DesignSystem = DesignSystem.eSI;
+        private NAStandard m_NAStandard = NAStandard.LRFD;
+        private DesignSystem m_DesignSystem = DesignSystem.ELMetric;
         private eBoltThreadCondition m_BoltThreadCondition;
 
         eDetailedReportFormat m_DetailedReportFormat;
@@ -104,11 +105,11 @@ namespace NAJointDesign
         public GableWallEPDesign()
         {
             m_dfFEXX = 413.685;
-            m_DesignSystem = DesignSystem.eSI;
-            m_NAStandard = NAStandard.eLRFD;
-            m_DetailedReportFormat = eDetailedReportFormat.eRTF;
-            m_ConclusionReportFormat = eTextReportFormat.eFull;
-            m_DisplayOptions = eDisplayOptions.eNoFormulaDisplay;
+            m_DesignSystem = DesignSystem.ELMetric;
+            m_NAStandard = NAStandard.LRFD;
+            m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
+            m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
+            m_DisplayOptions = eDisplayOptions.eFormulaResultAndVerificationFormula;
 
             m_nBoltCheckMethod = 0;
             m_nRecalculateSimpleMaxTorsor = 0;
@@ -183,7 +184,7 @@ namespace NAJointDesign
         /// <summary> Called once the design engine has optimized the joint. </summary>
         public eJointStatus ExportJoint()
         {
-            return eJointStatus.eUndefined;
+            return eJointStatus.eJointStatus_UNKNOWN;
         }
 
         /// <summary> Initialize all the module data. </summary>
@@ -263,12 +264,12 @@ namespace NAJointDesign
             int nReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignReportFormat"));
             if (nReportFormat == 0)
             {
-                m_DetailedReportFormat = eDetailedReportFormat.eRTF;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
                 return (m_joint as IStressModuleJoint).GetModuleOutputFileName(this as INodeStressAppModule) + ".rtf";
             }
             else
 	        {
-                m_DetailedReportFormat = eDetailedReportFormat.eHTML;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
 		        return (m_joint as IStressModuleJoint).GetModuleOutputFileName(this as INodeStressAppModule) + ".html";
 	        }
         }
@@ -337,7 +338,7 @@ namespace NAJointDesign
         /// <summary> Imports the joint. </summary>
         public eJointStatus ImportJoint()
         {
-            return eJointStatus.eUndefined;
+            return eJointStatus.eJointStatus_UNKNOWN;
         }
 
         /// <summary>
@@ -352,7 +353,7 @@ namespace NAJointDesign
             m_UnitFormattableString = new UnitFormattableString(new UnitsManager(Joint.Units)); // To print quantities with units
 
             //Title
-            if (m_NAStandard == NAStandard.eLRFD)
+            if (m_NAStandard == NAStandard.LRFD)
             {
                 Report.SubTitle = Prompts.Instance["Standard_LRFD"];
             }
@@ -369,15 +370,15 @@ namespace NAJointDesign
         /// <summary> Interface implementation. </summary>
         public eJointStatus CheckJoint()
         {
-            eJointStatus eEndStatus = eJointStatus.eUndefined;
+            eJointStatus eEndStatus = eJointStatus.eJointStatus_UNKNOWN;
             // Exactly two input objects are required; otherwise nothing is checked and no report
             // is written.
             if ((int)Joint.InputObjects.Count != 2)
             {
-                return eJointStatus.eUndefined;
+                return eJointStatus.eJointStatus_UNKNOWN;
             }
 
-            eEndStatus = eJointStatus.eOK;
+            eEndStatus = eJointStatus.eJointStatus_OK;
 
             bool bShowLoadCaseName;
             // This fills load cases, profile data, materials and report settings; every step below
@@ -398,7 +399,7 @@ namespace NAJointDesign
             // Invalid forces stop the check before any report file is written.
             if (!UtilsBase.checkInputForces(Report, Joint, this, m_DetailedReportFormat, m_sCaseName))
             {
-                return eJointStatus.eUndefined;
+                return eJointStatus.eJointStatus_UNKNOWN;
             }
 
             UtilsBase.addJointDescription(Report, this, GenericString);
@@ -424,26 +425,26 @@ namespace NAJointDesign
                 }
                 else
                 {
-                    if (checkBolts(Report, BoltPattern, i) == eJointStatus.eFailed)
+                    if (checkBolts(Report, BoltPattern, i) == eJointStatus.eJointStatus_CHECK)
                     {
-                        eEndStatus = eJointStatus.eFailed;
+                        eEndStatus = eJointStatus.eJointStatus_CHECK;
                     }
                 }
-                if (checkPlate(Report, BoltPattern, i) == eJointStatus.eFailed)
+                if (checkPlate(Report, BoltPattern, i) == eJointStatus.eJointStatus_CHECK)
                 {
-                    eEndStatus = eJointStatus.eFailed;
+                    eEndStatus = eJointStatus.eJointStatus_CHECK;
                 }
-                if (checkWeld(Report, i) == eJointStatus.eFailed)
+                if (checkWeld(Report, i) == eJointStatus.eJointStatus_CHECK)
                 {
-                    eEndStatus = eJointStatus.eFailed;
+                    eEndStatus = eJointStatus.eJointStatus_CHECK;
                 }
 
                 // The axial check runs only for projected tension above zero.
                 if (m_dfP_proj[i] > 0 && !Utils.Equals(m_dfP_proj[i], 0.0))
                 {
-                    if (checkAxialLoad(Report, BoltPattern, true, i) == eJointStatus.eFailed)
+                    if (checkAxialLoad(Report, BoltPattern, true, i) == eJointStatus.eJointStatus_CHECK)
                     {
-                        eEndStatus = eJointStatus.eFailed;
+                        eEndStatus = eJointStatus.eJointStatus_CHECK;
                     }
                 }
             }
@@ -458,7 +459,7 @@ namespace NAJointDesign
 
             // The text report always goes to the .txt output. The detailed one goes to .rtf or
             // .html, matching GetLastReportFilename.
-            if (m_ConclusionReportFormat == eTextReportFormat.eFull)
+            if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
             {
                 Report.GenerateConclusionReport((m_joint as IStressModuleJoint).GetModuleOutputFileName(this as INodeStressAppModule) + ".txt");
             }
@@ -467,11 +468,11 @@ namespace NAJointDesign
                 Report.GenerateShortReport((m_joint as IStressModuleJoint).GetModuleOutputFileName(this as INodeStressAppModule) + ".txt");
             }
 
-            if (m_DetailedReportFormat == eDetailedReportFormat.eRTF)
+            if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
             {
                 Report.GenerateDetailedRTFReport((m_joint as IStressModuleJoint).GetModuleOutputFileName(this as INodeStressAppModule) + ".rtf");
             }
-            else if (m_DetailedReportFormat == eDetailedReportFormat.eHTML)
+            else if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedHTMLReport)
             {
                 Report.GenerateDetailedReport((m_joint as IStressModuleJoint).GetModuleOutputFileName(this as INodeStressAppModule) + ".html");
             }
@@ -482,14 +483,14 @@ namespace NAJointDesign
         /// <summary> Interface implementation. </summary>
         public eJointStatus PresizeJoint()
         {
-            eJointStatus eEndStatus = eJointStatus.eUndefined;
+            eJointStatus eEndStatus = eJointStatus.eJointStatus_UNKNOWN;
 
             if ((int)Joint.InputObjects.Count != 2)
             {
-                return eJointStatus.eUndefined;
+                return eJointStatus.eJointStatus_UNKNOWN;
             }
 
-            eEndStatus = eJointStatus.eOK;
+            eEndStatus = eJointStatus.eJointStatus_OK;
 
             bool bShowLoadCaseName;
             // Presize runs setDefaultValues with false, so the plate material comes from the
@@ -500,7 +501,7 @@ namespace NAJointDesign
             if (m_sCaseName.Length == 0)
             {
                 UtilsBase.checkInputForces(GenerateReportDescription(), Joint, this, m_DetailedReportFormat, m_sCaseName);
-                return eJointStatus.eUndefined;
+                return eJointStatus.eJointStatus_UNKNOWN;
             }
 
             // set default values from setting dialog
@@ -541,25 +542,25 @@ namespace NAJointDesign
                     }
                     else
                     {
-                        if (presizeBolts(Report, ref BoltPattern, i) == eJointStatus.eFailed)
+                        if (presizeBolts(Report, ref BoltPattern, i) == eJointStatus.eJointStatus_CHECK)
                         {
-                            eEndStatus = eJointStatus.eFailed;
+                            eEndStatus = eJointStatus.eJointStatus_CHECK;
                         }
                     }
-                    if (presizePlate(Report, BoltPattern, i) == eJointStatus.eFailed)
+                    if (presizePlate(Report, BoltPattern, i) == eJointStatus.eJointStatus_CHECK)
                     {
-                        eEndStatus = eJointStatus.eFailed;
+                        eEndStatus = eJointStatus.eJointStatus_CHECK;
                     }
-                    if (presizeWeld(Report, i) == eJointStatus.eFailed)
+                    if (presizeWeld(Report, i) == eJointStatus.eJointStatus_CHECK)
                     {
-                        eEndStatus = eJointStatus.eFailed;
+                        eEndStatus = eJointStatus.eJointStatus_CHECK;
                     }
 
                     if (m_dfP_proj[i] > 0.0 && !Utils.Equals(m_dfP_proj[i], 0.0))
                     {
-                        if (checkAxialLoad(Report,BoltPattern, true, i) == eJointStatus.eFailed)
+                        if (checkAxialLoad(Report,BoltPattern, true, i) == eJointStatus.eJointStatus_CHECK)
                         {
-                            eEndStatus = eJointStatus.eFailed;
+                            eEndStatus = eJointStatus.eJointStatus_CHECK;
                         }
                     }
                 }
@@ -571,7 +572,7 @@ namespace NAJointDesign
 
                 Report.SetDisplayFormula(m_DisplayOptions);
 
-                if (m_ConclusionReportFormat == eTextReportFormat.eFull)
+                if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
                 {
                     Report.GenerateConclusionReport((m_joint as IStressModuleJoint).GetModuleOutputFileName(this as INodeStressAppModule) + ".txt");
                 }
@@ -580,11 +581,11 @@ namespace NAJointDesign
                     Report.GenerateShortReport((m_joint as IStressModuleJoint).GetModuleOutputFileName(this as INodeStressAppModule) + ".txt");
                 }
 
-                if (m_DetailedReportFormat == eDetailedReportFormat.eRTF)
+                if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
                 {
                     Report.GenerateDetailedRTFReport((m_joint as IStressModuleJoint).GetModuleOutputFileName(this as INodeStressAppModule) + ".rtf");
                 }
-                else if (m_DetailedReportFormat == eDetailedReportFormat.eHTML)
+                else if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedHTMLReport)
                 {
                     Report.GenerateDetailedReport((m_joint as IStressModuleJoint).GetModuleOutputFileName(this as INodeStressAppModule) + ".html");
                 }
@@ -852,11 +853,11 @@ namespace NAJointDesign
 
             IPoint3dArray pIntersectionPoints = (IPoint3dArray)new DSCGEOMCOMLib.Point3dArray();
             DSCGEOMCOMLib.Line3d beamLine = new DSCGEOMCOMLib.Line3d();
-            // Y extent: the symbolic body is cut with a line along the mid Y axis. If that throws,
+            // Y extent: the unnotched body is cut with a line along the mid Y axis. If that throws,
             // two points at plus and minus half of profile 1's W are used.
             try
             {
-                IAstModeler checkingModel = beam.getAstModeler(eBodyContext.eSYMBOLIC);
+                IAstModeler checkingModel = beam.getAstModeler(eBodyContext.eUnNotched);
                 beamLine.CreateFromVectorAndPoint((DSCGEOMCOMLib.Point3d)beam.PhysicalCSMid.Origin, (DSCGEOMCOMLib.Vector3d)beam.PhysicalCSMid.YAxis);
                 pIntersectionPoints = checkingModel.intersectWithLine((ILine3d)beamLine);
             }
@@ -889,7 +890,7 @@ namespace NAJointDesign
             // the Y results, so the fallback clears it first.
             try
             {
-                IAstModeler checkingModel = beam.getAstModeler(eBodyContext.eSYMBOLIC);
+                IAstModeler checkingModel = beam.getAstModeler(eBodyContext.eUnNotched);
                 beamLine.CreateFromVectorAndPoint((DSCGEOMCOMLib.Point3d)beam.PhysicalCSMid.Origin, (DSCGEOMCOMLib.Vector3d)beam.PhysicalCSMid.ZAxis);
                 pIntersectionPoints = checkingModel.intersectWithLine((ILine3d)beamLine);
             }
@@ -993,11 +994,11 @@ namespace NAJointDesign
 
             ILine3d beamLine = (ILine3d)new DSCGEOMCOMLib.Line3d();
             IPoint3dArray pIntersectionPoints = (IPoint3dArray)new DSCGEOMCOMLib.Point3dArray();
-            // The rafter extent is taken where its work-point body meets its own axis line. If
+            // The rafter extent is taken where its unnotched body meets its own axis line. If
             // that throws, its start and end origins are used instead.
             try
             {
-                IAstModeler checkingModel = rafter.getAstModeler(eBodyContext.eSTRUCT_WORK_POINT);
+                IAstModeler checkingModel = rafter.getAstModeler(eBodyContext.eUnNotched);
                 beamLine.CreateFromVectorAndPoint(rafter.PhysicalCSMid.Origin, rafter.PhysicalCSMid.XAxis);
                 pIntersectionPoints = checkingModel.intersectWithLine(beamLine);
             }
@@ -1128,7 +1129,7 @@ namespace NAJointDesign
                 }
                 try
                 {
-                    IAstModeler checkingModel = beam.getAstModeler((eBodyContext.eBEAM | eBodyContext.eMARKING));
+                    IAstModeler checkingModel = beam.getAstModeler((eBodyContext.eUnNotched | eBodyContext.eUnNotched));
                     beamLine.CreateFromVectorAndPoint(beam.PhysicalCSMid.Origin, vBaseDir);
                     pIntersectionPoints = checkingModel.intersectWithLine(beamLine);
                 }
@@ -1542,7 +1543,7 @@ namespace NAJointDesign
             BoltsCheck.SecBeamWidth = m_ProfilesData[1].W;
             BoltsCheck.VerfiyConditions = false;
 
-            eStatus = (BoltsCheck.VerifyConditions() == CheckState.eOK) ? eJointStatus.eOK : eJointStatus.eFailed;
+            eStatus = (BoltsCheck.VerifyConditions() == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
             BoltsCheck.BoltVerticalTopOffset[1] = -dOffsetX;
             // Beam edge-distance bearing is checked only when the plate projects past the rafter.
@@ -1561,9 +1562,9 @@ namespace NAJointDesign
 
             // Once a check has failed, the later checks still run so their results reach the
             // report, but their outcome is ignored.
-            if (eStatus == eJointStatus.eOK)
+            if (eStatus == eJointStatus.eJointStatus_OK)
             {
-                eStatus = (BoltsCheck.Check(m_dfV_proj[nTorsorsIndex], 0, 0, 0) == CheckState.eOK) ? eJointStatus.eOK : eJointStatus.eFailed;
+                eStatus = (BoltsCheck.Check(m_dfV_proj[nTorsorsIndex], 0, 0, 0) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -1573,9 +1574,9 @@ namespace NAJointDesign
             // The combined tension and shear check runs only for projected tension above zero.
             if (m_dfP_proj[nTorsorsIndex] > 0 && !Utils.Equals(m_dfP_proj[nTorsorsIndex], 0.0))
             {
-                if (eStatus == eJointStatus.eOK)
+                if (eStatus == eJointStatus.eJointStatus_OK)
                 {
-                    eStatus = (BoltsCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.eOK) ? eJointStatus.eOK : eJointStatus.eFailed;
+                    eStatus = (BoltsCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 }
                 else
                 {
@@ -1592,7 +1593,7 @@ namespace NAJointDesign
         /// <param name="nTorsorsIndex"> The index of the load case.</param>
         private eJointStatus presizeBolts(JointDesignReport Report, ref RectangularBoltPattern BoltPattern, int nTorsorsIndex)
         {
-            eJointStatus eStatus = eJointStatus.eFailed;
+            eJointStatus eStatus = eJointStatus.eJointStatus_CHECK;
 
             double[] dfPlatesThickness = new double[2];
             double[] dfPlatesFu = new double[2];
@@ -1623,7 +1624,7 @@ namespace NAJointDesign
             // The loop ends when the bolts pass or when getNextAvailableBoltDiameter clears bStop.
             // Each pass rebuilds the pattern from joint parameters, so the diameter written to the
             // joint below drives the next pass.
-            while ((eStatus != eJointStatus.eOK) & bStop)
+            while ((eStatus != eJointStatus.eJointStatus_OK) & bStop)
             {
                 getBoltPattern(out BoltPattern, false);
 
@@ -1655,7 +1656,7 @@ namespace NAJointDesign
                 BoltsCheck.SecBeamWidth = m_ProfilesData[1].W;
                 BoltsCheck.VerfiyConditions = false;
 
-                eStatus = (BoltsCheck.VerifyConditions() == CheckState.eOK) ? eJointStatus.eOK : eJointStatus.eFailed;
+                eStatus = (BoltsCheck.VerifyConditions() == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
                 BoltsCheck.BoltVerticalTopOffset[1] = -dOffsetX;
 
@@ -1671,9 +1672,9 @@ namespace NAJointDesign
                     BoltsCheck.OnlyShearForceExists = true;
                 }
 
-                if (eStatus == eJointStatus.eOK)
+                if (eStatus == eJointStatus.eJointStatus_OK)
                 {
-                    eStatus = (BoltsCheck.Check(m_dfV_proj[nTorsorsIndex], 0, 0, 0) == CheckState.eOK) ? eJointStatus.eOK : eJointStatus.eFailed;
+                    eStatus = (BoltsCheck.Check(m_dfV_proj[nTorsorsIndex], 0, 0, 0) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 }
                 else
                 {
@@ -1682,9 +1683,9 @@ namespace NAJointDesign
 
                 if (m_dfP_proj[nTorsorsIndex] > 0 && !Utils.Equals(m_dfP_proj[nTorsorsIndex], 0.0))
                 {
-                    if (eStatus == eJointStatus.eOK)
+                    if (eStatus == eJointStatus.eJointStatus_OK)
                     {
-                        eStatus = (BoltsCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.eOK) ? eJointStatus.eOK : eJointStatus.eFailed;
+                        eStatus = (BoltsCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                     }
                     else
                     {
@@ -1694,7 +1695,7 @@ namespace NAJointDesign
 
                 // On failure, move to the next available diameter for the same bolt type, assembly
                 // and grade, and store it in the joint for the next pass.
-                if (eStatus != eJointStatus.eOK)
+                if (eStatus != eJointStatus.eJointStatus_OK)
                 {
                     double dLastBoltDiameter = m_dfBoltDiameter;
                     // we have to change the bolt diameter in this case
@@ -1706,7 +1707,7 @@ namespace NAJointDesign
             }
 
             // the presize failed: restore the initial values and check them again
-            if (eStatus != eJointStatus.eOK)
+            if (eStatus != eJointStatus.eJointStatus_OK)
             {
                 Joint.SetJointParam(dInitialBoltDiameter, "BoltDiameter");
                 m_dfBoltDiameter = dInitialBoltDiameter;
@@ -1743,7 +1744,7 @@ namespace NAJointDesign
                 BoltsCheck.SecBeamWidth = m_ProfilesData[1].W;
                 BoltsCheck.VerfiyConditions = false;
 
-                eStatus = (BoltsCheck.VerifyConditions() == CheckState.eOK) ? eJointStatus.eOK : eJointStatus.eFailed;
+                eStatus = (BoltsCheck.VerifyConditions() == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
                 BoltsCheck.BoltVerticalTopOffset[1] = -dOffsetX;
 
@@ -1757,9 +1758,9 @@ namespace NAJointDesign
                     BoltsCheck.OnlyShearForceExists = true;
                 }
 
-                if (eStatus == eJointStatus.eOK)
+                if (eStatus == eJointStatus.eJointStatus_OK)
                 {
-                    eStatus = (BoltsCheck.Check(m_dfV_proj[nTorsorsIndex], 0, 0, 0) == CheckState.eOK) ? eJointStatus.eOK : eJointStatus.eFailed;
+                    eStatus = (BoltsCheck.Check(m_dfV_proj[nTorsorsIndex], 0, 0, 0) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 }
                 else
                 {
@@ -1768,9 +1769,9 @@ namespace NAJointDesign
 
                 if (m_dfP_proj[nTorsorsIndex] > 0 && !Utils.Equals(m_dfP_proj[nTorsorsIndex], 0.0))
                 {
-                    if (eStatus == eJointStatus.eOK)
+                    if (eStatus == eJointStatus.eJointStatus_OK)
                     {
-                        eStatus = (BoltsCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.eOK) ? eJointStatus.eOK : eJointStatus.eFailed;
+                        eStatus = (BoltsCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                     }
                     else
                     {
@@ -1822,13 +1823,13 @@ namespace NAJointDesign
             EndPlateStrengthCheck PlateCheck = new EndPlateStrengthCheck(NAJoints.GableWallEndPlate, new UnitsManager(Joint.Units), Report, m_NAStandard,
                 BoltPattern, m_DesignSystem, m_dfPlateThickness, dfBeamWebThickness, m_dPlateLength, m_dPlateWidth, m_PlateMaterial, dfBeamWidth, 0.0);
 
-            if (PlateCheck.Check(m_dfV_proj[nTorsorsIndex]) != CheckState.eOK)
+            if (PlateCheck.Check(m_dfV_proj[nTorsorsIndex]) != CheckState.OK)
             {
-                eStatus = eJointStatus.eFailed;
+                eStatus = eJointStatus.eJointStatus_CHECK;
             }
             else
             {
-                eStatus = eJointStatus.eOK;
+                eStatus = eJointStatus.eJointStatus_OK;
             }
 
             return eStatus;
@@ -1839,7 +1840,7 @@ namespace NAJointDesign
         /// <param name="BoltPattern"> Default bolt pattern generated by getRectangularBoltPattern.  </param>
         private eJointStatus presizePlate(JointDesignReport Report, RectangularBoltPattern BoltPattern, int nTorsorsIndex)
         {
-            eJointStatus eStatus = eJointStatus.eUndefined;
+            eJointStatus eStatus = eJointStatus.eJointStatus_UNKNOWN;
 
             // Entry thickness, restored if no thickness passes.
             double dPrevPlateThickness = m_dfPlateThickness;
@@ -1866,18 +1867,18 @@ namespace NAJointDesign
             // At most 10 attempts, growing 1.0 in SI and 1.5875 otherwise. Example: in SI from 8,
             // a passing thickness is at most 17. The bolt pattern and plate size stay fixed; only
             // thickness varies.
-            for (int i = 0; eStatus != eJointStatus.eOK && i < 10; i++)
+            for (int i = 0; eStatus != eJointStatus.eJointStatus_OK && i < 10; i++)
             {
                 TempReport.AddChapter(Prompts.Instance["JCheck_PlateChecking"]);
                 TempReport.ConnectionCapacity.resetValues();
                 EndPlateStrengthCheck PlateCheck = new EndPlateStrengthCheck(NAJoints.GableWallEndPlate, new UnitsManager(Joint.Units), TempReport, m_NAStandard,
                 BoltPattern, m_DesignSystem, m_dfPlateThickness, dfBeamWebThickness, m_dPlateLength, m_dPlateWidth, m_PlateMaterial, dfBeamWidth, 0.0);
 
-                eStatus = (PlateCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.eOK) ? eJointStatus.eOK : eJointStatus.eFailed;
+                eStatus = (PlateCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                if (eStatus != eJointStatus.eOK)
+                if (eStatus != eJointStatus.eJointStatus_OK)
                 {
-                    if (m_DesignSystem == DesignSystem.eSI)
+                    if (m_DesignSystem == DesignSystem.ELMetric)
                     {
                         m_dfPlateThickness += 1.0;
                     }
@@ -1891,7 +1892,7 @@ namespace NAJointDesign
 
             // No thickness passed. Restore the entry value in the joint and field, then recheck it
             // for the report.
-            if (eStatus != eJointStatus.eOK)
+            if (eStatus != eJointStatus.eJointStatus_OK)
             {
                 Joint.SetJointParam(dPrevPlateThickness, "PlateThickness");
                 m_dfPlateThickness = dPrevPlateThickness;
@@ -1901,7 +1902,7 @@ namespace NAJointDesign
                 EndPlateStrengthCheck PlateCheck = new EndPlateStrengthCheck(NAJoints.GableWallEndPlate, new UnitsManager(Joint.Units), TempReport, m_NAStandard,
                 BoltPattern, m_DesignSystem, m_dfPlateThickness, dfBeamWebThickness, m_dPlateLength, m_dPlateWidth, m_PlateMaterial, dfBeamWidth, 0.0);
 
-                eStatus = (PlateCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.eOK) ? eJointStatus.eOK : eJointStatus.eFailed;
+                eStatus = (PlateCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -1971,7 +1972,7 @@ namespace NAJointDesign
             // The weld uses the resultant of the unprojected P and V, while bolts, plate and axial
             // checks use the projected components. Example: P 30, V 40 give 50.
             double dfTmpResultant = Math.Pow((m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex] + m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex]), 0.5);
-            eJointStatus eStatus = (WeldCheck.Check(dfTmpResultant) == CheckState.eOK) ? eJointStatus.eOK : eJointStatus.eFailed;
+            eJointStatus eStatus = (WeldCheck.Check(dfTmpResultant) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
             // Sizes are recorded once, for the first load case only.
             if (nTorsorsIndex == 0)
@@ -1993,7 +1994,7 @@ namespace NAJointDesign
         /// <param name="Report"> The calculation report.  </param>
         private eJointStatus presizeWeld(JointDesignReport Report, int nTorsorsIndex)
         {
-            eJointStatus eStatus = eJointStatus.eUndefined;
+            eJointStatus eStatus = eJointStatus.eJointStatus_UNKNOWN;
 
             // This is the resultant of the unprojected forces. Example: P 30, V 40 give 50.
             double dfTmpResultant = Math.Pow(m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex] + m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex], 0.5);
@@ -2024,7 +2025,7 @@ namespace NAJointDesign
             // weld length. LRFD: R / (0.75 · n · 0.6 · FEXX · cos45° · Lw). ASD: the same without
             // 0.75, divided by Ω = 2. Example: R 100000, FEXX 400, Lw 500 give 1.57 (LRFD) and
             // 2.36 (ASD).
-            if (m_NAStandard == NAStandard.eLRFD)
+            if (m_NAStandard == NAStandard.LRFD)
             {
                 double dNw = 0.75;
                 minimum = dfTmpResultant / (dNw * numWelds * 0.6 * m_dfFEXX * Math.Cos(45.0 * Math.PI / 180.0) * m_dfWeldLengthOnWeb);
@@ -2054,7 +2055,7 @@ namespace NAJointDesign
             // At most 10 attempts. After a failure, odd attempt indexes grow the flange weld (only
             // when a flange weld length exists) and all others grow the web weld. The step is 1.0
             // in SI and 1.5875 otherwise.
-            for (; eStatus != eJointStatus.eOK && i < 10; i++)
+            for (; eStatus != eJointStatus.eJointStatus_OK && i < 10; i++)
             {
                 TempReport.AddChapter(Prompts.Instance["JCheck_WeldChecking"]);
                 TempReport.ConnectionCapacity.resetValues();
@@ -2077,13 +2078,13 @@ namespace NAJointDesign
                 WeldCheck.doCheckMaxWeldSize = false;
                 WeldCheck.StrengthCheck1Obj = true;
 
-                eStatus = (WeldCheck.Check(dfTmpResultant) == CheckState.eOK) ? eJointStatus.eOK : eJointStatus.eFailed;
+                eStatus = (WeldCheck.Check(dfTmpResultant) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                if (eStatus != eJointStatus.eOK)
+                if (eStatus != eJointStatus.eJointStatus_OK)
                 {
                     if (i % 2 == 1 && m_dfWeldLengthOnFlange > 0 && !Utils.Equals(m_dfWeldLengthOnFlange, 0.0))
                     {
-                        if (m_DesignSystem == DesignSystem.eSI)
+                        if (m_DesignSystem == DesignSystem.ELMetric)
                         {
                             dWeldThicknessEndPlateFlange += 1.0;
                         }
@@ -2094,7 +2095,7 @@ namespace NAJointDesign
                     }
                     else
                     {
-                        if (m_DesignSystem == DesignSystem.eSI)
+                        if (m_DesignSystem == DesignSystem.ELMetric)
                         {
                             dWeldThicknessEndPlateWeb += 1.0;
                         }
@@ -2108,7 +2109,7 @@ namespace NAJointDesign
 
             // No size passed. The joint parameters are reset to their values at entry, and the
             // entry sizes are checked once more so the report shows them.
-            if (eStatus != eJointStatus.eOK)
+            if (eStatus != eJointStatus.eJointStatus_OK)
             {
                 Joint.SetJointParam(dWeldThicknessEndPlateWebInit, "WeldThicknessEndPlateWeb");
                 Joint.SetJointParam(dWeldThicknessEndPlateFlangeInit, "WeldThicknessEndPlateFlangeTop");
@@ -2135,7 +2136,7 @@ namespace NAJointDesign
                 WeldCheck.doCheckMaxWeldSize = false;
                 WeldCheck.StrengthCheck1Obj = true;
 
-                eStatus = (WeldCheck.Check(dfTmpResultant) == CheckState.eOK) ? eJointStatus.eOK : eJointStatus.eFailed;
+                eStatus = (WeldCheck.Check(dfTmpResultant) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -2185,12 +2186,12 @@ namespace NAJointDesign
             AxialCheck.ObjectStrengthOnAxialLoad = false;
             AxialCheck.ObjectIsPlate = true;
 
-            if (AxialCheck.Check(m_dfP_proj[nTorsorsIndex]) != CheckState.eOK)
+            if (AxialCheck.Check(m_dfP_proj[nTorsorsIndex]) != CheckState.OK)
             {
-                return eJointStatus.eFailed;
+                return eJointStatus.eJointStatus_CHECK;
             }
 
-            return eJointStatus.eOK;
+            return eJointStatus.eJointStatus_OK;
         }
 
         /// <summary> Check the profile strength that is connected to the base attachment. </summary>
@@ -2255,42 +2256,42 @@ namespace NAJointDesign
             // follow the same rule: 0 selects the first option.
             if (nLCET == 0)
             {
-                m_BoltThreadCondition = eBoltThreadCondition.eNotExcluded;
+                m_BoltThreadCondition = eBoltThreadCondition.eFigureOutBoltThreadCondition;
             }
             else
             {
-                m_BoltThreadCondition = eBoltThreadCondition.eExcluded;
+                m_BoltThreadCondition = eBoltThreadCondition.eThreadedPartAssumedToLieInTheShearPlane;
             }
 
             if (nConclusionReportFormat == 0)
             {
-                m_ConclusionReportFormat = eTextReportFormat.eFull;
+                m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
             }
             else
             {
-                m_ConclusionReportFormat = eTextReportFormat.eShort;
+                m_ConclusionReportFormat = eTextReportFormat.eShortFormat;
             }
 
             if (nStandard == 0)
             {
-                m_NAStandard = NAStandard.eLRFD;
+                m_NAStandard = NAStandard.LRFD;
             }
             else
             {
-                m_NAStandard = NAStandard.eASD;
+                m_NAStandard = NAStandard.ASD;
             }
 
             if (nReportFormat == 0)
             {
-                m_DetailedReportFormat = eDetailedReportFormat.eRTF;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
             }
             else
             {
-                m_DetailedReportFormat = eDetailedReportFormat.eHTML;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
             }
 
             // Start from SI; the joint may switch the design system.
-            m_DesignSystem = DesignSystem.eSI;
+            m_DesignSystem = DesignSystem.ELMetric;
             Utils.getDesignSystem(m_joint, ref m_DesignSystem);
 
             m_dfFEXX = Utils.getFEXXValue(sWeldElectrode);

@@ -97,7 +97,7 @@ namespace NAJointDesign
     /// </summary>
     public JointDesignUtils.CheckState Check(double P)
     {
-      JointDesignUtils.CheckState State = JointDesignUtils.CheckState.Ok;
+      JointDesignUtils.CheckState State = JointDesignUtils.CheckState.OK;
 
       // Block shear is only checked when the bolt pattern has at least one row and one column. A
       // welded connection skips it.
@@ -164,7 +164,7 @@ namespace NAJointDesign
 
     JointDesignUtils.CheckState Check_GussetBucklingBetweenBraces(double P)
     {
-      JointDesignUtils.CheckState State = JointDesignUtils.CheckState.Ok;
+      JointDesignUtils.CheckState State = JointDesignUtils.CheckState.OK;
 
       // These are the LRFD phi and ASD omega for compression. K is fixed at 1.2 for the region
       // between braces.
@@ -203,11 +203,11 @@ namespace NAJointDesign
           dCriticalBucklingStressInelastic = 0.877 * dJointsEularCritialStress;
       }
 
-      if (m_CheckStandard == JointDesignUtils.NAStandard.AISC_360_16_LRFD)
+      if (m_CheckStandard == JointDesignUtils.NAStandard.LRFD)
       {
         m_Report.AddParagraph(Prompts.Instance["JCheck_LRDF_GussetBuckling"] + " " + Prompts.Instance["Ref_GussetBuckling"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRDF_GussetBucklingVals"], P,
-                                                   dResistanceFactor, dCriticalBucklingStressInelastic, m_dGussetLength, m_dGussetThickness), AstDocReport.ParagraphStatus.Info);
+                                                   dResistanceFactor, dCriticalBucklingStressInelastic, m_dGussetLength, m_dGussetThickness), AstDocReport.ParagraphStatus.Normal);
         // Each inequality result is OR-combined into State, so a failing flag from the comparison
         // is kept.
         State |= m_Report.Inequality1_GR("Inequality_Force", P, dResistanceFactor * dCriticalBucklingStressInelastic * m_dGussetLength * m_dGussetThickness);
@@ -216,7 +216,7 @@ namespace NAJointDesign
       {
         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_GussetBuckling"] + " " + Prompts.Instance["Ref_GussetBuckling"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_GussetBucklingVals"], P,
-                                                   dCriticalBucklingStressInelastic, m_dGussetLength, m_dGussetThickness, dSafetyFactor), AstDocReport.ParagraphStatus.Info);
+                                                   dCriticalBucklingStressInelastic, m_dGussetLength, m_dGussetThickness, dSafetyFactor), AstDocReport.ParagraphStatus.Normal);
         State |= m_Report.Inequality1_GR("Inequality_Force", P, dCriticalBucklingStressInelastic * m_dGussetLength * m_dGussetThickness / dSafetyFactor);
       }
 
@@ -225,7 +225,7 @@ namespace NAJointDesign
 
     JointDesignUtils.CheckState Check_GussetBuckling(double P, double dWhitmoreLength)
     {
-      JointDesignUtils.CheckState State = JointDesignUtils.CheckState.Ok;
+      JointDesignUtils.CheckState State = JointDesignUtils.CheckState.OK;
 
       double dResistanceFactor = 0.75;
       double dSafetyFactor = 2;
@@ -271,18 +271,18 @@ namespace NAJointDesign
           dCriticalBucklingStressInelastic = 0.877 * dJointsEularCritialStress;
       }
 
-      if (m_CheckStandard == JointDesignUtils.NAStandard.AISC_360_16_LRFD)
+      if (m_CheckStandard == JointDesignUtils.NAStandard.LRFD)
       {
         m_Report.AddParagraph(Prompts.Instance["JCheck_LRDF_GussetBuckling"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRDF_GussetBucklingVals"], P,
-                                                   dResistanceFactor, dCriticalBucklingStressInelastic, dWhitmoreLength, m_dGussetThickness), AstDocReport.ParagraphStatus.Info);
+                                                   dResistanceFactor, dCriticalBucklingStressInelastic, dWhitmoreLength, m_dGussetThickness), AstDocReport.ParagraphStatus.Normal);
         State |= m_Report.Inequality1_GR("Inequality_Force", P, dResistanceFactor * dCriticalBucklingStressInelastic * dWhitmoreLength * m_dGussetThickness);
       }
       else
       {
         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_GussetBuckling"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_GussetBucklingVals"], P,
-                                                   dCriticalBucklingStressInelastic, dWhitmoreLength, m_dGussetThickness, dSafetyFactor), AstDocReport.ParagraphStatus.Info);
+                                                   dCriticalBucklingStressInelastic, dWhitmoreLength, m_dGussetThickness, dSafetyFactor), AstDocReport.ParagraphStatus.Normal);
         State |= m_Report.Inequality1_GR("Inequality_Force", P, dCriticalBucklingStressInelastic * dWhitmoreLength * m_dGussetThickness / dSafetyFactor);
       }
 
@@ -291,7 +291,7 @@ namespace NAJointDesign
 
     JointDesignUtils.CheckState Check_WhitmoreSection(double P, out double dWhitmoreLength)
     {
-      JointDesignUtils.CheckState State = JointDesignUtils.CheckState.Ok;
+      JointDesignUtils.CheckState State = JointDesignUtils.CheckState.OK;
 
       double dResistanceFactor = 0.75;
       double dSafetyFactor = 2;
@@ -306,7 +306,7 @@ namespace NAJointDesign
         // 75, nv = 2 and sv = 100: 2 * 75 * 2 * 0.577 + 100 = 273.2.
         dWhitmoreLength = (m_BoltPattern.nh - 1) * m_BoltPattern.sh * 2 * Math.Tan(Math.PI / 6) + (m_BoltPattern.nv - 1) * m_BoltPattern.sv;
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_WhitmoreSection_LengthBoltedVals"], dWhitmoreLength,
-                                                   m_BoltPattern.nh, m_BoltPattern.sh, Math.Tan(Math.PI / 6), Math.Tan(Math.PI / 6), m_BoltPattern.nv, m_BoltPattern.sv), AstDocReport.ParagraphStatus.Info);
+                                                   m_BoltPattern.nh, m_BoltPattern.sh, Math.Tan(Math.PI / 6), Math.Tan(Math.PI / 6), m_BoltPattern.nv, m_BoltPattern.sv), AstDocReport.ParagraphStatus.Normal);
       }
       else
       {
@@ -316,14 +316,14 @@ namespace NAJointDesign
         // its default 0, only H remains.
         dWhitmoreLength = 2 * m_dWeldLength * Math.Tan(Math.PI / 6) + m_BraceProfData.H;
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_WhitmoreSection_LengthWeldedVals"], dWhitmoreLength,
-                                                    m_dWeldLength, m_dWeldLength, Math.Tan(Math.PI / 6), m_BraceProfData.H), AstDocReport.ParagraphStatus.Info);
+                                                    m_dWeldLength, m_dWeldLength, Math.Tan(Math.PI / 6), m_BraceProfData.H), AstDocReport.ParagraphStatus.Normal);
       }
 
-      if (m_CheckStandard == JointDesignUtils.NAStandard.AISC_360_16_LRFD)
+      if (m_CheckStandard == JointDesignUtils.NAStandard.LRFD)
       {
         m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_WhitmoreSection"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_WhitmoreSectionVals"], P, dResistanceFactor,
-                              dWhitmoreLength, m_dGussetThickness, m_GussetMaterial.Fy), AstDocReport.ParagraphStatus.Info);
+                              dWhitmoreLength, m_dGussetThickness, m_GussetMaterial.Fy), AstDocReport.ParagraphStatus.Normal);
         // Whitmore yielding capacity: phi * Lw * t * Fy, with phi = 0.75. For ASD the same product
         // is divided by 2.
         State |= m_Report.Inequality1_GR("Inequality_Force", P, dResistanceFactor * dWhitmoreLength * m_dGussetThickness * m_GussetMaterial.Fy);
@@ -332,7 +332,7 @@ namespace NAJointDesign
       {
         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_WhitmoreSection"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_WhitmoreSectionVals"], P,
-                              dWhitmoreLength, m_dGussetThickness, m_GussetMaterial.Fy, dSafetyFactor), AstDocReport.ParagraphStatus.Info);
+                              dWhitmoreLength, m_dGussetThickness, m_GussetMaterial.Fy, dSafetyFactor), AstDocReport.ParagraphStatus.Normal);
         State |= m_Report.Inequality1_GR("Inequality_Force", P, dWhitmoreLength * m_dGussetThickness * m_GussetMaterial.Fy / dSafetyFactor);
       }
 
@@ -341,7 +341,7 @@ namespace NAJointDesign
 
     JointDesignUtils.CheckState Check_BlockTensionRuptureStrength(double P)
     {
-      JointDesignUtils.CheckState State = JointDesignUtils.CheckState.Ok;
+      JointDesignUtils.CheckState State = JointDesignUtils.CheckState.OK;
 
       double dResistanceFactor = 0.75;
       double dSafetyFactor = 2;
@@ -351,7 +351,7 @@ namespace NAJointDesign
       double dHoleLengthStdDiameter = 2;
 
       // Holes in US: Special length diameter for 22mm bolt is used
-      if (m_DesignSystem == JointDesignUtils.DesignSystem.US)
+      if (m_DesignSystem == JointDesignUtils.DesignSystem.Imperial)
         dHoleLengthStdDiameter = 1.5875;
 
       // Calculation of the area Agt, Avg and Anv for gusset on brace side
@@ -371,17 +371,17 @@ namespace NAJointDesign
 
       m_Report.AddParagraph(Prompts.Instance["JCheck_BraceUltimateBlockShearRuptureStrengthFormula"] + " " + Prompts.Instance["Ref_BlockTensionRuptureStrength"]);
       m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_BraceUltimateBlockShearRuptureStrengthVals"], m_GussetMaterial.Fu,
-                                                  Anv_gusset, Ubs, m_GussetMaterial.Fu, Agv_gusset, m_GussetMaterial.Fy, Ant_gusset, Ubs, m_GussetMaterial.Fu, Agv_gusset), AstDocReport.ParagraphStatus.Info);
+                                                  Anv_gusset, Ubs, m_GussetMaterial.Fu, Agv_gusset, m_GussetMaterial.Fy, Ant_gusset, Ubs, m_GussetMaterial.Fu, Agv_gusset), AstDocReport.ParagraphStatus.Normal);
       // This comparison is written to the report only. Its result is not combined into State.
       m_Report.Inequality2_GO("Inequality_Force", Rn_RuptureStrength, Rn_YieldingStrength);
       m_Report.AddParagraph(Prompts.Instance["JCheck_RnCalcFormula"]);
-      m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthRnCalcFormulaVals"], Rn_RuptureStrength, Rn_YieldingStrength, Rn), AstDocReport.ParagraphStatus.Info);
+      m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthRnCalcFormulaVals"], Rn_RuptureStrength, Rn_YieldingStrength, Rn), AstDocReport.ParagraphStatus.Normal);
 
-      if (m_CheckStandard == JointDesignUtils.NAStandard.AISC_360_16_LRFD)
+      if (m_CheckStandard == JointDesignUtils.NAStandard.LRFD)
       {
         m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_BlockTensionRuptureStrengthFormulaBrace"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BlockTensionRuptureStrengthFormulaVals"], P,
-                                                              dResistanceFactor, Rn), AstDocReport.ParagraphStatus.Info);
+                                                              dResistanceFactor, Rn), AstDocReport.ParagraphStatus.Normal);
         // phi = 0.75 for LRFD. For ASD, Rn is divided by omega = 2.
         State |= m_Report.Inequality1_GR("Inequality_Force", P, dResistanceFactor * Rn);
       }
@@ -389,7 +389,7 @@ namespace NAJointDesign
       {
         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_BlockTensionRuptureStrengthFormulaBrace"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BlockTensionRuptureStrengthFormulaVals"], P,
-                                                              Rn, dSafetyFactor), AstDocReport.ParagraphStatus.Info);
+                                                              Rn, dSafetyFactor), AstDocReport.ParagraphStatus.Normal);
         State |= m_Report.Inequality1_GR("Inequality_Force", P, Rn / dSafetyFactor);
       }
 
@@ -399,7 +399,7 @@ namespace NAJointDesign
     JointDesignUtils.CheckState Check_TensionYieldingStrengthEndBrace()
     {
       // TensionStrength
-      JointDesignUtils.CheckState State = JointDesignUtils.CheckState.Ok;
+      JointDesignUtils.CheckState State = JointDesignUtils.CheckState.OK;
 
       double dResistanceFactor = 0.9;
       double dSafetyFactor = 1.67;
@@ -429,12 +429,12 @@ namespace NAJointDesign
       // Iy_Whitmore and GussetLength * thickness must be nonzero, or the stress becomes infinite.
       double dFn = dVk / dAe + dMk * m_dGussetLength / (2 * m_dIy_Whitmore);
 
-      if (m_CheckStandard == JointDesignUtils.NAStandard.AISC_360_16_LRFD)
+      if (m_CheckStandard == JointDesignUtils.NAStandard.LRFD)
       {
         m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_TensionYieldingStrengthFormulaBraceEnd"] + " " + Prompts.Instance["Ref_TensionYieldingStrength"]);
         m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_TensionYieldingStrengthFormulaExtendedBraceEnd"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_TensionYieldingStrengthFormulaBraceEndVals"], dVk,
-                                                   dAe, dMk, m_dGussetLength, m_dIy_Whitmore, dResistanceFactor, m_GussetMaterial.Fy), AstDocReport.ParagraphStatus.Info);
+                                                   dAe, dMk, m_dGussetLength, m_dIy_Whitmore, dResistanceFactor, m_GussetMaterial.Fy), AstDocReport.ParagraphStatus.Normal);
         // The combined stress is compared with phi * Fy, where phi = 0.9.
         State |= m_Report.Inequality1_GR("Inequality_Stress", dFn, dResistanceFactor * m_GussetMaterial.Fy);
       }
@@ -443,7 +443,7 @@ namespace NAJointDesign
         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaBraceEnd"] + " " + Prompts.Instance["Ref_TensionYieldingStrength"]);
         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaExtendedBraceEnd"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaBraceEndVals"],
-                                                      dVk, dAe, dMk, m_dGussetLength, m_dIy_Whitmore, dResistanceFactor, dSafetyFactor), AstDocReport.ParagraphStatus.Info);
+                                                      dVk, dAe, dMk, m_dGussetLength, m_dIy_Whitmore, dResistanceFactor, dSafetyFactor), AstDocReport.ParagraphStatus.Normal);
         State |= m_Report.Inequality1_GR("Inequality_Stress", dFn, dResistanceFactor / dSafetyFactor);
       }
 
@@ -452,7 +452,7 @@ namespace NAJointDesign
 
     JointDesignUtils.CheckState Check_ShearYieldingStrengthEndBrace()
     {
-      JointDesignUtils.CheckState State = JointDesignUtils.CheckState.Ok;
+      JointDesignUtils.CheckState State = JointDesignUtils.CheckState.OK;
 
       double dAe = m_dGussetLength * m_dGussetThickness;
 
@@ -472,12 +472,12 @@ namespace NAJointDesign
         dV = Math.Abs(m_dH1 - m_dH2 - m_dH3); 
       }
 
-      if (m_CheckStandard == JointDesignUtils.NAStandard.AISC_360_16_LRFD)
+      if (m_CheckStandard == JointDesignUtils.NAStandard.LRFD)
       {
         m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_ShearYieldingStrengthFormulaBraceEnd"] + " " + Prompts.Instance["Ref_JCheck_ShearYieldingStrength"]);
         m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_ShearYieldingStrengthFormulaExtendBraceEnd"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_ShearYieldingStrengthFormulaBraceEndVals"],
-                                                      dV, dResistanceFactor, m_GussetMaterial.Fy, dAe), AstDocReport.ParagraphStatus.Info);
+                                                      dV, dResistanceFactor, m_GussetMaterial.Fy, dAe), AstDocReport.ParagraphStatus.Normal);
         State |= m_Report.Inequality1_GR("Inequality_Force", dV, dResistanceFactor * 0.6 * m_GussetMaterial.Fy * dAe);
 
       }
@@ -486,7 +486,7 @@ namespace NAJointDesign
         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_ShearYieldingStrengthFormulaBraceEnd"] + " " + Prompts.Instance["Ref_JCheck_ShearYieldingStrength"]);
         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_ShearYieldingStrengthFormulaExtendedBraceEnd"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_ShearYieldingStrengthFormulaBraceEndVals"],
-                                                      dV, m_GussetMaterial.Fy, dAe, dSafetyFactor), AstDocReport.ParagraphStatus.Info);
+                                                      dV, m_GussetMaterial.Fy, dAe, dSafetyFactor), AstDocReport.ParagraphStatus.Normal);
         State |= m_Report.Inequality1_GR("Inequality_Force", dV, 0.6 * m_GussetMaterial.Fy * dAe / dSafetyFactor);
       }
 
@@ -495,7 +495,7 @@ namespace NAJointDesign
 
     JointDesignUtils.CheckState Check_TensionYieldingStrengthMid()
     {
-      JointDesignUtils.CheckState State = JointDesignUtils.CheckState.Ok;
+      JointDesignUtils.CheckState State = JointDesignUtils.CheckState.OK;
 
       double dResistanceFactor = 0.9;
       double dSafetyFactor = 1.67;
@@ -539,12 +539,12 @@ namespace NAJointDesign
         dFn = dH / dAe + dMu * m_dGussetWidth / (2 * m_dIy_Whitmore);
       }
 
-      if (m_CheckStandard == JointDesignUtils.NAStandard.AISC_360_16_LRFD)
+      if (m_CheckStandard == JointDesignUtils.NAStandard.LRFD)
       {
         m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_TensionYieldingStrengthFormulaBraceMid"] + " " + Prompts.Instance["Ref_TensionYieldingStrength"]);
         m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_TensionYieldingStrengthFormulaExtendedBraceMid"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LFRD_TensionYieldingStrengthFormulaBraceMidVals"],
-                                                      dH, dAe, dMu, m_dGussetWidth, m_dIy_Whitmore, dResistanceFactor, m_GussetMaterial.Fy), AstDocReport.ParagraphStatus.Info);
+                                                      dH, dAe, dMu, m_dGussetWidth, m_dIy_Whitmore, dResistanceFactor, m_GussetMaterial.Fy), AstDocReport.ParagraphStatus.Normal);
         State |= m_Report.Inequality1_GR("Inequality_Stress", dFn, dResistanceFactor * m_GussetMaterial.Fy);
       }
       else
@@ -552,7 +552,7 @@ namespace NAJointDesign
         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaBraceMid"] + " " + Prompts.Instance["Ref_TensionYieldingStrength"]);
         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaExtendedBraceMid"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaBraceMidVals"],
-                                                      dH, dAe, dMu, m_dGussetWidth, m_dIy_Whitmore, dResistanceFactor, dSafetyFactor), AstDocReport.ParagraphStatus.Info);
+                                                      dH, dAe, dMu, m_dGussetWidth, m_dIy_Whitmore, dResistanceFactor, dSafetyFactor), AstDocReport.ParagraphStatus.Normal);
         State |= m_Report.Inequality1_GR("Inequality_Stress", dFn, dResistanceFactor / dSafetyFactor);
       }
 
@@ -561,7 +561,7 @@ namespace NAJointDesign
 
     JointDesignUtils.CheckState Check_ShearYieldingStrengthMid()
     {
-      JointDesignUtils.CheckState State = JointDesignUtils.CheckState.Ok;
+      JointDesignUtils.CheckState State = JointDesignUtils.CheckState.OK;
 
       double dResistanceFactor = 1;
       double dSafetyFactor = 1.5;
@@ -577,12 +577,12 @@ namespace NAJointDesign
         dV = Math.Abs(m_dV1 - dVk / 2);
       }
 
-      if (m_CheckStandard == JointDesignUtils.NAStandard.AISC_360_16_LRFD)
+      if (m_CheckStandard == JointDesignUtils.NAStandard.LRFD)
       {
         m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_ShearYieldingStrengthFormulaBraceMid"] + " " + Prompts.Instance["Ref_JCheck_ShearYieldingStrength"]);
         m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_ShearYieldingStrengthFormulaExtendedBraceMid"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_ShearYieldingStrengthFormulaBraceMidVals"],
-                                                      dV, dResistanceFactor, dAe, m_GussetMaterial.Fy), AstDocReport.ParagraphStatus.Info);
+                                                      dV, dResistanceFactor, dAe, m_GussetMaterial.Fy), AstDocReport.ParagraphStatus.Normal);
         // Shear yielding capacity: phi * 0.6 * Fy * A, with phi = 1. For ASD the divisor is omega
         // = 1.5.
         State |= m_Report.Inequality1_GR("Inequality_Force", dV, 0.6 * dResistanceFactor * dAe * m_GussetMaterial.Fy);
@@ -592,7 +592,7 @@ namespace NAJointDesign
         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_ShearYieldingStrengthFormulaBraceMid"] + " " + Prompts.Instance["Ref_JCheck_ShearYieldingStrength"]);
         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_ShearYieldingStrengthFormulaExtendedBraceMid"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_ShearYieldingStrengthFormulaBraceMidVals"],
-                                                   dV, dAe, m_GussetMaterial.Fy, dSafetyFactor), AstDocReport.ParagraphStatus.Info);
+                                                   dV, dAe, m_GussetMaterial.Fy, dSafetyFactor), AstDocReport.ParagraphStatus.Normal);
         State |= m_Report.Inequality1_GR("Inequality_Force", dV, 0.6 * dAe * m_GussetMaterial.Fy / dSafetyFactor);
       }
 
@@ -601,12 +601,12 @@ namespace NAJointDesign
 
     JointDesignUtils.CheckState GussetFreeEdgeBuckling()
     {
-      JointDesignUtils.CheckState State = JointDesignUtils.CheckState.Ok;
+      JointDesignUtils.CheckState State = JointDesignUtils.CheckState.OK;
 
       // Ratio of Lf to GT
       m_Report.AddParagraph(Prompts.Instance["JCheck_GussetFreeEdgeBucklingFormula"]);
       m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_JCheck_GussetFreeEdgeBucklingFormulaVals"],
-                                                  m_dLf, m_GussetMaterial.E, m_GussetMaterial.Fy, m_dGussetThickness), AstDocReport.ParagraphStatus.Info);
+                                                  m_dLf, m_GussetMaterial.E, m_GussetMaterial.Fy, m_dGussetThickness), AstDocReport.ParagraphStatus.Normal);
       // The required thickness is Lf / (0.75 sqrt(E/Fy)). For E = 200000, Fy = 345 and Lf = 300:
       // 300 / 18.06 = 16.6. The gusset thickness is checked against that value.
       State |= m_Report.Inequality1_GR("Inequality_Distance", m_dLf / (0.75 * Math.Sqrt(m_GussetMaterial.E / m_GussetMaterial.Fy)), m_dGussetThickness);

@@ -163,11 +163,16 @@ namespace NAJointDesign
 			this.axCheckBolts.Size = new System.Drawing.Size(15, 14);
 			this.axCheckBolts.TabIndex = 10;
 			this.axCheckBolts.UseVisualStyleBackColor = true;
+			this.axCheckBolts.CheckedChanged += new System.EventHandler(this.axCheckBolts_CheckedChanged);
 			this.axBolts.Location = new System.Drawing.Point(12, 12);
 			this.axBolts.Name = "axBolts";
 			this.axBolts.OcxState = ((System.Windows.Forms.AxHost.State)(resources.GetObject("axBolts.OcxState")));
 			this.axBolts.Size = new System.Drawing.Size(300, 77);
 			this.axBolts.TabIndex = 9;
+			this.axBolts.BoltDiameterChanged += new System.EventHandler(this.axBolts_BoltDiameterChanged);
+			this.axBolts.BoltStandardChanged += new System.EventHandler(this.axBolts_BoltSetChanged);
+			this.axBolts.BoltMaterialChanged += new System.EventHandler(this.axBolts_BoltMaterialChanged);
+			this.axBolts.BoltSetChanged += new System.EventHandler(this.axBolts_BoltSetChanged);
 			this.button1.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 			this.button1.ImeMode = System.Windows.Forms.ImeMode.NoControl;
 			this.button1.Location = new System.Drawing.Point(159, 36);

@@ -6,6 +6,7 @@ using Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess;
 using AxASTCONTROLSLib;
 using AstDocReport;
 using JointDesignUtils;
+using CheckState = JointDesignUtils.CheckState;
 using JointDesignUtils.ADUtils;
 using AstSTEELAUTOMATIONLib;
 
@@ -27,15 +28,15 @@ namespace NAJointDesign
 		private SimpleTorsorsDlg m_SimpleTorsorsPage;
 
 		// input variables
-		private NAStandard m_NAStandard = NAStandard.kLRFD;
+		private NAStandard m_NAStandard = NAStandard.LRFD;
 		/// <summary>
 		/// Replaced in setDefaultValues. It chooses the weld step used in presizeWeld.
 		/// </summary>
-		private DesignSystem m_DesignSystem = DesignSystem.kEuropean;
-		private eBoltThreadCondition m_BoltThreadCondition = eBoltThreadCondition.kIncluded;
-		private eDetailedReportFormat m_DetailedReportFormat = eDetailedReportFormat.kRTF;
-		private eTextReportFormat m_ConclusionReportFormat = eTextReportFormat.kRTF;
-		private eDisplayOptions m_DisplayOptions = eDisplayOptions.kDisplayMathML;
+		private DesignSystem m_DesignSystem = DesignSystem.ELMetric;
+		private eBoltThreadCondition m_BoltThreadCondition = eBoltThreadCondition.eFigureOutBoltThreadCondition;
+		private eDetailedReportFormat m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
+		private eTextReportFormat m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
+		private eDisplayOptions m_DisplayOptions = eDisplayOptions.eFormulaResultAndVerificationFormula;
 		private int m_nBoltCheckMethod = 0;
 		/// <summary>
 		/// Replaced in setDefaultValues by the value for the configured electrode.
@@ -282,12 +283,12 @@ namespace NAJointDesign
 			int nReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignReportFormat"));
 			if (nReportFormat == 0)
 			{
-				m_DetailedReportFormat = eDetailedReportFormat.kRTF;
+				m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
 				return m_joint.GetModuleOutputFileName(this) + ".rtf";
 			}
 			else
 			{
-				m_DetailedReportFormat = eDetailedReportFormat.kHTML;
+				m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
 				return m_joint.GetModuleOutputFileName(this) + ".html";
 			}
 		}
@@ -351,7 +352,7 @@ namespace NAJointDesign
 			JointDesignReport Report = new JointDesignReport(new UnitsManager(m_joint.Units));
 			Report.Name = Prompts.Instance["HSSBracingSimple_ReportTitle"];
 			m_UnitFormattableString = new UnitFormattableString(new UnitsManager(m_joint.Units));
-			if (m_NAStandard == NAStandard.kLRFD)
+			if (m_NAStandard == NAStandard.LRFD)
 				Report.SubTitle = Prompts.Instance["Standard_LRFD"];
 			else
 				Report.SubTitle = Prompts.Instance["Standard_ASD"];
@@ -454,11 +455,11 @@ namespace NAJointDesign
 			Report.SetSupportMathMl(true);
 			Report.SetDisplayFormula(m_DisplayOptions);
 
-			if (m_ConclusionReportFormat == eTextReportFormat.kRTF)
+			if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
 				Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
 			else
 				Report.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
-			if (m_DetailedReportFormat == eDetailedReportFormat.kRTF)
+			if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
 				Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
 			else
 				Report.GenerateDetailedReport(m_joint.GetModuleOutputFileName(this) + ".html");
@@ -467,7 +468,7 @@ namespace NAJointDesign
 		}
 		public eJointStatus PresizeJoint()
 		{
-			eJointStatus status = eJointStatus.kOk;
+			eJointStatus status = eJointStatus.eJointStatus_OK;
 			// Presize needs both the main profile and the brace. The later steps index
 			// InputObjects[0] and [1].
 			if ((int)m_joint.InputObjects.Count < 2)
@@ -559,11 +560,11 @@ namespace NAJointDesign
 			Report.SetSupportMathMl(true);
 			Report.SetDisplayFormula(m_DisplayOptions);
 
-			if (m_ConclusionReportFormat == eTextReportFormat.kRTF)
+			if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
 				Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
 			else
 				Report.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
-			if (m_DetailedReportFormat == eDetailedReportFormat.kRTF)
+			if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
 				Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
 			else
 				Report.GenerateDetailedReport(m_joint.GetModuleOutputFileName(this) + ".html");
@@ -644,9 +645,9 @@ namespace NAJointDesign
 			if (m_dfP[nTorsorsIndex] < 0.0 || Utils.Equals(m_dfP[nTorsorsIndex], 0.0))
 				BoltCheck.OnlyShearForceExists = true;
 
-			if (BoltCheck.Check(Math.Abs(m_dfP[nTorsorsIndex]), Math.Abs(m_dfP_proj[nTorsorsIndex]), m_dfV_proj[nTorsorsIndex], m_dfV[nTorsorsIndex]) != CheckState.kNoError)
-				return eJointStatus.kError;
-			return eJointStatus.kOk;
+			if (BoltCheck.Check(Math.Abs(m_dfP[nTorsorsIndex]), Math.Abs(m_dfP_proj[nTorsorsIndex]), m_dfV_proj[nTorsorsIndex], m_dfV[nTorsorsIndex]) != CheckState.OK)
+				return eJointStatus.eJointStatus_CHECK;
+			return eJointStatus.eJointStatus_OK;
 		}
 		private eJointStatus checkBrace (JointFillerData fillerData, JointDesignReport Report, int nTorsorsIndex)
 		{
@@ -671,13 +672,13 @@ namespace NAJointDesign
 				BraceTension.BraceSectionType = NAUtils.SectionType.kRoundSections;
 			else
 				BraceTension.BraceSectionType = NAUtils.SectionType.kRectangularSection;
-			if (BraceTension.Check(Math.Abs(m_dfP[nTorsorsIndex])) != CheckState.kNoError)
-				return eJointStatus.kError;
-			return eJointStatus.kOk;
+			if (BraceTension.Check(Math.Abs(m_dfP[nTorsorsIndex])) != CheckState.OK)
+				return eJointStatus.eJointStatus_CHECK;
+			return eJointStatus.eJointStatus_OK;
 		}
 		private eJointStatus checkPlates (JointFillerData fillerData, RectangularBoltPattern BoltPatternOnGusset, RectangularBoltPattern BoltPatternOnButtStrap, JointDesignReport Report, int nTorsorsIndex)
 		{
-			eJointStatus status = eJointStatus.kOk;
+			eJointStatus status = eJointStatus.eJointStatus_OK;
 			// butt strap plate
 			HSSPlateStrengthCheck ButtStrapDesignStrength = new HSSPlateStrengthCheck(
 				NAJoints.HSSBracingSimple,
@@ -687,7 +688,7 @@ namespace NAJointDesign
 			ButtStrapDesignStrength.PlateWidth = fillerData.dButtStrapWidth;
 			// All three plate checks always run and their results are ORed. Only the gusset check
 			// gets the signed axial force; the others get its magnitude.
-			status |= ButtStrapDesignStrength.Check(Math.Abs(m_dfP[nTorsorsIndex])) == CheckState.kNoError ? eJointStatus.kOk : eJointStatus.kError;
+			status |= ButtStrapDesignStrength.Check(Math.Abs(m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
 			// sandwich
 			HSSPlateStrengthCheck SandwichDesignStrength = new HSSPlateStrengthCheck(
@@ -696,7 +697,7 @@ namespace NAJointDesign
 				m_NAStandard, m_DesignSystem, BoltPatternOnGusset, m_SandwichMaterial);
 			SandwichDesignStrength.PlateThickness = fillerData.dSandwichThickness;
 			SandwichDesignStrength.PlateWidth = BoltPatternOnGusset.TotalVerticalLength;      // the height of the sandwich plate is the same as the total height of the bolt pattern
-			status |= SandwichDesignStrength.Check(Math.Abs(m_dfP[nTorsorsIndex])) == CheckState.kNoError ? eJointStatus.kOk : eJointStatus.kError;
+			status |= SandwichDesignStrength.Check(Math.Abs(m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
 			// gusset
 			HSSPlateStrengthCheck GussetStrength = new HSSPlateStrengthCheck(
@@ -714,13 +715,13 @@ namespace NAJointDesign
 			GussetStrength.L1 = dL1;
 			GussetStrength.L2 = dL2;
 			GussetStrength.L3 = dL3;
-			status |= GussetStrength.Check(m_dfP[nTorsorsIndex]) == CheckState.kNoError ? eJointStatus.kOk : eJointStatus.kError;
+			status |= GussetStrength.Check(m_dfP[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
 			return status;
 		}
 		private eJointStatus checkWeld (JointFillerData fillerData, JointDesignReport Report, eCheckWeld nCheckWeld, int nTorsorsIndex)
 		{
-			eJointStatus status = eJointStatus.kOk;
+			eJointStatus status = eJointStatus.eJointStatus_OK;
 			double dWeldLength, dWeldThickness;
 			double[] ConnObjsThicks,
 					 ConnObjTensileStrength;
@@ -732,10 +733,10 @@ namespace NAJointDesign
 				m_NAStandard, m_DesignSystem, dWeldLength, fillerData.dWeldColumnGusset,
 				m_dfFEXX, 2, ConnObjsThicks, ConnObjTensileStrength, false);
 
-			status |= WeldStrength.CheckMinWeldSize() == CheckState.kNoError ? eJointStatus.kOk : eJointStatus.kError;
-			status |= WeldStrength.CheckMaxWeldSize() == CheckState.kNoError ? eJointStatus.kOk : eJointStatus.kError;
+			status |= WeldStrength.CheckMinWeldSize() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+			status |= WeldStrength.CheckMaxWeldSize() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-			status |= WeldStrength.CheckWeldStrength_ElasticMethod_Bracing(m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dMc[nTorsorsIndex]) == CheckState.kNoError ? eJointStatus.kOk : eJointStatus.kError;
+			status |= WeldStrength.CheckWeldStrength_ElasticMethod_Bracing(m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dMc[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
 			// Weld thickness rows are added only for the first load case, so there is one row per
 			// weld rather than one per case.
@@ -805,17 +806,17 @@ namespace NAJointDesign
 			BoltsOnEndPlate.BoltStandard = fillerData.sBoltsStandardEndPlate;
 			BoltsOnEndPlate.BoltMaterial = fillerData.sBoltsMaterialEndPlate;
 
-			eJointStatus status = eJointStatus.kOk;
+			eJointStatus status = eJointStatus.eJointStatus_OK;
 			// All three bolt checks run and are ORed, so one failure does not hide the others in
 			// the report.
-			status |= BoltsOnEndPlate.VerifyConditions() == CheckState.kNoError ? eJointStatus.kOk : eJointStatus.kError;
-			status |= BoltsOnMainBeam.Check(m_dfM[nTorsorsIndex], m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex]) == CheckState.kNoError ? eJointStatus.kOk : eJointStatus.kError;
-			status |= BoltsOnEndPlate.BoltBearingVerification(m_dVc[nTorsorsIndex], 0.0, m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dVc[nTorsorsIndex]) == CheckState.kNoError ? eJointStatus.kOk : eJointStatus.kError;
+			status |= BoltsOnEndPlate.VerifyConditions() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+			status |= BoltsOnMainBeam.Check(m_dfM[nTorsorsIndex], m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+			status |= BoltsOnEndPlate.BoltBearingVerification(m_dVc[nTorsorsIndex], 0.0, m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dVc[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 			return status;
 		}
 		private eJointStatus checkPlateOnColumn(JointFillerData fillerData, JointDesignReport Report, RectangularBoltPattern BoltPattern, bool bWeldedAtMain, int nTorsorsIndex)
 		{
-			eJointStatus status = eJointStatus.kOk;
+			eJointStatus status = eJointStatus.eJointStatus_OK;
 
 			IBeam MainBeam = (IBeam)m_joint.InputObjects[0];                        
 			IBeam SecondaryBeam = (IBeam)m_joint.InputObjects[1];
@@ -858,7 +859,7 @@ namespace NAJointDesign
 				dHeight, m_EndPlateMaterial.Fu, m_GussetMaterial.Fy, true);
 			Angle.NumberOfIdenticalConnObjs = 1;
 			Angle.UseSubSections = true;           // we have to check the plate on sections both AS and NA
-			status |= Angle.Check(m_dVc[nTorsorsIndex]) == CheckState.kNoError ? eJointStatus.kOk : eJointStatus.kError;
+			status |= Angle.Check(m_dVc[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
 			return status;
 		}
@@ -866,7 +867,7 @@ namespace NAJointDesign
 		// presize methods
 		private eJointStatus presizeBolts (ref JointFillerData fillerData, JointDesignReport Report, ref RectangularBoltPattern BoltPattern, eCheckOn nCheckOn, int nTorsorsIndex)
 		{
-            eJointStatus status = eJointStatus.kError;
+            eJointStatus status = eJointStatus.eJointStatus_CHECK;
 			double dBoltDiameter = fillerData.dBoltsDiameter;
 			// ultimately, this variable should be made public - so the user can control how the presize should act
 			bool bDiameterIsAvailable = true;		// if user choses not to use the 'next available size', this value has to be False
@@ -879,7 +880,7 @@ namespace NAJointDesign
 			// Stops once the check passes or no larger diameter exists for the same standard, set
 			// and material. The pattern is rebuilt every try, so the hole sizes follow the
 			// diameter.
-			while (status != eJointStatus.kOk && bDiameterIsAvailable)
+			while (status != eJointStatus.eJointStatus_OK && bDiameterIsAvailable)
 			{
 				if (nCheckOn == eCheckOn.kOnGusset)
 					getBoltPatternOnGusset(ref fillerData, out BoltPattern);
@@ -887,7 +888,7 @@ namespace NAJointDesign
 					getBoltPatternOnButtStrap(ref fillerData, out BoltPattern);
 				status = checkBolts(fillerData, AuxiliaryReport, BoltPattern, nCheckOn, eVerificationType.kPresize, nTorsorsIndex);
 
-				if (status != eJointStatus.kOk)
+				if (status != eJointStatus.eJointStatus_OK)
 				{
 					BoltPattern.BoltDiameter = AstorBase.Instance.getNextAvailableBoltDiameter(sBoltsStandard, sBoltsSet, sBoltsMaterial, fillerData.dBoltsDiameter, out bDiameterIsAvailable);
 					fillerData.dBoltsDiameter = BoltPattern.BoltDiameter;
@@ -896,7 +897,7 @@ namespace NAJointDesign
 
 			// If no diameter passed, the starting diameter is written back. Otherwise the passing
 			// one is stored in "BoltsDiameter" and stays in fillerData for the rest of the run.
-			if (status != eJointStatus.kOk)
+			if (status != eJointStatus.eJointStatus_OK)
 			{
 				m_joint.SetJointParam(dBoltDiameter, "BoltsDiameter");
 				fillerData.dBoltsDiameter = dBoltDiameter;
@@ -910,7 +911,7 @@ namespace NAJointDesign
 			else
 				getBoltPatternOnButtStrap(ref fillerData, out BoltPattern);
 			// The last check runs as kCheck so the kept chapter has its final form. status keeps
-			// kError from the loop if nothing passed.
+			// eJointStatus_CHECK from the loop if nothing passed.
 			status |= checkBolts(fillerData, AuxiliaryReport, BoltPattern, nCheckOn, eVerificationType.kCheck, nTorsorsIndex);
 
 			string nChapterName = AuxiliaryReport.Chapter[AuxiliaryReport.Chapter.Length - 1].Name;
@@ -924,7 +925,7 @@ namespace NAJointDesign
 		}
 		private eJointStatus presizeBoltsOnColumn(ref JointFillerData fillerData, JointDesignReport Report, ref RectangularBoltPattern BoltPattern, int nTorsorsIndex)
 		{
-			eJointStatus status = eJointStatus.kError;
+			eJointStatus status = eJointStatus.eJointStatus_CHECK;
 			double dBoltDiameter = fillerData.dBoltsDiameterEndPlate;
 			// ultimately, this variable should be made public - so the user can control how the presize should act
 			bool bDiameterIsAvailable = true;		// if user choses not to use the 'next available size', this value has to be False
@@ -932,14 +933,14 @@ namespace NAJointDesign
 			AuxiliaryReport.Name = Prompts.Instance["CurrentReport"];
 			AuxiliaryReport.AddLoadCase("");
 			double dLeftOffset, dRightOffset;
-			while (status != eJointStatus.kOk && bDiameterIsAvailable)
+			while (status != eJointStatus.eJointStatus_OK && bDiameterIsAvailable)
 			{
 				AuxiliaryReport.AddChapter(Prompts.Instance["JCheck_ColumnEp2"]);
 				AuxiliaryReport.ConnectionCapacity.resetValues();
 				getBoltPatternOnEndPlate(ref fillerData, out BoltPattern, out dLeftOffset, out dRightOffset);
 				status = checkBoltsOnColumn(fillerData, AuxiliaryReport, BoltPattern, dLeftOffset, dRightOffset, nTorsorsIndex);
 
-				if (status != eJointStatus.kOk)
+				if (status != eJointStatus.eJointStatus_OK)
 				{
 					BoltPattern.BoltDiameter = AstorBase.Instance.getNextAvailableBoltDiameter(fillerData.sBoltsStandardEndPlate, fillerData.sBoltsSetEndPlate, fillerData.sBoltsMaterialEndPlate, fillerData.dBoltsDiameterEndPlate, out bDiameterIsAvailable);
 					fillerData.dBoltsDiameterEndPlate = BoltPattern.BoltDiameter;
@@ -948,7 +949,7 @@ namespace NAJointDesign
 
 			// Same restore rule as for the gusset bolts, applied to the "BoltsDiameterPg"
 			// parameter.
-			if (status != eJointStatus.kOk)
+			if (status != eJointStatus.eJointStatus_OK)
 			{
 				m_joint.SetJointParam(dBoltDiameter, "BoltsDiameterPg");
 				fillerData.dBoltsDiameterEndPlate = dBoltDiameter;
@@ -988,7 +989,7 @@ namespace NAJointDesign
 				   tau2 = m_dMc[nTorsorsIndex] * 1000 / (nNoOfIdenticalConnObjs * nWeldsGroups * I) * (1.0 / 2.0 * dWeldLength),
 				   tau = Math.Pow((Math.Pow((sigma1 + tau2), 2) + Math.Pow(tau1, 2)), 0.5);    // for two welds
 
-			if (m_NAStandard == NAStandard.kLRFD)
+			if (m_NAStandard == NAStandard.LRFD)
 			{
 				double Fi2 = 0.75;     // fi2 for typical welds
 				r1 = tau / (Fi2 * nWeldsGroups * 0.6 * m_dfFEXX * Math.Cos(45) * dWeldLength);
@@ -1024,15 +1025,15 @@ namespace NAJointDesign
 			}
 			// At most 10 tries. Each failure adds 1.0 in the European system and 1/16 inch
 			// (1.5875) otherwise, so the thickness can grow by 10 steps before it is restored.
-			while (status != eJointStatus.kOk && nNumberOfTries < 10)    // we are limiting the number of tries to avoid a possible infinite loop
+			while (status != eJointStatus.eJointStatus_OK && nNumberOfTries < 10)    // we are limiting the number of tries to avoid a possible infinite loop
 			{
 				AuxiliaryReport.AddChapter(sPrompt);
 				AuxiliaryReport.ConnectionCapacity.resetValues();
 				status = checkWeld(fillerData, AuxiliaryReport, nCheckWeld, nTorsorsIndex);
-				if (status != eJointStatus.kOk)
+				if (status != eJointStatus.eJointStatus_OK)
 				{
 					// find the bigger throat for a weld we can have
-					if (m_DesignSystem == DesignSystem.kEuropean)
+					if (m_DesignSystem == DesignSystem.ELMetric)
 						dWeldThickness += 1.0;
 					else
 						dWeldThickness += (1 / 16.0 * 25.4);
@@ -1045,7 +1046,7 @@ namespace NAJointDesign
 
 			// When no try passed, the original thickness goes back both to the joint and to
 			// fillerData. The final check below then reports that value.
-			if (status != eJointStatus.kOk)
+			if (status != eJointStatus.eJointStatus_OK)
 			{
 				// restore the value for the weld thickness
 				m_joint.SetJointParam(t, "WeldColumnGusset");
@@ -1451,7 +1452,7 @@ namespace NAJointDesign
 			// create a plane from faces' intersection and main beam axis
 			IPlane MainBeamPoint = (IPlane)new DSCGEOMCOMLib.planeClass();
 			MainBeamPoint.CreateFromPointAndNormal(m_Planes[0].PointOnPlane, MainProfile.PhysicalCSMid.XAxis);
-			IAugPolygonsArray MainBeamPointIntersection = MainProfile.getOuterAugPolygonsAtPlane(eBodyContext.eBodyIgnoredFeature,
+			IAugPolygonsArray MainBeamPointIntersection = MainProfile.getOuterAugPolygonsAtPlane(eBodyContext.eUnNotched,
 				MainBeamPoint, MainBeamPoint.PointOnPlane, 0.000001);
 			IAugPolygon3d PolygonIntersection = (IAugPolygon3d)new DSCGEOMCOMLib.AugPolygon3dClass();
 			// If the cut section is empty, the polygon stays unset and dTemp below stays 0.
@@ -1844,10 +1845,10 @@ namespace NAJointDesign
 			m_dfFEXX = Utils.getFEXXValue(sDefaultWeldElectrode);
 
 			// reorganize the data
-			m_BoltThreadCondition = (nDefaultBoltThreadCondition == 0) ? eBoltThreadCondition.kIncluded : eBoltThreadCondition.kNotIncluded;
-			m_ConclusionReportFormat = (nDefaultConclusionReportFormat == 0) ? eTextReportFormat.kRTF : eTextReportFormat.kTXT;
-			m_NAStandard = (nDefaultNAStandard == 0) ? NAStandard.kLRFD : NAStandard.kASD;
-			m_DetailedReportFormat = (nDefaultReportFormat == 0) ? eDetailedReportFormat.kRTF : eDetailedReportFormat.kHTML;
+			m_BoltThreadCondition = (nDefaultBoltThreadCondition == 0) ? eBoltThreadCondition.eFigureOutBoltThreadCondition : eBoltThreadCondition.eThreadedPartAssumedToLieInTheShearPlane;
+			m_ConclusionReportFormat = (nDefaultConclusionReportFormat == 0) ? eTextReportFormat.eNormalFormat : eTextReportFormat.eShortFormat;
+			m_NAStandard = (nDefaultNAStandard == 0) ? NAStandard.LRFD : NAStandard.ASD;
+			m_DetailedReportFormat = (nDefaultReportFormat == 0) ? eDetailedReportFormat.eDetailedRTFReport : eDetailedReportFormat.eDetailedHTMLReport;
 
 			// Get the design system
 			Utils.getDesignSystem(m_joint, ref m_DesignSystem);

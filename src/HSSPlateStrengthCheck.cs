@@ -92,7 +92,7 @@ namespace NAJointDesign
         /// <returns>CheckState.</returns>
         public CheckState Check(double P)
         {
-            CheckState iState = CheckState.kUnChecked;
+            CheckState iState = CheckState.OK;
 
             // The chapter heading depends only on the plate type, and it is added even when no
             // check follows.
@@ -112,14 +112,14 @@ namespace NAJointDesign
             }
 
             // Only the listed tension joint types run any check. Any other joint gets the chapter
-            // heading and returns kUnChecked.
+            // heading and returns OK.
             switch (m_NAJoint)
             {
-                case NAJoints.TensionButtStrap:
-                case NAJoints.TensionSandwich:
-                case NAJoints.TensionBoltedButtStrap:
-                case NAJoints.TensionBoltedSandwich:
-                case NAJoints.TensionNonUniformBoltedSandwich:
+                case NAJoints.HSSBracingSimple:
+                case NAJoints.HSSBracingComplex:
+                case NAJoints.HSSBracing2Diag:
+                case NAJoints.HSSBracing3Diag:
+                case NAJoints.HSSMiddleBracing:
                     // Yielding and rupture run only for butt-strap and sandwich plates. Block
                     // shear runs for every plate type of these joints.
                     if (m_CheckOn == CheckOn.kButtStrapPlate || m_CheckOn == CheckOn.kSandwichPlate)
@@ -166,19 +166,19 @@ namespace NAJointDesign
         /// </summary>
         private CheckState Check_TensionYieldingStrength(double P)
         {
-            CheckState iState = CheckState.kUnChecked;
+            CheckState iState = CheckState.OK;
             double phi = 0.9;
             double omega = 1.67;
             double Ag = m_dPlateWidth * m_dPlateThickness;
 
-            // Any standard other than AISC_LRFD2022 takes the ASD branch.
-            if (m_CheckStandard == NAStandard.AISC_LRFD2022)
+            // Any standard other than LRFD takes the ASD branch.
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_BraceTensionYield"]);
                 m_Report.AddParagraph(
                     GenericString.Format(Prompts.Instance["JCheck_LRFD_BraceTensionYieldVals"],
                                          P, phi, m_nNumberOfIdenticalConnObjs, m_PlateMaterial.Fy, Ag),
-                    ParagraphStatus.kSubItem);
+                    ParagraphStatus.Normal);
                 iState |= m_Report.Inequality1_GR("Inequality_Force", P,
                                                   phi * m_nNumberOfIdenticalConnObjs *
                                                   m_PlateMaterial.Fy * Ag);
@@ -189,7 +189,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(
                     GenericString.Format(Prompts.Instance["JCheck_ASD_BraceTensionYieldVals"],
                                          P, m_nNumberOfIdenticalConnObjs, m_PlateMaterial.Fy, Ag, omega),
-                    ParagraphStatus.kSubItem);
+                    ParagraphStatus.Normal);
                 iState |= m_Report.Inequality1_GR("Inequality_Force", P,
                                                   m_nNumberOfIdenticalConnObjs *
                                                   m_PlateMaterial.Fy * Ag / omega);
@@ -203,7 +203,7 @@ namespace NAJointDesign
         /// </summary>
         private CheckState Check_TensionRuptureStrength(double P)
         {
-            CheckState iState = CheckState.kUnChecked;
+            CheckState iState = CheckState.OK;
             double phi = 0.75;
             double omega = 2.0;
             // Net area is the smaller of 85 % of the gross plate area and the width less nv holes
@@ -214,7 +214,7 @@ namespace NAJointDesign
                                 m_dPlateThickness,
                 plateAg = Math.Min(plateAgTop, plateAgBottom);
 
-            if (m_CheckStandard == NAStandard.AISC_LRFD2022)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_HSSTensionRuptureStrengthFormula"]);
                 m_Report.AddParagraph(
@@ -224,11 +224,11 @@ namespace NAJointDesign
                     GenericString.Format(Prompts.Instance["Jcheck_HSSTensionRuptureStrengthAreaFormulaVals"], m_dPlateWidth,
                                          m_dPlateWidth, m_dPlateThickness, m_dPlateWidth, m_BoltPattern.nv,
                                          m_BoltPattern.Hole.VertLength[0],
-                                         2.0), ParagraphStatus.kSubItem);
+                                         2.0), ParagraphStatus.Normal);
                 m_Report.AddParagraph(
                     GenericString.Format(Prompts.Instance["JCheck_LRFD_BraceTensionYieldVals"],
                                          P, phi, m_nNumberOfIdenticalConnObjs, m_PlateMaterial.Fy, plateAg),
-                    ParagraphStatus.kSubItem);
+                    ParagraphStatus.Normal);
                 iState |= m_Report.Inequality1_GR("Inequality_Force", P,
                                                   phi * m_nNumberOfIdenticalConnObjs *
                                                   m_PlateMaterial.Fy * plateAg);
@@ -243,11 +243,11 @@ namespace NAJointDesign
                     GenericString.Format(Prompts.Instance["Jcheck_HSSTensionRuptureStrengthAreaFormulaVals"], m_dPlateWidth,
                                          m_dPlateWidth, m_dPlateThickness, m_dPlateWidth, m_BoltPattern.nv,
                                          m_BoltPattern.Hole.VertLength[0],
-                                         2.0), ParagraphStatus.kSubItem);
+                                         2.0), ParagraphStatus.Normal);
                 m_Report.AddParagraph(
                     GenericString.Format(Prompts.Instance["JCheck_ASD_BraceTensionYieldVals"],
                                          P, m_nNumberOfIdenticalConnObjs, m_PlateMaterial.Fy, plateAg, omega),
-                    ParagraphStatus.kSubItem);
+                    ParagraphStatus.Normal);
                 iState |= m_Report.Inequality1_GR("Inequality_Force", P,
                                                   m_nNumberOfIdenticalConnObjs *
                                                   m_PlateMaterial.Fy * plateAg / omega);
@@ -262,7 +262,7 @@ namespace NAJointDesign
         /// </summary>
         private CheckState Check_BlockShearRuptureStrength(double P)
         {
-            CheckState iState = CheckState.kUnChecked;
+            CheckState iState = CheckState.OK;
             double phi = 0.75;
             double omega = 2.0;
             double Ut = 1.0;
@@ -300,14 +300,14 @@ namespace NAJointDesign
                     0.6, 0.6));
             m_Report.AddParagraph(
                 GenericString.Format(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthRnCalcFormulaVals"], 
-                    RnShear, RnTension, Rn), ParagraphStatus.kSubItem);
+                    RnShear, RnTension, Rn), ParagraphStatus.Normal);
 
-            if (m_CheckStandard == NAStandard.AISC_LRFD2022)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_BlockTensionRuptureStrengthFormulaBrace"]);
                 m_Report.AddParagraph(
                     GenericString.Format(Prompts.Instance["JCheck_LRFD_BlockTensionRuptureStrengthFormulaVals"], P,
-                                         phi, Rn), ParagraphStatus.kSubItem);
+                                         phi, Rn), ParagraphStatus.Normal);
                 iState |= m_Report.Inequality1_GR("Inequality_Force", P, phi * Rn);
             }
             else
@@ -315,7 +315,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_BlockTensionRuptureStrengthFormulaBrace"]);
                 m_Report.AddParagraph(
                     GenericString.Format(Prompts.Instance["JCheck_ASD_BlockTensionRuptureStrengthFormulaVals"], P,
-                                         Rn, omega), ParagraphStatus.kSubItem);
+                                         Rn, omega), ParagraphStatus.Normal);
                 iState |= m_Report.Inequality1_GR("Inequality_Force", P, Rn / omega);
             }
 
@@ -328,7 +328,7 @@ namespace NAJointDesign
         /// </summary>
         private CheckState Check_WhitmoreSection(double P)
         {
-            CheckState iState = CheckState.kUnChecked;
+            CheckState iState = CheckState.OK;
             double phi = 0.75;
             double omega = 2.0;
 
@@ -343,7 +343,7 @@ namespace NAJointDesign
                                          m_BoltPattern.sh, Math.Tan(30.0 * Math.PI / 180.0),
                                          Math.Tan(30.0 * Math.PI / 180.0),
                                          m_BoltPattern.nv,
-                                         m_BoltPattern.sv), ParagraphStatus.kSubItem);
+                                         m_BoltPattern.sv), ParagraphStatus.Normal);
             }
             else
             {
@@ -352,16 +352,16 @@ namespace NAJointDesign
                     GenericString.Format(Prompts.Instance["JCheck_WhitmoreSection_LengthWeldedVals"],
                                          WhitmoreLength, m_dWeldLength,
                                          m_dWeldLength, Math.Tan(30.0 * Math.PI / 180.0), m_dHeight),
-                    ParagraphStatus.kSubItem);
+                    ParagraphStatus.Normal);
             }
 
-            if (m_CheckStandard == NAStandard.AISC_LRFD2022)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_WhitmoreSection"]);
                 m_Report.AddParagraph(
                     GenericString.Format(Prompts.Instance["JCheck_LRFD_WhitmoreSectionVals"], P, phi,
                                          WhitmoreLength, m_dPlateThickness, m_PlateMaterial.Fy),
-                    ParagraphStatus.kSubItem);
+                    ParagraphStatus.Normal);
                 iState |= m_Report.Inequality1_GR("Inequality_Force", P,
                                                   phi * WhitmoreLength * m_dPlateThickness *
                                                   m_PlateMaterial.Fy);
@@ -372,7 +372,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(
                     GenericString.Format(Prompts.Instance["JCheck_ASD_WhitmoreSectionVals"], P, WhitmoreLength,
                                          m_dPlateThickness, m_PlateMaterial.Fy, omega),
-                    ParagraphStatus.kSubItem);
+                    ParagraphStatus.Normal);
                 iState |= m_Report.Inequality1_GR("Inequality_Force", P,
                                                   WhitmoreLength * m_dPlateThickness *
                                                   m_PlateMaterial.Fy / omega);
@@ -387,7 +387,7 @@ namespace NAJointDesign
         /// </summary>
         private CheckState Check_GussetBuckling(double P)
         {            
-            CheckState iState = CheckState.kUnChecked;
+            CheckState iState = CheckState.OK;
             double phi = 0.75;
             double omega = 2.0;
             double Fcr = 0.0;
@@ -445,12 +445,12 @@ namespace NAJointDesign
                 }
             }
 
-            if (m_CheckStandard == NAStandard.AISC_LRFD2022)
+            if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRDF_GussetBuckling"]);
                 m_Report.AddParagraph(
                     GenericString.Format(Prompts.Instance["JCheck_LRDF_GussetBucklingVals"], P, phi, Fcr,
-                                         WhitmoreLength, m_dPlateThickness), ParagraphStatus.kSubItem);
+                                         WhitmoreLength, m_dPlateThickness), ParagraphStatus.Normal);
                 // Buckling capacity uses only the plate area, Whitmore width times thickness, even
                 // when stiffeners raised r.
                 iState |= m_Report.Inequality1_GR("Inequality_Force", P,
@@ -462,7 +462,7 @@ namespace NAJointDesign
                 m_Report.AddParagraph(
                     GenericString.Format(Prompts.Instance["JCheck_ASD_GussetBucklingVals"], P, Fcr,
                                          WhitmoreLength, m_dPlateThickness, omega),
-                    ParagraphStatus.kSubItem);
+                    ParagraphStatus.Normal);
                 iState |= m_Report.Inequality1_GR("Inequality_Force", P,
                                                   Fcr * WhitmoreLength * m_dPlateThickness /
                                                   omega);

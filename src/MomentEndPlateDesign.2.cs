@@ -35,7 +35,7 @@ namespace NAJointDesign
             boltStrengthCheck.BoltMaterial = (string)Utils.getJointParameter(m_joint, "BoltGrade", "10.9");
             boltStrengthCheck.SecBeamWidth = m_ProfilesData[1].W;
             boltStrengthCheck.VerfiyConditions = false;
-            jointStatus = (boltStrengthCheck.VerifyConditions() == CheckState.CheckState_Checked) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_Failed;
+            jointStatus = (boltStrengthCheck.VerifyConditions() == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
             // The offset is applied after VerifyConditions and before the strength checks, so only
             // the strength checks see the shifted bolt position.
@@ -48,7 +48,7 @@ namespace NAJointDesign
             }
             if (jointStatus == eJointStatus.eJointStatus_OK)
             {
-                jointStatus = (boltStrengthCheck.Check(m_dfV_proj[nTorsorsIndex], 0.0, 0.0, 0.0) == CheckState.CheckState_Checked) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_Failed;
+                jointStatus = (boltStrengthCheck.Check(m_dfV_proj[nTorsorsIndex], 0.0, 0.0, 0.0) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -60,7 +60,7 @@ namespace NAJointDesign
             {
                 if (jointStatus == eJointStatus.eJointStatus_OK)
                 {
-                    jointStatus = (boltStrengthCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.CheckState_Checked) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_Failed;
+                    jointStatus = (boltStrengthCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 }
                 else
                 {
@@ -77,9 +77,9 @@ namespace NAJointDesign
             Report.AddChapter(Prompts.Instance["JCheck_PlateChecking"]);
             
             EndPlateStrengthCheck endPlateStrengthCheck = new EndPlateStrengthCheck(NAJoints.MomentEndPlate, new UnitsManager(m_joint.Units), Report, m_NAStandard, BoltPattern, m_DesignSystem, this.m_dfPlateThickness, dfMainBeamFaceThickness, m_dfPlateHeight, m_dfPlateWidth, m_PlateMaterial, dfSecBeamH, 0.0);
-            if (endPlateStrengthCheck.Check(m_dfV_proj[nTorsorsIndex]) != CheckState.CheckState_Checked)
+            if (endPlateStrengthCheck.Check(m_dfV_proj[nTorsorsIndex]) != CheckState.OK)
             {
-                return eJointStatus.eJointStatus_Failed;
+                return eJointStatus.eJointStatus_CHECK;
             }
             return eJointStatus.eJointStatus_OK;  
         }
@@ -129,7 +129,7 @@ namespace NAJointDesign
             // and plate checks use.
             dfFvert = Math.Pow(m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex] + m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex], 0.5);
 
-            eJointStatus jointStatus = (weldStrengthCheck.Check(dfFvert) == CheckState.CheckState_Checked) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_Failed;
+            eJointStatus jointStatus = (weldStrengthCheck.Check(dfFvert) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             
             // Weld sizes are recorded only for the first load case, so repeated load cases do not
             // add duplicate entries to m_WeldsThickness.
@@ -161,16 +161,16 @@ namespace NAJointDesign
             axialLoadCheck.ObjectIsPlate = true;
 
             // Axial checks use the projected axial force, the same value the bolt checks use.
-            if (axialLoadCheck.Check(m_dfP_proj[nTorsorsIndex]) != CheckState.CheckState_Checked)
+            if (axialLoadCheck.Check(m_dfP_proj[nTorsorsIndex]) != CheckState.OK)
             {
-                return eJointStatus.eJointStatus_Failed;
+                return eJointStatus.eJointStatus_CHECK;
             }
             return eJointStatus.eJointStatus_OK;
         }
 
         private eJointStatus presizeJoint4Beam_BeamSituation()
         {
-            eJointStatus FinalJointStatus = eJointStatus.eJointStatus_Undefined;
+            eJointStatus FinalJointStatus = eJointStatus.eJointStatus_UNKNOWN;
 
             RectangularBoltPattern BoltPattern;
             SetPresizeValues(out BoltPattern);
@@ -207,28 +207,28 @@ namespace NAJointDesign
                     }
                     else
                     {
-                        if (presizeBolts4Beam_BeamSituation(Report, ref BoltPattern, i) == eJointStatus.eJointStatus_Failed)
+                        if (presizeBolts4Beam_BeamSituation(Report, ref BoltPattern, i) == eJointStatus.eJointStatus_CHECK)
                         {
-                            FinalJointStatus = eJointStatus.eJointStatus_Failed;
+                            FinalJointStatus = eJointStatus.eJointStatus_CHECK;
                         }
                     }
 
-                    if (presizePlate4Beam_BeamSituation(Report, BoltPattern, i)== eJointStatus.eJointStatus_Failed)
+                    if (presizePlate4Beam_BeamSituation(Report, BoltPattern, i)== eJointStatus.eJointStatus_CHECK)
                     {
-                        FinalJointStatus = eJointStatus.eJointStatus_Failed;
+                        FinalJointStatus = eJointStatus.eJointStatus_CHECK;
                     }
                     
-                    if(presizeWeld4Beam_BeamSituation(Report, i)== eJointStatus.eJointStatus_Failed)
+                    if(presizeWeld4Beam_BeamSituation(Report, i)== eJointStatus.eJointStatus_CHECK)
                     {
-                        FinalJointStatus = eJointStatus.eJointStatus_Failed;
+                        FinalJointStatus = eJointStatus.eJointStatus_CHECK;
                     }
                     // The axial and prying check applies only to tension beyond the Utils.Equals
                     // tolerance. Compression and zero are skipped.
                     if (m_dfP_proj[i] > 0.0 && !Utils.Equals(m_dfP_proj[i], 0.0))
                     {
-                        if (checkAxialLoad(Report, BoltPattern, true, i) == eJointStatus.eJointStatus_Failed)
+                        if (checkAxialLoad(Report, BoltPattern, true, i) == eJointStatus.eJointStatus_CHECK)
                         {
-                            FinalJointStatus = eJointStatus.eJointStatus_Failed;
+                            FinalJointStatus = eJointStatus.eJointStatus_CHECK;
                         }
                     }
                 }
@@ -248,7 +248,7 @@ namespace NAJointDesign
 
                 // The short report always goes to the .txt file. Only its layout depends on the
                 // conclusion format.
-                if (m_ConclusionReportFormat == eTextReportFormat.eTextReportFormat_PlainText)
+                if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
                 {
                     Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
                 }
@@ -257,7 +257,7 @@ namespace NAJointDesign
                     Report.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
                 }
                 
-                if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedReportFormat_RTF)
+                if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
                 {
                     Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
                 }
@@ -342,7 +342,7 @@ namespace NAJointDesign
 
         private eJointStatus presizeBolts4Beam_BeamSituation(JointDesignReport Report, ref RectangularBoltPattern BoltPattern, int nTorsorsIndex)
         {
-            eJointStatus FinalJointStatus = eJointStatus.eJointStatus_Failed;
+            eJointStatus FinalJointStatus = eJointStatus.eJointStatus_CHECK;
             double[] Fu = new double[2];
             double[] dfThickness = new double[2];
             
@@ -383,7 +383,7 @@ namespace NAJointDesign
                 //SecBeamWidth is just used for MK
                 boltStrengthCheck.SecBeamWidth = m_ProfilesData[1].W;
                 boltStrengthCheck.VerfiyConditions = false;
-                FinalJointStatus = (boltStrengthCheck.VerifyConditions() == CheckState.CheckState_Checked) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_Failed;
+                FinalJointStatus = (boltStrengthCheck.VerifyConditions() == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
     
                 
                 // The top offset of the second element is set only after VerifyConditions has run,
@@ -400,7 +400,7 @@ namespace NAJointDesign
                 // report, but their results do not change the status.
                 if (FinalJointStatus == eJointStatus.eJointStatus_OK)
                 {
-                    FinalJointStatus = (boltStrengthCheck.Check(m_dfV_proj[nTorsorsIndex],0.0,0.0,0.0) == CheckState.CheckState_Checked) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_Failed;
+                    FinalJointStatus = (boltStrengthCheck.Check(m_dfV_proj[nTorsorsIndex],0.0,0.0,0.0) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 }
                     else
                 {
@@ -410,7 +410,7 @@ namespace NAJointDesign
                 {
                     if (FinalJointStatus == eJointStatus.eJointStatus_OK)
                 {
-                        FinalJointStatus = (boltStrengthCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.CheckState_Checked) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_Failed;
+                        FinalJointStatus = (boltStrengthCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 }
                     else
                     {
@@ -451,7 +451,7 @@ namespace NAJointDesign
                 //SecBeamWidth is just used for MK
                 boltStrengthCheck.SecBeamWidth = m_ProfilesData[1].W;
                 boltStrengthCheck.VerfiyConditions = false;
-                FinalJointStatus = (boltStrengthCheck.VerifyConditions() == CheckState.CheckState_Checked) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_Failed;
+                FinalJointStatus = (boltStrengthCheck.VerifyConditions() == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
     
             
                 boltStrengthCheck.BoltVerticalTopOffset[1] = -dfDistBtwPlateAndMainBeamTop; // want to move down the plate about half of the bolt height
@@ -461,7 +461,7 @@ namespace NAJointDesign
                 }
                 if (FinalJointStatus == eJointStatus.eJointStatus_OK)
                 {
-                    FinalJointStatus = (boltStrengthCheck.Check(m_dfV_proj[nTorsorsIndex],0.0,0.0,0.0) == CheckState.CheckState_Checked) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_Failed;
+                    FinalJointStatus = (boltStrengthCheck.Check(m_dfV_proj[nTorsorsIndex],0.0,0.0,0.0) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 }
                     else
                 {
@@ -471,7 +471,7 @@ namespace NAJointDesign
                 {
                     if (FinalJointStatus == eJointStatus.eJointStatus_OK)
                 {
-                        FinalJointStatus = (boltStrengthCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.CheckState_Checked) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_Failed;
+                        FinalJointStatus = (boltStrengthCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 }
                     else
                     {
@@ -497,7 +497,7 @@ namespace NAJointDesign
 
         private eJointStatus presizePlate4Beam_BeamSituation(JointDesignReport Report, RectangularBoltPattern BoltPattern, int nTorsorsIndex)
         {
-            eJointStatus FinalJointStatus = eJointStatus.eJointStatus_Undefined;
+            eJointStatus FinalJointStatus = eJointStatus.eJointStatus_UNKNOWN;
             
             double dfOriginalEndPlateThickness = m_dfPlateThickness;
             double dfMainBeamFaceThickness = getMainBeamFaceThickness();
@@ -513,14 +513,14 @@ namespace NAJointDesign
                 Report1.AddChapter(Prompts.Instance["JCheck_PlateChecking"]);
                 Report1.ConnectionCapacity.resetValues();
                 EndPlateStrengthCheck endPlateStrengthCheck = new EndPlateStrengthCheck(NAJoints.MomentEndPlate, new UnitsManager(m_joint.Units), Report1, m_NAStandard, BoltPattern, m_DesignSystem, this.m_dfPlateThickness, dfMainBeamFaceThickness, m_dfPlateHeight, m_dfPlateWidth, m_PlateMaterial, dfSecBeamH, 0.0);
-                if (endPlateStrengthCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.CheckState_Checked)
+                if (endPlateStrengthCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.OK)
                 {
                     FinalJointStatus = eJointStatus.eJointStatus_OK;  
                 }
                 else
                 {
-                    FinalJointStatus = eJointStatus.eJointStatus_Failed;
-                    if (m_DesignSystem == DesignSystem.eDesignSystem_Metric)
+                    FinalJointStatus = eJointStatus.eJointStatus_CHECK;
+                    if (m_DesignSystem == DesignSystem.ELMetric)
                     {
                         // Metric plates grow by 1 mm per pass, so ten passes add at most 10 mm to
                         // the starting thickness.
@@ -544,7 +544,7 @@ namespace NAJointDesign
                 Report1.AddChapter(Prompts.Instance["JCheck_PlateChecking"]);
                 Report1.ConnectionCapacity.resetValues();
                 EndPlateStrengthCheck endPlateStrengthCheck = new EndPlateStrengthCheck(NAJoints.MomentEndPlate, new UnitsManager(m_joint.Units), Report1, m_NAStandard, BoltPattern, m_DesignSystem, this.m_dfPlateThickness, dfMainBeamFaceThickness, m_dfPlateHeight, m_dfPlateWidth, m_PlateMaterial, dfSecBeamH, 0.0);
-                FinalJointStatus = (endPlateStrengthCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.CheckState_Checked) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_Failed;
+                FinalJointStatus = (endPlateStrengthCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {

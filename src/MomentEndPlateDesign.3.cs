@@ -17,7 +17,7 @@ namespace NAJointDesign
 		/// </summary>
         private eJointStatus presizeWeld4Beam_BeamSituation(JointDesignReport Report, int nTorsorsIndex)
 		{
-			eJointStatus bResult = eJointStatus.eJointStatus_MaybeSafe;
+			eJointStatus bResult = eJointStatus.eJointStatus_UNKNOWN;
 
             double dWeldLength1, dWeldLength2, dWeldLength3;
             getWeldLengths(out dWeldLength1, out dWeldLength2, out dWeldLength3);
@@ -63,7 +63,7 @@ namespace NAJointDesign
 			// 2.0. The cos 45 factor turns leg size into throat. A zero main weld length makes
 			// this divide by zero.
 			double dbMinWeld = 0.0;	///AISC 14: J2.2.b and table J2.4
-			if(m_NAStandard == NAStandard.ANSIAISC14_LRFDMethod)
+			if(m_NAStandard == NAStandard.LRFD)
 			{
 				 const double dbFactor = 0.75;
                 dbMinWeld = dbForce / (dbFactor * iNoSeams * 0.6 * m_dfFEXX * System.Math.Cos(45.0 * System.Math.PI / 180.0) * dWeldLength1);
@@ -92,7 +92,7 @@ namespace NAJointDesign
 			// pass checks the current sizes and, on failure, adds one step of 1.0 in metric or
 			// 1.5875 otherwise, so the most any weld can grow is 10 steps, e.g. 10 x 1.5875 =
 			// 15.875.
-			while (bResult != eJointStatus.eJointStatus_Safe && nCnt < 10)
+			while (bResult != eJointStatus.eJointStatus_OK && nCnt < 10)
 			{
 				curReport.AddChapter(Prompts.Instance["JCheck_WeldChecking"]);
 				curReport.ConnectionCapacity.resetValues();
@@ -104,9 +104,9 @@ namespace NAJointDesign
                 WeldChecking.WeldThicknessAdditional2 = dbWeldThickOnFlangeBottom;
                 WeldChecking.StrengthCheck1Obj = true;
 				WeldChecking.doCheckMaxWeldSize = false;
-                bResult = (WeldChecking.Check(dbForce) == CheckState.eCheckingGood) ? eJointStatus.eJointStatus_Safe : eJointStatus.eJointStatus_MaybeUnsafe;
+                bResult = (WeldChecking.Check(dbForce) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-				if (bResult != eJointStatus.eJointStatus_Safe)
+				if (bResult != eJointStatus.eJointStatus_OK)
 				{ 
 					// On odd passes, when a flange weld exists, only the two flange welds grow and
 					// the web weld is left as is; on even passes the web weld grows. The result is
@@ -117,7 +117,7 @@ namespace NAJointDesign
 						{
                             if ((dWeldLength2 > 0 && !Utils.Equals(dWeldLength2, 0)) || (dWeldLength3 > 0 && !Utils.Equals(dWeldLength3, 0)))
 							{
-                                if (m_DesignSystem == DesignSystem.MetricSystem)
+                                if (m_DesignSystem == DesignSystem.ELMetric)
                                 {
                                     dbWeldThickOnFlangeTop += 1.0;
                                     dbWeldThickOnFlangeBottom += 1.0;
@@ -134,7 +134,7 @@ namespace NAJointDesign
 						}
 					}
 
-					if (m_DesignSystem == DesignSystem.MetricSystem)
+					if (m_DesignSystem == DesignSystem.ELMetric)
 					{
 						dbWeldThickOnWeb += 1.0;
 					}
@@ -151,7 +151,7 @@ namespace NAJointDesign
 			// written back to the joint and checked once more so the report shows them. The flange
 			// values handed to that final check are still the grown ones, while the web value is
 			// the original.
-			if (bResult != eJointStatus.eJointStatus_Safe)
+			if (bResult != eJointStatus.eJointStatus_OK)
 			{
 				m_joint.SetJointParam(dbWeldBU, "EndPlateAtWeb");
 				m_joint.SetJointParam(dbWeldBU_TL, "EndPlateAtFlangeTop");
@@ -168,7 +168,7 @@ namespace NAJointDesign
                 WeldChecking.WeldThicknessAdditional2 = dbWeldThickOnFlangeBottom;
 				WeldChecking.doCheckMaxWeldSize = false;
                 WeldChecking.StrengthCheck1Obj = true;
-                bResult = (WeldChecking.Check(dbForce) == CheckState.eCheckingGood) ? eJointStatus.eJointStatus_Safe : eJointStatus.eJointStatus_MaybeUnsafe;
+                bResult = (WeldChecking.Check(dbForce) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 			}
 			else
 			{ 
@@ -205,7 +205,7 @@ namespace NAJointDesign
 		/// </summary>
 		private eJointStatus checkJoint4ColumnFlange_BeamSituation()
 		{
-			eJointStatus bResult = eJointStatus.eJointStatus_MaybeSafe;
+			eJointStatus bResult = eJointStatus.eJointStatus_UNKNOWN;
 
 			JointDesignReport Report = GenerateReportDescription();
 			UtilsBase.addConnectedElements(
@@ -227,7 +227,7 @@ namespace NAJointDesign
 
 			if (!UtilsBase.checkInputForces(Report, m_joint, this, m_DetailedReportFormat, m_sCaseName))
 			{
-				return eJointStatus.eJointStatus_MaybeSafe;
+				return eJointStatus.eJointStatus_UNKNOWN;
 			}
 
 			///add joint description
@@ -256,12 +256,12 @@ namespace NAJointDesign
                 if (nTorsorsIndex == 0)
                     bResult = checkBolts4ColumnFlange_BeamSituation(Report, BoltPattern, nTorsorsIndex);
                 else
-                    if (checkBolts4ColumnFlange_BeamSituation(Report, BoltPattern, nTorsorsIndex) == eJointStatus.eJointStatus_MaybeUnsafe)
-                    bResult = eJointStatus.eJointStatus_MaybeUnsafe;
+                    if (checkBolts4ColumnFlange_BeamSituation(Report, BoltPattern, nTorsorsIndex) == eJointStatus.eJointStatus_CHECK)
+                    bResult = eJointStatus.eJointStatus_CHECK;
 
 				///check plate
-                if (checkPlate4ColumnFlange_BeamSituation(Report, BoltPattern, nTorsorsIndex) == eJointStatus.eJointStatus_MaybeUnsafe)
-					bResult = eJointStatus.eJointStatus_MaybeUnsafe;
+                if (checkPlate4ColumnFlange_BeamSituation(Report, BoltPattern, nTorsorsIndex) == eJointStatus.eJointStatus_CHECK)
+					bResult = eJointStatus.eJointStatus_CHECK;
 
 				///check weld
 
@@ -271,21 +271,21 @@ namespace NAJointDesign
                     dWeldLength3 = 0;
                     dWeldLength2 = 0;
 
-                    if (checkWeld4ColumnFlange_BeamSituation(Report, dWeldLength1, 0.0, 2, nTorsorsIndex) == eJointStatus.eJointStatus_MaybeUnsafe)
-						bResult = eJointStatus.eJointStatus_MaybeUnsafe;
+                    if (checkWeld4ColumnFlange_BeamSituation(Report, dWeldLength1, 0.0, 2, nTorsorsIndex) == eJointStatus.eJointStatus_CHECK)
+						bResult = eJointStatus.eJointStatus_CHECK;
                 }
                 else
                 {
-                    if (checkWeld4ColumnFlange_BeamSituation(Report, dWeldLength1, 0.0, 0, nTorsorsIndex) == eJointStatus.eJointStatus_MaybeUnsafe)
-                        bResult = eJointStatus.eJointStatus_MaybeUnsafe;
+                    if (checkWeld4ColumnFlange_BeamSituation(Report, dWeldLength1, 0.0, 0, nTorsorsIndex) == eJointStatus.eJointStatus_CHECK)
+                        bResult = eJointStatus.eJointStatus_CHECK;
 
-                    if (checkWeld4ColumnFlange_BeamSituation(Report, dWeldLength2, dWeldLength3, 1, nTorsorsIndex) == eJointStatus.eJointStatus_MaybeUnsafe)
-                        bResult = eJointStatus.eJointStatus_MaybeUnsafe;
+                    if (checkWeld4ColumnFlange_BeamSituation(Report, dWeldLength2, dWeldLength3, 1, nTorsorsIndex) == eJointStatus.eJointStatus_CHECK)
+                        bResult = eJointStatus.eJointStatus_CHECK;
                 }
 
 				///check column flange and web
-				if (checkColumn(Report, nTorsorsIndex) == eJointStatus.eJointStatus_MaybeUnsafe)
-					bResult = eJointStatus.eJointStatus_MaybeUnsafe;
+				if (checkColumn(Report, nTorsorsIndex) == eJointStatus.eJointStatus_CHECK)
+					bResult = eJointStatus.eJointStatus_CHECK;
 
 				nTorsorsIndex++;
 			}
@@ -299,7 +299,7 @@ namespace NAJointDesign
             Report.SetDisplayFormula(m_DisplayOptions);
 
 			// The summary is written as .txt in either format; only the content style differs.
-			if (m_ConclusionReportFormat == eTextReportFormat.eTextReportFormat_Rtf)
+			if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
 			{
                 Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
 			}
@@ -308,7 +308,7 @@ namespace NAJointDesign
 				Report.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
 			}
 
-			if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedReportFormat_Rtf)
+			if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
 			{
 				Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
 			}
@@ -353,10 +353,10 @@ namespace NAJointDesign
 			BoltChecking.BoltHorizontalLeftOffset[1] = Left_Column_Flange_Distance;
 
 
-			if (BoltChecking.Check(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.eCheckingGood)
-				return eJointStatus.eJointStatus_Safe;
+			if (BoltChecking.Check(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK)
+				return eJointStatus.eJointStatus_OK;
 			
-			return eJointStatus.eJointStatus_MaybeUnsafe;
+			return eJointStatus.eJointStatus_CHECK;
 		}
 
 		private eJointStatus checkPlate4ColumnFlange_BeamSituation(JointDesignReport Report, RectangularBoltPattern BoltPattern, int nTorsorsIndex)
@@ -377,10 +377,10 @@ namespace NAJointDesign
 			PlateChecking.ColumnSituation = true;
 			PlateChecking.PlateBendingLength = getPlateBindingLength(BoltPattern, nTorsorsIndex);
 
-			if (PlateChecking.Check(Fp) == CheckState.eCheckingGood)
-				return eJointStatus.eJointStatus_Safe;
+			if (PlateChecking.Check(Fp) == CheckState.OK)
+				return eJointStatus.eJointStatus_OK;
 			
-			return eJointStatus.eJointStatus_MaybeUnsafe;
+			return eJointStatus.eJointStatus_CHECK;
 		}
 
         /// <summary>
@@ -443,7 +443,7 @@ namespace NAJointDesign
             WeldChecking.doCheckMaxWeldSize = false;
             WeldChecking.StrengthCheck1Obj = true;
 			WeldChecking.ColumnFlangeSituation = true;
-            eJointStatus eResult = (WeldChecking.Check(Fp) == CheckState.eCheckingGood) ? eJointStatus.eJointStatus_Safe : eJointStatus.eJointStatus_MaybeUnsafe;
+            eJointStatus eResult = (WeldChecking.Check(Fp) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
             // For the first load case, position 1 records only the top flange size under the
             // flange name. Positions 1 and 2 both go to the else branch.
@@ -570,10 +570,10 @@ namespace NAJointDesign
 			}
 
 
-			if (ColumnFlange.Check(Fp) == CheckState.eCheckingGood)
-				return eJointStatus.eJointStatus_Safe;
+			if (ColumnFlange.Check(Fp) == CheckState.OK)
+				return eJointStatus.eJointStatus_OK;
 
-			return eJointStatus.eJointStatus_MaybeUnsafe;
+			return eJointStatus.eJointStatus_CHECK;
 		}
         #endregion
         #endregion

@@ -3,6 +3,7 @@ using AstSTEELAUTOMATIONLib;
 using Autodesk.AdvanceSteel.DotNetRoots;
 using Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess;
 using JointDesignUtils;
+using CheckState = JointDesignUtils.CheckState;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -17,11 +18,11 @@ namespace NAJointDesign
         /// Presizes the column-flange situation and writes all reports. Bolts, plate and welds are
         /// enlarged per load case. If a plate change forces a recheck, the whole pass, reports
         /// included, is rebuilt until no step asks for another. Any failed check in any case makes
-        /// the returned status eFailed.
+        /// the returned status eJointStatus_CHECK.
         /// </summary>
         eJointStatus presizeJoint4ColumnFlange_BeamSituation()
         {
-            var status = eJointStatus.eCreated;
+            var status = eJointStatus.eJointStatus_UNKNOWN;
             RectangularBoltPattern BoltPattern;
             SetPresizeValues(out BoltPattern);
 
@@ -55,23 +56,23 @@ namespace NAJointDesign
                     getBoltPattern(out BoltPattern, false);
 
                     // The first load case sets the status outright and later cases can only lower
-                    // it to eFailed. So the result is OK only if every case passes every check.
+                    // it to eJointStatus_CHECK. So the result is OK only if every case passes every check.
                     if (k == 0)
                         status = presizeBolts4ColumnFlange_BeamSituation(Report, ref BoltPattern, k);
                     else
                     {
                         var rezB4CF = presizeBolts4ColumnFlange_BeamSituation(Report, ref BoltPattern, k);
 
-                        if (rezB4CF == eJointStatus.eFailed)
-                            status = eJointStatus.eFailed;
+                        if (rezB4CF == eJointStatus.eJointStatus_CHECK)
+                            status = eJointStatus.eJointStatus_CHECK;
                     }
 
 
                     // Runs with the bolt pattern the bolt presizing left behind, so it must follow
                     // it.
                     var rezBeamSitu = presizePlate4ColumnFlange_BeamSituation(Report, BoltPattern, k);
-                    if (rezBeamSitu == eJointStatus.eFailed)
-                        status = eJointStatus.eFailed;
+                    if (rezBeamSitu == eJointStatus.eJointStatus_CHECK)
+                        status = eJointStatus.eJointStatus_CHECK;
 
 
                     double dWeldLength;
@@ -97,8 +98,8 @@ namespace NAJointDesign
                             dWeldLengthAdditional: 0.0,
                             nWeldPoz: 2, // 0 Weld on Web, 1 weld on column' flange, 2 weld on the tip of the beam and the column
                             nTorsorsIndex: k);
-                        if (rezW4CFOnWeb == eJointStatus.eFailed)
-                            status = eJointStatus.eFailed;
+                        if (rezW4CFOnWeb == eJointStatus.eJointStatus_CHECK)
+                            status = eJointStatus.eJointStatus_CHECK;
                     }
                     else
                     {
@@ -109,8 +110,8 @@ namespace NAJointDesign
                         dWeldLengthAdditional: 0.0,
                         nWeldPoz: 0, // 0 Weld on Web, 1 weld on column' flange, 2 weld on the tip of the beam and the column
                         nTorsorsIndex: k);
-                        if (rezW4CFOnWeb == eJointStatus.eFailed)
-                            status = eJointStatus.eFailed;
+                        if (rezW4CFOnWeb == eJointStatus.eJointStatus_CHECK)
+                            status = eJointStatus.eJointStatus_CHECK;
 
                         //Pos 1
                         var rezW4CFOnFlange = presizeWeld4ColumnFlange_BeamSituation
@@ -119,15 +120,15 @@ namespace NAJointDesign
                         dWeldLengthAdditional: dEdgeOffset,
                         nWeldPoz: 1, // 0 Weld on Web, 1 weld on column' flange, 2 weld on the tip of the beam and the column
                         nTorsorsIndex: k);
-                        if (rezW4CFOnFlange == eJointStatus.eFailed)
-                            status = eJointStatus.eFailed;
+                        if (rezW4CFOnFlange == eJointStatus.eJointStatus_CHECK)
+                            status = eJointStatus.eJointStatus_CHECK;
                     }
 
                     // The column is checked after bolts, plate and welds for this case, so it sees
                     // their enlarged sizes.
                     var checkSituationColumn = checkColumn(Report, k);
-                    if (checkSituationColumn == eJointStatus.eFailed)
-                        status = eJointStatus.eFailed;
+                    if (checkSituationColumn == eJointStatus.eJointStatus_CHECK)
+                        status = eJointStatus.eJointStatus_CHECK;
 
                 }
 
@@ -144,7 +145,7 @@ namespace NAJointDesign
 
                 // The conclusion and detailed reports share the module output name and differ only
                 // in extension, so the text and the RTF/HTML files sit side by side.
-                if (m_ConclusionReportFormat == eTextReportFormat.eDetailed)
+                if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
                 {
                     string fileName = m_joint.GetModuleOutputFileName(this) + ".txt";
                     Report.GenerateConclusionReport(fileName);
@@ -155,7 +156,7 @@ namespace NAJointDesign
                     Report.GenerateShortReport(fileName);
                 }
 
-                if (m_DetailedReportFormat == eDetailedReportFormat.eRTF)
+                if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
                 {
                     string fileName = m_joint.GetModuleOutputFileName(this) + ".rtf";
                     Report.GenerateDetailedRTFReport(fileName);
@@ -179,7 +180,7 @@ namespace NAJointDesign
         /// </summary>
         eJointStatus presizeBolts4ColumnFlange_BeamSituation(JointDesignReport Report, ref RectangularBoltPattern BoltPattern, int nTorsorsIndex)
         {
-            var status = eJointStatus.eFailed;
+            var status = eJointStatus.eJointStatus_CHECK;
 
             int Gr1Lines = (int)Utils.getJointParameter(m_joint, "Gr1Lines", 1);
             double oldUsedBoltDiameter = (double)Utils.getJointParameter(m_joint, "BoltDiameter", 16.0);
@@ -212,7 +213,7 @@ namespace NAJointDesign
             report4SomeChecking.AddLoadCase(string.Empty);
             // Stops on success, or when the database reports there is no next diameter after the
             // current one.
-            while ((status != eJointStatus.eOK) && faultyBoltDiameter)
+            while ((status != eJointStatus.eJointStatus_OK) && faultyBoltDiameter)
             {
 
                 // The pattern is rebuilt from joint parameters each time, so it picks up the
@@ -243,10 +244,10 @@ namespace NAJointDesign
                 boltStrengthCheck.BoltHorizontalRightOffset[1] = dStandardDistanceRight;
                 boltStrengthCheck.BoltHorizontalLeftOffset[1] = dStandardDistanceLeft;
 
-                status = boltStrengthCheck.Check(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.eOk ?
-                    eJointStatus.eOK : eJointStatus.eFailed;
+                status = boltStrengthCheck.Check(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                if (status != eJointStatus.eOK)
+                if (status != eJointStatus.eJointStatus_OK)
                 {
                     // Lookup starts from the last tried size, not the original, so each pass moves
                     // one size up.
@@ -259,7 +260,7 @@ namespace NAJointDesign
 
             // Exhausted every size: go back to the starting diameter and rerun the check once, so
             // the kept chapter describes the design actually left on the joint.
-            if (status != eJointStatus.eOK)
+            if (status != eJointStatus.eJointStatus_OK)
             {
                 m_joint.SetJointParam(oldBoltDiameter, "BoltDiameter");
                 oldUsedBoltDiameter = oldBoltDiameter;
@@ -293,7 +294,7 @@ namespace NAJointDesign
                 boltStrengthCheck.BoltHorizontalRightOffset[1] = dStandardDistanceRight;
                 boltStrengthCheck.BoltHorizontalLeftOffset[1] = dStandardDistanceLeft;
 
-                status = boltStrengthCheck.Check(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.eOk ? eJointStatus.eOK : eJointStatus.eFailed;
+                status = boltStrengthCheck.Check(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -320,7 +321,7 @@ namespace NAJointDesign
         /// </summary>
         eJointStatus presizePlate4ColumnFlange_BeamSituation(JointDesignReport Report, RectangularBoltPattern BoltPattern, int nTorsorsIndex)
         {
-            var status = eJointStatus.eCreated;
+            var status = eJointStatus.eJointStatus_UNKNOWN;
             var oldPlateThickness = m_dfPlateThickness;
 
             var mainBeamFaceThickness = getMainBeamFaceThickness();
@@ -338,7 +339,7 @@ namespace NAJointDesign
 
             // At most 10 increments, so the plate can grow by 10 steps at most. Afterwards it
             // gives up instead of growing without bound.
-            for (int k = 0; (status != eJointStatus.eOK) && (k < 10); k++)
+            for (int k = 0; (status != eJointStatus.eJointStatus_OK) && (k < 10); k++)
             {
                 var lastChapter = report4SomeChecking.AddChapter(Prompts.Instance["JCheck_PlateChecking"]);
                 report4SomeChecking.ConnectionCapacity.resetValues();
@@ -347,21 +348,21 @@ namespace NAJointDesign
                 epStrengthCheck.ColumnSituation = true;
                 epStrengthCheck.PlateBendingLength = getPlateBindingLength(BoltPattern, nTorsorsIndex);
 
-                status = epStrengthCheck.Check(requiredForce) == CheckState.eOk ?
-                    eJointStatus.eOK : eJointStatus.eFailed;
+                status = epStrengthCheck.Check(requiredForce) == CheckState.OK ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                if (status != eJointStatus.eOK)
+                if (status != eJointStatus.eJointStatus_OK)
                 {
                     // Step size depends on the design system: 1 mm, or 1/16 inch (1.5875 mm).
                     // Thickness is kept in mm in both cases.
-                    if (m_DesignSystem == DesignSystem.eUSA)
+                    if (m_DesignSystem == DesignSystem.ELMetric)
                         m_dfPlateThickness += 1.0; //mm
                     else
                         m_dfPlateThickness += 0.0625 * 25.4; // mm
                 }
             }
 
-            if (status != eJointStatus.eOK)
+            if (status != eJointStatus.eJointStatus_OK)
             {
                 // The joint parameter and the field are both reset, so later checks and the model
                 // agree on the original thickness.
@@ -376,8 +377,8 @@ namespace NAJointDesign
                 epStrengthCheck.ColumnSituation = true;
                 epStrengthCheck.PlateBendingLength = getPlateBindingLength(BoltPattern, nTorsorsIndex);
 
-                status = epStrengthCheck.Check(requiredForce) == CheckState.eOk ?
-                    eJointStatus.eOK : eJointStatus.eFailed;
+                status = epStrengthCheck.Check(requiredForce) == CheckState.OK ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -408,7 +409,7 @@ namespace NAJointDesign
            int nTorsorsIndex)
         {
 
-            var status = eJointStatus.eCreated;
+            var status = eJointStatus.eJointStatus_UNKNOWN;
 
             double dBeamTf = 0;
             double dBeamWidth = 0;
@@ -456,7 +457,7 @@ namespace NAJointDesign
             yieldStressMaterial[1] = m_ProfilesData[1].Material.Fu;
 
             double dWeldThicknessMinRequired = 0;
-            if (m_NAStandard == NAStandard.eCSA_Metric)
+            if (m_NAStandard == NAStandard.LRFD)
             {
                 //Code 2014 13.13.2.2
                 double phi = 0.75;
@@ -485,7 +486,7 @@ namespace NAJointDesign
             report4SomeChecking.Name = Prompts.Instance["CurrentReport"];
             report4SomeChecking.AddLoadCase(string.Empty);
 
-            for (int k = 0; (status != eJointStatus.eOK) && (k < 10); k++)
+            for (int k = 0; (status != eJointStatus.eJointStatus_OK) && (k < 10); k++)
             {
                 report4SomeChecking.ConnectionCapacity.resetValues();
                 if (nWeldPoz == 0)
@@ -504,16 +505,16 @@ namespace NAJointDesign
                 weldStrengthCheck.StrengthCheck1Obj = true;
                 weldStrengthCheck.ColumnFlangeSituation = true;
 
-                status = weldStrengthCheck.Check(requiredForce) == CheckState.eOk ?
-                    eJointStatus.eOK : eJointStatus.eFailed;
+                status = weldStrengthCheck.Check(requiredForce) == CheckState.OK ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                if (status != eJointStatus.eOK)
+                if (status != eJointStatus.eJointStatus_OK)
                 {
                     // For the flange position, both the flange-top and column-side welds grow
                     // together, so the pair stays equal in step.
                     if (nWeldPoz == 1)
                     {
-                        if (m_DesignSystem == DesignSystem.eUSA)
+                        if (m_DesignSystem == DesignSystem.ELMetric)
                         {
                             dWeldThickness += 1.0;
                             dWeldThickness4Column += 1.0;
@@ -526,7 +527,7 @@ namespace NAJointDesign
                     }
                     else
                     {
-                        if (m_DesignSystem == DesignSystem.eUSA)
+                        if (m_DesignSystem == DesignSystem.ELMetric)
                             dWeldThickness += 1.0;
                         else
                             dWeldThickness += 0.0625 * 25.4;
@@ -536,7 +537,7 @@ namespace NAJointDesign
 
             // After 10 failed steps the stored sizes are put back and checked once more, so the
             // report reflects the original welds.
-            if (status != eJointStatus.eOK)
+            if (status != eJointStatus.eJointStatus_OK)
             {
                 switch (nWeldPoz)
                 {
@@ -572,8 +573,8 @@ namespace NAJointDesign
                 weldStrengthCheck.StrengthCheck1Obj = true;
                 weldStrengthCheck.ColumnFlangeSituation = true;
 
-                status = weldStrengthCheck.Check(requiredForce) == CheckState.eOk ?
-                    eJointStatus.eOK : eJointStatus.eFailed;
+                status = weldStrengthCheck.Check(requiredForce) == CheckState.OK ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {

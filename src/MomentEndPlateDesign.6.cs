@@ -41,7 +41,7 @@ namespace NAJointDesign
             {
                 // Intersect the main beam body with a line through its mid origin along the plate
                 // top direction to find the beam's extent in that direction.
-                IAstModeler modeler = mainBeam.getAstModeler(eBodyContext.eBodyContextIgnoreAll);
+                IAstModeler modeler = mainBeam.getAstModeler(eBodyContext.eUnNotched);
                 ln.CreateFromVectorAndPoint(mainBeam.PhysicalCSMid.Origin, vPlTopDir);
                 aPts = modeler.intersectWithLine(ln);
             }
@@ -91,7 +91,7 @@ namespace NAJointDesign
                 double dfPlateThickness = (double)Utils.getJointParameter(m_joint, "PlateThickness", ASDefaultsProvider.Instance.GetDefaultDouble(300, "Thickness"));
                 double dfPlateClearance = (double)Utils.getJointParameter(m_joint, "PlateClearance", 0.0);
 
-                if (mbBeamEnd == eBeamEnd.eBeamStart)
+                if (mbBeamEnd == eBeamEnd.eEndStart)
                     ptSecInter = secBeam.PhysicalCSStart.Origin;
                 else
                     ptSecInter = secBeam.PhysicalCSEnd.Origin;
@@ -100,7 +100,7 @@ namespace NAJointDesign
                 {
                     // Cast a line along the secondary beam axis into the main beam body. The first
                     // hit along the plate normal is the main beam face that the plate bears on.
-                    IAstModeler modeler = mainBeam.getAstModeler(eBodyContext.eBodyContextIgnoreDesignData);
+                    IAstModeler modeler = mainBeam.getAstModeler(eBodyContext.eUnNotched);
                     ln = (ILine3d)new DSCGEOMCOMLib.Line3dClass();
                     ln.CreateFromVectorAndPoint(ptSecInter, secBeam.PhysicalCSMid.XAxis);
                     aPts = modeler.intersectWithLine(ln);
@@ -123,7 +123,7 @@ namespace NAJointDesign
 
                     // Intersect the secondary beam along the plate top direction from the offset
                     // point to get its extent on the plate plane.
-                    IAstModeler modelerSec = secBeam.getAstModeler(eBodyContext.eBodyContextIgnoreSides);
+                    IAstModeler modelerSec = secBeam.getAstModeler(eBodyContext.eUnNotched);
                     ln.CreateFromVectorAndPoint(ptSecInter, vPlTopDir);
                     aPts = modelerSec.intersectWithLine(ln);
                 }
@@ -382,11 +382,11 @@ namespace NAJointDesign
 
             // For each stored choice, 0 selects the first option: CSA S16, Word reports, or
             // threads excluded.
-            m_BoltThreadCondition = (nMultipleCaseChoice == 0) ? eBoltThreadCondition.eShearPlaneExcludThread : eBoltThreadCondition.eShearPlaneIncludeThread;
-            m_ConclusionReportFormat = (nDefaultConclusionReportFormat == 0) ? eTextReportFormat.eReportWord : eTextReportFormat.eReportTextBox;
-            m_NAStandard = (nDefaultNAStandard == 0) ? NAStandard.NA_Standard_CSA_S16 : NAStandard.NA_Standard_AISC;
-            m_DetailedReportFormat = (nDefaultReportFormat == 0) ? eDetailedReportFormat.eReportWord : eDetailedReportFormat.eReportTextBox;
-            m_DesignSystem = DesignSystem.LRFD;
+            m_BoltThreadCondition = (nMultipleCaseChoice == 0) ? eBoltThreadCondition.eFigureOutBoltThreadCondition : eBoltThreadCondition.eThreadedPartAssumedToLieInTheShearPlane;
+            m_ConclusionReportFormat = (nDefaultConclusionReportFormat == 0) ? eTextReportFormat.eNormalFormat : eTextReportFormat.eShortFormat;
+            m_NAStandard = (nDefaultNAStandard == 0) ? NAStandard.LRFD : NAStandard.ASD;
+            m_DetailedReportFormat = (nDefaultReportFormat == 0) ? eDetailedReportFormat.eDetailedRTFReport : eDetailedReportFormat.eDetailedHTMLReport;
+            m_DesignSystem = DesignSystem.ELMetric;
             Utils.getDesignSystem(m_joint, ref m_DesignSystem);                        
             m_dfFEXX = Utils.getFEXXValue(sFEXX);
 
@@ -497,7 +497,7 @@ namespace NAJointDesign
                     // For the secondary beam, cast a line along the cut normal through the main
                     // beam contours. The last point after sorting becomes the origin; with no hit,
                     // the cut origin is kept.
-                    IPoint3dArray aPts = ((IBeam)m_joint.InputObjects[0]).getAstModeler(eBodyContext.eBodyContextContours).intersectWithLine(ln);
+                    IPoint3dArray aPts = ((IBeam)m_joint.InputObjects[0]).getAstModeler(eBodyContext.eUnNotched).intersectWithLine(ln);
                     Utils.SortPoints(ref aPts, cs.ZAxis);
                                         
                     IPoint3d ptOrigin = (IPoint3d)new DSCGEOMCOMLib.Point3dClass();

@@ -354,7 +354,7 @@ namespace NAJointDesign
                 AstSTEELAUTOMATIONLib.ILine3d line = (AstSTEELAUTOMATIONLib.ILine3d)new Line3dClass();
                 line.CreateFromVectorAndPoint(cutCS.Origin, cutCS.ZAxis);
 
-                AstSTEELAUTOMATIONLib.IPoint3dArray points = mainBeam.getAstModeler(AstSTEELAUTOMATIONLib.eBodyContext.eBodyContext_Physical).intersectWithLine(line);
+                AstSTEELAUTOMATIONLib.IPoint3dArray points = mainBeam.getAstModeler(AstSTEELAUTOMATIONLib.eBodyContext.eUnNotched).intersectWithLine(line);
                 Utils.SortPoints(ref points, cutCS.ZAxis);
 
                 AstSTEELAUTOMATIONLib.IPoint3d pt = (AstSTEELAUTOMATIONLib.IPoint3d)new Point3dClass();
@@ -373,7 +373,7 @@ namespace NAJointDesign
                 // beam meets the plate.
                 platePl.Translate(-dfPlateThickness);
 
-                AstSTEELAUTOMATIONLib.IAugPolygonsArray augPolys = secondBeam.getOuterAugPolygonsAtPlane(AstSTEELAUTOMATIONLib.eBodyContext.eBodyContext_Outer, platePl, platePl.PointOnPlane, 1.0e-6);
+                AstSTEELAUTOMATIONLib.IAugPolygonsArray augPolys = secondBeam.getOuterAugPolygonsAtPlane(AstSTEELAUTOMATIONLib.eBodyContext.eUnNotched, platePl, platePl.PointOnPlane, 1.0e-6);
                 AstSTEELAUTOMATIONLib.IAugPolygon3d weldAugPoly = (AstSTEELAUTOMATIONLib.IAugPolygon3d)new AugPolygon3dClass();
                 if ((int)augPolys.Count > 0)
                 {
@@ -642,12 +642,12 @@ namespace NAJointDesign
             DSCGEOMCOMLib.planeClass planeMainTop = new DSCGEOMCOMLib.planeClass();
             DSCGEOMCOMLib.plane planeMainBottom = new DSCGEOMCOMLib.planeClass();
 
-            ((DSCGEOMCOMLib.IPlane)planeMainTop).CreateFromPointAndNormal((DSCGEOMCOMLib.Point3d)mainBeam.PhysicalCSStart.Origin, (DSCGEOMCOMLib.Vector3d)mainBeam.PhysicalCSStart.XAxis);
-            ((DSCGEOMCOMLib.IPlane)planeMainBottom).CreateFromPointAndNormal((DSCGEOMCOMLib.Point3d)mainBeam.PhysicalCSEnd.Origin, (DSCGEOMCOMLib.Vector3d)mainBeam.PhysicalCSEnd.XAxis);
-            double dfDist1 = ((DSCGEOMCOMLib.IPlane)planeMainTop).get_DistanceTo((DSCGEOMCOMLib.Point3d)secBeam.PhysicalCSStart.Origin);
-            double dfDist2 = ((DSCGEOMCOMLib.IPlane)planeMainTop).get_DistanceTo((DSCGEOMCOMLib.Point3d)secBeam.PhysicalCSEnd.Origin);
-            double dfDist3 = ((DSCGEOMCOMLib.IPlane)planeMainBottom).get_DistanceTo((DSCGEOMCOMLib.Point3d)secBeam.PhysicalCSStart.Origin);
-            double dfDist4 = ((DSCGEOMCOMLib.IPlane)planeMainBottom).get_DistanceTo((DSCGEOMCOMLib.Point3d)secBeam.PhysicalCSEnd.Origin);
+            ((DSCGEOMCOMLib.plane)planeMainTop).CreateFromPointAndNormal((DSCGEOMCOMLib.Point3d)mainBeam.PhysicalCSStart.Origin, (DSCGEOMCOMLib.Vector3d)mainBeam.PhysicalCSStart.XAxis);
+            ((DSCGEOMCOMLib.plane)planeMainBottom).CreateFromPointAndNormal((DSCGEOMCOMLib.Point3d)mainBeam.PhysicalCSEnd.Origin, (DSCGEOMCOMLib.Vector3d)mainBeam.PhysicalCSEnd.XAxis);
+            double dfDist1 = ((DSCGEOMCOMLib.plane)planeMainTop).get_DistanceTo((DSCGEOMCOMLib.Point3d)secBeam.PhysicalCSStart.Origin);
+            double dfDist2 = ((DSCGEOMCOMLib.plane)planeMainTop).get_DistanceTo((DSCGEOMCOMLib.Point3d)secBeam.PhysicalCSEnd.Origin);
+            double dfDist3 = ((DSCGEOMCOMLib.plane)planeMainBottom).get_DistanceTo((DSCGEOMCOMLib.Point3d)secBeam.PhysicalCSStart.Origin);
+            double dfDist4 = ((DSCGEOMCOMLib.plane)planeMainBottom).get_DistanceTo((DSCGEOMCOMLib.Point3d)secBeam.PhysicalCSEnd.Origin);
 
             return System.Math.Min(System.Math.Min(dfDist1, dfDist2), System.Math.Min(dfDist3, dfDist4));
         }

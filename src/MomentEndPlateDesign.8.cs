@@ -22,7 +22,7 @@ namespace NAJointDesign
 
             IVector3d dir = beamIn.PhysicalCSMid.XAxis;
             bool asfas = beamIn.getCutOuterCS(true, beamOut, -1, out cs, out end, true);
-            if (end == eBeamEnd.eEnd_J) dir.Multiply(-1);
+            if (end == eBeamEnd.eBeamEndEnd) dir.Multiply(-1);
 
             IVector3d vz, vy, vx;
             getPlateDirections(beamOut, beamIn, out vz, out vy, out vx);
@@ -36,7 +36,7 @@ namespace NAJointDesign
             {
                 ILine3d line = (ILine3d)new Line3dClass();
                 line.CreateFromVectorAndPoint(beamIn.PhysicalCSMid.Origin, beamIn.PhysicalCSMid.ZAxis);
-                pts3d = beamIn.getAstModeler(eBodyContext.eFace_Around).intersectWithLine(line);
+                pts3d = beamIn.getAstModeler(eBodyContext.eUnNotched).intersectWithLine(line);
             }
             catch (Exception)
             {

@@ -79,17 +79,17 @@ namespace NAJointDesign
         public MomentEndPlateDesign()
         {
             m_dfFEXX = 413.685;
-            m_DesignSystem = DesignSystem.eImperialDesignSystem;
-            m_NAStandard = NAStandard.eLRFD;
-            m_DetailedReportFormat = eDetailedReportFormat.eRTFReport;
-            m_ConclusionReportFormat = eTextReportFormat.eNormalReport;
+            m_DesignSystem = DesignSystem.ELMetric;
+            m_NAStandard = NAStandard.LRFD;
+            m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
+            m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
             m_nBoltCheckMethod = 0;
             m_nRecalculateSimpleMaxTorsor = 0;
 
             m_dfFEXX = 413.685;
-            m_DesignSystem = DesignSystem.eImperialDesignSystem;
-            m_NAStandard = NAStandard.eLRFD;
-            m_DisplayOptions = eDisplayOptions.DisplayOptionAuto;
+            m_DesignSystem = DesignSystem.ELMetric;
+            m_NAStandard = NAStandard.LRFD;
+            m_DisplayOptions = eDisplayOptions.eFormulaResultAndVerificationFormula;
             m_nBoltCheckMethod = 0;
             m_nRecalculateSimpleMaxTorsor = 0;
 
@@ -169,7 +169,7 @@ namespace NAJointDesign
         /// </summary>
         public eJointStatus ExportJoint()
         {
-            return eJointStatus.eJointOK;
+            return eJointStatus.eJointStatus_OK;
         }
 
         /// <summary>
@@ -271,13 +271,13 @@ namespace NAJointDesign
             intCurrReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignReportFormat"));
             if (intCurrReportFormat == 0)
             {
-                m_DetailedReportFormat = eDetailedReportFormat.eRTFReport;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
 
                 return m_joint.GetModuleOutputFileName(this) + ".rtf";
             }
             else
             {
-                m_DetailedReportFormat = eDetailedReportFormat.eHtmlReport;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
 
                 return m_joint.GetModuleOutputFileName(this) + ".html";
             }
@@ -376,11 +376,11 @@ namespace NAJointDesign
         /// <summary>
         /// This is called to export objects form within the steel database and return a joint object
         /// which could be used by the joint designengine directly. If the module doesn't support export
-        /// but uses the CheckJoint method it should return eJointOK without any additional action.
+        /// but uses the CheckJoint method it should return eJointStatus_OK without any additional action.
         /// </summary>
         public eJointStatus ImportJoint()
         {
-            return eJointStatus.eJointOK;
+            return eJointStatus.eJointStatus_OK;
         }
 
         /// <summary>
@@ -388,9 +388,9 @@ namespace NAJointDesign
         /// </summary>
         public eJointStatus CheckJoint()
         {
-            eJointStatus nJointStatus = eJointStatus.eJointOK;
+            eJointStatus nJointStatus = eJointStatus.eJointStatus_OK;
 
-            // Only two-member joints are handled. Any other count returns eJointOK without
+            // Only two-member joints are handled. Any other count returns eJointStatus_OK without
             // checking or writing a report.
             if ((int)Joint.InputObjects.Count != 2)
             {
@@ -417,7 +417,7 @@ namespace NAJointDesign
         /// </summary>
         public eJointStatus PresizeJoint()
         {
-            eJointStatus nJointStatus = eJointStatus.eJointOK;
+            eJointStatus nJointStatus = eJointStatus.eJointStatus_OK;
 
             if (Joint.InputObjects.Count != 2)
             {
@@ -429,11 +429,11 @@ namespace NAJointDesign
 
             // The constructor sizes these arrays to one, so an empty array means setDefaultValues
             // found no load case. The input-force check is reported and presizing stops with
-            // eJointOK.
+            // eJointStatus_OK.
             if (m_sCaseName.Length == 0)
             {
                 Utils.checkInputForces(GenerateReportDescription(), m_joint, this, m_DetailedReportFormat, m_sCaseName);
-                return eJointStatus.eJointOK;
+                return eJointStatus.eJointStatus_OK;
             }
 
             bool bVertical = false;
@@ -707,10 +707,10 @@ namespace NAJointDesign
             double dfMaxDist = Math.Max(dfDist2, dfDist1);
 
             double dfMinPlateWidth;
-            if (m_DesignSystem == DesignSystem.eImperialDesignSystem)
+            if (m_DesignSystem == DesignSystem.ELMetric)
             {
                 // The minimum edge distance is 1.75 times the bolt diameter (28 for a 16 bolt)
-                // before rounding up. The rounding step is 5 under the imperial design system and
+                // before rounding up. The rounding step is 5 under the metric design system and
                 // 3.175 otherwise.
                 dfMinPlateWidth = Utils.roundValueUp(1.75 * dfBoltDiameter, 5);
             }
@@ -772,7 +772,7 @@ namespace NAJointDesign
             // method has run.
             m_UnitFormattableString = new UnitFormattableString(new UnitsManager(m_joint.Units));
 
-            if (m_NAStandard == NAStandard.eLRFD)
+            if (m_NAStandard == NAStandard.LRFD)
             {
                 JointDesignReportBase.SubTitle = Prompts.Instance["Standard_LRFD"];
             }
@@ -788,7 +788,7 @@ namespace NAJointDesign
 
         private eJointStatus checkJoint4Beam_BeamSituation()
         {
-            eJointStatus nJointStatus = eJointStatus.eJointOK;
+            eJointStatus nJointStatus = eJointStatus.eJointStatus_OK;
 
             JointDesignReport JointReportDesc;
             JointReportDesc = GenerateReportDescription();
@@ -799,11 +799,11 @@ namespace NAJointDesign
 
             Utils.addLoadingCases(JointReportDesc, GenericString, m_dfM, m_dfP, m_dfV, m_sCaseName);
 
-            // When the input forces are rejected, the method returns eJointOK before any check
+            // When the input forces are rejected, the method returns eJointStatus_OK before any check
             // runs or any report file is written here.
             if (!Utils.checkInputForces(JointReportDesc, m_joint, this, m_DetailedReportFormat, m_sCaseName))
             {
-                return eJointStatus.eJointOK;
+                return eJointStatus.eJointStatus_OK;
             }
 
             Utils.addJointDescription(JointReportDesc, this, m_UnitFormattableString);
@@ -831,22 +831,22 @@ namespace NAJointDesign
                 {
                     // After the first case the status can only be downgraded to failed. Whatever
                     // the first bolt check returned stands unless a later check fails.
-                    if (checkBolts4Beam_BeamSituation(JointReportDesc, oBoltGroup, i) == eJointStatus.eJointFailed)
+                    if (checkBolts4Beam_BeamSituation(JointReportDesc, oBoltGroup, i) == eJointStatus.eJointStatus_CHECK)
                     {
-                        nJointStatus = eJointStatus.eJointFailed;
+                        nJointStatus = eJointStatus.eJointStatus_CHECK;
                     }
                 }
 
                 // Each check runs even after an earlier failure so the report lists every result
                 // for every case.
-                if (checkPlate4Beam_BeamSituation(JointReportDesc, oBoltGroup, i) == eJointStatus.eJointFailed)
+                if (checkPlate4Beam_BeamSituation(JointReportDesc, oBoltGroup, i) == eJointStatus.eJointStatus_CHECK)
                 {
-                    nJointStatus = eJointStatus.eJointFailed;
+                    nJointStatus = eJointStatus.eJointStatus_CHECK;
                 }
 
-                if (checkWeld4Beam_BeamSituation(JointReportDesc, i) == eJointStatus.eJointFailed)
+                if (checkWeld4Beam_BeamSituation(JointReportDesc, i) == eJointStatus.eJointStatus_CHECK)
                 {
-                    nJointStatus = eJointStatus.eJointFailed;
+                    nJointStatus = eJointStatus.eJointStatus_CHECK;
                 }
 
                 // The axial-load check runs only when the projected axial load is positive and not
@@ -854,9 +854,9 @@ namespace NAJointDesign
                 // at least as many entries as m_sCaseName.
                 if ((m_dfP_proj[i] > 0) && !(Utils.Equals(m_dfP_proj[i], 0)))
                 {
-                    if (checkAxialLoad(JointReportDesc, oBoltGroup, true, i) == eJointStatus.eJointFailed)
+                    if (checkAxialLoad(JointReportDesc, oBoltGroup, true, i) == eJointStatus.eJointStatus_CHECK)
                     {
-                        nJointStatus = eJointStatus.eJointFailed;
+                        nJointStatus = eJointStatus.eJointStatus_CHECK;
                     }
                 }
             }
@@ -874,7 +874,7 @@ namespace NAJointDesign
 
             // The text report always goes to the .txt file, and the detailed one to .rtf or .html.
             // These names match GetLastReportFilename.
-            if (m_ConclusionReportFormat == eTextReportFormat.eNormalReport)
+            if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
             {
                 JointReportDesc.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
             }
@@ -882,7 +882,7 @@ namespace NAJointDesign
             {
                 JointReportDesc.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
             }
-            if (m_DetailedReportFormat == eDetailedReportFormat.eRTFReport)
+            if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
             {
                 JointReportDesc.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
             }

@@ -569,7 +569,7 @@ namespace NAJointDesign
             IBeam BeamSec = ((IBeam)m_joint.InputObjects[1]);
             // Cuts the connected beam's outer body at the shortening plane; the small value is the
             // tolerance for the cut.
-            IAugPolygonsArray Plns = BeamSec.getOuterAugPolygonsAtPlane(eBodyContext.eBCExternalNUREPhysicalBody, plShort,
+            IAugPolygonsArray Plns = BeamSec.getOuterAugPolygonsAtPlane(eBodyContext.eUnNotched, plShort,
                 plShort.PointOnPlane, 0.000001);
             bool isMainBeamRotated = false;
             Utils.isMainBeamRotated(BeamSec, BeamMain, out isMainBeamRotated, true);

@@ -67,7 +67,7 @@ namespace NAJointDesign
 		/// </summary>
 		public CheckState Check(double P)
 		{ 
-			CheckState Valid = CheckState.cs_Undefined;
+			CheckState Valid = CheckState.OK;
 			
 			Valid |= VerifyConditions ();
 			
@@ -89,7 +89,7 @@ namespace NAJointDesign
 		
 		private CheckState Check_ShearYieldingStrength(double P)
 		{
-			CheckState Valid = CheckState.cs_Undefined;
+			CheckState Valid = CheckState.OK;
 			
 			double phi = 1.0;
 			double omega = 1.5;
@@ -97,12 +97,12 @@ namespace NAJointDesign
 			double Ag = m_dfHeight * m_dfThickness;
 			
 			m_Report.AddParagraph(Prompts.Instance["JCheck_GrossAreaFormula"]);
-			m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_GrossAreaFormulaVals"], Ag, m_dfHeight, m_dfThickness), ParagraphStatus.PS_None);
+			m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_GrossAreaFormulaVals"], Ag, m_dfHeight, m_dfThickness), ParagraphStatus.Normal);
 
-            if (m_CheckStandard == NAStandard.NAStandard_LRFD)
+            if (m_CheckStandard == NAStandard.LRFD)
 			{
 				m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_ShearYieldingStrengthFormula"] + " " + Prompts.Instance["Ref_JCheck_ShearYieldingStrength"]);
-				m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_ShearYieldingStrengthFormulaVals"], P, phi, m_dfYieldingStress, Ag, NumberOfIdenticalConnObjs), ParagraphStatus.PS_None);
+				m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_ShearYieldingStrengthFormulaVals"], P, phi, m_dfYieldingStress, Ag, NumberOfIdenticalConnObjs), ParagraphStatus.Normal);
 				// LRFD: P must not exceed phi x n x 0.6 Fy Ag with phi = 1.0. ASD below uses 0.6
 				// Fy Ag / 1.5.
 				Valid |= m_Report.Inequality1_GR("Inequality_Force", P, phi * NumberOfIdenticalConnObjs * 0.6 * m_dfYieldingStress * Ag);
@@ -110,7 +110,7 @@ namespace NAJointDesign
 			else
 			{
 				m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_ShearYieldingStrengthFormula"] + " " + Prompts.Instance["Ref_JCheck_ShearYieldingStrength"]);
-				m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_ShearYieldingStrengthFormulaVals"], P, m_dfYieldingStress, Ag, omega, NumberOfIdenticalConnObjs), ParagraphStatus.PS_None);
+				m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_ShearYieldingStrengthFormulaVals"], P, m_dfYieldingStress, Ag, omega, NumberOfIdenticalConnObjs), ParagraphStatus.Normal);
 				Valid |= m_Report.Inequality1_GR("Inequality_Force", P, NumberOfIdenticalConnObjs * 0.6 * m_dfYieldingStress * Ag / omega);
 			}
 
@@ -119,7 +119,7 @@ namespace NAJointDesign
 		
 		private CheckState Check_ShearRuptureStrength(double P)
 		{	
-			CheckState Valid = CheckState.cs_Undefined;
+			CheckState Valid = CheckState.OK;
 			
 			double phi = 0.75;
 			double omega = 2.0;
@@ -128,18 +128,18 @@ namespace NAJointDesign
 			double Anv = (m_dfHeight - m_BoltPattern.nv * m_BoltPattern.Hole.VertLength[ConnObjIndex]) * m_dfThickness;
 			
 			m_Report.AddParagraph(Prompts.Instance["JCheck_NetAreaFormula"]);
-			m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_NetAreaFormulaVals"], Anv, m_dfHeight, m_BoltPattern.nv, m_BoltPattern.Hole.VertLength[ConnObjIndex], m_dfThickness), ParagraphStatus.PS_None);
+			m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_NetAreaFormulaVals"], Anv, m_dfHeight, m_BoltPattern.nv, m_BoltPattern.Hole.VertLength[ConnObjIndex], m_dfThickness), ParagraphStatus.Normal);
 
-            if (m_CheckStandard == NAStandard.NAStandard_LRFD)
+            if (m_CheckStandard == NAStandard.LRFD)
 			{
 				m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_ShearRuptureStrengthFormula"] + " " + Prompts.Instance["Ref_JCheck_ShearRuptureStrength"]);
-				m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_ShearRuptureStrengthFormulaVals"], P, phi, m_dfTensileStrength, Anv, NumberOfIdenticalConnObjs), ParagraphStatus.PS_None);
+				m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_ShearRuptureStrengthFormulaVals"], P, phi, m_dfTensileStrength, Anv, NumberOfIdenticalConnObjs), ParagraphStatus.Normal);
 				Valid |= m_Report.Inequality1_GR("Inequality_Force", P, phi * NumberOfIdenticalConnObjs * 0.6 * m_dfTensileStrength * Anv);
 			}
 			else
 			{
 				m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_ShearRuptureStrengthFormula"] + " " + Prompts.Instance["Ref_JCheck_ShearRuptureStrength"]);
-				m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_ShearRuptureStrengthFormulaVals"], P, m_dfTensileStrength, Anv, omega, NumberOfIdenticalConnObjs), ParagraphStatus.PS_None);
+				m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_ShearRuptureStrengthFormulaVals"], P, m_dfTensileStrength, Anv, omega, NumberOfIdenticalConnObjs), ParagraphStatus.Normal);
 				Valid |= m_Report.Inequality1_GR("Inequality_Force", P, NumberOfIdenticalConnObjs * 0.6 * m_dfTensileStrength * Anv / omega);
 			}
 			return Valid;
@@ -147,7 +147,7 @@ namespace NAJointDesign
 		
 		private CheckState Check_BlockShearRuptureStrength(double P)
 		{
-			CheckState Valid = CheckState.cs_Undefined;
+			CheckState Valid = CheckState.OK;
 			double phi = 0.75;
 			double omega = 2.0;
 			
@@ -179,26 +179,26 @@ namespace NAJointDesign
 			double Bsf = System.Math.Min(Rut1, Rut2);
 			
 			m_Report.AddParagraph(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthFormula"] + " " + Prompts.Instance["Ref_JCheck_BlockShearRuptureStrength"]);
-            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthFormulaVals"], Bsf, Fut, Anv, Ubs, Ant, m_dfYieldingStress, Agv, NumberOfIdenticalConnObjs), ParagraphStatus.PS_None);
+            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthFormulaVals"], Bsf, Fut, Anv, Ubs, Ant, m_dfYieldingStress, Agv, NumberOfIdenticalConnObjs), ParagraphStatus.Normal);
 
             // This only writes the comparison of the two expressions; its state is not added to
             // the result.
             m_Report.Inequality2_GO("Inequality_Force", Rut1, Rut2);
 			
 			m_Report.AddParagraph(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthRnCalcFormula"]);
-			m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthRnCalcFormulaVals"], Rut1, Rut2, Bsf), ParagraphStatus.PS_None);
+			m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthRnCalcFormulaVals"], Rut1, Rut2, Bsf), ParagraphStatus.Normal);
 
-            if (m_CheckStandard == NAStandard.NAStandard_LRFD)
+            if (m_CheckStandard == NAStandard.LRFD)
 			{
 				m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_BlockShearRuptureStrengthFormula"]);
-				m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BlockShearRuptureStrengthFormulaVals"], P, phi, Bsf), ParagraphStatus.PS_None);
+				m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BlockShearRuptureStrengthFormulaVals"], P, phi, Bsf), ParagraphStatus.Normal);
 				// The factored block shear uses phi = 0.75 for LRFD and omega = 2.0 for ASD.
 				Valid |= m_Report.Inequality1_GR("Inequality_Force", P, phi * Bsf);
 			}
 			else
 			{
 				m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_BlockShearRuptureStrengthFormula"]);
-				m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BlockShearRuptureStrengthFormulaVals"], P, Bsf, omega), ParagraphStatus.PS_None);
+				m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BlockShearRuptureStrengthFormulaVals"], P, Bsf, omega), ParagraphStatus.Normal);
 				Valid |= m_Report.Inequality1_GR("Inequality_Force", P, Bsf / omega);
 			}
 			return Valid;
@@ -211,7 +211,7 @@ namespace NAJointDesign
 		/// </summary>
 		private CheckState VerifyConditions ()
 		{
-			CheckState Valid = CheckState.cs_Undefined;
+			CheckState Valid = CheckState.OK;
 			
 			m_Report.AddSection (Prompts.Instance["Conditions"]);
 			

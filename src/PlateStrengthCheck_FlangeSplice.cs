@@ -55,7 +55,7 @@ namespace NAJointDesign
         /// </summary>
         public CheckState Check(double P)
         {
-            JointDesignUtils.CheckState compositeState = CheckState.CheckOK;
+            JointDesignUtils.CheckState compositeState = CheckState.OK;
 
             m_Report.AddSection(Prompts.Instance["JCheck_TensionYieldingStrength"]);
             compositeState |= Check_TensionYieldingStrength(P);
@@ -79,7 +79,7 @@ namespace NAJointDesign
 
         JointDesignUtils.CheckState Check_TensionYieldingStrength(double P)
         {
-            var checkState = CheckState.CheckOK;
+            var checkState = CheckState.OK;
             #region Yielding
             const double LRFDPhiy = 0.9;
             const double LRFDOmegay = 1.67;
@@ -92,12 +92,12 @@ namespace NAJointDesign
             if (!(m_dfAddPlateHeight * m_dfAddPlateThickness > 0.0) || Utils.Equals(m_dfAddPlateHeight * m_dfAddPlateThickness, 0.0))
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_GrossAreaFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_GrossAreaFormulaVals"], dfGrossArea, m_dfHeight, m_dfThickness), AstDocReport.ParagraphStatus.NoMark);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_GrossAreaFormulaVals"], dfGrossArea, m_dfHeight, m_dfThickness), AstDocReport.ParagraphStatus.Normal);
             }
             else
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_GrossAreaExFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_GrossAreaExFormulaVals"], dfGrossArea, m_dfHeight, m_dfThickness, m_dfAddPlateHeight, m_dfAddPlateThickness), AstDocReport.ParagraphStatus.NoMark);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_GrossAreaExFormulaVals"], dfGrossArea, m_dfHeight, m_dfThickness, m_dfAddPlateHeight, m_dfAddPlateThickness), AstDocReport.ParagraphStatus.Normal);
             }
 
             // A standard value of zero selects LRFD (phi factor); any other value selects ASD
@@ -105,14 +105,14 @@ namespace NAJointDesign
             if (m_CheckStandard == 0)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_TensionYieldingStrengthFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_TensionYieldingStrengthFormulaVals"], P, LRFDPhiy, m_PlateMaterial.Fy, dfGrossArea), AstDocReport.ParagraphStatus.NoMark);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_TensionYieldingStrengthFormulaVals"], P, LRFDPhiy, m_PlateMaterial.Fy, dfGrossArea), AstDocReport.ParagraphStatus.Normal);
                 // Fails when the required force P exceeds the design strength, e.g. 0.9 * Fy * Ag.
                 checkState |= m_Report.Inequality1_GR("Inequality_Force", P, LRFDPhiy * m_PlateMaterial.Fy * dfGrossArea);
             }
             else
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaVals"], P, m_PlateMaterial.Fy, dfGrossArea, LRFDOmegay), AstDocReport.ParagraphStatus.NoMark);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaVals"], P, m_PlateMaterial.Fy, dfGrossArea, LRFDOmegay), AstDocReport.ParagraphStatus.Normal);
                 checkState |= m_Report.Inequality1_GR("Inequality_Force", P, m_PlateMaterial.Fy * dfGrossArea / LRFDOmegay);
             }
 
@@ -124,7 +124,7 @@ namespace NAJointDesign
 
         JointDesignUtils.CheckState Check_TensionRuptureStrength(double P)
         {
-            var checkState = CheckState.CheckOK;
+            var checkState = CheckState.OK;
 
             #region Rupture
             const double LRFD_PhiL = 0.75;
@@ -132,15 +132,15 @@ namespace NAJointDesign
 
             double dfNetAreaL = 0;
             double dfNetAreaLa = 0;
-            // The hole allowance added to each hole length depends on the unit system. Metric uses
-            // 15.875 / 10, while English adds 2.
-            if (m_DesignSystem == DesignSystem.English)   //English system
+            // The hole allowance added to each hole length depends on the unit system. Imperial uses
+            // 15.875 / 10, while metric adds 2.
+            if (m_DesignSystem == DesignSystem.ELMetric)   //Metric system
             {
                 // Takes the larger of the two expressions for the main plate's net area.
                 dfNetAreaL = Math.Max(0.85 * m_dfThickness * m_dfHeight,
                                       m_dfHeight - m_BoltPattern.nv * (m_BoltPattern.Hole.VertLength[0] + 2));
             }
-            else    // Metric system
+            else    // Imperial system
             {
                 dfNetAreaL = Math.Max(0.85 * m_dfThickness * m_dfHeight,
                                       m_dfHeight - m_BoltPattern.nv * (m_BoltPattern.Hole.VertLength[0] + 15.875 / 10));
@@ -151,14 +151,14 @@ namespace NAJointDesign
             if (m_dfAddPlateThickness > 0.0 && !Utils.Equals(m_dfAddPlateThickness, 0.0)
              && m_dfAddPlateHeight > 0.0 && !Utils.Equals(m_dfAddPlateHeight, 0.0))
             {
-                if (m_DesignSystem == DesignSystem.English)   //English system
+                if (m_DesignSystem == DesignSystem.ELMetric)   //Metric system
                 {
                     // nv / 2 is integer division, so an odd count rounds down, e.g. nv = 5 gives 2
                     // rows per additional plate.
                     dfNetAreaLa = Math.Max(0.85 * m_dfAddPlateThickness * m_dfAddPlateHeight,
                                                     m_dfAddPlateHeight - m_BoltPattern.nv / 2 * (m_BoltPattern.Hole.VertLength[2] + 2));
                 }
-                else    // Metric system
+                else    // Imperial system
                 {
                     dfNetAreaLa = Math.Max(0.85 * m_dfAddPlateThickness * m_dfAddPlateHeight,
                                                     m_dfAddPlateHeight - m_BoltPattern.nv / 2 * (m_BoltPattern.Hole.VertLength[2] + 15.875 / 10));
@@ -169,18 +169,18 @@ namespace NAJointDesign
             double dfNetArea = dfNetAreaL + 2.0 * dfNetAreaLa;
 
             m_Report.AddParagraph(Prompts.Instance["JCheck_NetAreaExFormula"]);
-            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_NetAreaExFormulaVals"], dfNetArea, dfNetAreaL, dfNetAreaLa), AstDocReport.ParagraphStatus.NoMark);
+            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_NetAreaExFormulaVals"], dfNetArea, dfNetAreaL, dfNetAreaLa), AstDocReport.ParagraphStatus.Normal);
 
             if (m_CheckStandard == 0)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_TensionRuptureStrengthFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_TensionRuptureStrengthFormulaVals"], P, LRFD_PhiL, m_PlateMaterial.Fu, dfNetArea), AstDocReport.ParagraphStatus.NoMark);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_TensionRuptureStrengthFormulaVals"], P, LRFD_PhiL, m_PlateMaterial.Fu, dfNetArea), AstDocReport.ParagraphStatus.Normal);
                 checkState |= m_Report.Inequality1_GR("Inequality_Force", P, LRFD_PhiL * m_PlateMaterial.Fu * dfNetArea);
             }
             else
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_TensionRuptureStrengthFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_TensionRuptureStrengthFormulaVals"], P, m_PlateMaterial.Fu, dfNetArea, ASD_OmegaL), AstDocReport.ParagraphStatus.NoMark);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_TensionRuptureStrengthFormulaVals"], P, m_PlateMaterial.Fu, dfNetArea, ASD_OmegaL), AstDocReport.ParagraphStatus.Normal);
                 checkState |= m_Report.Inequality1_GR("Inequality_Force", P, m_PlateMaterial.Fu * dfNetArea / ASD_OmegaL);
 
             }
@@ -191,7 +191,7 @@ namespace NAJointDesign
 
         JointDesignUtils.CheckState Check_BlockTensionRuptureStrength(double P)
         {
-            var checkState = CheckState.CheckOK;
+            var checkState = CheckState.OK;
 
             #region Block Rupture
             const double LRFD_PhiL = 0.75;
@@ -207,14 +207,14 @@ namespace NAJointDesign
 
             double dfAntbl;
             double dfAnl;
-            if (m_DesignSystem == DesignSystem.English)   //English system
+            if (m_DesignSystem == DesignSystem.ELMetric)   //Metric system
             {
                 // Net tension area: the bolt group length (nh - 1) * sh + ehR, minus nh - 0.5 hole
                 // widths, times thickness.
                 dfAntbl = nPlateMultiplier * ((m_BoltPattern.nh - 1) * m_BoltPattern.sh + m_BoltPattern.ehR - (m_BoltPattern.nh - 0.5) * (m_BoltPattern.BoltDiameter + 2)) * m_dfThickness;
                 dfAnl = nAddPlateMultiplier * ((m_BoltPattern.nh - 1) * m_BoltPattern.sh + m_BoltPattern.ehR - (m_BoltPattern.nh - 0.5) * (m_BoltPattern.BoltDiameter + 2)) * m_dfAddPlateThickness;
             }
-            else    // Metric system
+            else    // Imperial system
             {
                 dfAntbl = nPlateMultiplier * ((m_BoltPattern.nh - 1) * m_BoltPattern.sh + m_BoltPattern.ehR - (m_BoltPattern.nh - 0.5) * (m_BoltPattern.BoltDiameter + 1.5875)) * m_dfThickness;
                 dfAnl = nAddPlateMultiplier * ((m_BoltPattern.nh - 1) * m_BoltPattern.sh + m_BoltPattern.ehR - (m_BoltPattern.nh - 0.5) * (m_BoltPattern.BoltDiameter + 1.5875)) * m_dfAddPlateThickness;
@@ -228,7 +228,7 @@ namespace NAJointDesign
 
             double dfAgvt;
             double dfAgvl;
-            if (m_DesignSystem == DesignSystem.English)    //English system
+            if (m_DesignSystem == DesignSystem.ELMetric)    //Metric system
             {
                 // Shear gross area uses the smaller of the edge-distance path and the remaining
                 // plate height between the bolts.
@@ -237,7 +237,7 @@ namespace NAJointDesign
                 // additional plate.
                 dfAgvl = System.Math.Min((m_BoltPattern.evT + m_BoltPattern.evB - (m_BoltPattern.BoltDiameter + 2.0)), (m_dfAddPlateHeight - m_BoltPattern.evT - m_BoltPattern.evB - (m_BoltPattern.nv / 2 - 1) * m_BoltPattern.BoltDiameter)) * m_dfAddPlateThickness;
             }
-            else   //Metric system
+            else   // Imperial system
             {
                 dfAgvt = System.Math.Min((m_BoltPattern.evT + m_BoltPattern.evB - (m_BoltPattern.BoltDiameter + 1.5875)), (m_dfHeight - m_BoltPattern.evT - m_BoltPattern.evB - (m_BoltPattern.nv - 1) * m_BoltPattern.BoltDiameter)) * m_dfThickness;
                 dfAgvl = System.Math.Min((m_BoltPattern.evT + m_BoltPattern.evB - (m_BoltPattern.BoltDiameter + 1.5875)), (m_dfAddPlateHeight - m_BoltPattern.evT - m_BoltPattern.evB - (m_BoltPattern.nv / 2 - 1) * m_BoltPattern.BoltDiameter)) * m_dfAddPlateThickness;
@@ -264,19 +264,19 @@ namespace NAJointDesign
             double dfRn = System.Math.Min(f1, f2);
 
             m_Report.AddParagraph(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthFormula"]);
-            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthFormulaVals"], dfRn, m_PlateMaterial.Fu, dfAnv, dfUbs, dfAgv, m_PlateMaterial.Fy, dfAgvl2, NumberOfIdenticalConnObjs), AstDocReport.ParagraphStatus.NoMark);
+            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthFormulaVals"], dfRn, m_PlateMaterial.Fu, dfAnv, dfUbs, dfAgv, m_PlateMaterial.Fy, dfAgvl2, NumberOfIdenticalConnObjs), AstDocReport.ParagraphStatus.Normal);
             m_Report.Inequality2_GO("Inequality_Force", f1, f2); 
 
 
             m_Report.AddParagraph(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthRnCalcFormula"]);
-            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthRnCalcFormulaVals"], f1, f2, dfRn), AstDocReport.ParagraphStatus.NoMark);
+            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_UltimateBlockShearRuptureStrengthRnCalcFormulaVals"], f1, f2, dfRn), AstDocReport.ParagraphStatus.Normal);
 
 
 
             if (m_CheckStandard == 0)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_BlockTensionRuptureStrengthFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BlockTensionRuptureStrengthFormulaVals"], P, LRFD_PhiL, dfRn), AstDocReport.ParagraphStatus.NoMark);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_BlockTensionRuptureStrengthFormulaVals"], P, LRFD_PhiL, dfRn), AstDocReport.ParagraphStatus.Normal);
                 // LRFD uses phi 0.75 and ASD uses omega 2.0, the same factors as net-section
                 // rupture.
                 checkState |= m_Report.Inequality1_GR("Inequality_Force", P, LRFD_PhiL * dfRn);
@@ -285,7 +285,7 @@ namespace NAJointDesign
             else
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_BlockTensionRuptureStrengthFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BlockTensionRuptureStrengthFormulaVals"], P, dfRn, ASD_OmegaL), AstDocReport.ParagraphStatus.NoMark);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BlockTensionRuptureStrengthFormulaVals"], P, dfRn, ASD_OmegaL), AstDocReport.ParagraphStatus.Normal);
                 checkState |= m_Report.Inequality1_GR("Inequality_Force", P, dfRn / ASD_OmegaL);
 
 
@@ -295,7 +295,7 @@ namespace NAJointDesign
         }
         JointDesignUtils.CheckState Check_CompressiveStrength(double P)
         {
-            var checkState = CheckState.CheckOK;
+            var checkState = CheckState.OK;
             const double LRFDPhiy = 0.9;
             const double LRFDOmegay = 1.67;
             // Only the main plate area carries compression here. The additional plates are not
@@ -331,13 +331,13 @@ namespace NAJointDesign
             if (m_CheckStandard == 0)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_CompressiveStrengthFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_CompressiveStrengthFormulaVals"], P, LRFDPhiy, dfPn), AstDocReport.ParagraphStatus.NoMark);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_CompressiveStrengthFormulaVals"], P, LRFDPhiy, dfPn), AstDocReport.ParagraphStatus.Normal);
                 checkState |= m_Report.Inequality1_GR("Inequality_Force", P, LRFDPhiy * dfPn);
             }
             else
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_CompressiveStrengthFormula"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_CompressiveStrengthFormulaVals"], P, dfPn, LRFDOmegay), AstDocReport.ParagraphStatus.NoMark);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_CompressiveStrengthFormulaVals"], P, dfPn, LRFDOmegay), AstDocReport.ParagraphStatus.Normal);
                 checkState |= m_Report.Inequality1_GR("Inequality_Force", P, dfPn / LRFDOmegay);
             }
             return checkState;
@@ -353,8 +353,8 @@ namespace NAJointDesign
             m_Report.AddSection(Prompts.Instance["Conditions"]);
             double dfMinPlateThickness = 10.0;
             double dfEdgeDistAux = m_BoltPattern.BoltDiameter / 2.0 + m_BoltPattern.Hole.SafetyTolerance;
-            // The metric minimum is 3/8 inch converted to millimetres: 0.375 * 25.4 = 9.525.
-            if (m_DesignSystem == DesignSystem.Metric)
+            // The imperial minimum is 3/8 inch converted to millimetres: 0.375 * 25.4 = 9.525.
+            if (m_DesignSystem == DesignSystem.Imperial)
                 dfMinPlateThickness = 0.375 * 25.4;
 
 

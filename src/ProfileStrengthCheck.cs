@@ -25,11 +25,11 @@ namespace NAJointDesign
 
         /// <summary>
         /// Adds a heading chosen by BeamSide and then the flange width-to-thickness check. The
-        /// returned state is always CheckOK, since the inequality result is not kept.
+        /// returned state is always OK, since the inequality result is not kept.
         /// </summary>
         public JointDesignUtils.CheckState Check()
         {
-            var checkState = CheckState.CheckOK;
+            var checkState = CheckState.OK;
             // Side 0 is the plain heading, 1 is right and 2 is left. Any other value adds no
             // section heading.
             switch (m_nSide)
@@ -49,7 +49,7 @@ namespace NAJointDesign
             
             m_Report.AddParagraph(Prompts.Instance["ProfileStrengthCheck_Formula"]);
             m_Report.AddParagraph(GenericString.Format(Prompts.Instance["ProfileStrengthCheck_FormulaVals"], m_ProfileData.WidthThicknessRatio, m_ProfileData.tf,
-                                                        m_ProfileData.Material.E, m_ProfileData.Material.Fy), AstDocReport.ParagraphStatus.NoMark);
+                                                        m_ProfileData.Material.E, m_ProfileData.Material.Fy), AstDocReport.ParagraphStatus.Normal);
             // The limit is 0.56 * sqrt(E / Fy), e.g. E = 29000 and Fy = 50 give about 13.5.
             m_Report.Inequality2_GO("StrictInequality", m_ProfileData.WidthThicknessRatio / m_ProfileData.tf, 0.56 * Math.Sqrt(m_ProfileData.Material.E / m_ProfileData.Material.Fy));
 

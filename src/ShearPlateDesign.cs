@@ -2,6 +2,7 @@ using Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess;
 using AstDocReport;
 using AstSTEELAUTOMATIONLib;
 using JointDesignUtils;
+using CheckState = JointDesignUtils.CheckState;
 using NAJointDesign;
 using System;
 using System.Collections.Generic;
@@ -665,7 +666,7 @@ namespace NAJointDesign
             // Arguments are the resultant of V and P, the projected axial force, the projected
             // shear and the raw shear. Anything other than a utilization below one returns CHECK.
             if (BoltStrengthCheckObject.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex]), m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], m_dfV[nTorsorsIndex])
-              != CheckState.eUCLessThanOne)
+              != CheckState.OK)
             {
                 return AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_CHECK;
             }
@@ -707,7 +708,7 @@ namespace NAJointDesign
             PlateStrengthCheckObject.NumberOfIdenticalConnObjs = nIdenticalConnObjs;
 
             if (PlateStrengthCheckObject.Check(m_dfV_proj[nTorsorsIndex])
-              != CheckState.eUCLessThanOne)
+              != CheckState.OK)
             {
                 return AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_CHECK;
             }
@@ -740,7 +741,7 @@ namespace NAJointDesign
             BeamStrengthCheckObject.BoltHorizontalLeftOffset = -getDistBtwSecBeamAndMainFace();
 
             if (BeamStrengthCheckObject.Check(m_dfV_proj[nTorsorsIndex])
-              != CheckState.eUCLessThanOne)
+              != CheckState.OK)
             {
                 return AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_CHECK;
             }
@@ -825,7 +826,7 @@ namespace NAJointDesign
             CopedBeamWebStrengthCheckObject.Snet = dfSNet;
 
             if (CopedBeamWebStrengthCheckObject.Check(m_dfV_proj[nTorsorsIndex])
-              != CheckState.eUCLessThanOne)
+              != CheckState.OK)
             {
                 return AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_CHECK;
             }
@@ -887,7 +888,7 @@ namespace NAJointDesign
             WeldStrengthCheckObject.doCheckMaxWeldSize = false;
 
             // Checked against the resultant of shear and axial force: V = 30 and P = 40 give 50.
-            AstSTEELAUTOMATIONLib.eJointStatus eWeldChkResult = (WeldStrengthCheckObject.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) != CheckState.eUCLessThanOne)
+            AstSTEELAUTOMATIONLib.eJointStatus eWeldChkResult = (WeldStrengthCheckObject.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) != CheckState.OK)
                 ? AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_CHECK : AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_OK;
 
             // Listed only for the first load case, so the weld appears once in the summary.
@@ -958,7 +959,7 @@ namespace NAJointDesign
 
             WeldStrengthCheckObject.NumberOfIdenticalConnObjs = nNoOfIdenticalConnObjs;
 
-            AstSTEELAUTOMATIONLib.eJointStatus eWeldChkResult = (WeldStrengthCheckObject.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) != CheckState.eUCLessThanOne)
+            AstSTEELAUTOMATIONLib.eJointStatus eWeldChkResult = (WeldStrengthCheckObject.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) != CheckState.OK)
                 ? AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_CHECK : AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_OK;
 
             if (nTorsorsIndex == 0)
@@ -1468,7 +1469,7 @@ namespace NAJointDesign
                 }
 
                 nCheckResult = (BoltStrengthCheckObject.Check(dfV, m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], m_dfV[nTorsorsIndex])
-                    == CheckState.eUCLessThanOne)
+                    == CheckState.OK)
                           ? AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_OK : AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_CHECK;
 
                 if (nCheckResult != AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_OK)
@@ -1526,7 +1527,7 @@ namespace NAJointDesign
                 }
 
                 nCheckResult = (BoltStrengthCheckObject.Check(dfV, m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], m_dfV[nTorsorsIndex])
-                    == CheckState.eUCLessThanOne)
+                    == CheckState.OK)
                           ? AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_OK : AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_CHECK;
             }
             else
@@ -1586,7 +1587,7 @@ namespace NAJointDesign
                   m_dfPlateThickness, dfSecBeamMaterialThickness, dfLength, m_PlateMaterial);
 
                 nCheckResult = (PlateStrengthCheckObject.Check(m_dfV_proj[nTorsorsIndex])
-                    == CheckState.eUCLessThanOne)
+                    == CheckState.OK)
                           ? AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_OK : AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_CHECK;
 
                 if (nCheckResult != AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_OK)
@@ -1624,7 +1625,7 @@ namespace NAJointDesign
                        m_DesignSystem,
                        m_dfPlateThickness, dfSecBeamMaterialThickness, dfLength, m_PlateMaterial);
                 nCheckResult = (PlateStrengthCheckObject.Check(m_dfV_proj[nTorsorsIndex])
-                    == CheckState.eUCLessThanOne)
+                    == CheckState.OK)
                           ? AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_OK : AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_CHECK;
             }
             else
@@ -1718,7 +1719,7 @@ namespace NAJointDesign
                 WeldStrengthCheckObject.NumberOfIdenticalConnObjs = nIdenticalConnObjs;
                 WeldStrengthCheckObject.doCheckMaxWeldSize = false;
 
-                nCheckResult = (WeldStrengthCheckObject.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) != CheckState.eUCLessThanOne)
+                nCheckResult = (WeldStrengthCheckObject.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) != CheckState.OK)
                     ? AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_CHECK : AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_OK;
 
                 if (nCheckResult != AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_OK)
@@ -1762,7 +1763,7 @@ namespace NAJointDesign
                 WeldStrengthCheckObject.NumberOfIdenticalConnObjs = nIdenticalConnObjs;
                 WeldStrengthCheckObject.doCheckMaxWeldSize = false;
 
-                nCheckResult = (WeldStrengthCheckObject.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) != CheckState.eUCLessThanOne)
+                nCheckResult = (WeldStrengthCheckObject.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) != CheckState.OK)
                     ? AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_CHECK : AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_OK;
             }
             else
@@ -1855,7 +1856,7 @@ namespace NAJointDesign
 
                 WeldStrengthCheckObject.NumberOfIdenticalConnObjs = nNoOfIdenticalConnObjs;
 
-                nCheckResult = (WeldStrengthCheckObject.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) != CheckState.eUCLessThanOne)
+                nCheckResult = (WeldStrengthCheckObject.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) != CheckState.OK)
                     ? AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_CHECK : AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_OK;
 
                 if (nCheckResult != AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_OK)
@@ -1897,7 +1898,7 @@ namespace NAJointDesign
 
                 WeldStrengthCheckObject.NumberOfIdenticalConnObjs = nNoOfIdenticalConnObjs;
 
-                nCheckResult = (WeldStrengthCheckObject.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) != CheckState.eUCLessThanOne)
+                nCheckResult = (WeldStrengthCheckObject.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) != CheckState.OK)
                     ? AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_CHECK : AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_OK;
             }
             else
@@ -2416,7 +2417,7 @@ namespace NAJointDesign
             AxialLoadCheckObject.NumberOfIdenticalConnObjs = nIdenticalConnObjs;
 
             if (AxialLoadCheckObject.Check(m_dfP_proj[nTorsorsIndex])
-              != CheckState.eUCLessThanOne)
+              != CheckState.OK)
             {
                 return AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_CHECK;
             }

@@ -7,6 +7,7 @@ using ASTCONTROLSLib;
 using DotNetRoots;
 using DotNetRoots.Advance;
 using JointDesignUtils;
+using CheckState = JointDesignUtils.CheckState;
 using AstSTEELAUTOMATIONLib;
 using AstDocReport;
 using System.Runtime.InteropServices;
@@ -28,11 +29,11 @@ namespace NAJointDesign
             m_dfSecBeamMinHeight = 200.0;
             m_dfPlateHeightAtMainFace = 150.0;
             m_dfFEXX = 413.685;
-            m_DesignSystem = DesignSystem.DS_Metric;
-            m_NAStandard = NAStandard.NAS_LRFD;
-            m_DetailedReportFormat = eDetailedReportFormat.DRF_RTF;
-            m_ConclusionReportFormat = eTextReportFormat.TRF_DETAILED;
-            m_DisplayOptions = eDisplayOptions.DO_INPUT_OUTPUT_INTERMEDIATE_RESULTS;
+            m_DesignSystem = DesignSystem.ELMetric;
+            m_NAStandard = NAStandard.LRFD;
+            m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
+            m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
+            m_DisplayOptions = eDisplayOptions.eFormulaResultAndVerificationFormula;
             m_nBoltCheckMethod = 0;
             m_nRecalculateSimpleMaxTorsor = 0;
             m_dfV = new double[1];
@@ -41,7 +42,7 @@ namespace NAJointDesign
             m_dfV_proj = new double[1];
             m_sCaseName = new string[1];
             m_nDefaultUniformLoad = 0;
-            m_BoltThreadCondition = eBoltThreadCondition.BTC_INCLUDED;
+            m_BoltThreadCondition = eBoltThreadCondition.eFigureOutBoltThreadCondition;
             m_dfHoleTolerance = 0.0;
             m_dfPlateThickness = 10.0;
             m_dfBoltDiameter = 16.0;
@@ -162,7 +163,7 @@ namespace NAJointDesign
             m_nDefaultUniformLoad = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "DefaultUniformLoad", m_nDefaultUniformLoad);
             nDefaultUFL = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "UFLType", nDefaultUFL);
             sWeldElectrodeMaterial = (string)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "WeldElectrode", sWeldElectrodeMaterial);
-            m_BoltThreadCondition = (eBoltThreadCondition)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltThreadCondition", (int)eBoltThreadCondition.BTC_INCLUDED);
+            m_BoltThreadCondition = (eBoltThreadCondition)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltThreadCondition", (int)eBoltThreadCondition.eFigureOutBoltThreadCondition);
             nDefaultColumnSideBPStiffeners = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "MomentType", nDefaultColumnSideBPStiffeners);
             m_nBoltCheckMethod = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltCheckMethod", 0);
 
@@ -171,7 +172,7 @@ namespace NAJointDesign
             m_ConclusionReportFormat = (eTextReportFormat)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ConclusionReportFormat", ASDefaultsProvider.Instance.GetDefaultInt((int)DefaultsTable.DefaultsTableEnum.JointDesign, "JointDesignConclusionReportFormat"));
             m_DisplayOptions = (eDisplayOptions)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "DisplayOptions", ASDefaultsProvider.Instance.GetDefaultInt((int)DefaultsTable.DefaultsTableEnum.JointDesign, "JointDesignDisplayOptions"));
 
-            m_DesignSystem = DesignSystem.DS_Metric;
+            m_DesignSystem = DesignSystem.ELMetric;
             Utils.getDesignSystem(m_joint, ref m_DesignSystem);
             m_dfFEXX = Utils.getFEXXValue(sWeldElectrodeMaterial);
 
@@ -256,7 +257,7 @@ namespace NAJointDesign
 
                     ILine3d lineTop = (ILine3d)new Line3dClass();
                     lineTop.CreateFromVectorAndPoint(cs.Origin, cs.ZAxis);
-                    IPoint3dArray pointArray = ((IBeam)m_joint.InputObjects[0]).getAstModeler(eBodyContext.BC_INTER_BODY_CONTEXT).intersectWithLine(lineTop);
+                    IPoint3dArray pointArray = ((IBeam)m_joint.InputObjects[0]).getAstModeler(eBodyContext.eUnNotched).intersectWithLine(lineTop);
 
                     // After sorting along Z, the last intersection with the main body is the
                     // highest point. If there is none, the cut origin is used.
@@ -417,7 +418,7 @@ namespace NAJointDesign
         /// <returns>Result of export</returns>
         public eJointStatus ExportJoint()
         {
-            return eJointStatus.JS_BAD_FORMED_COMPONENT;
+            return eJointStatus.eJointStatus_UNKNOWN;
         }
 
         /// <summary>
@@ -469,14 +470,14 @@ namespace NAJointDesign
                 int nReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", ASDefaultsProvider.Instance.GetDefaultInt((int)DefaultsTable.DefaultsTableEnum.JointDesign, "JointDesignReportFormat"));
 
                 //Add results in the main reports
-                if (eDetailedReportFormat.DRF_RTF == (eDetailedReportFormat)nReportFormat)
+                if (eDetailedReportFormat.eDetailedRTFReport == (eDetailedReportFormat)nReportFormat)
                 {
-                    m_DetailedReportFormat = eDetailedReportFormat.DRF_RTF;
+                    m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
                     return m_joint.GetModuleOutputFileName(this) + ".rtf";
                 }
                 else
                 {
-                    m_DetailedReportFormat = eDetailedReportFormat.DRF_HTML;
+                    m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
                     return m_joint.GetModuleOutputFileName(this) + ".html";
                 }
             }
@@ -516,7 +517,7 @@ namespace NAJointDesign
         /// <returns>status</returns>
         public eJointStatus ImportJoint()
         {
-            return eJointStatus.JS_BAD_FORMED_COMPONENT;
+            return eJointStatus.eJointStatus_UNKNOWN;
         }
 
         private JointDesignReport GenerateReportDescription()
@@ -525,7 +526,7 @@ namespace NAJointDesign
             Report.Name = Prompts.Instance["ShearPlate_ReportTitle"];
             m_UnitFormattableString = new UnitFormattableString(new UnitsManager(m_joint.Units));
 
-            if (m_NAStandard == NAStandard.NAS_LRFD)
+            if (m_NAStandard == NAStandard.LRFD)
             {
                 Report.SubTitle = Prompts.Instance["Standard_LRFD"];
             }
@@ -548,10 +549,10 @@ namespace NAJointDesign
             // counts are rejected before any cast.
             if (m_joint.InputObjects.Count != 2)
             {
-                return eJointStatus.JS_BAD_FORMED_COMPONENT;
+                return eJointStatus.eJointStatus_UNKNOWN;
             }
 
-            eJointStatus result = eJointStatus.JS_OK;
+            eJointStatus result = eJointStatus.eJointStatus_OK;
 
             // true makes the existing lug plate material override the default.
             setDefaultValues(true, out bool bShowLoadCaseName);
@@ -566,7 +567,7 @@ namespace NAJointDesign
 
             // Invalid or missing forces stop the check before any capacity is written.
             if (!UtilsBase.checkInputForces(Report, m_joint, this, m_DetailedReportFormat, m_sCaseName))
-                return eJointStatus.JS_BAD_FORMED_COMPONENT;
+                return eJointStatus.eJointStatus_UNKNOWN;
 
             UtilsBase.addJointDescription(Report, this, m_UnitFormattableString);
 
@@ -647,7 +648,7 @@ namespace NAJointDesign
             Report.SetDisplayFormula(m_DisplayOptions);
             // The summary and detailed reports share the module output name, with the extension
             // picked by format.
-            if (m_ConclusionReportFormat == eTextReportFormat.TRF_DETAILED)
+            if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
             {
                 Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
             }
@@ -655,7 +656,7 @@ namespace NAJointDesign
             {
                 Report.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
             }
-            if (m_DetailedReportFormat == eDetailedReportFormat.DRF_RTF)
+            if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
             {
                 Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
             }
@@ -673,9 +674,9 @@ namespace NAJointDesign
         public eJointStatus PresizeJoint()
         {
             if (m_joint.InputObjects.Count != 2)
-                return eJointStatus.JS_BAD_FORMED_COMPONENT;
+                return eJointStatus.eJointStatus_UNKNOWN;
 
-            eJointStatus result = eJointStatus.JS_OK;
+            eJointStatus result = eJointStatus.eJointStatus_OK;
 
             setDefaultValues(false, out _);
 
@@ -685,7 +686,7 @@ namespace NAJointDesign
             {
                 JointDesignReport Report = GenerateReportDescription();
                 UtilsBase.checkInputForces(Report, m_joint, this, m_DetailedReportFormat, m_sCaseName);
-                return eJointStatus.JS_BAD_FORMED_COMPONENT;
+                return eJointStatus.eJointStatus_UNKNOWN;
             }
 
             double[] nCurrentLC = new double[m_sCaseName.Length];
@@ -703,7 +704,7 @@ namespace NAJointDesign
             do
             {
                 m_bRedoAllChecking = false;
-                result = eJointStatus.JS_OK;
+                result = eJointStatus.eJointStatus_OK;
 
                 JointDesignReport Report = GenerateReportDescription();
                 UtilsBase.addConnectedElements(Report, m_joint, m_UnitFormattableString, new List<string> { AstCrtlDb.Instance.readUPS_PRP(130001), AstCrtlDb.Instance.readUPS_PRP(96842) });
@@ -754,7 +755,7 @@ namespace NAJointDesign
 
                 UtilsBase.addConclusion(Report, result);
                 Report.SetDisplayFormula(m_DisplayOptions);
-                if (m_ConclusionReportFormat == eTextReportFormat.TRF_DETAILED)
+                if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
                 {
                     Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
                 }
@@ -762,7 +763,7 @@ namespace NAJointDesign
                 {
                     Report.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
                 }
-                if (m_DetailedReportFormat == eDetailedReportFormat.DRF_RTF)
+                if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
                 {
                     Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
                 }
@@ -1012,12 +1013,12 @@ namespace NAJointDesign
             // identical connection objects.
             AxialLoadCheck.NumberOfIdenticalConnObjs = ((int)Utils.getJointParameter(m_joint, "ChangeSide", 0) > 1) ? 2 : 1;
 
-            if (AxialLoadCheck.Check(m_dfP_proj[nTorsorsIndex]) != CheckState.CHECK_SUCCESS)
+            if (AxialLoadCheck.Check(m_dfP_proj[nTorsorsIndex]) != CheckState.OK)
             {
-                return eJointStatus.JS_CHECKS_FAILED;
+                return eJointStatus.eJointStatus_CHECK;
             }
 
-            return eJointStatus.JS_OK;
+            return eJointStatus.eJointStatus_OK;
         }
 
         private eJointStatus checkWeldOnMain(JointDesignReport Report, int nTorsorsIndex)
@@ -1057,7 +1058,7 @@ namespace NAJointDesign
             WeldChecking.doCheckMaxWeldSize = false;
 
             // The weld takes the resultant of V and P. Example: V 120, P 50 gives 130.
-            eJointStatus Status = (WeldChecking.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.CHECK_SUCCESS)?eJointStatus.JS_OK:eJointStatus.JS_CHECKS_FAILED;
+            eJointStatus Status = (WeldChecking.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK)?eJointStatus.eJointStatus_OK:eJointStatus.eJointStatus_CHECK;
 
             //save welds thick
             if (nTorsorsIndex == 0)
@@ -1073,7 +1074,7 @@ namespace NAJointDesign
         /// </summary>
         private eJointStatus presizeWeldOnMain(JointDesignReport Report, int nTorsorsIndex)
         {
-            eJointStatus result = eJointStatus.JS_BAD_FORMED_COMPONENT;
+            eJointStatus result = eJointStatus.eJointStatus_UNKNOWN;
 
             double dfWeldThickMainWeb = (double)Utils.getJointParameter(m_joint, "WeldThickMainWeb", ASDefaultsProvider.Instance.GetDefaultDouble((int)DefaultsTable.DefaultsTableEnum.JointDesignWelds, "Thickness"));
             double dfWeldThicknessAtMain = dfWeldThickMainWeb;
@@ -1088,7 +1089,7 @@ namespace NAJointDesign
             elementsFu[1] = m_ProfilesData[0].Material.Fu;
 
             double dfT_required = 0.0;
-            if (m_NAStandard == NAStandard.NAS_LRFD)
+            if (m_NAStandard == NAStandard.LRFD)
             {
                 double dfBeta = 0.75;
                 // LRFD required size is R/(φ·n·0.6·FEXX·cos45°·L), with φ 0.75. Example: R 130000
@@ -1116,7 +1117,7 @@ namespace NAJointDesign
             TempReport.Name = Prompts.Instance["CurrentReport"];
             TempReport.AddLoadCase("");
 
-            while (result != eJointStatus.JS_OK && nNumOfChecks < 10)
+            while (result != eJointStatus.eJointStatus_OK && nNumOfChecks < 10)
             {
                 TempReport.AddChapter(Prompts.Instance["JCheck_WeldCheckingOnMain"]);
                 TempReport.ConnectionCapacity.resetValues();
@@ -1128,10 +1129,10 @@ namespace NAJointDesign
                 WeldChecking.NumberOfIdenticalConnObjs = nOnSiteWelding;
                 WeldChecking.doCheckMaxWeldSize = false;
 
-                result = (WeldChecking.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.CHECK_SUCCESS) ? eJointStatus.JS_OK : eJointStatus.JS_CHECKS_FAILED;
-                if (result != eJointStatus.JS_OK)
+                result = (WeldChecking.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                if (result != eJointStatus.eJointStatus_OK)
                 {
-                    if (m_DesignSystem == DesignSystem.DS_Metric)
+                    if (m_DesignSystem == DesignSystem.ELMetric)
                     {
                         ++dfWeldThickMainWeb;
                     }
@@ -1145,7 +1146,7 @@ namespace NAJointDesign
 
             // If no size passes within 10 tries, the stored size is restored and rechecked. The
             // report then shows the failure for the entered weld.
-            if (result != eJointStatus.JS_OK)//no weld plate for which checks pass, we set the thickness we had
+            if (result != eJointStatus.eJointStatus_OK)//no weld plate for which checks pass, we set the thickness we had
             {
                 m_joint.SetJointParam(dfWeldThicknessAtMain, "WeldThickMainWeb");
 
@@ -1158,7 +1159,7 @@ namespace NAJointDesign
                 WeldStrengthCheck WeldChecking = new WeldStrengthCheck(NAJoints.ShearPlate, new UnitsManager(m_joint.Units), TempReport, m_NAStandard, m_DesignSystem, dfWeldLength, dfWeldThicknessAtMain, m_dfFEXX, nWeldedSides, elementsThick, elementsFu, bUseSideLocationOption);
                 WeldChecking.NumberOfIdenticalConnObjs = nOnSiteWelding;
                 WeldChecking.doCheckMaxWeldSize = false;
-                result = (WeldChecking.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.CHECK_SUCCESS) ? eJointStatus.JS_OK : eJointStatus.JS_CHECKS_FAILED;
+                result = (WeldChecking.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else//We use the weld plate for which checks pass
             {
@@ -1219,7 +1220,7 @@ namespace NAJointDesign
             WeldStrengthCheck WeldChecking = new WeldStrengthCheck(NAJoints.ShearPlate, new UnitsManager(m_joint.Units), Report, m_NAStandard, m_DesignSystem, dfWeldLength, dfWeldThickAtSecBeam, m_dfFEXX, nWeldedSides, elementsThick, elementsFu, bUseSideLocationOption);
             WeldChecking.NumberOfIdenticalConnObjs = nOnSiteWelding;
 
-            eJointStatus Status = (WeldChecking.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.CHECK_SUCCESS)?eJointStatus.JS_OK:eJointStatus.JS_CHECKS_FAILED;
+            eJointStatus Status = (WeldChecking.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK)?eJointStatus.eJointStatus_OK:eJointStatus.eJointStatus_CHECK;
 
             //save welds thick
             if (nTorsorsIndex == 0)
@@ -1233,7 +1234,7 @@ namespace NAJointDesign
         /// </summary>
         private eJointStatus presizeWeldOnSecondary(JointDesignReport Report, int nTorsorsIndex)
         {
-            eJointStatus result = eJointStatus.JS_BAD_FORMED_COMPONENT;
+            eJointStatus result = eJointStatus.eJointStatus_UNKNOWN;
 
             double dfWeldThickAtSecBeam = (double)Utils.getJointParameter(m_joint, "WeldThickAtSecBeam", ASDefaultsProvider.Instance.GetDefaultDouble((int)DefaultsTable.DefaultsTableEnum.JointDesignWelds, "Thickness")); 
             double dfWeldThicknessAtSec = dfWeldThickAtSecBeam;
@@ -1250,7 +1251,7 @@ namespace NAJointDesign
             elementsFu[1] = m_ProfilesData[1].Material.Fu;
 
             double dfT_required = 0.0;
-            if (m_NAStandard == NAStandard.NAS_LRFD)
+            if (m_NAStandard == NAStandard.LRFD)
             {
                 double dfBeta = 0.75;
                 dfT_required = Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex]) / (dfBeta * nWeldedSides * 0.6 * m_dfFEXX * Math.Cos(Math.PI / 4.0) * dfWeldLength);
@@ -1279,17 +1280,17 @@ namespace NAJointDesign
             TempReport.Name = Prompts.Instance["CurrentReport"];
             TempReport.AddLoadCase("");
 
-            while (result != eJointStatus.JS_OK && nNumOfChecks < 10)
+            while (result != eJointStatus.eJointStatus_OK && nNumOfChecks < 10)
             {
                 TempReport.AddChapter(Prompts.Instance["JCheck_WeldCheckingOnSecondary"]);
                 TempReport.ConnectionCapacity.resetValues();
                 WeldStrengthCheck WeldChecking = new WeldStrengthCheck(NAJoints.ShearPlate, new UnitsManager(m_joint.Units), TempReport, m_NAStandard, m_DesignSystem, dfWeldLength, dfWeldThickAtSecBeam, m_dfFEXX, nWeldedSides, elementsThick, elementsFu, bUseSideLocationOption);
                 WeldChecking.NumberOfIdenticalConnObjs = nOnSiteWelding;
 
-                result = (WeldChecking.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.CHECK_SUCCESS) ? eJointStatus.JS_OK : eJointStatus.JS_CHECKS_FAILED;
-                if (result != eJointStatus.JS_OK)
+                result = (WeldChecking.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                if (result != eJointStatus.eJointStatus_OK)
                 {
-                    if (m_DesignSystem == DesignSystem.DS_Metric)
+                    if (m_DesignSystem == DesignSystem.ELMetric)
                     {
                         ++dfWeldThickAtSecBeam;
                     }
@@ -1301,7 +1302,7 @@ namespace NAJointDesign
                 ++nNumOfChecks;
             }
 
-            if (result != eJointStatus.JS_OK)//no weld plate for which checks pass, we set the thickness we had
+            if (result != eJointStatus.eJointStatus_OK)//no weld plate for which checks pass, we set the thickness we had
             {
                 m_joint.SetJointParam(dfWeldThicknessAtSec, "WeldThickAtSecBeam");
 
@@ -1310,7 +1311,7 @@ namespace NAJointDesign
                 WeldStrengthCheck WeldChecking = new WeldStrengthCheck(NAJoints.ShearPlate, new UnitsManager(m_joint.Units), TempReport, m_NAStandard, m_DesignSystem, dfWeldLength, dfWeldThicknessAtSec, m_dfFEXX, nWeldedSides, elementsThick, elementsFu, bUseSideLocationOption);
                 WeldChecking.NumberOfIdenticalConnObjs = nOnSiteWelding;
 
-                result = (WeldChecking.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.CHECK_SUCCESS) ? eJointStatus.JS_OK : eJointStatus.JS_CHECKS_FAILED;
+                result = (WeldChecking.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else//We use the weld plate for which checks pass
             {
@@ -1344,12 +1345,12 @@ namespace NAJointDesign
             // Negative, because the horizontal offset is measured back toward the main face.
             BeamChecking.BoltHorizontalLeftOffset = -getDistBtwSecBeamAndMainFace();
 
-            if (BeamChecking.Check(m_dfV_proj[nTorsorsIndex]) != CheckState.CHECK_SUCCESS)
+            if (BeamChecking.Check(m_dfV_proj[nTorsorsIndex]) != CheckState.OK)
             {
-                return eJointStatus.JS_CHECKS_FAILED;
+                return eJointStatus.eJointStatus_CHECK;
             }
 
-            return eJointStatus.JS_OK;
+            return eJointStatus.eJointStatus_OK;
         }
 
         private eJointStatus checkCopedBeamWebStrength(JointDesignReport Report, int nTorsorsIndex)
@@ -1382,7 +1383,7 @@ namespace NAJointDesign
             ((IBeam)m_joint.InputObjects[1]).getCutOuterCS(true, (IBeam)m_joint.InputObjects[0], -1, out AstSTEELAUTOMATIONLib.ICS3d coordSys, out _, true);
             ILine3d line = (ILine3d)new Line3dClass();
             line.CreateFromVectorAndPoint(coordSys.Origin, coordSys.ZAxis);
-            IPoint3dArray intersectionPoints = ((IBeam)m_joint.InputObjects[0]).getAstModeler(eBodyContext.BC_INTER_BODY_CONTEXT).intersectWithLine(line);
+            IPoint3dArray intersectionPoints = ((IBeam)m_joint.InputObjects[0]).getAstModeler(eBodyContext.eUnNotched).intersectWithLine(line);
             Utils.SortPoints(ref intersectionPoints, coordSys.ZAxis);
 
             IPoint3d ptIntersectionPoint = (IPoint3d)new Point3dClass();
@@ -1396,12 +1397,12 @@ namespace NAJointDesign
             // with the main beam.
             CopedBeamWebStrengthChecking.Snet = ElasticModulus.GetElasticModulus((IBeam)m_joint.InputObjects[1], m_dfTopCopeDepth, m_dfBottomCopeDepth, ptIntersectionPoint);
 
-            if (CopedBeamWebStrengthChecking.Check(m_dfV_proj[nTorsorsIndex]) != CheckState.CHECK_SUCCESS)
+            if (CopedBeamWebStrengthChecking.Check(m_dfV_proj[nTorsorsIndex]) != CheckState.OK)
             {
-                return eJointStatus.JS_CHECKS_FAILED;
+                return eJointStatus.eJointStatus_CHECK;
             }
 
-            return eJointStatus.JS_OK;
+            return eJointStatus.eJointStatus_OK;
         }
 
         private eJointStatus checkPlate(JointDesignReport Report, JointDesignUtils.RectangularBoltPattern boltPattern, int nTorsorsIndex)
@@ -1431,12 +1432,12 @@ namespace NAJointDesign
                                                                 m_DesignSystem, m_dfPlateThickness, dfSecondaryWebThickness, dfWeldLength, m_PlateMaterial);
 
             PlateChecking.NumberOfIdenticalConnObjs = ((int)Utils.getJointParameter(m_joint, "ChangeSide", 0) > 1) ? 2 : 1;
-            if (PlateChecking.Check(m_dfV_proj[nTorsorsIndex]) != CheckState.CHECK_SUCCESS)
+            if (PlateChecking.Check(m_dfV_proj[nTorsorsIndex]) != CheckState.OK)
             {
-                return eJointStatus.JS_CHECKS_FAILED;
+                return eJointStatus.eJointStatus_CHECK;
             }
 
-            return eJointStatus.JS_OK;
+            return eJointStatus.eJointStatus_OK;
         }
 
         /// <summary>
@@ -1445,7 +1446,7 @@ namespace NAJointDesign
         /// </summary>
         private eJointStatus presizePlate(JointDesignReport Report, JointDesignUtils.RectangularBoltPattern boltPattern, int nTorsorsIndex)
         {
-            eJointStatus result = eJointStatus.JS_BAD_FORMED_COMPONENT;
+            eJointStatus result = eJointStatus.eJointStatus_UNKNOWN;
 
             double dfPlateThickness = m_dfPlateThickness;
             double dfSecondaryWebThickness = m_ProfilesData[1].tw;
@@ -1471,17 +1472,17 @@ namespace NAJointDesign
             TempReport.AddLoadCase("");
 
             int nNumOfChecks = 0;
-            while (result != eJointStatus.JS_OK && nNumOfChecks < 10)
+            while (result != eJointStatus.eJointStatus_OK && nNumOfChecks < 10)
             {
                 TempReport.AddChapter(Prompts.Instance["JCheck_PlateChecking"]);
                 TempReport.ConnectionCapacity.resetValues();
                 PlateStrengthCheck PlateChecking = new PlateStrengthCheck(new UnitsManager(m_joint.Units), TempReport, m_NAStandard, boltPattern,
                                                                     m_DesignSystem, m_dfPlateThickness, dfSecondaryWebThickness, dfWeldLength, m_PlateMaterial);
 
-                result = (PlateChecking.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.CHECK_SUCCESS) ? eJointStatus.JS_OK : eJointStatus.JS_CHECKS_FAILED;
-                if (result != eJointStatus.JS_OK)
+                result = (PlateChecking.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                if (result != eJointStatus.eJointStatus_OK)
                 {
-                    if (m_DesignSystem == DesignSystem.DS_Metric)
+                    if (m_DesignSystem == DesignSystem.ELMetric)
                     {
                         ++m_dfPlateThickness;
                     }
@@ -1493,7 +1494,7 @@ namespace NAJointDesign
                 ++nNumOfChecks;
             }
 
-            if (result != eJointStatus.JS_OK)//no plate for which checks pass, we set the thickness we had
+            if (result != eJointStatus.eJointStatus_OK)//no plate for which checks pass, we set the thickness we had
             {
                 m_joint.SetJointParam(dfPlateThickness, "PlateThickness");
                 m_dfPlateThickness = dfPlateThickness;
@@ -1503,7 +1504,7 @@ namespace NAJointDesign
                 PlateStrengthCheck PlateChecking = new PlateStrengthCheck(new UnitsManager(m_joint.Units), TempReport, m_NAStandard, boltPattern,
                                                 m_DesignSystem, m_dfPlateThickness, dfSecondaryWebThickness, dfWeldLength, m_PlateMaterial);
 
-                result = (PlateChecking.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.CHECK_SUCCESS) ? eJointStatus.JS_OK : eJointStatus.JS_CHECKS_FAILED;
+                result = (PlateChecking.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else//We use the plate for which checks pass
             {
@@ -1573,12 +1574,12 @@ namespace NAJointDesign
                 BoltAndPlatesChecking.OnlyShearForceExists = true;
             }
 
-            if (BoltAndPlatesChecking.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex]), m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], m_dfV[nTorsorsIndex]) != CheckState.CHECK_SUCCESS)
+            if (BoltAndPlatesChecking.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex]), m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], m_dfV[nTorsorsIndex]) != CheckState.OK)
             {
-                return eJointStatus.JS_CHECKS_FAILED;
+                return eJointStatus.eJointStatus_CHECK;
             }
 
-            return eJointStatus.JS_OK;
+            return eJointStatus.eJointStatus_OK;
         }
 
         /// <summary>
@@ -1587,7 +1588,7 @@ namespace NAJointDesign
         /// </summary>
         private eJointStatus presizeBolts(JointDesignReport Report, ref JointDesignUtils.RectangularBoltPattern BoltPattern, int nTorsorsIndex)
         {
-            eJointStatus result = eJointStatus.JS_CHECKS_FAILED;
+            eJointStatus result = eJointStatus.eJointStatus_CHECK;
 
             double[] elementsFu = new double[2];
             double[] elementsThickness = new double[2];
@@ -1623,7 +1624,7 @@ namespace NAJointDesign
             TempReport.Name = Prompts.Instance["CurrentReport"];
             TempReport.AddLoadCase("");
 
-            while (result != eJointStatus.JS_OK && bRotateBolts)
+            while (result != eJointStatus.eJointStatus_OK && bRotateBolts)
             {
                 // The pattern is rebuilt on each pass so the new diameter changes its default
                 // distances and holes.
@@ -1651,8 +1652,8 @@ namespace NAJointDesign
                     BoltAndPlatesChecking.OnlyShearForceExists = true;
                 }
 
-                result = (BoltAndPlatesChecking.Check(dfV_tot, m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.CHECK_SUCCESS) ? eJointStatus.JS_OK : eJointStatus.JS_CHECKS_FAILED;
-                if (result != eJointStatus.JS_OK)
+                result = (BoltAndPlatesChecking.Check(dfV_tot, m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                if (result != eJointStatus.eJointStatus_OK)
                 {
                     double dfCurrentBolt = m_dfBoltDiameter;
                     // The next larger diameter is applied to the joint at once, so getBoltPattern
@@ -1666,7 +1667,7 @@ namespace NAJointDesign
 
             // When no diameter passes, the original diameter and group 1 rows are restored and
             // rechecked for the report.
-            if (result != eJointStatus.JS_OK)//no bolt diameter for which checks pass, we set the diameter we had
+            if (result != eJointStatus.eJointStatus_OK)//no bolt diameter for which checks pass, we set the diameter we had
             {
                 m_joint.SetJointParam(dfBoltDiameter, "BoltsDiameter");
                 m_dfBoltDiameter = dfBoltDiameter;
@@ -1697,7 +1698,7 @@ namespace NAJointDesign
                     BoltAndPlatesChecking.OnlyShearForceExists = true;
                 }
 
-                result = (BoltAndPlatesChecking.Check(dfV_tot, m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.CHECK_SUCCESS) ? eJointStatus.JS_OK : eJointStatus.JS_CHECKS_FAILED;
+                result = (BoltAndPlatesChecking.Check(dfV_tot, m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else//We use the bolt diameter for which checks pass
             {
@@ -1824,7 +1825,7 @@ namespace NAJointDesign
                 {
                     // The first point of the sorted intersections along vDownUp gives the
                     // reference top plane of the main beam.
-                    IPoint3dArray pointArray = firstBeam.getAstModeler(eBodyContext.BC_STRUCTURE_CS_PRECISE_MODEL).intersectWithLine(LineFrom2dProject);
+                    IPoint3dArray pointArray = firstBeam.getAstModeler(eBodyContext.eUnNotched).intersectWithLine(LineFrom2dProject);
                     Utils.SortPoints(ref pointArray, vDownUp);
                     if (pointArray.Count > 0)
                     {
@@ -1835,7 +1836,7 @@ namespace NAJointDesign
 
                         // The secondary beam body without cut backs is used so that its real top
                         // edge is found above the projected origin, not the trimmed end.
-                        IAstModeler astModelerTop = (IAstModeler)secondBeam.getAstModeler(eBodyContext.BC_WITHOUT_CUT_BACKS);
+                        IAstModeler astModelerTop = (IAstModeler)secondBeam.getAstModeler(eBodyContext.eUnNotched);
                         LineFrom2dProject.CreateFromVectorAndPoint(projectSA1Point, vDownUp);
                         IPoint3dArray pointArrayTop = astModelerTop.intersectWithLine(LineFrom2dProject);
                         Utils.SortPoints(ref pointArrayTop, vDownUp);
@@ -2140,7 +2141,7 @@ namespace NAJointDesign
             IPoint3d ptCrossPoint;
             getIntersectionPoint(mainBeam, secBeam, out ptCrossPoint);
 
-            vDownUp = (IVector3d)((DSCGEOMCOMLib.ICS3d)coordSys).ZAxis;
+            vDownUp = (IVector3d)((DSCGEOMCOMLib.CS3d)coordSys).ZAxis;
             IVector3d VSecBeamXDir = secBeam.getCSAtPoint(ptCrossPoint).YAxis;
             IPlane plane4Project = (IPlane)new DSCGEOMCOMLib.planeClass();
             plane4Project.CreateFromPointAndNormal(ptCrossPoint, VSecBeamXDir);
@@ -2158,7 +2159,7 @@ namespace NAJointDesign
             ILine3d line3d = (ILine3d)new Line3dClass();
             line3d.CreateFromVectorAndPoint(ptOrigin, vSecRotationAxis);
             IPoint3dArray pointArray = (IPoint3dArray)new Point3dArrayClass();
-            pointArray = mainBeam.getAstModeler(eBodyContext.BC_INTER_BODY_CONTEXT).intersectWithLine(line3d);
+            pointArray = mainBeam.getAstModeler(eBodyContext.eUnNotched).intersectWithLine(line3d);
             double dfTempDist;
             int nIndex;
             double dfMainLength = mainBeam.PhysicalCSStart.Origin.Subtract(mainBeam.PhysicalCSEnd.Origin).Length;

@@ -162,7 +162,7 @@ namespace NAJointDesign
 
         private void axPlateShape_SelChange(object sender, EventArgs e) => ((IStressModuleJoint)this.m_pCurSMRule.Joint).SetOvrdJointParam((object)this.axPlateShape.comboIndex, "PlateType");
 
-        private void axCreateStiffener_Clicked(object sender, EventArgs e) => ((IStressModuleJoint)this.m_pCurSMRule.Joint).SetOvrdJointParam((object)this.axCreateStiffener.Value, "CreateStiffener");
+        private void axCreateStiffener_Clicked(object sender, EventArgs e) => ((IStressModuleJoint)this.m_pCurSMRule.Joint).SetOvrdJointParam((object)(this.axCreateStiffener.Value ? 1 : 0), "CreateStiffener");
 
         private void axCreateColumnStiffener_SelChange(object sender, EventArgs e) => ((IStressModuleJoint)this.m_pCurSMRule.Joint).SetOvrdJointParam((object)this.axCreateColumnStiffener.comboIndex, "CreateColumnStiff");
 
@@ -215,7 +215,7 @@ namespace NAJointDesign
         {
             try
             {
-                ((IStressModuleJoint)this.m_pCurSMRule.Joint).SetOvrdJointParam((object)this.axCreateStiffener.Value, "CreateStiffener");
+                ((IStressModuleJoint)this.m_pCurSMRule.Joint).SetOvrdJointParam((object)(this.axCreateStiffener.Value ? 1 : 0), "CreateStiffener");
                 ((IStressModuleJoint)this.m_pCurSMRule.Joint).SetOvrdJointParamAttr("CreateStiffener", this.axCheckCreateStiffener.Checked ? 1 : 0);
             }
             catch (Exception)

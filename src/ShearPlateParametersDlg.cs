@@ -152,7 +152,7 @@ namespace NAJointDesign
         }
         private void axCreateStiffener_Clicked(object sender, EventArgs e)
         {
-            ((IStressModuleJoint)m_pCurSMRule.Joint).SetOvrdJointParam(axCreateStiffener.Value, "CreateStiffener");
+            ((IStressModuleJoint)m_pCurSMRule.Joint).SetOvrdJointParam(axCreateStiffener.Value ? 1 : 0, "CreateStiffener");
         }
         private void axClearance_ValueChanged(object sender, EventArgs e)
         {
@@ -202,7 +202,7 @@ namespace NAJointDesign
         {
             try
             {
-                ((IStressModuleJoint)m_pCurSMRule.Joint).SetOvrdJointParam(axCreateStiffener.Value, "CreateStiffener");
+                ((IStressModuleJoint)m_pCurSMRule.Joint).SetOvrdJointParam(axCreateStiffener.Value ? 1 : 0, "CreateStiffener");
                 ((IStressModuleJoint)m_pCurSMRule.Joint).SetOvrdJointParamAttr("CreateStiffener", axCheckCreateStiffener.Checked ? 1 : 0);
             }
             catch (Exception) { }

@@ -1051,7 +1051,7 @@ public class SimpleTorsorsDlg : UserControl
             }
 
             // 0 selects AISC and every other value selects CSA.
-            NAStandard nNaStandard = (nDefaultNAStandard == 0) ? NAStandard.eNAStandardAISC : NAStandard.eNAStandardCSA;
+            NAStandard nNaStandard = (nDefaultNAStandard == 0) ? NAStandard.LRFD : NAStandard.ASD;
 
             Utils.getBeamUniformLoadEffort(mainBeam, secBeam, nNaStandard, out dCalc1_Force, out dCalc2_Force, out dCalc3_Force,
                                            out dCalc1_Moment, out dCalc2_Moment, out dMaxM);

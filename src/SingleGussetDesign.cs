@@ -199,12 +199,12 @@ namespace NAJointDesign
             m_dfFEXX = 413.685;
             // The two settings are independent. m_NAStandard selects the LRFD or ASD resistance
             // factors, and m_DesignSystem selects the weld size step used by the presize loops.
-            m_DesignSystem = DesignSystem.ASD;
+            m_DesignSystem = DesignSystem.ELMetric;
             m_NAStandard = NAStandard.LRFD;
-            m_BoltThreadCondition = eBoltThreadCondition.Included;
-            m_DetailedReportFormat = eDetailedReportFormat.RTF;
-            m_ConclusionReportFormat = eTextReportFormat.Concise;
-            m_DisplayOptions = AstDocReport.eDisplayOptions.eImage;
+            m_BoltThreadCondition = eBoltThreadCondition.eFigureOutBoltThreadCondition;
+            m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
+            m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
+            m_DisplayOptions = AstDocReport.eDisplayOptions.eFormulaResultAndVerificationFormula;
             m_nBoltCheckMethod = 0;
             m_dGussetLengthAtColumn = 0.0;
             m_bRedoAllChecking = true;
@@ -253,7 +253,7 @@ namespace NAJointDesign
         /// </summary>
         public eJointStatus ExportJoint()
         {
-            return eJointStatus.eJointBadInput;
+            return eJointStatus.eJointStatus_UNKNOWN;
         }
 
         /// <summary>
@@ -326,11 +326,11 @@ namespace NAJointDesign
             // ReportFormat 0 selects RTF; every other value selects HTML.
             if(nReportFormat==0)
             {
-                m_DetailedReportFormat = eDetailedReportFormat.RTF;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
                 return Joint.GetModuleOutputFileName(this) + ".rtf";
             }
 
-            m_DetailedReportFormat = eDetailedReportFormat.HTML;
+            m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
             return Joint.GetModuleOutputFileName(this) + ".html";
         }
 
@@ -366,7 +366,7 @@ namespace NAJointDesign
 
             RulePage FirstPage = Joint.CreateRulePage();
             FirstPage.title = 88136;
-            FirstPage.hWnd = m_pTorsorsPage.Handle.ToInt64();
+            FirstPage.hWnd = m_pTorsorsPage.Handle.ToInt32();
             pagesRet.Add(FirstPage);
         }
 
@@ -382,7 +382,7 @@ namespace NAJointDesign
 
             RulePage FirstPage = Joint.CreateRulePage();
             FirstPage.title = 88140;
-            FirstPage.hWnd = m_pSettingsPage.Handle.ToInt64();
+            FirstPage.hWnd = m_pSettingsPage.Handle.ToInt32();
             pagesSettingsRet.Add(FirstPage);
         }
 
@@ -394,12 +394,12 @@ namespace NAJointDesign
             m_SimpleTorsorsPage = new SimpleTorsorsDlg(false,false);
             m_SimpleTorsorsPage.setJoint(this);
 
-            pageRet.hWnd = m_SimpleTorsorsPage.Handle.ToInt64();
+            pageRet.hWnd = m_SimpleTorsorsPage.Handle.ToInt32();
         }
 
         public eJointStatus ImportJoint()
         {
-            return eJointStatus.eJointBadInput;
+            return eJointStatus.eJointStatus_UNKNOWN;
         }
 
         /// <summary>
@@ -454,7 +454,7 @@ namespace NAJointDesign
             // Stops before any geometry work when the forces are unusable. checkInputForces writes
             // the report for that outcome.
             if(!UtilsBase.checkInputForces(Report, Joint, this, m_DetailedReportFormat, m_sCaseName))
-                return eJointStatus.eJointBadInput;
+                return eJointStatus.eJointStatus_UNKNOWN;
                 
             UtilsBase.addJointDescription(Report, this, m_UnitFormattableString);
             UtilsBase.addJointDetailPictures(Report, Joint, this, m_DetailedReportFormat, "NASingleGusset_NSAModule");
@@ -468,7 +468,7 @@ namespace NAJointDesign
             getBoltPattern(ref fillerData, out BoltPattern, false);
             
             eJointStatus JointStatus;
-            JointStatus = eJointStatus.eJointDone;
+            JointStatus = eJointStatus.eJointStatus_OK;
 
             // Needs the filled struct and the bolt pattern, because the gusset outline depends on
             // the bolt row distances or the weld length. It also sets m_dGussetLengthAtColumn,
@@ -563,11 +563,11 @@ namespace NAJointDesign
             Report.SetSupportMathMl(true);
             Report.SetDisplayFormula(m_DisplayOptions);
             // These file names must stay in step with GetLastReportFilename.
-            if (m_ConclusionReportFormat == eTextReportFormat.Concise)
+            if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
                 Report.GenerateConclusionReport(Joint.GetModuleOutputFileName(this) + ".txt");
             else
                 Report.GenerateShortReport(Joint.GetModuleOutputFileName(this) + ".txt");
-            if (m_DetailedReportFormat == eDetailedReportFormat.RTF)
+            if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
                 Report.GenerateDetailedRTFReport(Joint.GetModuleOutputFileName(this) + ".rtf");
             else
                 Report.GenerateDetailedReport(Joint.GetModuleOutputFileName(this) + ".html");
@@ -577,10 +577,10 @@ namespace NAJointDesign
 
         public eJointStatus PresizeJoint()
         {
-            eJointStatus JointStatus = eJointStatus.eJointBadInput;
+            eJointStatus JointStatus = eJointStatus.eJointStatus_UNKNOWN;
             // Every later step indexes input objects 0 and 1.
             if ((int)Joint.InputObjects.Count < 2)
-                return eJointStatus.eJointBadInput;
+                return eJointStatus.eJointStatus_UNKNOWN;
 
             bool bShowLoadCaseName;
             setDefaultValues(false, out bShowLoadCaseName);
@@ -591,7 +591,7 @@ namespace NAJointDesign
             {
                 JointDesignReport Report = GenerateReportDescription();
                 UtilsBase.checkInputForces(Report, Joint, this, m_DetailedReportFormat, m_sCaseName);
-                return eJointStatus.eJointBadInput;
+                return eJointStatus.eJointStatus_UNKNOWN;
             }
 
             double[] Me = new double[m_sCaseName.Length];
@@ -613,7 +613,7 @@ namespace NAJointDesign
             do
             {
                 m_bRedoAllChecking = false;
-                JointStatus = eJointStatus.eJointDone;
+                JointStatus = eJointStatus.eJointStatus_OK;
 
                 JointDesignReport Report = GenerateReportDescription();
                 UtilsBase.addConnectedElements(Report, Joint, m_UnitFormattableString, new List<string>() { AstCrtlDb.Instance.readUPS_PRP(130001), AstCrtlDb.Instance.readUPS_PRP(96842) });
@@ -693,11 +693,11 @@ namespace NAJointDesign
 
                 Report.SetSupportMathMl(true);
                 Report.SetDisplayFormula(m_DisplayOptions);
-                if (m_ConclusionReportFormat == eTextReportFormat.Concise)
+                if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
                     Report.GenerateConclusionReport(Joint.GetModuleOutputFileName(this) + ".txt");
                 else
                     Report.GenerateShortReport(Joint.GetModuleOutputFileName(this) + ".txt");
-                if (m_DetailedReportFormat == eDetailedReportFormat.RTF)
+                if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
                     Report.GenerateDetailedRTFReport(Joint.GetModuleOutputFileName(this) + ".rtf");
                 else
                     Report.GenerateDetailedReport(Joint.GetModuleOutputFileName(this) + ".html");
@@ -845,12 +845,12 @@ namespace NAJointDesign
 
             // The minimum size, maximum size and strength results are merged, so a failure in any
             // of them fails the weld.
-            int nResultCheck = ((CheckMinWeldSize == CheckState.CS_Success) ?
-                ((int)eJointStatus.eJointDone) : ((int)eJointStatus.eJointFailed))
-                | ((CheckMaxWeldSize == CheckState.CS_Success) ?
-                ((int)eJointStatus.eJointDone) : ((int)eJointStatus.eJointFailed))
-                | ((CheckStrength == CheckState.CS_Success) ?
-                ((int)eJointStatus.eJointDone) : ((int)eJointStatus.eJointFailed));
+            int nResultCheck = ((CheckMinWeldSize == CheckState.OK) ?
+                ((int)eJointStatus.eJointStatus_OK) : ((int)eJointStatus.eJointStatus_CHECK))
+                | ((CheckMaxWeldSize == CheckState.OK) ?
+                ((int)eJointStatus.eJointStatus_OK) : ((int)eJointStatus.eJointStatus_CHECK))
+                | ((CheckStrength == CheckState.OK) ?
+                ((int)eJointStatus.eJointStatus_OK) : ((int)eJointStatus.eJointStatus_CHECK));
             
             // Only load case 0 records the weld, so the summary lists it once.
             if (nTorsorsIndex == 0)
@@ -868,7 +868,7 @@ namespace NAJointDesign
         private eJointStatus presizeWeldOnGusset(ref JointFillerData fillerData, JointDesignReport Report,
             ref RectangularBoltPattern BoltPattern, int nTorsorsIndex)
         {
-            eJointStatus JointStatus = eJointStatus.eJointDone;
+            eJointStatus JointStatus = eJointStatus.eJointStatus_OK;
             double dWeldThickness = 0;
             double dWeldLenght = 0;
             double dWeldSize = 0, dDefaultWeldSize=0;
@@ -971,25 +971,25 @@ namespace NAJointDesign
                 CheckState CheckStrength = m_WeldStrengthCheck.CheckWeldStrength_ElasticMethod_Bracing(
                     m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dMc[nTorsorsIndex]);
 
-                JointStatus = (CheckMinWeldSize == CheckState.CS_Success) ?
-                    eJointStatus.eJointDone : eJointStatus.eJointFailed;
-                JointStatus |= (CheckMaxWeldSize == CheckState.CS_Success) ?
-                    eJointStatus.eJointDone : eJointStatus.eJointFailed;
-                JointStatus |= (CheckStrength == CheckState.CS_Success) ?
-                    eJointStatus.eJointDone : eJointStatus.eJointFailed;
-                // The step is 1 when m_DesignSystem is ASD and 1.5875 otherwise. At most ten sizes
+                JointStatus = (CheckMinWeldSize == CheckState.OK) ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                JointStatus |= (CheckMaxWeldSize == CheckState.OK) ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                JointStatus |= (CheckStrength == CheckState.OK) ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                // The step is 1 when m_DesignSystem is ELMetric and 1.5875 otherwise. At most ten sizes
                 // are checked; starting from 6 with a step of 1, that is 6 through 15.
-                if (JointStatus != eJointStatus.eJointDone)
+                if (JointStatus != eJointStatus.eJointStatus_OK)
                 {
-                    if (m_DesignSystem == DesignSystem.ASD)
+                    if (m_DesignSystem == DesignSystem.ELMetric)
                         dDefaultWeldSize += 1;
                     else
                         dDefaultWeldSize += 1.5875;
                 }
                 nSizeProcessCount++;
-            } while (JointStatus != eJointStatus.eJointDone && nSizeProcessCount < 10);
+            } while (JointStatus != eJointStatus.eJointStatus_OK && nSizeProcessCount < 10);
             // When no size passes, the joint and the struct go back to the size they had on entry.
-            if (JointStatus != eJointStatus.eJointDone)
+            if (JointStatus != eJointStatus.eJointStatus_OK)
             {
                 Joint.SetJointParam(dWeldSize, "BeamGussetWeldTh");
                 fillerData.dBeamGussetWeldTh = dWeldSize;
@@ -1007,12 +1007,12 @@ namespace NAJointDesign
                 CheckState CheckStrength = m_WeldStrengthCheck.CheckWeldStrength_ElasticMethod_Bracing(
                     m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dMc[nTorsorsIndex]);
 
-                JointStatus = (CheckMinWeldSize == CheckState.CS_Success) ?
-                    eJointStatus.eJointDone : eJointStatus.eJointFailed;
-                JointStatus |= (CheckMaxWeldSize == CheckState.CS_Success) ?
-                    eJointStatus.eJointDone : eJointStatus.eJointFailed;
-                JointStatus |= (CheckStrength == CheckState.CS_Success) ?
-                    eJointStatus.eJointDone : eJointStatus.eJointFailed;
+                JointStatus = (CheckMinWeldSize == CheckState.OK) ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                JointStatus |= (CheckMaxWeldSize == CheckState.OK) ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                JointStatus |= (CheckStrength == CheckState.OK) ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -1054,9 +1054,9 @@ namespace NAJointDesign
 
             CheckState AxialLoadCheckResult = m_AxialLoadCheck.Check(m_dHc[nTorsorsIndex]);
 
-            if (AxialLoadCheckResult == CheckState.CS_Success)
-                return eJointStatus.eJointDone;
-            return eJointStatus.eJointFailed;
+            if (AxialLoadCheckResult == CheckState.OK)
+                return eJointStatus.eJointStatus_OK;
+            return eJointStatus.eJointStatus_CHECK;
         }
 
         /// <summary>
@@ -1117,9 +1117,9 @@ namespace NAJointDesign
             m_AngleStrengthCheck.UseSubSections = true;
             CheckState ShearCheckResult = m_AngleStrengthCheck.Check(m_dVc[nTorsorsIndex]);
 
-            if (ShearCheckResult == CheckState.CS_Success)
-                return eJointStatus.eJointDone;
-            return eJointStatus.eJointFailed;
+            if (ShearCheckResult == CheckState.OK)
+                return eJointStatus.eJointStatus_OK;
+            return eJointStatus.eJointStatus_CHECK;
         }
 
         /// <summary>
@@ -1193,12 +1193,12 @@ namespace NAJointDesign
             CheckState BoltsLimmitState = m_BoltStrengthCheck.BoltBearingVerification(m_dVc[nTorsorsIndex], 0.0,
                                     m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dVc[nTorsorsIndex]);
             #endregion
-            int eResultState = ((BoltStrengthCheckResult == CheckState.CS_Success) ?
-                ((int)eJointStatus.eJointDone) : ((int)eJointStatus.eJointFailed))
-                | ((BeamStrengthCheckResult == CheckState.CS_Success) ?
-                ((int)eJointStatus.eJointDone) : ((int)eJointStatus.eJointFailed))
-                | ((BoltsLimmitState == CheckState.CS_Success) ?
-                ((int)eJointStatus.eJointDone) : ((int)eJointStatus.eJointFailed));
+            int eResultState = ((BoltStrengthCheckResult == CheckState.OK) ?
+                ((int)eJointStatus.eJointStatus_OK) : ((int)eJointStatus.eJointStatus_CHECK))
+                | ((BeamStrengthCheckResult == CheckState.OK) ?
+                ((int)eJointStatus.eJointStatus_OK) : ((int)eJointStatus.eJointStatus_CHECK))
+                | ((BoltsLimmitState == CheckState.OK) ?
+                ((int)eJointStatus.eJointStatus_OK) : ((int)eJointStatus.eJointStatus_CHECK));
 
             return (eJointStatus)eResultState;
         }
@@ -1213,8 +1213,8 @@ namespace NAJointDesign
             JointDesignReport Report, ref RectangularBoltPattern BoltPattern,
             ref double dLeftOffset, ref double dRightOffset, int nTorsorsIndex)
         {
-            eJointStatus JointStatus = eJointStatus.eJointBadInput;
-            eJointStatus TempJointStatus = eJointStatus.eJointBadInput;
+            eJointStatus JointStatus = eJointStatus.eJointStatus_UNKNOWN;
+            eJointStatus TempJointStatus = eJointStatus.eJointStatus_UNKNOWN;
             
             string sStandard = fillerData.sBoltsStandard;
             string sSet = fillerData.sBoltsSet;
@@ -1241,8 +1241,8 @@ namespace NAJointDesign
             TempReport.Name = Prompts.Instance["CurrentReport"];
             TempReport.AddLoadCase("");
 
-            // JointStatus starts as eJointBadInput, so the loop body always runs at least once.
-            while (!(JointStatus == eJointStatus.eJointDone) && bBoltSizeChangable)
+            // JointStatus starts as eJointStatus_UNKNOWN, so the loop body always runs at least once.
+            while (!(JointStatus == eJointStatus.eJointStatus_OK) && bBoltSizeChangable)
             {
                 TempReport.AddChapter(Prompts.Instance["JCheck_ColumnEp2"]);
                 TempReport.ConnectionCapacity.resetValues();
@@ -1290,15 +1290,15 @@ namespace NAJointDesign
                 CheckState BoltsLimmitState = m_BoltStrengthCheck.BoltBearingVerification(m_dVc[nTorsorsIndex], 0.0,
                                         m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dVc[nTorsorsIndex]);
 
-                JointStatus = BoltStrengthCheckResult == CheckState.CS_Success ? eJointStatus.eJointDone : eJointStatus.eJointFailed;
+                JointStatus = BoltStrengthCheckResult == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 TempJointStatus = JointStatus;
-                JointStatus = (BeamStrengthCheckResult == CheckState.CS_Success) ?
-                    eJointStatus.eJointDone : eJointStatus.eJointFailed;
-                JointStatus |= (BoltsLimmitState == CheckState.CS_Success) ?
-                    eJointStatus.eJointDone : eJointStatus.eJointFailed;
+                JointStatus = (BeamStrengthCheckResult == CheckState.OK) ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                JointStatus |= (BoltsLimmitState == CheckState.OK) ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 TempJointStatus |= JointStatus;
                 #endregion
-                if (JointStatus != eJointStatus.eJointDone)
+                if (JointStatus != eJointStatus.eJointStatus_OK)
                 {
                     double nDiameter = fillerData.dBoltsDiameter;
                     // Sets bBoltSizeChangable to false when no larger diameter exists, which ends
@@ -1312,7 +1312,7 @@ namespace NAJointDesign
                     fillerData.dBoltsDiameter = BoltPattern.BoltDiameter;
                 }
             }
-            if (JointStatus != eJointStatus.eJointDone)
+            if (JointStatus != eJointStatus.eJointStatus_OK)
             {
                 Joint.SetJointParam(dDiameter, "BoltsDiameter");
                 fillerData.dBoltsDiameter = dDiameter;
@@ -1362,12 +1362,12 @@ namespace NAJointDesign
                 CheckState BoltsLimmitState = m_BoltStrengthCheck.BoltBearingVerification(m_dVc[nTorsorsIndex], 0.0,
                                         m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dVc[nTorsorsIndex]);
 
-                JointStatus = BoltStrengthCheckResult == CheckState.CS_Success ? eJointStatus.eJointDone : eJointStatus.eJointFailed;
+                JointStatus = BoltStrengthCheckResult == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 TempJointStatus = JointStatus;
-                JointStatus |= (BeamStrengthCheckResult == CheckState.CS_Success) ?
-                    eJointStatus.eJointDone : eJointStatus.eJointFailed;
-                JointStatus |= (BoltsLimmitState == CheckState.CS_Success) ?
-                    eJointStatus.eJointDone : eJointStatus.eJointFailed;
+                JointStatus |= (BeamStrengthCheckResult == CheckState.OK) ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                JointStatus |= (BoltsLimmitState == CheckState.OK) ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 TempJointStatus |= JointStatus;
 
                 #endregion
@@ -1446,12 +1446,12 @@ namespace NAJointDesign
             CheckState CheckMaxWeldSize = m_WeldStrengthCheck.CheckMaxWeldSize();
             CheckState CheckStrength = m_WeldStrengthCheck.CheckWeldStrength_ElasticMethod_Bracing(m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dMc[nTorsorsIndex]);
 
-            int nResultCheck = ((CheckMinWeldSize == CheckState.CS_Success) ?
-                ((int)eJointStatus.eJointDone) : ((int)eJointStatus.eJointFailed))
-                | ((CheckMaxWeldSize == CheckState.CS_Success) ?
-                ((int)eJointStatus.eJointDone) : ((int)eJointStatus.eJointFailed))
-                | ((CheckStrength == CheckState.CS_Success) ?
-                ((int)eJointStatus.eJointDone) : ((int)eJointStatus.eJointFailed));
+            int nResultCheck = ((CheckMinWeldSize == CheckState.OK) ?
+                ((int)eJointStatus.eJointStatus_OK) : ((int)eJointStatus.eJointStatus_CHECK))
+                | ((CheckMaxWeldSize == CheckState.OK) ?
+                ((int)eJointStatus.eJointStatus_OK) : ((int)eJointStatus.eJointStatus_CHECK))
+                | ((CheckStrength == CheckState.OK) ?
+                ((int)eJointStatus.eJointStatus_OK) : ((int)eJointStatus.eJointStatus_CHECK));
 
             // Records the weld for load case 0 only.
             if (nTorsorsIndex == 0)
@@ -1468,7 +1468,7 @@ namespace NAJointDesign
         /// </summary>
         private eJointStatus presizeWeldOnColumn(ref JointFillerData fillerData, JointDesignReport Report, bool bMemberConnection, int nTorsorsIndex)
         {
-            eJointStatus JointStatus = eJointStatus.eJointDone;
+            eJointStatus JointStatus = eJointStatus.eJointStatus_OK;
             double dWeldThickness = fillerData.dPlateThickness;
             double dWeldLenght = m_dGussetLengthAtColumn;
             double dWeldSize = fillerData.dBeamGussetWeldTh;
@@ -1550,17 +1550,17 @@ namespace NAJointDesign
                 CheckState CheckMaxWeldSize = m_WeldStrengthCheck.CheckMaxWeldSize();
                 CheckState CheckStrength = m_WeldStrengthCheck.CheckWeldStrength_ElasticMethod_Bracing(m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dMc[nTorsorsIndex]);
 
-                JointStatus = (CheckMinWeldSize == CheckState.CS_Success) ?
-                    eJointStatus.eJointDone : eJointStatus.eJointFailed;
-                JointStatus |= (CheckMaxWeldSize == CheckState.CS_Success) ?
-                    eJointStatus.eJointDone : eJointStatus.eJointFailed;
-                JointStatus |= (CheckStrength == CheckState.CS_Success) ?
-                    eJointStatus.eJointDone : eJointStatus.eJointFailed;
+                JointStatus = (CheckMinWeldSize == CheckState.OK) ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                JointStatus |= (CheckMaxWeldSize == CheckState.OK) ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                JointStatus |= (CheckStrength == CheckState.OK) ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                // Step of 1 for ASD, 1.5875 otherwise.
-                if (JointStatus != eJointStatus.eJointDone)
+                // Step of 1 for ELMetric, 1.5875 otherwise.
+                if (JointStatus != eJointStatus.eJointStatus_OK)
                 {
-                    if (m_DesignSystem == DesignSystem.ASD)
+                    if (m_DesignSystem == DesignSystem.ELMetric)
                         dDefaultWeldSize += 1;
                     else
                         dDefaultWeldSize += 1.5875;
@@ -1568,10 +1568,10 @@ namespace NAJointDesign
 
                 nSizeProcessCount++;
             }
-            while (JointStatus != eJointStatus.eJointDone && nSizeProcessCount < 10);
+            while (JointStatus != eJointStatus.eJointStatus_OK && nSizeProcessCount < 10);
 
             // On failure the joint keeps the size it had on entry.
-            if (JointStatus != eJointStatus.eJointDone)
+            if (JointStatus != eJointStatus.eJointStatus_OK)
             {
                 Joint.SetJointParam(dWeldSize, "BeamGussetWeldTh");
                 fillerData.dBeamGussetWeldTh = dWeldSize;
@@ -1589,12 +1589,12 @@ namespace NAJointDesign
                 CheckState CheckStrength = m_WeldStrengthCheck.CheckWeldStrength_ElasticMethod_Bracing(
                     m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dMc[nTorsorsIndex]);
 
-                JointStatus = (CheckMinWeldSize == CheckState.CS_Success) ?
-                    eJointStatus.eJointDone : eJointStatus.eJointFailed;
-                JointStatus |= (CheckMaxWeldSize == CheckState.CS_Success) ?
-                    eJointStatus.eJointDone : eJointStatus.eJointFailed;
-                JointStatus |= (CheckStrength == CheckState.CS_Success) ?
-                    eJointStatus.eJointDone : eJointStatus.eJointFailed;
+                JointStatus = (CheckMinWeldSize == CheckState.OK) ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                JointStatus |= (CheckMaxWeldSize == CheckState.OK) ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                JointStatus |= (CheckStrength == CheckState.OK) ?
+                    eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -1621,7 +1621,7 @@ namespace NAJointDesign
         private eJointStatus checkBraceAndGusset(JointFillerData fillerData,
             JointDesignReport Report, RectangularBoltPattern BoltPattern, int nTorsorsIndex)
         {
-            eJointStatus JointStatus = eJointStatus.eJointDone;
+            eJointStatus JointStatus = eJointStatus.eJointStatus_OK;
             // Every input after the first counts as an identical brace.
             int nNumberOfIdenticalsBraces = (int)Joint.InputObjects.Count - 1;
             GussetStrengthCheck m_GussetStrengthCheck;
@@ -1636,7 +1636,7 @@ namespace NAJointDesign
                 m_BraceStrengthCheck.NumberOfIdenticalConnObjs = nNumberOfIdenticalsBraces;
 
                 // The brace check receives the magnitude of the axial force.
-                JointStatus = m_BraceStrengthCheck.Check(Math.Abs(m_dfP[nTorsorsIndex])) == CheckState.CS_Success ? eJointStatus.eJointDone : eJointStatus.eJointFailed;
+                JointStatus = m_BraceStrengthCheck.Check(Math.Abs(m_dfP[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 #endregion
             }
 
@@ -1679,7 +1679,7 @@ namespace NAJointDesign
             m_GussetStrengthCheck.L3 = dL3;
 
             // The gusset check receives the signed force, unlike the brace check above.
-            JointStatus |= m_GussetStrengthCheck.Check(m_dfP[nTorsorsIndex]) == CheckState.CS_Success ? eJointStatus.eJointDone : eJointStatus.eJointFailed;
+            JointStatus |= m_GussetStrengthCheck.Check(m_dfP[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             #endregion
             return JointStatus;
         }
@@ -1720,10 +1720,10 @@ namespace NAJointDesign
             // every case, so the sign reaches the check only through OnlyShearForceExists.
             if (m_dfP[nTorsorsIndex] < 0 || Utils.Equals(m_dfP[nTorsorsIndex], 0.0))
                 m_BoltStrengthCheck.OnlyShearForceExists = true;
-            if (m_BoltStrengthCheck.Check(Math.Abs(m_dfP[nTorsorsIndex]), Math.Abs(m_dfP[nTorsorsIndex]), m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) != CheckState.CS_Success)
-                return eJointStatus.eJointFailed;
+            if (m_BoltStrengthCheck.Check(Math.Abs(m_dfP[nTorsorsIndex]), Math.Abs(m_dfP[nTorsorsIndex]), m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) != CheckState.OK)
+                return eJointStatus.eJointStatus_CHECK;
             else
-                return eJointStatus.eJointDone;
+                return eJointStatus.eJointStatus_OK;
             #endregion
         }
 
@@ -1735,7 +1735,7 @@ namespace NAJointDesign
         /// </summary>
         private eJointStatus presizeBolts(ref JointFillerData fillerData, JointDesignReport Report, ref RectangularBoltPattern BoltPattern, int nTorsorsIndex)
         {
-            eJointStatus JointStatus = eJointStatus.eJointFailed;
+            eJointStatus JointStatus = eJointStatus.eJointStatus_CHECK;
             double[] dCoreThickness = new double[2];
             double[] dFu = new double[2];
             dCoreThickness[0] = fillerData.dPlateThickness;
@@ -1758,7 +1758,7 @@ namespace NAJointDesign
             TempReport.Name = Prompts.Instance["CurrentReport"];
             TempReport.AddLoadCase("");
 
-            while (!(JointStatus == eJointStatus.eJointDone) &&  bBoltSizeChangable)
+            while (!(JointStatus == eJointStatus.eJointStatus_OK) &&  bBoltSizeChangable)
             {
                 // Rebuilt on every pass because the hole sizes follow dGDDiameter, which the
                 // previous pass may have raised.
@@ -1781,9 +1781,9 @@ namespace NAJointDesign
                 if (m_dfP[nTorsorsIndex] < 0 || Utils.Equals(m_dfP[nTorsorsIndex], 0.0))
                     m_BoltStrengthCheck.OnlyShearForceExists = true;
 
-                JointStatus = (m_BoltStrengthCheck.Check(Math.Abs(m_dfP[nTorsorsIndex]), Math.Abs(m_dfP[nTorsorsIndex]), m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.CS_Success) ? eJointStatus.eJointDone : eJointStatus.eJointFailed;
+                JointStatus = (m_BoltStrengthCheck.Check(Math.Abs(m_dfP[nTorsorsIndex]), Math.Abs(m_dfP[nTorsorsIndex]), m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 #endregion
-                if (JointStatus != eJointStatus.eJointDone)
+                if (JointStatus != eJointStatus.eJointStatus_OK)
                 {
                     double dBoltsDiameter = fillerData.dGDDiameter;
                     // Sets bBoltSizeChangable to false when no larger diameter exists, which ends
@@ -1797,7 +1797,7 @@ namespace NAJointDesign
             }
 
             // On failure the joint and the struct get back the diameter they had on entry.
-            if (JointStatus != eJointStatus.eJointDone)
+            if (JointStatus != eJointStatus.eJointStatus_OK)
             {
                 Joint.SetJointParam(dDiameter, "GDDiameter");
                 fillerData.dGDDiameter = dDiameter;
@@ -1828,7 +1828,7 @@ namespace NAJointDesign
                 m_BoltStrengthCheck2.OnlyShearForceExists = true;
 
             JointStatus = (m_BoltStrengthCheck2.Check(Math.Abs(m_dfP[nTorsorsIndex]), Math.Abs(m_dfP[nTorsorsIndex]), m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) 
-                            == CheckState.CS_Success) ? eJointStatus.eJointDone : eJointStatus.eJointFailed;
+                            == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
             // Only this final run reaches the real report.
             Report.ConnectionCapacity.setNecessaryValuesFrom(TempReport.ConnectionCapacity);
@@ -1899,17 +1899,17 @@ namespace NAJointDesign
             if(nTorsorsIndex == 0)
                 m_WeldsThickness.Add(new WeldInfo() { Name = Prompts.Instance["JCheck_GussetBraceWeld"], 
                     Thickness = dWeldThickness});
-            return (CheckStrength == CheckState.CS_Success) ? eJointStatus.eJointDone : eJointStatus.eJointFailed;
+            return (CheckStrength == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
         }
 
         /// <summary>
         /// Presizes the brace-to-gusset weld from a direct estimate, then tries at most ten sizes
-        /// in steps of 1 (ASD) or 1.5875. On failure the joint keeps the entry size.
+        /// in steps of 1 (ELMetric) or 1.5875. On failure the joint keeps the entry size.
         /// </summary>
         private eJointStatus presizeWeldAtBrace(ref JointFillerData fillerData, JointDesignReport Report, RectangularBoltPattern BoltPattern, int nTorsorsIndex)
         {
-            // Starting from eJointBadInput makes the while loop run at least once.
-            eJointStatus JointStatus = eJointStatus.eJointBadInput;
+            // Starting from eJointStatus_UNKNOWN makes the while loop run at least once.
+            eJointStatus JointStatus = eJointStatus.eJointStatus_UNKNOWN;
             bool bPlateRotated = false;
             Utils.isMainBeamRotated((IBeam)Joint.InputObjects[1], (IBeam)Joint.InputObjects[0], out bPlateRotated);
 
@@ -1961,7 +1961,7 @@ namespace NAJointDesign
             TempReport.Name = Prompts.Instance["CurrentReport"];
             TempReport.AddLoadCase("");
 
-            while (JointStatus != eJointStatus.eJointDone && nSizeProcessCount < 10)
+            while (JointStatus != eJointStatus.eJointStatus_OK && nSizeProcessCount < 10)
             {
                 TempReport.AddChapter(Prompts.Instance["JCheck_GussetBraceWeld"]);
                 TempReport.ConnectionCapacity.resetValues();
@@ -1973,12 +1973,12 @@ namespace NAJointDesign
                 m_WeldStrengthCheck.WeldThicknessAdditional = dDefaultWeldThickness;
                 m_WeldStrengthCheck.WeldLengthAdditional = dWeldLenght;
 
-                JointStatus = (m_WeldStrengthCheck.Check(Math.Abs(m_dfP[nTorsorsIndex])) == CheckState.CS_Success) ?
-                        eJointStatus.eJointDone : eJointStatus.eJointFailed;
+                JointStatus = (m_WeldStrengthCheck.Check(Math.Abs(m_dfP[nTorsorsIndex])) == CheckState.OK) ?
+                        eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                if (JointStatus != eJointStatus.eJointDone)
+                if (JointStatus != eJointStatus.eJointStatus_OK)
                 {
-                    if (m_DesignSystem == DesignSystem.ASD)
+                    if (m_DesignSystem == DesignSystem.ELMetric)
                         dDefaultWeldThickness += 1;
                     else
                         dDefaultWeldThickness += 1.5875;
@@ -1986,7 +1986,7 @@ namespace NAJointDesign
                 nSizeProcessCount++;
             }
 
-            if (JointStatus != eJointStatus.eJointDone)
+            if (JointStatus != eJointStatus.eJointStatus_OK)
             {
                 Joint.SetJointParam(dRequiredWeldThickness, "DiagGussetWeldTh");
                 fillerData.dDiagGussetWeldTh = dRequiredWeldThickness;
@@ -2005,8 +2005,8 @@ namespace NAJointDesign
                 m_WeldStrengthCheck.WeldThicknessAdditional = fillerData.dDiagGussetWeldTh;
                 m_WeldStrengthCheck.WeldLengthAdditional = dWeldLenght;
 
-                JointStatus = (m_WeldStrengthCheck.Check(Math.Abs(m_dfP[nTorsorsIndex])) == CheckState.CS_Success) ?
-                        eJointStatus.eJointDone : eJointStatus.eJointFailed;
+                JointStatus = (m_WeldStrengthCheck.Check(Math.Abs(m_dfP[nTorsorsIndex])) == CheckState.OK) ?
+                        eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -2450,7 +2450,7 @@ namespace NAJointDesign
 
             // A brace cut at its start has its axis reversed, so the axis points the same way for
             // either end.
-            if (end == eBeamEnd.eBeamEndStart)
+            if (end == eBeamEnd.eEndStart)
                 referenceAxis.Multiply(-1.0);
 
             IPlane pLeft = (IPlane)new planeClass();
@@ -2487,10 +2487,10 @@ namespace NAJointDesign
             IPoint3d pBottomGoodPts, pBottomBadPts, pTopGoodPts, pTopBadPts;
             IVector3d vec;
 
-            beam1.getRefAxisWCS(eProfRefAxis.RefAxisHeightTop, out pBottomGoodPts, out vec);
-            beam1.getRefAxisWCS(eProfRefAxis.RefAxisHeightBottom, out pBottomBadPts, out vec);
-            beam1.getRefAxisWCS(eProfRefAxis.RefAxisLeft, out pTopGoodPts, out vec);
-            beam1.getRefAxisWCS(eProfRefAxis.RefAxisRight, out pTopBadPts, out vec);
+            beam1.getRefAxisWCS(eProfRefAxis.eProfRefAxis_BackTop, out pBottomGoodPts, out vec);
+            beam1.getRefAxisWCS(eProfRefAxis.eProfRefAxis_BackBottom, out pBottomBadPts, out vec);
+            beam1.getRefAxisWCS(eProfRefAxis.eProfRefAxis_FrontTop, out pTopGoodPts, out vec);
+            beam1.getRefAxisWCS(eProfRefAxis.eProfRefAxis_FrontBottom, out pTopBadPts, out vec);
 
             pBottomGoodPts.orthoProject(pGussetSecondaryBeamLeft);
             pBottomBadPts.orthoProject(pGussetSecondaryBeamLeft);
@@ -2531,7 +2531,7 @@ namespace NAJointDesign
             // section stands in for the body. An empty intersection ends the method with zeros.
             try
             {
-                pts = beam1.getAstModeler(eBodyContext.eContext3D).intersectWithLine(lnTmp);
+                pts = beam1.getAstModeler(eBodyContext.eUnNotched).intersectWithLine(lnTmp);
                 if ((int)pts.Count > 0)
                 {
                     double dDistStart = pts[0].DistanceTo(ptIntersect), dDistEnd = pts[(int)pts.Count - 1].DistanceTo(ptIntersect);
@@ -2550,7 +2550,7 @@ namespace NAJointDesign
                 // compute with the profile cross section instead of the modeler body
                 IAugPolygon3d polyBeamSect = beam1.getProfType().getOuterAugPolygon(true, 1e-4, false, false);
                 polyBeamSect.TransformBy(beam1.getMatSysAsXY2Sys());
-                if (end == eBeamEnd.eBeamEndStart)
+                if (end == eBeamEnd.eEndStart)
                     polyBeamSect.TransformBy(beam1.PhysicalCSStart.Matrix3d);
                 else
                     polyBeamSect.TransformBy(beam1.PhysicalCSEnd.Matrix3d);
@@ -2678,7 +2678,7 @@ namespace NAJointDesign
             {
                 lnWhitmoreLength.CreateFromVectorAndPoint(ptClosestPoint, vecWhitmoreHalfLength);
 
-                IPoint3dArray ptIntersectionWhitmore = beam1.getAstModeler(eBodyContext.eContext3D).intersectWithLine(lnWhitmoreLength);
+                IPoint3dArray ptIntersectionWhitmore = beam1.getAstModeler(eBodyContext.eUnNotched).intersectWithLine(lnWhitmoreLength);
                 if ((int)ptIntersectionWhitmore.Count > 0)
                 {
                     Utils.SortPoints(ref ptIntersectionWhitmore, vecWhitmoreHalfLength);
@@ -2743,7 +2743,7 @@ namespace NAJointDesign
             IPoint3d pt1R, pt1L;
             try
             {
-                pts = beam1.getAstModeler(eBodyContext.eContextSolid).intersectWithLine(lnTmp);
+                pts = beam1.getAstModeler(eBodyContext.eUnNotched).intersectWithLine(lnTmp);
                 if ((int)pts.Count > 0)
                 {
                     Utils.SortPoints(ref pts, profWidthDirInWCS);
@@ -2765,7 +2765,7 @@ namespace NAJointDesign
                     pt1R.Project(pLeft, referenceAxis);
                     ptInterSecStiff1.setFrom(pt1R);
 
-                    IAstModeler column1Modeler = beam0.getAstModeler(eBodyContext.eContext3D);
+                    IAstModeler column1Modeler = beam0.getAstModeler(eBodyContext.eUnNotched);
                     lnTmp.CreateFromVectorAndPoint(pt1R, beam2FlangeWebNormalInWCS);
                     pts = column1Modeler.intersectWithLine(lnTmp);
                     if ((int)pts.Count > 0)
@@ -2817,7 +2817,7 @@ namespace NAJointDesign
                 // compute with the profile cross section instead of the modeler body
                 IAugPolygon3d polyCrossSect = beam1.getProfType().getOuterAugPolygon(true, 1e-4, false, false);
                 polyCrossSect.TransformBy(beam1.getMatSysAsXY2Sys());
-                if (end == eBeamEnd.eBeamEndStart)
+                if (end == eBeamEnd.eEndStart)
                     polyCrossSect.TransformBy(beam1.PhysicalCSStart.Matrix3d);
                 else
                     polyCrossSect.TransformBy(beam1.PhysicalCSEnd.Matrix3d);
@@ -3231,14 +3231,14 @@ namespace NAJointDesign
             m_DisplayOptions = (AstDocReport.eDisplayOptions)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "DisplayOptions", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignDisplayOptions"));
 
             if (nBoltThreadCondition == 0)
-                m_BoltThreadCondition = eBoltThreadCondition.Included;
+                m_BoltThreadCondition = eBoltThreadCondition.eFigureOutBoltThreadCondition;
             else
-                m_BoltThreadCondition = eBoltThreadCondition.Excluded;
+                m_BoltThreadCondition = eBoltThreadCondition.eThreadedPartAssumedToLieInTheShearPlane;
 
             if (nConclusionReportFormat == 0)
-                m_ConclusionReportFormat = eTextReportFormat.Concise;
+                m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
             else
-                m_ConclusionReportFormat = eTextReportFormat.Full;
+                m_ConclusionReportFormat = eTextReportFormat.eShortFormat;
 
             // 0 selects LRFD; every other value selects ASD.
             if (nNAStandard == 0)
@@ -3247,12 +3247,12 @@ namespace NAJointDesign
                 m_NAStandard = NAStandard.ASD;
 
             if (nReportFormat == 0)
-                m_DetailedReportFormat = eDetailedReportFormat.RTF;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
             else
-                m_DetailedReportFormat = eDetailedReportFormat.HTML;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
 
             // Reset before the call because getDesignSystem receives it by ref.
-            m_DesignSystem = DesignSystem.ASD;
+            m_DesignSystem = DesignSystem.ELMetric;
             Utils.getDesignSystem(Joint, ref m_DesignSystem);
 
             m_dfFEXX = Utils.getFEXXValue(sFEXX);

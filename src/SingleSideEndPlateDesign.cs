@@ -1,7 +1,9 @@
 using Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess;
 using AstDocReport;
 using AstSTEELAUTOMATIONLib;
+using DSCGEOMCOMLib;
 using JointDesignUtils;
+using CheckState = JointDesignUtils.CheckState;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -104,11 +106,11 @@ namespace NAJointDesign
             m_dfBottomCopeDepth = 0.0;
             m_dfSecBeamMinHeight = 200.0;
             m_dfFEXX = 413.685;
-            m_DesignSystem = DesignSystem.METRIC;
+            m_DesignSystem = DesignSystem.ELMetric;
             m_NAStandard = NAStandard.LRFD;
-            m_DetailedReportFormat = eDetailedReportFormat.eRTFFormat;
-            m_ConclusionReportFormat = eTextReportFormat.eBasicReport;
-            m_DisplayOptions = eDisplayOptions.eDoCalculations;
+            m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
+            m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
+            m_DisplayOptions = eDisplayOptions.eFormulaResultAndVerificationFormula;
             m_nBoltCheckMethod = 0;
             m_nRecalculateSimpleMaxTorsor = 0;
             m_dfMPlastic = m_dfMElastic = 0;
@@ -118,7 +120,7 @@ namespace NAJointDesign
             m_dfP_proj = new double[1]; m_dfV_proj = new double[1];
             m_sCaseName = new string[1];
             m_nDefaultUniformLoad = 0;
-            m_BoltThreadCondition = eBoltThreadCondition.ThreadOutsideShearPlane;
+            m_BoltThreadCondition = eBoltThreadCondition.eFigureOutBoltThreadCondition;
             m_dfHoleTolerance = 0.0;
             m_dfPlateThickness = 10.0;
             m_dfBoltDiameter = 16.0;
@@ -177,7 +179,7 @@ namespace NAJointDesign
 
         public eJointStatus ExportJoint()
         {
-            return eJointStatus.eJointStatusNotDesigned;
+            return eJointStatus.eJointStatus_UNKNOWN;
         }
 
         /// <summary>
@@ -256,12 +258,12 @@ namespace NAJointDesign
             int format = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignReportFormat"));
             if (format == 0)
             {
-                m_DetailedReportFormat = eDetailedReportFormat.eRTFFormat;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
                 return m_joint.GetModuleOutputFileName(this) + ".rtf";
             }
             else
             {
-                m_DetailedReportFormat = eDetailedReportFormat.eHtmlFormat;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
                 return m_joint.GetModuleOutputFileName(this) + ".html";
             }
         }
@@ -343,7 +345,7 @@ namespace NAJointDesign
 
         public eJointStatus ImportJoint()
         {
-            return eJointStatus.eJointStatusNotDesigned;
+            return eJointStatus.eJointStatus_UNKNOWN;
         }
 
         /// <summary>
@@ -353,7 +355,7 @@ namespace NAJointDesign
         /// </summary>
         public eJointStatus CheckJoint()
         {
-            eJointStatus status = eJointStatus.eJointStatusNotDesigned;
+            eJointStatus status = eJointStatus.eJointStatus_UNKNOWN;
             if (m_joint.InputObjects.Count != 2)
                 return status;
 
@@ -380,7 +382,7 @@ namespace NAJointDesign
         /// </summary>
         public eJointStatus PresizeJoint()
         {
-            eJointStatus status = eJointStatus.eJointStatusNotDesigned;
+            eJointStatus status = eJointStatus.eJointStatus_UNKNOWN;
             if (m_joint.InputObjects.Count != 2)
                 return status;
 
@@ -391,7 +393,7 @@ namespace NAJointDesign
             if (m_sCaseName.Length == 0)
             {
                 UtilsBase.checkInputForces(GenerateReportDescription(), m_joint, this, m_DetailedReportFormat, m_sCaseName);
-                return eJointStatus.eJointStatusNotDesigned;
+                return eJointStatus.eJointStatus_UNKNOWN;
             }
             bool bPerpendicularGeom = false;
             Vector3dClass vZ = new Vector3dClass();
@@ -716,7 +718,7 @@ namespace NAJointDesign
                 IVector3d vBeam = iBeam.PhysicalCSMid.ZAxis;
                 try
                 {
-                    IAstModeler biiModeler = iBeam.getAstModeler(eBodyContext.eDetailedBody);
+                    IAstModeler biiModeler = iBeam.getAstModeler(eBodyContext.eUnNotched);
                     IPoint3d pBeamStart = iBeam.PhysicalCSMid.Origin;
                     Line3d projectionLine = new Line3dClass();
                     projectionLine.CreateFromVectorAndPoint(pBeamStart, vBeam);
@@ -886,7 +888,7 @@ namespace NAJointDesign
                 // entry.
                 IAugPolygon3d augBox = iBeam.getProfType().getOuterAugPolygon(false, 0.0001, false, false);
                 IMatrix3d m1 = iBeam.getMatSysAsXY2Sys();
-                IMatrix3d m2 = iBeam.get_PhysicalCSAt(eBeamEnd.eStart).Matrix3d;
+                IMatrix3d m2 = iBeam.get_PhysicalCSAt(eBeamEnd.eEndStart).Matrix3d;
                 augBox.TransformBy(m1);
                 augBox.TransformBy(m2);
                 m_dfWeldLengthOnWeb = augBox.Perimeter;
@@ -894,16 +896,16 @@ namespace NAJointDesign
         }
         /// <summary>
         /// Measures the cope length and depth actually modelled at the connected end of the
-        /// secondary beam. It does this by intersecting lines with the in-memory solid body and the
-        /// OpenGL body. checkJoint4Beam_BeamSituation falls back to computeCopeData4Presize when
+        /// secondary beam. It does this by intersecting lines with the unnotched body and the
+        /// shortened body. checkJoint4Beam_BeamSituation falls back to computeCopeData4Presize when
         /// this throws.
         /// </summary>
         private void computeCopeData()
         {
             IBeam mainBeam = m_joint.InputObjects[0];
             IBeam secBeam = m_joint.InputObjects[1];
-            IAstModeler secSolidModeler = secBeam.getAstModeler(eBodyContext.eInMemoryBody);
-            IAstModeler secOpenModeler = secBeam.getAstModeler(eBodyContext.eOpenGLImmediateBody);
+            IAstModeler secSolidModeler = secBeam.getAstModeler(eBodyContext.eUnNotched);
+            IAstModeler secOpenModeler = secBeam.getAstModeler(eBodyContext.eShortening);
 
             ICS3d CS;
             IVector3d vBtwAlignment;
@@ -933,7 +935,7 @@ namespace NAJointDesign
             }
             // At the end side the beam axis points the other way, so both helper vectors are
             // reversed to keep the same sense relative to the cut.
-            if (eEnd_shortening == eBeamEnd.eEnd)
+            if (eEnd_shortening == eBeamEnd.eBeamEndEnd)
             {
                 vMaxX.Multiply(-1.0);
                 vMinX.Multiply(-1.0);
@@ -945,9 +947,9 @@ namespace NAJointDesign
             vMinX.Multiply(-0.001);
             originForCopeCS.Add(vMinX);
 
-            ((DSCGEOMCOMLib.IPlane)copeShorteningPlane).CreateFromPointAndNormal(originForCopeCS, vCutNormal);
-            ((DSCGEOMCOMLib.IPlane)lengthPlane).CreateFromPointAndNormal(secBeam.PhysicalCSMid.Origin, secBeam.PhysicalCSMid.XAxis);
-            ((DSCGEOMCOMLib.IPlane)depthPlane).CreateFromPointAndNormal(secBeam.PhysicalCSMid.Origin, secBeam.PhysicalCSMid.ZAxis);
+            ((DSCGEOMCOMLib.plane)copeShorteningPlane).CreateFromPointAndNormal(originForCopeCS, vCutNormal);
+            ((DSCGEOMCOMLib.plane)lengthPlane).CreateFromPointAndNormal(secBeam.PhysicalCSMid.Origin, secBeam.PhysicalCSMid.XAxis);
+            ((DSCGEOMCOMLib.plane)depthPlane).CreateFromPointAndNormal(secBeam.PhysicalCSMid.Origin, secBeam.PhysicalCSMid.ZAxis);
 
             IPoint3d pBeamStart = secBeam.PhysicalCSMid.Origin;
             // For W, C and U sections the depth line runs through the left gauge reference axis.
@@ -955,7 +957,7 @@ namespace NAJointDesign
             if (m_ProfilesData[1].SectionShape == "W" || m_ProfilesData[1].SectionShape == "C" || m_ProfilesData[1].SectionShape == "U")
             {
                 IVector3d VAxis;
-                secBeam.getRefAxisWCS(eProfRefAxis.kLeftGauge, out pBeamStart, out VAxis);
+                secBeam.getRefAxisWCS(eProfRefAxis.eWeb, out pBeamStart, out VAxis);
             }
 
             pBeamStart.Project(copeShorteningPlane, vMaxX);            
@@ -997,7 +999,7 @@ namespace NAJointDesign
             if (iBeamSecPt.Count > 0)
             {
                 // For the length, a line runs from the outermost solid point along the beam axis
-                // to the OpenGL body. That gap, with its Z component removed, is the cope length.
+                // to the shortened body. That gap, with its Z component removed, is the cope length.
                 lDepth.CreateFromVectorAndPoint(iBeamSecPt[0], vMaxX);
                 IPoint3dArray iBeamPt = secOpenModeler.intersectWithLine(lDepth);
 
@@ -1065,25 +1067,25 @@ namespace NAJointDesign
             // selects the second.
             if (nConditionBolts == 0)
             {
-                m_BoltThreadCondition = eBoltThreadCondition.ThreadOutsideShearPlane;
+                m_BoltThreadCondition = eBoltThreadCondition.eFigureOutBoltThreadCondition;
             }
             else
             {
-                m_BoltThreadCondition = eBoltThreadCondition.ThreadInShank;
+                m_BoltThreadCondition = eBoltThreadCondition.eThreadedPartAssumedToLieInTheShearPlane;
             }
             if (nConclusionFormat == 0)
-                m_ConclusionReportFormat = eTextReportFormat.eBasicReport;
+                m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
             else
-                m_ConclusionReportFormat = eTextReportFormat.eBasicReportPlusCapacity;
+                m_ConclusionReportFormat = eTextReportFormat.eShortFormat;
             if (nNAStandard == 0)
                 m_NAStandard = NAStandard.LRFD;
             else
                 m_NAStandard = NAStandard.ASD;
             if (nReportFormat == 0)
-                m_DetailedReportFormat = eDetailedReportFormat.eRTFFormat;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
             else
-                m_DetailedReportFormat = eDetailedReportFormat.eHtmlFormat;
-            m_DesignSystem = DesignSystem.METRIC;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
+            m_DesignSystem = DesignSystem.ELMetric;
             Utils.getDesignSystem(m_joint, ref m_DesignSystem);
             m_dfFEXX = Utils.getFEXXValue(sWeldElectrode);
 
@@ -1173,7 +1175,7 @@ namespace NAJointDesign
                     m_joint.InputObjects[nCounter].getCutOuterCS(true, m_joint.InputObjects[0], -1, out CS, out end, true);
                     Line3d pLine = new Line3dClass();
                     pLine.CreateFromVectorAndPoint(CS.Origin, CS.ZAxis);
-                    IPoint3dArray arrPt = m_joint.InputObjects[0].getAstModeler(eBodyContext.eInMemoryBody).intersectWithLine(pLine);
+                    IPoint3dArray arrPt = m_joint.InputObjects[0].getAstModeler(eBodyContext.eUnNotched).intersectWithLine(pLine);
                     Utils.SortPoints(ref arrPt, CS.ZAxis);
 
                     IPoint3d ptNew = new Point3dClass();
@@ -1232,7 +1234,7 @@ namespace NAJointDesign
         {
             if (BoltPattern.nh == 0 || BoltPattern.nv == 0)
             {
-                return eJointStatus.eJointStatusChecked;
+                return eJointStatus.eJointStatus_OK;
             }
 
             eJointStatus status;
@@ -1254,7 +1256,7 @@ namespace NAJointDesign
             BoltStrengthCheck.BoltMaterial = (string)Utils.getJointParameter(m_joint, "BoltsMaterial", ASDefaultsProvider.Instance.GetDefaultString(401, "Material"));
             BoltStrengthCheck.SecBeamWidth = m_ProfilesData[1].W;
             BoltStrengthCheck.VerfiyConditions = false;
-            status = (BoltStrengthCheck.VerifyConditions() == CheckState.eOk) ? eJointStatus.eJointStatusChecked : eJointStatus.eJointStatusFailed;
+            status = (BoltStrengthCheck.VerifyConditions() == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             // Conditions are verified with both vertical offsets at 0; only after that does offset
             // 1 receive the plate-to-main-top distance for the strength checks.
             BoltStrengthCheck.BoltVerticalTopOffset[1] = dfDistance;
@@ -1262,17 +1264,17 @@ namespace NAJointDesign
             // tension and shear is checked only for positive axial force.
             if (m_dfP_proj[nTorsorsIndex] < 0.0 || Utils.Equals(m_dfP_proj[nTorsorsIndex], 0.0))
                 BoltStrengthCheck.OnlyShearForceExists = true;
-            if (status == eJointStatus.eJointStatusChecked)
+            if (status == eJointStatus.eJointStatus_OK)
             {
-                status = (BoltStrengthCheck.Check(m_dfV_proj[nTorsorsIndex], 0.0, 0.0, 0.0) == CheckState.eOk) ? eJointStatus.eJointStatusChecked : eJointStatus.eJointStatusFailed;
+                status = (BoltStrengthCheck.Check(m_dfV_proj[nTorsorsIndex], 0.0, 0.0, 0.0) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
                 BoltStrengthCheck.Check(m_dfV_proj[nTorsorsIndex], 0.0, 0.0, 0.0);
             if (m_dfP_proj[nTorsorsIndex] > 0.0 && !Utils.Equals(m_dfP_proj[nTorsorsIndex], 0.0))
             {
-                if (status == eJointStatus.eJointStatusChecked)
+                if (status == eJointStatus.eJointStatus_OK)
                 {
-                    status = (BoltStrengthCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.eOk) ? eJointStatus.eJointStatusChecked : eJointStatus.eJointStatusFailed;
+                    status = (BoltStrengthCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 }
                 else
                     BoltStrengthCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]);
@@ -1288,10 +1290,10 @@ namespace NAJointDesign
             EndPlateStrengthCheck EndPlateStrengthCheck;
             EndPlateStrengthCheck = new EndPlateStrengthCheck(NAJoints.SingleSideEndPlate, new UnitsManager(m_joint.Units), Report, m_NAStandard, BoltPattern, m_DesignSystem, m_dfPlateThickness, dfTopFlangeThickness, m_dfPlateHeight, m_dfPlateWidth, m_PlateMaterial, dfSecBeamHeight, 0.0);
 
-            if (EndPlateStrengthCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.eOk)
-                return eJointStatus.eJointStatusChecked;
+            if (EndPlateStrengthCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.OK)
+                return eJointStatus.eJointStatus_OK;
             else
-                return eJointStatus.eJointStatusFailed;
+                return eJointStatus.eJointStatus_CHECK;
         }
         /// <summary>
         /// A TopCope1 or BottomCope1 value above 1 clears that cope in the shared fields, so weld
@@ -1322,7 +1324,7 @@ namespace NAJointDesign
             {
                 if (nBottomCope > 1 || m_dfBottomCopeDepth < 0.0 || Utils.Equals(m_dfBottomCopeDepth, 0.0) || m_dfBottomCopeLength < 0.0 || Utils.Equals(m_dfBottomCopeLength, 0.0))
                 {
-                    return eJointStatus.eJointStatusChecked;
+                    return eJointStatus.eJointStatus_OK;
                 }
             }
 
@@ -1333,7 +1335,7 @@ namespace NAJointDesign
             m_joint.InputObjects[1].getCutOuterCS(true, m_joint.InputObjects[0], -1, out CS, out end, true);
             Line3d pLine = new Line3dClass();
             pLine.CreateFromVectorAndPoint(CS.Origin, CS.ZAxis);
-            IPoint3dArray arrPt = m_joint.InputObjects[0].getAstModeler(eBodyContext.eInMemoryBody).intersectWithLine(pLine);
+            IPoint3dArray arrPt = m_joint.InputObjects[0].getAstModeler(eBodyContext.eUnNotched).intersectWithLine(pLine);
             Utils.SortPoints(ref arrPt, CS.ZAxis);
 
             IPoint3d ptNew = new Point3dClass();
@@ -1348,10 +1350,10 @@ namespace NAJointDesign
             // secondary profile data.
             CopedBeamWebStrengthCheck.Snet = ElasticModulus.GetElasticModulus(m_joint.InputObjects[1], m_dfTopCopeDepth, m_dfBottomCopeDepth, ptNew);
 
-            if (CopedBeamWebStrengthCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.eOk)
-                return eJointStatus.eJointStatusChecked;
+            if (CopedBeamWebStrengthCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.OK)
+                return eJointStatus.eJointStatus_OK;
             else
-                return eJointStatus.eJointStatusFailed;
+                return eJointStatus.eJointStatus_CHECK;
         }
         /// <summary>
         /// The web weld uses the Sec1Web size. The flange weld is passed as the additional weld
@@ -1378,7 +1380,7 @@ namespace NAJointDesign
 
             // The weld takes the resultant of the raw, unprojected P and V; 30 and 40 give 50.
             double Freq = Math.Pow((m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex]) + (m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex]), 0.5);
-            eJointStatus status = (WeldStrengthCheck.Check(Freq) == CheckState.eOk) ? eJointStatus.eJointStatusChecked : eJointStatus.eJointStatusFailed;
+            eJointStatus status = (WeldStrengthCheck.Check(Freq) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             // Weld sizes are recorded only for the first case, so the report lists one pair per
             // run.
             if (nTorsorsIndex == 0)
@@ -1407,10 +1409,10 @@ namespace NAJointDesign
             axialLoadCheck.ObjectStrengthOnAxialLoad = false;
             axialLoadCheck.ObjectIsPlate = true;
 
-            if (axialLoadCheck.Check(m_dfP_proj[nTorsorsIndex]) == CheckState.eOk)
-                return eJointStatus.eJointStatusChecked;
+            if (axialLoadCheck.Check(m_dfP_proj[nTorsorsIndex]) == CheckState.OK)
+                return eJointStatus.eJointStatus_OK;
             else
-                return eJointStatus.eJointStatusFailed;
+                return eJointStatus.eJointStatus_CHECK;
         }
         /// <summary>
         /// Returns the main member's web thickness when it is rotated relative to the secondary
@@ -1486,9 +1488,9 @@ namespace NAJointDesign
         {
             if (BoltPattern.nh == 0 || BoltPattern.nv == 0)
             {
-                return eJointStatus.eJointStatusChecked;
+                return eJointStatus.eJointStatus_OK;
             }
-            eJointStatus status = eJointStatus.eJointStatusFailed;
+            eJointStatus status = eJointStatus.eJointStatus_CHECK;
             double[] dfBearingFu = new double[2];
             double[] dfLayersThickness = new double[2];
             int nNoRows = (int)Utils.getJointParameter(m_joint, "NoBoltsGr1", 2);
@@ -1507,7 +1509,7 @@ namespace NAJointDesign
             saveReport.Name = Prompts.Instance["CurrentReport"];
             saveReport.AddLoadCase(string.Empty);
 
-            while (status != eJointStatus.eJointStatusChecked && bResult == true)
+            while (status != eJointStatus.eJointStatus_OK && bResult == true)
             {
                 // The pattern is rebuilt from m_dfBoltDiameter, which the previous failed attempt
                 // has raised.
@@ -1526,26 +1528,26 @@ namespace NAJointDesign
                 BoltStrengthCheck.BoltMaterial = sBoltMaterial;
                 BoltStrengthCheck.SecBeamWidth = m_ProfilesData[1].W;
                 BoltStrengthCheck.VerfiyConditions = false;
-                status = (BoltStrengthCheck.VerifyConditions() == CheckState.eOk) ? eJointStatus.eJointStatusChecked : eJointStatus.eJointStatusFailed;
+                status = (BoltStrengthCheck.VerifyConditions() == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 BoltStrengthCheck.BoltVerticalTopOffset[1] = dfDistance;
                 if (m_dfP_proj[nTorsorsIndex] < 0.0 || Utils.Equals(m_dfP_proj[nTorsorsIndex], 0.0))
                     BoltStrengthCheck.OnlyShearForceExists = true;
-                if (status == eJointStatus.eJointStatusChecked)
+                if (status == eJointStatus.eJointStatus_OK)
                 {
-                    status = (BoltStrengthCheck.Check(m_dfV_proj[nTorsorsIndex], 0.0, 0.0, 0.0) == CheckState.eOk) ? eJointStatus.eJointStatusChecked : eJointStatus.eJointStatusFailed;
+                    status = (BoltStrengthCheck.Check(m_dfV_proj[nTorsorsIndex], 0.0, 0.0, 0.0) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 }
                 else
                     BoltStrengthCheck.Check(m_dfV_proj[nTorsorsIndex], 0.0, 0.0, 0.0);
                 if (m_dfP_proj[nTorsorsIndex] > 0.0 && !Utils.Equals(m_dfP_proj[nTorsorsIndex], 0.0))
                 {
-                    if (status == eJointStatus.eJointStatusChecked)
+                    if (status == eJointStatus.eJointStatus_OK)
                     {
-                        status = (BoltStrengthCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.eOk) ? eJointStatus.eJointStatusChecked : eJointStatus.eJointStatusFailed;
+                        status = (BoltStrengthCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                     }
                     else
                         BoltStrengthCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]);
                 }
-                if (status != eJointStatus.eJointStatusChecked)
+                if (status != eJointStatus.eJointStatus_OK)
                 {
                     double previousBoltDiameter = m_dfBoltDiameter;
                     // The loop also ends when getNextAvailableBoltDiameter reports false through
@@ -1555,7 +1557,7 @@ namespace NAJointDesign
                     m_dfBoltDiameter = BoltPattern.BoltDiameter;
                 }
             }
-            if (status != eJointStatus.eJointStatusChecked)
+            if (status != eJointStatus.eJointStatus_OK)
             {
                 m_joint.SetJointParam(dfNominalBoltDiameter, "BoltsDiameter");
                 m_dfBoltDiameter = dfNominalBoltDiameter;
@@ -1577,21 +1579,21 @@ namespace NAJointDesign
                 BoltStrengthCheck.BoltMaterial = sBoltMaterial;
                 BoltStrengthCheck.SecBeamWidth = m_ProfilesData[1].W;
                 BoltStrengthCheck.VerfiyConditions = false;
-                status = (BoltStrengthCheck.VerifyConditions() == CheckState.eOk) ? eJointStatus.eJointStatusChecked : eJointStatus.eJointStatusFailed;
+                status = (BoltStrengthCheck.VerifyConditions() == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 BoltStrengthCheck.BoltVerticalTopOffset[1] = dfDistance;
                 if (m_dfP_proj[nTorsorsIndex] < 0.0 || Utils.Equals(m_dfP_proj[nTorsorsIndex], 0.0))
                     BoltStrengthCheck.OnlyShearForceExists = true;
-                if (status == eJointStatus.eJointStatusChecked)
+                if (status == eJointStatus.eJointStatus_OK)
                 {
-                    status = (BoltStrengthCheck.Check(m_dfV_proj[nTorsorsIndex], 0.0, 0.0, 0.0) == CheckState.eOk) ? eJointStatus.eJointStatusChecked : eJointStatus.eJointStatusFailed;
+                    status = (BoltStrengthCheck.Check(m_dfV_proj[nTorsorsIndex], 0.0, 0.0, 0.0) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 }
                 else
                     BoltStrengthCheck.Check(m_dfV_proj[nTorsorsIndex], 0.0, 0.0, 0.0);
                 if (m_dfP_proj[nTorsorsIndex] > 0.0 && !Utils.Equals(m_dfP_proj[nTorsorsIndex], 0.0))
                 {
-                    if (status == eJointStatus.eJointStatusChecked)
+                    if (status == eJointStatus.eJointStatus_OK)
                     {
-                        status = (BoltStrengthCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.eOk) ? eJointStatus.eJointStatusChecked : eJointStatus.eJointStatusFailed;
+                        status = (BoltStrengthCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                     }
                     else
                         BoltStrengthCheck.BoltStrengthVerificationAtCombinedForces(m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]);
@@ -1617,9 +1619,9 @@ namespace NAJointDesign
         {
             if (BoltPattern.nh == 0 || BoltPattern.nv == 0)
             {
-                return eJointStatus.eJointStatusChecked;
+                return eJointStatus.eJointStatus_OK;
             }
-            eJointStatus status = eJointStatus.eJointStatusFailed;
+            eJointStatus status = eJointStatus.eJointStatus_CHECK;
             int nNoRows = (int)Utils.getJointParameter(m_joint, "NoBoltsGr1", 2);
             double dfNominalBoltDiameter = m_dfBoltDiameter;
             string sBoltStandard = (string)Utils.getJointParameter(m_joint, "BoltsStandard", ASDefaultsProvider.Instance.GetDefaultString(401, "Norm"));
@@ -1644,7 +1646,7 @@ namespace NAJointDesign
             saveReport.Name = Prompts.Instance["CurrentReport"];
             saveReport.AddLoadCase(string.Empty);
 
-            while (status != eJointStatus.eJointStatusChecked && bResult1 == true)
+            while (status != eJointStatus.eJointStatus_OK && bResult1 == true)
             {
                 getBoltPattern(out BoltPattern, false);
                 BoltPattern.MinSpacing = dfMinSpacing;
@@ -1665,9 +1667,9 @@ namespace NAJointDesign
                 BoltStrengthCheck.SecBeamWidth = m_ProfilesData[1].W;
                 BoltStrengthCheck.BoltHorizontalRightOffset[1] = dfRightOffset;
                 BoltStrengthCheck.BoltHorizontalLeftOffset[1] = dfLeftOffset;
-                status = (BoltStrengthCheck.Check(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.eOk) ? eJointStatus.eJointStatusChecked : eJointStatus.eJointStatusFailed;
+                status = (BoltStrengthCheck.Check(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                if (status != eJointStatus.eJointStatusChecked)
+                if (status != eJointStatus.eJointStatus_OK)
                 {
                     double previousBoltDiameter = m_dfBoltDiameter;
                     BoltPattern.BoltDiameter = AstorBase.Instance.getNextAvailableBoltDiameter(sBoltStandard, sBoltSet, sBoltMaterial, previousBoltDiameter, out bResult1);
@@ -1675,7 +1677,7 @@ namespace NAJointDesign
                     m_dfBoltDiameter = BoltPattern.BoltDiameter;
                 }
             }
-            if (status != eJointStatus.eJointStatusChecked)
+            if (status != eJointStatus.eJointStatus_OK)
             {
                 m_joint.SetJointParam(dfNominalBoltDiameter, "BoltsDiameter");
                 m_dfBoltDiameter = dfNominalBoltDiameter;
@@ -1698,7 +1700,7 @@ namespace NAJointDesign
                 BoltStrengthCheck.SecBeamWidth = m_ProfilesData[1].W;
                 BoltStrengthCheck.BoltHorizontalRightOffset[1] = dfRightOffset;
                 BoltStrengthCheck.BoltHorizontalLeftOffset[1] = dfLeftOffset;
-                status = (BoltStrengthCheck.Check(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.eOk) ? eJointStatus.eJointStatusChecked : eJointStatus.eJointStatusFailed;
+                status = (BoltStrengthCheck.Check(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -1719,7 +1721,7 @@ namespace NAJointDesign
         /// </summary>
         private eJointStatus presizePlate4Beam_BeamSituation(JointDesignReport Report, RectangularBoltPattern BoltPattern, int nTorsorsIndex)
         {
-            eJointStatus status = eJointStatus.eJointStatusNotDesigned;
+            eJointStatus status = eJointStatus.eJointStatus_UNKNOWN;
             double dfPlateThickness = m_dfPlateThickness;
             double dfTopFlangeThickness = getMainBeamFaceThickness();
             double dfSecBeamHeight = m_ProfilesData[1].H;
@@ -1728,17 +1730,17 @@ namespace NAJointDesign
             saveReport.Name = Prompts.Instance["CurrentReport"];
             saveReport.AddLoadCase(string.Empty);
 
-            for (int nNoSteps = 0; status != eJointStatus.eJointStatusChecked && nNoSteps < 10; nNoSteps++)
+            for (int nNoSteps = 0; status != eJointStatus.eJointStatus_OK && nNoSteps < 10; nNoSteps++)
             {
                 saveReport.AddChapter(Prompts.Instance["JCheck_PlateChecking"]);
                 saveReport.ConnectionCapacity.resetValues();
                 EndPlateStrengthCheck EndPlateStrengthCheck;
                 EndPlateStrengthCheck = new EndPlateStrengthCheck(NAJoints.SingleSideEndPlate, new UnitsManager(m_joint.Units), saveReport, m_NAStandard, BoltPattern, m_DesignSystem, m_dfPlateThickness, dfTopFlangeThickness, m_dfPlateHeight, m_dfPlateWidth, m_PlateMaterial, dfSecBeamHeight, 0.0);
-                status = (EndPlateStrengthCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.eOk) ? eJointStatus.eJointStatusChecked : eJointStatus.eJointStatusFailed;
-                if (status != eJointStatus.eJointStatusChecked)
+                status = (EndPlateStrengthCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                if (status != eJointStatus.eJointStatus_OK)
                 {
                     // Metric adds 1 per step; other systems add 1.5875.
-                    if (m_DesignSystem == DesignSystem.METRIC)
+                    if (m_DesignSystem == DesignSystem.ELMetric)
                     {
                         ++m_dfPlateThickness;
                     }
@@ -1748,7 +1750,7 @@ namespace NAJointDesign
                     }
                 }
             }
-            if (status != eJointStatus.eJointStatusChecked)
+            if (status != eJointStatus.eJointStatus_OK)
             {
                 m_joint.SetJointParam(dfPlateThickness, "PlateThickness");
                 m_dfPlateThickness = dfPlateThickness;
@@ -1757,7 +1759,7 @@ namespace NAJointDesign
                 saveReport.ConnectionCapacity.resetValues();
                 EndPlateStrengthCheck EndPlateStrengthCheck;
                 EndPlateStrengthCheck = new EndPlateStrengthCheck(NAJoints.SingleSideEndPlate, new UnitsManager(m_joint.Units), saveReport, m_NAStandard, BoltPattern, m_DesignSystem, m_dfPlateThickness, dfTopFlangeThickness, m_dfPlateHeight, m_dfPlateWidth, m_PlateMaterial, dfSecBeamHeight, 0.0);
-                status = (EndPlateStrengthCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.eOk) ? eJointStatus.eJointStatusChecked : eJointStatus.eJointStatusFailed;
+                status = (EndPlateStrengthCheck.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -1773,7 +1775,7 @@ namespace NAJointDesign
         }
         private eJointStatus presizePlate4ColumnFlange_BeamSituation(JointDesignReport Report, RectangularBoltPattern BoltPattern, int nTorsorsIndex)
         {
-            eJointStatus status = eJointStatus.eJointStatusNotDesigned;
+            eJointStatus status = eJointStatus.eJointStatus_UNKNOWN;
             double dfPlateThickness = m_dfPlateThickness;
             double dfTopFlangeThickness = getMainBeamFaceThickness();
             // Flange force = moment over the distance between flange centres (H − tf), plus half
@@ -1786,7 +1788,7 @@ namespace NAJointDesign
             saveReport.Name = Prompts.Instance["CurrentReport"];
             saveReport.AddLoadCase(string.Empty);
 
-            for (int nNoSteps = 0; status != eJointStatus.eJointStatusChecked && nNoSteps < 10; nNoSteps++)
+            for (int nNoSteps = 0; status != eJointStatus.eJointStatus_OK && nNoSteps < 10; nNoSteps++)
             {
                 saveReport.AddChapter(Prompts.Instance["JCheck_PlateChecking"]);
                 saveReport.ConnectionCapacity.resetValues();
@@ -1794,10 +1796,10 @@ namespace NAJointDesign
                 EndPlateStrengthCheck = new EndPlateStrengthCheck(NAJoints.SingleSideEndPlate, new UnitsManager(m_joint.Units), saveReport, m_NAStandard, BoltPattern, m_DesignSystem, m_dfPlateThickness, dfTopFlangeThickness, m_dfPlateHeight, m_dfPlateWidth, m_PlateMaterial, dfSecBeamHeight, 0.0);
                 EndPlateStrengthCheck.ColumnSituation = true;
                 EndPlateStrengthCheck.PlateBendingLength = m_dfPlateBendingLength;
-                status = (EndPlateStrengthCheck.Check(dfMaxV) == CheckState.eOk) ? eJointStatus.eJointStatusChecked : eJointStatus.eJointStatusFailed;
-                if (status != eJointStatus.eJointStatusChecked)
+                status = (EndPlateStrengthCheck.Check(dfMaxV) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                if (status != eJointStatus.eJointStatus_OK)
                 {
-                    if (m_DesignSystem == DesignSystem.METRIC)
+                    if (m_DesignSystem == DesignSystem.ELMetric)
                     {
                         ++m_dfPlateThickness;
                     }
@@ -1807,7 +1809,7 @@ namespace NAJointDesign
                     }
                 }
             }
-            if (status != eJointStatus.eJointStatusChecked)
+            if (status != eJointStatus.eJointStatus_OK)
             {
                 m_joint.SetJointParam(dfPlateThickness, "PlateThickness");
                 m_dfPlateThickness = dfPlateThickness;
@@ -1818,7 +1820,7 @@ namespace NAJointDesign
                 EndPlateStrengthCheck = new EndPlateStrengthCheck(NAJoints.SingleSideEndPlate, new UnitsManager(m_joint.Units), saveReport, m_NAStandard, BoltPattern, m_DesignSystem, m_dfPlateThickness, dfTopFlangeThickness, m_dfPlateHeight, m_dfPlateWidth, m_PlateMaterial, dfSecBeamHeight, 0.0);
                 EndPlateStrengthCheck.ColumnSituation = true;
                 EndPlateStrengthCheck.PlateBendingLength = m_dfPlateBendingLength;
-                status = (EndPlateStrengthCheck.Check(dfMaxV) == CheckState.eOk) ? eJointStatus.eJointStatusChecked : eJointStatus.eJointStatusFailed;
+                status = (EndPlateStrengthCheck.Check(dfMaxV) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -1834,7 +1836,7 @@ namespace NAJointDesign
         }
         private eJointStatus presizeWeld4Beam_BeamSituation(JointDesignReport Report, int nTorsorsIndex)
         {
-            eJointStatus status = eJointStatus.eJointStatusNotDesigned;
+            eJointStatus status = eJointStatus.eJointStatus_UNKNOWN;
             double dfFreq = Math.Pow((m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex]) + (m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex]), 0.5);
             double dfLayerWeldThickness = (double)Utils.getJointParameter(m_joint, "Sec1Web", m_dfDefaultWeldThickness);
             double dfLayerWeldThickness2 = (double)Utils.getJointParameter(m_joint, "Sec1FlTop", m_dfDefaultWeldThickness);
@@ -1878,7 +1880,7 @@ namespace NAJointDesign
             saveReport.Name = Prompts.Instance["CurrentReport"];
             saveReport.AddLoadCase(string.Empty);
 
-            while (status != eJointStatus.eJointStatusChecked && nCounter < 10)
+            while (status != eJointStatus.eJointStatus_OK && nCounter < 10)
             {
                 saveReport.AddChapter(Prompts.Instance["JCheck_WeldChecking"]);
                 saveReport.ConnectionCapacity.resetValues();
@@ -1888,14 +1890,14 @@ namespace NAJointDesign
                 WeldStrengthCheck.doCheckMaxWeldSize = false;
                 WeldStrengthCheck.StrengthCheck1Obj = true;
 
-                status = (WeldStrengthCheck.Check(dfFreq) == CheckState.eOk) ? eJointStatus.eJointStatusChecked : eJointStatus.eJointStatusFailed;
+                status = (WeldStrengthCheck.Check(dfFreq) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                if (status != eJointStatus.eJointStatusChecked)
+                if (status != eJointStatus.eJointStatus_OK)
                 {
                     // We must check the weld thickness on flange only if there is a weld on flange... 
                     if (nCounter % 2 == 1 && m_dfWeldLengthOnFlange > 0.0 && !Utils.Equals(m_dfWeldLengthOnFlange, 0.0))
                     {
-                        if (m_DesignSystem == DesignSystem.METRIC)
+                        if (m_DesignSystem == DesignSystem.ELMetric)
                         {
                             ++dfLayerWeldThickness2;
                         }
@@ -1906,7 +1908,7 @@ namespace NAJointDesign
                     }
                     else
                     {
-                        if (m_DesignSystem == DesignSystem.METRIC)
+                        if (m_DesignSystem == DesignSystem.ELMetric)
                         {
                             ++dfLayerWeldThickness;
                         }
@@ -1919,7 +1921,7 @@ namespace NAJointDesign
                 ++nCounter;
             }
             // On failure the original sizes are written back to the joint.
-            if (status != eJointStatus.eJointStatusChecked)
+            if (status != eJointStatus.eJointStatus_OK)
             {
                 m_joint.SetJointParam(dfSavedLayerWeldThickness, "Sec1Web");
                 m_joint.SetJointParam(dfSavedLayerWeldThickness2, "Sec1FlTop");
@@ -1931,7 +1933,7 @@ namespace NAJointDesign
                 WeldStrengthCheck.WeldThicknessAdditional = dfLayerWeldThickness2;
                 WeldStrengthCheck.doCheckMaxWeldSize = false;
                 WeldStrengthCheck.StrengthCheck1Obj = true;
-                status = (WeldStrengthCheck.Check(dfFreq) == CheckState.eOk) ? eJointStatus.eJointStatusChecked : eJointStatus.eJointStatusFailed;
+                status = (WeldStrengthCheck.Check(dfFreq) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -1958,7 +1960,7 @@ namespace NAJointDesign
         /// </summary>
         private eJointStatus presizeWeld4ColumnFlange_BeamSituation(JointDesignReport Report, bool bCheckWeldOnWeb, int nTorsorsIndex)
         {
-            eJointStatus status = eJointStatus.eJointStatusNotDesigned;
+            eJointStatus status = eJointStatus.eJointStatus_UNKNOWN;
             double dfMaxV = m_dfM[nTorsorsIndex] * 1000 / (m_ProfilesData[1].H - m_ProfilesData[1].tf) + m_dfP_proj[nTorsorsIndex] / 2;
             double dfLayerWeldThickness = (double)Utils.getJointParameter(m_joint, "Sec1Web", m_dfDefaultWeldThickness);
             double dfLayerWeldThickness2 = (double)Utils.getJointParameter(m_joint, "Sec1FlTop", m_dfDefaultWeldThickness);
@@ -2003,7 +2005,7 @@ namespace NAJointDesign
             saveReport.Name = Prompts.Instance["CurrentReport"];
             saveReport.AddLoadCase(string.Empty);
 
-            while (status != eJointStatus.eJointStatusChecked && nCounter < 10)
+            while (status != eJointStatus.eJointStatus_OK && nCounter < 10)
             {
                 saveReport.ConnectionCapacity.resetValues();
                 WeldStrengthCheck WeldStrengthCheck;
@@ -2020,14 +2022,14 @@ namespace NAJointDesign
                 WeldStrengthCheck.doCheckMaxWeldSize = false;
                 WeldStrengthCheck.StrengthCheck1Obj = true;
                 WeldStrengthCheck.ColumnFlangeSituation = true;
-                status = (WeldStrengthCheck.Check(dfMaxV) == CheckState.eOk) ? eJointStatus.eJointStatusChecked : eJointStatus.eJointStatusFailed;
+                status = (WeldStrengthCheck.Check(dfMaxV) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                if (status != eJointStatus.eJointStatusChecked)
+                if (status != eJointStatus.eJointStatus_OK)
                 {
                     // We must check the weld thickness on web or flange -  depending on the checked weld
                     if (!bCheckWeldOnWeb) // we are checking on Flange
                     {
-                        if (m_DesignSystem == DesignSystem.METRIC)
+                        if (m_DesignSystem == DesignSystem.ELMetric)
                         {
                             ++dfLayerWeldThickness2;
                         }
@@ -2038,7 +2040,7 @@ namespace NAJointDesign
                     }
                     else // check on web
                     {
-                        if (m_DesignSystem == DesignSystem.METRIC)
+                        if (m_DesignSystem == DesignSystem.ELMetric)
                         {
                             ++dfLayerWeldThickness;
                         }
@@ -2050,7 +2052,7 @@ namespace NAJointDesign
                 }
                 ++nCounter;
             }
-            if (status != eJointStatus.eJointStatusChecked)
+            if (status != eJointStatus.eJointStatus_OK)
             {
                 if (bCheckWeldOnWeb)
                 {
@@ -2079,7 +2081,7 @@ namespace NAJointDesign
                 WeldStrengthCheck.StrengthCheck1Obj = true;
                 WeldStrengthCheck.ColumnFlangeSituation = true;
 
-                status = (WeldStrengthCheck.Check(dfMaxV) == CheckState.eOk) ? eJointStatus.eJointStatusChecked : eJointStatus.eJointStatusFailed;
+                status = (WeldStrengthCheck.Check(dfMaxV) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
@@ -2423,7 +2425,7 @@ namespace NAJointDesign
 
         private eJointStatus checkJoint4Beam_BeamSituation()
         {
-            eJointStatus status = eJointStatus.eJointStatusNotDesigned;
+            eJointStatus status = eJointStatus.eJointStatus_UNKNOWN;
             JointDesignReport Report = GenerateReportDescription();
 
             UtilsBase.addConnectedElements(Report, m_joint, GenericString, new List<string>() { AstCrtlDb.Instance.readUPS_PRP(130001), AstCrtlDb.Instance.readUPS_PRP(96842) });
@@ -2433,7 +2435,7 @@ namespace NAJointDesign
             // report file.
             if (UtilsBase.checkInputForces(Report, m_joint, this, m_DetailedReportFormat, m_sCaseName) == false)
             {
-                return eJointStatus.eJointStatusNotDesigned;
+                return eJointStatus.eJointStatus_UNKNOWN;
             }
 
             UtilsBase.addJointDescription(Report, this, m_UnitFormattableString);
@@ -2464,21 +2466,21 @@ namespace NAJointDesign
                 if (countLC == 0)
                     status = checkBolts4Beam_BeamSituation(Report, BoltPattern, countLC);
                 else
-                    if (checkBolts4Beam_BeamSituation(Report, BoltPattern, countLC) == eJointStatus.eJointStatusFailed)
-                    status = eJointStatus.eJointStatusFailed;
+                    if (checkBolts4Beam_BeamSituation(Report, BoltPattern, countLC) == eJointStatus.eJointStatus_CHECK)
+                    status = eJointStatus.eJointStatus_CHECK;
 
-                if (checkPlate4Beam_BeamSituation(Report, BoltPattern, countLC) == eJointStatus.eJointStatusFailed)
-                    status = eJointStatus.eJointStatusFailed;
+                if (checkPlate4Beam_BeamSituation(Report, BoltPattern, countLC) == eJointStatus.eJointStatus_CHECK)
+                    status = eJointStatus.eJointStatus_CHECK;
 
-                if (checkCopedBeamWebStrength(Report, countLC) == eJointStatus.eJointStatusFailed)
-                    status = eJointStatus.eJointStatusFailed;
+                if (checkCopedBeamWebStrength(Report, countLC) == eJointStatus.eJointStatus_CHECK)
+                    status = eJointStatus.eJointStatus_CHECK;
 
-                if (checkWeld4Beam_BeamSituation(Report, countLC) == eJointStatus.eJointStatusFailed)
-                    status = eJointStatus.eJointStatusFailed;
+                if (checkWeld4Beam_BeamSituation(Report, countLC) == eJointStatus.eJointStatus_CHECK)
+                    status = eJointStatus.eJointStatus_CHECK;
                 // The axial check runs only for positive projected axial force.
                 if (m_dfP_proj[countLC] > 0.0 && !Utils.Equals(m_dfP_proj[countLC], 0.0))
-                    if (checkAxialLoad(Report, BoltPattern, true, countLC) == eJointStatus.eJointStatusFailed)
-                        status = eJointStatus.eJointStatusFailed;
+                    if (checkAxialLoad(Report, BoltPattern, true, countLC) == eJointStatus.eJointStatus_CHECK)
+                        status = eJointStatus.eJointStatus_CHECK;
             }
 
             // Set joint connection capacity parameters...
@@ -2491,7 +2493,7 @@ namespace NAJointDesign
             Report.SetDisplayFormula(m_DisplayOptions);
             // The text report is either the conclusion or the short report; the detailed report is
             // RTF or HTML.
-            if (m_ConclusionReportFormat == eTextReportFormat.eBasicReport)
+            if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
             {
                 Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
             }
@@ -2499,7 +2501,7 @@ namespace NAJointDesign
             {
                 Report.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
             }
-            if (m_DetailedReportFormat == eDetailedReportFormat.eRTFFormat)
+            if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
             {
                 Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
             }
@@ -2515,7 +2517,7 @@ namespace NAJointDesign
 
         private eJointStatus checkJoint4ColumnFlange_BeamSituation()
         {
-            eJointStatus status = eJointStatus.eJointStatusNotDesigned;
+            eJointStatus status = eJointStatus.eJointStatus_UNKNOWN;
             JointDesignReport Report = GenerateReportDescription();
 
             UtilsBase.addConnectedElements(Report, m_joint, GenericString, new List<string>() { AstCrtlDb.Instance.readUPS_PRP(130001), AstCrtlDb.Instance.readUPS_PRP(96842) });
@@ -2523,7 +2525,7 @@ namespace NAJointDesign
             UtilsBase.addLoadingCases(Report, GenericString, m_dfM, m_dfP, m_dfV, m_sCaseName);
             if (UtilsBase.checkInputForces(Report, m_joint, this, m_DetailedReportFormat, m_sCaseName) == false)
             {
-                return eJointStatus.eJointStatusNotDesigned;
+                return eJointStatus.eJointStatus_UNKNOWN;
             }
 
             UtilsBase.addJointDescription(Report, this, m_UnitFormattableString);
@@ -2544,21 +2546,21 @@ namespace NAJointDesign
                 if (countLC == 0)
                     status = checkBolts4ColumnFlange_BeamSituation(Report, BoltPattern, countLC);
                 else
-                    if (checkBolts4ColumnFlange_BeamSituation(Report, BoltPattern, countLC) == eJointStatus.eJointStatusFailed)
-                    status = eJointStatus.eJointStatusFailed;
+                    if (checkBolts4ColumnFlange_BeamSituation(Report, BoltPattern, countLC) == eJointStatus.eJointStatus_CHECK)
+                    status = eJointStatus.eJointStatus_CHECK;
 
-                if (checkPlate4ColumnFlange_BeamSituation(Report, BoltPattern, countLC) == eJointStatus.eJointStatusFailed)
-                    status = eJointStatus.eJointStatusFailed;
+                if (checkPlate4ColumnFlange_BeamSituation(Report, BoltPattern, countLC) == eJointStatus.eJointStatus_CHECK)
+                    status = eJointStatus.eJointStatus_CHECK;
 
                 // The web weld is checked first, then the flange weld.
-                if (checkWeld4ColumnFlange_BeamSituation(Report, true, countLC) == eJointStatus.eJointStatusFailed)
-                    status = eJointStatus.eJointStatusFailed;
+                if (checkWeld4ColumnFlange_BeamSituation(Report, true, countLC) == eJointStatus.eJointStatus_CHECK)
+                    status = eJointStatus.eJointStatus_CHECK;
 
-                if (checkWeld4ColumnFlange_BeamSituation(Report, false, countLC) == eJointStatus.eJointStatusFailed)
-                    status = eJointStatus.eJointStatusFailed;
+                if (checkWeld4ColumnFlange_BeamSituation(Report, false, countLC) == eJointStatus.eJointStatus_CHECK)
+                    status = eJointStatus.eJointStatus_CHECK;
 
-                if (checkColumn(Report, countLC) == eJointStatus.eJointStatusFailed)
-                    status = eJointStatus.eJointStatusFailed;
+                if (checkColumn(Report, countLC) == eJointStatus.eJointStatus_CHECK)
+                    status = eJointStatus.eJointStatus_CHECK;
             }
 
             // Set joint connection capacity parameters...
@@ -2569,7 +2571,7 @@ namespace NAJointDesign
 
             UtilsBase.addConclusion(Report, status);
             Report.SetDisplayFormula(m_DisplayOptions);
-            if (m_ConclusionReportFormat == eTextReportFormat.eBasicReport)
+            if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
             {
                 Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
             }
@@ -2577,7 +2579,7 @@ namespace NAJointDesign
             {
                 Report.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
             }
-            if (m_DetailedReportFormat == eDetailedReportFormat.eRTFFormat)
+            if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
             {
                 Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
             }
@@ -2591,7 +2593,7 @@ namespace NAJointDesign
 
         private eJointStatus presizeJoint4Beam_BeamSituation(RectangularBoltPattern BoltPattern, bool bShowLoadCaseName)
         {
-            eJointStatus status = eJointStatus.eJointStatusNotDesigned;
+            eJointStatus status = eJointStatus.eJointStatus_UNKNOWN;
             m_bRedoAllChecking = false;
 
             // Every pass regenerates the report files. A pass in which the plate presize keeps its
@@ -2617,17 +2619,17 @@ namespace NAJointDesign
                     if (countLC == 0)
                         status = presizeBolts4Beam_BeamSituation(Report, ref BoltPattern, countLC);
                     else
-                        if (presizeBolts4Beam_BeamSituation(Report, ref BoltPattern, countLC) == eJointStatus.eJointStatusFailed)
-                        status = eJointStatus.eJointStatusFailed;
+                        if (presizeBolts4Beam_BeamSituation(Report, ref BoltPattern, countLC) == eJointStatus.eJointStatus_CHECK)
+                        status = eJointStatus.eJointStatus_CHECK;
 
-                    if (presizePlate4Beam_BeamSituation(Report, BoltPattern, countLC) == eJointStatus.eJointStatusFailed)
-                        status = eJointStatus.eJointStatusFailed;
+                    if (presizePlate4Beam_BeamSituation(Report, BoltPattern, countLC) == eJointStatus.eJointStatus_CHECK)
+                        status = eJointStatus.eJointStatus_CHECK;
 
-                    if (checkCopedBeamWebStrength(Report, countLC) == eJointStatus.eJointStatusFailed)
-                        status = eJointStatus.eJointStatusFailed;
+                    if (checkCopedBeamWebStrength(Report, countLC) == eJointStatus.eJointStatus_CHECK)
+                        status = eJointStatus.eJointStatus_CHECK;
 
-                    if (presizeWeld4Beam_BeamSituation(Report, countLC) == eJointStatus.eJointStatusFailed)
-                        status = eJointStatus.eJointStatusFailed;
+                    if (presizeWeld4Beam_BeamSituation(Report, countLC) == eJointStatus.eJointStatus_CHECK)
+                        status = eJointStatus.eJointStatus_CHECK;
                 }
 
                 // Set joint connection capacity parameters...
@@ -2638,7 +2640,7 @@ namespace NAJointDesign
 
                 UtilsBase.addConclusion(Report, status);
                 Report.SetDisplayFormula(m_DisplayOptions);
-                if (m_ConclusionReportFormat == eTextReportFormat.eBasicReport)
+                if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
                 {
                     Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
                 }
@@ -2646,7 +2648,7 @@ namespace NAJointDesign
                 {
                     Report.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
                 }
-                if (m_DetailedReportFormat == eDetailedReportFormat.eRTFFormat)
+                if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
                 {
                     Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
                 }
@@ -2661,7 +2663,7 @@ namespace NAJointDesign
 
         private eJointStatus presizeJoint4ColumnFlange_BeamSituation(RectangularBoltPattern BoltPattern, bool bShowLoadCaseName)
         {
-            eJointStatus status = eJointStatus.eJointStatusNotDesigned;
+            eJointStatus status = eJointStatus.eJointStatus_UNKNOWN;
             m_bRedoAllChecking = false;
             do
             {
@@ -2688,20 +2690,20 @@ namespace NAJointDesign
                     if (countLC == 0)
                         status = presizeBolts4ColumnFlange_BeamSituation(Report, ref BoltPattern, countLC);
                     else
-                        if (presizeBolts4ColumnFlange_BeamSituation(Report, ref BoltPattern, countLC) == eJointStatus.eJointStatusFailed)
-                        status = eJointStatus.eJointStatusFailed;
+                        if (presizeBolts4ColumnFlange_BeamSituation(Report, ref BoltPattern, countLC) == eJointStatus.eJointStatus_CHECK)
+                        status = eJointStatus.eJointStatus_CHECK;
 
-                    if (presizePlate4ColumnFlange_BeamSituation(Report, BoltPattern, countLC) == eJointStatus.eJointStatusFailed)
-                        status = eJointStatus.eJointStatusFailed;
+                    if (presizePlate4ColumnFlange_BeamSituation(Report, BoltPattern, countLC) == eJointStatus.eJointStatus_CHECK)
+                        status = eJointStatus.eJointStatus_CHECK;
 
-                    if (presizeWeld4ColumnFlange_BeamSituation(Report, true, countLC) == eJointStatus.eJointStatusFailed)
-                        status = eJointStatus.eJointStatusFailed;
+                    if (presizeWeld4ColumnFlange_BeamSituation(Report, true, countLC) == eJointStatus.eJointStatus_CHECK)
+                        status = eJointStatus.eJointStatus_CHECK;
 
-                    if (presizeWeld4ColumnFlange_BeamSituation(Report, false, countLC) == eJointStatus.eJointStatusFailed)
-                        status = eJointStatus.eJointStatusFailed;
+                    if (presizeWeld4ColumnFlange_BeamSituation(Report, false, countLC) == eJointStatus.eJointStatus_CHECK)
+                        status = eJointStatus.eJointStatus_CHECK;
 
-                    if (checkColumn(Report, countLC) == eJointStatus.eJointStatusFailed)
-                        status = eJointStatus.eJointStatusFailed;
+                    if (checkColumn(Report, countLC) == eJointStatus.eJointStatus_CHECK)
+                        status = eJointStatus.eJointStatus_CHECK;
 
                 }
 
@@ -2713,7 +2715,7 @@ namespace NAJointDesign
 
                 UtilsBase.addConclusion(Report, status);
                 Report.SetDisplayFormula(m_DisplayOptions);
-                if (m_ConclusionReportFormat == eTextReportFormat.eBasicReport)
+                if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
                 {
                     Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
                 }
@@ -2721,7 +2723,7 @@ namespace NAJointDesign
                 {
                     Report.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
                 }
-                if (m_DetailedReportFormat == eDetailedReportFormat.eRTFFormat)
+                if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
                 {
                     Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
                 }
@@ -2738,7 +2740,7 @@ namespace NAJointDesign
         {
             if (BoltPattern.nh == 0 || BoltPattern.nv == 0)
             {
-                return eJointStatus.eJointStatusChecked;
+                return eJointStatus.eJointStatus_OK;
             }
 
             double[] dfLayersThickness = new double[2];
@@ -2773,10 +2775,10 @@ namespace NAJointDesign
             BoltStrengthCheck.BoltHorizontalRightOffset[1] = dfRightOffset;
             BoltStrengthCheck.BoltHorizontalLeftOffset[1] = dfLeftOffset;
 
-            if (BoltStrengthCheck.Check(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.eOk)
-                return eJointStatus.eJointStatusChecked;
+            if (BoltStrengthCheck.Check(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) == CheckState.OK)
+                return eJointStatus.eJointStatus_OK;
             else
-                return eJointStatus.eJointStatusFailed;
+                return eJointStatus.eJointStatus_CHECK;
         }
         private eJointStatus checkPlate4ColumnFlange_BeamSituation(JointDesignReport Report, RectangularBoltPattern BoltPattern, int nTorsorsIndex)
         {
@@ -2789,10 +2791,10 @@ namespace NAJointDesign
             EndPlateStrengthCheck = new EndPlateStrengthCheck(NAJoints.SingleSideEndPlate, new UnitsManager(m_joint.Units), Report, m_NAStandard, BoltPattern, m_DesignSystem, m_dfPlateThickness, dfTopFlangeThickness, m_dfPlateHeight, m_dfPlateWidth, m_PlateMaterial, dfSecBeamHeight, 0.0);
             EndPlateStrengthCheck.ColumnSituation = true;
             EndPlateStrengthCheck.PlateBendingLength = m_dfPlateBendingLength;
-            if (EndPlateStrengthCheck.Check(dfMaxV) == CheckState.eOk)
-                return eJointStatus.eJointStatusChecked;
+            if (EndPlateStrengthCheck.Check(dfMaxV) == CheckState.OK)
+                return eJointStatus.eJointStatus_OK;
             else
-                return eJointStatus.eJointStatusFailed;
+                return eJointStatus.eJointStatus_CHECK;
         }
         private eJointStatus checkColumn(JointDesignReport Report, int nTorsorsIndex)
         {
@@ -2808,10 +2810,10 @@ namespace NAJointDesign
             double dfDistBtwSecBeamAndColTop = computeDistBtwSecBeamAndColTop(m_joint.InputObjects[0], m_joint.InputObjects[1]);
             Report.AddChapter(Prompts.Instance["JCheck_ColumnChecking"]);
             ColumnStrengthCheck Column = new ColumnStrengthCheck(new UnitsManager(m_joint.Units), Report, m_NAStandard, dfPrimaryBeamArea, m_ProfilesData[0].Material, m_ProfilesData[0], m_ProfilesData[1], m_dfPlateThickness, dfWeldThickNess, dfDistBtwSecBeamAndColTop);
-            if (Column.Check(dfMaxV) == CheckState.eOk)
-                return eJointStatus.eJointStatusChecked;
+            if (Column.Check(dfMaxV) == CheckState.OK)
+                return eJointStatus.eJointStatus_OK;
             else
-                return eJointStatus.eJointStatusFailed;
+                return eJointStatus.eJointStatus_CHECK;
         }
         /// <summary>
         /// Returns the smallest of four distances: from the secondary beam's start and end origins
@@ -2821,12 +2823,12 @@ namespace NAJointDesign
         {
             DSCGEOMCOMLib.plane planeStart = new DSCGEOMCOMLib.planeClass();
             DSCGEOMCOMLib.plane planeEnd = new DSCGEOMCOMLib.planeClass();
-            ((DSCGEOMCOMLib.IPlane)planeStart).CreateFromPointAndNormal(mainBeam.PhysicalCSStart.Origin, mainBeam.PhysicalCSStart.XAxis);
-            ((DSCGEOMCOMLib.IPlane)planeEnd).CreateFromPointAndNormal(mainBeam.PhysicalCSEnd.Origin, mainBeam.PhysicalCSEnd.XAxis);
-            double dfMinS = ((DSCGEOMCOMLib.IPlane)planeStart).get_DistanceTo(secBeam.PhysicalCSStart.Origin);
-            double dfMinE = ((DSCGEOMCOMLib.IPlane)planeStart).get_DistanceTo(secBeam.PhysicalCSEnd.Origin);
-            double dfMaxS = ((DSCGEOMCOMLib.IPlane)planeEnd).get_DistanceTo(secBeam.PhysicalCSStart.Origin);
-            double dfMaxE = ((DSCGEOMCOMLib.IPlane)planeEnd).get_DistanceTo(secBeam.PhysicalCSEnd.Origin);
+            ((DSCGEOMCOMLib.plane)planeStart).CreateFromPointAndNormal(mainBeam.PhysicalCSStart.Origin, mainBeam.PhysicalCSStart.XAxis);
+            ((DSCGEOMCOMLib.plane)planeEnd).CreateFromPointAndNormal(mainBeam.PhysicalCSEnd.Origin, mainBeam.PhysicalCSEnd.XAxis);
+            double dfMinS = ((DSCGEOMCOMLib.plane)planeStart).get_DistanceTo(secBeam.PhysicalCSStart.Origin);
+            double dfMinE = ((DSCGEOMCOMLib.plane)planeStart).get_DistanceTo(secBeam.PhysicalCSEnd.Origin);
+            double dfMaxS = ((DSCGEOMCOMLib.plane)planeEnd).get_DistanceTo(secBeam.PhysicalCSStart.Origin);
+            double dfMaxE = ((DSCGEOMCOMLib.plane)planeEnd).get_DistanceTo(secBeam.PhysicalCSEnd.Origin);
             return Math.Min(Math.Min(dfMinS, dfMinE), Math.Min(dfMaxS, dfMaxE));
         }
 
@@ -2868,7 +2870,7 @@ namespace NAJointDesign
             WeldStrengthCheck.StrengthCheck1Obj = true;
             WeldStrengthCheck.ColumnFlangeSituation = true;
 
-            eJointStatus status = (WeldStrengthCheck.Check(dfMaxV) == CheckState.eOk) ? eJointStatus.eJointStatusChecked : eJointStatus.eJointStatusFailed;
+            eJointStatus status = (WeldStrengthCheck.Check(dfMaxV) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             if (nTorsorsIndex == 0)
             {
                 if (!bCheckWeldOnWeb)//we are checking weld on flange
@@ -3769,7 +3771,7 @@ namespace NAJointDesign
             dfMinEdgeDist = Math.Max(dfHrStartDist1, dfHrStartDist2);
 
             double dfMinBoltEdgeDistance;
-            if (m_DesignSystem == DesignSystem.METRIC)
+            if (m_DesignSystem == DesignSystem.ELMetric)
                 dfMinBoltEdgeDistance = Utils.roundValueUp(1.75 * m_dfBoltDiameter, 5);
             else
                 dfMinBoltEdgeDistance = Utils.roundValueUp(1.75 * m_dfBoltDiameter, 3.175);
@@ -3908,13 +3910,13 @@ namespace NAJointDesign
             IPoint3dArray iOutInters = new Point3dArrayClass();
             try
             {
-                IAstModeler PlateModeler = mainBeam.getAstModeler(eBodyContext.eDetailedBody);
+                IAstModeler PlateModeler = mainBeam.getAstModeler(eBodyContext.eUnNotched);
                 pPlateLine.CreateFromVectorAndPoint(mainBeam.PhysicalCSMid.Origin, vSecTopDir);
                 iOutInters = PlateModeler.intersectWithLine(pPlateLine);
             }
             catch (Exception)
             {
-                // If the detailed body cannot be intersected, the two reference points are taken
+                // If the unnotched body cannot be intersected, the two reference points are taken
                 // at ±H/2 from the main member's mid origin along the top direction.
                 double dfHeight = m_ProfilesData[0].H;
                 IPoint3d p1 = mainBeam.PhysicalCSMid.Origin;
@@ -3941,7 +3943,7 @@ namespace NAJointDesign
                 secBeam.getCutOuterCS(true, mainBeam, -1, out secCS, out eEnd, true);
                 double dfPlateThickness = (double)Utils.getJointParameter(m_joint, "PlateThickness", ASDefaultsProvider.Instance.GetDefaultDouble(300, "Thickness"));
                 double dfPlateClearance = (double)Utils.getJointParameter(m_joint, "PlateClearance", 0.0);
-                if (eEnd == eBeamEnd.eStart)
+                if (eEnd == eBeamEnd.eEndStart)
                     pPlateMin = secBeam.PhysicalCSStart.Origin;
                 else
                     pPlateMin = secBeam.PhysicalCSEnd.Origin;
@@ -3950,7 +3952,7 @@ namespace NAJointDesign
                     // The plate face is the main member surface hit along the secondary beam axis,
                     // moved outward along the plate normal by plate thickness plus clearance. The
                     // secondary beam is then intersected along the top direction at that face.
-                    IAstModeler secMod = mainBeam.getAstModeler(eBodyContext.eOpenGLBody);
+                    IAstModeler secMod = mainBeam.getAstModeler(eBodyContext.eUnNotched);
                     pPlateLine = new Line3dClass();
                     pPlateLine.CreateFromVectorAndPoint(pPlateMin, secBeam.PhysicalCSMid.XAxis);
                     iOutInters = secMod.intersectWithLine(pPlateLine);
@@ -3962,7 +3964,7 @@ namespace NAJointDesign
                     distToMove.Multiply(dfPlateThickness + dfPlateClearance);
                     pPlateMin.Add(distToMove);
                     //SELECT THE MINIMUM POINT from the solution
-                    IAstModeler plateModelMax = secBeam.getAstModeler(eBodyContext.eOpenModel);
+                    IAstModeler plateModelMax = secBeam.getAstModeler(eBodyContext.eUnNotched);
                     pPlateLine.CreateFromVectorAndPoint(pPlateMin, vSecTopDir);
                     iOutInters = plateModelMax.intersectWithLine(pPlateLine);
                 }

@@ -7,6 +7,7 @@ using System.Linq;
 using AstSTEELAUTOMATIONLib;
 using AstObjects = AstSTEELAUTOMATIONLib;
 using JointDesignUtils;
+using CheckState = JointDesignUtils.CheckState;
 using AstorBase = Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess.AstorBase;
 using AstorJointsCalculation = Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess.AstorJointsCalculation;
 using AstCrtDb = Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess.AstCrtlDb;
@@ -67,7 +68,7 @@ namespace NAJointDesign
     /// </summary>
     public eJointStatus ExportJoint()
     {
-      return eJointStatus.eJSError;
+      return eJointStatus.eJointStatus_UNKNOWN;
     }
 
     public void InitializeDesignModuleData()
@@ -142,12 +143,12 @@ namespace NAJointDesign
       oReportFormat = Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignReportFormat"));
       if ((int)oReportFormat == 0)
       {
-        m_DetailedReportFormat = eDetailedReportFormat.eDRFRtf;
+        m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
         return m_joint.GetModuleOutputFileName(this) + ".rtf";
       }
       else
       {
-        m_DetailedReportFormat = eDetailedReportFormat.eDRFHtml;
+        m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
         return m_joint.GetModuleOutputFileName(this) + ".html";
       }
     }
@@ -227,7 +228,7 @@ namespace NAJointDesign
     /// </summary>
     public eJointStatus ImportJoint()
     {
-      return eJointStatus.eJSError;
+      return eJointStatus.eJointStatus_UNKNOWN;
     }
 
     /// <summary>
@@ -252,7 +253,7 @@ namespace NAJointDesign
     //
     public eJointStatus CheckJoint()
     {
-      eJointStatus ReturnValue = eJointStatus.eJSError;
+      eJointStatus ReturnValue = eJointStatus.eJointStatus_UNKNOWN;
 
       if ((int)Joint.InputObjects.Count != 3)
         return ReturnValue;
@@ -273,11 +274,11 @@ namespace NAJointDesign
       UtilsBase.addForcesAtEdges();
       UtilsBase.addLoadingCases(Report, GenericString, dfOtherSideV, m_dfP1, m_dfV1, m_sCaseName1);
       if (!UtilsBase.checkInputForces(Report, m_joint, this, m_DetailedReportFormat, m_sCaseName1))
-        return eJointStatus.eJSError;
+        return eJointStatus.eJointStatus_UNKNOWN;
 
       UtilsBase.addLoadingCases(Report, GenericString, dfOtherSideP, m_dfP2, m_dfV2, m_sCaseName2);
       if (!UtilsBase.checkInputForces(Report, m_joint, this, m_DetailedReportFormat, m_sCaseName2))
-        return eJointStatus.eJSError;
+        return eJointStatus.eJointStatus_UNKNOWN;
 
       UtilsBase.addJointDescription(Report, this, m_UnitFormattableString);
       UtilsBase.addJointDetailPictures(Report, m_joint, this, m_DetailedReportFormat, "NAThroughPlate_NSAModule");
@@ -314,21 +315,21 @@ namespace NAJointDesign
         Report.AddChapter(Prompts.Instance["ProfileStrengthCheck"]);
         checkSecondaryBeamProfile(Report, 1, false);
         // The bolt check sets the starting status for the case. Later checks can only lower it to
-        // eJSProblem.
+        // eJointStatus_CHECK.
         ReturnValue = checkBolts(Report, BoltPattern1, 1);
-        if (checkPlate(Report, BoltPattern1, 1) == eJointStatus.eJSProblem)
-          ReturnValue = eJointStatus.eJSProblem;
-        if (checkBeam(Report, BoltPattern1, 1) == eJointStatus.eJSProblem)
-          ReturnValue = eJointStatus.eJSProblem;
-        if (checkCopedBeamWebStrength(Report, 1) == eJointStatus.eJSProblem)
-          ReturnValue = eJointStatus.eJSProblem;
+        if (checkPlate(Report, BoltPattern1, 1) == eJointStatus.eJointStatus_CHECK)
+          ReturnValue = eJointStatus.eJointStatus_CHECK;
+        if (checkBeam(Report, BoltPattern1, 1) == eJointStatus.eJointStatus_CHECK)
+          ReturnValue = eJointStatus.eJointStatus_CHECK;
+        if (checkCopedBeamWebStrength(Report, 1) == eJointStatus.eJointStatus_CHECK)
+          ReturnValue = eJointStatus.eJointStatus_CHECK;
         // Welds are checked here for each side, but the recorded weld size is taken only from load
         // case 0.
-        if (checkWeld(Report, BoltPattern1, 1, nIndex) == eJointStatus.eJSProblem)
-          ReturnValue = eJointStatus.eJSProblem;
+        if (checkWeld(Report, BoltPattern1, 1, nIndex) == eJointStatus.eJointStatus_CHECK)
+          ReturnValue = eJointStatus.eJointStatus_CHECK;
         if (m_dfP_proj > 0 && Utils.Equals(m_dfP_proj, 0.0) == false)
-          if (checkAxialLoad(Report, BoltPattern1) == eJointStatus.eJSProblem)
-            ReturnValue = eJointStatus.eJSProblem;
+          if (checkAxialLoad(Report, BoltPattern1) == eJointStatus.eJointStatus_CHECK)
+            ReturnValue = eJointStatus.eJointStatus_CHECK;
 
         //Check the beam on the left side
         Report.AddChapter(Prompts.Instance["LEFT_BeamCheck_Title"]);
@@ -339,19 +340,19 @@ namespace NAJointDesign
 
         Report.AddChapter(Prompts.Instance["ProfileStrengthCheck"]);
         checkSecondaryBeamProfile(Report, 2, false);
-        if (checkBolts(Report, BoltPattern2, 2) == eJointStatus.eJSProblem)
-          ReturnValue = eJointStatus.eJSProblem;
-        if (checkPlate(Report, BoltPattern2, 2) == eJointStatus.eJSProblem)
-          ReturnValue = eJointStatus.eJSProblem;
-        if (checkBeam(Report, BoltPattern2, 2) == eJointStatus.eJSProblem)
-          ReturnValue = eJointStatus.eJSProblem;
-        if (checkCopedBeamWebStrength(Report, 2) == eJointStatus.eJSProblem)
-          ReturnValue = eJointStatus.eJSProblem;
-        if (checkWeld(Report, BoltPattern2, 2, nIndex) == eJointStatus.eJSProblem)
-          ReturnValue = eJointStatus.eJSProblem;
+        if (checkBolts(Report, BoltPattern2, 2) == eJointStatus.eJointStatus_CHECK)
+          ReturnValue = eJointStatus.eJointStatus_CHECK;
+        if (checkPlate(Report, BoltPattern2, 2) == eJointStatus.eJointStatus_CHECK)
+          ReturnValue = eJointStatus.eJointStatus_CHECK;
+        if (checkBeam(Report, BoltPattern2, 2) == eJointStatus.eJointStatus_CHECK)
+          ReturnValue = eJointStatus.eJointStatus_CHECK;
+        if (checkCopedBeamWebStrength(Report, 2) == eJointStatus.eJointStatus_CHECK)
+          ReturnValue = eJointStatus.eJointStatus_CHECK;
+        if (checkWeld(Report, BoltPattern2, 2, nIndex) == eJointStatus.eJointStatus_CHECK)
+          ReturnValue = eJointStatus.eJointStatus_CHECK;
         if (m_dfP_proj > 0 && Utils.Equals(m_dfP_proj, 0.0) == false)
-          if (checkAxialLoad(Report, BoltPattern2) == eJointStatus.eJSProblem)
-            ReturnValue = eJointStatus.eJSProblem;
+          if (checkAxialLoad(Report, BoltPattern2) == eJointStatus.eJointStatus_CHECK)
+            ReturnValue = eJointStatus.eJointStatus_CHECK;
       }
 
       UtilsBase.SetParametersConnectionCapacity(m_joint, this, Report);
@@ -359,12 +360,12 @@ namespace NAJointDesign
       NAUtils.addWeldsThickness(Report, m_UnitFormattableString, m_WeldsThickness);
       UtilsBase.addConclusion(Report, ReturnValue);
       Report.SetDisplayFormula(m_DisplayOptions);
-      if (m_ConclusionReportFormat == eTextReportFormat.eTRFTxt)
+      if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
         Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
       else
         Report.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
 
-      if (m_DetailedReportFormat == eDetailedReportFormat.eDRFRtf)
+      if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
         Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
       else
         Report.GenerateDetailedReport(m_joint.GetModuleOutputFileName(this) + ".html");
@@ -374,7 +375,7 @@ namespace NAJointDesign
     public eJointStatus PresizeJoint()
     {
       eJointStatus ReturnValue;
-      ReturnValue = eJointStatus.eJSError;
+      ReturnValue = eJointStatus.eJointStatus_UNKNOWN;
       if ((int)Joint.InputObjects.Count != 3)
         return ReturnValue;
 
@@ -392,7 +393,7 @@ namespace NAJointDesign
       {
         JointDesignReport Report = GenerateReportDescription();
         UtilsBase.checkInputForces(Report, m_joint, this, m_DetailedReportFormat, new string[0]);
-        return eJointStatus.eJSError;
+        return eJointStatus.eJointStatus_UNKNOWN;
       }
 
       RectangularBoltPattern BoltPattern1;
@@ -417,7 +418,7 @@ namespace NAJointDesign
         UtilsBase.addJointDescription(Report, this, m_UnitFormattableString);
         UtilsBase.addJointDetailPictures(Report, m_joint, this, m_DetailedReportFormat, "NAThroughPlate_NSAModule");
         m_bRedoAllChecking = false;
-        ReturnValue = eJointStatus.eJSCheckSuccessfull;
+        ReturnValue = eJointStatus.eJointStatus_OK;
 
         // Case i of side 1 is paired with case i of side 2. Extra cases on the longer side are
         // never checked.
@@ -449,25 +450,25 @@ namespace NAJointDesign
 
             Report.AddChapter(Prompts.Instance["ProfileStrengthCheck"]);
             checkSecondaryBeamProfile(Report, nSide, false);
-            if (presizeBolts(Report, ref BoltPattern, nSide) == eJointStatus.eJSProblem)
-              ReturnValue = eJointStatus.eJSProblem;
+            if (presizeBolts(Report, ref BoltPattern, nSide) == eJointStatus.eJointStatus_CHECK)
+              ReturnValue = eJointStatus.eJointStatus_CHECK;
             // The plate height at the main face must reflect the bolt rows that presizeBolts may
             // just have changed, before the plate and weld are sized.
             computePlateHeightAtMainFace4Presize();
-            if (presizePlate(Report, BoltPattern, nSide) == eJointStatus.eJSProblem)
-              ReturnValue = eJointStatus.eJSProblem;
-            if (checkBeam(Report, BoltPattern, nSide) == eJointStatus.eJSProblem)
-              ReturnValue = eJointStatus.eJSProblem;
-            if (checkCopedBeamWebStrength(Report, nSide) == eJointStatus.eJSProblem)
-              ReturnValue = eJointStatus.eJSProblem;
-            if (presizeWeld(Report, nSide, nIndex) == eJointStatus.eJSProblem)
-              ReturnValue = eJointStatus.eJSProblem;
+            if (presizePlate(Report, BoltPattern, nSide) == eJointStatus.eJointStatus_CHECK)
+              ReturnValue = eJointStatus.eJointStatus_CHECK;
+            if (checkBeam(Report, BoltPattern, nSide) == eJointStatus.eJointStatus_CHECK)
+              ReturnValue = eJointStatus.eJointStatus_CHECK;
+            if (checkCopedBeamWebStrength(Report, nSide) == eJointStatus.eJointStatus_CHECK)
+              ReturnValue = eJointStatus.eJointStatus_CHECK;
+            if (presizeWeld(Report, nSide, nIndex) == eJointStatus.eJointStatus_CHECK)
+              ReturnValue = eJointStatus.eJointStatus_CHECK;
             // Axial load is checked only for a projected axial force above zero and outside
             // Utils.Equals tolerance of zero. It is never checked with automatic values, where P
             // stays 0.
             if (m_dfP_proj > 0 && Utils.Equals(m_dfP_proj, 0.0) == false)
-              if (checkAxialLoad(Report, BoltPattern) == eJointStatus.eJSProblem)
-                ReturnValue = eJointStatus.eJSProblem;
+              if (checkAxialLoad(Report, BoltPattern) == eJointStatus.eJointStatus_CHECK)
+                ReturnValue = eJointStatus.eJointStatus_CHECK;
           }
         }
         UtilsBase.SetParametersConnectionCapacity(m_joint, this, Report);
@@ -475,12 +476,12 @@ namespace NAJointDesign
         NAUtils.addWeldsThickness(Report, m_UnitFormattableString, m_WeldsThickness);
         UtilsBase.addConclusion(Report, ReturnValue);
         Report.SetDisplayFormula(m_DisplayOptions);
-        if (m_ConclusionReportFormat == eTextReportFormat.eTRFTxt)
+        if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
           Report.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
         else
           Report.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
 
-        if (m_DetailedReportFormat == eDetailedReportFormat.eDRFRtf)
+        if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
           Report.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
         else
           Report.GenerateDetailedReport(m_joint.GetModuleOutputFileName(this) + ".html");
@@ -579,10 +580,10 @@ namespace NAJointDesign
         objBoltStrengthCheck.OnlyShearForceExists = true;
       // The check receives the resultant of V and P, e.g. V 30 and P 40 give 50, plus both
       // projected components and the raw shear.
-      if (objBoltStrengthCheck.Check(Math.Sqrt(m_dfV * m_dfV + m_dfP * m_dfP), m_dfP_proj, m_dfV_proj, m_dfV) != CheckState.ePassed)
-        ReturnValue = eJointStatus.eJSProblem;
+      if (objBoltStrengthCheck.Check(Math.Sqrt(m_dfV * m_dfV + m_dfP * m_dfP), m_dfP_proj, m_dfV_proj, m_dfV) != CheckState.OK)
+        ReturnValue = eJointStatus.eJointStatus_CHECK;
       else
-        ReturnValue = eJointStatus.eJSCheckSuccessfull;
+        ReturnValue = eJointStatus.eJointStatus_OK;
 
       return ReturnValue;
     }
@@ -602,10 +603,10 @@ namespace NAJointDesign
                                                                         m_DesignSystem, m_dfPlateThickness, dfProfileThickness,
                                                                         SumIntermedDistRows, m_PlateMaterial);
       objPlateStrengthCheck.NumberOfIdenticalConnObjs = nChange;
-      if (objPlateStrengthCheck.Check(m_dfV_proj) != CheckState.ePassed)
-        return eJointStatus.eJSProblem;
+      if (objPlateStrengthCheck.Check(m_dfV_proj) != CheckState.OK)
+        return eJointStatus.eJointStatus_CHECK;
 
-      return eJointStatus.eJSCheckSuccessfull;
+      return eJointStatus.eJointStatus_OK;
     }
     private eJointStatus checkBeam(JointDesignReport Report, RectangularBoltPattern BoltPattern, int nSide)
     {
@@ -629,10 +630,10 @@ namespace NAJointDesign
         objMainBeamStrengthCheck.BoltHorizontalLeftOffset = -(double)Utils.getJointParameter(m_joint, "CutBack2", 10.0);
       }
       objMainBeamStrengthCheck.BoltVerticalTopOffset = getBoltRowsStartDistOffsetToSecBeam(BoltPattern, nSide);
-      if (objMainBeamStrengthCheck.Check(m_dfV_proj) != CheckState.ePassed)
-        return eJointStatus.eJSProblem;
+      if (objMainBeamStrengthCheck.Check(m_dfV_proj) != CheckState.OK)
+        return eJointStatus.eJointStatus_CHECK;
 
-      return eJointStatus.eJSCheckSuccessfull;
+      return eJointStatus.eJointStatus_OK;
     }
 
     /// <summary>
@@ -700,7 +701,7 @@ namespace NAJointDesign
           if (nTS_Bottom > 1 || (m_dfBottomCopeDepth1 < 0) ||
               Utils.Equals(m_dfBottomCopeDepth1, 0.0) || (m_dfBottomCopeLength1 < 0) ||
               Utils.Equals(m_dfBottomCopeLength1, 0.0))
-            return eJointStatus.eJSCheckSuccessfull;
+            return eJointStatus.eJointStatus_OK;
         }
       }
       if (nSide == 2)
@@ -712,7 +713,7 @@ namespace NAJointDesign
           if (nTS_Bottom > 1 || (m_dfBottomCopeDepth2 < 0) ||
               Utils.Equals(m_dfBottomCopeDepth2, 0.0) || (m_dfBottomCopeLength2 < 0) ||
               Utils.Equals(m_dfBottomCopeLength2, 0.0))
-            return eJointStatus.eJSCheckSuccessfull;
+            return eJointStatus.eJointStatus_OK;
         }
       }
       // The cope end is the far point of the main body along the secondary's cut Z axis. If there
@@ -722,7 +723,7 @@ namespace NAJointDesign
       ((IBeam)m_joint.InputObjects[nSide]).getCutOuterCS(true, (IBeam)m_joint.InputObjects[0], -1, out cs, out e1, true);
       ILine3d line = (ILine3d)new Line3dClass();
       line.CreateFromVectorAndPoint(cs.Origin, cs.ZAxis);
-      IPoint3dArray BodyPoints = ((IBeam)m_joint.InputObjects[0]).getAstModeler(eBodyContext.eBCWithCuts).intersectWithLine(line);
+      IPoint3dArray BodyPoints = ((IBeam)m_joint.InputObjects[0]).getAstModeler(eBodyContext.eUnNotched).intersectWithLine(line);
       Utils.SortPoints(ref BodyPoints, cs.ZAxis);
       IPoint3d cope_end = (IPoint3d)new Point3dClass();
       cope_end.setFrom(cs.Origin);
@@ -743,10 +744,10 @@ namespace NAJointDesign
                                                                      m_dfTopCopeLength2, m_dfBottomCopeLength2, m_dfTopCopeDepth2, m_dfBottomCopeDepth2, d1, tw);
         objCopedBeamWebStrengthCheck.Snet = ElasticModulus.GetElasticModulus((IBeam)m_joint.InputObjects[2], m_dfTopCopeDepth2, m_dfBottomCopeDepth2, cope_end);
       }
-      if (objCopedBeamWebStrengthCheck.Check(m_dfV_proj) != CheckState.ePassed)
-        return eJointStatus.eJSProblem;
+      if (objCopedBeamWebStrengthCheck.Check(m_dfV_proj) != CheckState.OK)
+        return eJointStatus.eJointStatus_CHECK;
 
-      return eJointStatus.eJSCheckSuccessfull;
+      return eJointStatus.eJointStatus_OK;
     }
 
     /// <summary>
@@ -794,10 +795,10 @@ namespace NAJointDesign
       // The maximum weld size is not checked here or in presizeWeld.
       objWeldStrengthCheck.doCheckMaxWeldSize = false;
       eJointStatus ReturnValue;
-      if (objWeldStrengthCheck.Check(Math.Sqrt(m_dfV * m_dfV + m_dfP * m_dfP)) != CheckState.ePassed)
-        ReturnValue = eJointStatus.eJSProblem;
+      if (objWeldStrengthCheck.Check(Math.Sqrt(m_dfV * m_dfV + m_dfP * m_dfP)) != CheckState.OK)
+        ReturnValue = eJointStatus.eJointStatus_CHECK;
       else
-        ReturnValue = eJointStatus.eJSCheckSuccessfull;
+        ReturnValue = eJointStatus.eJointStatus_OK;
 
       if (nTorsorIndex == 0)
         m_WeldsThickness.Add(new WeldInfo { Name = Prompts.Instance["JCheck_WeldChecking"], Thickness = arm });
@@ -821,9 +822,9 @@ namespace NAJointDesign
       int nChange = (int)Utils.getJointParameter(m_joint, "ChangeSide", (int)0) > 1 ? 2 : 1;
       objAxialLoadCheck.NumberOfIdenticalConnObjs = nChange;
 
-      if (objAxialLoadCheck.Check(m_dfP_proj) != CheckState.ePassed)
-        return eJointStatus.eJSProblem;
-      return eJointStatus.eJSCheckSuccessfull;
+      if (objAxialLoadCheck.Check(m_dfP_proj) != CheckState.OK)
+        return eJointStatus.eJointStatus_CHECK;
+      return eJointStatus.eJointStatus_OK;
     }
     #endregion
 
@@ -835,7 +836,7 @@ namespace NAJointDesign
     /// </summary>
     private eJointStatus presizeBolts(JointDesignReport Report, ref RectangularBoltPattern BoltPattern, int nSide)
     {
-      eJointStatus ReturnValue = eJointStatus.eJSProblem;
+      eJointStatus ReturnValue = eJointStatus.eJointStatus_CHECK;
       double[] adfConnMembMaterial = new double[2];
       double[] adfConnMembThickness = new double[2];
       int nLinii;
@@ -880,7 +881,7 @@ namespace NAJointDesign
       objReport.AddLoadCase("");
       // Each pass rebuilds the pattern from m_dfBoltDiameter, so the new diameter must be stored
       // there before the next pass.
-      while ((ReturnValue != eJointStatus.eJSCheckSuccessfull) && (bDoRepeat == true))
+      while ((ReturnValue != eJointStatus.eJointStatus_OK) && (bDoRepeat == true))
       {
         getBoltPattern(out BoltPattern, false, nSide);
         objReport.AddChapter(Prompts.Instance["JCheck_BoltChecking"]);
@@ -904,12 +905,12 @@ namespace NAJointDesign
         objBoltStrengthCheck.UseElasticMethod = m_nBoltCheckMethod;
         if ((m_dfP < 0) || (Utils.Equals(m_dfP, 0.0)))
           objBoltStrengthCheck.OnlyShearForceExists = true;
-        if (objBoltStrengthCheck.Check(Math.Sqrt(m_dfV * m_dfV + m_dfP * m_dfP), m_dfP_proj, m_dfV_proj, m_dfV) != CheckState.ePassed)
-          ReturnValue = eJointStatus.eJSProblem;
+        if (objBoltStrengthCheck.Check(Math.Sqrt(m_dfV * m_dfV + m_dfP * m_dfP), m_dfP_proj, m_dfV_proj, m_dfV) != CheckState.OK)
+          ReturnValue = eJointStatus.eJointStatus_CHECK;
         else
-          ReturnValue = eJointStatus.eJSCheckSuccessfull;
+          ReturnValue = eJointStatus.eJointStatus_OK;
 
-        if (ReturnValue != eJointStatus.eJSCheckSuccessfull)
+        if (ReturnValue != eJointStatus.eJointStatus_OK)
         {
           double dfNew = m_dfBoltDiameter;
           // The next available diameter also clears bDoRepeat when the list is exhausted. That
@@ -922,7 +923,7 @@ namespace NAJointDesign
 
       // If no diameter passes, the original diameter and row count are restored, and the check is
       // rerun so that the report shows the configuration that is kept.
-      if (ReturnValue != eJointStatus.eJSCheckSuccessfull)
+      if (ReturnValue != eJointStatus.eJointStatus_OK)
       {
         m_joint.SetJointParam(dfSavedBoltDiameter, "BoltsDiameter");
         m_dfBoltDiameter = dfSavedBoltDiameter;
@@ -953,10 +954,10 @@ namespace NAJointDesign
         objBoltStrengthCheck.UseElasticMethod = m_nBoltCheckMethod;
         if ((m_dfP < 0) || (Utils.Equals(m_dfP, 0.0)))
           objBoltStrengthCheck.OnlyShearForceExists = true;
-        if (objBoltStrengthCheck.Check(Math.Sqrt(m_dfV * m_dfV + m_dfP * m_dfP), m_dfP_proj, m_dfV_proj, m_dfV) != CheckState.ePassed)
-          ReturnValue = eJointStatus.eJSProblem;
+        if (objBoltStrengthCheck.Check(Math.Sqrt(m_dfV * m_dfV + m_dfP * m_dfP), m_dfP_proj, m_dfV_proj, m_dfV) != CheckState.OK)
+          ReturnValue = eJointStatus.eJointStatus_CHECK;
         else
-          ReturnValue = eJointStatus.eJSCheckSuccessfull;
+          ReturnValue = eJointStatus.eJointStatus_OK;
       }
       else
       {
@@ -976,7 +977,7 @@ namespace NAJointDesign
     /// </summary>
     private eJointStatus presizePlate(JointDesignReport Report, RectangularBoltPattern BoltPattern, int nSide)
     {
-      eJointStatus ReturnValue = eJointStatus.eJSError;
+      eJointStatus ReturnValue = eJointStatus.eJointStatus_UNKNOWN;
       double dfPlateThickness = m_dfPlateThickness;
       double dfProfileThickness = m_ProfilesData[nSide].tw;
       double SumIntermedDistRows = 0.0;
@@ -989,21 +990,21 @@ namespace NAJointDesign
 
       //joint plate thickness presizing
       int i1 = 0;
-      for (; (ReturnValue != eJointStatus.eJSCheckSuccessfull) && (i1 < 10); i1++)
+      for (; (ReturnValue != eJointStatus.eJointStatus_OK) && (i1 < 10); i1++)
       {
         objReport.AddChapter(Prompts.Instance["JCheck_PlateChecking"]);
         objReport.ConnectionCapacity.resetValues();
         PlateStrengthCheck objPlateStrengthCheck = new PlateStrengthCheck(new UnitsManager(m_joint.Units), objReport, m_NAStandard,
                                                                           BoltPattern, m_DesignSystem, m_dfPlateThickness,
                                                                           dfProfileThickness, SumIntermedDistRows, m_PlateMaterial);
-        if (objPlateStrengthCheck.Check(m_dfV_proj) != CheckState.ePassed)
-          ReturnValue = eJointStatus.eJSProblem;
+        if (objPlateStrengthCheck.Check(m_dfV_proj) != CheckState.OK)
+          ReturnValue = eJointStatus.eJointStatus_CHECK;
         else
-          ReturnValue = eJointStatus.eJSCheckSuccessfull;
+          ReturnValue = eJointStatus.eJointStatus_OK;
 
-        if (ReturnValue != eJointStatus.eJSCheckSuccessfull)
+        if (ReturnValue != eJointStatus.eJointStatus_OK)
         {
-          if (m_DesignSystem == DesignSystem.eDSMetric)
+          if (m_DesignSystem == DesignSystem.ELMetric)
             m_dfPlateThickness += 1.0;
           else
             m_dfPlateThickness += 1.0 / 16.0 * 25.4;
@@ -1011,7 +1012,7 @@ namespace NAJointDesign
       }
       // If no try passes, the starting thickness is restored and rechecked, so the report matches
       // the stored parameter.
-      if (ReturnValue != eJointStatus.eJSCheckSuccessfull)
+      if (ReturnValue != eJointStatus.eJointStatus_OK)
       {
         m_joint.SetJointParam(dfPlateThickness, "PlateThickness");
         m_dfPlateThickness = dfPlateThickness;
@@ -1020,10 +1021,10 @@ namespace NAJointDesign
         PlateStrengthCheck objPlateStrengthCheck = new PlateStrengthCheck(new UnitsManager(m_joint.Units), objReport, m_NAStandard,
                                                                           BoltPattern, m_DesignSystem, m_dfPlateThickness,
                                                                           dfProfileThickness, SumIntermedDistRows, m_PlateMaterial);
-        if (objPlateStrengthCheck.Check(m_dfV_proj) != CheckState.ePassed)
-          ReturnValue = eJointStatus.eJSProblem;
+        if (objPlateStrengthCheck.Check(m_dfV_proj) != CheckState.OK)
+          ReturnValue = eJointStatus.eJointStatus_CHECK;
         else
-          ReturnValue = eJointStatus.eJSCheckSuccessfull;
+          ReturnValue = eJointStatus.eJointStatus_OK;
       }
       else
       {
@@ -1046,7 +1047,7 @@ namespace NAJointDesign
     /// </summary>
     private eJointStatus presizeWeld(JointDesignReport Report, int nSide, int nTorsorIndex)
     {
-      eJointStatus ReturnValue = eJointStatus.eJSError;
+      eJointStatus ReturnValue = eJointStatus.eJointStatus_UNKNOWN;
       double arm = (double)Utils.getJointParameter(m_joint, "ThicknessAtMain", (double)ASDefaultsProvider.Instance.GetDefaultDouble(800, "Thickness"));
       double saved_thickness = arm;
       double dfRequired_Weld_Length;
@@ -1089,7 +1090,7 @@ namespace NAJointDesign
       JointDesignReport objReport = new JointDesignReport(new UnitsManager(m_joint.Units));
       objReport.Name = Prompts.Instance["CurrentReport"];
       objReport.AddLoadCase("");
-      for (; (ReturnValue != eJointStatus.eJSCheckSuccessfull) && (i1 < 10); i1++)
+      for (; (ReturnValue != eJointStatus.eJointStatus_OK) && (i1 < 10); i1++)
       {
         objReport.AddChapter(Prompts.Instance["JCheck_WeldChecking"]);
         objReport.ConnectionCapacity.resetValues();
@@ -1100,14 +1101,14 @@ namespace NAJointDesign
         objWeldStrengthCheck.NumberOfIdenticalConnObjs = nChange;
 
         objWeldStrengthCheck.doCheckMaxWeldSize = false;
-        if (objWeldStrengthCheck.Check(Math.Sqrt(m_dfV * m_dfV + m_dfP * m_dfP)) != CheckState.ePassed)
-          ReturnValue = eJointStatus.eJSProblem;
+        if (objWeldStrengthCheck.Check(Math.Sqrt(m_dfV * m_dfV + m_dfP * m_dfP)) != CheckState.OK)
+          ReturnValue = eJointStatus.eJointStatus_CHECK;
         else
-          ReturnValue = eJointStatus.eJSCheckSuccessfull;
+          ReturnValue = eJointStatus.eJointStatus_OK;
 
-        if (ReturnValue != eJointStatus.eJSCheckSuccessfull)
+        if (ReturnValue != eJointStatus.eJointStatus_OK)
         {
-          if (m_DesignSystem == DesignSystem.eDSMetric)
+          if (m_DesignSystem == DesignSystem.ELMetric)
             arm += 1.0;
           else
             arm += 1.0 / 16.0 * 25.4;
@@ -1115,7 +1116,7 @@ namespace NAJointDesign
       }
       // The reported size below is still arm, which has already been stepped past the last tried
       // value.
-      if (ReturnValue != eJointStatus.eJSCheckSuccessfull)
+      if (ReturnValue != eJointStatus.eJointStatus_OK)
       {
         m_joint.SetJointParam(saved_thickness, "ThicknessAtMain");
         objReport.AddChapter(Prompts.Instance["JCheck_WeldChecking"]);
@@ -1127,10 +1128,10 @@ namespace NAJointDesign
         objWeldStrengthCheck.NumberOfIdenticalConnObjs = nChange;
 
         objWeldStrengthCheck.doCheckMaxWeldSize = false;
-        if (objWeldStrengthCheck.Check(Math.Sqrt(m_dfV * m_dfV + m_dfP * m_dfP)) != CheckState.ePassed)
-          ReturnValue = eJointStatus.eJSProblem;
+        if (objWeldStrengthCheck.Check(Math.Sqrt(m_dfV * m_dfV + m_dfP * m_dfP)) != CheckState.OK)
+          ReturnValue = eJointStatus.eJointStatus_CHECK;
         else
-          ReturnValue = eJointStatus.eJSCheckSuccessfull;
+          ReturnValue = eJointStatus.eJointStatus_OK;
       }
       else
       {
@@ -1171,14 +1172,14 @@ namespace NAJointDesign
       // section plane normal and origin.
       for (int i1 = 0; i1 < (int)SecBeam.getFeatures().Count; i1++)
       {
-        if ((SecBeam.getFeatures()[i1].Type == eFeatureType.eAstBeamShortening) &&
+        if ((SecBeam.getFeatures()[i1].Type == eFeatureType.eBeamShortening) &&
             (((IBeamShortening)SecBeam.getFeatures()[i1]).BeamEnd == SecBeamBottomEnd))
         {
           x_sec_beam = ((IBeamShortening)SecBeam.getFeatures()[i1]).Normal;
           cutaxis = ((IBeamShortening)SecBeam.getFeatures()[i1]).cs;
         }
       }
-      if (SecBeamBottomEnd == eBeamEnd.eBEEnd)
+      if (SecBeamBottomEnd == eBeamEnd.eBeamEndEnd)
       {
         x_max.Multiply(-1);
         x_min.Multiply(-1);
@@ -1205,7 +1206,7 @@ namespace NAJointDesign
           (m_ProfilesData[1].SectionShape == "C") ||
           (m_ProfilesData[1].SectionShape == "U"))
       {
-        SecBeam.getRefAxisWCS(eProfRefAxis.eProfCenterFlange, out point, out _);
+        SecBeam.getRefAxisWCS(eProfRefAxis.eWeb, out point, out _);
       }
       point.Project((IPlane)pln1, x_max);
       Line3d line1 = new Line3dClass();
@@ -1216,8 +1217,8 @@ namespace NAJointDesign
       line1.CreateFromVectorAndPoint((DSCGEOMCOMLib.Point3d)point, (DSCGEOMCOMLib.Vector3d)dVector);
       line2.CreateFromVectorAndPoint((DSCGEOMCOMLib.Point3d)SecBeam.PhysicalCSMid.Origin, (DSCGEOMCOMLib.Vector3d)dVector);
 
-      IAstModeler m_Model2 = SecBeam.getAstModeler(eBodyContext.eBCWithCuts);
-      IAstModeler m_Model = SecBeam.getAstModeler(eBodyContext.eBCWithoutCuts);
+      IAstModeler m_Model2 = SecBeam.getAstModeler(eBodyContext.eUnNotched);
+      IAstModeler m_Model = SecBeam.getAstModeler(eBodyContext.eShortening);
 
       IPoint3dArray points1 = m_Model2.intersectWithLine((ILine3d)line2);
       IPoint3dArray points2 = m_Model.intersectWithLine((ILine3d)line1);
@@ -1225,7 +1226,7 @@ namespace NAJointDesign
       for (int i = 0; i < (int)points1.Count; i++)
         points1[i].Project((IPlane)pln1, x_max);
 
-      // The minimum height is the span between the first and last hits on the uncut body. Depths
+      // The minimum height is the span between the first and last hits on the shortened body. Depths
       // are the gap between the extreme cut and uncut hits, measured in the plane normal to the
       // beam axis. Depth and height are set only when both lines hit.
       if (((int)points2.Count > 0) && ((int)points1.Count > 0))
@@ -1950,25 +1951,25 @@ namespace NAJointDesign
       // BoltThreadCondition 0 means free thread; any other value means the thread position is
       // ignored.
       if (nBoltsDiameter == 0)
-        m_BoltThreadCondition = eBoltThreadCondition.eBTFreeThread;
+        m_BoltThreadCondition = eBoltThreadCondition.eFigureOutBoltThreadCondition;
       else
-        m_BoltThreadCondition = eBoltThreadCondition.eBTDoNotCareThread;
+        m_BoltThreadCondition = eBoltThreadCondition.eThreadedPartAssumedToLieInTheShearPlane;
 
       if (nConclusionReportFormat == 0)
-        m_ConclusionReportFormat = eTextReportFormat.eTRFTxt;
+        m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
       else
-        m_ConclusionReportFormat = eTextReportFormat.eTRFHTML;
+        m_ConclusionReportFormat = eTextReportFormat.eShortFormat;
 
       if (nUseAISCStandard == 0)
         m_NAStandard = NAStandard.LRFD;
       else
         m_NAStandard = NAStandard.ASD;
       if (nReportFormat == 0)
-        m_DetailedReportFormat = eDetailedReportFormat.eDRFRtf;
+        m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
       else
-        m_DetailedReportFormat = eDetailedReportFormat.eDRFHtml;
+        m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
 
-      m_DesignSystem = DesignSystem.eDSMetric;
+      m_DesignSystem = DesignSystem.ELMetric;
       Utils.getDesignSystem(m_joint, ref m_DesignSystem);
 
       m_dfFEXX = Utils.getFEXXValue(dfFEXX);
@@ -2086,7 +2087,7 @@ namespace NAJointDesign
           ((IBeam)m_joint.InputObjects[i]).getCutOuterCS(true, (IBeam)m_joint.InputObjects[0], -1, out cs, out e1, true);
           ILine3d line = (ILine3d)new Line3dClass();
           line.CreateFromVectorAndPoint(cs.Origin, cs.ZAxis);
-          IPoint3dArray BodyPoints = ((IBeam)m_joint.InputObjects[0]).getAstModeler(eBodyContext.eBCWithCuts).intersectWithLine(line);
+          IPoint3dArray BodyPoints = ((IBeam)m_joint.InputObjects[0]).getAstModeler(eBodyContext.eUnNotched).intersectWithLine(line);
           Utils.SortPoints(ref BodyPoints, cs.ZAxis);
           IPoint3d cope_end = (IPoint3d)new Point3dClass();
           cope_end.setFrom(cs.Origin);
@@ -2142,9 +2143,9 @@ namespace NAJointDesign
     private NAStandard m_NAStandard;
     private DesignSystem m_DesignSystem;
     private eBoltThreadCondition m_BoltThreadCondition;
-    private eDetailedReportFormat m_DetailedReportFormat = eDetailedReportFormat.eDRFRtf;
-    private eTextReportFormat m_ConclusionReportFormat = eTextReportFormat.eTRFTxt;
-    private eDisplayOptions m_DisplayOptions = eDisplayOptions.edoNr1;
+    private eDetailedReportFormat m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
+    private eTextReportFormat m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
+    private eDisplayOptions m_DisplayOptions = eDisplayOptions.eFormulaResultAndVerificationFormula;
     private int m_nBoltCheckMethod = 0;
 
     private double m_dfTRPlastic;

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using AstSTEELAUTOMATIONLib;
 using JointDesignUtils;
+using CheckState = JointDesignUtils.CheckState;
 
 namespace NAJointDesign
 {
@@ -260,15 +261,15 @@ namespace NAJointDesign
                 // The magnitude of the axial force is passed for both axial arguments and the
                 // shear V for both shear arguments, so the sign of P reaches the check only
                 // through OnlyShearForceExists.
-                eResultStatus = BoltCheck.Check(Math.Abs(m_dfP1[nTorsorsIndex]), Math.Abs(m_dfP1[nTorsorsIndex]), m_dfV1[nTorsorsIndex], m_dfV1[nTorsorsIndex]) == CheckState.PASS ? eJointStatus.JS_OK : eJointStatus.JS_BAD;
+                eResultStatus = BoltCheck.Check(Math.Abs(m_dfP1[nTorsorsIndex]), Math.Abs(m_dfP1[nTorsorsIndex]), m_dfV1[nTorsorsIndex], m_dfV1[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else if (nDiagIndex == 2)
             {
-                eResultStatus = BoltCheck.Check(Math.Abs(m_dfP2[nTorsorsIndex]), Math.Abs(m_dfP2[nTorsorsIndex]), m_dfV2[nTorsorsIndex], m_dfV2[nTorsorsIndex]) == CheckState.PASS ? eJointStatus.JS_OK : eJointStatus.JS_BAD;
+                eResultStatus = BoltCheck.Check(Math.Abs(m_dfP2[nTorsorsIndex]), Math.Abs(m_dfP2[nTorsorsIndex]), m_dfV2[nTorsorsIndex], m_dfV2[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
-                eResultStatus = BoltCheck.Check(Math.Abs(m_dfP3[nTorsorsIndex]), Math.Abs(m_dfP3[nTorsorsIndex]), m_dfV3[nTorsorsIndex], m_dfV3[nTorsorsIndex]) == CheckState.PASS ? eJointStatus.JS_OK : eJointStatus.JS_BAD;
+                eResultStatus = BoltCheck.Check(Math.Abs(m_dfP3[nTorsorsIndex]), Math.Abs(m_dfP3[nTorsorsIndex]), m_dfV3[nTorsorsIndex], m_dfV3[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             return eResultStatus;
         }
@@ -283,13 +284,13 @@ namespace NAJointDesign
         private eJointStatus checkBraceAndGusset(JointFillerData fillerData, JointDesignReport Report, RectangularBoltPattern BoltPattern,
                                                  int nTorsorsIndex, int nDiagIndex)
         {
-            eJointStatus eResultStatus = eJointStatus.JS_OK;
+            eJointStatus eResultStatus = eJointStatus.eJointStatus_OK;
             // Every input object except the far beam counts as an identical connected object,
             // which is the number of diagonals.
             int nNIdenticalConnObjs = (int)((IStressModuleJoint)(m_joint)).InputObjects.Count - 1;
 
             // The brace tension check runs only for a bolted diagonal. Without bolts the status
-            // stays JS_OK from its initial value and only the gusset result can turn it bad.
+            // stays eJointStatus_OK from its initial value and only the gusset result can turn it bad.
             if (BoltPattern.nh != 0 && BoltPattern.nv != 0)
             {
                 if (nDiagIndex == 1)
@@ -319,15 +320,15 @@ namespace NAJointDesign
                 {
                     // Brace tension is checked on the absolute force, so a compressive force is
                     // checked by its size as well.
-                    eResultStatus = BraceCheck.Check(Math.Abs(m_dfP1[nTorsorsIndex])) == CheckState.PASS ? eJointStatus.JS_OK : eJointStatus.JS_BAD;
+                    eResultStatus = BraceCheck.Check(Math.Abs(m_dfP1[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 }
                 else if (nDiagIndex == 2)
                 {
-                    eResultStatus = BraceCheck.Check(Math.Abs(m_dfP2[nTorsorsIndex])) == CheckState.PASS ? eJointStatus.JS_OK : eJointStatus.JS_BAD;
+                    eResultStatus = BraceCheck.Check(Math.Abs(m_dfP2[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 }
                 else
                 {
-                    eResultStatus = BraceCheck.Check(Math.Abs(m_dfP3[nTorsorsIndex])) == CheckState.PASS ? eJointStatus.JS_OK : eJointStatus.JS_BAD;
+                    eResultStatus = BraceCheck.Check(Math.Abs(m_dfP3[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 }
             }
 
@@ -436,15 +437,15 @@ namespace NAJointDesign
                 // The gusset result is combined with |= so that a failed brace check is kept.
                 // Unlike the brace check, this one receives the signed force, so compression
                 // reaches the gusset check as negative.
-                eResultStatus |= GussetCheck.Check(m_dfP1[nTorsorsIndex]) == CheckState.PASS ? eJointStatus.JS_OK : eJointStatus.JS_BAD;
+                eResultStatus |= GussetCheck.Check(m_dfP1[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else if (nDiagIndex == 2)
             {
-                eResultStatus |= GussetCheck.Check(m_dfP2[nTorsorsIndex]) == CheckState.PASS ? eJointStatus.JS_OK : eJointStatus.JS_BAD;
+                eResultStatus |= GussetCheck.Check(m_dfP2[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             else
             {
-                eResultStatus |= GussetCheck.Check(m_dfP3[nTorsorsIndex]) == CheckState.PASS ? eJointStatus.JS_OK : eJointStatus.JS_BAD;
+                eResultStatus |= GussetCheck.Check(m_dfP3[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
             return eResultStatus;
         }

@@ -1,6 +1,7 @@
 using AstSTEELAUTOMATIONLib;
 using DSCGEOMCOMLib;
 using JointDesignUtils;
+using CheckState = JointDesignUtils.CheckState;
 using System;
 using System.Linq;
 using System.Windows.Forms;
@@ -39,7 +40,7 @@ namespace NAJointDesign
 			IPoint3d pointInPlane = csGussetEnd.Origin;
 			// When the cut lies at the brace start, the gusset X axis is flipped so it points the
 			// same way relative to the cut end as it does for an end cut.
-			if (beamGussetEnd == eBeamEnd.eBeamEnd_Start)
+			if (beamGussetEnd == eBeamEnd.eEndStart)
 				vectGussetXAxis.Multiply(-1);
 			IPlane planeGusset = (IPlane)new planeClass();
 			JointDesignUtils.Utils.isMainBeamRotated(beamDiag, beamMain, out bool bRotated, true);
@@ -135,7 +136,7 @@ namespace NAJointDesign
 			lineRefGusset.CreateFromVectorAndPoint(point, vectRefGussetBack);
 			try
 			{
-				IPoint3dArray IntersectionCutContour = beamDiag.getAstModeler(eBodyContext.eBodyContext_CutAlongAxis).intersectWithLine(lineRefGusset);
+				IPoint3dArray IntersectionCutContour = beamDiag.getAstModeler(eBodyContext.eUnNotched).intersectWithLine(lineRefGusset);
 				if (IntersectionCutContour.Count > 0)
 				{
 					// Of the first and last intersections with the cut body, the one farther from
@@ -156,7 +157,7 @@ namespace NAJointDesign
 			{
 				IAugPolygon3d augpolygDiag = beamDiag.getProfType().getOuterAugPolygon(true, 0.0001, false, false);
 				augpolygDiag.TransformBy(beamDiag.getMatSysAsXY2Sys());
-				if (beamGussetEnd == eBeamEnd.eBeamEnd_Start)
+				if (beamGussetEnd == eBeamEnd.eEndStart)
 					augpolygDiag.TransformBy(beamDiag.PhysicalCSStart.Matrix3d);
 				else
 					augpolygDiag.TransformBy(beamDiag.PhysicalCSEnd.Matrix3d);
@@ -278,7 +279,7 @@ namespace NAJointDesign
 			lineWhitmoreNormal.CreateFromVectorAndPoint(p, vect3);
 			try
 			{
-				IPoint3dArray imensections2 = beamDiag.getAstModeler(eBodyContext.eBodyContext_CutAlongAxis).intersectWithLine(lineWhitmoreNormal);
+				IPoint3dArray imensections2 = beamDiag.getAstModeler(eBodyContext.eUnNotched).intersectWithLine(lineWhitmoreNormal);
 				if (imensections2.Count > 0)
 				{
 					// After sorting along the Whitmore line direction, the first intersection is
@@ -312,7 +313,7 @@ namespace NAJointDesign
 			directionOfBeamOppositeOfGusset.Normalize();
 			IPoint3d pt;
 			IPoint3d pt1;
-			if (beamGussetEnd == eBeamEnd.eBeamEnd_End)
+			if (beamGussetEnd == eBeamEnd.eBeamEndEnd)
 			{
 				pt = beamDiag.EndPoint;
 				pt1 = beamDiag.StartPoint;
@@ -367,7 +368,7 @@ namespace NAJointDesign
 
 			try
 			{
-				IAstModeler modelerWeb = beamDiag.getAstModeler(eBodyContext.eBodyContext_CutWithEndWeldingFoots);
+				IAstModeler modelerWeb = beamDiag.getAstModeler(eBodyContext.eShortening);
 				lineRefGusset = (ILine3d)new Line3dClass();
 				lineRefGusset.CreateFromVectorAndPoint(pointRefGusset, vectRefGussetThickness);
 				IPoint3dArray intersectionCutContour = modelerWeb.intersectWithLine(lineRefGusset);
@@ -392,7 +393,7 @@ namespace NAJointDesign
 					planeGusset.CreateFromPointAndNormal(beamMain.PhysicalCSMid.Origin, vectGussetZAxis);
 					point.Project(planeGusset, vectGussetXAxis);
 					oldPoint.setFrom(point);
-					IAstModeler modelIntOtherBeam = beamMain.getAstModeler(eBodyContext.eBodyContext_CutAlongAxis);
+					IAstModeler modelIntOtherBeam = beamMain.getAstModeler(eBodyContext.eUnNotched);
 					lineRefGusset.CreateFromVectorAndPoint(point, vectRefGussetThickness);
 					intersectionCutContour = modelIntOtherBeam.intersectWithLine(lineRefGusset);
 					if (intersectionCutContour.Count > 0)
@@ -455,7 +456,7 @@ namespace NAJointDesign
 				// of its origin, instead of being intersected.
 				IAugPolygon3d augpolygDiag = beamDiag.getProfType().getOuterAugPolygon(true, 0.0001, false, false);
 				augpolygDiag.TransformBy(beamDiag.getMatSysAsXY2Sys());
-				if (beamGussetEnd == eBeamEnd.eBeamEnd_Start)
+				if (beamGussetEnd == eBeamEnd.eEndStart)
 					augpolygDiag.TransformBy(beamDiag.PhysicalCSStart.Matrix3d);
 				else
 					augpolygDiag.TransformBy(beamDiag.PhysicalCSEnd.Matrix3d);
@@ -652,11 +653,11 @@ namespace NAJointDesign
 			// Only the magnitude of the brace axial force is checked, so tension and compression
 			// are treated alike.
 			if (1 == nDiagIndex)
-				status = WeldChecker.Check(Math.Abs(m_dfP1[nTorsorsIndex])) == CheckState.ePassed ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_Warning;
+				status = WeldChecker.Check(Math.Abs(m_dfP1[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 			else if (2 == nDiagIndex)
-				status = WeldChecker.Check(Math.Abs(m_dfP2[nTorsorsIndex])) == CheckState.ePassed ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_Warning;
+				status = WeldChecker.Check(Math.Abs(m_dfP2[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 			else
-				status = WeldChecker.Check(Math.Abs(m_dfP3[nTorsorsIndex])) == CheckState.ePassed ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_Warning;
+				status = WeldChecker.Check(Math.Abs(m_dfP3[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
 			// The weld list is filled only for the first load case, so each weld appears once
 			// however many load cases are checked.
@@ -740,9 +741,9 @@ namespace NAJointDesign
 				WeldChecker.NumberOfIdenticalConnObjs = 1; //because of 4 welds
 			// The non-short-circuit | operator makes all three checks always run, so each one
 			// writes its section into the report.
-			eJointStatus res = (WeldChecker.CheckMinWeldSize() == CheckState.ePassed ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_Warning) |
-							  (WeldChecker.CheckMaxWeldSize() == CheckState.ePassed ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_Warning) |
-							  (WeldChecker.CheckWeldStrength_ElasticMethod_Bracing(m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex]) == CheckState.ePassed ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_Warning);
+			eJointStatus res = (WeldChecker.CheckMinWeldSize() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK) |
+							  (WeldChecker.CheckMaxWeldSize() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK) |
+							  (WeldChecker.CheckWeldStrength_ElasticMethod_Bracing(m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK);
 
 			// Recorded only for the first load case, as for the brace welds.
 			if (nTorsorsIndex == 0)

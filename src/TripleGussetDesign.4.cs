@@ -52,10 +52,10 @@ namespace NAJointDesign
             // Each check's result is folded into the status with bitwise OR instead of being
             // overwritten, so the bearing result adds to the conditions result and cannot replace
             // it.
-            eJointStatus nState = (JointDesignUtils.CheckState)BoltCheck.VerifyConditions() == JointDesignUtils.CheckState.PassedOk ? eJointStatus.Pass : eJointStatus.Fail;
+            eJointStatus nState = (JointDesignUtils.CheckState)BoltCheck.VerifyConditions() == JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             // The vertical force m_dfV is passed in three argument positions and the horizontal
             // force m_dfH in one. The second argument is fixed at zero for this bolt group.
-            nState |= (JointDesignUtils.CheckState)BoltCheck.BoltBearingVerification(m_dfV[nTorsorsIndex], 0.0, m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == JointDesignUtils.CheckState.PassedOk ? eJointStatus.Pass : eJointStatus.Fail;
+            nState |= (JointDesignUtils.CheckState)BoltCheck.BoltBearingVerification(m_dfV[nTorsorsIndex], 0.0, m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             return nState;
         }
 
@@ -108,11 +108,11 @@ namespace NAJointDesign
         
             PlateCheck.UseSubSections = true;
             // Only the vertical force of the selected torsor drives the plate shear check.
-            if (PlateCheck.Check(m_dfV[nTorsorsIndex]) != JointDesignUtils.CheckState.PassedOk)
+            if (PlateCheck.Check(m_dfV[nTorsorsIndex]) != JointDesignUtils.CheckState.OK)
             {
-                return eJointStatus.Fail;
+                return eJointStatus.eJointStatus_CHECK;
             }
-            return eJointStatus.Pass;
+            return eJointStatus.eJointStatus_OK;
         }
 
         private eJointStatus checkWeldOnGusset(JointFillerData fillerData, JointDesignReport Report, JointDesignUtils.RectangularBoltPattern BoltPattern, int nTorsorsIndex)
@@ -168,11 +168,11 @@ namespace NAJointDesign
             WeldStrengthCheck WCheck = new WeldStrengthCheck(NAJoints.TripleGusset, new JointDesignUtils.UnitsManager(m_joint.Units), Report, m_NAStandard, m_DesignSystem, dColumnLength,
                         dLegSize, m_dfFEXX, nCountBearing, dPlateThk, dPlateFu, false);
             WCheck.NumberOfIdenticalConnObjs = 1;
-            eJointStatus nWeldState = (JointDesignUtils.CheckState)WCheck.CheckMinWeldSize() == JointDesignUtils.CheckState.PassedOk ? eJointStatus.Pass : eJointStatus.Fail;
-            nWeldState |= (JointDesignUtils.CheckState)WCheck.CheckMaxWeldSize() == JointDesignUtils.CheckState.PassedOk? eJointStatus.Pass : eJointStatus.Fail;
+            eJointStatus nWeldState = (JointDesignUtils.CheckState)WCheck.CheckMinWeldSize() == JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+            nWeldState |= (JointDesignUtils.CheckState)WCheck.CheckMaxWeldSize() == JointDesignUtils.CheckState.OK? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             // The elastic method combines the horizontal force, vertical force and moment of this
             // torsor on the weld line.
-            nWeldState |= (JointDesignUtils.CheckState)WCheck.CheckWeldStrength_ElasticMethod_Bracing(m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex]) == JointDesignUtils.CheckState.PassedOk? eJointStatus.Pass : eJointStatus.Fail;
+            nWeldState |= (JointDesignUtils.CheckState)WCheck.CheckWeldStrength_ElasticMethod_Bracing(m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex]) == JointDesignUtils.CheckState.OK? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             // The weld size is recorded only for the first torsor, so the report lists it once
             // however many load cases are checked.
             if(nTorsorsIndex == 0)
@@ -352,7 +352,7 @@ namespace NAJointDesign
 
         private eJointStatus checkBoltsExtendedOnColumn(JointFillerData fillerData, JointDesignReport Report, JointDesignUtils.RectangularBoltPattern BoltPattern, int nTorsorsIndex)
         {
-            eJointStatus nViolation = eJointStatus.Pass;
+            eJointStatus nViolation = eJointStatus.eJointStatus_OK;
 
             double[] dfThk = new double[2];
             double[] m_dfFU = new double[2];
@@ -392,8 +392,8 @@ namespace NAJointDesign
 
             BoltCheck.BoltCheckingOnAdditionalObject = true;
             nViolation = nViolation |
-                            ((JointDesignUtils.CheckState)BoltCheck.VerifyConditions() == JointDesignUtils.CheckState.PassedOk ? eJointStatus.Pass : eJointStatus.Fail) |
-                            ((JointDesignUtils.CheckState)BoltCheck.BoltBearingVerification(m_dfV[nTorsorsIndex], 0.0, m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == JointDesignUtils.CheckState.PassedOk ? eJointStatus.Pass : eJointStatus.Fail);
+                            ((JointDesignUtils.CheckState)BoltCheck.VerifyConditions() == JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK) |
+                            ((JointDesignUtils.CheckState)BoltCheck.BoltBearingVerification(m_dfV[nTorsorsIndex], 0.0, m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK);
 
             return nViolation;
         }

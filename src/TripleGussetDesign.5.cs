@@ -61,7 +61,7 @@ public partial class TripleGussetDesign : INodeStressAppModule, INodeStressAppAu
             computeBoltData4ColumnFlange_BeamSituation(BoltPattern, out var dEndOffsetV, out var nVSpaces, out var _);
             var BoltCheck = new BoltStrengthCheck(NAJoints.TripleGusset,
                 new UnitsManager(((IStressModuleJoint)m_joint).Units), Report1, m_NAStandard,
-                m_DesignSystem, BoltPattern, matFuOnValid, thicknessOnValide);
+                m_DesignSystem, BoltPattern, matFuOnValid, thicknessOnValide, true);
 
             BoltCheck.BoltCheckingOnAdditionalObject = true;
             BoltCheck.NumberOfIdenticalConnObjs = 1;
@@ -75,11 +75,11 @@ public partial class TripleGussetDesign : INodeStressAppModule, INodeStressAppAu
 
             BoltCheck.BoltStandard = sBoltsStandard;
             BoltCheck.BoltMaterial = sBoltsMaterial;
-            nJointStatus = BoltCheck.VerifyConditions() == CheckState.Fail ? (eJointStatus)2 : (eJointStatus)3;
-            // OR-ing the two results leaves 2 only when both checks return Fail, since 2|3 and 3|2
+            nJointStatus = BoltCheck.VerifyConditions() == CheckState.OK ? (eJointStatus)2 : (eJointStatus)3;
+            // OR-ing the two results leaves 2 only when both checks return OK, since 2|3 and 3|2
             // both give 3.
             nJointStatus |= BoltCheck.BoltBearingVerification(m_dfV[nTorsorsIndex], 0, m_dfH[nTorsorsIndex],
-                m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.Fail
+                m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.OK
                 ? (eJointStatus)2
                 : (eJointStatus)3;
             if (nJointStatus != (eJointStatus)2)
@@ -117,7 +117,7 @@ public partial class TripleGussetDesign : INodeStressAppModule, INodeStressAppAu
 
             var BoltCheck = new BoltStrengthCheck(NAJoints.TripleGusset,
                 new UnitsManager(((IStressModuleJoint)m_joint).Units), Report1, m_NAStandard,
-                m_DesignSystem, BoltPattern, matFuOnValid, thicknessOnValide);
+                m_DesignSystem, BoltPattern, matFuOnValid, thicknessOnValide, true);
 
             BoltCheck.BoltCheckingOnAdditionalObject = true;
             BoltCheck.NumberOfIdenticalConnObjs = 1;
@@ -131,9 +131,9 @@ public partial class TripleGussetDesign : INodeStressAppModule, INodeStressAppAu
 
             BoltCheck.BoltStandard = sBoltsStandard;
             BoltCheck.BoltMaterial = sBoltsMaterial;
-            nJointStatus = BoltCheck.VerifyConditions() == CheckState.Fail ? (eJointStatus)2 : (eJointStatus)3;
+            nJointStatus = BoltCheck.VerifyConditions() == CheckState.OK ? (eJointStatus)2 : (eJointStatus)3;
             nJointStatus |= BoltCheck.BoltBearingVerification(m_dfV[nTorsorsIndex], 0, m_dfH[nTorsorsIndex],
-                m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.Fail
+                m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.OK
                 ? (eJointStatus)2
                 : (eJointStatus)3;
         }
@@ -215,7 +215,7 @@ public partial class TripleGussetDesign : INodeStressAppModule, INodeStressAppAu
         double dWeldLoad = Math.Pow(Math.Pow(fvr + fb, 2) + Math.Pow(fa, 2), 0.5);
         var dAllowableWelThicknessMin = 0.0;
 
-        if (m_NAStandard == NAStandard.US)
+        if (m_NAStandard == NAStandard.LRFD)
         {
             var dPhi = 0.75;
             // The divisor is phi * planes * 0.6 * FEXX * cos 45°. With FEXX 482 and length 150 it
@@ -226,7 +226,7 @@ public partial class TripleGussetDesign : INodeStressAppModule, INodeStressAppAu
         else
         {
             var dOmega = 2;
-            // The same divisor as the US branch, without phi, then divided by 2. With FEXX 482 and
+            // The same divisor as the LRFD branch, without phi, then divided by 2. With FEXX 482 and
             // length 150 it is about 61,350 / 2 = 30,675.
             dAllowableWelThicknessMin = dWeldLoad /
                                         (nNumberOfPlanes * 0.6 * m_dfFEXX * Math.Cos(Math.PI / 4) * dGussetLength /
@@ -241,7 +241,7 @@ public partial class TripleGussetDesign : INodeStressAppModule, INodeStressAppAu
         Report1.Name = Prompts.Instance["CurrentReport"];
         Report1.AddLoadCase("");
 
-        // At most ten passes run. Weld growth is therefore capped at 10 under LRFD and at 15.875
+        // At most ten passes run. Weld growth is therefore capped at 10 under ELMetric and at 15.875
         // otherwise, above the size reached at the minimum-size step.
         while (nJointStatus != (eJointStatus)2 && nIteration < 10)
         {
@@ -253,16 +253,16 @@ public partial class TripleGussetDesign : INodeStressAppModule, INodeStressAppAu
                 dGussetLength, dBeamGussetWeldTh, m_dfFEXX, nNumberOfPlanes, thicknessOnValide, matFuOnValid, false);
 
             WeldCheck.NumberOfIdenticalConnObjs = nNumberOfWelds;
-            nJointStatus = WeldCheck.CheckMinWeldSize() == CheckState.Fail ? (eJointStatus)2 : (eJointStatus)3;
-            nJointStatus |= WeldCheck.CheckMaxWeldSize() == CheckState.Fail ? (eJointStatus)2 : (eJointStatus)3;
+            nJointStatus = WeldCheck.CheckMinWeldSize() == CheckState.OK ? (eJointStatus)2 : (eJointStatus)3;
+            nJointStatus |= WeldCheck.CheckMaxWeldSize() == CheckState.OK ? (eJointStatus)2 : (eJointStatus)3;
             nJointStatus |= WeldCheck.CheckWeldStrength_ElasticMethod_Bracing(m_dfH[nTorsorsIndex],
-                                m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex]) == CheckState.Fail
+                                m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex]) == CheckState.OK
                 ? (eJointStatus)2
                 : (eJointStatus)3;
 
             if (nJointStatus != (eJointStatus)2)
             {
-                if (m_DesignSystem == DesignSystem.LRFD)
+                if (m_DesignSystem == DesignSystem.ELMetric)
                     dBeamGussetWeldTh += 1;
                 else
                     dBeamGussetWeldTh += 1.5875;
@@ -289,10 +289,10 @@ public partial class TripleGussetDesign : INodeStressAppModule, INodeStressAppAu
 
 
             WeldCheck.NumberOfIdenticalConnObjs = nNumberOfWelds;
-            nJointStatus = WeldCheck.CheckMinWeldSize() == CheckState.Fail ? (eJointStatus)2 : (eJointStatus)3;
-            nJointStatus |= WeldCheck.CheckMaxWeldSize() == CheckState.Fail ? (eJointStatus)2 : (eJointStatus)3;
+            nJointStatus = WeldCheck.CheckMinWeldSize() == CheckState.OK ? (eJointStatus)2 : (eJointStatus)3;
+            nJointStatus |= WeldCheck.CheckMaxWeldSize() == CheckState.OK ? (eJointStatus)2 : (eJointStatus)3;
             nJointStatus |= WeldCheck.CheckWeldStrength_ElasticMethod_Bracing(m_dfH[nTorsorsIndex],
-                                m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex]) == CheckState.Fail
+                                m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex]) == CheckState.OK
                 ? (eJointStatus)2
                 : (eJointStatus)3;
         }
@@ -365,7 +365,7 @@ public partial class TripleGussetDesign : INodeStressAppModule, INodeStressAppAu
 
             var BoltCheck = new BoltStrengthCheck(NAJoints.TripleGusset,
                 new UnitsManager(((IStressModuleJoint)m_joint).Units), Report1, m_NAStandard,
-                m_DesignSystem, BoltPatternOnColumn, matFuOnValid, thicknessOnValide);
+                m_DesignSystem, BoltPatternOnColumn, matFuOnValid, thicknessOnValide, true);
             BoltCheck.BoltCheckingOnAdditionalObject = true;
             BoltCheck.NumberOfIdenticalConnObjs = nNumberOfIdenticalObjects;
             BoltCheck.BoltVerticalTopOffset[0] = 0;
@@ -381,9 +381,9 @@ public partial class TripleGussetDesign : INodeStressAppModule, INodeStressAppAu
             // The status starts at 0 and is OR-ed across passes without being reset. Once it
             // reaches 3 it stays 3, because 3|2 and 3|3 are both 3. After that the loop ends only
             // when bIsUnderdimailand turns false.
-            nJointStatus |= BoltCheck.VerifyConditions() == CheckState.Fail ? (eJointStatus)2 : (eJointStatus)3;
+            nJointStatus |= BoltCheck.VerifyConditions() == CheckState.OK ? (eJointStatus)2 : (eJointStatus)3;
             nJointStatus |= BoltCheck.BoltBearingVerification(m_dfV[nTorsorsIndex], 0, m_dfH[nTorsorsIndex],
-                m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.Fail
+                m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.OK
                 ? (eJointStatus)2
                 : (eJointStatus)3;
             if (nJointStatus != (eJointStatus)2)
@@ -419,7 +419,7 @@ public partial class TripleGussetDesign : INodeStressAppModule, INodeStressAppAu
 
         var BoltCheckForMinSpacing = new BoltStrengthCheck(NAJoints.TripleGusset,
             new UnitsManager(((IStressModuleJoint)m_joint).Units), Report1, m_NAStandard,
-            m_DesignSystem, BoltPatternOnColumn, matFuOnValid, thicknessOnValide);
+            m_DesignSystem, BoltPatternOnColumn, matFuOnValid, thicknessOnValide, true);
         BoltCheckForMinSpacing.BoltCheckingOnAdditionalObject = true;
         BoltCheckForMinSpacing.NumberOfIdenticalConnObjs = nNumberOfIdenticalObjects;
         BoltCheckForMinSpacing.BoltVerticalTopOffset[0] = 0;
@@ -432,11 +432,11 @@ public partial class TripleGussetDesign : INodeStressAppModule, INodeStressAppAu
         BoltCheckForMinSpacing.BoltMaterial = fillerData.sBGBoltsMaterial;
 
         BoltCheckForMinSpacing.BoltCheckingOnAdditionalObject = true;
-        nJointStatus |= BoltCheckForMinSpacing.VerifyConditions() == CheckState.Fail
+        nJointStatus |= BoltCheckForMinSpacing.VerifyConditions() == CheckState.OK
             ? (eJointStatus)2
             : (eJointStatus)3;
         nJointStatus |= BoltCheckForMinSpacing.BoltBearingVerification(m_dfV[nTorsorsIndex], 0,
-            m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.Fail
+            m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.OK
             ? (eJointStatus)2
             : (eJointStatus)3;
 

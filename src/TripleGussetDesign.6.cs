@@ -40,7 +40,7 @@ namespace NAJointDesign
 
             // vAxis must point from the cut end into the brace, so it is flipped when the cut is
             // at the start point. Every later offset along vAxis depends on this sign.
-            if (beamEnd == eBeamEnd.eBeamStartPoint) vAxis.Multiply(-1);
+            if (beamEnd == eBeamEnd.eEndStart) vAxis.Multiply(-1);
 
             bool bMainBeamRotated;
             JointDesignUtils.Utils.isMainBeamRotated(beam, column, out bMainBeamRotated, bUseCLFinally: true);
@@ -81,11 +81,11 @@ namespace NAJointDesign
             // This plane through the column origin is temporary. It only flattens the four profile
             // reference points before the plane is rebuilt at the shifted cut centre.
             upperPlane.CreateFromPointAndNormal(column.PhysicalCSMid.Origin, vAxis);
-            beam.getRefAxisWCS(eProfRefAxis.eProfRefAxis_TopPrincipal_XAxis, out var pt100, out var vDnV1);
-            beam.getRefAxisWCS(eProfRefAxis.eProfRefAxis_RightPrincipal_XAxis, out var pt010, out var vDnV2);
-            // The third point uses the left inner axis, while the other three use principal axes.
-            beam.getRefAxisWCS(eProfRefAxis.eProfRefAxis_LeftInner_XAxis, out var pt0N10, out var vDnV3);
-            beam.getRefAxisWCS(eProfRefAxis.eProfRefAxis_BottomPrincipal_XAxis, out var pt00N1, out var vDnV4);
+            beam.getRefAxisWCS(eProfRefAxis.eProfRefAxis_BackTop, out var pt100, out var vDnV1);
+            beam.getRefAxisWCS(eProfRefAxis.eProfRefAxis_BackBottom, out var pt010, out var vDnV2);
+            // The four points are the outer corners of the brace section.
+            beam.getRefAxisWCS(eProfRefAxis.eProfRefAxis_FrontTop, out var pt0N10, out var vDnV3);
+            beam.getRefAxisWCS(eProfRefAxis.eProfRefAxis_FrontBottom, out var pt00N1, out var vDnV4);
             pt100.orthoProject(upperPlane);
             pt010.orthoProject(upperPlane);
             pt0N10.orthoProject(upperPlane);
@@ -153,7 +153,7 @@ namespace NAJointDesign
                 // The line through the upper centre, running in the plate thickness direction, is
                 // cut against the profile body. The hit furthest from the centre gives the section
                 // width point. Only the first and last hits are compared.
-                IPoint3dArray iPoint3dArray = beam.getAstModeler(eBodyContext.eBC_ProfileShape).intersectWithLine(vAxisLn);
+                IPoint3dArray iPoint3dArray = beam.getAstModeler(eBodyContext.eUnNotched).intersectWithLine(vAxisLn);
 
                 if (iPoint3dArray.Count > 0)
                 {
@@ -171,7 +171,7 @@ namespace NAJointDesign
                 // with the same line.
                 IAugPolygon3d outerAugPolygon = beam.getProfType().getOuterAugPolygon(true, 0.0001);
                 outerAugPolygon.TransformBy(beam.getMatSysAsXY2Sys());
-                if (beamEnd == eBeamEnd.eBeamStartPoint)
+                if (beamEnd == eBeamEnd.eEndStart)
                     outerAugPolygon.TransformBy(beam.PhysicalCSStart.Matrix3d);
                 else
                     outerAugPolygon.TransformBy(beam.PhysicalCSEnd.Matrix3d);
@@ -292,12 +292,12 @@ namespace NAJointDesign
             m_DisplayOptions = (eDisplayOptions)JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "DisplayOptions", JointDesignUtils.ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignDisplayOptions"));
             // Every option is stored as 0 or non-zero. Zero maps to the first choice, and any
             // other value maps to the second.
-            m_BoltThreadCondition = (nBoltThreadCondition == 0 ? JointDesignUtils.eBoltThreadCondition.eIncluded : JointDesignUtils.eBoltThreadCondition.eNotIncluded);
-            m_ConclusionReportFormat = (nDefaultConclusionReportFormat == 0 ? JointDesignUtils.eTextReportFormat.eHTML : JointDesignUtils.eTextReportFormat.eASCII);
-            m_NAStandard = (nDefaultNAStandard == 0 ? JointDesignUtils.NAStandard.eAllowableStressDesign : JointDesignUtils.NAStandard.eLoadAndResistanceFactorDesign);
-            m_DetailedReportFormat = (nDefaultReportFormat == 0 ? JointDesignUtils.eDetailedReportFormat.eXHTML : JointDesignUtils.eDetailedReportFormat.ePDF);
-            // eZone4 is only the fallback, which getDesignSystem may replace from the joint.
-            m_DesignSystem = JointDesignUtils.DesignSystem.eZone4;
+            m_BoltThreadCondition = (nBoltThreadCondition == 0 ? JointDesignUtils.eBoltThreadCondition.eFigureOutBoltThreadCondition : JointDesignUtils.eBoltThreadCondition.eThreadedPartAssumedToLieInTheShearPlane);
+            m_ConclusionReportFormat = (nDefaultConclusionReportFormat == 0 ? JointDesignUtils.eTextReportFormat.eNormalFormat : JointDesignUtils.eTextReportFormat.eShortFormat);
+            m_NAStandard = (nDefaultNAStandard == 0 ? JointDesignUtils.NAStandard.LRFD : JointDesignUtils.NAStandard.ASD);
+            m_DetailedReportFormat = (nDefaultReportFormat == 0 ? JointDesignUtils.eDetailedReportFormat.eDetailedRTFReport : JointDesignUtils.eDetailedReportFormat.eDetailedHTMLReport);
+            // ELMetric is only the fallback, which getDesignSystem may replace from the joint.
+            m_DesignSystem = JointDesignUtils.DesignSystem.ELMetric;
             JointDesignUtils.Utils.getDesignSystem(m_joint, ref m_DesignSystem);
             m_dfFEXX = JointDesignUtils.Utils.getFEXXValue(sWeldElectrode);
 

@@ -162,7 +162,7 @@ namespace NAJointDesign
 			fillerData.nStiffener = (int)Utils.getJointParameter(m_joint, "Stiffener", 0);
 		}
 
-		private double computeDistToGaugeLines4Angles(int nDiagIndex)
+		internal double computeDistToGaugeLines4Angles(int nDiagIndex)
         {
 			double dRetVal = 0.0f;
 			// InputObjects[0] is the main member and indices 1 to 3 are the diagonals, so
@@ -179,7 +179,7 @@ namespace NAJointDesign
 			IVector3d yBeamDiagCS = icsBeam.YAxis;
 			IVector3d zBeamDiag = icsBeam.ZAxis;
 			iBeamDiag.getCutOuterCS(false, iBeam1, -1, out icsExt, out eBeamEnd fromEnd, true);
-			if (fromEnd == eBeamEnd.endEnd)
+			if (fromEnd == eBeamEnd.eBeamEndEnd)
 			{
 				// The X axis is flipped when the cut is at the end of the diagonal. Its direction
 				// relative to the joint is then the same whichever end is cut.
@@ -221,19 +221,19 @@ namespace NAJointDesign
 			IPlane plSplit = new planeClass();
 			IPlane plYU = new planeClass();
 			// ptKLowLeft is the origin for every distance measured below.
-			iBeamDiag.getRefAxisWCS(eProfRefAxis.eProfKLowLeft, out ptKLowLeft, out vectorYZ);
+			iBeamDiag.getRefAxisWCS(eProfRefAxis.RefAxisMid, out ptKLowLeft, out vectorYZ);
 			if (bParallel)
 			{
-				iBeamDiag.getRefAxisWCS(eProfRefAxis.eProfKLowRight, out ptHighestOnU, out _);
+				iBeamDiag.getRefAxisWCS(eProfRefAxis.RefAxisLeftTop, out ptHighestOnU, out _);
 				plSplit.CreateFromPointAndNormal(ptHighestOnU, zBeamDiag);
-				iBeamDiag.getRefAxisWCS(eProfRefAxis.eProfUpperRight, out ptHighestOnU, out _);
+				iBeamDiag.getRefAxisWCS(eProfRefAxis.RefAxisRightTop, out ptHighestOnU, out _);
 				plYU.CreateFromPointAndNormal(ptKLowLeft, yBeamDiagCS);
 			}
 			else
 			{
-				iBeamDiag.getRefAxisWCS(eProfRefAxis.eProfKLowRight, out ptHighestOnU, out _);
+				iBeamDiag.getRefAxisWCS(eProfRefAxis.RefAxisLeftTop, out ptHighestOnU, out _);
 				plSplit.CreateFromPointAndNormal(ptHighestOnU, yBeamDiagCS);
-				iBeamDiag.getRefAxisWCS(eProfRefAxis.eProfLowLeft, out ptHighestOnU, out _);
+				iBeamDiag.getRefAxisWCS(eProfRefAxis.RefAxisLeftBottom, out ptHighestOnU, out _);
 				plYU.CreateFromPointAndNormal(ptKLowLeft, zBeamDiag);
 			}
 			vectorYZ = ptHighestOnU.Subtract(ptKLowLeft);
@@ -273,11 +273,11 @@ namespace NAJointDesign
 				// I - don't have gauge lines. Assume bolts are at mid distance and return d/2
 				if (bParallel)
 				{
-					iBeamDiag.getRefAxisWCS(eProfRefAxis.eProfUpperRight, out ptHighestOnU, out _);
+					iBeamDiag.getRefAxisWCS(eProfRefAxis.RefAxisRightTop, out ptHighestOnU, out _);
 				}
 				else
 				{
-					iBeamDiag.getRefAxisWCS(eProfRefAxis.eProfLowLeft, out ptHighestOnU, out _);
+					iBeamDiag.getRefAxisWCS(eProfRefAxis.RefAxisLeftBottom, out ptHighestOnU, out _);
 				}
 				vectorYZ = ptHighestOnU.Subtract(ptKLowLeft);
 				// d

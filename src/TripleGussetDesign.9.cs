@@ -72,7 +72,7 @@ namespace NAJointDesign
             beam_cs.YAxis.Normalize();
             XXaxis.setFrom(beam_cs.YAxis);
 
-            if (eBeamEnd.eBeamEnd_I == BeamEnd)
+            if (eBeamEnd.eEndStart == BeamEnd)
             {
                 beam_cs.XAxis.Multiply(-1.0);
             }

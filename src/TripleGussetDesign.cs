@@ -63,11 +63,11 @@ namespace NAJointDesign
             m_sCaseName2 = new string[1];
             m_sCaseName3 = new string[1];
 
-            m_DesignSystem = DesignSystem.MetricSystem;
-            m_BoltThreadCondition = eBoltThreadCondition.btcIncludedInShearPlane;
-            m_DetailedReportFormat = eDetailedReportFormat.drfRTF;
-            m_ConclusionReportFormat = eTextReportFormat.trfConclusion;
-            m_DisplayOptions = eDisplayOptions.eDisplayMathML;
+            m_DesignSystem = DesignSystem.ELMetric;
+            m_BoltThreadCondition = eBoltThreadCondition.eFigureOutBoltThreadCondition;
+            m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
+            m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
+            m_DisplayOptions = eDisplayOptions.eFormulaResultAndVerificationFormula;
             m_dGussetLengthAtColumn = 0;
             dEccentricity1 = 0; dEccentricity2 = 0; dEccentricity3 = 0;
             emin = 0;
@@ -101,7 +101,7 @@ namespace NAJointDesign
 
         public eJointStatus ExportJoint()
         {
-            return eJointStatus.eJointOk;
+            return eJointStatus.eJointStatus_UNKNOWN;
         }
 
         public void InitializeDesignModuleData()
@@ -180,16 +180,16 @@ namespace NAJointDesign
 
             // Any stored value other than RTF selects HTML. The detailed-format field is updated
             // as well as the file name being returned.
-            int nReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", ASDefaultsProvider.Instance.GetDefaultInt((int)eDetailedReportFormat.drfRTF, "JointDesignReportFormat"));
+            int nReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", ASDefaultsProvider.Instance.GetDefaultInt((int)eDetailedReportFormat.eDetailedRTFReport, "JointDesignReportFormat"));
 
-            if (nReportFormat == (int)eDetailedReportFormat.drfRTF)
+            if (nReportFormat == (int)eDetailedReportFormat.eDetailedRTFReport)
             {
-                m_DetailedReportFormat = eDetailedReportFormat.drfRTF;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
                 return m_joint.GetModuleOutputFileName(this) + ".rtf";
             }
             else
             {
-                m_DetailedReportFormat = eDetailedReportFormat.drfHTML;
+                m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
                 return m_joint.GetModuleOutputFileName(this) + ".html";
             }
         }
@@ -267,7 +267,7 @@ namespace NAJointDesign
 
         public eJointStatus ImportJoint()
         {
-            return eJointStatus.eJointOk;
+            return eJointStatus.eJointStatus_UNKNOWN;
         }
 
         private JointDesignReport GenerateReportDescription()
@@ -278,7 +278,7 @@ namespace NAJointDesign
             // before any report step that uses m_UnitFormattableString.
             m_UnitFormattableString = new UnitFormattableString(new UnitsManager(m_joint.Units));
             // Any standard other than LRFD is labelled ASD.
-            if (m_NAStandard == NAStandard.nasLRFD)
+            if (m_NAStandard == NAStandard.LRFD)
                 jointDesignReport.SubTitle = Prompts.Instance["Standard_LRFD"];
             else
                 jointDesignReport.SubTitle = Prompts.Instance["Standard_ASD"];
@@ -288,7 +288,7 @@ namespace NAJointDesign
         }
         public eJointStatus CheckJoint()
         {
-            eJointStatus jointStatus = eJointStatus.eJointOk;
+            eJointStatus jointStatus = eJointStatus.eJointStatus_UNKNOWN;
 
             // This must run before the arrays below are sized, because their lengths come from the
             // case-name arrays as they stand after this call.
@@ -311,17 +311,17 @@ namespace NAJointDesign
             UtilsBase.addConnectedElements(jointDesignReport, m_joint, m_UnitFormattableString, elementsNames);
             UtilsBase.addForcesAtEdges();
             UtilsBase.addLoadingCases(jointDesignReport, GenericString, dfH, m_dfP1, m_dfV1, m_sCaseName1);
-            // If a brace's forces fail the input check, the method returns eJointOk at once. No
+            // If a brace's forces fail the input check, the method returns eJointStatus_UNKNOWN at once. No
             // design check runs and no report file is generated here. Brace 1 is validated before
             // the cases of braces 2 and 3 are added to the report.
             if (!UtilsBase.checkInputForces(jointDesignReport, m_joint, this, m_DetailedReportFormat, m_sCaseName1))
-                return eJointStatus.eJointOk;
+                return eJointStatus.eJointStatus_UNKNOWN;
             UtilsBase.addLoadingCases(jointDesignReport, GenericString, dfH11, m_dfP2, m_dfV2, m_sCaseName2);
             if (!UtilsBase.checkInputForces(jointDesignReport, m_joint, this, m_DetailedReportFormat, m_sCaseName2))
-                return eJointStatus.eJointOk;
+                return eJointStatus.eJointStatus_UNKNOWN;
             UtilsBase.addLoadingCases(jointDesignReport, GenericString, dfH12, m_dfP3, m_dfV3, m_sCaseName3);
             if (!UtilsBase.checkInputForces(jointDesignReport, m_joint, this, m_DetailedReportFormat, m_sCaseName3))
-                return eJointStatus.eJointOk;
+                return eJointStatus.eJointStatus_UNKNOWN;
 
             UtilsBase.addJointDescription(jointDesignReport, this, m_UnitFormattableString);
             UtilsBase.addJointDetailPictures(jointDesignReport, m_joint, this, m_DetailedReportFormat, "NATripleGusset_NSAModule");
@@ -333,9 +333,9 @@ namespace NAJointDesign
             getBoltPattern(jointFillerData, out RectangularBoltPattern boltPattern3, 3);
 
             // From here on, statuses are combined with bitwise OR, so a flag raised by any check
-            // in any load case stays in the final result. eJointChecked is the base value once the
+            // in any load case stays in the final result. eJointStatus_OK is the base value once the
             // patterns have been read.
-            jointStatus = eJointStatus.eJointChecked;
+            jointStatus = eJointStatus.eJointStatus_OK;
 
             computeGussetEdgeForce(ref jointFillerData, boltPattern, boltPattern2, boltPattern3);
             // Load cases are combined by index: case i of brace 1 goes with case i of braces 2 and
@@ -383,7 +383,7 @@ namespace NAJointDesign
 
                 if (jointFillerData.nCreateEndPlatePg9 == (int)eBoltsOnGaugeLin.bglNo)
                 {
-                    if ((int)eBGConnectionType.bgctBoltsOnColumn == jointFillerData.nBGConnectionType)
+                    if ((int)eBGConnectionType.WeldPlate == jointFillerData.nBGConnectionType)
                     {
                         jointDesignReport.AddChapter(Prompts.Instance["JCheck_WeldOnColumnGusset"]);
                         jointStatus |= checkWeldOnColumn(jointFillerData, jointDesignReport, i);
@@ -408,8 +408,8 @@ namespace NAJointDesign
                             jointStatus |= checkPlateOnColumn(jointFillerData, jointDesignReport, new RectangularBoltPattern(m_DesignSystem, 0, 0, 0, 2), true, i);
                         }
 
-                        if ((int)eBGConnectionType.bgctBoltsOnColumn == jointFillerData.nBGConnectionType ||
-                            (int)eBGConnectionType.bgctSumOfConnections == jointFillerData.nBGConnectionType)
+                        if ((int)eBGConnectionType.WeldPlate == jointFillerData.nBGConnectionType ||
+                            (int)eBGConnectionType.WeldBoltsPlate == jointFillerData.nBGConnectionType)
                         {
                             jointDesignReport.AddChapter(Prompts.Instance["JCheck_ColumnGuss2"]);
                             jointStatus |= checkWeldOnGusset(jointFillerData, jointDesignReport, epBoltPattern2, i);
@@ -419,10 +419,10 @@ namespace NAJointDesign
                 }
 
                 RectangularBoltPattern colBoltPattern;
-                // A column bolt pattern is built and checked only for extended or summed
+                // A column bolt pattern is built and checked only for bolted or welded-and-bolted plate
                 // connections. Other connection types skip this step.
-                if ((int)eBGConnectionType.bgctExtended == jointFillerData.nBGConnectionType ||
-                    (int)eBGConnectionType.bgctSumOfConnections == jointFillerData.nBGConnectionType)
+                if ((int)eBGConnectionType.BoltsPlate == jointFillerData.nBGConnectionType ||
+                    (int)eBGConnectionType.WeldBoltsPlate == jointFillerData.nBGConnectionType)
                 {
                     getBoltPatternOnColumn(jointFillerData, out colBoltPattern);
                     jointStatus |= checkBoltsExtendedOnColumn(jointFillerData, jointDesignReport, colBoltPattern, i);
@@ -440,12 +440,12 @@ namespace NAJointDesign
             // Both text forms write the same .txt file, and only one of them is generated per run.
             // The detailed report's extension matches the one GetLastReportFilename returns for
             // the same format.
-            if (m_ConclusionReportFormat == eTextReportFormat.trfConclusion)
+            if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
                 jointDesignReport.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
             else
                 jointDesignReport.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
 
-            if (m_DetailedReportFormat == eDetailedReportFormat.drfRTF)
+            if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
                 jointDesignReport.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
             else
                 jointDesignReport.GenerateDetailedReport(m_joint.GetModuleOutputFileName(this) + ".html");
@@ -455,12 +455,12 @@ namespace NAJointDesign
 
         public eJointStatus PresizeJoint()
         {
-            eJointStatus jointStatus = eJointStatus.eJointOk;
+            eJointStatus jointStatus = eJointStatus.eJointStatus_UNKNOWN;
 
             // The report lists four connected elements. With fewer than four input objects, the
-            // method returns eJointOk without sizing and without writing a report.
+            // method returns eJointStatus_UNKNOWN without sizing and without writing a report.
             if ((int)m_joint.InputObjects.Count < 4)
-                return eJointStatus.eJointOk;
+                return eJointStatus.eJointStatus_UNKNOWN;
 
             setDefaultValues(false, out _);
 
@@ -469,7 +469,7 @@ namespace NAJointDesign
             {
                 UtilsBase.checkInputForces(GenerateReportDescription(), m_joint, this, m_DetailedReportFormat, []);
 
-                return eJointStatus.eJointOk;
+                return eJointStatus.eJointStatus_UNKNOWN;
             }
 
             // These are zero-filled, with one entry per load case of the matching brace.
@@ -496,7 +496,7 @@ namespace NAJointDesign
             do
             {
                 m_bRedoAllChecking = false;
-                jointStatus = eJointStatus.eJointChecked;
+                jointStatus = eJointStatus.eJointStatus_OK;
                 JointDesignReport jointDesignReport = GenerateReportDescription();
 
                 var elementsNames = new List<string>
@@ -556,7 +556,7 @@ namespace NAJointDesign
 
                     if (jointFillerData.nCreateEndPlatePg9 == (int)eBoltsOnGaugeLin.bglNo)
                     {
-                        if ((int)eBGConnectionType.bgctBoltsOnColumn == jointFillerData.nBGConnectionType)
+                        if ((int)eBGConnectionType.WeldPlate == jointFillerData.nBGConnectionType)
                         {
                             jointStatus |= presizeWeldOnColumn(ref jointFillerData, jointDesignReport, false, i);
                         }
@@ -581,8 +581,8 @@ namespace NAJointDesign
                             jointStatus |= checkPlateOnColumn(jointFillerData, jointDesignReport, new RectangularBoltPattern(m_DesignSystem, 0, 0, 0, 2), true, i);
                         }
 
-                        if ((int)eBGConnectionType.bgctBoltsOnColumn == jointFillerData.nBGConnectionType ||
-                            (int)eBGConnectionType.bgctSumOfConnections == jointFillerData.nBGConnectionType)
+                        if ((int)eBGConnectionType.WeldPlate == jointFillerData.nBGConnectionType ||
+                            (int)eBGConnectionType.WeldBoltsPlate == jointFillerData.nBGConnectionType)
                         {
                             jointStatus |= presizeWeldOnGusset(ref jointFillerData, jointDesignReport, ref epBoltPattern2, i);
                             // The last argument is true unless the plate is trimmed to the column.
@@ -595,8 +595,8 @@ namespace NAJointDesign
                     // For extended or summed connections, the column bolt pattern is rebuilt from
                     // the filler data for every load case. It therefore reflects changes made by
                     // the presize calls earlier in the same case.
-                    if ((int)eBGConnectionType.bgctExtended == jointFillerData.nBGConnectionType ||
-                        (int)eBGConnectionType.bgctSumOfConnections == jointFillerData.nBGConnectionType)
+                    if ((int)eBGConnectionType.BoltsPlate == jointFillerData.nBGConnectionType ||
+                        (int)eBGConnectionType.WeldBoltsPlate == jointFillerData.nBGConnectionType)
                     {
                         getBoltPatternOnColumn(jointFillerData, out RectangularBoltPattern colBoltPattern);
                         jointStatus |= presizeBoltsExtendedOnColumn(jointFillerData, jointDesignReport, colBoltPattern, i);
@@ -611,12 +611,12 @@ namespace NAJointDesign
                 UtilsBase.addConclusion(jointDesignReport, jointStatus);
                 jointDesignReport.SetSupportMathMl(true);
                 jointDesignReport.SetDisplayFormula(m_DisplayOptions);
-                if (m_ConclusionReportFormat == eTextReportFormat.trfConclusion)
+                if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
                     jointDesignReport.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
                 else
                     jointDesignReport.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
 
-                if (m_DetailedReportFormat == eDetailedReportFormat.drfRTF)
+                if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
                     jointDesignReport.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
                 else
                     jointDesignReport.GenerateDetailedReport(m_joint.GetModuleOutputFileName(this) + ".html");

@@ -25,7 +25,7 @@ namespace NAJointDesign
 
         {
 
-            eJointStatus joinSatus = eJointStatus.eJntSt_unknown;
+            eJointStatus joinSatus = eJointStatus.eJointStatus_UNKNOWN;
 
             bool isMainBeamRotated = false;
 
@@ -140,7 +140,7 @@ namespace NAJointDesign
             // AISC 360-16 multiplies the capacity by 0.75, while the other branch divides it by 2.
             // For the same force the other branch therefore asks for a size 2 / (1 / 0.75) = 1.5
             // times larger.
-            if (m_NAStandard == NAStandard.eUSA2016AISC360_16)
+            if (m_NAStandard == NAStandard.LRFD)
 
             {
 
@@ -182,7 +182,7 @@ namespace NAJointDesign
             // At most ten passes are made. The tenth failure still raises the thickness, so after
             // the loop the size is one step above the last one checked. In millimetres that is the
             // start plus 10. In the other system each step is 1.5875, so ten steps add 15.875.
-            while (eJointStatus.eJntSt_OK != joinSatus && nCheckPg9Counter < 10)
+            while (eJointStatus.eJointStatus_OK != joinSatus && nCheckPg9Counter < 10)
 
             {
 
@@ -231,12 +231,12 @@ namespace NAJointDesign
 
                 // The check takes the force magnitude, so tension and compression size the weld
                 // alike.
-                joinSatus = CheckState.eCheckOK == weldGussetToBraceCheck.Check(System.Math.Abs(dfF)) ? eJointStatus.eJntSt_OK : eJointStatus.eJntSt_Error;
+                joinSatus = CheckState.OK == weldGussetToBraceCheck.Check(System.Math.Abs(dfF)) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                if (eJointStatus.eJntSt_Error == joinSatus)
+                if (eJointStatus.eJointStatus_CHECK == joinSatus)
                 {
 
-                    if (m_DesignSystem == DesignSystem.eDesignInMillimiters)
+                    if (m_DesignSystem == DesignSystem.ELMetric)
                     {
 
                         DiagGussetWeldTh++;
@@ -259,7 +259,7 @@ namespace NAJointDesign
 
             // On failure the initial thickness is written back to the joint, and a fresh scratch
             // report is built. That way the report holds a single chapter for the recheck.
-            if (eJointStatus.eJntSt_OK != joinSatus)
+            if (eJointStatus.eJointStatus_OK != joinSatus)
 
             {
 
@@ -339,7 +339,7 @@ namespace NAJointDesign
 
 
 
-                joinSatus = CheckState.eCheckOK == weldGussetToBraceCheck.Check(System.Math.Abs(dfF)) ? eJointStatus.eJntSt_OK : eJointStatus.eJntSt_Error;
+                joinSatus = CheckState.OK == weldGussetToBraceCheck.Check(System.Math.Abs(dfF)) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
             }
 
@@ -442,7 +442,7 @@ namespace NAJointDesign
         private eJointStatus presizeWeldOnColumn(ref JointFillerData fillerData, JointDesignReport Report, bool bMemberConnection, int nTorsorsIndex)
 
         {
-            eJointStatus joinSatus = eJointStatus.eJntSt_unknown;
+            eJointStatus joinSatus = eJointStatus.eJointStatus_UNKNOWN;
 
             double[] thicknesses = new double[2];
 
@@ -548,7 +548,7 @@ namespace NAJointDesign
 
             double dLoadFactor = 0;
 
-            if (m_NAStandard == NAStandard.eUSA2016AISC360_16)
+            if (m_NAStandard == NAStandard.LRFD)
 
             {
 
@@ -596,7 +596,7 @@ namespace NAJointDesign
 
             }
 
-            while (eJointStatus.eJntSt_OK != joinSatus && nCheckPg9Counter < 10)
+            while (eJointStatus.eJointStatus_OK != joinSatus && nCheckPg9Counter < 10)
 
             {
 
@@ -610,17 +610,17 @@ namespace NAJointDesign
 
                 // The minimum size, the maximum size and the elastic strength check are all run on
                 // each pass. Their results are combined into one status.
-                joinSatus = CheckState.eCheckOK == weldGussetToColumnCheck.CheckMinWeldSize() ? eJointStatus.eJntSt_OK : eJointStatus.eJntSt_Error;
+                joinSatus = CheckState.OK == weldGussetToColumnCheck.CheckMinWeldSize() ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                joinSatus |= CheckState.eCheckOK == weldGussetToColumnCheck.CheckMaxWeldSize() ? eJointStatus.eJntSt_OK : eJointStatus.eJntSt_Error;
+                joinSatus |= CheckState.OK == weldGussetToColumnCheck.CheckMaxWeldSize() ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                joinSatus |= CheckState.eCheckOK == weldGussetToColumnCheck.CheckWeldStrength_ElasticMethod_Bracing(m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex]) ? eJointStatus.eJntSt_OK : eJointStatus.eJntSt_Error;
+                joinSatus |= CheckState.OK == weldGussetToColumnCheck.CheckWeldStrength_ElasticMethod_Bracing(m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex]) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                if (eJointStatus.eJntSt_Error == joinSatus)
+                if (eJointStatus.eJointStatus_CHECK == joinSatus)
 
                 {
 
-                    if (m_DesignSystem == DesignSystem.eDesignInMillimiters)
+                    if (m_DesignSystem == DesignSystem.ELMetric)
 
                     {
 
@@ -644,7 +644,7 @@ namespace NAJointDesign
 
             // check backwards if possible
 
-            if (eJointStatus.eJntSt_OK != joinSatus)
+            if (eJointStatus.eJointStatus_OK != joinSatus)
 
             {
 
@@ -662,11 +662,11 @@ namespace NAJointDesign
 
                 weldGussetToColumnCheck.NumberOfIdenticalConnObjs = NumberOfIdenticalConnObjs;
 
-                joinSatus = CheckState.eCheckOK == weldGussetToColumnCheck.CheckMinWeldSize() ? eJointStatus.eJntSt_OK : eJointStatus.eJntSt_Error;
+                joinSatus = CheckState.OK == weldGussetToColumnCheck.CheckMinWeldSize() ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                joinSatus |= CheckState.eCheckOK == weldGussetToColumnCheck.CheckMaxWeldSize() ? eJointStatus.eJntSt_OK : eJointStatus.eJntSt_Error;
+                joinSatus |= CheckState.OK == weldGussetToColumnCheck.CheckMaxWeldSize() ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
-                joinSatus |= CheckState.eCheckOK == weldGussetToColumnCheck.CheckWeldStrength_ElasticMethod_Bracing(m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex]) ? eJointStatus.eJntSt_OK : eJointStatus.eJntSt_Error;
+                joinSatus |= CheckState.OK == weldGussetToColumnCheck.CheckWeldStrength_ElasticMethod_Bracing(m_dfH[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex]) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
 
 
@@ -710,7 +710,7 @@ namespace NAJointDesign
         {
 
             // The search starts from Error so that the loop body runs at least once.
-            eJointStatus joinSatus = eJointStatus.eJntSt_Error;
+            eJointStatus joinSatus = eJointStatus.eJointStatus_CHECK;
 
             double[] fu = new double[2];
 
@@ -745,7 +745,7 @@ namespace NAJointDesign
 
             // This loop has no pass counter. It ends only when the check passes or when the bolt
             // library reports no further diameter through isGoodBoltDiameter.
-            while ((eJointStatus.eJntSt_OK != joinSatus) && isGoodBoltDiameter)
+            while ((eJointStatus.eJointStatus_OK != joinSatus) && isGoodBoltDiameter)
 
             {
 
@@ -844,7 +844,7 @@ namespace NAJointDesign
 
                     // The axial force is passed by magnitude in both force slots, and the shear is
                     // passed unchanged in both shear slots.
-                    joinSatus = CheckState.eCheckOK == boltDiagToGussetCheck.Check(System.Math.Abs(m_dfP1[nTorsorsIndex]), Math.Abs(m_dfP1[nTorsorsIndex]), m_dfV1[nTorsorsIndex], m_dfV1[nTorsorsIndex]) ? eJointStatus.eJntSt_OK : eJointStatus.eJntSt_Error;
+                    joinSatus = CheckState.OK == boltDiagToGussetCheck.Check(System.Math.Abs(m_dfP1[nTorsorsIndex]), Math.Abs(m_dfP1[nTorsorsIndex]), m_dfV1[nTorsorsIndex], m_dfV1[nTorsorsIndex]) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
                 }
 
@@ -852,7 +852,7 @@ namespace NAJointDesign
 
                 {
 
-                    joinSatus = CheckState.eCheckOK == boltDiagToGussetCheck.Check(System.Math.Abs(m_dfP2[nTorsorsIndex]), Math.Abs(m_dfP2[nTorsorsIndex]), m_dfV2[nTorsorsIndex], m_dfV2[nTorsorsIndex]) ? eJointStatus.eJntSt_OK : eJointStatus.eJntSt_Error;
+                    joinSatus = CheckState.OK == boltDiagToGussetCheck.Check(System.Math.Abs(m_dfP2[nTorsorsIndex]), Math.Abs(m_dfP2[nTorsorsIndex]), m_dfV2[nTorsorsIndex], m_dfV2[nTorsorsIndex]) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
                 }
 
@@ -860,11 +860,11 @@ namespace NAJointDesign
 
                 {
 
-                    joinSatus = CheckState.eCheckOK == boltDiagToGussetCheck.Check(System.Math.Abs(m_dfP3[nTorsorsIndex]), Math.Abs(m_dfP3[nTorsorsIndex]), m_dfV3[nTorsorsIndex], m_dfV3[nTorsorsIndex]) ? eJointStatus.eJntSt_OK : eJointStatus.eJntSt_Error;
+                    joinSatus = CheckState.OK == boltDiagToGussetCheck.Check(System.Math.Abs(m_dfP3[nTorsorsIndex]), Math.Abs(m_dfP3[nTorsorsIndex]), m_dfV3[nTorsorsIndex], m_dfV3[nTorsorsIndex]) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
                 }
 
-                if (eJointStatus.eJntSt_Error == joinSatus)
+                if (eJointStatus.eJointStatus_CHECK == joinSatus)
 
                 {
 
@@ -885,7 +885,7 @@ namespace NAJointDesign
 
             // The joint and fillerData are kept in step, so the stored parameter always matches
             // the diameter reported.
-            if (eJointStatus.eJntSt_OK != joinSatus)
+            if (eJointStatus.eJointStatus_OK != joinSatus)
 
             {
 
@@ -997,7 +997,7 @@ namespace NAJointDesign
 
             {
 
-                joinSatus = CheckState.eCheckOK == boltDiagToGussetCheckB.Check(System.Math.Abs(m_dfP1[nTorsorsIndex]), Math.Abs(m_dfP1[nTorsorsIndex]), m_dfV1[nTorsorsIndex], m_dfV1[nTorsorsIndex]) ? eJointStatus.eJntSt_OK : eJointStatus.eJntSt_Error;
+                joinSatus = CheckState.OK == boltDiagToGussetCheckB.Check(System.Math.Abs(m_dfP1[nTorsorsIndex]), Math.Abs(m_dfP1[nTorsorsIndex]), m_dfV1[nTorsorsIndex], m_dfV1[nTorsorsIndex]) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
             }
 
@@ -1005,7 +1005,7 @@ namespace NAJointDesign
 
             {
 
-                joinSatus = CheckState.eCheckOK == boltDiagToGussetCheckB.Check(System.Math.Abs(m_dfP2[nTorsorsIndex]), Math.Abs(m_dfP2[nTorsorsIndex]), m_dfV2[nTorsorsIndex], m_dfV2[nTorsorsIndex]) ? eJointStatus.eJntSt_OK : eJointStatus.eJntSt_Error;
+                joinSatus = CheckState.OK == boltDiagToGussetCheckB.Check(System.Math.Abs(m_dfP2[nTorsorsIndex]), Math.Abs(m_dfP2[nTorsorsIndex]), m_dfV2[nTorsorsIndex], m_dfV2[nTorsorsIndex]) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
             }
 
@@ -1013,7 +1013,7 @@ namespace NAJointDesign
 
             {
 
-                joinSatus = CheckState.eCheckOK == boltDiagToGussetCheckB.Check(System.Math.Abs(m_dfP3[nTorsorsIndex]), Math.Abs(m_dfP3[nTorsorsIndex]), m_dfV3[nTorsorsIndex], m_dfV3[nTorsorsIndex]) ? eJointStatus.eJntSt_OK : eJointStatus.eJntSt_Error;
+                joinSatus = CheckState.OK == boltDiagToGussetCheckB.Check(System.Math.Abs(m_dfP3[nTorsorsIndex]), Math.Abs(m_dfP3[nTorsorsIndex]), m_dfV3[nTorsorsIndex], m_dfV3[nTorsorsIndex]) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
             }
 

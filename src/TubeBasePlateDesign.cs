@@ -5,6 +5,7 @@ using AstSTEELAUTOMATIONLib;
 using Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess;
 using JointDesignUtils;
 using Microsoft.VisualBasic.CompilerServices;
+using Utils = JointDesignUtils.Utils;
 
 namespace NAJointDesign;
 
@@ -59,11 +60,11 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         m_sCaseName = new string[1];
         m_dfP_proj = new double[1];
         m_dfV_proj = new double[1];
-        m_DesignSystem = DesignSystem.Metric;
+        m_DesignSystem = DesignSystem.ELMetric;
         m_NAStandard = NAStandard.LRFD;
-        m_DetailedReportFormat = eDetailedReportFormat.RTF;
-        m_ConclusionReportFormat = eTextReportFormat.Conclusion;
-        m_DisplayOptions = AstDocReport.eDisplayOptions.DisplayFormulaAndValues;
+        m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
+        m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
+        m_DisplayOptions = AstDocReport.eDisplayOptions.eFormulaResultAndVerificationFormula;
         // Default electrode strength; setDefaultValues replaces it before any check uses it.
         m_dfFEXX = 413.685;
         m_dfMPlastic = 0.0;
@@ -97,7 +98,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
 
     public bool DesignEngineAvailable() => true;
 
-    public eJointStatus ExportJoint() => eJointStatus.Jst_NotChecked;
+    public eJointStatus ExportJoint() => eJointStatus.eJointStatus_UNKNOWN;
 
     public void InitializeDesignModuleData()
     {
@@ -152,11 +153,11 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
             return m_joint.GetModuleOutputFileName(this) + ".txt";
         if (Conversions.ToInteger(Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignReportFormat"))) != 0)
         {
-            m_DetailedReportFormat = eDetailedReportFormat.HTML;
+            m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
             return m_joint.GetModuleOutputFileName(this) + ".html";
         }
 
-        m_DetailedReportFormat = eDetailedReportFormat.RTF;
+        m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
         return m_joint.GetModuleOutputFileName(this) + ".rtf";
     }
 
@@ -216,7 +217,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         pageRet.hWnd = m_SimpleTorsorsPage.Handle.ToInt32();
     }
 
-    public eJointStatus ImportJoint() => eJointStatus.Jst_NotChecked;
+    public eJointStatus ImportJoint() => eJointStatus.eJointStatus_UNKNOWN;
 
     /// <summary>
     /// Depends on m_NAStandard already being set, and creates the unit formatter that GenericString
@@ -237,10 +238,10 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
 
     public eJointStatus CheckJoint()
     {
-        eJointStatus eJointStatus = eJointStatus.Jst_NotChecked;
+        eJointStatus eJointStatus = eJointStatus.eJointStatus_UNKNOWN;
         int num1 = Conversions.ToInteger(JointDesignUtils.Utils.getJointParameter(m_joint, "SecondaryConcreteObject", 0));
         // The joint must have exactly one input object (the column), or two when a secondary
-        // concrete object is attached. Any other count returns Jst_NotChecked and writes no
+        // concrete object is attached. Any other count returns eJointStatus_UNKNOWN and writes no
         // report.
         if (num1 == 0 && m_joint.InputObjects.Count != 1 || num1 == 1 && m_joint.InputObjects.Count != 2)
             return eJointStatus;
@@ -257,12 +258,12 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         JointDesignUtils.UtilsBase.addForcesAtEdges();
         JointDesignUtils.UtilsBase.addLoadingCases(jointDesignReport, GenericString, m_dfM, m_dfP, m_dfV, m_sCaseName);
         if (!JointDesignUtils.UtilsBase.checkInputForces(jointDesignReport, m_joint, this, m_DetailedReportFormat, m_sCaseName))
-            return eJointStatus.Jst_NotChecked;
+            return eJointStatus.eJointStatus_UNKNOWN;
         JointDesignUtils.UtilsBase.addJointDescription(jointDesignReport, this, m_UnitFormattableString);
         JointDesignUtils.UtilsBase.addJointDetailPictures(jointDesignReport, m_joint, this, m_DetailedReportFormat, "NATubeBasePlate_NSAModule");
         TubeBasePlateDesign.JointFillerData fillerData = new TubeBasePlateDesign.JointFillerData();
         readFillerData(ref fillerData);
-        eJointStatus = eJointStatus.Jst_Checked;
+        eJointStatus = eJointStatus.eJointStatus_OK;
         bool bCheck = true;
         // Every check runs for every load case. The statuses are merged with |=, so a bad
         // selection from any check in any case reaches the final status.
@@ -305,11 +306,11 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         JointDesignUtils.UtilsBase.addConclusion(jointDesignReport, eJointStatus);
         jointDesignReport.SetSupportMathMl(true);
         jointDesignReport.SetDisplayFormula(m_DisplayOptions);
-        if (m_ConclusionReportFormat == eTextReportFormat.Conclusion)
+        if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
             jointDesignReport.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
         else
             jointDesignReport.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
-        if (m_DetailedReportFormat == eDetailedReportFormat.RTF)
+        if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
             jointDesignReport.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
         else
             jointDesignReport.GenerateDetailedReport(m_joint.GetModuleOutputFileName(this) + ".html");
@@ -318,7 +319,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
 
     public eJointStatus PresizeJoint()
     {
-        eJointStatus eJointStatus = eJointStatus.Jst_NotChecked;
+        eJointStatus eJointStatus = eJointStatus.eJointStatus_UNKNOWN;
         int num1 = Conversions.ToInteger(JointDesignUtils.Utils.getJointParameter(m_joint, "SecondaryConcreteObject", 0));
         if (num1 == 0 && m_joint.InputObjects.Count != 1 || num1 == 1 && m_joint.InputObjects.Count != 2)
             return eJointStatus;
@@ -328,7 +329,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         if (m_sCaseName.Length == 0)
         {
             JointDesignUtils.UtilsBase.checkInputForces(GenerateReportDescription(), m_joint, this, m_DetailedReportFormat, m_sCaseName);
-            return eJointStatus.Jst_NotChecked;
+            return eJointStatus.eJointStatus_UNKNOWN;
         }
 
         TubeBasePlateDesign.JointFillerData fillerData = new TubeBasePlateDesign.JointFillerData();
@@ -350,7 +351,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         do
         {
             m_bRedoAllChecking = false;
-            eJointStatus = eJointStatus.Jst_Checked;
+            eJointStatus = eJointStatus.eJointStatus_OK;
             JointDesignReport jointDesignReport = GenerateReportDescription();
             List<string> stringList = new List<string>();
             stringList.Add(AstCrtlDb.Instance.readUPS_PRP(130001));
@@ -392,11 +393,11 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
             JointDesignUtils.UtilsBase.addConclusion(jointDesignReport, eJointStatus);
             jointDesignReport.SetSupportMathMl(true);
             jointDesignReport.SetDisplayFormula(m_DisplayOptions);
-            if (m_ConclusionReportFormat == eTextReportFormat.Conclusion)
+            if (m_ConclusionReportFormat == eTextReportFormat.eNormalFormat)
                 jointDesignReport.GenerateConclusionReport(m_joint.GetModuleOutputFileName(this) + ".txt");
             else
                 jointDesignReport.GenerateShortReport(m_joint.GetModuleOutputFileName(this) + ".txt");
-            if (m_DetailedReportFormat == eDetailedReportFormat.RTF)
+            if (m_DetailedReportFormat == eDetailedReportFormat.eDetailedRTFReport)
                 jointDesignReport.GenerateDetailedRTFReport(m_joint.GetModuleOutputFileName(this) + ".rtf");
             else
                 jointDesignReport.GenerateDetailedReport(m_joint.GetModuleOutputFileName(this) + ".html");
@@ -438,8 +439,8 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
     /// </summary>
     private void readFillerData(ref TubeBasePlateDesign.JointFillerData fillerData)
     {
-        double geometricalData2 = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.PCD_DEPTH_ANA);
-        double geometricalData1 = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.PCD_FLANGE_WIDTH);
+        double geometricalData2 = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kProfHeight);
+        double geometricalData1 = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
         fillerData.nPlateShape = Conversions.ToInteger(JointDesignUtils.Utils.getJointParameter(m_joint, "PlateShape", 0));
         fillerData.dThicknessPlate1 = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "PlateThick1", ASDefaultsProvider.Instance.GetDefaultDouble(300, "Thickness")));
         int num = Conversions.ToInteger(JointDesignUtils.Utils.getJointParameter(m_joint, "UseRealAnchor", 0));
@@ -498,21 +499,21 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         int num6 = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ConclusionReportFormat", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignConclusionReportFormat")));
         m_DisplayOptions = (AstDocReport.eDisplayOptions)Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "DisplayOptions", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignDisplayOptions")));
         if (num3 == 0)
-            m_BoltThreadCondition = eBoltThreadCondition.ThreadsIncluded;
+            m_BoltThreadCondition = eBoltThreadCondition.eFigureOutBoltThreadCondition;
         else
-            m_BoltThreadCondition = eBoltThreadCondition.ThreadsExcluded;
+            m_BoltThreadCondition = eBoltThreadCondition.eThreadedPartAssumedToLieInTheShearPlane;
         if (num6 == 0)
-            m_ConclusionReportFormat = eTextReportFormat.Conclusion;
+            m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
         else
-            m_ConclusionReportFormat = eTextReportFormat.Short;
+            m_ConclusionReportFormat = eTextReportFormat.eShortFormat;
         if (num1 == 0)
             m_NAStandard = NAStandard.LRFD;
         else
             m_NAStandard = NAStandard.ASD;
         if (num5 == 0)
-            m_DetailedReportFormat = eDetailedReportFormat.RTF;
+            m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
         else
-            m_DetailedReportFormat = eDetailedReportFormat.HTML;
+            m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
         // A connected concrete object (the last input object) sets the concrete class. Its
         // material name is mapped to an index, which overrides the stored setting. A name that
         // does not map (−1) leaves the stored index as it is.
@@ -540,7 +541,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
             m_dSupportArea = 100.0;
         }
 
-        m_DesignSystem = DesignSystem.Metric;
+        m_DesignSystem = DesignSystem.ELMetric;
         JointDesignUtils.Utils.getDesignSystem(m_joint, ref m_DesignSystem);
         // Replaces the constructor's default with the strength of the selected electrode.
         m_dfFEXX = JointDesignUtils.Utils.getFEXXValue(sWeldElectrode);
@@ -641,7 +642,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
             return;
         }
 
-        double geometricalData = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.PCD_FLANGE_WIDTH);
+        double geometricalData = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
         boltPattern.IntermedDistRows[0] = fillerData.dSideHorizEdgeDistance;
         // Layout 0 takes the distance as the full gap between the two bolt rows. Otherwise the
         // distance is measured from each tube face, giving 2·distance + tube width. Example:
@@ -681,7 +682,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
             return;
         }
 
-        double geometricalData = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.PCD_FLANGE_WIDTH);
+        double geometricalData = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
         if (num1 > 1)
         {
             boltPattern.IntermedDistRows[0] = fillerData.dUpperHorizEdgeDistance1;
@@ -721,7 +722,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
             return;
         }
 
-        ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.PCD_FLANGE_WIDTH);
+        ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
         // Bolts lie on a circle of radius r = plateWidth/2 − edge distance, and neighbouring bolts
         // are one chord 2·r·sin(π/n) apart. Example: width 600, edge 50 gives r = 250; n = 4 gives
         // a chord of 2·250·sin(45°) ≈ 353.55.
@@ -749,7 +750,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         bool bCheck,
         int nTorsorIndex)
     {
-        eJointStatus eJointStatus = eJointStatus.Jst_Checked;
+        eJointStatus eJointStatus = eJointStatus.eJointStatus_OK;
         // A pattern with no bolts (a single column entry) has nothing to check and passes.
         if (BoltPattern.IntermedDistCols.Length == 1)
             return eJointStatus;
@@ -762,9 +763,9 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         }
         else
             Report.AddChapter(Prompts.Instance["JCheck_BasePlateVerification"]);
-        double geometricalData = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.PCD_FLANGE_WIDTH);
+        double geometricalData = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
         EndPlateStrengthCheck strengthCheck = new EndPlateStrengthCheck(NAJoints.TubeBasePlate, new JointDesignUtils.UnitsManager(m_joint.Units), Report, m_NAStandard, BoltPattern, m_DesignSystem, fillerData.dThicknessPlate1, 1.0, fillerData.dPlateLength, fillerData.dPlateWidth, m_BasePlateMaterial, geometricalData, 0.0);
-        strengthCheck.BeamFlange = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.PCD_FLANGE_THICK);
+        strengthCheck.BeamFlange = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kFlange);
         ((IBeam)m_joint.InputObjects[0]).getProfType().getSectionClass(out string _, out string _, out string _);
         strengthCheck.AnchorRod = getMomentArm(fillerData, bUpper);
         // Round plates take the area from the tube's flange-width dimension, π·d²/4. Example: d =
@@ -789,7 +790,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
 
         strengthCheck.UsedForChecking = bCheck;
         strengthCheck.NominalBearingStrength = m_dNominalBearingStrength;
-        eJointStatus = strengthCheck.Check_BasePlateResistanceAtBending(m_dfP[nTorsorIndex], m_dfM[nTorsorIndex]) != JointDesignUtils.CheckState.cs_OK ? eJointStatus.Kit_BadSelection : eJointStatus.Jst_Checked;
+        eJointStatus = strengthCheck.Check_BasePlateResistanceAtBending(m_dfP[nTorsorIndex], m_dfM[nTorsorIndex]) != JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
         // Presizing: the thickness the check settled on is stored as PlateThick1. The fillerData
         // assignment is local to this call.
         if (!bCheck)
@@ -808,13 +809,13 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         bool bUpper,
         int nTorsorsIndex)
     {
-        eJointStatus eJointStatus = eJointStatus.Jst_Checked;
+        eJointStatus eJointStatus = eJointStatus.eJointStatus_OK;
         if (BoltPattern.IntermedDistCols.Length == 1)
             return eJointStatus;
         double[] dfPLFU = new double[2];
         double[] dfPLT = new double[2];
         dfPLT[0] = fillerData.dThicknessPlate1;
-        dfPLT[1] = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.PCD_FLANGE_THICK);
+        dfPLT[1] = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kFlange);
         dfPLFU[0] = m_BasePlateMaterial.Fu;
         dfPLFU[1] = m_ColumnMaterial.Fu;
         if (fillerData.nPlateShape == 0)
@@ -842,8 +843,8 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         // used for the zero test instead of ==.
         if (m_dfP[nTorsorsIndex] < 0.0 || JointDesignUtils.Utils.Equals(m_dfP[nTorsorsIndex], 0.0))
             boltStrengthCheck.OnlyShearForceExists = true;
-        eJointStatus = boltStrengthCheck.VerifyConditions() != JointDesignUtils.CheckState.cs_OK ? eJointStatus.Kit_BadSelection : eJointStatus.Jst_Checked;
-        eJointStatus = boltStrengthCheck.BoltStrengthVerificationAtCombinedForces2(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) != JointDesignUtils.CheckState.cs_OK ? eJointStatus.Kit_BadSelection : eJointStatus.Jst_Checked;
+        eJointStatus = boltStrengthCheck.VerifyConditions() != JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
+        eJointStatus = boltStrengthCheck.BoltStrengthVerificationAtCombinedForces2(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) != JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
         return eJointStatus;
     }
 
@@ -871,10 +872,10 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         double[] dfPPFU = new double[2];
         double[] dfPLT = new double[2];
         dfPLT[0] = fillerData.dThicknessPlate1;
-        dfPLT[1] = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.PCD_FLANGE_THICK);
+        dfPLT[1] = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kFlange);
         dfPPFU[0] = m_BasePlateMaterial.Fu;
         dfPPFU[1] = m_ColumnMaterial.Fu;
-        double geometricalData = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.PCD_FLANGE_WIDTH);
+        double geometricalData = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
         Report.AddChapter(Prompts.Instance["ColumnVerification"]);
         BoltStrengthCheck boltStrengthCheck = new BoltStrengthCheck(NAJoints.TubeBasePlate, new JointDesignUtils.UnitsManager(m_joint.Units), Report, m_NAStandard, m_DesignSystem, BoltPattern, dfPPFU, dfPLT, true, 0.0);
         if (1 == fillerData.nPlateShape)
@@ -885,7 +886,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         // strength computed here is read back right after the check.
         boltStrengthCheck.ConcreteClass = m_sConcreteClass;
         boltStrengthCheck.SupportArea = m_dSupportArea;
-        eJointStatus x = boltStrengthCheck.ColumnBasesAndBearingOnConcrete(m_dfP[nTorsorsIndex]) != JointDesignUtils.CheckState.cs_OK ? eJointStatus.Kit_BadSelection : eJointStatus.Jst_Checked;
+        eJointStatus x = boltStrengthCheck.ColumnBasesAndBearingOnConcrete(m_dfP[nTorsorsIndex]) != JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
         m_dNominalBearingStrength = boltStrengthCheck.NominalBearingStrength;
         return x;
     }
@@ -895,7 +896,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         bool bUpper)
     {
         double num = 0.0;
-        double geometricalData = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.PCD_FLANGE_WIDTH);
+        double geometricalData = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
         // Rectangular plates measure the arm from the tube axis: the face distance plus half the
         // tube width. Example: face distance 50, width 200 gives 150.
         if (fillerData.nPlateShape == 0)
@@ -911,7 +912,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
 
     private double getNearestDistance(TubeBasePlateDesign.JointFillerData fillerData, bool bUpper)
     {
-        double geometricalData = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.PCD_FLANGE_WIDTH);
+        double geometricalData = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
         if (fillerData.nPlateShape == 0)
         {
             // Rectangular plates. Layout 1 gives the distance from the tube face directly.
@@ -931,7 +932,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         if (1 == fillerData.nUpperVertLayout)
             num = fillerData.dUpperVertDistance;
         else
-            num = (fillerData.dUpperVertDistance - ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.PCD_FLANGE_WIDTH)) / 2.0;
+            num = (fillerData.dUpperVertDistance - ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth)) / 2.0;
         // A negative result (bolts inside the tube outline) becomes double.MaxValue, so callers
         // never get a negative distance.
         return num < 0.0 ? 1.7976931348623157E+308 : num;
@@ -945,11 +946,11 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         double dWeldThickness = fillerData.dWeldEndplateTubeValue;
         // Weld length is the tube perimeter, π × the flange-width dimension. Example: 200 gives ≈
         // 628.3.
-        double geometricalData = Math.PI * ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.PCD_FLANGE_WIDTH);
+        double geometricalData = Math.PI * ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
         int num = 1;
         double[] dPPT = new double[2];
         dPPT[0] = fillerData.dThicknessPlate1;
-        dPPT[1] = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.PCD_WEB_THICK);
+        dPPT[1] = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWeb);
         double[] dPPFU = new double[2];
         dPPFU[0] = m_BasePlateMaterial.Fu;
         dPPFU[1] = m_ColumnMaterial.Fu;
@@ -959,7 +960,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         weldStrengthCheck.doCheckMaxWeldSize = false;
         // The weld is checked against the resultant of shear and axial force. Example: V = 30, P =
         // 40 gives 50.
-        eJointStatus eJointStatus = weldStrengthCheck.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) != JointDesignUtils.CheckState.cs_OK ? eJointStatus.Kit_BadSelection : eJointStatus.Jst_Checked;
+        eJointStatus eJointStatus = weldStrengthCheck.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) != JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
         if (nTorsorsIndex == 0)
         {
             m_WeldsThickness.Add(new WeldInfo { Name = Prompts.Instance["JCheck_WeldCheckingOnMain"], Thickness = dWeldThickness });
@@ -973,14 +974,14 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         TubeBasePlateDesign.JointFillerData fillerData,
         int nTorsorsIndex)
     {
-        eJointStatus eJointStatus1 = eJointStatus.Jst_NotChecked;
+        eJointStatus eJointStatus1 = eJointStatus.eJointStatus_UNKNOWN;
         double dWeldThickness1 = fillerData.dWeldEndplateTubeValue;
         double dWeldThickness2 = dWeldThickness1;
-        double geometricalData = Math.PI * ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.PCD_FLANGE_WIDTH);
+        double geometricalData = Math.PI * ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
         int num1 = 1;
         double[] dPPT = new double[2];
         dPPT[0] = fillerData.dThicknessPlate1;
-        dPPT[1] = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.PCD_WEB_THICK);
+        dPPT[1] = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWeb);
         double[] dPPFU = new double[2];
         dPPFU[0] = m_BasePlateMaterial.Fu;
         dPPFU[1] = m_ColumnMaterial.Fu;
@@ -1011,17 +1012,17 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         // At most 10 attempts, adding 1 per step in the metric system and 1.5875 otherwise. Each
         // attempt writes to the scratch report Report1, so the main report receives only the final
         // chapter.
-        for (int index = 0; eJointStatus1 != eJointStatus.Jst_Checked && index < 10; ++index)
+        for (int index = 0; eJointStatus1 != eJointStatus.eJointStatus_OK && index < 10; ++index)
         {
             Report1.AddChapter(Prompts.Instance["JCheck_WeldCheckingOnMain"]);
             Report1.ConnectionCapacity.resetValues();
             WeldStrengthCheck weldStrengthCheck = new WeldStrengthCheck(NAJoints.TubeBasePlate, new UnitsManager(m_joint.Units), Report1, m_NAStandard, m_DesignSystem, geometricalData, dWeldThickness1, m_dfFEXX, num1, dPPT, dPPFU, false);
             weldStrengthCheck.NumberOfIdenticalConnObjs = 1;
             weldStrengthCheck.doCheckMaxWeldSize = false;
-            eJointStatus1 = weldStrengthCheck.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) != JointDesignUtils.CheckState.cs_OK ? eJointStatus.Kit_BadSelection : eJointStatus.Jst_Checked;
-            if (eJointStatus1 != eJointStatus.Jst_Checked)
+            eJointStatus1 = weldStrengthCheck.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) != JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
+            if (eJointStatus1 != eJointStatus.eJointStatus_OK)
             {
-                if (m_DesignSystem == DesignSystem.Metric)
+                if (m_DesignSystem == DesignSystem.ELMetric)
                     ++dWeldThickness1;
                 else
                     dWeldThickness1 += 1.5875;
@@ -1030,7 +1031,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
 
         // Still failing after 10 steps: restore the original thickness on the joint, then check it
         // again so the copied chapter and the returned status describe the size actually kept.
-        if (eJointStatus1 != eJointStatus.Jst_Checked)
+        if (eJointStatus1 != eJointStatus.eJointStatus_OK)
         {
             m_joint.SetJointParam(dWeldThickness2, "WeldThick1");
             fillerData.dWeldEndplateTubeValue = dWeldThickness2;
@@ -1043,7 +1044,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
             WeldStrengthCheck weldStrengthCheck2 = new WeldStrengthCheck(NAJoints.TubeBasePlate, new UnitsManager(m_joint.Units), Report1, m_NAStandard, m_DesignSystem, geometricalData, dWeldThickness1, m_dfFEXX, num1, dPPT, dPPFU, false);
             weldStrengthCheck2.NumberOfIdenticalConnObjs = 1;
             weldStrengthCheck2.doCheckMaxWeldSize = false;
-            eJointStatus1 = weldStrengthCheck2.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) != JointDesignUtils.CheckState.cs_OK ? eJointStatus.Kit_BadSelection : eJointStatus.Jst_Checked;
+            eJointStatus1 = weldStrengthCheck2.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) != JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
         }
         else
         {
@@ -1073,10 +1074,10 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         bool bUpper,
         int nTorsorsIndex)
     {
-        eJointStatus eJointStatus = eJointStatus.Kit_BadSelection;
+        eJointStatus eJointStatus = eJointStatus.eJointStatus_CHECK;
         double[] dfPLT = new double[2];
         dfPLT[0] = fillerData.dThicknessPlate1;
-        dfPLT[1] = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.PCD_FLANGE_THICK);
+        dfPLT[1] = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kFlange);
         double[] dfPLFU = new double[2];
         dfPLFU[0] = m_BasePlateMaterial.Fu;
         dfPLFU[1] = m_ColumnMaterial.Fu;
@@ -1093,7 +1094,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         // Loop until the bolts pass or getNextAvailableBoltDiameter clears flag because no larger
         // diameter exists. Each step saves the new diameter to the joint and to fillerData, and
         // the pattern is rebuilt from fillerData at the top of the loop.
-        while (!(eJointStatus == eJointStatus.Jst_Checked) & flag)
+        while (!(eJointStatus == eJointStatus.eJointStatus_OK) & flag)
         {
             getBoltPatternRound(fillerData, out BoltPattern);
             if (fillerData.nPlateShape == 0)
@@ -1121,12 +1122,12 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
             boltStrengthCheck1.MomentArm = getMomentArm(fillerData, bUpper);
             if (m_dfP[nTorsorsIndex] < 0.0 || JointDesignUtils.Utils.Equals(m_dfP[nTorsorsIndex], 0.0))
                 boltStrengthCheck1.OnlyShearForceExists = true;
-            eJointStatus = boltStrengthCheck1.VerifyConditions() != JointDesignUtils.CheckState.cs_OK ? eJointStatus.Kit_BadSelection : eJointStatus.Jst_Checked;
-            if (eJointStatus == eJointStatus.Jst_Checked)
-                eJointStatus = boltStrengthCheck1.BoltStrengthVerificationAtCombinedForces2(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) != JointDesignUtils.CheckState.cs_OK ? eJointStatus.Kit_BadSelection : eJointStatus.Jst_Checked;
+            eJointStatus = boltStrengthCheck1.VerifyConditions() != JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
+            if (eJointStatus == eJointStatus.eJointStatus_OK)
+                eJointStatus = boltStrengthCheck1.BoltStrengthVerificationAtCombinedForces2(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) != JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
             else
                 boltStrengthCheck1.BoltStrengthVerificationAtCombinedForces2(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]);
-            if (eJointStatus != eJointStatus.Jst_Checked)
+            if (eJointStatus != eJointStatus.eJointStatus_OK)
             {
                 double diameter = fillerData.dfAnchorDiameter;
                 BoltPattern.BoltDiameter = AstorBase.Instance.getNextAvailableBoltDiameter(strBoltStandard, strBoltGrade, strBoltMaterial, diameter, out flag);
@@ -1137,7 +1138,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
 
         // No passing diameter found: restore the original diameter so a failed presize leaves the
         // anchors unchanged.
-        if (eJointStatus != eJointStatus.Jst_Checked)
+        if (eJointStatus != eJointStatus.eJointStatus_OK)
         {
             m_joint.SetJointParam(dfBoltDiameter, "AnchorDiameter");
             fillerData.dfAnchorDiameter = dfBoltDiameter;
@@ -1176,8 +1177,8 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         boltStrengthCheck2.MomentArm = getMomentArm(fillerData, bUpper);
         if (m_dfP[nTorsorsIndex] < 0.0 || JointDesignUtils.Utils.Equals(m_dfP[nTorsorsIndex], 0.0))
             boltStrengthCheck2.OnlyShearForceExists = true;
-        eJointStatus = boltStrengthCheck2.VerifyConditions() != JointDesignUtils.CheckState.cs_OK ? eJointStatus.Kit_BadSelection : eJointStatus.Jst_Checked;
-        eJointStatus = boltStrengthCheck2.BoltStrengthVerificationAtCombinedForces2(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) != JointDesignUtils.CheckState.cs_OK ? eJointStatus.Kit_BadSelection : eJointStatus.Jst_Checked;
+        eJointStatus = boltStrengthCheck2.VerifyConditions() != JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
+        eJointStatus = boltStrengthCheck2.BoltStrengthVerificationAtCombinedForces2(m_dfM[nTorsorsIndex], m_dfP_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex]) != JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
         Report.ConnectionCapacity.setNecessaryValuesFrom(Report1.ConnectionCapacity);
         if (fillerData.nPlateShape == 0)
         {
@@ -1196,11 +1197,11 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
 
     /// <summary>
     /// Builds the plate coordinate system. X lies in the base plane, across the column; Y is the
-    /// column's physical Z axis; Z is the base normal. The return value is always Jst_Checked.
+    /// column's physical Z axis; Z is the base normal. The return value is always eJointStatus_OK.
     /// </summary>
     private eJointStatus computeVectors(out ICS3d csPlate)
     {
-        eJointStatus eJointStatus = eJointStatus.Jst_Checked;
+        eJointStatus eJointStatus = eJointStatus.eJointStatus_OK;
         computeBasePlaneAndNormals(out IVector3d _, out IVector3d m_spBaseNormal, out IPlane m_spBasePlane);
         double num = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "OrigX", 0.0));
         double dOrigY = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "OrigY", 0.0));
@@ -1242,7 +1243,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         out IVector3d m_spBaseNormal,
         out IPlane m_spBasePlane)
     {
-        eJointStatus eJointStatus = eJointStatus.Jst_Checked;
+        eJointStatus eJointStatus = eJointStatus.eJointStatus_OK;
         double num = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "OrigX", 0.0));
         double dOrigY = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "OrigY", 0.0));
         double dOrigZ = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "OrigZ", 0.0));
@@ -1263,7 +1264,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         m_spBeamNormal.Normalize();
         // At the far end the sys X axis is reversed, so the column normal has the same sense
         // relative to the member at either end.
-        if (Pos == eBeamEnd.kBeamEnd)
+        if (Pos == eBeamEnd.eBeamEndEnd)
             m_spBeamNormal.Multiply(-1.0);
         m_spBaseNormal = (IVector3d)new DSCGEOMCOMLib.Vector3dClass();
         // Direction 0 uses the column axis. Direction 1 uses the normal given by

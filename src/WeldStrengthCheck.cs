@@ -58,7 +58,7 @@ namespace NAJointDesign
 						   //       0 both web and gusset of connection plate
 
 
-		public WeldStrengthCheck(NAJoints JointName, JointDesignUtils.UnitsManager UM, JointDesignReport Report, JointDesignUtils.NAStandard CheckStandard, JointDesignUtils.DesignSystem _DesignSystem, double weldLength, double weldThickness, double FEXX, int NumberOnWeldSeams, double[] ConnObjsThicks, double[] TensileStrengths, bool bDoAdditionalWeldCheck)
+		public WeldStrengthCheck(NAJoints JointName, JointDesignUtils.UnitsManager UM, JointDesignReport Report, JointDesignUtils.NAStandard CheckStandard, JointDesignUtils.DesignSystem _DesignSystem, double weldLength, double weldThickness, double FEXX, int NumberOnWeldSeams, double[] ConnObjsThicks, double[] TensileStrengths, bool bDoAdditionalWeldCheck = false)
 		{
 			m_NAJoint = JointName;
 			m_Report = Report;
@@ -76,7 +76,7 @@ namespace NAJointDesign
 
 			// The design system selects only the metric or imperial size tables and deductions.
 			// All other values are used as they are passed in.
-			if (_DesignSystem == JointDesignUtils.DesignSystem.System_Metric)
+			if (_DesignSystem == JointDesignUtils.DesignSystem.ELMetric)
 			{
 				m_bMMChecking = true;
 			}
@@ -117,7 +117,7 @@ namespace NAJointDesign
 		{
 			// Results are OR-combined, so a failing flag from any step stays in the returned
 			// state. Steps run in report order: minimum size, then maximum size, then strength.
-			CheckState nret = CheckState.Ok;
+			CheckState nret = CheckState.OK;
 
 			nret |= CheckMinWeldSize();
 			if (m_bCheckMaxWeldSize)
@@ -134,7 +134,7 @@ namespace NAJointDesign
 		}
 		public CheckState CheckMinWeldSize()
 		{
-			CheckState nret = CheckState.Ok;
+			CheckState nret = CheckState.OK;
 			double dfMinSize;
 
 			m_Report.AddSection(Prompts.Instance["JCheck_MinimumWeldSize"]);
@@ -185,7 +185,7 @@ namespace NAJointDesign
 
 		public CheckState CheckMaxWeldSize()
 		{
-			CheckState nret = CheckState.Ok;
+			CheckState nret = CheckState.OK;
 			double dfMaxSize;
 
 			m_Report.AddSection(Prompts.Instance["JCheck_MaximumWeldSize"]);
@@ -210,7 +210,7 @@ namespace NAJointDesign
 		/// </summary>
 		public CheckState CheckWeldStrength_Bracing(double P)
 		{
-			CheckState nret = CheckState.Ok;
+			CheckState nret = CheckState.OK;
 			double dfPhi = 0.75;
 			double dfOmega = 2.0;
 			int nW = m_nNumberOfWeldSeams;
@@ -223,12 +223,12 @@ namespace NAJointDesign
 			double dfNomStress = 0.6 * m_dfFEXX;
 			m_Report.AddSection(Prompts.Instance["JCheck_WeldStrengthCheck"]);
 
-			if (m_CheckStandard == JointDesignUtils.NAStandard.Standard_LRFD)
+			if (m_CheckStandard == JointDesignUtils.NAStandard.LRFD)
 			{
 				m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_WeldStrengthBracing2"] + " " + Prompts.Instance["Ref_JCheck_WeldStrengthCheck"]);
 
 				m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_WeldStrengthBracing2Vals"],
-							P, dfPhi, m_nNumberOfIdenticalConnObjsAdditional, m_nNumberOfIdenticalConnObjs, nW, dfA, dfNomStress), ParagraphStatus.Pass);
+							P, dfPhi, m_nNumberOfIdenticalConnObjsAdditional, m_nNumberOfIdenticalConnObjs, nW, dfA, dfNomStress), ParagraphStatus.Normal);
 				// The capacity multiplies both identical-object counts.
 				// NumberOfIdenticalConnObjsAdditional starts at 0, so this capacity is 0 unless
 				// the caller sets it first.
@@ -239,7 +239,7 @@ namespace NAJointDesign
 				m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_WeldStrengthBracing2"] + " " + Prompts.Instance["Ref_JCheck_WeldStrengthCheck"]);
 
 				m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_WeldStrengthBracing2Vals"],
-						P, m_nNumberOfIdenticalConnObjsAdditional, m_nNumberOfIdenticalConnObjs, nW, dfA, dfNomStress, dfOmega), ParagraphStatus.Pass);
+						P, m_nNumberOfIdenticalConnObjsAdditional, m_nNumberOfIdenticalConnObjs, nW, dfA, dfNomStress, dfOmega), ParagraphStatus.Normal);
 				nret |= m_Report.Inequality1_GR("Inequality_Force", P, m_nNumberOfIdenticalConnObjsAdditional * m_nNumberOfIdenticalConnObjs * nW * dfA * dfNomStress / dfOmega);
 			}
 
@@ -256,11 +256,11 @@ namespace NAJointDesign
 				{
 					m_Report.AddSubSection(Prompts.Instance["JCheck_WeldStrengthCheck_Gusset"]);
 				}
-				if (m_CheckStandard == JointDesignUtils.NAStandard.Standard_LRFD)
+				if (m_CheckStandard == JointDesignUtils.NAStandard.LRFD)
 				{
 					m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_WeldStrengthBracing"]);
 					m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_WeldStrengthBracingVals"],
-								P, dfPhi, m_ConnObjTensileStrength[i], m_ConnObjsThicknesses[i], m_dfWeldLength, m_dfWeldLengthAdditional), ParagraphStatus.Pass);
+								P, dfPhi, m_ConnObjTensileStrength[i], m_ConnObjsThicknesses[i], m_dfWeldLength, m_dfWeldLengthAdditional), ParagraphStatus.Normal);
 					// This checks the base metal along the weld, not the weld metal. The value is
 					// 0.6 × Fu × t × total weld length, without the throat factor.
 					nret |= m_Report.Inequality1_GR("Inequality_Force", P, dfPhi * 0.6 * m_ConnObjTensileStrength[i] * m_ConnObjsThicknesses[i] * (m_dfWeldLength + m_dfWeldLengthAdditional));
@@ -270,7 +270,7 @@ namespace NAJointDesign
 					m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_WeldStrengthBracing"]);
 
 					m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_WeldStrengthBracingVals"],
-							P, m_ConnObjTensileStrength[i], m_ConnObjsThicknesses[i], m_dfWeldLength, m_dfWeldLengthAdditional, dfOmega), ParagraphStatus.Pass);
+							P, m_ConnObjTensileStrength[i], m_ConnObjsThicknesses[i], m_dfWeldLength, m_dfWeldLengthAdditional, dfOmega), ParagraphStatus.Normal);
 					nret |= m_Report.Inequality1_GR("Inequality_Force", P, 0.6 * m_ConnObjTensileStrength[i] * m_ConnObjsThicknesses[i] * (m_dfWeldLength + m_dfWeldLengthAdditional) / dfOmega);
 				}
 
@@ -286,7 +286,7 @@ namespace NAJointDesign
 		/// </summary>
 		public CheckState CheckWeldStrength(double P)
 		{
-			CheckState nret = CheckState.Ok;
+			CheckState nret = CheckState.OK;
 			double dfPhi = 0.75;
 			double dfOmega = 2.0;
 			int nW = m_nNumberOfWeldSeams;
@@ -319,7 +319,7 @@ namespace NAJointDesign
 				// it.
 				if (!m_bDoAdditionalWeldCheck || ((m_bDoAdditionalWeldCheck && (dfSR > dfTerm || JointDesignUtils.Utils.Equals(dfSR, dfTerm)))))
 				{
-					if (m_CheckStandard == JointDesignUtils.NAStandard.Standard_LRFD)
+					if (m_CheckStandard == JointDesignUtils.NAStandard.LRFD)
 					{
 						// The single-object variant drops the seam count and the identical-object
 						// multiplier, so the capacity covers one throat area only.
@@ -328,7 +328,7 @@ namespace NAJointDesign
 							m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_WeldCheckFormula"] + " " + Prompts.Instance["Ref_JCheck_WeldStrengthCheck"]);
 
 							m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_WeldCheckFormulaVals"],
-									P, dfPhi, nW, dfA, dfNomStress, m_nNumberOfIdenticalConnObjs), ParagraphStatus.Pass);
+									P, dfPhi, nW, dfA, dfNomStress, m_nNumberOfIdenticalConnObjs), ParagraphStatus.Normal);
 							nret |= m_Report.Inequality1_GR("Inequality_Force", P, dfPhi * m_nNumberOfIdenticalConnObjs * nW * dfA * dfNomStress);
 						}
 						else
@@ -336,7 +336,7 @@ namespace NAJointDesign
 							m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_WeldCheckFormula1Obj"] + " " + Prompts.Instance["Ref_JCheck_WeldStrengthCheck"]);
 
 							m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_WeldCheckFormulaVals1Obj"],
-										 P, dfPhi, dfA, dfNomStress), ParagraphStatus.Pass);
+										 P, dfPhi, dfA, dfNomStress), ParagraphStatus.Normal);
 							nret |= m_Report.Inequality1_GR("Inequality_Force", P, dfPhi * dfA * dfNomStress);
 						}
 					}
@@ -347,7 +347,7 @@ namespace NAJointDesign
 							m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_WeldCheckFormula"] + " " + Prompts.Instance["Ref_JCheck_WeldStrengthCheck"]);
 
 							m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_WeldCheckFormulaVals"],
-									P, nW, dfA, dfNomStress, dfOmega, m_nNumberOfIdenticalConnObjs), ParagraphStatus.Pass);
+									P, nW, dfA, dfNomStress, dfOmega, m_nNumberOfIdenticalConnObjs), ParagraphStatus.Normal);
 							nret |= m_Report.Inequality1_GR("Inequality_Force", P, m_nNumberOfIdenticalConnObjs * nW * dfA * dfNomStress / dfOmega);
 						}
 						else
@@ -355,7 +355,7 @@ namespace NAJointDesign
 							m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_WeldCheckFormula1Obj"] + " " + Prompts.Instance["Ref_JCheck_WeldStrengthCheck"]);
 
 							m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_WeldCheckFormulaVals1Obj"],
-										 P, dfA, dfNomStress, dfOmega), ParagraphStatus.Pass);
+										 P, dfA, dfNomStress, dfOmega), ParagraphStatus.Normal);
 							nret |= m_Report.Inequality1_GR("Inequality_Force", P, dfA * dfNomStress / dfOmega);
 						}
 				    }
@@ -364,14 +364,14 @@ namespace NAJointDesign
 				{
 
 					// If the PXSSPL Web Thickness does not exceed terminal T, the weld shall be checked against the weld thickness and the plate web thickness
-					if (m_CheckStandard == JointDesignUtils.NAStandard.Standard_LRFD)
+					if (m_CheckStandard == JointDesignUtils.NAStandard.LRFD)
 					{
 						if (!m_bStrengthCheck1Obj)
 						{
 							m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_WeldCheckFormula_Additional"] + " " + Prompts.Instance["Ref_JCheck_WeldStrengthCheck"]);
 
 							m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_WeldCheckFormulaVals_Additional"],
-									 P, dfPhi, nW, dfA, dfNomStress, dfSR, dfTerm, m_nNumberOfIdenticalConnObjs), ParagraphStatus.Pass);
+									 P, dfPhi, nW, dfA, dfNomStress, dfSR, dfTerm, m_nNumberOfIdenticalConnObjs), ParagraphStatus.Normal);
 							nret |= m_Report.Inequality1_GR("Inequality_Force", P, dfPhi * m_nNumberOfIdenticalConnObjs * nW * dfA * dfNomStress * dfSR / dfTerm);
 						}
 						else
@@ -379,7 +379,7 @@ namespace NAJointDesign
 							m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_WeldCheckFormula_Additional1Obj"] + " " + Prompts.Instance["Ref_JCheck_WeldStrengthCheck"]);
 
 							m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_WeldCheckFormulaVals_Additional1Obj"],
-									  P, dfPhi, dfA, dfNomStress, dfSR, dfTerm), ParagraphStatus.Pass);
+									  P, dfPhi, dfA, dfNomStress, dfSR, dfTerm), ParagraphStatus.Normal);
 							nret |= m_Report.Inequality1_GR("Inequality_Force", P, dfPhi * dfA * dfNomStress * dfSR / dfTerm);
 						}
 					}
@@ -390,7 +390,7 @@ namespace NAJointDesign
 							m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_WeldCheckFormula_Additional"] + " " + Prompts.Instance["Ref_JCheck_WeldStrengthCheck"]);
 
 							m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_WeldCheckFormulaVals_Additional"],
-									  P, nW, dfA, dfNomStress, dfOmega, dfSR, dfTerm, m_nNumberOfIdenticalConnObjs), ParagraphStatus.Pass);
+									  P, nW, dfA, dfNomStress, dfOmega, dfSR, dfTerm, m_nNumberOfIdenticalConnObjs), ParagraphStatus.Normal);
 							nret |= m_Report.Inequality1_GR("Inequality_Force", P, m_nNumberOfIdenticalConnObjs * nW * dfA * dfNomStress / dfOmega * dfSR / dfTerm);
 						}
 						else
@@ -398,7 +398,7 @@ namespace NAJointDesign
 							m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_WeldCheckFormula_Additional1Obj"] + " " + Prompts.Instance["Ref_JCheck_WeldStrengthCheck"]);
 
 							m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_WeldCheckFormulaVals_Additional1Obj"],
-									  P, dfA, dfNomStress, dfOmega, dfSR, dfTerm), ParagraphStatus.Pass);
+									  P, dfA, dfNomStress, dfOmega, dfSR, dfTerm), ParagraphStatus.Normal);
 							nret |= m_Report.Inequality1_GR("Inequality_Force", P, dfA * dfNomStress / dfOmega * dfSR / dfTerm);
 						}
 					}
@@ -408,14 +408,14 @@ namespace NAJointDesign
 			{
 				if (!m_bDoAdditionalWeldCheck || ((m_bDoAdditionalWeldCheck && (dfSR > dfTerm || JointDesignUtils.Utils.Equals(dfSR, dfTerm)))))
 				{
-					if (m_CheckStandard == JointDesignUtils.NAStandard.Standard_LRFD)
+					if (m_CheckStandard == JointDesignUtils.NAStandard.LRFD)
 					{
 						if (!m_bStrengthCheck1Obj)
 						{
 							m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_WeldCheckFormula_CF"] + " " + Prompts.Instance["Ref_JCheck_WeldStrengthCheck"]);
 
 							m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_WeldCheckFormulaVals"],
-									P, dfPhi, nW, dfA, dfNomStress, m_nNumberOfIdenticalConnObjs), ParagraphStatus.Pass);
+									P, dfPhi, nW, dfA, dfNomStress, m_nNumberOfIdenticalConnObjs), ParagraphStatus.Normal);
 							nret |= m_Report.Inequality1_GR("Inequality_Force", P, dfPhi * m_nNumberOfIdenticalConnObjs * nW * dfA * dfNomStress);
 						}
 						else
@@ -423,7 +423,7 @@ namespace NAJointDesign
 							m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_WeldCheckFormula1Obj_CF"] + " " + Prompts.Instance["Ref_JCheck_WeldStrengthCheck"]);
 
 							m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_WeldCheckFormulaVals1Obj"],
-										 P, dfPhi, dfA, dfNomStress), ParagraphStatus.Pass);
+										 P, dfPhi, dfA, dfNomStress), ParagraphStatus.Normal);
 							nret |= m_Report.Inequality1_GR("Inequality_Force", P, dfPhi * dfA * dfNomStress);
 						}
 					}
@@ -434,7 +434,7 @@ namespace NAJointDesign
 							m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_WeldCheckFormula_CF"] + " " + Prompts.Instance["Ref_JCheck_WeldStrengthCheck"]);
 
 							m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_WeldCheckFormulaVals"],
-									P, nW, dfA, dfNomStress, dfOmega, m_nNumberOfIdenticalConnObjs), ParagraphStatus.Pass);
+									P, nW, dfA, dfNomStress, dfOmega, m_nNumberOfIdenticalConnObjs), ParagraphStatus.Normal);
 							nret |= m_Report.Inequality1_GR("Inequality_Force", P, m_nNumberOfIdenticalConnObjs * nW * dfA * dfNomStress / dfOmega);
 						}
 						else
@@ -442,7 +442,7 @@ namespace NAJointDesign
 							m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_WeldCheckFormula1Obj_CF"] + " " + Prompts.Instance["Ref_JCheck_WeldStrengthCheck"]);
 
 							m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_WeldCheckFormulaVals1Obj"],
-										 P, dfA, dfNomStress, dfOmega), ParagraphStatus.Pass);
+										 P, dfA, dfNomStress, dfOmega), ParagraphStatus.Normal);
 							nret |= m_Report.Inequality1_GR("Inequality_Force", P, dfA * dfNomStress / dfOmega);
 						}
 					}
@@ -451,14 +451,14 @@ namespace NAJointDesign
 				{
 
 					// If the PXSSPL Web Thickness does not exceed terminal T, the weld shall be checked against the weld thickness and the plate web thickness
-					if (m_CheckStandard == JointDesignUtils.NAStandard.Standard_LRFD)
+					if (m_CheckStandard == JointDesignUtils.NAStandard.LRFD)
 					{
 						if (!m_bStrengthCheck1Obj)
 						{
 							m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_WeldCheckFormula_Additional_CF"] + " " + Prompts.Instance["Ref_JCheck_WeldStrengthCheck"]);
 
 							m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_WeldCheckFormulaVals_Additional"],
-									 P, dfPhi, nW, dfA, dfNomStress, dfSR, dfTerm, m_nNumberOfIdenticalConnObjs), ParagraphStatus.Pass);
+									 P, dfPhi, nW, dfA, dfNomStress, dfSR, dfTerm, m_nNumberOfIdenticalConnObjs), ParagraphStatus.Normal);
 							nret |= m_Report.Inequality1_GR("Inequality_Force", P, dfPhi * m_nNumberOfIdenticalConnObjs * nW * dfA * dfNomStress * dfSR / dfTerm);
 						}
 						else
@@ -466,7 +466,7 @@ namespace NAJointDesign
 							m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_WeldCheckFormula_Additional1Obj_CF"] + " " + Prompts.Instance["Ref_JCheck_WeldStrengthCheck"]);
 
 							m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_WeldCheckFormulaVals_Additional1Obj"],
-									  P, dfPhi, dfA, dfNomStress, dfSR, dfTerm), ParagraphStatus.Pass);
+									  P, dfPhi, dfA, dfNomStress, dfSR, dfTerm), ParagraphStatus.Normal);
 							nret |= m_Report.Inequality1_GR("Inequality_Force", P, dfPhi * dfA * dfNomStress * dfSR / dfTerm);
 						}
 					}
@@ -477,7 +477,7 @@ namespace NAJointDesign
 							m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_WeldCheckFormula_Additional_CF"] + " " + Prompts.Instance["Ref_JCheck_WeldStrengthCheck"]);
 
 							m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_WeldCheckFormulaVals_Additional"],
-									  P, nW, dfA, dfNomStress, dfOmega, dfSR, dfTerm, m_nNumberOfIdenticalConnObjs), ParagraphStatus.Pass);
+									  P, nW, dfA, dfNomStress, dfOmega, dfSR, dfTerm, m_nNumberOfIdenticalConnObjs), ParagraphStatus.Normal);
 							nret |= m_Report.Inequality1_GR("Inequality_Force", P, m_nNumberOfIdenticalConnObjs * nW * dfA * dfNomStress / dfOmega * dfSR / dfTerm);
 						}
 						else
@@ -485,7 +485,7 @@ namespace NAJointDesign
 							m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_WeldCheckFormula_Additional1Obj_CF"] + " " + Prompts.Instance["Ref_JCheck_WeldStrengthCheck"]);
 
 							m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_WeldCheckFormulaVals_Additional1Obj"],
-									  P, dfA, dfNomStress, dfOmega, dfSR, dfTerm), ParagraphStatus.Pass);
+									  P, dfA, dfNomStress, dfOmega, dfSR, dfTerm), ParagraphStatus.Normal);
 							nret |= m_Report.Inequality1_GR("Inequality_Force", P, dfA * dfNomStress / dfOmega * dfSR / dfTerm);
 						}
 					}
@@ -561,7 +561,7 @@ namespace NAJointDesign
 		/// </summary>
 		public CheckState CheckWeldStrength_ElasticMethod(double P, double V)
 		{
-			CheckState nret = CheckState.Ok;
+			CheckState nret = CheckState.OK;
 			m_Report.AddSection(Prompts.Instance["JCheck_WeldStrengthCheck"]);
 
 			double dfPhi = 0.75;
@@ -586,20 +586,20 @@ namespace NAJointDesign
 
 			m_Report.AddParagraph(Prompts.Instance["JCheck_ElasticWeldNominalStressFormula"] + " " + Prompts.Instance["Ref_JCheck_WeldStrengthCheck"]);
 
-			m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ElasticWeldNominalStressFormulaVals"], dfRStress, dfAxialStress, dfAxial_Torsional_Stress, dfShearStress, dfShear_Torsional_Stress), ParagraphStatus.Pass);
+			m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ElasticWeldNominalStressFormulaVals"], dfRStress, dfAxialStress, dfAxial_Torsional_Stress, dfShearStress, dfShear_Torsional_Stress), ParagraphStatus.Normal);
 
-			if (m_CheckStandard == JointDesignUtils.NAStandard.Standard_LRFD)
+			if (m_CheckStandard == JointDesignUtils.NAStandard.LRFD)
 			{
 				m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_ElasticWeldCheckFormula"]);
 
-				m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_ElasticWeldCheckFormulaVals"], dfRStress, dfPhi, dfNomStress), ParagraphStatus.Pass);
+				m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_ElasticWeldCheckFormulaVals"], dfRStress, dfPhi, dfNomStress), ParagraphStatus.Normal);
 				nret |= m_Report.Inequality1_GR("Inequality_Stress", dfRStress, dfPhi * dfNomStress);
 			}
 			else
 			{
 				m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_ElasticWeldCheckFormula"]);
 
-				m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_ElasticWeldCheckFormulaVals"], dfRStress, dfNomStress, dfOmega), ParagraphStatus.Pass);
+				m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_ElasticWeldCheckFormulaVals"], dfRStress, dfNomStress, dfOmega), ParagraphStatus.Normal);
 				nret |= m_Report.Inequality1_GR("Inequality_Stress", dfRStress, dfNomStress / dfOmega);
 			}
 
@@ -612,7 +612,7 @@ namespace NAJointDesign
 		/// </summary>
 		public CheckState CheckWeldStrength_ElasticMethod_Bracing(double H, double V, double M)
 		{
-			CheckState nret = CheckState.Ok;
+			CheckState nret = CheckState.OK;
 			m_Report.AddSection(Prompts.Instance["JCheck_WeldStrengthCheck"]);
 
 			double dfPhi = 0.75;
@@ -636,20 +636,20 @@ namespace NAJointDesign
 
 			m_Report.AddParagraph(Prompts.Instance["JCheck_ElasticWeldNominalStressFormula2"] + " " + Prompts.Instance["Ref_JCheck_WeldStrengthCheck"]);
 
-			m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ElasticWeldNominalStressFormulaVals2"], dfRshear, dfHshear, dfMshear, dfVshear), ParagraphStatus.Pass);
+			m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ElasticWeldNominalStressFormulaVals2"], dfRshear, dfHshear, dfMshear, dfVshear), ParagraphStatus.Normal);
 
-			if (m_CheckStandard == JointDesignUtils.NAStandard.Standard_LRFD)
+			if (m_CheckStandard == JointDesignUtils.NAStandard.LRFD)
 			{
 				m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_ElasticWeldCheckFormula"]);
 
-				m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_ElasticWeldCheckFormulaVals"], dfRshear, dfPhi, dfNomStress), ParagraphStatus.Pass);
+				m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_ElasticWeldCheckFormulaVals"], dfRshear, dfPhi, dfNomStress), ParagraphStatus.Normal);
 				nret |= m_Report.Inequality1_GR("Inequality_Stress", dfRshear, dfPhi * dfNomStress);
 			}
 			else
 			{
 				m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_ElasticWeldCheckFormula"]);
 
-				m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_ElasticWeldCheckFormulaVals"], dfRshear, dfNomStress, dfOmega), ParagraphStatus.Pass);
+				m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_ElasticWeldCheckFormulaVals"], dfRshear, dfNomStress, dfOmega), ParagraphStatus.Normal);
 				nret |= m_Report.Inequality1_GR("Inequality_Stress", dfRshear, dfNomStress / dfOmega);
 			}
 

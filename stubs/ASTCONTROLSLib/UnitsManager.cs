@@ -6,6 +6,10 @@ namespace ASTCONTROLSLib
     {
         /// <summary>True when lengths are shown in inches, false for millimetres.</summary>
         bool Imperial { get; }
+        /// <summary>Fills the unit that moments are shown in.</summary>
+        void getUnitOfMoment(AstSTEELAUTOMATIONLib.IUnit unit);
+        /// <summary>Fills the unit that forces are shown in.</summary>
+        void getUnitOfForce(AstSTEELAUTOMATIONLib.IUnit unit);
     }
 
     public partial class UnitsManagerClass : IUnitsManager
@@ -16,5 +20,17 @@ namespace ASTCONTROLSLib
         }
 
         public bool Imperial { get; }
+
+        // Moments and forces are shown in the internal units (the load grid shows the values as
+        // they are held), so both systems name N·mm and N.
+        public void getUnitOfMoment(AstSTEELAUTOMATIONLib.IUnit unit)
+        {
+            ((AstSTEELAUTOMATIONLib.UnitClass)unit).Symbol = "N·mm";
+        }
+
+        public void getUnitOfForce(AstSTEELAUTOMATIONLib.IUnit unit)
+        {
+            ((AstSTEELAUTOMATIONLib.UnitClass)unit).Symbol = "N";
+        }
     }
 }

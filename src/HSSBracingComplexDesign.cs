@@ -1,0 +1,193 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using AstSTEELAUTOMATIONLib;
+using JointDesignUtils;
+
+namespace NAJointDesign
+{
+    /// <summary>
+    /// COM-visible module for HSS bracing in its complex layout (main member input 0, brace input 2).
+    /// It offers the situation parameters dialog (HSSBracingComplexParametersDlg) and the simple loads
+    /// page; it has no check and no presize, so every processing mode is reported as unavailable.
+    /// </summary>
+    [ComVisible(true)]
+    [Guid("EB1D638E-C015-41C1-B63F-2B3C17942143")]
+    public class HSSBracingComplexDesign : INodeStressAppModule, INodeStressAppAutoConnection
+    {
+        /// <summary>
+        /// Null until the host assigns Joint. Only InitializeDesignModuleData checks for null
+        /// before using it.
+        /// </summary>
+        StressModuleJoint m_joint;
+        private SimpleTorsorsDlg m_SimpleTorsorsPage;
+        private int m_nRecalculateSimpleMaxTorsor;
+
+        public HSSBracingComplexDesign()
+        {
+            m_nRecalculateSimpleMaxTorsor = 0;
+        }
+
+        ~HSSBracingComplexDesign()
+        {
+        }
+
+        #region JOINT_DESIGN_NA Interface Implementation
+
+        public StressModuleJoint Joint
+        {
+            get
+            {
+                return m_joint;
+            }
+
+            set
+            {
+                m_joint = value;
+            }
+        }
+
+        public string ModuleName
+        {
+            get
+            {
+                return "NA Design";
+            }
+        }
+
+        public string Standard
+        {
+            set
+            {
+            }
+
+            get
+            {
+                return "Standard";
+            }
+        }
+
+        public bool DesignEngineAvailable()
+        {
+            return true;
+        }
+
+        public eJointStatus ExportJoint()
+        {
+            return default(eJointStatus);
+        }
+
+        public void InitializeDesignModuleData()
+        {
+            if (m_joint != null) {
+                Utils.InitializeNAJointDesignData(m_joint, (INodeStressAppModule)this);
+            }
+        }
+
+        public void FreeUserPages()
+        {
+        }
+
+        /// <summary>
+        /// Disposes the page created in GetUserTorsorsPage. Nulling the field makes repeated calls
+        /// do nothing.
+        /// </summary>
+        public void FreeUserTorsorsPage()
+        {
+            if (m_SimpleTorsorsPage != null) {
+                m_SimpleTorsorsPage.Dispose();
+                m_SimpleTorsorsPage = null;
+            }
+        }
+
+        public bool GetFeatureName(ref string FeatureName)
+        {
+            FeatureName = "JOINT_DESIGN_NA";
+            return true;
+        }
+
+        public void InvalidFeature(int reserved)
+        {
+        }
+
+        public string GetExportName()
+        {
+            return "";
+        }
+
+        public string GetImportName()
+        {
+            return "";
+        }
+
+        public string GetLastReportFilename(bool bQuickReportFilename)
+        {
+            return "";
+        }
+
+        /// <summary>
+        /// The module holds no check and no presize, so all five modes are unavailable.
+        /// </summary>
+        public void GetProcessingModes(out bool bCheckAvailable, out bool bPresizeAvailable, out bool bImportAvailable, out bool bExportAvailable, out bool bUseLoadCasesAvailable)
+        {
+            bCheckAvailable = false;
+            bPresizeAvailable = false;
+            bImportAvailable = false;
+            bExportAvailable = false;
+            bUseLoadCasesAvailable = false;
+        }
+
+        public void GetUserPages(RulePageArray pagesRet, PropertySheetData pPropSheetData)
+        {
+        }
+
+        public void GetUserSettingsPages(RulePageArray pagesSettingsRet, PropertySheetData pPropSheetData)
+        {
+        }
+
+        public void GetUserTorsorsPage(RulePage pageRet)
+        {
+            // The page is hosted through its window handle, so it must stay alive until
+            // FreeUserTorsorsPage.
+            m_SimpleTorsorsPage = new SimpleTorsorsDlg(true, true);
+            m_SimpleTorsorsPage.setJoint(this);
+            pageRet.hWnd = (int)m_SimpleTorsorsPage.Handle;
+        }
+
+        public eJointStatus ImportJoint()
+        {
+            return default(eJointStatus);
+        }
+
+        public eJointStatus CheckJoint()
+        {
+            return default(eJointStatus);
+        }
+
+        public eJointStatus PresizeJoint()
+        {
+            return default(eJointStatus);
+        }
+
+        public void ShowAutoConnectionSituationPages(bool bReadOnly)
+        {
+            // The dialog writes the overrides to the joint while they are edited, so nothing
+            // remains to apply after ShowDialog returns.
+            HSSBracingComplexParametersDlg dlg = new HSSBracingComplexParametersDlg();
+            dlg.setJoint((INodeStressAppModule)this, bReadOnly);
+            dlg.ShowDialog();
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Set to 1 by the simple loads page when the maximum loads must be computed again from
+        /// the members (detailed loads in use).
+        /// </summary>
+        public int RecalculateSimpleMaxTorsor
+        {
+            set { m_nRecalculateSimpleMaxTorsor = value; }
+            get { return m_nRecalculateSimpleMaxTorsor; }
+        }
+    }
+}

@@ -1,0 +1,316 @@
+// Stand-in for the CAD host's beam object (AstSTEELAUTOMATIONLib.IBeam / Beam): a profile of the
+// catalogue in stubs/data/profiles.tsv, a material, a system line from StartPoint to EndPoint, a
+// rotation about that line and its features (shortenings at the ends). The beam's coordinate systems
+// follow the host's convention as the modules read it: X along the system line from start to end,
+// Z the height (web) direction of the section, Y = Z x X the normal of the web. With rotation 0 the
+// height direction of a beam that is not vertical points up (global +Z, made normal to X); a vertical
+// beam (a column) has its web normal along global +Y. The rotation turns Y and Z about X.
+// The body is the profile's section extruded along the system line; the physical coordinate
+// systems lie on the system line at the physical ends (after shortenings) and in the middle.
+using System;
+using System.Collections.Generic;
+
+namespace AstSTEELAUTOMATIONLib
+{
+    public partial interface IBeam : IEqualPartObject
+    {
+        IPoint3d StartPoint { get; }
+        IPoint3d EndPoint { get; }
+        IRole RoleObject { get; }
+        bool IsKindOf(eClassType classType);
+
+        ICS3d PhysicalCSStart { get; }
+        ICS3d PhysicalCSEnd { get; }
+        ICS3d PhysicalCSMid { get; }
+        ICS3d get_PhysicalCSAt(eBeamEnd end);
+        ICS3d getSysCSAt(eBeamEnd end);
+        ICS3d getSysCSStart();
+        ICS3d getSysCSEnd();
+        ICS3d getSysCSMid();
+        /// <summary>The system CS moved to the projection of a point on the system line.</summary>
+        ICS3d getCSAtPoint(IPoint3d point);
+        /// <summary>The end of the beam nearer to a point.</summary>
+        eBeamEnd get_EndAt(IPoint3d point);
+        /// <summary>Offset from the system line to the physical (body) axis.</summary>
+        IVector3d GetCurrentSys2Phys3dOffset();
+        /// <summary>Matrix taking the section's XY plane (as the profile gives its outline) to the beam's system CS.</summary>
+        IMatrix3d getMatSysAsXY2Sys();
+
+        IProfType getProfType();
+        IAstObjectsArr getFeatures();
+        void getRefAxisWCS(eProfRefAxis axis, out IPoint3d point, out IVector3d direction);
+
+        /// <summary>The body of the beam in a context, to intersect with lines and planes.</summary>
+        IAstModeler getAstModeler(eBodyContext context);
+        IAugPolygonsArray getOuterAugPolygonsAtPlane(eBodyContext context, IPlane plane, object pointOnPlane, double tolerance);
+        /// <summary>The CS of this beam's end face cut against another beam, and which end it is.</summary>
+        bool getCutOuterCS(bool outer, IBeam other, int index, out ICS3d cs, out eBeamEnd end, bool physical = false);
+        /// <summary>The CSs of a miter cut of this beam's end against another beam.</summary>
+        void getCutMiterCS(int end, IBeam other, out ICS3d csProfile, out ICS3d csIntersection, out eBeamEnd endThis, out eBeamEnd endOther);
+    }
+
+    public partial interface Beam : IBeam
+    {
+    }
+
+    /// <summary>A beam the host example builds.</summary>
+    public partial class BeamClass : AstObjectClass, Beam
+    {
+        /// <summary>The host's class number of a beam.</summary>
+        public const int BeamClassType = 200;
+
+        public BeamClass() : base(BeamClassType)
+        {
+        }
+
+        /// <summary>The profile of the beam.</summary>
+        public ProfTypeData Profile { get; set; }
+
+        public IPoint3d StartPoint { get; set; }
+
+        public IPoint3d EndPoint { get; set; }
+
+        /// <summary>Rotation of the section about the system line, in degrees.</summary>
+        public double Rotation { get; set; }
+
+        /// <summary>The beam's features; shortenings are added by AddShortening.</summary>
+        public readonly AstObjectsArrClass Features = new AstObjectsArrClass();
+
+        public IProfType getProfType()
+        {
+            return Profile;
+        }
+
+        public IAstObjectsArr getFeatures()
+        {
+            return Features;
+        }
+
+        /// <summary>Adds a shortening: the beam's body ends Length before the system line's end.</summary>
+        public void AddShortening(eBeamEnd end, double length)
+        {
+            var shortening = new BeamShorteningClass { BeamEnd = end, Length = length };
+            Features.Add(shortening);
+            shortening.cs = get_PhysicalCSAt(end);
+            shortening.Normal = OutwardAxis(end);
+        }
+
+        /// <summary>Length the shortenings take off the system line at an end.</summary>
+        double Shortening(eBeamEnd end)
+        {
+            double length = 0.0;
+            foreach (object feature in Features) {
+                if (feature is BeamShorteningClass shortening && shortening.BeamEnd == end) {
+                    length += shortening.Length;
+                }
+            }
+            return length;
+        }
+
+        static bool IsStart(eBeamEnd end)
+        {
+            return end == eBeamEnd.eEndStart;
+        }
+
+        static eBeamEnd StartEnd => eBeamEnd.eEndStart;
+
+        static eBeamEnd EndEnd => eBeamEnd.eBeamEndEnd;
+
+        static DSCGEOMCOMLib.Vector3dClass Vector(double x, double y, double z)
+        {
+            var vector = new DSCGEOMCOMLib.Vector3dClass();
+            vector.Create(x, y, z);
+            return vector;
+        }
+
+        static DSCGEOMCOMLib.Point3dClass Point(double x, double y, double z)
+        {
+            var point = new DSCGEOMCOMLib.Point3dClass();
+            point.Create(x, y, z);
+            return point;
+        }
+
+        double SystemLength => StartPoint.DistanceTo(EndPoint);
+
+        /// <summary>The beam's axes (X along the system line, Y the web normal, Z the height direction), as new vectors.</summary>
+        void Axes(out IVector3d xAxis, out IVector3d yAxis, out IVector3d zAxis)
+        {
+            xAxis = EndPoint.Subtract(StartPoint);
+            xAxis.Normalize();
+            IVector3d up = Vector(0, 0, 1);
+            if (Math.Abs(xAxis.DotProduct(up)) > 1.0 - 1e-9) {
+                // A vertical member: the web normal along global Y.
+                yAxis = Vector(0, 1, 0);
+                zAxis = xAxis.CrossProduct(yAxis);
+            }
+            else {
+                // The height direction is global Z made normal to the axis.
+                zAxis = Vector(up.x, up.y, up.z);
+                IVector3d along = Vector(xAxis.x, xAxis.y, xAxis.z);
+                along.Multiply(xAxis.DotProduct(up));
+                along.Multiply(-1.0);
+                zAxis.Add(along);
+                zAxis.Normalize();
+                yAxis = zAxis.CrossProduct(xAxis);
+            }
+            yAxis.Normalize();
+            zAxis.Normalize();
+            if (Rotation != 0.0) {
+                double angle = Rotation * Math.PI / 180.0;
+                yAxis.RotateBy(xAxis, angle);
+                zAxis.RotateBy(xAxis, angle);
+            }
+        }
+
+        /// <summary>A new CS with the beam's axes at a distance along the system line from the start point.</summary>
+        ICS3d CSAt(double distance)
+        {
+            Axes(out IVector3d xAxis, out IVector3d yAxis, out IVector3d zAxis);
+            IPoint3d origin = Point(StartPoint.x, StartPoint.y, StartPoint.z);
+            IVector3d offset = Vector(xAxis.x, xAxis.y, xAxis.z);
+            offset.Multiply(distance);
+            origin.Add(offset);
+            var cs = new DSCGEOMCOMLib.CS3dClass();
+            cs.Origin = origin;
+            cs.XAxis = xAxis;
+            cs.YAxis = yAxis;
+            cs.ZAxis = zAxis;
+            return cs;
+        }
+
+        /// <summary>The axis direction pointing out of the beam at an end.</summary>
+        IVector3d OutwardAxis(eBeamEnd end)
+        {
+            IVector3d direction = EndPoint.Subtract(StartPoint);
+            direction.Normalize();
+            if (IsStart(end)) {
+                direction.Multiply(-1.0);
+            }
+            return direction;
+        }
+
+        public ICS3d PhysicalCSStart => CSAt(Shortening(StartEnd));
+
+        public ICS3d PhysicalCSEnd => CSAt(SystemLength - Shortening(EndEnd));
+
+        public ICS3d PhysicalCSMid => CSAt((Shortening(StartEnd) + SystemLength - Shortening(EndEnd)) / 2);
+
+        public ICS3d get_PhysicalCSAt(eBeamEnd end)
+        {
+            return IsStart(end) ? PhysicalCSStart : PhysicalCSEnd;
+        }
+
+        public ICS3d getSysCSAt(eBeamEnd end)
+        {
+            return IsStart(end) ? getSysCSStart() : getSysCSEnd();
+        }
+
+        public ICS3d getSysCSStart()
+        {
+            return CSAt(0.0);
+        }
+
+        public ICS3d getSysCSEnd()
+        {
+            return CSAt(SystemLength);
+        }
+
+        public ICS3d getSysCSMid()
+        {
+            return CSAt(SystemLength / 2);
+        }
+
+        public ICS3d getCSAtPoint(IPoint3d point)
+        {
+            IVector3d xAxis = EndPoint.Subtract(StartPoint);
+            xAxis.Normalize();
+            return CSAt(point.Subtract(StartPoint).DotProduct(xAxis));
+        }
+
+        public eBeamEnd get_EndAt(IPoint3d point)
+        {
+            return point.DistanceTo(StartPoint) <= point.DistanceTo(EndPoint) ? StartEnd : EndEnd;
+        }
+
+        /// <summary>The stand-in's body axis is the system line.</summary>
+        public IVector3d GetCurrentSys2Phys3dOffset()
+        {
+            return Vector(0, 0, 0);
+        }
+
+        /// <summary>Section X to the beam's Y, section Y to the beam's Z, section Z to the beam's X.</summary>
+        public IMatrix3d getMatSysAsXY2Sys()
+        {
+            var cs = new DSCGEOMCOMLib.CS3dClass();
+            cs.XAxis = Vector(0, 1, 0);
+            cs.YAxis = Vector(0, 0, 1);
+            cs.ZAxis = Vector(1, 0, 0);
+            return cs.Matrix3d;
+        }
+
+        /// <summary>
+        /// The body: the section along the system line. Contexts that name the plain body (without
+        /// cuts) span the whole system line; every other context ends at the shortenings.
+        /// </summary>
+        PrismBody Body(eBodyContext context)
+        {
+            Axes(out IVector3d xAxis, out IVector3d yAxis, out IVector3d zAxis);
+            double start = 0.0, end = SystemLength;
+            if ((int)context != (int)eBodyContext.eUnNotched) {
+                start = Shortening(StartEnd);
+                end -= Shortening(EndEnd);
+            }
+            return new PrismBody(StartPoint, yAxis, zAxis, xAxis, Profile.Outline(), start, end);
+        }
+
+        public IAstModeler getAstModeler(eBodyContext context)
+        {
+            return Body(context);
+        }
+
+        public IAugPolygonsArray getOuterAugPolygonsAtPlane(eBodyContext context, IPlane plane, object pointOnPlane, double tolerance)
+        {
+            return Body(context).OutlinesAtPlane(plane);
+        }
+
+        /// <summary>
+        /// The CS at the end of this beam nearer to the other beam's system line: origin on the system
+        /// line at the physical end, Z the beam's height direction, X along the axis out of the beam,
+        /// Y = Z x X. The outer and physical flags and the index do not change it in the stand-in.
+        /// </summary>
+        public bool getCutOuterCS(bool outer, IBeam other, int index, out ICS3d cs, out eBeamEnd end, bool physical = false)
+        {
+            end = DistanceToLine(PhysicalCSStart.Origin, other) <= DistanceToLine(PhysicalCSEnd.Origin, other) ? StartEnd : EndEnd;
+            ICS3d endCS = get_PhysicalCSAt(end);
+            var result = new DSCGEOMCOMLib.CS3dClass();
+            result.Origin = endCS.Origin;
+            IVector3d xAxis = OutwardAxis(end);
+            IVector3d zAxis = endCS.ZAxis;
+            result.XAxis = xAxis;
+            result.ZAxis = zAxis;
+            result.YAxis = zAxis.CrossProduct(xAxis);
+            cs = result;
+            return true;
+        }
+
+        /// <summary>Distance of a point to the (endless) system line of a beam.</summary>
+        static double DistanceToLine(IPoint3d point, IBeam beam)
+        {
+            IVector3d axis = beam.EndPoint.Subtract(beam.StartPoint);
+            axis.Normalize();
+            IVector3d w = point.Subtract(beam.StartPoint);
+            double along = w.DotProduct(axis);
+            return Math.Sqrt(Math.Max(0.0, w.DotProduct(w) - along * along));
+        }
+
+        public void getCutMiterCS(int end, IBeam other, out ICS3d csProfile, out ICS3d csIntersection, out eBeamEnd endThis, out eBeamEnd endOther)
+        {
+            throw new NotImplementedException("Miter cuts are not in the stand-in yet");
+        }
+
+        public void getRefAxisWCS(eProfRefAxis axis, out IPoint3d point, out IVector3d direction)
+        {
+            throw new NotImplementedException("Profile reference axes are not in the stand-in yet");
+        }
+    }
+}
