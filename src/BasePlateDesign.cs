@@ -1865,7 +1865,7 @@ namespace NAJointDesign
             double dDistEdge = m_BeamData.H;
 
             double ds;
-            double dFcd = ASDefaultsProvider.Instance.getDesignBearingStrength(m_sConcreteClass, out ds);
+            double dFcd = ASDefaultsProvider.Instance.getDesignBearingStrength(m_sConcreteClass, out ds) * 0.001;
 
             JointDesignReport report = new JointDesignReport(new UnitsManager(Joint.Units));
             report.Name = Prompts.Instance["CurrentReport"].ToString();

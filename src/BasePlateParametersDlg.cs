@@ -32,7 +32,7 @@ namespace NAJointDesign
             //
             InitializeComponent();
             Icon = Icon.ExtractAssociatedIcon(System.Reflection.Assembly.GetExecutingAssembly().Location);
-            string joint_name = DatabaseAccess.AstCrtlDb.Instance.readUPS_PRP(96825);
+            string joint_name = AstCrtlDb.Instance.readUPS_PRP(96825);
             Text = joint_name;
             axBolts.ElementType = 2;
             // The height is five combo rows plus 8. For example, a row height of 21 gives 113.

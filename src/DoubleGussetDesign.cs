@@ -2,6 +2,7 @@ using AstSTEELAUTOMATIONLib;
 using System.Runtime.InteropServices;
 using System;
 using Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess;
+using JointDesignUtils;
 
 namespace NAJointDesign
 {

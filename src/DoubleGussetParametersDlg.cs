@@ -27,7 +27,7 @@ public class DoubleGussetParametersDlg : Form
     {
       InitializeComponent();
       Icon = System.Drawing.Icon.ExtractAssociatedIcon(System.Reflection.Assembly.GetExecutingAssembly().Location);
-      this.Text = DatabaseAccess.AstCrtlDb.Instance.readUPS_PRP(96677);
+      this.Text = AstCrtlDb.Instance.readUPS_PRP(96677);
 
       button1.Visible = false;
       // The bolt control is sized to four combo rows plus 6 px, and both cut-back rows are stacked

@@ -252,7 +252,7 @@ namespace NAJointDesign
                     // Lookup starts from the last tried size, not the original, so each pass moves
                     // one size up.
                     double bdTemp = oldUsedBoltDiameter;
-                    BoltPattern.BoltDiameter = DatabaseAccess.AstorBase.Instance.getNextAvailableBoltDiameter(BoltType, sBoltAssembly, sBoltGrade, bdTemp, out faultyBoltDiameter);
+                    BoltPattern.BoltDiameter = AstorBase.Instance.getNextAvailableBoltDiameter(BoltType, sBoltAssembly, sBoltGrade, bdTemp, out faultyBoltDiameter);
                     m_joint.SetJointParam(BoltPattern.BoltDiameter, "BoltDiameter");
                     oldUsedBoltDiameter = BoltPattern.BoltDiameter;
                 }

@@ -34,7 +34,7 @@ namespace NAJointDesign
             columnFacePl = new planeClass();
             ICS3d outputCS;
             eBeamEnd beamEnd;
-            beam.getCutOuterCS(true, column, -1, out outputCS, out beamEnd, bUseCLFinally: true);
+            beam.getCutOuterCS(true, column, -1, out outputCS, out beamEnd, throwExceptionOnFailure: true);
             var vAxisBeamCut = outputCS.ZAxis;
             var ptCutCenter = outputCS.Origin;
 
@@ -43,7 +43,7 @@ namespace NAJointDesign
             if (beamEnd == eBeamEnd.eEndStart) vAxis.Multiply(-1);
 
             bool bMainBeamRotated;
-            JointDesignUtils.Utils.isMainBeamRotated(beam, column, out bMainBeamRotated, bUseCLFinally: true);
+            JointDesignUtils.Utils.isMainBeamRotated(beam, column, out bMainBeamRotated, true);
             IVector3d vPlatThickness;
             IVector3d vPlatTopBottom;
             // A rotated brace swaps the roles of its Y and Z axes, so the plate thickness

@@ -279,7 +279,7 @@ namespace AstDocReport
                 }
             }
             WriteTextConclusion(sb);
-            File.WriteAllText(path, sb.ToString(), Encoding.UTF8);
+            File.WriteAllText(path, sb.ToString(), new UTF8Encoding(false));
         }
 
         /// <summary>The short report: title, description, one verdict line per chapter of each load case, the conclusion.</summary>
@@ -297,7 +297,7 @@ namespace AstDocReport
                 }
             }
             WriteTextConclusion(sb);
-            File.WriteAllText(path, sb.ToString(), Encoding.UTF8);
+            File.WriteAllText(path, sb.ToString(), new UTF8Encoding(false));
         }
 
         void WriteTextHeader(StringBuilder sb)
@@ -564,7 +564,7 @@ namespace AstDocReport
                 HtmlBlock(sb, Conclusion, 2);
             }
             sb.AppendLine("</body></html>");
-            File.WriteAllText(path, sb.ToString(), Encoding.UTF8);
+            File.WriteAllText(path, sb.ToString(), new UTF8Encoding(false));
         }
 
         void HtmlBlock(StringBuilder sb, Section block, int level)

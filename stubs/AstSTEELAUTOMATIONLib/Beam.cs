@@ -44,7 +44,7 @@ namespace AstSTEELAUTOMATIONLib
         IAstModeler getAstModeler(eBodyContext context);
         IAugPolygonsArray getOuterAugPolygonsAtPlane(eBodyContext context, IPlane plane, object pointOnPlane, double tolerance);
         /// <summary>The CS of this beam's end face cut against another beam, and which end it is.</summary>
-        bool getCutOuterCS(bool outer, IBeam other, int index, out ICS3d cs, out eBeamEnd end, bool physical = false);
+        bool getCutOuterCS(bool outer, IBeam other, int index, out ICS3d cs, out eBeamEnd end, bool throwExceptionOnFailure = false);
         /// <summary>The CSs of a miter cut of this beam's end against another beam.</summary>
         void getCutMiterCS(int end, IBeam other, out ICS3d csProfile, out ICS3d csIntersection, out eBeamEnd endThis, out eBeamEnd endOther);
     }
@@ -276,9 +276,9 @@ namespace AstSTEELAUTOMATIONLib
         /// <summary>
         /// The CS at the end of this beam nearer to the other beam's system line: origin on the system
         /// line at the physical end, Z the beam's height direction, X along the axis out of the beam,
-        /// Y = Z x X. The outer and physical flags and the index do not change it in the stand-in.
+        /// Y = Z x X. The outer flag and the index do not change it in the stand-in, which never fails.
         /// </summary>
-        public bool getCutOuterCS(bool outer, IBeam other, int index, out ICS3d cs, out eBeamEnd end, bool physical = false)
+        public bool getCutOuterCS(bool outer, IBeam other, int index, out ICS3d cs, out eBeamEnd end, bool throwExceptionOnFailure = false)
         {
             end = DistanceToLine(PhysicalCSStart.Origin, other) <= DistanceToLine(PhysicalCSEnd.Origin, other) ? StartEnd : EndEnd;
             ICS3d endCS = get_PhysicalCSAt(end);
@@ -303,14 +303,121 @@ namespace AstSTEELAUTOMATIONLib
             return Math.Sqrt(Math.Max(0.0, w.DotProduct(w) - along * along));
         }
 
+        /// <summary>
+        /// The CSs of this beam's end cut against another beam's end (a splice or miter): the ends of
+        /// the two beams that are nearest each other (the end asked for does not change which is
+        /// found), this beam's physical CS at its end, and the CS of the miter plane between the two
+        /// ends: origin halfway between them, X normal to the miter plane (bisecting this beam's
+        /// outward axis and the other's inward one), Z this beam's height direction made normal to
+        /// X, Y = Z x X.
+        /// </summary>
         public void getCutMiterCS(int end, IBeam other, out ICS3d csProfile, out ICS3d csIntersection, out eBeamEnd endThis, out eBeamEnd endOther)
         {
-            throw new NotImplementedException("Miter cuts are not in the stand-in yet");
+            IPoint3d[] mine = { PhysicalCSStart.Origin, PhysicalCSEnd.Origin };
+            IPoint3d[] theirs = { other.PhysicalCSStart.Origin, other.PhysicalCSEnd.Origin };
+            int bestMine = 0, bestTheirs = 0;
+            double best = double.MaxValue;
+            for (int i = 0; i < 2; i++) {
+                for (int k = 0; k < 2; k++) {
+                    double distance = mine[i].DistanceTo(theirs[k]);
+                    if (distance < best) {
+                        best = distance;
+                        bestMine = i;
+                        bestTheirs = k;
+                    }
+                }
+            }
+            endThis = bestMine == 0 ? StartEnd : EndEnd;
+            endOther = bestTheirs == 0 ? StartEnd : EndEnd;
+            csProfile = get_PhysicalCSAt(endThis);
+
+            IVector3d outward = OutwardAxis(endThis);
+            IVector3d otherInward = other.EndPoint.Subtract(other.StartPoint);
+            otherInward.Normalize();
+            if (endOther == StartEnd) {
+                otherInward.Multiply(-1.0);
+            }
+            otherInward.Multiply(-1.0);
+            IVector3d xAxis = Vector(outward.x + otherInward.x, outward.y + otherInward.y, outward.z + otherInward.z);
+            if (xAxis.Length < 1e-9) {
+                xAxis = outward;
+            }
+            xAxis.Normalize();
+            IVector3d zAxis = Vector(csProfile.ZAxis.x, csProfile.ZAxis.y, csProfile.ZAxis.z);
+            IVector3d along = Vector(xAxis.x, xAxis.y, xAxis.z);
+            along.Multiply(-zAxis.DotProduct(xAxis));
+            zAxis.Add(along);
+            zAxis.Normalize();
+            var miter = new DSCGEOMCOMLib.CS3dClass();
+            miter.Origin = Point((mine[bestMine].x + theirs[bestTheirs].x) / 2, (mine[bestMine].y + theirs[bestTheirs].y) / 2,
+                (mine[bestMine].z + theirs[bestTheirs].z) / 2);
+            miter.XAxis = xAxis;
+            miter.ZAxis = zAxis;
+            miter.YAxis = zAxis.CrossProduct(xAxis);
+            csIntersection = miter;
         }
 
+        /// <summary>
+        /// A reference axis of the profile: a point of the section (in the section's XY plane, see
+        /// ProfTypeData.Outline) at the physical start, and the beam's X axis. Back and left are the
+        /// section's -x side, front and right its +x side, top and bottom its +y and -y sides (the
+        /// corners of the section's bounding box). Axes whose point the stand-in does not know yet
+        /// (the outline's start, end and web-end points) throw.
+        /// </summary>
         public void getRefAxisWCS(eProfRefAxis axis, out IPoint3d point, out IVector3d direction)
         {
-            throw new NotImplementedException("Profile reference axes are not in the stand-in yet");
+            double b = Profile.Width / 2, d = Profile.Height / 2;
+            double x, y;
+            switch ((int)axis) {
+            case (int)eProfRefAxis.eProfRefAxis_BackTop:
+                x = -b; y = d;
+                break;
+            case (int)eProfRefAxis.eProfRefAxis_BackBottom:
+                x = -b; y = -d;
+                break;
+            case (int)eProfRefAxis.eProfRefAxis_FrontTop:
+                x = b; y = d;
+                break;
+            case (int)eProfRefAxis.eProfRefAxis_FrontBottom:
+                x = b; y = -d;
+                break;
+            case (int)eProfRefAxis.eWeb:
+                // The middle of the web at mid height (a channel's web lies on the -x side).
+                x = Profile.Shape == "C" ? -b + Profile.WebThickness / 2 : 0.0;
+                y = 0.0;
+                break;
+            case (int)eProfRefAxis.RefAxisMid:
+            case (int)eProfRefAxis.eProfRefAxYAxis:
+                // The middle of the section, on its y axis.
+                x = 0.0; y = 0.0;
+                break;
+            case (int)eProfRefAxis.RefAxisLeftTop:
+                x = -b; y = d;
+                break;
+            case (int)eProfRefAxis.RefAxisRightTop:
+                x = b; y = d;
+                break;
+            case (int)eProfRefAxis.RefAxisLeftBottom:
+                x = -b; y = -d;
+                break;
+            case (int)eProfRefAxis.eProfRefAxis_10pct_Top:
+                x = -b + 0.1 * 2 * b; y = d;
+                break;
+            case (int)eProfRefAxis.eProfRefAxis_90pct_Top:
+                x = -b + 0.9 * 2 * b; y = d;
+                break;
+            case (int)eProfRefAxis.eProfRefAxis_90pct:
+                x = 0.0; y = -d + 0.9 * 2 * d;
+                break;
+            default:
+                throw new NotImplementedException("Profile reference axis " + axis + " is not in the stand-in yet");
+            }
+            ICS3d cs = PhysicalCSStart;
+            IPoint3d origin = cs.Origin;
+            point = Point(origin.x + x * cs.YAxis.x + y * cs.ZAxis.x,
+                origin.y + x * cs.YAxis.y + y * cs.ZAxis.y,
+                origin.z + x * cs.YAxis.z + y * cs.ZAxis.z);
+            direction = cs.XAxis;
         }
     }
 }

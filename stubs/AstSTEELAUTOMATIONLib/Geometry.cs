@@ -3,10 +3,12 @@
 // arrays, polygons). The classes behind them live in the geometry library stand-in
 // (stubs/DSCGEOMCOMLib), whose coclass interfaces (Point3d, Vector3d, plane, ...) derive from these.
 //
-// Conventions of the stand-in: lengths in model units (mm), angles in radians. Getters of a stored
-// point or vector (a coordinate system's origin and axes, a plane's point and normal, a line's origin
-// and direction, an array's items, a polygon's vertices) hand out the stored object itself, so a call
-// on it changes its owner; setters and Create* calls copy the values they are given.
+// Conventions of the stand-in: lengths in model units (mm), angles in radians. A property that
+// returns a point or vector (a coordinate system's origin and axes, a plane's point and normal, a
+// line's origin and direction) hands out a new copy each time, so changing it leaves its owner as it
+// was (callers re-read an axis to get the unchanged one back); setters and Create* calls copy the
+// values they are given. Collections (point arrays, a polygon's vertices) hand out the points they
+// hold, so a call on an item changes the collection's point.
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;

@@ -69,6 +69,17 @@ namespace AstSTEELAUTOMATIONLib
         }
     }
 
+    /// <summary>
+    /// A support part that is neither a beam nor a plate (the concrete a base plate stands on): only
+    /// its role and material are read. It is of no beam or plate class (class number 0).
+    /// </summary>
+    public partial class ConcreteObjectClass : AstObjectClass
+    {
+        public ConcreteObjectClass() : base(0)
+        {
+        }
+    }
+
     /// <summary>The objects of a joint, in order.</summary>
     public partial class AstObjectsArrClass : IAstObjectsArr
     {

@@ -144,9 +144,13 @@ namespace AstSTEELAUTOMATIONLib
             return polygon;
         }
 
+        /// <summary>
+        /// The profile's draft lines (points of the section in its XY plane). The stand-in's catalogue
+        /// holds none, so the array is empty and callers measure gauges from the section's corners.
+        /// </summary>
         public IPoint3dArray getDraftLines()
         {
-            throw new NotImplementedException("The stand-in's profiles have no draft lines yet");
+            return new DSCGEOMCOMLib.Point3dArrayClass();
         }
     }
 

@@ -114,15 +114,15 @@ namespace AxASTCONTROLSLib
 
         // Every column of the grid holds floating numbers in the stand-in; the column's kind, data
         // type and unit kind change nothing in how a cell is shown.
-        public void set_ColumnType<TColumnType>(int col, TColumnType type)
+        public void set_ColumnType(int col, eColumnType type)
         {
         }
 
-        public void set_ColumnDataType<TCellDataType>(int col, TCellDataType type)
+        public void set_ColumnDataType(int col, eCellDataType type)
         {
         }
 
-        public void set_ColumnUnits<TCellUnitType>(int col, TCellUnitType type)
+        public void set_ColumnUnits(int col, eCellUnitType type)
         {
         }
 
@@ -134,7 +134,7 @@ namespace AxASTCONTROLSLib
         /// <summary>Makes a cell read-only or editable (state is a CellState value).</summary>
         public void EnableCell(int row, int col, short state)
         {
-            m_grid.Rows[row - m_fixedRowCount].Cells[col].ReadOnly = state == ReadOnlyState;
+            m_grid.Rows[row - m_fixedRowCount].Cells[col].ReadOnly = state == (short)CellState.eReadOnly;
         }
 
         /// <summary>Grid row of the cell that has the focus; -1 when none has.</summary>
@@ -156,9 +156,6 @@ namespace AxASTCONTROLSLib
             }
             m_grid.ColumnHeadersHeight = Math.Max(m_grid.ColumnHeadersHeight, m_grid.RowTemplate.Height);
         }
-
-        // CellState.eReadOnly, until the enums file declares CellState.
-        const short ReadOnlyState = 0;
 
         long Key(int row, int col)
         {

@@ -20,25 +20,25 @@ namespace DSCGEOMCOMLib
 
         public IPoint3d Origin
         {
-            get { return origin; }
+            get { return Point3dClass.CopyOf(origin); }
             set { origin.setFrom(value); }
         }
 
         public IVector3d XAxis
         {
-            get { return xAxis; }
+            get { return Vector3dClass.CopyOf(xAxis); }
             set { xAxis.setFrom(value); }
         }
 
         public IVector3d YAxis
         {
-            get { return yAxis; }
+            get { return Vector3dClass.CopyOf(yAxis); }
             set { yAxis.setFrom(value); }
         }
 
         public IVector3d ZAxis
         {
-            get { return zAxis; }
+            get { return Vector3dClass.CopyOf(zAxis); }
             set { zAxis.setFrom(value); }
         }
 

@@ -18,14 +18,14 @@ namespace DSCGEOMCOMLib
 
         public IPoint3d Origin
         {
-            get { return origin; }
+            get { return Point3dClass.CopyOf(origin); }
             set { origin.setFrom(value); }
         }
 
         /// <summary>The unit direction; a vector set here is made one unit long.</summary>
         public IVector3d Direction
         {
-            get { return direction; }
+            get { return Vector3dClass.CopyOf(direction); }
             set
             {
                 direction.setFrom(value);
@@ -58,13 +58,13 @@ namespace DSCGEOMCOMLib
 
         public IPoint3d StartPoint
         {
-            get { return startPoint; }
+            get { return Point3dClass.CopyOf(startPoint); }
             set { startPoint.setFrom(value); }
         }
 
         public IPoint3d EndPoint
         {
-            get { return endPoint; }
+            get { return Point3dClass.CopyOf(endPoint); }
             set { endPoint.setFrom(value); }
         }
 

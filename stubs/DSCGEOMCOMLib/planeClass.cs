@@ -19,14 +19,14 @@ namespace DSCGEOMCOMLib
 
         public IPoint3d PointOnPlane
         {
-            get { return pointOnPlane; }
+            get { return Point3dClass.CopyOf(pointOnPlane); }
             set { pointOnPlane.setFrom(value); }
         }
 
         /// <summary>The unit normal; a vector set here is made one unit long.</summary>
         public IVector3d Normal
         {
-            get { return unitNormal; }
+            get { return Vector3dClass.CopyOf(unitNormal); }
             set
             {
                 unitNormal.setFrom(value);

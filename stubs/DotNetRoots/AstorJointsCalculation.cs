@@ -2,8 +2,8 @@
 // AstorJointsCalculation): the calculation configuration, presize tables by beam depth, gauge presets of
 // clip-angle and end-plate joints and minimum bolt edge distances, read from stubs/data
 // (joint_configuration.tsv, presize_general.tsv, presize_shearplate.tsv, gauges_clip_angles.tsv,
-// gauges_end_plates.tsv, bolt_edge_distances.tsv). The eccentrically-loaded-bolt coefficient tables are
-// not held yet.
+// gauges_end_plates.tsv, bolt_edge_distances.tsv), and the coefficients of eccentrically loaded bolt
+// groups, computed (see EccentricBoltGroup.cs).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -175,16 +175,33 @@ namespace Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess
             edgeDistance = 1.25 * boltDiameter;
         }
 
-        /// <summary>The AISC table of coefficients C of eccentrically loaded bolt groups for a pattern and load angle.</summary>
+        /// <summary>
+        /// The table of coefficients C of eccentrically loaded bolt groups for a pattern of bolt columns
+        /// at a column spacing (mm) and a load angle from the vertical (degrees). The stand-in names the
+        /// table by these three values; readEccentricLoadCoeff computes its entries.
+        /// </summary>
         public string readRelatedTable_EccLoadedBolts(int columns, double columnSpacing, double loadAngle)
         {
-            throw new NotImplementedException("The eccentrically-loaded-bolt tables are not in the stand-in yet");
+            return string.Format(CultureInfo.InvariantCulture, "EccentricBolts;{0};{1};{2}", columns, columnSpacing, loadAngle);
         }
 
-        /// <summary>The coefficient C of a table for a number of rows, row spacing and eccentricity.</summary>
+        /// <summary>
+        /// The coefficient C (in bolt strengths) of a table for a number of bolt rows, a row spacing (mm)
+        /// and an eccentricity (mm, from the load line to the group's centroid, measured horizontally).
+        /// The stand-in computes it by the instantaneous center of rotation method that the AISC Manual's
+        /// tables of eccentrically loaded bolt groups are built on: bolt force R = Rult (1 - e^(-10 D))^0.55,
+        /// deformation D proportional to the distance from the center, 0.34 in. at the farthest bolt.
+        /// </summary>
         public double readEccentricLoadCoeff(string table, int rows, double rowSpacing, double eccentricity)
         {
-            throw new NotImplementedException("The eccentrically-loaded-bolt tables are not in the stand-in yet");
+            string[] parts = table.Split(';');
+            if (parts.Length != 4 || parts[0] != "EccentricBolts") {
+                throw new ArgumentException("No table of eccentrically loaded bolts named " + table);
+            }
+            int columns = Integer(parts[1]);
+            double columnSpacing = Number(parts[2]);
+            double loadAngle = Number(parts[3]);
+            return EccentricBoltGroup.Coefficient(columns, columnSpacing, rows, rowSpacing, loadAngle, eccentricity);
         }
     }
 }

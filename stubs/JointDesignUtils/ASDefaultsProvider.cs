@@ -97,14 +97,14 @@ namespace JointDesignUtils
         }
 
         /// <summary>
-        /// The specified compressive strength f'c of a concrete class, MPa (0 for an unknown class); index is
-        /// the class's place in the table (-1 when unknown).
+        /// The specified compressive strength f'c of a concrete class in kPa (1000 × MPa; the callers scale it by
+        /// 0.001), 0 for an unknown class; index is the class's place in the table (-1 when unknown).
         /// </summary>
         public double getDesignBearingStrength(string concreteClass, out double index)
         {
             int i = ConcreteIndex(concreteClass);
             index = i;
-            return i < 0 ? 0.0 : m_concrete[i].Value;
+            return i < 0 ? 0.0 : m_concrete[i].Value * 1000.0;
         }
 
         /// <summary>The place of a concrete class in the table, -1 when it is not there.</summary>

@@ -128,9 +128,10 @@ namespace JointDesignUtils
             DocReport.AddLoadCase(name);
         }
 
-        public void AddChapter(string name)
+        /// <summary>Opens a chapter in the current load case and returns it.</summary>
+        public AstDocReport.Chapter AddChapter(string name)
         {
-            DocReport.AddChapter(name);
+            return DocReport.AddChapter(name);
         }
 
         public void AddSection(string name)

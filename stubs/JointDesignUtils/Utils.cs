@@ -66,24 +66,8 @@ namespace JointDesignUtils
             return ConvertLike(value, dflt);
         }
 
-        /// <summary>
-        /// The module's data of that key on the joint, converted to the type of the default; when the joint holds
-        /// none yet, the default is stored and returned.
-        /// </summary>
-        public static object GetOrInitJointNSAModuleSpecificData(StressModuleJoint joint, INodeStressAppModule module, string key, object dflt)
-        {
-            object value;
-            try {
-                value = joint.GetJointNSAModuleSpecificData(module, key);
-            } catch (Exception) {
-                joint.SetJointNSAModuleSpecificData(module, dflt, key);
-                return dflt;
-            }
-            return ConvertLike(value, dflt);
-        }
-
         /// <summary>The value converted to the runtime type of the model; the model itself when that fails.</summary>
-        static object ConvertLike(object value, object model)
+        internal static object ConvertLike(object value, object model)
         {
             if (model == null || value == null) {
                 return value ?? model;

@@ -18,7 +18,7 @@ namespace JointDesignUtils
         }
 
         /// <summary>The first description block of the report (one is opened when there is none).</summary>
-        static Section FirstDescription(JointDesignReportBase report)
+        protected static Section FirstDescription(JointDesignReportBase report)
         {
             if (report.DocReport.Descriptions.Count == 0) {
                 report.AddDescription(report.Name);
