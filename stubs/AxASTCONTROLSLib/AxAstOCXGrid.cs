@@ -35,6 +35,13 @@ namespace AxASTCONTROLSLib
             m_grid.RowHeadersVisible = false;
             m_grid.SelectionMode = DataGridViewSelectionMode.CellSelect;
             m_grid.MultiSelect = false;
+            m_grid.ScrollBars = ScrollBars.None;
+            // Columns share the width until they are given widths of their own.
+            m_grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            // Rows of the host's grid are 20 pixels high, the fixed header row included.
+            m_grid.RowTemplate.Height = 20;
+            m_grid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
+            m_grid.ColumnHeadersHeight = 20;
             m_grid.CellValueChanged += OnCellValueChanged;
             Controls.Add(m_grid);
         }
@@ -128,6 +135,7 @@ namespace AxASTCONTROLSLib
 
         public void set_ColumnWidth(int col, int width)
         {
+            m_grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
             m_grid.Columns[col].Width = Math.Max(width, 2);
         }
 
@@ -143,18 +151,16 @@ namespace AxASTCONTROLSLib
             return m_grid.CurrentCell == null ? -1 : m_grid.CurrentCell.RowIndex + m_fixedRowCount;
         }
 
-        /// <summary>Widens the columns so that together they fill the control.</summary>
+        /// <summary>
+        /// Widens the columns, in proportion to their widths, so that together they fill the
+        /// control, now and after any resize.
+        /// </summary>
         public void ExpandToFit()
         {
-            int count = m_grid.ColumnCount;
-            if (count == 0) {
-                return;
+            foreach (DataGridViewColumn column in m_grid.Columns) {
+                column.FillWeight = Math.Max(1, column.Width);
             }
-            int width = m_grid.ClientSize.Width - 2;
-            for (int i = 0; i < count; i++) {
-                m_grid.Columns[i].Width = Math.Max(2, width / count);
-            }
-            m_grid.ColumnHeadersHeight = Math.Max(m_grid.ColumnHeadersHeight, m_grid.RowTemplate.Height);
+            m_grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
         }
 
         long Key(int row, int col)
