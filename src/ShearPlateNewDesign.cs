@@ -2017,8 +2017,8 @@ namespace NAJointDesign
             double dfColMarginSlotedSetting = (double)Utils.getJointParameter(m_joint, "SlotOffset", 0.0);
             double dfColHorizFreeLength = (double)Utils.getJointParameter(m_joint, "SlotLength", Utils.getUnitDependentValue(m_joint, 50.0, 50.8));
             int nHoleToleranceType = (int)Utils.getJointParameter(m_joint, "HoleToleranceType", 0);
-            double dfHtolToleranceOnPlate = (double)Utils.getJointParameter(m_joint, "HoleTolerancePlate", 0);
-            double dfHtolToleranceOnBeam = (double)Utils.getJointParameter(m_joint, "HoleToleranceBeam", 0);
+            double dfHtolToleranceOnPlate = (double)Utils.getJointParameter(m_joint, "HoleTolerancePlate", 0.0);
+            double dfHtolToleranceOnBeam = (double)Utils.getJointParameter(m_joint, "HoleToleranceBeam", 0.0);
             // Tolerance type 0 takes the global hole tolerance for both parts. Type 1 keeps only
             // the plate's own value. Type 2 keeps only the beam's own value. Any other type keeps
             // both joint values.

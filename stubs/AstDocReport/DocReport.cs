@@ -22,10 +22,13 @@ namespace AstDocReport
         public ParagraphStatus Status { get; set; }
     }
 
-    /// <summary>A table: the first row is the header.</summary>
+    /// <summary>A table: the first row is the header, unless HasHeader is false.</summary>
     public class Table
     {
         public readonly List<string[]> Rows = new List<string[]>();
+
+        /// <summary>True when the first row is the header (written in bold).</summary>
+        public bool HasHeader { get; set; } = true;
 
         public void AddRow(params string[] cells)
         {
@@ -495,7 +498,7 @@ namespace AstDocReport
 
         static void RtfTable(StringBuilder sb, Table table)
         {
-            bool header = true;
+            bool header = table.HasHeader;
             foreach (string[] row in table.Rows) {
                 sb.Append(@"\trowd\trgaph100");
                 for (int i = 1; i <= row.Length; i++) {
@@ -579,7 +582,7 @@ namespace AstDocReport
                     sb.Append(css == null ? "<p>" : "<p class=\"" + css + "\">").Append(HtmlText(paragraph.Text)).AppendLine("</p>");
                 } else if (item is Table table) {
                     sb.AppendLine("<table>");
-                    bool header = true;
+                    bool header = table.HasHeader;
                     foreach (string[] row in table.Rows) {
                         sb.Append("<tr>");
                         foreach (string cell in row) {

@@ -250,17 +250,16 @@ namespace AstSTEELAUTOMATIONLib
 
         /// <summary>
         /// The body: the section along the system line. Contexts that name the plain body (without
-        /// cuts) span the whole system line; every other context ends at the shortenings.
+        /// cuts) span the whole system line; every other context ends at the shortenings and has the
+        /// copes (BeamCope.cs) taken off.
         /// </summary>
-        PrismBody Body(eBodyContext context)
+        IOutlinedBody Body(eBodyContext context)
         {
             Axes(out IVector3d xAxis, out IVector3d yAxis, out IVector3d zAxis);
-            double start = 0.0, end = SystemLength;
-            if ((int)context != (int)eBodyContext.eUnNotched) {
-                start = Shortening(StartEnd);
-                end -= Shortening(EndEnd);
+            if ((int)context == (int)eBodyContext.eUnNotched) {
+                return new PrismBody(StartPoint, yAxis, zAxis, xAxis, Profile.Outline(), 0.0, SystemLength);
             }
-            return new PrismBody(StartPoint, yAxis, zAxis, xAxis, Profile.Outline(), start, end);
+            return CopedBody(Shortening(StartEnd), SystemLength - Shortening(EndEnd));
         }
 
         public IAstModeler getAstModeler(eBodyContext context)

@@ -10,7 +10,7 @@ using DSCGEOMCOMLib;
 namespace AstSTEELAUTOMATIONLib
 {
     /// <summary>An outline in the (u, v) plane of a local system, extruded along w from W0 to W1.</summary>
-    internal sealed class PrismBody : IAstModeler
+    internal sealed partial class PrismBody : IAstModeler
     {
         const double Tol = 1e-6;
 
@@ -18,6 +18,10 @@ namespace AstSTEELAUTOMATIONLib
         readonly double[] m_u, m_v, m_w;
         readonly List<double[]> m_outline;
         readonly double m_w0, m_w1;
+
+        /// <summary>Start and end of the extrusion along w.</summary>
+        internal double W0 => m_w0;
+        internal double W1 => m_w1;
 
         /// <summary>The outline as (u, v) pairs, a closed polygon without the closing vertex.</summary>
         public PrismBody(IPoint3d origin, IVector3d u, IVector3d v, IVector3d w, List<double[]> outline, double w0, double w1)
@@ -67,7 +71,7 @@ namespace AstSTEELAUTOMATIONLib
         }
 
         /// <summary>True when (u, v) lies inside the outline or on its edge.</summary>
-        bool InOutline(double u, double v)
+        internal bool InOutline(double u, double v)
         {
             bool inside = false;
             int count = m_outline.Count;
@@ -90,6 +94,24 @@ namespace AstSTEELAUTOMATIONLib
         }
 
         public IPoint3dArray intersectWithLine(ILine3d line)
+        {
+            var result = new Point3dArrayClass();
+            foreach (double t in LineParameters(line)) {
+                result.Add(PointOnLine(line, t));
+            }
+            return result;
+        }
+
+        /// <summary>The model point at parameter t of a line (origin + t · direction).</summary>
+        internal static IPoint3d PointOnLine(ILine3d line, double t)
+        {
+            var point = new Point3dClass();
+            point.Create(line.Origin.x + t * line.Direction.x, line.Origin.y + t * line.Direction.y, line.Origin.z + t * line.Direction.z);
+            return point;
+        }
+
+        /// <summary>The parameters along the line (origin + t · direction) where it crosses the body's faces, in order, without repeats.</summary>
+        internal List<double> LineParameters(ILine3d line)
         {
             double[] o = ToLocal(line.Origin.x, line.Origin.y, line.Origin.z);
             double[] d = ToLocalDirection(line.Direction.x, line.Direction.y, line.Direction.z);
@@ -121,20 +143,44 @@ namespace AstSTEELAUTOMATIONLib
                 }
             }
             hits.Sort();
-            var result = new Point3dArrayClass();
+            var result = new List<double>();
             double last = double.NaN;
             foreach (double t in hits) {
                 if (!double.IsNaN(last) && Math.Abs(t - last) <= Tol) {
                     continue;
                 }
                 last = t;
-                result.Add(ToModel(o[0] + t * d[0], o[1] + t * d[1], o[2] + t * d[2]));
+                result.Add(t);
+            }
+            return result;
+        }
+
+        /// <summary>Where a segment (local coordinates, in a plane across w) crosses the outline's edges, as fractions 0..1 of it.</summary>
+        internal List<double> EdgeCrossings(double[][] segment)
+        {
+            var result = new List<double>();
+            double[] o = segment[0];
+            double[] d = { segment[1][0] - o[0], segment[1][1] - o[1] };
+            int count = m_outline.Count;
+            for (int i = 0; i < count; i++) {
+                double[] a = m_outline[i], b = m_outline[(i + 1) % count];
+                double ex = b[0] - a[0], ey = b[1] - a[1];
+                double denom = d[0] * ey - d[1] * ex;
+                if (Math.Abs(denom) < 1e-12) {
+                    continue;
+                }
+                double wx = a[0] - o[0], wy = a[1] - o[1];
+                double t = (wx * ey - wy * ex) / denom;
+                double s = (wx * d[1] - wy * d[0]) / denom;
+                if (s >= -Tol && s <= 1.0 + Tol && t > 0.0 && t < 1.0) {
+                    result.Add(t);
+                }
             }
             return result;
         }
 
         /// <summary>The segments (local coordinates) where a plane n·p = c (local) cuts the faces of the body.</summary>
-        List<double[][]> CutSegments(IPlane plane)
+        internal List<double[][]> CutSegments(IPlane plane)
         {
             double[] n = ToLocalDirection(plane.Normal.x, plane.Normal.y, plane.Normal.z);
             double[] p = ToLocal(plane.PointOnPlane.x, plane.PointOnPlane.y, plane.PointOnPlane.z);
@@ -235,7 +281,7 @@ namespace AstSTEELAUTOMATIONLib
             return InOutline(point[0], point[1]);
         }
 
-        static void AddSegment(List<double[][]> segments, double[] a, double[] b)
+        internal static void AddSegment(List<double[][]> segments, double[] a, double[] b)
         {
             double[] e = { b[0] - a[0], b[1] - a[1], b[2] - a[2] };
             if (Dot(e, e) <= Tol * Tol) {
@@ -256,8 +302,14 @@ namespace AstSTEELAUTOMATIONLib
 
         public ILineSeg3dArray intersectWithPlane(IPlane plane)
         {
+            return Segments(CutSegments(plane));
+        }
+
+        /// <summary>Segments given in local coordinates, as model segments.</summary>
+        internal ILineSeg3dArray Segments(List<double[][]> segments)
+        {
             var result = new LineSeg3dArrayClass();
-            foreach (double[][] s in CutSegments(plane)) {
+            foreach (double[][] s in segments) {
                 result.Add(new LineSeg3dClass(ToModel(s[0][0], s[0][1], s[0][2]), ToModel(s[1][0], s[1][1], s[1][2])));
             }
             return result;
@@ -266,7 +318,12 @@ namespace AstSTEELAUTOMATIONLib
         /// <summary>The closed outlines of the body's cut by a plane, chained from the cut segments.</summary>
         public IAugPolygonsArray OutlinesAtPlane(IPlane plane)
         {
-            List<double[][]> segments = CutSegments(plane);
+            return Outlines(CutSegments(plane));
+        }
+
+        /// <summary>The closed outlines chained from segments given in local coordinates.</summary>
+        internal IAugPolygonsArray Outlines(List<double[][]> segments)
+        {
             var result = new AugPolygonsArrayClass();
             while (segments.Count > 0) {
                 var loop = new List<double[]> { segments[0][0], segments[0][1] };

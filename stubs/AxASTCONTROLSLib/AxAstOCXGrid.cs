@@ -3,9 +3,11 @@
 // DataGridView. Grid rows are numbered as the host's grid numbers them: the first FixedRowCount
 // rows are the fixed header (shown as the column headers), data rows follow. Cells hold doubles,
 // shown and edited as they are held; a user edit stores the number and raises OnGridCellEdited.
+// Read-only cells are shown greyed; no cell has the focus until the user picks one.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 using ASTCONTROLSLib;
@@ -36,6 +38,7 @@ namespace AxASTCONTROLSLib
             m_grid.SelectionMode = DataGridViewSelectionMode.CellSelect;
             m_grid.MultiSelect = false;
             m_grid.ScrollBars = ScrollBars.None;
+            m_grid.BackgroundColor = SystemColors.Window;
             // Columns share the width until they are given widths of their own.
             m_grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
             // Rows of the host's grid are 20 pixels high, the fixed header row included.
@@ -142,7 +145,9 @@ namespace AxASTCONTROLSLib
         /// <summary>Makes a cell read-only or editable (state is a CellState value).</summary>
         public void EnableCell(int row, int col, short state)
         {
-            m_grid.Rows[row - m_fixedRowCount].Cells[col].ReadOnly = state == (short)CellState.eReadOnly;
+            DataGridViewCell cell = m_grid.Rows[row - m_fixedRowCount].Cells[col];
+            cell.ReadOnly = state == (short)CellState.eReadOnly;
+            cell.Style.BackColor = cell.ReadOnly ? SystemColors.Control : SystemColors.Window;
         }
 
         /// <summary>Grid row of the cell that has the focus; -1 when none has.</summary>
@@ -161,6 +166,15 @@ namespace AxASTCONTROLSLib
                 column.FillWeight = Math.Max(1, column.Width);
             }
             m_grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+        }
+
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            // The grid puts the focus on its first cell when it is shown; the host's grid waits for the user.
+            if (Visible) {
+                m_grid.CurrentCell = null;
+            }
         }
 
         long Key(int row, int col)

@@ -1,7 +1,7 @@
 // Stand-in for the support library JointDesignUtils: the section data of a member (ProfileData), its
 // material, and the section properties the checks need (area, elastic and plastic section moduli, the
 // net elastic section modulus of a coped beam: ElasticModulus), computed from the catalogue dimensions
-// of the member's profile (the section as rectangles, without fillets).
+// of the member's profile (the section as rectangles, with the root fillets of rolled I-shapes).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,7 +29,7 @@ namespace JointDesignUtils
             R = Math.Max(0.0, section.k - section.tf);
             SectionalArea = section.A;
             SectionShape = section.Shape;
-            WidthThicknessRatio = section.FlangeWidthThickness;
+            WidthThicknessRatio = section.FlangeWidthThickness * tf;
             Material = new Material(beam.Material);
         }
 
@@ -49,7 +49,10 @@ namespace JointDesignUtils
         /// <summary>Distance from the outer face of the flange to the web toe of the fillet.</summary>
         public double k { get; set; }
         public double SectionalArea { get; set; }
-        /// <summary>Width-to-thickness ratio of the flange (b/t, b half the flange width of an I-shape).</summary>
+        /// <summary>
+        /// The width b of the flange's width-to-thickness ratio (half the flange width of an I-shape), in mm: the
+        /// caller takes the ratio as WidthThicknessRatio / tf (ProfileStrengthCheck.cs:54).
+        /// </summary>
         public double WidthThicknessRatio { get; set; }
         /// <summary>I (I-shape), T (tee), U (channel), L (angle), R (rectangular tube), O (round tube).</summary>
         public string SectionShape { get; set; }
@@ -118,6 +121,7 @@ namespace JointDesignUtils
                     s.Strips.Add(new Strip(0, s.tf, s.B));
                     s.Strips.Add(new Strip(s.tf, s.H - s.tf, s.tw));
                     s.Strips.Add(new Strip(s.H - s.tf, s.H, s.B));
+                    s.AddFillets();
                     s.h = s.H - 2.0 * s.k;
                     s.Aw = s.H * s.tw;
                     s.FlangeWidthThickness = s.B / (2.0 * s.tf);
@@ -189,6 +193,26 @@ namespace JointDesignUtils
                 s.Aw = s.A / 2.0;
             }
             return s;
+        }
+
+        /// <summary>
+        /// The four root fillets of a rolled I-shape (radius k − tf, where the web meets the flanges), as thin
+        /// strips; with them the section's A, Ix, Sx and Zx come out as the AISC tables give them.
+        /// </summary>
+        void AddFillets()
+        {
+            double r = k - tf;
+            if (r <= 0) {
+                return;
+            }
+            const int n = 20;
+            for (int i = 0; i < n; i++) {
+                double s0 = r * i / n, s1 = r * (i + 1) / n, s = (s0 + s1) / 2.0;
+                // The fillet's width beside the web at a distance s from the flange, on both sides of the web.
+                double width = 2.0 * (r - Math.Sqrt(Math.Max(0.0, r * r - (r - s) * (r - s))));
+                Strips.Add(new Strip(tf + s0, tf + s1, width));
+                Strips.Add(new Strip(H - tf - s1, H - tf - s0, width));
+            }
         }
 
         /// <summary>The strips of the section cut to the height range [bottom, top].</summary>

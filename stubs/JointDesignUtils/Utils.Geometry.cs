@@ -199,11 +199,15 @@ namespace JointDesignUtils
             Y = Unit(ZS.CrossProduct(X));
         }
 
-        /// <summary>How far the secondary member's section middle lies from the main member's along the direction.</summary>
+        /// <summary>
+        /// How far the main member's section middle lies from the secondary member's along the direction
+        /// (positive when the main one is higher): the callers take a top cope's depth below the main top as
+        /// depth − (Hmain − Hsec) / 2 − offset (ShearPlateNewDesign.cs:2330, ClipAngleDesign.cs:1598).
+        /// </summary>
         public static double getVerticalMiddleOffset(IBeam main, IBeam secondary, IVector3d direction)
         {
             NearestPoints(main, secondary, out IPoint3d onMain, out IPoint3d onSecondary);
-            return Dot(onSecondary.Subtract(onMain), Unit(direction));
+            return Dot(onMain.Subtract(onSecondary), Unit(direction));
         }
 
         /// <summary>

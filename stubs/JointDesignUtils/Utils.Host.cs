@@ -250,7 +250,12 @@ namespace JointDesignUtils
             return a.x * b.x + a.y * b.y + a.z * b.z;
         }
 
-        /// <summary>Sorts the points by their position along the direction, ascending.</summary>
+        /// <summary>
+        /// Sorts the points by their position along the direction, the farthest along it first: callers take
+        /// the first point as the top along a section's height direction (ShearPlateDesign.cs:1274,
+        /// ClipAngleDesign.cs:1425) and, along a beam's outward axis, as the end of a cope nearest the main
+        /// member (ShearPlateDesign.cs:1301).
+        /// </summary>
         public static void SortPoints(ref IPoint3dArray points, IVector3d direction)
         {
             if (points == null) {
@@ -260,7 +265,7 @@ namespace JointDesignUtils
             for (int i = 0; i < points.Count; i++) {
                 list.Add(points[i]);
             }
-            List<IPoint3d> sorted = list.OrderBy(p => p.x * direction.x + p.y * direction.y + p.z * direction.z).ToList();
+            List<IPoint3d> sorted = list.OrderByDescending(p => p.x * direction.x + p.y * direction.y + p.z * direction.z).ToList();
             points.Clear();
             foreach (IPoint3d p in sorted) {
                 points.Add(p);

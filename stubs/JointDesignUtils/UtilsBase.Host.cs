@@ -42,9 +42,9 @@ namespace JointDesignUtils
         }
 
         /// <summary>
-        /// Whether the loading cases can be checked: there is at least one. When there is none, the report says
-        /// so, gets its conclusion and is written (conclusion text and the detailed report in its format) to
-        /// the module's output files, and the answer is false.
+        /// Whether the loading cases can be checked: there is at least one. When there is none, the report gets
+        /// the reason and an UNKNOWN conclusion, and the answer is false; no file is written (the callers stop
+        /// with UNKNOWN before they write their reports, e.g. ShearPlateDesign.cs:339, CornerBasePlateDesign.cs:473).
         /// </summary>
         public static bool checkInputForces(JointDesignReportBase report, IStressModuleJoint joint, object module, eDetailedReportFormat format, string[] caseNames)
         {
@@ -53,15 +53,6 @@ namespace JointDesignUtils
             }
             FirstDescription(report).AddParagraph(Text("InputForces_NoLoadingCase"), ParagraphStatus.Failed);
             addConclusion(report, eJointStatus.eJointStatus_UNKNOWN);
-            if (joint != null && module != null) {
-                string output = joint.GetModuleOutputFileName(module);
-                report.GenerateConclusionReport(output + ".txt");
-                if (format == eDetailedReportFormat.eDetailedRTFReport) {
-                    report.GenerateDetailedRTFReport(output + ".rtf");
-                } else {
-                    report.GenerateDetailedReport(output + ".html");
-                }
-            }
             return false;
         }
 
@@ -73,6 +64,7 @@ namespace JointDesignUtils
             }
             Section block = FirstDescription(report).AddSubSection(Text("JointDescription_Title"));
             Table table = block.AddTable();
+            table.HasHeader = false;
             foreach (KeyValuePair<string, object> parameter in joint.JointParams.OrderBy(p => p.Key, StringComparer.Ordinal)) {
                 table.AddRow(parameter.Key, ValueText(parameter.Value));
             }
