@@ -71,10 +71,10 @@ namespace NAJointDesignHost
                         }
                         break;
                     case "nsa": // nsa <key> <value>: module-specific data of the module named above
-                        file.Joint.ModuleData(moduleName)[words[1]] = ParseValue(words[2]);
+                        file.Joint.ModuleData(ModuleNamed(path, moduleName))[words[1]] = ParseValue(words[2]);
                         break;
                     case "case": // case <name> M= N= V= [beam=i]
-                        file.Joint.ModuleLoadingCases(moduleName).Add(ParseCase(file.Joint, words));
+                        file.Joint.ModuleLoadingCases(ModuleNamed(path, moduleName)).Add(ParseCase(file.Joint, words));
                         break;
                     default:
                         throw new FormatException(path + ": unknown statement '" + words[0] + "'");
@@ -84,6 +84,12 @@ namespace NAJointDesignHost
             file.Module = (INodeStressAppModule)Activator.CreateInstance(type);
             file.Module.Joint = file.Joint;
             return file;
+        }
+
+        /// <summary>The module the data and cases belong to: the one the file named before them.</summary>
+        static string ModuleNamed(string path, string moduleName)
+        {
+            return moduleName ?? throw new FormatException(path + ": nsa and case statements come after the module statement");
         }
 
         /// <summary>The line without its comment: '#' at the start or after a blank (role names such as LugPlate#1 keep theirs).</summary>

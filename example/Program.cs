@@ -70,14 +70,22 @@ namespace NAJointDesignHost
             return 0;
         }
 
-        /// <summary>Shows the page behind a window handle in a window of its own until it is closed.</summary>
+        /// <summary>
+        /// Shows the page behind a window handle (created hidden) in a window of its own, with a Close
+        /// button, until it is closed.
+        /// </summary>
         public static void ShowPage(RulePage page)
         {
             Control control = Control.FromHandle(new IntPtr(page.hWnd));
-            using (Form frame = new Form()) {
+            using (Form frame = new Form())
+            using (Button close = new Button { Text = "Close", DialogResult = DialogResult.Cancel }) {
                 frame.Text = page.title != 0 ? AstCrtlDb.Instance.readUPS_PRP(page.title) : "Loads";
-                frame.ClientSize = control.Size;
+                frame.ClientSize = new System.Drawing.Size(control.Width, control.Height + close.Height + 12);
+                close.Location = new System.Drawing.Point(control.Width - close.Width - 6, control.Height + 6);
+                frame.CancelButton = close;
                 frame.Controls.Add(control);
+                frame.Controls.Add(close);
+                control.Visible = true;
                 frame.ShowDialog();
                 frame.Controls.Remove(control);
             }

@@ -74,8 +74,6 @@ namespace NAJointDesign.Tests
                 }
                 timer.Stop();
                 try {
-                    // The host shows the page it embeds (the page is created hidden).
-                    control.Visible = true;
                     act(control);
                 } catch (Exception ex) {
                     failure = ex;
@@ -178,7 +176,7 @@ namespace NAJointDesign.Tests
                 Assert.True(grid.EndEdit());
             });
             Assert.False(automatic);
-            Assert.Equal(new[] { "M (N·mm)", "P (N)", "V (N)" }, headers);
+            Assert.Equal(new[] { "M (N·m)", "P (N)", "V (N)" }, headers);
             Assert.Equal(new[] { "0", "0", "120000" }, row);
             IJointLoadingCase simple = file.Joint.ModuleLoadingCases("ShearPlateDesign").Cases.Single(c => c.Name == "SimpleMaxTorsor");
             Assert.Equal(new[] { 0.0, 0.0, 200000.0 }, Enumerable.Range(0, simple.JointEfforts.Count).Select(i => (double)simple.JointEfforts[i].Value));

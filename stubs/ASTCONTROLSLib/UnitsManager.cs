@@ -1,5 +1,6 @@
 // Stand-in for the host's controls library (ASTCONTROLSLib): the units manager behind Joint.Units.
-// Values stay in mm, N, N·mm and MPa; the manager only tells whether they are shown metric or imperial.
+// Values stay in mm, N, MPa and (loading-case moments) N·m; the manager only tells whether they are shown
+// metric or imperial.
 namespace ASTCONTROLSLib
 {
     public partial interface IUnitsManager
@@ -21,11 +22,11 @@ namespace ASTCONTROLSLib
 
         public bool Imperial { get; }
 
-        // Moments and forces are shown in the internal units (the load grid shows the values as
-        // they are held), so both systems name N·mm and N.
+        // Moments and forces are shown in the units they are held in (the load grid shows the values as
+        // they are held): the modules take a loading case's moment in N·m (M·1000 / lever arm in mm).
         public void getUnitOfMoment(AstSTEELAUTOMATIONLib.IUnit unit)
         {
-            ((AstSTEELAUTOMATIONLib.UnitClass)unit).Symbol = "N·mm";
+            ((AstSTEELAUTOMATIONLib.UnitClass)unit).Symbol = "N·m";
         }
 
         public void getUnitOfForce(AstSTEELAUTOMATIONLib.IUnit unit)

@@ -186,6 +186,15 @@ namespace AstSTEELAUTOMATIONLib
         /// </summary>
         List<double[][]> CutSegments(IPlane plane)
         {
+            // A plane right on the face between two pieces cuts the larger section (which holds the other).
+            if (m_parts[0].IsAcross(plane, out double across)) {
+                for (int j = 0; j + 1 < m_parts.Count; j++) {
+                    if (Math.Abs(m_parts[j].W1 - across) <= Tol) {
+                        PrismBody larger = m_parts[j].OutlineArea() >= m_parts[j + 1].OutlineArea() ? m_parts[j] : m_parts[j + 1];
+                        return larger.CutSegments(plane);
+                    }
+                }
+            }
             var result = new List<double[][]>();
             for (int k = 0; k < m_parts.Count; k++) {
                 foreach (double[][] segment in m_parts[k].CutSegments(plane)) {

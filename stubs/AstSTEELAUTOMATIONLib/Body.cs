@@ -155,6 +155,25 @@ namespace AstSTEELAUTOMATIONLib
             return result;
         }
 
+        /// <summary>True when the plane lies across the extrusion (normal along w), with its place along w.</summary>
+        internal bool IsAcross(IPlane plane, out double w)
+        {
+            double[] n = ToLocalDirection(plane.Normal.x, plane.Normal.y, plane.Normal.z);
+            double length = Math.Sqrt(Dot(n, n));
+            w = ToLocal(plane.PointOnPlane.x, plane.PointOnPlane.y, plane.PointOnPlane.z)[2];
+            return length > 0 && Math.Abs(n[0]) / length <= 1e-9 && Math.Abs(n[1]) / length <= 1e-9;
+        }
+
+        /// <summary>Area of the outline.</summary>
+        internal double OutlineArea()
+        {
+            double area = 0.0;
+            for (int i = 0, j = m_outline.Count - 1; i < m_outline.Count; j = i++) {
+                area += (m_outline[j][0] + m_outline[i][0]) * (m_outline[j][1] - m_outline[i][1]);
+            }
+            return Math.Abs(area) / 2.0;
+        }
+
         /// <summary>Where a segment (local coordinates, in a plane across w) crosses the outline's edges, as fractions 0..1 of it.</summary>
         internal List<double> EdgeCrossings(double[][] segment)
         {
