@@ -181,7 +181,7 @@ namespace NAJointDesignHost
         }
 
         /// <summary>
-        /// case &lt;name&gt; M=.. N=.. V=.. [beam=i]: the efforts (N·mm, N) named M, N, V, followed by the input
+        /// case &lt;name&gt; M=.. N=.. V=.. [beam=i]: the efforts (M in N·m, N and V in N) named M, N, V, followed by the input
         /// index of the member they act on when beam= is given.
         /// </summary>
         static JointLoadingCase ParseCase(StressModuleJointClass joint, string[] words)
