@@ -1645,9 +1645,9 @@ namespace NAJointDesign
 			fillerData.nOrientation = (int)Utils.getJointParameter(m_joint, "Orientation", 0);
 			fillerData.dThickness = (double)Utils.getJointParameter(m_joint, "Thickness", Utils.getDefaultPlateThickness());
 
-			fillerData.dProjection1 = (double)Utils.getJointParameter(m_joint, "Projection1", 0);
-			fillerData.dProjection2 = (double)Utils.getJointParameter(m_joint, "Projection2", 0);
-			fillerData.dProjection3 = (double)Utils.getJointParameter(m_joint, "Projection3", 0);
+			fillerData.dProjection1 = (double)Utils.getJointParameter(m_joint, "Projection1", 0.0);
+			fillerData.dProjection2 = (double)Utils.getJointParameter(m_joint, "Projection2", 0.0);
+			fillerData.dProjection3 = (double)Utils.getJointParameter(m_joint, "Projection3", 0.0);
 			fillerData.dUpperWidth = (double)Utils.getJointParameter(m_joint, "UpperWidth", Utils.getUnitDependentValue(m_joint, 175.0, 177.8));
 			// DistanceLayout 0 reads the editable "Height" and any other value reads
 			// "HeightGrayed"; both share the same default.
@@ -1656,7 +1656,7 @@ namespace NAJointDesign
 			else
 				fillerData.dGussetHeight = (double)Utils.getJointParameter(m_joint, "HeightGrayed", Utils.getUnitDependentValue(m_joint, 225.0, 228.6));
 			fillerData.dLowerWidth = (double)Utils.getJointParameter(m_joint, "LowerWidth", Utils.getUnitDependentValue(m_joint, 225.0, 228.6));
-			fillerData.dProjection = (double)Utils.getJointParameter(m_joint, "Projection", 0);
+			fillerData.dProjection = (double)Utils.getJointParameter(m_joint, "Projection", 0.0);
 			// The bolt defaults are read first and then overridden by any value stored on the
 			// joint.
 			Utils.getBoltProperties(401, out fillerData.dBoltsDiameter, out fillerData.sBoltsStandard, out fillerData.sBoltsMaterial, out fillerData.sBoltsSet);
@@ -1696,20 +1696,20 @@ namespace NAJointDesign
 			fillerData.dSandwichEdgeDistBut = (double)Utils.getJointParameter(m_joint, "Sw1EdgeDistBut", dMinEdgeDistance);
 			fillerData.dSandwichIntermDist = (double)Utils.getJointParameter(m_joint, "Sw1IntermDist", dMinIntermediateDistance);
 			fillerData.dSandwichEdgeDistSandwich = (double)Utils.getJointParameter(m_joint, "Sw1EdgeDistSandwich", dMinEdgeDistance);
-			fillerData.dSandwichLength = (double)Utils.getJointParameter(m_joint, "Sw1Length", 100);
+			fillerData.dSandwichLength = (double)Utils.getJointParameter(m_joint, "Sw1Length", 100.0);
 
 			// butt strap plate
 			fillerData.nCreateButtStrap = (int)Utils.getJointParameter(m_joint, "CreateButstrapPlate", 1);
 			fillerData.nButtStrapType = (int)Utils.getJointParameter(m_joint, "Bs1Type", 0);
 			fillerData.dButtStrapThick = (double)Utils.getJointParameter(m_joint, "Bs1Thick", Utils.getDefaultPlateThickness());
-			fillerData.dButtStrapGap = (double)Utils.getJointParameter(m_joint, "Bs1Gap", 0);
+			fillerData.dButtStrapGap = (double)Utils.getJointParameter(m_joint, "Bs1Gap", 0.0);
 			fillerData.nButtStrapCutBackLayout = (int)Utils.getJointParameter(m_joint, "Bs1CutBackLayout", 0);
 			fillerData.dButtStrapCutBackValue = (double)Utils.getJointParameter(m_joint, "Bs1CutBackValue", Utils.getUnitDependentValue(m_joint, 50.0, 50.8));
 			fillerData.nButtStrapLengthLayout = (int)Utils.getJointParameter(m_joint, "Bs1LengthLayout", 1);
 			fillerData.dButtStrapSlotLength = (double)Utils.getJointParameter(m_joint, "Bs1SlotLength", Utils.getUnitDependentValue(m_joint, 100, 101.6));
-			fillerData.dButtStrapTotalLength = (double)Utils.getJointParameter(m_joint, "Bs1TotalLength", 100);
+			fillerData.dButtStrapTotalLength = (double)Utils.getJointParameter(m_joint, "Bs1TotalLength", 100.0);
 			fillerData.nButtStrapWidthLayout = (int)Utils.getJointParameter(m_joint, "Bs1WidthLayout", 0);
-			fillerData.dButtStrapWidth = (double)Utils.getJointParameter(m_joint, "Bs1Width", 100);
+			fillerData.dButtStrapWidth = (double)Utils.getJointParameter(m_joint, "Bs1Width", 100.0);
 
 			// stiffeners
 			fillerData.nStiffener = (int)Utils.getJointParameter(m_joint, "Stiffener", 0);
@@ -1717,11 +1717,11 @@ namespace NAJointDesign
 			// nStiffener 1 keeps stiffener 1, 2 keeps stiffener 2, 3 keeps both; a width not kept
 			// is 0.
 			if (fillerData.nStiffener == 1 || fillerData.nStiffener == 3)
-				fillerData.dStiffener1Width = (double)Utils.getJointParameter(m_joint, "Stiffener1Width", 0);
+				fillerData.dStiffener1Width = (double)Utils.getJointParameter(m_joint, "Stiffener1Width", 0.0);
 			else
 				fillerData.dStiffener1Width = 0.0;
 			if (fillerData.nStiffener == 2 || fillerData.nStiffener == 3)
-				fillerData.dStiffener2Width = (double)Utils.getJointParameter(m_joint, "Stiffener2Width", 0);
+				fillerData.dStiffener2Width = (double)Utils.getJointParameter(m_joint, "Stiffener2Width", 0.0);
 			else
 				fillerData.dStiffener2Width = 0.0;
 
@@ -1729,24 +1729,24 @@ namespace NAJointDesign
 			fillerData.nCreateEndPlate = (int)Utils.getJointParameter(m_joint, "CreateEndPlatePg9", 0);
 			fillerData.dEndPlateThickness = (double)Utils.getJointParameter(m_joint, "ThicknessPg9", Utils.getDefaultPlateThickness());
 			fillerData.nEndPlateWidthLayout = (int)Utils.getJointParameter(m_joint, "WidthLayoutPg9", 0);
-			fillerData.dEndPlateWidth = (double)Utils.getJointParameter(m_joint, "WidthPg9", 0);
-			fillerData.dEndPlateWidthOffset1 = (double)Utils.getJointParameter(m_joint, "WidthOffset1Pg9", 0);
-			fillerData.dEndPlateWidthOffset2 = (double)Utils.getJointParameter(m_joint, "WidthOffset2Pg9", 0);
+			fillerData.dEndPlateWidth = (double)Utils.getJointParameter(m_joint, "WidthPg9", 0.0);
+			fillerData.dEndPlateWidthOffset1 = (double)Utils.getJointParameter(m_joint, "WidthOffset1Pg9", 0.0);
+			fillerData.dEndPlateWidthOffset2 = (double)Utils.getJointParameter(m_joint, "WidthOffset2Pg9", 0.0);
 			fillerData.nEndPlateHeightLayout = (int)Utils.getJointParameter(m_joint, "HeightLayoutPg9", 0);
-			fillerData.dEndPlateHeight = (double)Utils.getJointParameter(m_joint, "HeightPg9", 0);
-			fillerData.dEndPlateHeightOffset1 = (double)Utils.getJointParameter(m_joint, "HeightOffset1Pg9", 0);
-			fillerData.dEndPlateHeightOffset2 = (double)Utils.getJointParameter(m_joint, "HeightOffset2Pg9", 0);
+			fillerData.dEndPlateHeight = (double)Utils.getJointParameter(m_joint, "HeightPg9", 0.0);
+			fillerData.dEndPlateHeightOffset1 = (double)Utils.getJointParameter(m_joint, "HeightOffset1Pg9", 0.0);
+			fillerData.dEndPlateHeightOffset2 = (double)Utils.getJointParameter(m_joint, "HeightOffset2Pg9", 0.0);
 			fillerData.nBoltLayout = (int)Utils.getJointParameter(m_joint, "BoltLayout", 0);
 			fillerData.nBoltsOnGaugeLine = (int)Utils.getJointParameter(m_joint, "BoltsOnGaugeLine", 1);
-			fillerData.dGauge = (double)Utils.getJointParameter(m_joint, "Gauge", 0);
+			fillerData.dGauge = (double)Utils.getJointParameter(m_joint, "Gauge", 0.0);
 			fillerData.dEdgeDistance1 = (double)Utils.getJointParameter(m_joint, "EdgeDistance1", Utils.getDefaultDouble(0, "Pattern_Wy"));
 			fillerData.dEdgeDistance2 = (double)Utils.getJointParameter(m_joint, "EdgeDistance2", Utils.getDefaultDouble(0, "Pattern_Wy"));
-			fillerData.dOffset1 = (double)Utils.getJointParameter(m_joint, "Offset1", 0);
+			fillerData.dOffset1 = (double)Utils.getJointParameter(m_joint, "Offset1", 0.0);
 			fillerData.nNumberOfBolts = (int)Utils.getJointParameter(m_joint, "NumberOfBolts", 2);
 			fillerData.dIntermediateDistance = (double)Utils.getJointParameter(m_joint, "IntermediateDistance", Utils.getDefaultDouble(0, "Pattern_Dx"));
 			fillerData.dEdgeDistance3 = (double)Utils.getJointParameter(m_joint, "EdgeDistance3", Utils.getDefaultDouble(0, "Pattern_Wy"));
 			fillerData.dEdgeDistance4 = (double)Utils.getJointParameter(m_joint, "EdgeDistance4", Utils.getDefaultDouble(0, "Pattern_Wy"));
-			fillerData.dOffset2 = (double)Utils.getJointParameter(m_joint, "Offset2", 0);
+			fillerData.dOffset2 = (double)Utils.getJointParameter(m_joint, "Offset2", 0.0);
 			Utils.getBoltProperties(401, out fillerData.dBoltsDiameterEndPlate, out fillerData.sBoltsStandardEndPlate, out fillerData.sBoltsMaterialEndPlate, out fillerData.sBoltsSetEndPlate);
 			fillerData.dBoltsDiameterEndPlate = (double)Utils.getJointParameter(m_joint, "BoltsDiameterPg", fillerData.dBoltsDiameterEndPlate);
 			fillerData.sBoltsStandardEndPlate = (string)Utils.getJointParameter(m_joint, "BoltsStandardPg", fillerData.sBoltsStandardEndPlate);
@@ -1754,7 +1754,7 @@ namespace NAJointDesign
 			fillerData.sBoltsSetEndPlate = (string)Utils.getJointParameter(m_joint, "BoltsSetPg", fillerData.sBoltsSetEndPlate);
 			fillerData.SlottedParts = (int)Utils.getJointParameter(m_joint, "SlottedParts", 0);
 			fillerData.nSlotDirection = (int)Utils.getJointParameter(m_joint, "SlotDirection", 0);
-			fillerData.dSlotOffset = (double)Utils.getJointParameter(m_joint, "SlotOffset", 0);
+			fillerData.dSlotOffset = (double)Utils.getJointParameter(m_joint, "SlotOffset", 0.0);
 			fillerData.dSlotLength = (double)Utils.getJointParameter(m_joint, "SlotLength", Utils.getDefaultDouble(401, "Diameter") * fillerData.dSlotLength);
 		}
 		private void readButStrapInfo(ref JointFillerData fillerData)

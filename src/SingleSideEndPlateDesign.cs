@@ -518,7 +518,7 @@ namespace NAJointDesign
             double[] dfVerticalStep = new double[50];
             int nIndex = 0;
 
-            double dfConnectedMemberOffset = (double)Utils.getJointParameter(m_joint, "OffsetFromCenter", 0);
+            double dfConnectedMemberOffset = (double)Utils.getJointParameter(m_joint, "OffsetFromCenter", 0.0);
 
             BoltPattern = new RectangularBoltPattern(m_DesignSystem, nNoBoltGr1 + nNoBoltGr2 + nNoBoltGr3, nNoCols, dfBoltDiameter, 2, true, false);
 

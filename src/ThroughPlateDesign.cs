@@ -566,9 +566,9 @@ namespace NAJointDesign
       objBoltStrengthCheck.BoltHorizontalLeftOffset[0] = 0;
       objBoltStrengthCheck.UseElasticMethod = m_nBoltCheckMethod;
       if (nSide == 1)
-        objBoltStrengthCheck.BoltHorizontalLeftOffset[1] = -(double)Utils.getJointParameter(m_joint, "CutBack1", 10);
+        objBoltStrengthCheck.BoltHorizontalLeftOffset[1] = -(double)Utils.getJointParameter(m_joint, "CutBack1", 10.0);
       else
-        objBoltStrengthCheck.BoltHorizontalLeftOffset[1] = -(double)Utils.getJointParameter(m_joint, "CutBack2", 10);
+        objBoltStrengthCheck.BoltHorizontalLeftOffset[1] = -(double)Utils.getJointParameter(m_joint, "CutBack2", 10.0);
 
       objBoltStrengthCheck.ThreadCondition = m_BoltThreadCondition;
       objBoltStrengthCheck.BoltStandard = (string)Utils.getJointParameter(m_joint, "BoltsStandard", ASDefaultsProvider.Instance.GetDefaultString(401, "Norm"));
@@ -650,8 +650,8 @@ namespace NAJointDesign
       {
         sMaterial = m_ProfilesData[1].Material.MaterialName;
         CutBack = (double)Utils.getJointParameter(m_joint, "CutBack1", 10.0);
-        nTS_Top = (int)Utils.getJointParameter(m_joint, "TopCopeTS1", 0.0);
-        nTS_Bottom = (int)Utils.getJointParameter(m_joint, "TopCopeBS1", 0.0);
+        nTS_Top = (int)Utils.getJointParameter(m_joint, "TopCopeTS1", 0);
+        nTS_Bottom = (int)Utils.getJointParameter(m_joint, "TopCopeBS1", 0);
       }
       else
       {
