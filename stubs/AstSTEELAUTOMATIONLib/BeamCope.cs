@@ -15,7 +15,7 @@ namespace AstSTEELAUTOMATIONLib
         IAugPolygonsArray OutlinesAtPlane(IPlane plane);
     }
 
-    internal sealed partial class PrismBody : IOutlinedBody
+    public sealed partial class PrismBody : IOutlinedBody
     {
     }
 
@@ -130,7 +130,7 @@ namespace AstSTEELAUTOMATIONLib
     }
 
     /// <summary>Prisms of the same frame, one after another along w, as one body.</summary>
-    internal sealed class PiecewiseBody : IOutlinedBody
+    public sealed class PiecewiseBody : IOutlinedBody
     {
         const double Tol = 1e-6;
         readonly List<PrismBody> m_parts;

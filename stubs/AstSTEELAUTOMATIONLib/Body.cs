@@ -10,7 +10,7 @@ using DSCGEOMCOMLib;
 namespace AstSTEELAUTOMATIONLib
 {
     /// <summary>An outline in the (u, v) plane of a local system, extruded along w from W0 to W1.</summary>
-    internal sealed partial class PrismBody : IAstModeler
+    public sealed partial class PrismBody : IAstModeler
     {
         const double Tol = 1e-6;
 
