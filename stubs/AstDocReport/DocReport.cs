@@ -269,24 +269,16 @@ namespace AstDocReport
         /// </summary>
         public void WriteConclusion(string path)
         {
-            StringBuilder sb = new StringBuilder();
-            WriteTextHeader(sb);
-            foreach (Section description in Descriptions) {
-                WriteTextBlock(sb, description, 0, true);
-            }
-            foreach (LoadCase loadCase in LoadCases) {
-                WriteTextLoadCaseName(sb, loadCase);
-                foreach (Chapter chapter in loadCase.Chapters.Where(c => c != null)) {
-                    sb.AppendLine(Indent(1) + PlainText(chapter.Name) + VerdictSuffix(chapter.Verdict));
-                    WriteTextVerdicts(sb, chapter, 2);
-                }
-            }
-            WriteTextConclusion(sb);
-            File.WriteAllText(path, sb.ToString(), new UTF8Encoding(false));
+            WriteText(path, true);
         }
 
         /// <summary>The short report: title, description, one verdict line per chapter of each load case, the conclusion.</summary>
         public void WriteShort(string path)
+        {
+            WriteText(path, false);
+        }
+
+        void WriteText(string path, bool sectionVerdicts)
         {
             StringBuilder sb = new StringBuilder();
             WriteTextHeader(sb);
@@ -297,6 +289,9 @@ namespace AstDocReport
                 WriteTextLoadCaseName(sb, loadCase);
                 foreach (Chapter chapter in loadCase.Chapters.Where(c => c != null)) {
                     sb.AppendLine(Indent(1) + PlainText(chapter.Name) + VerdictSuffix(chapter.Verdict));
+                    if (sectionVerdicts) {
+                        WriteTextVerdicts(sb, chapter, 2);
+                    }
                 }
             }
             WriteTextConclusion(sb);

@@ -33,15 +33,19 @@ namespace JointDesignUtils
             return p.x * direction.x + p.y * direction.y + p.z * direction.z;
         }
 
-        /// <summary>The points of the two members' system lines nearest each other.</summary>
-        static void NearestPoints(IBeam first, IBeam second, out IPoint3d onFirst, out IPoint3d onSecond)
+        /// <summary>
+        /// The points of the two members' system lines nearest each other; true when the lines are parallel
+        /// (then the projection of the second one's start on the first, and that start).
+        /// </summary>
+        static bool NearestPoints(IBeam first, IBeam second, out IPoint3d onFirst, out IPoint3d onSecond)
         {
             IPoint3d p1 = first.StartPoint, q1 = second.StartPoint;
             IVector3d d1 = first.EndPoint.Subtract(p1), d2 = second.EndPoint.Subtract(q1), r = p1.Subtract(q1);
             double a = Dot(d1, d1), e = Dot(d2, d2), f = Dot(d2, r), c = Dot(d1, r), b = Dot(d1, d2);
             double denom = a * e - b * b;
             double s, t;
-            if (Math.Abs(denom) < 1e-12 * Math.Max(a * e, 1.0)) {
+            bool parallel = Math.Abs(denom) < 1e-12 * Math.Max(a * e, 1.0);
+            if (parallel) {
                 s = a > 0 ? -c / a : 0.0;
                 t = 0.0;
             } else {
@@ -50,6 +54,7 @@ namespace JointDesignUtils
             }
             onFirst = NewPoint(p1.x + s * d1.x, p1.y + s * d1.y, p1.z + s * d1.z);
             onSecond = NewPoint(q1.x + t * d2.x, q1.y + t * d2.y, q1.z + t * d2.z);
+            return parallel;
         }
 
         /// <summary>

@@ -326,28 +326,13 @@ namespace JointDesignUtils
                 point = NewPoint(first.StartPoint.x, first.StartPoint.y, first.StartPoint.z);
                 return;
             }
-            point = ClosestMiddle(first.StartPoint, first.EndPoint, second.StartPoint, second.EndPoint);
+            bool parallel = NearestPoints(first, second, out IPoint3d onFirst, out IPoint3d onSecond);
+            point = parallel ? onFirst : NewPoint((onFirst.x + onSecond.x) / 2.0, (onFirst.y + onSecond.y) / 2.0, (onFirst.z + onSecond.z) / 2.0);
         }
 
         public static void getIntersectionPoint(IAstObjectsArr inputs, out IPoint3d point)
         {
             getIntersectionPoint(inputs, out point, null);
-        }
-
-        static IPoint3d ClosestMiddle(IPoint3d p1, IPoint3d p2, IPoint3d q1, IPoint3d q2)
-        {
-            IVector3d d1 = p2.Subtract(p1), d2 = q2.Subtract(q1), r = p1.Subtract(q1);
-            double a = Dot(d1, d1), e = Dot(d2, d2), f = Dot(d2, r), c = Dot(d1, r), b = Dot(d1, d2);
-            double denom = a * e - b * b;
-            double s, t;
-            if (Math.Abs(denom) < 1e-12 * Math.Max(a * e, 1.0)) {
-                s = a > 0 ? -c / a : 0.0;
-                t = 0.0;
-                return NewPoint(p1.x + s * d1.x, p1.y + s * d1.y, p1.z + s * d1.z);
-            }
-            s = (b * f - c * e) / denom;
-            t = (a * f - b * c) / denom;
-            return NewPoint((p1.x + s * d1.x + q1.x + t * d2.x) / 2.0, (p1.y + s * d1.y + q1.y + t * d2.y) / 2.0, (p1.z + s * d1.z + q1.z + t * d2.z) / 2.0);
         }
 
         /// <summary>
