@@ -12,18 +12,6 @@ namespace NAJointDesign.Tests
     /// <summary>The settings page and the detailed loads page that a checking module hands the host.</summary>
     public class SettingsPagesTests
     {
-        /// <summary>The shear plate joint, its reports written to a folder of the test's own.</summary>
-        static JointFile Load(string joint)
-        {
-            JointFile file = JointFile.Load("joints/" + joint);
-            string folder = Path.Combine(Path.GetTempPath(), "najd-pages-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            file.Joint.OutputFileName = Path.Combine(folder, Path.GetFileName(file.Joint.OutputFileName));
-            file.Module.InitializeDesignModuleData();
-            file.Module.GetProcessingModes(out bool _, out bool _, out bool _, out bool _, out bool _);
-            return file;
-        }
-
         /// <summary>The control behind the handle of the one page a module handed over.</summary>
         static Control Page(RulePageArray pages)
         {
@@ -33,7 +21,7 @@ namespace NAJointDesign.Tests
         [Fact]
         public void SettingsPageSwitchedToAsdGivesAnAsdReport()
         {
-            JointFile file = Load("shearplate-girder.joint");
+            JointFile file = HostJoint.Load("shearplate-girder.joint");
             RulePageArray pages = new RulePageArray();
             file.Module.GetUserSettingsPages(pages, new PropertySheetData());
             Control page = Page(pages);
@@ -53,7 +41,7 @@ namespace NAJointDesign.Tests
         [Fact]
         public void DetailedLoadsPageListsTheJointsCases()
         {
-            JointFile file = Load("shearplate-girder.joint");
+            JointFile file = HostJoint.Load("shearplate-girder.joint");
             RulePageArray pages = new RulePageArray();
             file.Module.GetUserPages(pages, new PropertySheetData());
             ListView cases = Page(pages).Controls.OfType<ListView>().Single();

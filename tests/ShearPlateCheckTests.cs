@@ -19,19 +19,6 @@ namespace NAJointDesign.Tests
     {
         static readonly ResourceManager Texts = new ResourceManager("NAJointDesign.Properties.Resources", typeof(ShearPlateDesign).Assembly);
 
-        /// <summary>Loads a sample joint, gives it an output prefix in a new folder and initialises the module as the host does.</summary>
-        static JointFile Load(string name, Action<JointFile> edit = null)
-        {
-            JointFile file = JointFile.Load("joints/" + name);
-            string folder = Path.Combine(Path.GetTempPath(), "najd-shearplate-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            file.Joint.OutputFileName = Path.Combine(folder, "report");
-            edit?.Invoke(file);
-            file.Module.InitializeDesignModuleData();
-            file.Module.GetProcessingModes(out bool _, out bool _, out bool _, out bool _, out bool _);
-            return file;
-        }
-
         static Dictionary<string, object> Data(JointFile file)
         {
             return file.Joint.ModuleData(file.Module.GetType().Name);
@@ -62,7 +49,7 @@ namespace NAJointDesign.Tests
         [Fact]
         public void CheckWritesTheConclusionAndTheDetailedReport()
         {
-            JointFile file = Load("shearplate-column.joint");
+            JointFile file = HostJoint.Load("shearplate-column.joint");
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
             string prefix = file.Joint.OutputFileName;
             Assert.Equal(prefix + ".txt", file.Module.GetLastReportFilename(true));
@@ -91,7 +78,7 @@ namespace NAJointDesign.Tests
         [Fact]
         public void PresizeWritesTheSizesOfTheTable()
         {
-            JointFile file = Load("shearplate-column.joint");
+            JointFile file = HostJoint.Load("shearplate-column.joint");
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint());
             var written = file.Joint.WrittenParams.ToLookup(p => p.Key, p => p.Value);
             // A W16 beam gets four rows of 3/4 in. bolts and a 3/8 in. plate; the set-out is net of the start distance.
@@ -106,7 +93,7 @@ namespace NAJointDesign.Tests
         [Fact]
         public void NewDesignChecksAndPresizesItsJoint()
         {
-            JointFile file = Load("shearplate-new-column.joint");
+            JointFile file = HostJoint.Load("shearplate-new-column.joint");
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
             Assert.Equal(new[] { 120.0, 158.36 }, Inequality(File.ReadAllText(file.Joint.OutputFileName + ".txt"), "JCheck_BoltStrengthVerification"));
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint());
@@ -116,7 +103,7 @@ namespace NAJointDesign.Tests
         [Fact]
         public void ALoadAboveACapacityTurnsTheStatusToCheck()
         {
-            JointFile file = Load("shearplate-column.joint", f => SetShear(f, 170000));
+            JointFile file = HostJoint.Load("shearplate-column.joint", f => SetShear(f, 170000));
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
             string text = File.ReadAllText(file.Joint.OutputFileName + ".txt");
             Assert.Equal(new[] { 170.0, 158.36 }, Inequality(text, "JCheck_BoltStrengthVerification"));
@@ -126,7 +113,7 @@ namespace NAJointDesign.Tests
         [Fact]
         public void WithoutALoadingCaseTheCheckIsUnknownAndWritesNothing()
         {
-            JointFile file = Load("shearplate-column.joint", f => f.Joint.ModuleLoadingCases("ShearPlateDesign").Cases.Clear());
+            JointFile file = HostJoint.Load("shearplate-column.joint", f => f.Joint.ModuleLoadingCases("ShearPlateDesign").Cases.Clear());
             Assert.Equal(eJointStatus.eJointStatus_UNKNOWN, file.Module.CheckJoint());
             Assert.Empty(Directory.GetFiles(Path.GetDirectoryName(file.Joint.OutputFileName)));
             Assert.Equal(eJointStatus.eJointStatus_UNKNOWN, file.Module.PresizeJoint());
@@ -137,9 +124,9 @@ namespace NAJointDesign.Tests
         public void BoltShearFollowsTheStandardAndTheThreadCondition()
         {
             // LRFD: 0.75 x C x Fnv x Ab, ASD: C x Fnv x Ab / 2; threads excluded: Fnv 68 ksi instead of 54.
-            JointFile lrfd = Load("shearplate-column.joint");
-            JointFile asd = Load("shearplate-column.joint", f => Data(f)["DefaultNAStandard"] = 1);
-            JointFile excluded = Load("shearplate-column.joint", f => Data(f)["BoltThreadCondition"] = 1);
+            JointFile lrfd = HostJoint.Load("shearplate-column.joint");
+            JointFile asd = HostJoint.Load("shearplate-column.joint", f => Data(f)["DefaultNAStandard"] = 1);
+            JointFile excluded = HostJoint.Load("shearplate-column.joint", f => Data(f)["BoltThreadCondition"] = 1);
             foreach (JointFile file in new[] { lrfd, asd, excluded }) {
                 file.Module.CheckJoint();
             }
@@ -154,8 +141,8 @@ namespace NAJointDesign.Tests
         {
             // W16X31, A992, 6 m: phi Vn = 1.0 x 0.6 x 50 ksi x 15.9 in. x 0.275 in. = 583.5 kN;
             // plastic uniform-load reaction 4 x phi Mp / L = 4 x 0.9 x 50 ksi x 54.0 in³ / 6 m = 183.5 kN.
-            JointFile shear = Load("shearplate-column.joint", f => Data(f)["AutomaticValues"] = 1);
-            JointFile uniform = Load("shearplate-column.joint", f => { Data(f)["AutomaticValues"] = 1; Data(f)["DefaultUniformLoad"] = 1; });
+            JointFile shear = HostJoint.Load("shearplate-column.joint", f => Data(f)["AutomaticValues"] = 1);
+            JointFile uniform = HostJoint.Load("shearplate-column.joint", f => { Data(f)["AutomaticValues"] = 1; Data(f)["DefaultUniformLoad"] = 1; });
             Assert.Equal(eJointStatus.eJointStatus_CHECK, shear.Module.CheckJoint());
             Assert.Equal(eJointStatus.eJointStatus_CHECK, uniform.Module.CheckJoint());
             Assert.Equal(583.5, Inequality(File.ReadAllText(shear.Joint.OutputFileName + ".txt"), "JCheck_BoltStrengthVerification")[0]);
@@ -168,7 +155,7 @@ namespace NAJointDesign.Tests
             // The beam's top cope (3.5 in. x 1.25 in.) leaves a tee with Snet = 14.8 in³: phi Mn = 0.9 x 50 ksi x Snet.
             // ShearPlateDesign measures the cope on the beam's body, ShearPlateNewDesign takes it from its parameters.
             foreach (string name in new[] { "shearplate-girder.joint", "shearplate-new-girder.joint" }) {
-                JointFile file = Load(name);
+                JointFile file = HostJoint.Load(name);
                 Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
                 string prefix = file.Joint.OutputFileName;
                 Assert.Equal(prefix + ".html", file.Module.GetLastReportFilename(false));

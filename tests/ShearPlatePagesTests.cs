@@ -12,18 +12,6 @@ namespace NAJointDesign.Tests
     /// <summary>The shear plate modules' parameters dialogs and their simple loads page.</summary>
     public class ShearPlatePagesTests
     {
-        /// <summary>A shear plate joint as the host starts it, its reports written to a folder of the test's own.</summary>
-        static JointFile Load(string joint)
-        {
-            JointFile file = JointFile.Load("joints/" + joint);
-            string folder = Path.Combine(Path.GetTempPath(), "najd-shearpages-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            file.Joint.OutputFileName = Path.Combine(folder, Path.GetFileName(file.Joint.OutputFileName));
-            file.Module.InitializeDesignModuleData();
-            file.Module.GetProcessingModes(out bool _, out bool _, out bool _, out bool _, out bool _);
-            return file;
-        }
-
         /// <summary>
         /// Runs the modal dialog the module opens; once a form of type T is shown, act gets it and the
         /// dialog is closed. An exception thrown by act is rethrown after the dialog has closed.
@@ -122,7 +110,7 @@ namespace NAJointDesign.Tests
         [InlineData("shearplate-new-column.joint")]
         public void DialogShowsItsControlsAndWritesAnEditAndAnOverrideToggle(string joint)
         {
-            JointFile file = Load(joint);
+            JointFile file = HostJoint.Load(joint);
             string title = null, side = null, cutBack = null;
             Action<Form> act = dlg => {
                 AssertLaidOut(dlg);
@@ -149,7 +137,7 @@ namespace NAJointDesign.Tests
         [Fact]
         public void DialogReopensWithTheStiffenerItStored()
         {
-            JointFile file = Load("shearplate-column.joint");
+            JointFile file = HostJoint.Load("shearplate-column.joint");
             ShowDialog<ShearPlateParametersDlg>(file, dlg => Inner<CheckBox>(Named(dlg, "axCreateStiffener")).Checked = true);
             bool shown = false;
             ShowDialog<ShearPlateParametersDlg>(file, dlg => shown = Inner<CheckBox>(Named(dlg, "axCreateStiffener")).Checked);
@@ -159,7 +147,7 @@ namespace NAJointDesign.Tests
         [Fact]
         public void LoadsPageEditUpdatesTheCaseThatCheckUses()
         {
-            JointFile file = Load("shearplate-column.joint");
+            JointFile file = HostJoint.Load("shearplate-column.joint");
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
             string[] headers = null, row = null;
             bool automatic = true;
@@ -189,7 +177,7 @@ namespace NAJointDesign.Tests
         [Fact]
         public void LoadsPageAutomaticValuesBoxSwitchesTheJointToAutomaticValues()
         {
-            JointFile file = Load("shearplate-column.joint");
+            JointFile file = HostJoint.Load("shearplate-column.joint");
             string shear = null;
             ShowLoadsPage(file, page => {
                 Inner<CheckBox>(Named(page, "axCheckAutomaticValues")).Checked = true;
