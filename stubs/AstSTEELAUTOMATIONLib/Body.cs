@@ -5,6 +5,7 @@
 // the plane cuts the faces, which also chain into the closed outlines of the cut.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using DSCGEOMCOMLib;
 
 namespace AstSTEELAUTOMATIONLib
@@ -116,20 +117,10 @@ namespace AstSTEELAUTOMATIONLib
             double[] o = ToLocal(line.Origin.x, line.Origin.y, line.Origin.z);
             double[] d = ToLocalDirection(line.Direction.x, line.Direction.y, line.Direction.z);
             var hits = new List<double>();
-            int count = m_outline.Count;
             // Side faces: the line's trace in the (u, v) plane against each outline edge.
-            for (int i = 0; i < count; i++) {
-                double[] a = m_outline[i], b = m_outline[(i + 1) % count];
-                double ex = b[0] - a[0], ey = b[1] - a[1];
-                double denom = d[0] * ey - d[1] * ex;
-                if (Math.Abs(denom) < 1e-12) {
-                    continue;
-                }
-                double wx = a[0] - o[0], wy = a[1] - o[1];
-                double t = (wx * ey - wy * ex) / denom;
-                double s = (wx * d[1] - wy * d[0]) / denom;
+            foreach (double t in EdgeHits(o, d)) {
                 double w = o[2] + t * d[2];
-                if (s >= -Tol && s <= 1.0 + Tol && w >= m_w0 - Tol && w <= m_w1 + Tol) {
+                if (w >= m_w0 - Tol && w <= m_w1 + Tol) {
                     hits.Add(t);
                 }
             }
@@ -177,9 +168,17 @@ namespace AstSTEELAUTOMATIONLib
         /// <summary>Where a segment (local coordinates, in a plane across w) crosses the outline's edges, as fractions 0..1 of it.</summary>
         internal List<double> EdgeCrossings(double[][] segment)
         {
-            var result = new List<double>();
             double[] o = segment[0];
             double[] d = { segment[1][0] - o[0], segment[1][1] - o[1] };
+            return EdgeHits(o, d).Where(t => t > 0.0 && t < 1.0).ToList();
+        }
+
+        /// <summary>
+        /// The parameters t where the trace o + t · d in the (u, v) plane crosses an outline edge (edges parallel
+        /// to it left out).
+        /// </summary>
+        IEnumerable<double> EdgeHits(double[] o, double[] d)
+        {
             int count = m_outline.Count;
             for (int i = 0; i < count; i++) {
                 double[] a = m_outline[i], b = m_outline[(i + 1) % count];
@@ -189,13 +188,11 @@ namespace AstSTEELAUTOMATIONLib
                     continue;
                 }
                 double wx = a[0] - o[0], wy = a[1] - o[1];
-                double t = (wx * ey - wy * ex) / denom;
                 double s = (wx * d[1] - wy * d[0]) / denom;
-                if (s >= -Tol && s <= 1.0 + Tol && t > 0.0 && t < 1.0) {
-                    result.Add(t);
+                if (s >= -Tol && s <= 1.0 + Tol) {
+                    yield return (wx * ey - wy * ex) / denom;
                 }
             }
-            return result;
         }
 
         /// <summary>The segments (local coordinates) where a plane n·p = c (local) cuts the faces of the body.</summary>
