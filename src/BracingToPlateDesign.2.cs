@@ -353,13 +353,13 @@ namespace NAJointDesign
             {
                 // The profile access COM object is created by CLSID, and the angle section is
                 // loaded from the filler type and size.
-                ProfType profType = (ProfType)System.Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("3E53EA3B-BA1F-4619-8948-D531F759105B")));
+                ProfType profType = new DSCPROFILESACCESSCOMLib.ProfType();
                 profType.createProfType(fillerData.sSectionTypeC_BB_BW_WB_M1, fillerData.sSectionSizeC_BB_BW_WB_M1);
                 dLegBasePlateGusset = profType.getGeometricalData(DSCPROFILESACCESSCOMLib.eProfCommonData.kFlange);
             }
             else
             {
-                ProfType profType = (ProfType)System.Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("3E53EA3B-BA1F-4619-8948-D531F759105B")));
+                ProfType profType = new DSCPROFILESACCESSCOMLib.ProfType();
                 profType.createProfType(fillerData.sSectionTypeC_BB_BW_WB_M2, fillerData.sSectionSizeC_BB_BW_WB_M2);
                 dLegBasePlateGusset = profType.getGeometricalData(DSCPROFILESACCESSCOMLib.eProfCommonData.kFlange);
             }
@@ -408,7 +408,7 @@ namespace NAJointDesign
                     // For angles, the weld length is the bolted leg length: both edge distances
                     // plus (n-1) spacings. For example, 1.5 + 1.5 + (3-1)*3 = 9.
                     dPlateHeight = fillerData.dEdgeDistance2C_BB_BW_WB_M1 + fillerData.dEdgeDistance1C_BB_BW_WB_M1 + (fillerData.nNumberOfBoltsC_BB_BW_WB_M1 - 1) * fillerData.dSpacingC_BB_BW_WB_M1;
-                    ProfType profType = (ProfType)System.Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("3E53EA3B-BA1F-4619-8948-D531F759105B")));
+                    ProfType profType = new DSCPROFILESACCESSCOMLib.ProfType();
                     profType.createProfType(fillerData.sSectionTypeC_BB_BW_WB_M1, fillerData.sSectionSizeC_BB_BW_WB_M1);
                     dPlateThickness = profType.getGeometricalData(DSCPROFILESACCESSCOMLib.eProfCommonData.kFlange);
                 }
@@ -447,7 +447,7 @@ namespace NAJointDesign
                 if (fillerData.nConnectionAtMember2 == 5 || fillerData.nConnectionAtMember2 == 4 || fillerData.nConnectionAtMember2 == 3)
                 {
                     dPlateHeight = fillerData.dEdgeDistance2C_BB_BW_WB_M2 + fillerData.dEdgeDistance1C_BB_BW_WB_M2 + (fillerData.nNumberOfBoltsC_BB_BW_WB_M2 - 1) * fillerData.dSpacingC_BB_BW_WB_M2;
-                    ProfType profType = (ProfType)System.Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("3E53EA3B-BA1F-4619-8948-D531F759105B")));
+                    ProfType profType = new DSCPROFILESACCESSCOMLib.ProfType();
                     profType.createProfType(fillerData.sSectionTypeC_BB_BW_WB_M2, fillerData.sSectionSizeC_BB_BW_WB_M2);
                     dPlateThickness = profType.getGeometricalData(DSCPROFILESACCESSCOMLib.eProfCommonData.kFlange);
                 }
@@ -532,7 +532,7 @@ namespace NAJointDesign
             else if (fillerData.nConnectionAtMember1 == 5)
             {
                 dPlateHeight1 = fillerData.dEdgeDistance2C_BB_BW_WB_M1 + fillerData.dEdgeDistance1C_BB_BW_WB_M1 + (fillerData.nNumberOfBoltsC_BB_BW_WB_M1 - 1) * fillerData.dSpacingC_BB_BW_WB_M1;
-                ProfType profType = (ProfType)System.Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("3E53EA3B-BA1F-4619-8948-D531F759105B")));
+                ProfType profType = new DSCPROFILESACCESSCOMLib.ProfType();
                 profType.createProfType(fillerData.sSectionTypeC_BB_BW_WB_M1, fillerData.sSectionSizeC_BB_BW_WB_M1);
                 dPlateThickness = profType.getGeometricalData(DSCPROFILESACCESSCOMLib.eProfCommonData.kFlange);
             }

@@ -39,7 +39,7 @@ namespace NAJointDesign
         dGussetHeight = fillerData.dEdgeDistance2C_BB_BW_WB_M1 + fillerData.dEdgeDistance1C_BB_BW_WB_M1 + (double) (fillerData.nNumberOfBoltsC_BB_BW_WB_M1 - 1) * fillerData.dSpacingC_BB_BW_WB_M1;
         // The profile object is created from its COM class id, so the section type and size
         // strings must name a profile the catalog knows.
-        DSCPROFILESACCESSCOMLib.ProfType profType = (DSCPROFILESACCESSCOMLib.ProfType) Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("3E53EA3B-BA1F-4619-8948-D531F759105B")));
+        DSCPROFILESACCESSCOMLib.ProfType profType = new DSCPROFILESACCESSCOMLib.ProfType();
         profType.createProfType(fillerData.sSectionTypeC_BB_BW_WB_M1, fillerData.sSectionSizeC_BB_BW_WB_M1);
         num1 = profType.getGeometricalData(DSCPROFILESACCESSCOMLib.eProfCommonData.kFlange);
       }
@@ -322,7 +322,7 @@ namespace NAJointDesign
         if (fillerData.nConnectionAtMember1 == 5 || fillerData.nConnectionAtMember1 == 4 || fillerData.nConnectionAtMember1 == 3)
         {
           val1_2 = fillerData.dEdgeDistance2C_BB_BW_WB_M1 + fillerData.dEdgeDistance1C_BB_BW_WB_M1 + (double) (fillerData.nNumberOfBoltsC_BB_BW_WB_M1 - 1) * fillerData.dSpacingC_BB_BW_WB_M1;
-          DSCPROFILESACCESSCOMLib.ProfType profType = (DSCPROFILESACCESSCOMLib.ProfType) Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("3E53EA3B-BA1F-4619-8948-D531F759105B")));
+          DSCPROFILESACCESSCOMLib.ProfType profType = new DSCPROFILESACCESSCOMLib.ProfType();
           profType.createProfType(fillerData.sSectionTypeC_BB_BW_WB_M1, fillerData.sSectionSizeC_BB_BW_WB_M1);
           val1_1 = profType.getGeometricalData(DSCPROFILESACCESSCOMLib.eProfCommonData.kFlange);
         }
@@ -364,7 +364,7 @@ namespace NAJointDesign
         if (fillerData.nConnectionAtMember2 == 5 || fillerData.nConnectionAtMember2 == 4 || fillerData.nConnectionAtMember2 == 3)
         {
           val1_2 = fillerData.dEdgeDistance2C_BB_BW_WB_M2 + fillerData.dEdgeDistance1C_BB_BW_WB_M2 + (double) (fillerData.nNumberOfBoltsC_BB_BW_WB_M2 - 1) * fillerData.dSpacingC_BB_BW_WB_M2;
-          DSCPROFILESACCESSCOMLib.ProfType profType = (DSCPROFILESACCESSCOMLib.ProfType) Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("3E53EA3B-BA1F-4619-8948-D531F759105B")));
+          DSCPROFILESACCESSCOMLib.ProfType profType = new DSCPROFILESACCESSCOMLib.ProfType();
           profType.createProfType(fillerData.sSectionTypeC_BB_BW_WB_M2, fillerData.sSectionSizeC_BB_BW_WB_M2);
           val1_1 = profType.getGeometricalData(DSCPROFILESACCESSCOMLib.eProfCommonData.kFlange);
         }
