@@ -360,8 +360,11 @@ namespace AstSTEELAUTOMATIONLib
         /// A reference axis of the profile: a point of the section (in the section's XY plane, see
         /// ProfTypeData.Outline) at the physical start, and the beam's X axis. Back and left are the
         /// section's -x side, front and right its +x side, top and bottom its +y and -y sides (the
-        /// corners of the section's bounding box). Axes whose point the stand-in does not know yet
-        /// (the outline's start, end and web-end points) throw.
+        /// corners of the section's bounding box). The outline's web-end, start and end points are
+        /// taken as an angle's (ProfTypeData.Outline): the tip of the vertical leg (web) at the back
+        /// top, the heel at the back bottom where the outline starts, and the tip of the horizontal
+        /// leg at the front bottom, so web end and start span the depth, web end and end the width
+        /// (BracingToPlateDesign.12.cs measures the brace across with these pairs).
         /// </summary>
         public void getRefAxisWCS(eProfRefAxis axis, out IPoint3d point, out IVector3d direction)
         {
@@ -407,6 +410,15 @@ namespace AstSTEELAUTOMATIONLib
                 break;
             case (int)eProfRefAxis.eProfRefAxis_90pct:
                 x = 0.0; y = -d + 0.9 * 2 * d;
+                break;
+            case (int)eProfRefAxis.ePRAD_WEB_END:
+                x = -b; y = d;
+                break;
+            case (int)eProfRefAxis.ePRAD_START:
+                x = -b; y = -d;
+                break;
+            case (int)eProfRefAxis.ePRAD_END:
+                x = b; y = -d;
                 break;
             default:
                 throw new NotImplementedException("Profile reference axis " + axis + " is not in the stand-in yet");

@@ -1,0 +1,169 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using AstSTEELAUTOMATIONLib;
+using NAJointDesignHost;
+using Xunit;
+using static NAJointDesign.Tests.HostPages;
+
+namespace NAJointDesign.Tests
+{
+    /// <summary>
+    /// The bracing to plate and single gusset joints (example/joints/bracing-baseplate.joint, singlegusset-column.joint)
+    /// checked, presized and shown as the host does, through the example's loader.
+    /// </summary>
+    public class BracingTests
+    {
+        /// <summary>The axial force N of the joint's loading cases.</summary>
+        static void SetAxial(JointFile file, double N)
+        {
+            foreach (IJointLoadingCase loadingCase in file.Joint.ModuleLoadingCases(file.Module.GetType().Name).Cases) {
+                JointEfforts efforts = loadingCase.JointEfforts;
+                for (int i = 0; i < efforts.Count; i++) {
+                    if (efforts[i].Name.StartsWith("N")) {
+                        efforts[i].Value = N;
+                    }
+                }
+            }
+        }
+
+        static string Report(JointFile file)
+        {
+            return File.ReadAllText(file.Module.GetLastReportFilename(true));
+        }
+
+        // Bolt shear, AISC 360-16 J3.6: phi Rn = 0.75 x Fnv x Ab x n, A325-N Fnv = 54 ksi (372.3 MPa), 3/4" Ab = 0.4418 in2
+        // (285.0 mm2): 79.59 kN a bolt; 6 bolts (3 rows x 2 lines) 477.53 kN, 3 bolts 238.77 kN.
+        // Brace tension yielding, J4.1(a): phi Fy Ag = 0.9 x 344.7 MPa x 9.13 in2 (5890 mm2) = 1827.55 kN (W8X31, A992).
+        [Theory]
+        [InlineData("bracing-baseplate.joint", "250 kN ≤ 477.53 kN")]
+        [InlineData("singlegusset-column.joint", "150 kN ≤ 238.77 kN")]
+        public void CheckWritesTheReportsWithTheComputedValues(string joint, string boltShear)
+        {
+            JointFile file = HostJoint.Load(joint);
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            string prefix = file.Joint.OutputFileName;
+            Assert.Equal(prefix + ".txt", file.Module.GetLastReportFilename(true));
+            Assert.Equal(prefix + ".rtf", file.Module.GetLastReportFilename(false));
+            string text = Report(file);
+            Assert.Contains(boltShear, text);
+            Assert.Contains("≤ 1827.55 kN", text);
+            Assert.Contains("Whitmore", text);
+            Assert.Contains("W8X31", File.ReadAllText(prefix + ".rtf"));
+        }
+
+        [Theory]
+        [InlineData("bracing-baseplate.joint")]
+        [InlineData("singlegusset-column.joint")]
+        public void CheckOfAnOverloadedBraceFails(string joint)
+        {
+            JointFile file = HostJoint.Load(joint, f => SetAxial(f, 600000));
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            Assert.Contains("[FAILED]", Report(file));
+        }
+
+        [Theory]
+        [InlineData("bracing-baseplate.joint")]
+        [InlineData("singlegusset-column.joint")]
+        public void CheckWithoutALoadingCaseIsUnknown(string joint)
+        {
+            JointFile file = HostJoint.Load(joint, f => f.Joint.ModuleLoadingCases(f.Module.GetType().Name).Cases.Clear());
+            Assert.Equal(eJointStatus.eJointStatus_UNKNOWN, file.Module.CheckJoint());
+        }
+
+        // Compression adds the gusset buckling check (J4.4): K = 0.65 for a single gusset, r = t / sqrt(12); the short
+        // gusset has KL/r <= 25, so Fcr = Fy and phi Pn = 0.75 x Fy x Lw x t equals the Whitmore yielding value.
+        // Whitmore width as the code takes it: lw = 2 (nh - 1) sh tan 30 + (nv - 1) sv = 0 + 2 x 76.2 = 152.4 mm;
+        // 0.75 x 152.4 x 12.7 x 248.2 MPa = 360.31 kN.
+        [Fact]
+        public void CompressionAddsTheGussetBucklingCheck()
+        {
+            JointFile file = HostJoint.Load("singlegusset-column.joint", f => SetAxial(f, -150000));
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            string[] lines = Report(file).Split('\n').Select(l => l.Trim()).ToArray();
+            int at = Array.FindIndex(lines, l => l.StartsWith("Compressive strength of the gusset plate"));
+            Assert.True(at > 0, "no gusset buckling check");
+            Assert.Equal("150 kN ≤ 360.31 kN", lines[at + 1]);
+        }
+
+        // 600 kN needs more than six 3/4" bolts (477.53 kN); six 7/8" bolts (Ab = 0.6013 in2, 387.9 mm2) give
+        // 6 x 0.75 x 372.3 x 387.9 = 649.9 kN. 300 kN on the gusset's three bolts: 3/4" give 238.77 kN,
+        // 7/8" 3 x 108.3 = 324.9 kN.
+        [Theory]
+        [InlineData("bracing-baseplate.joint", 600000, "DiagonalBoltsDiameter")]
+        [InlineData("singlegusset-column.joint", 300000, "GDDiameter")]
+        public void PresizeWritesTheBoltDiameterThatCarriesTheLoad(string joint, double N, string diameter)
+        {
+            JointFile file = HostJoint.Load(joint, f => SetAxial(f, N));
+            file.Module.PresizeJoint();
+            Assert.Equal(22.225, (double)file.Joint.JointParams[diameter], 3);
+        }
+
+        [Theory]
+        [InlineData("bracing-baseplate.joint", "DiagonalBoltsDiameter", "CutBack")]
+        [InlineData("singlegusset-column.joint", "GDDiameter", "DistBtwBeams")]
+        public void DialogWritesAnEditAndAnOverrideToggle(string joint, string diameter, string distance)
+        {
+            JointFile file = HostJoint.Load(joint);
+            Action<Form> act = dlg => {
+                AssertLaidOut(dlg);
+                Named(dlg, "axBolts").Controls.OfType<ComboBox>().ElementAt(3).Text = "22.225";
+                ((CheckBox)Named(dlg, "axCheckBolts")).Checked = true;
+                Inner<TextBox>(Named(dlg, file.Module is BracingToPlateDesign ? "axCutBack" : "axDistBtwBeams")).Text = "30";
+            };
+            if (file.Module is BracingToPlateDesign) {
+                ShowDialog<BracingToPlateParametersDlg>(file, act);
+            } else {
+                ShowDialog<SingleGussetParametersDlg>(file, act);
+            }
+            Assert.Equal(22.225, (double)file.Joint.OvrdParams[diameter], 3);
+            Assert.Equal(1, file.Joint.OvrdAttrs[diameter]);
+            Assert.Equal(30.0, file.Joint.OvrdParams[distance]);
+        }
+
+        [Theory]
+        [InlineData("bracing-baseplate.joint", "250000")]
+        [InlineData("singlegusset-column.joint", "150000")]
+        public void LoadsPageEditReplacesTheCaseThatCheckUses(string joint, string shown)
+        {
+            JointFile file = HostJoint.Load(joint);
+            string axial = null;
+            ShowLoadsPage(file, page => {
+                AssertLaidOut(page);
+                DataGridView grid = Inner<DataGridView>(Named(page, "axSimpleTorsors"));
+                Assert.Equal(1, grid.Rows.Count);
+                axial = (string)grid.Rows[0].Cells[1].Value;
+                grid.CurrentCell = grid.Rows[0].Cells[1];
+                Assert.True(grid.BeginEdit(true));
+                grid.EditingControl.Text = "600000";
+                Assert.True(grid.EndEdit());
+            });
+            Assert.Equal(shown, axial);
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            Assert.Contains("600 kN", Report(file));
+        }
+
+        /// <summary>The bracing module reads the loads of input 2, the brace; so does its detailed loads page.</summary>
+        [Fact]
+        public void DetailedLoadsPageShowsTheBracesCases()
+        {
+            JointFile file = HostJoint.Load("bracing-baseplate.joint", f => {
+                f.Joint.UseDetailedTorsors = true;
+                IJointLoadingCase loadingCase = f.Joint.ModuleLoadingCases("BracingToPlateDesign").Cases[0];
+                loadingCase.Name = "ULS1";
+                for (int i = 0; i < loadingCase.JointEfforts.Count; i++) {
+                    loadingCase.JointEfforts[i].Name += "2";
+                }
+            });
+            RulePageArray pages = new RulePageArray();
+            file.Module.GetUserPages(pages, new PropertySheetData());
+            Control page = Control.FromHandle(new IntPtr(pages.Single().hWnd));
+            Assert.StartsWith("Loading cases on member 2", page.Controls.OfType<Label>().First().Text);
+            ListView cases = page.Controls.OfType<ListView>().Single();
+            Assert.Equal("ULS1|0|250000|0", string.Join("|", cases.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text)));
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            Assert.Contains("ULS1", Report(file));
+        }
+    }
+}
