@@ -3518,7 +3518,7 @@ namespace NAJointDesign
 
                         // compute the bottom of the secondary profile = intersection between of the 3 planes plAux2, plAux and plPrimary
                         IPlane plPrimary = (IPlane)new planeClass();
-                        plPrimary.CreateFromPointAndNormal(plFaceLeft.PointOnPlane, referenceAxis);
+                        plPrimary.CreateFromPointAndNormal(plFaceLeft.PointOnPlane, avPlateCenter2Corner);
 
                         BottomPt.setFrom(TopPt);
                         // When the three planes do not meet in one point, no vertex is added and

@@ -87,6 +87,19 @@ namespace NAJointDesign.Tests
             Assert.Equal("150 kN ≤ 360.31 kN", lines[at + 1]);
         }
 
+        // Outline 0 (rectangular gusset) and 2 (far corner chamfered) share the edge on the column face, so the weld
+        // there takes the same stresses: fr = sqrt((fH + fM)^2 + fV^2) (Eq. J2-4 on the elastic method), with
+        // Vc = P cos 53.13 = 90 kN along the column and Hc = P sin 53.13 = 120 kN across it.
+        [Theory]
+        [InlineData(0)]
+        [InlineData(2)]
+        public void GussetOutlinesWithTheSameColumnEdgeGiveTheSameColumnWeld(int chamfer)
+        {
+            JointFile file = HostJoint.Load("singlegusset-column.joint", f => f.Joint.JointParams["Chamfer"] = chamfer);
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            Assert.Contains("70.6 MPa ≤ 217.2 MPa", Report(file));
+        }
+
         // 600 kN needs more than six 3/4" bolts (477.53 kN); six 7/8" bolts (Ab = 0.6013 in2, 387.9 mm2) give
         // 6 x 0.75 x 372.3 x 387.9 = 649.9 kN. 300 kN on the gusset's three bolts: 3/4" give 238.77 kN,
         // 7/8" 3 x 108.3 = 324.9 kN.
