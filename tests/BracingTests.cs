@@ -72,10 +72,11 @@ namespace NAJointDesign.Tests
             Assert.Equal(eJointStatus.eJointStatus_UNKNOWN, file.Module.CheckJoint());
         }
 
-        // Compression adds the gusset buckling check (J4.4): K = 0.65 for a single gusset, r = t / sqrt(12); the short
-        // gusset has KL/r <= 25, so Fcr = Fy and phi Pn = 0.75 x Fy x Lw x t equals the Whitmore yielding value.
+        // Compression adds the gusset buckling check (J4.4 with the Chapter E curve): K = 0.65 for a single gusset,
+        // L = L1 + L2 + L3 / 3 = 125.5 + 67.2 + 44.05 / 3 = 207.4 mm (the gusset's free lengths past the Whitmore section),
+        // r = t / sqrt(12) = 3.666 mm, KL/r = 36.8 > 25: Fe = pi^2 E / (KL/r)^2 = 1460 MPa, Fcr = 0.658^(Fy/Fe) Fy = 231.2 MPa.
         // Whitmore width as the code takes it: lw = 2 (nh - 1) sh tan 30 + (nv - 1) sv = 0 + 2 x 76.2 = 152.4 mm;
-        // 0.75 x 152.4 x 12.7 x 248.2 MPa = 360.31 kN.
+        // phi Pn = 0.75 x 231.2 x 152.4 x 12.7 = 335.55 kN.
         [Fact]
         public void CompressionAddsTheGussetBucklingCheck()
         {
@@ -84,7 +85,26 @@ namespace NAJointDesign.Tests
             string[] lines = Report(file).Split('\n').Select(l => l.Trim()).ToArray();
             int at = Array.FindIndex(lines, l => l.StartsWith("Compressive strength of the gusset plate"));
             Assert.True(at > 0, "no gusset buckling check");
-            Assert.Equal("150 kN ≤ 360.31 kN", lines[at + 1]);
+            Assert.Equal("150 kN ≤ 335.55 kN", lines[at + 1]);
+        }
+
+        // The gusset at the column foot, from the geometry: the brace (3:4, 53.13 deg from the column) ends where its
+        // upper corner is 25 mm (the cut back) from the flange face, the bolts take 38.1 + 2 x 76.2 + 38.1 = 228.6 mm
+        // along it, and the brace edges there, squared onto the flange face and the plate top, give a gusset
+        // 378.2 mm high and 329.8 mm wide. Uniform force method (AISC Manual Part 13): ec = 127 mm (half the column
+        // depth), eb = 10 mm (half the plate), alpha - beta tan(theta) = eb tan(theta) - ec with alpha, beta nearest the
+        // edge centroids: beta = 203.0, alpha = 157.0, r = sqrt((alpha + ec)^2 + (beta + eb)^2) = 355.0 mm.
+        // Column edge: Vc = beta / r P = 143.0 kN, Hc = ec / r P = 89.4 kN, Mc = Hc (beta - 189.1) = 1.24 kN m on
+        // 2 x 6.35 x 378.2 mm of weld: fV = 29.8, fH = 18.6, fM = 4.1 MPa, fr = sqrt((fH + fM)^2 + fV^2) = 37.5 MPa.
+        // Plate edge: Hb = alpha / r P = 110.6 kN, Vb = eb / r P = 7.0 kN on 2 x 6.35 x 329.8 mm: fr = 26.7 MPa.
+        [Fact]
+        public void BracingGussetEdgeForcesFollowTheUniformForceMethod()
+        {
+            JointFile file = HostJoint.Load("bracing-baseplate.joint");
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            string text = Report(file);
+            Assert.Contains("37.5 MPa ≤ 217.2 MPa", text);
+            Assert.Contains("26.7 MPa ≤ 217.2 MPa", text);
         }
 
         // Outline 0 (rectangular gusset) and 2 (far corner chamfered) share the edge on the column face, so the weld

@@ -273,23 +273,86 @@ namespace AstSTEELAUTOMATIONLib
         }
 
         /// <summary>
-        /// The CS at the end of this beam nearer to the other beam's system line: origin on the system
-        /// line at the physical end, Z the beam's height direction, X along the axis out of the beam,
-        /// Y = Z x X. The outer flag and the index do not change it in the stand-in, which never fails.
+        /// The CS of the cut of this beam's end nearer to the other beam's system line against the other
+        /// beam's outer face: the face of the other's section that this beam's system line, run out of
+        /// that end, meets first. Origin where the system line meets that face, Z the face's normal into
+        /// the other beam, X this beam's height direction made normal to Z, Y = Z x X. When the line
+        /// misses the other beam, the beam's own square end face stands in (origin at the physical end,
+        /// Z along the axis out of the beam). The outer flag and the index do not change it in the
+        /// stand-in, which never fails.
         /// </summary>
         public bool getCutOuterCS(bool outer, IBeam other, int index, out ICS3d cs, out eBeamEnd end, bool throwExceptionOnFailure = false)
         {
             end = DistanceToLine(PhysicalCSStart.Origin, other) <= DistanceToLine(PhysicalCSEnd.Origin, other) ? StartEnd : EndEnd;
             ICS3d endCS = get_PhysicalCSAt(end);
             var result = new DSCGEOMCOMLib.CS3dClass();
-            result.Origin = endCS.Origin;
-            IVector3d xAxis = OutwardAxis(end);
-            IVector3d zAxis = endCS.ZAxis;
+            IVector3d outward = OutwardAxis(end);
+            IPoint3d origin = endCS.Origin;
+            IVector3d zAxis = outward;
+            if (other is BeamClass otherBeam) {
+                otherBeam.OuterFaceHit(endCS.Origin, outward, ref origin, ref zAxis);
+            }
+            IVector3d xAxis = Vector(endCS.ZAxis.x, endCS.ZAxis.y, endCS.ZAxis.z);
+            IVector3d along = Vector(zAxis.x, zAxis.y, zAxis.z);
+            along.Multiply(-zAxis.DotProduct(xAxis));
+            xAxis.Add(along);
+            if (xAxis.Length < 1e-9) {
+                xAxis = Vector(endCS.YAxis.x, endCS.YAxis.y, endCS.YAxis.z);
+            }
+            xAxis.Normalize();
+            result.Origin = origin;
             result.XAxis = xAxis;
             result.ZAxis = zAxis;
             result.YAxis = zAxis.CrossProduct(xAxis);
             cs = result;
             return true;
+        }
+
+        /// <summary>
+        /// Where the line through a point along a direction first meets this beam's body (the smallest
+        /// parameter along the line), and the normal of the section face there pointing into the beam
+        /// (the nearest outline edge's inward normal). Leaves both unchanged when the line misses.
+        /// </summary>
+        void OuterFaceHit(IPoint3d point, IVector3d direction, ref IPoint3d hit, ref IVector3d normal)
+        {
+            var line = new DSCGEOMCOMLib.Line3dClass();
+            line.CreateFromVectorAndPoint(point, direction);
+            IPoint3dArray hits = Body(eBodyContext.eUnNotched).intersectWithLine(line);
+            if (hits.Count == 0) {
+                return;
+            }
+            IPoint3d first = hits[0];
+            for (int i = 1; i < hits.Count; i++) {
+                if (hits[i].Subtract(point).DotProduct(direction) < first.Subtract(point).DotProduct(direction)) {
+                    first = hits[i];
+                }
+            }
+            Axes(out IVector3d _, out IVector3d yAxis, out IVector3d zAxis);
+            IVector3d d = first.Subtract(StartPoint);
+            double u = d.DotProduct(yAxis), v = d.DotProduct(zAxis);
+            List<double[]> outline = Profile.Outline();
+            double best = double.MaxValue, nu = 0.0, nv = 0.0, area = 0.0;
+            for (int i = 0; i < outline.Count; i++) {
+                double[] a = outline[i], b = outline[(i + 1) % outline.Count];
+                area += a[0] * b[1] - b[0] * a[1];
+            }
+            for (int i = 0; i < outline.Count; i++) {
+                double[] a = outline[i], b = outline[(i + 1) % outline.Count];
+                double ex = b[0] - a[0], ey = b[1] - a[1], length = Math.Sqrt(ex * ex + ey * ey);
+                if (length <= 0.0) {
+                    continue;
+                }
+                double s = Math.Max(0.0, Math.Min(1.0, ((u - a[0]) * ex + (v - a[1]) * ey) / (length * length)));
+                double du = u - a[0] - s * ex, dv = v - a[1] - s * ey, distance = Math.Sqrt(du * du + dv * dv);
+                if (distance < best) {
+                    // Inward normal: left of the edge for a counter-clockwise outline, right for a clockwise one.
+                    best = distance;
+                    nu = (area > 0 ? -ey : ey) / length;
+                    nv = (area > 0 ? ex : -ex) / length;
+                }
+            }
+            hit = first;
+            normal = Vector(nu * yAxis.x + nv * zAxis.x, nu * yAxis.y + nv * zAxis.y, nu * yAxis.z + nv * zAxis.z);
         }
 
         /// <summary>Distance of a point to the (endless) system line of a beam.</summary>
