@@ -72,20 +72,25 @@ namespace NAJointDesign.Tests
             Assert.Equal(eJointStatus.eJointStatus_UNKNOWN, file.Module.CheckJoint());
         }
 
-        // Compression adds the gusset buckling check (J4.4 with the Chapter E curve): K = 0.65 for a single gusset,
-        // L = L1 + L2 + L3 / 3 = 125.5 + 67.2 + 44.05 / 3 = 207.4 mm (the gusset's free lengths past the Whitmore section),
-        // r = t / sqrt(12) = 3.666 mm, KL/r = 36.8 > 25: Fe = pi^2 E / (KL/r)^2 = 1460 MPa, Fcr = 0.658^(Fy/Fe) Fy = 231.2 MPa.
-        // Whitmore width as the code takes it: lw = 2 (nh - 1) sh tan 30 + (nv - 1) sv = 0 + 2 x 76.2 = 152.4 mm;
-        // phi Pn = 0.75 x 231.2 x 152.4 x 12.7 = 335.55 kN.
-        [Fact]
-        public void CompressionAddsTheGussetBucklingCheck()
+        // Compression adds the gusset buckling check (J4.4 with the Chapter E curve): L = L1 + L2 + L3 / 3 (the gusset's
+        // free lengths past the Whitmore section), r = t / sqrt(12), Fe = pi^2 E / (KL/r)^2, Fcr = 0.658^(Fy/Fe) Fy
+        // (KL/r > 25), phi Pn = 0.75 Fcr lw t, with the Whitmore width as the code takes it,
+        // lw = 2 (nh - 1) sh tan 30 + (nv - 1) sv.
+        // Single gusset: L = 125.5 + 67.2 + 44.05 / 3 = 207.4 mm, K = 0.65, KL/r = 36.8, Fcr = 231.2 MPa,
+        // lw = 2 x 76.2 = 152.4 mm, t = 12.7 mm: 335.55 kN.
+        // Bracing to plate: L = 152.6 + 53.05 + 6.31 / 3 = 207.8 mm, KL/r = 39.0, Fcr = 229.1 MPa,
+        // lw = 2 x 101.6 x tan 30 + 2 x 76.2 = 269.7 mm, t = 12 mm: 556.2 kN.
+        [Theory]
+        [InlineData("singlegusset-column.joint", -150000, "150 kN ≤ 335.55 kN")]
+        [InlineData("bracing-baseplate.joint", -250000, "250 kN ≤ 556.2 kN")]
+        public void CompressionAddsTheGussetBucklingCheck(string joint, double N, string buckling)
         {
-            JointFile file = HostJoint.Load("singlegusset-column.joint", f => SetAxial(f, -150000));
+            JointFile file = HostJoint.Load(joint, f => SetAxial(f, N));
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
             string[] lines = Report(file).Split('\n').Select(l => l.Trim()).ToArray();
             int at = Array.FindIndex(lines, l => l.StartsWith("Compressive strength of the gusset plate"));
             Assert.True(at > 0, "no gusset buckling check");
-            Assert.Equal("150 kN ≤ 335.55 kN", lines[at + 1]);
+            Assert.Equal(buckling, lines[at + 1]);
         }
 
         // The gusset at the column foot, from the geometry: the brace (3:4, 53.13 deg from the column) ends where its
