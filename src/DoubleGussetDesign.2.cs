@@ -259,7 +259,7 @@ namespace NAJointDesign
             fillerData.dIntermedDistCols1 = (double)Utils.getJointParameter(m_joint, "IntermedDistCols1", (object)Utils.roundValueUp(2 * fillerData.dGDDiameter, 5.0));
             fillerData.dDistBoltDiag2 = (double)Utils.getJointParameter(m_joint, "DistBoltDiag2", (object)Utils.roundValueUp(dfMinEdgeDist * dfPatternDiameter, 5.0));
             fillerData.dIntermedDistLines2 = (double)Utils.getJointParameter(m_joint, "IntermedDistLines2", (object)Utils.roundValueUp(dfPatternDiameter * dfMinDist, 5.0));
-            fillerData.dDistBoltGusset2 = (double)Utils.getJointParameter(m_joint, "DistBoltGusse2", (object)Utils.roundValueUp(dfMinEdgeDist * dfPatternDiameter, 5.0));
+            fillerData.dDistBoltGusset2 = (double)Utils.getJointParameter(m_joint, "DistBoltGusset2", (object)Utils.roundValueUp(dfMinEdgeDist * dfPatternDiameter, 5.0));
             fillerData.dEdgeDist2 = (double)Utils.getJointParameter(m_joint, "EdgeDist2", (object)computeDistToGaugeLines4Angles(2));
             fillerData.dIntermedDistCols2 = (double)Utils.getJointParameter(m_joint, "IntermedDistCols2", (object)Utils.roundValueUp(2 * fillerData.dGDDiameter, 5.0));
             

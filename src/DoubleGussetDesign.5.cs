@@ -18,9 +18,8 @@ namespace NAJointDesign
                 RectangularBoltPattern BoltPattern, int nTorsorsIndex, int nDiagIndex)
         {
             eJointStatus jointStatus = eJointStatus.eJointStatus_OK;
-            // The last input object index is used as the count of identical connected objects,
-            // because index 0 is the column and the diagonals follow it.
-            int nColumnIndex = ((IAstObjectsArr)m_joint.InputObjects).Count - 1;
+            // Each brace is one member with a force of its own, so one connected object.
+            int nColumnIndex = 1;
 
             double dWhitmoreLength;
             //Whitmore length

@@ -104,19 +104,19 @@ namespace NAJointDesign
       if (m_BoltPattern.nv != 0 && m_BoltPattern.nh != 0)
       {
         m_Report.AddSection(Prompts.Instance["JCheck_BlockShearRuptureStrength"]);
-        State = Check_BlockTensionRuptureStrength(Math.Abs(P));
+        State |= Check_BlockTensionRuptureStrength(Math.Abs(P));
       }
 
       m_Report.AddSection(Prompts.Instance["JCheck_WhitmoreSection"]);
       double dWhitmoreLength;
       // This must run before the gusset buckling check, because the Whitmore length it returns is
       // the buckling width used there.
-      State = Check_WhitmoreSection(Math.Abs(P), out dWhitmoreLength);
+      State |= Check_WhitmoreSection(Math.Abs(P), out dWhitmoreLength);
 
       if (P < 0) // Compression
       {
         m_Report.AddSection(Prompts.Instance["JCheck_GussetBuckling"]);
-        State = Check_GussetBuckling(Math.Abs(P), dWhitmoreLength);
+        State |= Check_GussetBuckling(Math.Abs(P), dWhitmoreLength);
       }
 
       // && binds tighter than ||, so each joint type is paired with its own brace count. A double
@@ -129,34 +129,34 @@ namespace NAJointDesign
 
         m_Report.AddSection(Prompts.Instance["JCheck_GussetStressesAtVerticalSectionAtEndOfBrace"]);
         m_Report.AddSubSection(Prompts.Instance["JCheck_TensionYieldingStrength"]);
-        State = Check_TensionYieldingStrengthEndBrace();
+        State |= Check_TensionYieldingStrengthEndBrace();
 
         m_Report.AddSubSection(Prompts.Instance["JCheck_ShearYieldingStrength"]);
-        State = Check_ShearYieldingStrengthEndBrace();
+        State |= Check_ShearYieldingStrengthEndBrace();
 
         m_Report.AddSection(Prompts.Instance["JCheck_GussetStressesAtHorizontalMidSection"]);
         m_Report.AddSubSection(Prompts.Instance["JCheck_TensionYieldingStrength"]);
-        State = Check_TensionYieldingStrengthMid();
+        State |= Check_TensionYieldingStrengthMid();
 
         m_Report.AddSubSection(Prompts.Instance["JCheck_ShearYieldingStrength"]);
-        State = Check_ShearYieldingStrengthMid();
+        State |= Check_ShearYieldingStrengthMid();
 
         m_Report.AddSection(Prompts.Instance["JCheck_GussetBucklingBetweenBraces1"]);
         // ForceDiag1 and ForceDiag2 supply the forces for the first two checks between braces.
         // They must be set before Check is called.
-        State = Check_GussetBucklingBetweenBraces(m_dP1);
+        State |= Check_GussetBucklingBetweenBraces(m_dP1);
 
         m_Report.AddSection(Prompts.Instance["JCheck_GussetBucklingBetweenBraces2"]);
-        State = Check_GussetBucklingBetweenBraces(m_dP2);
+        State |= Check_GussetBucklingBetweenBraces(m_dP2);
 
         if (m_NAJoint == NAJoints.TripleGusset)
         {
           m_Report.AddSection(Prompts.Instance["JCheck_GussetBucklingBetweenBraces3"]);
-          State = Check_GussetBucklingBetweenBraces(P);
+          State |= Check_GussetBucklingBetweenBraces(P);
         }
 
         m_Report.AddSection(Prompts.Instance["JCheck_GussetFreeEdgeBuckling"]);
-        State = GussetFreeEdgeBuckling();
+        State |= GussetFreeEdgeBuckling();
       }
 
       return State;

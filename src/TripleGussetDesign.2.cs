@@ -285,9 +285,8 @@ namespace NAJointDesign
                                                  int nTorsorsIndex, int nDiagIndex)
         {
             eJointStatus eResultStatus = eJointStatus.eJointStatus_OK;
-            // Every input object except the far beam counts as an identical connected object,
-            // which is the number of diagonals.
-            int nNIdenticalConnObjs = (int)((IStressModuleJoint)(m_joint)).InputObjects.Count - 1;
+            // Each diagonal is one member with a force of its own, so one connected object.
+            int nNIdenticalConnObjs = 1;
 
             // The brace tension check runs only for a bolted diagonal. Without bolts the status
             // stays eJointStatus_OK from its initial value and only the gusset result can turn it bad.

@@ -1,0 +1,193 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Resources;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using AstSTEELAUTOMATIONLib;
+using NAJointDesignHost;
+using Xunit;
+using static NAJointDesign.Tests.HostPages;
+
+namespace NAJointDesign.Tests
+{
+    /// <summary>
+    /// The double and triple gusset joints (two or three braces bolted to one gusset plate welded to the
+    /// member) checked, presized and shown as the host does, from the sample joints of example/joints.
+    /// </summary>
+    public class GussetTests
+    {
+        static readonly ResourceManager Texts = new ResourceManager("NAJointDesign.Properties.Resources", typeof(DoubleGussetDesign).Assembly);
+
+        /// <summary>A report text of the project's resources or the stand-in library's base texts.</summary>
+        static string T(string key) => Texts.GetString(key) ?? JointDesignUtils.PromptsBase.LoadString(key, true);
+
+        static string Module(string joint) => joint.StartsWith("double") ? "DoubleGussetDesign" : "TripleGussetDesign";
+
+        /// <summary>Sets the axial force N of the loading case of that name.</summary>
+        static void SetAxial(JointFile file, string caseName, double N)
+        {
+            IJointLoadingCase loadingCase = file.Joint.ModuleLoadingCases(file.Module.GetType().Name).Cases.Single(c => c.Name == caseName);
+            JointEfforts efforts = loadingCase.JointEfforts;
+            for (int i = 0; i < efforts.Count; i++) {
+                if (efforts[i].Name == "N") {
+                    efforts[i].Value = N;
+                }
+            }
+        }
+
+        /// <summary>The demand and capacity (kN) of the n-th inequality under a title in the .txt report.</summary>
+        static double[] Inequality(string report, string titleKey, int nth = 0)
+        {
+            string[] lines = report.Split('\n').Select(l => l.Trim()).ToArray();
+            int at = Enumerable.Range(0, lines.Length).Where(i => lines[i].StartsWith(T(titleKey))).Skip(nth).DefaultIfEmpty(-1).First();
+            Assert.True(at >= 0, titleKey + " is not in the report");
+            Regex pair = new Regex(@"^(-?[0-9.]+) (?:kN|MPa|mm)\D+(-?[0-9.]+) (?:kN|MPa|mm)$");
+            Match match = lines.Skip(at + 1).Select(l => pair.Match(l)).First(m => m.Success);
+            return new[] { double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture), double.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture) };
+        }
+
+        static string Text(JointFile file) => File.ReadAllText(file.Joint.OutputFileName + ".txt");
+
+        [Theory]
+        [InlineData("doublegusset.joint", "DoubleGusset_ReportTitle", "W14X90")]
+        [InlineData("triplegusset.joint", "TripleGusset_ReportTitle", "W18X35")]
+        public void CheckWritesTheConclusionAndTheDetailedReport(string joint, string title, string main)
+        {
+            JointFile file = HostJoint.Load(joint);
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            string prefix = file.Joint.OutputFileName;
+            Assert.Equal(prefix + ".rtf", file.Module.GetLastReportFilename(false));
+            string text = Text(file);
+            foreach (string report in new[] { text, File.ReadAllText(prefix + ".rtf") }) {
+                Assert.Contains(T(title), report);
+                Assert.Contains(main, report);
+                Assert.Contains("L4X4X3/8", report);
+                Assert.Contains("SimpleMaxTorsor2", report);
+            }
+            // Three 3/4 in. A325-N bolts in single shear (J3.6): 0.75 x 3 x 54 ksi x 0.4418 in² = 238.77 kN.
+            Assert.Equal(238.77, Inequality(text, "JCheck_BoltStrengthVerification")[1]);
+            // One L4X4X3/8 brace, A36 (J4.1a): 0.9 x 36 ksi x 2.86 in² = 412.1 kN (not doubled or tripled by the brace count).
+            Assert.Equal(412.1, Inequality(text, "JCheck_TensionYieldingStrength")[1]);
+            Assert.Contains(T("JCheck_AdditionalChecksForGusset"), text);
+            Assert.Contains(T("JCheck_WeldOnColumnGusset"), text);
+        }
+
+        [Fact]
+        public void DoubleGussetFailsWhenABraceLoadExceedsItsBolts()
+        {
+            JointFile file = HostJoint.Load("doublegusset.joint", f => SetAxial(f, "SimpleMaxTorsor", 400000));
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            string text = Text(file);
+            Assert.Equal(new[] { 400.0, 238.77 }, Inequality(text, "JCheck_BoltStrengthVerification"));
+            // Brace 2 keeps its 150 kN and passes.
+            Assert.Equal(new[] { 150.0, 238.77 }, Inequality(text, "JCheck_BoltStrengthVerification", 1));
+            Assert.Contains(JointDesignUtils.PromptsBase.LoadString("Conclusion_Failed", true), text);
+        }
+
+        [Fact]
+        public void TripleGussetFailsWhenOnlyTheGussetsSectionCheckFails()
+        {
+            // Diagonals at +-150 kN: bolts and braces pass, the vertical section of the gusset does not;
+            // its result alone must turn the joint to CHECK.
+            JointFile file = HostJoint.Load("triplegusset.joint", f => { SetAxial(f, "SimpleMaxTorsor", 150000); SetAxial(f, "SimpleMaxTorsor3", -150000); });
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            string text = Text(file);
+            Assert.Equal(new[] { 150.0, 238.77 }, Inequality(text, "JCheck_BoltStrengthVerification"));
+            Assert.Contains(JointDesignUtils.PromptsBase.LoadString("Conclusion_Failed", true), text);
+        }
+
+        [Theory]
+        [InlineData("doublegusset.joint")]
+        [InlineData("triplegusset.joint")]
+        public void WithoutALoadingCaseCheckAndPresizeAreUnknownAndWriteNothing(string joint)
+        {
+            JointFile file = HostJoint.Load(joint, f => f.Joint.ModuleLoadingCases(Module(joint)).Cases.Clear());
+            Assert.Equal(eJointStatus.eJointStatus_UNKNOWN, file.Module.CheckJoint());
+            Assert.Equal(eJointStatus.eJointStatus_UNKNOWN, file.Module.PresizeJoint());
+            Assert.Empty(Directory.GetFiles(Path.GetDirectoryName(file.Joint.OutputFileName)));
+            Assert.Empty(file.Joint.WrittenParams);
+        }
+
+        [Theory]
+        [InlineData("doublegusset.joint", 3)]
+        [InlineData("triplegusset.joint", 4)]
+        public void PresizeWritesTheBoltDiameterOfEachBraceAndTheWeld(string joint, int writes)
+        {
+            JointFile file = HostJoint.Load(joint);
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint());
+            var written = file.Joint.WrittenParams.Where(p => p.Key != "ConnectionCapacityMaxV").ToList();
+            Assert.Equal(writes, written.Count);
+            Assert.All(written.Where(p => p.Key == "GDDiameter"), p => Assert.Equal(19.05, p.Value));
+            Assert.Equal(8.0, written.Single(p => p.Key == "BeamGussetWeldTh").Value);
+            Assert.True(File.Exists(file.Joint.OutputFileName + ".txt"));
+        }
+
+        [Fact]
+        public void DoubleGussetReadsTheBoltToGussetDistanceOfBrace2()
+        {
+            // DistBoltGusset2 (the name GetUsedParameters gives) sets brace 2's end distance on the gusset:
+            // at 25 mm it is below the 26 mm of Table J3.4 for a 3/4 in. bolt, and only brace 2 fails.
+            JointFile file = HostJoint.Load("doublegusset.joint", f => f.Joint.JointParams["DistBoltGusset2"] = 25.0);
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            string text = Text(file);
+            Assert.Equal(new[] { 26.0, 30.0 }, Inequality(text, "Conditions_Bolts_MinEdgeDist1"));
+            Assert.Equal(new[] { 26.0, 25.0 }, Inequality(text, "Conditions_Bolts_MinEdgeDist1", 1));
+        }
+
+        [Theory]
+        [InlineData("doublegusset.joint")]
+        [InlineData("triplegusset.joint")]
+        public void DialogShowsItsControlsAndWritesAnEditAndAnOverrideToggle(string joint)
+        {
+            JointFile file = HostJoint.Load(joint);
+            string diameter = null, cutBack = null;
+            Action<Form> act = dlg => {
+                AssertLaidOut(dlg);
+                diameter = Named(dlg, "axBolts").Controls.OfType<ComboBox>().Last().Text;
+                TextBox box = Inner<TextBox>(Named(dlg, "axCutBack1"));
+                cutBack = box.Text;
+                box.Text = "30";
+                ((CheckBox)Named(dlg, "axCheckBolts")).Checked = true;
+            };
+            if (file.Module is DoubleGussetDesign) {
+                ShowDialog<DoubleGussetParametersDlg>(file, act);
+            } else {
+                ShowDialog<TripleGussetParametersDlg>(file, act);
+            }
+            Assert.Equal("19.05", diameter);
+            Assert.Equal("20", cutBack);
+            Assert.Equal(30.0, file.Joint.OvrdParams["Dist2Diag1"]);
+            Assert.Equal(19.05, file.Joint.OvrdParams["GDDiameter"]);
+            Assert.Equal(1, file.Joint.OvrdAttrs["GDDiameter"]);
+        }
+
+        [Theory]
+        [InlineData("doublegusset.joint", new[] { "0|150000|0", "0|-150000|0" })]
+        [InlineData("triplegusset.joint", new[] { "0|0|0", "0|-80000|0", "0|0|0" })]
+        public void LoadsPageShowsARowABraceAndAnEditReplacesTheCaseCheckUses(string joint, string[] rows)
+        {
+            JointFile file = HostJoint.Load(joint);
+            string[] shown = null;
+            ShowLoadsPage(file, page => {
+                AssertLaidOut(page);
+                DataGridView grid = Inner<DataGridView>(Named(page, "axSimpleTorsors"));
+                shown = grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow)
+                    .Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value))).ToArray();
+                grid.CurrentCell = grid.Rows[1].Cells[1];
+                Assert.True(grid.BeginEdit(true));
+                grid.EditingControl.Text = "-300000";
+                Assert.True(grid.EndEdit());
+            });
+            Assert.Equal(rows, shown);
+            IJointLoadingCase second = file.Joint.ModuleLoadingCases(Module(joint)).Cases.Single(c => c.Name == "SimpleMaxTorsor2");
+            Assert.Equal(-300000.0, (double)second.JointEfforts[1].Value);
+
+            // 300 kN on the second brace is more than its three bolts carry.
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            Assert.Equal(new[] { 300.0, 238.77 }, Inequality(Text(file), "JCheck_BoltStrengthVerification", 1));
+        }
+    }
+}
