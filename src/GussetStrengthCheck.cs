@@ -425,16 +425,17 @@ namespace NAJointDesign
 
       double dAe = m_dGussetLength * m_dGussetThickness;
 
-      // This is axial stress plus bending stress. The extreme fibre sits at GussetLength / 2.
-      // Iy_Whitmore and GussetLength * thickness must be nonzero, or the stress becomes infinite.
-      double dFn = dVk / dAe + dMk * m_dGussetLength / (2 * m_dIy_Whitmore);
+      // This is axial stress plus bending stress of the section along the member, of inertia
+      // t L^3 / 12, with the moment (N·m) in N·mm. The extreme fibre sits at GussetLength / 2.
+      double dI = m_dGussetThickness * Math.Pow(m_dGussetLength, 3) / 12;
+      double dFn = dVk / dAe + 1000 * dMk * m_dGussetLength / (2 * dI);
 
       if (m_CheckStandard == JointDesignUtils.NAStandard.LRFD)
       {
         m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_TensionYieldingStrengthFormulaBraceEnd"] + " " + Prompts.Instance["Ref_TensionYieldingStrength"]);
         m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_TensionYieldingStrengthFormulaExtendedBraceEnd"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_TensionYieldingStrengthFormulaBraceEndVals"], dVk,
-                                                   dAe, dMk, m_dGussetLength, m_dIy_Whitmore, dResistanceFactor, m_GussetMaterial.Fy), AstDocReport.ParagraphStatus.Normal);
+                                                   dAe, dMk, m_dGussetLength, dI, dResistanceFactor, m_GussetMaterial.Fy), AstDocReport.ParagraphStatus.Normal);
         // The combined stress is compared with phi * Fy, where phi = 0.9.
         State |= m_Report.Inequality1_GR("Inequality_Stress", dFn, dResistanceFactor * m_GussetMaterial.Fy);
       }
@@ -443,7 +444,7 @@ namespace NAJointDesign
         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaBraceEnd"] + " " + Prompts.Instance["Ref_TensionYieldingStrength"]);
         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaExtendedBraceEnd"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaBraceEndVals"],
-                                                      dVk, dAe, dMk, m_dGussetLength, m_dIy_Whitmore, dResistanceFactor, dSafetyFactor), AstDocReport.ParagraphStatus.Normal);
+                                                      dVk, dAe, dMk, m_dGussetLength, dI, dResistanceFactor, dSafetyFactor), AstDocReport.ParagraphStatus.Normal);
         State |= m_Report.Inequality1_GR("Inequality_Stress", dFn, dResistanceFactor / dSafetyFactor);
       }
 
@@ -502,6 +503,9 @@ namespace NAJointDesign
 
       double dH;
       double dAe = m_dGussetLength * m_dGussetThickness;
+      // The bending fibre of the mid-height section is at W / 2, of inertia t W^3 / 12; the
+      // moment (N·m) goes in N·mm.
+      double dI = m_dGussetThickness * Math.Pow(m_dGussetWidth, 3) / 12;
       double dV;
       double dMu;
       double dFn;
@@ -521,7 +525,7 @@ namespace NAJointDesign
         dMu = Math.Abs((dEcc * dVk + dV * m_dGussetWidth / 2 - dVk * m_dGussetLength / 8) / 1000 - m_dM / 2);
         // At the horizontal midsection the bending fibre is half of the gusset width, not half the
         // length.
-        dFn = dH / dAe + dMu * m_dGussetWidth / (2 * m_dIy_Whitmore);
+        dFn = dH / dAe + 1000 * dMu * m_dGussetWidth / (2 * dI);
       }
       else
       {
@@ -536,7 +540,7 @@ namespace NAJointDesign
         dV = m_dV1 - dVk / 2;
 
         dMu = Math.Abs((dEcc * dVk + dV * m_dGussetWidth / 2 - dVk * m_dGussetLength / 8) / 1000 - m_dM / 2);
-        dFn = dH / dAe + dMu * m_dGussetWidth / (2 * m_dIy_Whitmore);
+        dFn = dH / dAe + 1000 * dMu * m_dGussetWidth / (2 * dI);
       }
 
       if (m_CheckStandard == JointDesignUtils.NAStandard.LRFD)
@@ -544,7 +548,7 @@ namespace NAJointDesign
         m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_TensionYieldingStrengthFormulaBraceMid"] + " " + Prompts.Instance["Ref_TensionYieldingStrength"]);
         m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_TensionYieldingStrengthFormulaExtendedBraceMid"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LFRD_TensionYieldingStrengthFormulaBraceMidVals"],
-                                                      dH, dAe, dMu, m_dGussetWidth, m_dIy_Whitmore, dResistanceFactor, m_GussetMaterial.Fy), AstDocReport.ParagraphStatus.Normal);
+                                                      dH, dAe, dMu, m_dGussetWidth, dI, dResistanceFactor, m_GussetMaterial.Fy), AstDocReport.ParagraphStatus.Normal);
         State |= m_Report.Inequality1_GR("Inequality_Stress", dFn, dResistanceFactor * m_GussetMaterial.Fy);
       }
       else
@@ -552,7 +556,7 @@ namespace NAJointDesign
         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaBraceMid"] + " " + Prompts.Instance["Ref_TensionYieldingStrength"]);
         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaExtendedBraceMid"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaBraceMidVals"],
-                                                      dH, dAe, dMu, m_dGussetWidth, m_dIy_Whitmore, dResistanceFactor, dSafetyFactor), AstDocReport.ParagraphStatus.Normal);
+                                                      dH, dAe, dMu, m_dGussetWidth, dI, dResistanceFactor, dSafetyFactor), AstDocReport.ParagraphStatus.Normal);
         State |= m_Report.Inequality1_GR("Inequality_Stress", dFn, dResistanceFactor / dSafetyFactor);
       }
 

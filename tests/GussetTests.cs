@@ -52,9 +52,9 @@ namespace NAJointDesign.Tests
         static string Text(JointFile file) => File.ReadAllText(file.Joint.OutputFileName + ".txt");
 
         [Theory]
-        [InlineData("doublegusset.joint", "DoubleGusset_ReportTitle", "W14X90")]
-        [InlineData("triplegusset.joint", "TripleGusset_ReportTitle", "W18X35")]
-        public void CheckWritesTheConclusionAndTheDetailedReport(string joint, string title, string main)
+        [InlineData("doublegusset.joint", "DoubleGusset_ReportTitle", "W14X90", 2, 37.2)]
+        [InlineData("triplegusset.joint", "TripleGusset_ReportTitle", "W18X35", 3, 46.3)]
+        public void CheckWritesTheConclusionAndTheDetailedReport(string joint, string title, string main, int sectionCheck, double sectionStress)
         {
             JointFile file = HostJoint.Load(joint);
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
@@ -72,6 +72,9 @@ namespace NAJointDesign.Tests
             // One L4X4X3/8 brace, A36 (J4.1a): 0.9 x 36 ksi x 2.86 in² = 412.1 kN (not doubled or tripled by the brace count).
             Assert.Equal(412.1, Inequality(text, "JCheck_TensionYieldingStrength")[1]);
             Assert.Contains(T("JCheck_AdditionalChecksForGusset"), text);
+            // Vertical section of the gusset along the member (J4.1): fn = V / (L t) + M (L / 2) / (t L³ / 12)
+            // against 0.9 x 36 ksi = 223.4 MPa; e.g. double: 31.42 kN·m x 238.75 mm / (22.225 mm x (477.5 mm)³ / 12).
+            Assert.Equal(new[] { sectionStress, 223.4 }, Inequality(text, "JCheck_TensionYieldingStrength", sectionCheck));
             Assert.Contains(T("JCheck_WeldOnColumnGusset"), text);
         }
 
@@ -88,14 +91,16 @@ namespace NAJointDesign.Tests
         }
 
         [Fact]
-        public void TripleGussetFailsWhenOnlyTheGussetsSectionCheckFails()
+        public void AFailingGussetSectionTurnsTheJointToCheckThoughTheLastGussetCheckPasses()
         {
-            // Diagonals at +-150 kN: bolts and braces pass, the vertical section of the gusset does not;
-            // its result alone must turn the joint to CHECK.
-            JointFile file = HostJoint.Load("triplegusset.joint", f => { SetAxial(f, "SimpleMaxTorsor", 150000); SetAxial(f, "SimpleMaxTorsor3", -150000); });
+            // Without the 150 mm extensions the gusset edge on the flange is 177.5 mm long: the vertical
+            // section fails, the free edge (the gusset's last check) still passes.
+            JointFile file = HostJoint.Load("doublegusset.joint", f => { f.Joint.JointParams["Projection5"] = 0.0; f.Joint.JointParams["Projection6"] = 0.0; });
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
             string text = Text(file);
-            Assert.Equal(new[] { 150.0, 238.77 }, Inequality(text, "JCheck_BoltStrengthVerification"));
+            // fn = M (L / 2) / (t L³ / 12) = 31.42 kN·m x 88.75 mm / (22.225 mm x (177.5 mm)³ / 12) against 0.9 Fy.
+            Assert.Equal(new[] { 269.3, 223.4 }, Inequality(text, "JCheck_TensionYieldingStrength", 2));
+            Assert.Equal(new[] { 19.9, 22.2 }, Inequality(text, "JCheck_GussetFreeEdgeBuckling"));
             Assert.Contains(JointDesignUtils.PromptsBase.LoadString("Conclusion_Failed", true), text);
         }
 
@@ -166,7 +171,7 @@ namespace NAJointDesign.Tests
 
         [Theory]
         [InlineData("doublegusset.joint", new[] { "0|150000|0", "0|-150000|0" })]
-        [InlineData("triplegusset.joint", new[] { "0|0|0", "0|-80000|0", "0|0|0" })]
+        [InlineData("triplegusset.joint", new[] { "0|150000|0", "0|-80000|0", "0|-150000|0" })]
         public void LoadsPageShowsARowABraceAndAnEditReplacesTheCaseCheckUses(string joint, string[] rows)
         {
             JointFile file = HostJoint.Load(joint);
