@@ -445,7 +445,7 @@ namespace NAJointDesign
         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaExtendedBraceEnd"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaBraceEndVals"],
                                                       dVk, dAe, dMk, m_dGussetLength, dI, dResistanceFactor, dSafetyFactor), AstDocReport.ParagraphStatus.Normal);
-        State |= m_Report.Inequality1_GR("Inequality_Stress", dFn, dResistanceFactor / dSafetyFactor);
+        State |= m_Report.Inequality1_GR("Inequality_Stress", dFn, m_GussetMaterial.Fy / dSafetyFactor);
       }
 
       return State;
@@ -557,7 +557,7 @@ namespace NAJointDesign
         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaExtendedBraceMid"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaBraceMidVals"],
                                                       dH, dAe, dMu, m_dGussetWidth, dI, dResistanceFactor, dSafetyFactor), AstDocReport.ParagraphStatus.Normal);
-        State |= m_Report.Inequality1_GR("Inequality_Stress", dFn, dResistanceFactor / dSafetyFactor);
+        State |= m_Report.Inequality1_GR("Inequality_Stress", dFn, m_GussetMaterial.Fy / dSafetyFactor);
       }
 
       return State;

@@ -69,7 +69,8 @@ namespace NAJointDesign.Tests
             }
             // Three 3/4 in. A325-N bolts in single shear (J3.6): 0.75 x 3 x 54 ksi x 0.4418 in² = 238.77 kN.
             Assert.Equal(238.77, Inequality(text, "JCheck_BoltStrengthVerification")[1]);
-            // One L4X4X3/8 brace, A36 (J4.1a): 0.9 x 36 ksi x 2.86 in² = 412.1 kN (not doubled or tripled by the brace count).
+            // One L4X4X3/8 brace, A36 (J4.1a): 0.9 x 36 ksi x Ag = 412.1 kN, Ag = 2 x 4 in. x 3/8 in. - (3/8 in.)² = 2.859 in²
+            // (not doubled or tripled by the number of braces).
             Assert.Equal(412.1, Inequality(text, "JCheck_TensionYieldingStrength")[1]);
             Assert.Contains(T("JCheck_AdditionalChecksForGusset"), text);
             // Vertical section of the gusset along the member (J4.1): fn = V / (L t) + M (L / 2) / (t L³ / 12)
@@ -193,6 +194,60 @@ namespace NAJointDesign.Tests
             // 300 kN on the second brace is more than its three bolts carry.
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
             Assert.Equal(new[] { 300.0, 238.77 }, Inequality(Text(file), "JCheck_BoltStrengthVerification", 1));
+        }
+        /// <summary>Replaces the joint's cases by detailed cases, each with the axial forces N1 and N2 of the two braces.</summary>
+        static void DetailedCases(JointFile file, params (string name, double n1, double n2)[] cases)
+        {
+            file.Joint.UseDetailedTorsors = true;
+            var list = file.Joint.ModuleLoadingCases("DoubleGussetDesign");
+            list.Cases.Clear();
+            foreach (var c in cases) {
+                JointLoadingCase loadingCase = file.Joint.CreateJointLoadingCase();
+                loadingCase.Name = c.name;
+                JointEfforts efforts = file.Joint.CreateJointEfforts();
+                foreach (var (name, value) in new[] { ("N1", c.n1), ("N2", c.n2) }) {
+                    JointEffort effort = file.Joint.CreateJointEffort();
+                    effort.Name = name;
+                    effort.Value = value;
+                    efforts.Add(effort);
+                }
+                loadingCase.JointEfforts = efforts;
+                list.Add(loadingCase);
+            }
+        }
+
+        [Fact]
+        public void DetailedLoadsPagesListEachBracesCasesAndCheckPairsThem()
+        {
+            JointFile file = HostJoint.Load("doublegusset.joint", f => DetailedCases(f, ("ULS1", 150000, -150000), ("ULS2", 90000, 200000)));
+            RulePageArray pages = new RulePageArray();
+            file.Module.GetUserPages(pages, new PropertySheetData());
+            string[][] rows = pages.Cast<RulePage>().Select(p => Control.FromHandle(new IntPtr(p.hWnd)).Controls.OfType<ListView>().Single()
+                .Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text))).ToArray()).ToArray();
+            Assert.Equal(new[] { new[] { "ULS1|0|150000|0", "ULS2|0|90000|0" }, new[] { "ULS1|0|-150000|0", "ULS2|0|200000|0" } }, rows);
+
+            // The cases are checked pairwise; in ULS2 brace 2's 200 kN is more than its bolts' bearing (168.67 kN).
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            string text = Text(file);
+            Assert.Contains("ULS2 + ULS2", text);
+            Assert.Equal(new[] { 200.0, 238.77 }, Inequality(text, "JCheck_BoltStrengthVerification", 3));
+        }
+
+        [Fact]
+        public void SettingsPageSwitchedToAsdGivesTheAsdBraceStrength()
+        {
+            JointFile file = HostJoint.Load("triplegusset.joint");
+            RulePageArray pages = new RulePageArray();
+            file.Module.GetUserSettingsPages(pages, new PropertySheetData());
+            ComboBox standard = Control.FromHandle(new IntPtr(pages.Cast<RulePage>().Single().hWnd)).Controls.OfType<ComboBox>().Single(b => b.Name == "DefaultNAStandard");
+            Assert.StartsWith("LRFD", standard.Text);
+            standard.SelectedIndex = standard.FindString("ASD");
+            file.Module.CheckJoint();
+            string text = Text(file);
+            // ASD tensile yielding of one L4X4X3/8 (J4.1a): 36 ksi x 2.859 in² / 1.67 = 274.18 kN.
+            Assert.Equal(new[] { 150.0, 274.18 }, Inequality(text, "JCheck_TensionYieldingStrength"));
+            // The gusset's vertical section against Fy / 1.67 = 148.6 MPa.
+            Assert.Equal(new[] { 46.3, 148.6 }, Inequality(text, "JCheck_TensionYieldingStrength", 3));
         }
     }
 }
