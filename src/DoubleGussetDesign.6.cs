@@ -116,8 +116,8 @@ namespace NAJointDesign
             // When nGussetPlCentered is 2, two identical gusset plates share the load, so the weld
             // is counted twice. Otherwise only one plate is counted.
             WeldsCheck.NumberOfIdenticalConnObjs = fillerData.nGussetPlCentered == 2 ? 2 : 1;
-            // Counts every input member except the column at index 0.
-            WeldsCheck.NumberOfIdenticalConnObjsAdditional = m_joint.InputObjects.Count - 1;
+            // The weld joins one brace, a member with a force of its own.
+            WeldsCheck.NumberOfIdenticalConnObjsAdditional = 1;
 
             WeldsCheck.WeldThicknessAdditional = dWeldTh;
             WeldsCheck.WeldLengthAdditional = dWeldLength;
@@ -267,7 +267,7 @@ namespace NAJointDesign
                                                                 false);
 
                 WeldsCheck.NumberOfIdenticalConnObjs = fillerData.nGussetPlCentered == 2 ? 2 : 1;
-                WeldsCheck.NumberOfIdenticalConnObjsAdditional = m_joint.InputObjects.Count - 1;
+                WeldsCheck.NumberOfIdenticalConnObjsAdditional = 1;
                 WeldsCheck.WeldThicknessAdditional = dWeldTh;
                 WeldsCheck.WeldLengthAdditional = dWeldLength;
 
@@ -330,7 +330,7 @@ namespace NAJointDesign
                                                             false);
 
                 CheckWeldSecond.NumberOfIdenticalConnObjs = fillerData.nGussetPlCentered == 2 ? 2 : 1;
-                CheckWeldSecond.NumberOfIdenticalConnObjsAdditional = m_joint.InputObjects.Count - 1;
+                CheckWeldSecond.NumberOfIdenticalConnObjsAdditional = 1;
                 CheckWeldSecond.WeldThicknessAdditional = nDiagIndex == 1 ? fillerData.dDiagGussetWeldTh1 :
                                                                              fillerData.dDiagGussetWeldTh2;
                 CheckWeldSecond.WeldLengthAdditional = dWeldLength;

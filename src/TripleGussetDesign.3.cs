@@ -645,8 +645,8 @@ namespace NAJointDesign
 																 );
 			// A gusset setting of 2 means two identical plates share the load.
 			WeldChecker.NumberOfIdenticalConnObjs = (fillerData.nGussetPlCentered == 2) ? 2 : 1;
-			// The number of input objects less the column equals the number of braces at the node.
-			WeldChecker.NumberOfIdenticalConnObjsAdditional = (int)((IAstObjectsArr)(m_joint.InputObjects)).Count - 1;
+			// The weld joins one brace, a member with a force of its own.
+			WeldChecker.NumberOfIdenticalConnObjsAdditional = 1;
 			WeldChecker.WeldThicknessAdditional = dThickness;
 			WeldChecker.WeldLengthAdditional = dLength;
 

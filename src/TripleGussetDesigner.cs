@@ -220,8 +220,8 @@ namespace NAJointDesign
                 // Any other value counts as one.
                 weldGussetToBraceCheck.NumberOfIdenticalConnObjs = fillerData.nGussetPlCentered == 2 ? 2 : 1;
 
-                // Counts every input object except the one at index 0.
-                weldGussetToBraceCheck.NumberOfIdenticalConnObjsAdditional = m_joint.InputObjects.Count - 1;
+                // The weld joins one brace, a member with a force of its own.
+                weldGussetToBraceCheck.NumberOfIdenticalConnObjsAdditional = 1;
 
                 weldGussetToBraceCheck.WeldThicknessAdditional = DiagGussetWeldTh;
 
@@ -331,7 +331,7 @@ namespace NAJointDesign
 
                 weldGussetToBraceCheck.NumberOfIdenticalConnObjs = fillerData.nGussetPlCentered == 2 ? 2 : 1;
 
-                weldGussetToBraceCheck.NumberOfIdenticalConnObjsAdditional = m_joint.InputObjects.Count - 1;
+                weldGussetToBraceCheck.NumberOfIdenticalConnObjsAdditional = 1;
 
                 weldGussetToBraceCheck.WeldThicknessAdditional = DiagGussetWeldTh;
 

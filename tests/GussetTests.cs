@@ -105,6 +105,21 @@ namespace NAJointDesign.Tests
             Assert.Contains(JointDesignUtils.PromptsBase.LoadString("Conclusion_Failed", true), text);
         }
 
+        [Fact]
+        public void AWeldedBraceIsCheckedByItsOwnWeld()
+        {
+            // Brace 1 welded along both edges of its leg (2 x 150 mm, 6 mm fillets) instead of bolted.
+            JointFile file = HostJoint.Load("doublegusset.joint", f => {
+                f.Joint.JointParams["GDNoLinesDiag1"] = 0;
+                f.Joint.JointParams["Diag1GussetWeldLocation"] = 1;
+                f.Joint.JointParams["Diag1WeldLength"] = 150.0;
+                f.Joint.JointParams["Diag1GussetWeldTh"] = 6.0;
+            });
+            file.Module.CheckJoint();
+            // J2.4: 0.75 x 2 x 0.707 x 6 mm x (150 + 150) mm x 0.6 x 70 ksi = 552.86 kN for the one brace the weld joins.
+            Assert.Equal(new[] { 150.0, 552.86 }, Inequality(Text(file), "JCheck_WeldStrengthCheck"));
+        }
+
         [Theory]
         [InlineData("doublegusset.joint")]
         [InlineData("triplegusset.joint")]
