@@ -650,6 +650,7 @@ namespace NAJointDesign
             planeForGett1Temp.CreateFromPointAndNormal(axis1, dirBeam1);
             pTemp.Project(planeForGett1Temp, dirBeam1);
             p1GussetTemp.setFrom(pTemp);
+            p1TempBoltTemp.setFrom(pTemp);
             // For bolts, the reference point is moved along the brace by dDistBoltDiag1 and across
             // it by dEdgeDist1, which places it at the first bolt. That first-bolt position is
             // saved in p1TempBoltTemp before any column span is added.
@@ -729,6 +730,7 @@ namespace NAJointDesign
             auxPlaneTemp.CreateFromPointAndNormal(pTemp, auxyB1C);
             pTemp2.orthoProject(auxPlaneTemp);
             p2GussetTemp.setFrom(pTemp2);
+            p2TempBoltTemp.setFrom(pTemp2);
 
             if ((BoltPattern2.nv != 0) && (BoltPattern2.nh != 0))
             {

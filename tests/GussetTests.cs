@@ -115,9 +115,12 @@ namespace NAJointDesign.Tests
                 f.Joint.JointParams["Diag1WeldLength"] = 150.0;
                 f.Joint.JointParams["Diag1GussetWeldTh"] = 6.0;
             });
-            file.Module.CheckJoint();
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            string text = Text(file);
             // J2.4: 0.75 x 2 x 0.707 x 6 mm x (150 + 150) mm x 0.6 x 70 ksi = 552.86 kN for the one brace the weld joins.
-            Assert.Equal(new[] { 150.0, 552.86 }, Inequality(Text(file), "JCheck_WeldStrengthCheck"));
+            Assert.Equal(new[] { 150.0, 552.86 }, Inequality(text, "JCheck_WeldStrengthCheck"));
+            // The free edge runs from the weld's far end to brace 2's last bolt: 375.6 mm / (0.75 sqrt(E / Fy)) = 17.6 mm.
+            Assert.Equal(new[] { 17.6, 22.2 }, Inequality(text, "JCheck_GussetFreeEdgeBuckling"));
         }
 
         [Theory]
