@@ -176,6 +176,7 @@ namespace NAJointDesign
 			cutPlane.CreateFromPointAndNormal(endPoint1, axis1);
 			refPoint1.Project(cutPlane, axis1);
 			lbPoint1.setFrom(refPoint1);
+			lfPoint1.setFrom(refPoint1);
 			if (BoltPattern1.nh != 0 && BoltPattern1.nv != 0)
 			{
 				axis1.Normalize();
@@ -290,6 +291,7 @@ namespace NAJointDesign
 			refPoint3.Project(cutPlane, axis3);
 			refPoint3.orthoProject(boltPlane);
 			lbPoint3.setFrom(refPoint3);
+			lfPoint3.setFrom(refPoint3);
 			if (BoltPattern3.nv != 0 && BoltPattern3.nh != 0)
 			{
 				axis3.Normalize();

@@ -105,11 +105,13 @@ namespace NAJointDesign.Tests
             Assert.Contains(JointDesignUtils.PromptsBase.LoadString("Conclusion_Failed", true), text);
         }
 
-        [Fact]
-        public void AWeldedBraceIsCheckedByItsOwnWeld()
+        [Theory]
+        [InlineData("doublegusset.joint", 375.6, 17.6)]
+        [InlineData("triplegusset.joint", 419.3, 19.7)]
+        public void AWeldedBraceIsCheckedByItsOwnWeld(string joint, double freeEdge, double thickness)
         {
             // Brace 1 welded along both edges of its leg (2 x 150 mm, 6 mm fillets) instead of bolted.
-            JointFile file = HostJoint.Load("doublegusset.joint", f => {
+            JointFile file = HostJoint.Load(joint, f => {
                 f.Joint.JointParams["GDNoLinesDiag1"] = 0;
                 f.Joint.JointParams["Diag1GussetWeldLocation"] = 1;
                 f.Joint.JointParams["Diag1WeldLength"] = 150.0;
@@ -119,8 +121,9 @@ namespace NAJointDesign.Tests
             string text = Text(file);
             // J2.4: 0.75 x 2 x 0.707 x 6 mm x (150 + 150) mm x 0.6 x 70 ksi = 552.86 kN for the one brace the weld joins.
             Assert.Equal(new[] { 150.0, 552.86 }, Inequality(text, "JCheck_WeldStrengthCheck"));
-            // The free edge runs from the weld's far end to brace 2's last bolt: 375.6 mm / (0.75 sqrt(E / Fy)) = 17.6 mm.
-            Assert.Equal(new[] { 17.6, 22.2 }, Inequality(text, "JCheck_GussetFreeEdgeBuckling"));
+            // The free edge runs from the weld's far end to the other outer brace's last bolt: t >= Lfg / (0.75 sqrt(E / Fy)).
+            Assert.Equal(thickness, Math.Round(freeEdge / (0.75 * Math.Sqrt(199948 / 248.2)), 1));
+            Assert.Equal(new[] { thickness, 22.2 }, Inequality(text, "JCheck_GussetFreeEdgeBuckling"));
         }
 
         [Theory]
