@@ -139,17 +139,32 @@ namespace NAJointDesign.Tests
         }
 
         [Theory]
-        [InlineData("doublegusset.joint", 3)]
-        [InlineData("triplegusset.joint", 4)]
-        public void PresizeWritesTheBoltDiameterOfEachBraceAndTheWeld(string joint, int writes)
+        [InlineData("doublegusset.joint", 2, 6.0)]
+        [InlineData("triplegusset.joint", 3, 5.0)]
+        public void PresizeRaisesUndersizedBoltsAndWeldAndWritesThem(string joint, int braces, double weld)
         {
-            JointFile file = HostJoint.Load(joint);
+            // From 1/2 in. bolts and a 3 mm weld: three 1/2 in. A325-N bolts carry 0.75 x 3 x 54 ksi x 0.196 in² = 106 kN
+            // < 150 kN, three 5/8 in. 0.75 x 3 x 54 ksi x 0.307 in² = 165.81 kN. The weld gets the Table J2.4 minimum
+            // of the thinner part: the W14X90 flange (0.71 in.) 1/4 in., the W18X35 flange (0.425 in.) 3/16 in.
+            JointFile file = HostJoint.Load(joint, f => { f.Joint.JointParams["GDDiameter"] = 12.7; f.Joint.JointParams["BeamGussetWeldTh"] = 3.0; });
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint());
-            var written = file.Joint.WrittenParams.Where(p => p.Key != "ConnectionCapacityMaxV").ToList();
-            Assert.Equal(writes, written.Count);
-            Assert.All(written.Where(p => p.Key == "GDDiameter"), p => Assert.Equal(19.05, p.Value));
-            Assert.Equal(8.0, written.Single(p => p.Key == "BeamGussetWeldTh").Value);
+            var written = file.Joint.WrittenParams.ToList();
+            // Brace 1 steps from 1/2 to 5/8 in., then every brace writes the size it keeps.
+            Assert.Equal(Enumerable.Repeat((object)15.875, braces + 1), written.Where(p => p.Key == "GDDiameter").Select(p => p.Value));
+            Assert.Equal(weld, written.Single(p => p.Key == "BeamGussetWeldTh").Value);
+            Assert.Equal(165.81, Convert.ToDouble(written.Single(p => p.Key == "ConnectionCapacityMaxV").Value) / 1000.0, 2);
             Assert.True(File.Exists(file.Joint.OutputFileName + ".txt"));
+        }
+
+        [Fact]
+        public void PresizeRestoresTheBoltDiameterWhenNoSizeCarriesTheLoad()
+        {
+            // 250 kN on brace 1: bearing on the 3/8 in. angle fails for every size up to 1-1/2 in., so the
+            // 3/4 in. bolts are written back (brace 2 keeps them too) and the joint stays CHECK.
+            JointFile file = HostJoint.Load("doublegusset.joint", f => SetAxial(f, "SimpleMaxTorsor", 250000));
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.PresizeJoint());
+            double[] diameters = file.Joint.WrittenParams.Where(p => p.Key == "GDDiameter").Select(p => (double)p.Value).ToArray();
+            Assert.Equal(new[] { 22.225, 25.4, 28.575, 31.75, 34.925, 38.1, 38.1, 19.05, 19.05 }, diameters);
         }
 
         [Fact]
