@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using AstSTEELAUTOMATIONLib;
 using ASTCONTROLSLib;
 
@@ -49,9 +50,13 @@ namespace NAJointDesignHost
                     case "concrete": // concrete <material>
                         ((AstObjectsArrClass)file.Joint.InputObjects).Add(new ConcreteObjectClass { Material = words[1] });
                         break;
-                    case "created": // created plate <role> <material> ... | created weld <role> <combi welding>
+                    case "created": // created plate <role> <material> ... | created beam <role> <profile> ... | created weld <role> <combi welding>
                         if (words[1] == "plate") {
                             ((AstObjectsArrClass)file.Joint.CreatedObjects).Add(ParsePlate(words, 3, words[2]));
+                        } else if (words[1] == "beam") { // created beam <role> <profile> <material> <start> <end>: an angle cleat
+                            BeamClass cleat = ParseBeam(words.Skip(2).ToArray());
+                            cleat.RoleObject = new RoleClass(words[2]);
+                            ((AstObjectsArrClass)file.Joint.CreatedObjects).Add(cleat);
                         } else if (words[1] == "weld") {
                             ((AstObjectsArrClass)file.Joint.CreatedObjects).Add(new WeldClass {
                                 RoleObject = new RoleClass(words[2]),

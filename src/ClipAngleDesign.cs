@@ -1320,7 +1320,7 @@ namespace NAJointDesign
 
             // Angle geometry comes from a profile-type COM object created by class id. Its flange
             // value is used as the leg thickness.
-            ProfType profType = (ProfType)Activator.CreateInstance(System.Runtime.InteropServices.Marshal.GetTypeFromCLSID(new Guid("3E53EA3B-BA1F-4619-8948-D531F759105B")));
+            ProfType profType = new DSCPROFILESACCESSCOMLib.ProfType();
             profType.createProfType(sAngleType, sAngleSize);
             m_dfAngleThickness = profType.getGeometricalData(eProfCommonData.kFlange);
 
@@ -1378,10 +1378,9 @@ namespace NAJointDesign
             }
 
             AstSTEELAUTOMATIONLib.IPoint3d ptEnd = csEnd.Origin;
-            // The offset vector is reversed and scaled to 0.001 model units, so the end-plane
-            // origin moves that small distance along the beam axis. Because of the flip above, its
-            // sign follows whichever end meets the main beam.
-            vOffset.Multiply(-0.001);
+            // The offset vector is scaled to 0.001 model units, so the end-plane origin moves that
+            // small distance into the beam. Because of the flip above, this holds at either end.
+            vOffset.Multiply(0.001);
             ptEnd.Add(vOffset);
             endPlane.CreateFromPointAndNormal((DSCGEOMCOMLib.Point3d)ptEnd, (DSCGEOMCOMLib.Vector3d)vEndNormal);
             midXPlane.CreateFromPointAndNormal((DSCGEOMCOMLib.Point3d)secBeam.PhysicalCSMid.Origin, (DSCGEOMCOMLib.Vector3d)secBeam.PhysicalCSMid.XAxis);
@@ -1770,7 +1769,7 @@ namespace NAJointDesign
         /// </summary>
         private double computeDistCleat2Sec()
         {
-            ProfType profType = (ProfType)Activator.CreateInstance(System.Runtime.InteropServices.Marshal.GetTypeFromCLSID(new Guid("3E53EA3B-BA1F-4619-8948-D531F759105B")));
+            ProfType profType = new DSCPROFILESACCESSCOMLib.ProfType();
             string sAngleType, sAngleSize;
             Utils.splitBeamsInternalName(ASDefaultsProvider.Instance.GetDefaultString(0, "HyperSectionW"), out sAngleType, out sAngleSize);
             sAngleType = (string)Utils.getJointParameter(m_joint, "AngleType", sAngleType);

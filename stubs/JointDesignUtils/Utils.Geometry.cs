@@ -217,13 +217,14 @@ namespace JointDesignUtils
 
         /// <summary>
         /// How far the secondary member's top lies below the main member's top (global Z), at the node; the
-        /// cut-back does not change it for prismatic members.
+        /// cut-back does not change it for prismatic members. A column's top is its upper end.
         /// </summary>
         public static double getOffsetDistBtwSecBeamTopAndMainBeamTop(IBeam main, IBeam secondary, double cutBack)
         {
             IVector3d up = NewVector(0, 0, 1);
             NearestPoints(main, secondary, out IPoint3d onMain, out IPoint3d onSecondary);
-            double mainTop = Along(onMain, up) + Extent(main, up);
+            double mainTop = Math.Abs(Dot(AxisOf(main), up)) > 0.99 ? Math.Max(Along(main.EndPoint, up), Along(main.StartPoint, up))
+                : Along(onMain, up) + Extent(main, up);
             double secondaryTop = Along(onSecondary, up) + Extent(secondary, up);
             return mainTop - secondaryTop;
         }

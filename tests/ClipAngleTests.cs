@@ -1,0 +1,238 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Resources;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using AstSTEELAUTOMATIONLib;
+using NAJointDesignHost;
+using Xunit;
+using static NAJointDesign.Tests.HostPages;
+
+namespace NAJointDesign.Tests
+{
+    /// <summary>
+    /// The clip angle modules (ClipAngleDesign, ClipAngleSkewedDesign, DoubleSideClipAngleDesign) on the sample
+    /// joints of example/joints, through the example's loader as the host does.
+    /// </summary>
+    public class ClipAngleTests
+    {
+        static readonly ResourceManager Texts = new ResourceManager("NAJointDesign.Properties.Resources", typeof(ClipAngleDesign).Assembly);
+
+        static string Report(JointFile file)
+        {
+            return File.ReadAllText(file.Joint.OutputFileName + ".txt");
+        }
+
+        /// <summary>The demand and capacity (kN) of the first inequality under a check's title, after the chapter titled chapterKey.</summary>
+        static double[] Inequality(string report, string chapterKey, string titleKey)
+        {
+            string[] lines = report.Split('\n').Select(l => l.Trim()).ToArray();
+            int chapter = Array.FindIndex(lines, l => l.StartsWith(Texts.GetString(chapterKey) + ":"));
+            Assert.True(chapter >= 0, chapterKey + " is not in the report");
+            int at = Array.IndexOf(lines, Texts.GetString(titleKey), chapter);
+            Assert.True(at >= 0, titleKey + " is not under " + chapterKey);
+            Match match = lines.Skip(at + 1).Select(l => Regex.Match(l, @"(-?[0-9.]+) kN\D+(-?[0-9.]+) kN")).First(m => m.Success);
+            return new[] { double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture), double.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture) };
+        }
+
+        static void SetShear(JointFile file, double V)
+        {
+            JointEfforts efforts = file.Joint.ModuleLoadingCases(file.Module.GetType().Name).Cases[0].JointEfforts;
+            for (int i = 0; i < efforts.Count; i++) {
+                if (efforts[i].Name == "V") {
+                    efforts[i].Value = V;
+                }
+            }
+        }
+
+        [Theory]
+        [InlineData("clipangle-column.joint", "ClipAngle_ReportTitle", "W14X90", 120.0)]
+        [InlineData("clipangle-skewed.joint", "ClipAngleSkewed_ReportTitle", "W24X55", 100.0)]
+        public void CheckWritesBothReportsWithTheComputedValues(string joint, string titleKey, string main, double V)
+        {
+            JointFile file = HostJoint.Load(joint);
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            string prefix = file.Joint.OutputFileName;
+            Assert.Equal(prefix + ".txt", file.Module.GetLastReportFilename(true));
+            Assert.Equal(prefix + ".rtf", file.Module.GetLastReportFilename(false));
+            string text = Report(file);
+            foreach (string report in new[] { text, File.ReadAllText(prefix + ".rtf") }) {
+                Assert.Contains(Texts.GetString(titleKey), report);
+                Assert.Contains(main, report);
+                Assert.Contains("W16X31", report);
+            }
+            // J4.2 shear yielding of the two angles: 2 x 1.0 x 0.6 x 36 ksi x 8.5 in. x 0.375 in. = 612.52 kN.
+            Assert.Equal(new[] { V, 612.52 }, Inequality(text, "JCheck_AngleCheckingOnMainBeam", "JCheck_ShearYieldingStrength"));
+            // J4.2 shear yielding of the uncoped W16X31 web, its full depth measured on the beam's end:
+            // 1.0 x 0.6 x 50 ksi x 15.9 in. x 0.275 in. = 583.5 kN.
+            Assert.Equal(new[] { V, 583.5 }, Inequality(text, "JCheck_BeamChecking", "JCheck_ShearYieldingStrength"));
+            // The bolts on the main member bear on the angle and on the main member with positive edge distances.
+            Assert.True(Inequality(text, "JCheck_BoltCheckingOnMain", "JCheck_BoltBearingChecking")[1] > V);
+        }
+
+        [Fact]
+        public void SkewedBeamsForcesAreProjectedOnTheMainMember()
+        {
+            // ULS2: N = 20 kN along a beam at 30 degrees to the girder's web normal: 20 cos 30 = 17.32 kN pulls on the
+            // girder (prying, Manual Part 9); the shear there is sqrt(60² + (20 sin 30)²) = 60.83 kN, on the beam's
+            // bolts the resultant sqrt(60² + 20²) = 63.25 kN.
+            JointFile file = HostJoint.Load("clipangle-skewed.joint");
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            string uls2 = Report(file).Substring(Report(file).IndexOf("Loading case: ULS2", StringComparison.Ordinal));
+            Assert.Equal(60.83, Inequality(uls2, "JCheck_BoltCheckingOnMain", "JCheck_BoltStrengthVerification")[0]);
+            Assert.Equal(63.25, Inequality(uls2, "JCheck_BoltCheckingOnSecondary", "JCheck_BoltStrengthVerification")[0]);
+            Assert.Matches(@"17\.32 kN \S+ 142\.28 kN", uls2);
+        }
+
+        [Theory]
+        [InlineData("clipangle-column.joint")]
+        [InlineData("clipangle-skewed.joint")]
+        public void ALoadAboveTheCapacityTurnsTheStatusToCheck(string joint)
+        {
+            JointFile file = HostJoint.Load(joint, f => SetShear(f, 450000));
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            Assert.Contains(JointDesignUtils.PromptsBase.LoadString("Conclusion_Failed", true), Report(file));
+        }
+
+        [Theory]
+        [InlineData("clipangle-column.joint")]
+        [InlineData("clipangle-skewed.joint")]
+        public void WithoutALoadingCaseCheckAndPresizeAreUnknown(string joint)
+        {
+            JointFile file = HostJoint.Load(joint, f => f.Joint.ModuleLoadingCases(f.Module.GetType().Name).Cases.Clear());
+            Assert.Equal(eJointStatus.eJointStatus_UNKNOWN, file.Module.CheckJoint());
+            Assert.Empty(Directory.GetFiles(Path.GetDirectoryName(file.Joint.OutputFileName)));
+            Assert.Equal(eJointStatus.eJointStatus_UNKNOWN, file.Module.PresizeJoint());
+            Assert.Empty(file.Joint.WrittenParams);
+        }
+
+        [Theory]
+        [InlineData("clipangle-column.joint", "AngleSize", "L4X4X3/8")]
+        [InlineData("clipangle-skewed.joint", "AngleThickness", 9.525)]
+        public void PresizeWritesTheAnglesAndBoltsOfTheTables(string joint, string angleParam, object angle)
+        {
+            JointFile file = HostJoint.Load(joint);
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint());
+            var written = file.Joint.WrittenParams.ToLookup(p => p.Key, p => p.Value);
+            // A W16 beam gets four rows of 3/4 in. bolts; the two angles' bolt lines on the main member lie 5-1/2 in. apart.
+            object size = written[angleParam].Last();
+            Assert.Equal(angle, size is double d ? Math.Round(d, 3) : size);
+            Assert.Equal(4, written["VertNoBoltsGr1"].Last());
+            Assert.Equal(19.05, written["BoltsDiameter"].Last());
+            Assert.Equal(139.7, written["MainHorizBackMark"].Last());
+            Assert.True(Convert.ToDouble(written["ConnectionCapacityMaxV"].Last()) > 120000);
+            Assert.True(File.Exists(file.Joint.OutputFileName + ".txt"));
+        }
+
+        [Theory]
+        [InlineData(0, true, true, false, false)]
+        [InlineData(1, false, true, true, false)]
+        [InlineData(2, true, false, false, true)]
+        [InlineData(3, false, false, true, true)]
+        public void WeldedAtPicksTheBoltAndWeldChecksOfEachLeg(int weldedAt, bool boltsOnMain, bool boltsOnSec, bool weldOnMain, bool weldOnSec)
+        {
+            JointFile file = HostJoint.Load("clipangle-column.joint", f => { f.Joint.JointParams["WeldedAt"] = weldedAt; f.Joint.JointParams["NoAngles"] = 1; });
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            string text = Report(file);
+            Assert.Equal(boltsOnMain, text.Contains(Texts.GetString("JCheck_BoltCheckingOnMain") + ":"));
+            Assert.Equal(boltsOnSec, text.Contains(Texts.GetString("JCheck_BoltCheckingOnSecondary") + ":"));
+            Assert.Equal(weldOnMain, text.Contains(Texts.GetString("JCheck_WeldCheckingOnMain") + ":"));
+            Assert.Equal(weldOnSec, text.Contains(Texts.GetString("JCheck_WeldCheckingOnSecondary") + ":"));
+            if (weldOnMain) {
+                // J2.4, one angle welded all round its main leg (8.5 in. + 2 x 4 in.) with a 1/4 in. E70 fillet:
+                // 0.75 x 0.6 x 70 ksi x 0.707 x 6.35 mm x 419.1 mm = 408.7 kN.
+                Assert.Equal(new[] { 120.0, 408.7 }, Inequality(text, "JCheck_WeldCheckingOnMain", "JCheck_WeldStrengthCheck"));
+            }
+            if (weldOnSec) {
+                // The returns on the beam's web are short by the 12.7 mm cut-back: 215.9 + 2 x 88.9 mm = 393.7 mm.
+                Assert.Equal(new[] { 120.0, 383.93 }, Inequality(text, "JCheck_WeldCheckingOnSecondary", "JCheck_WeldStrengthCheck"));
+            }
+        }
+
+        [Theory]
+        [InlineData("clipangle-column.joint", "CutBack", "LongLegSide")]
+        [InlineData("clipangle-skewed.joint", "CutBack", "LongLegSide")]
+        [InlineData("clipangle-doubleside.joint", "CutBackSide2", "LongLegSide1")]
+        public void DialogShowsItsControlsAndWritesAnEditAndAnOverrideToggle(string joint, string cutBack, string longLegSide)
+        {
+            JointFile file = HostJoint.Load(joint);
+            string side = null;
+            Action<Form> act = dlg => {
+                AssertLaidOut(dlg);
+                side = Inner<ComboBox>(Named(dlg, "axLongLegSide")).Text;
+                Inner<TextBox>(Named(dlg, "axClearance")).Text = "12.5";
+                ((CheckBox)Named(dlg, "axCheckLongLegSide")).Checked = true;
+            };
+            if (file.Module is ClipAngleDesign) {
+                ShowDialog<ClipAngleParametersDlg>(file, act);
+            } else if (file.Module is ClipAngleSkewedDesign) {
+                ShowDialog<ClipAngleSkewedParametersDlg>(file, act);
+            } else {
+                ShowDialog<DoubleSideClipAngleParametersDlg>(file, act);
+            }
+            Assert.Equal("Long leg on the secondary beam", side);
+            Assert.Equal(12.5, file.Joint.OvrdParams[cutBack]);
+            Assert.Equal(0, file.Joint.OvrdParams[longLegSide]);
+            Assert.Equal(1, file.Joint.OvrdAttrs[longLegSide]);
+        }
+
+        [Fact]
+        public void LoadsPageEditUpdatesTheCaseThatCheckUses()
+        {
+            JointFile file = HostJoint.Load("clipangle-column.joint");
+            string[] row = null;
+            ShowLoadsPage(file, page => {
+                AssertLaidOut(page);
+                DataGridView grid = Inner<DataGridView>(Named(page, "axSimpleTorsors"));
+                row = grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToArray();
+                grid.CurrentCell = grid.Rows[0].Cells[2];
+                Assert.True(grid.BeginEdit(true));
+                grid.EditingControl.Text = "450000";
+                Assert.True(grid.EndEdit());
+            });
+            Assert.Equal(new[] { "0", "0", "120000" }, row);
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            Assert.Contains("450 kN", Report(file));
+        }
+
+        [Fact]
+        public void DoubleSideLoadsPageHasOneRowABeamAndEditsTheSecondBeamsCase()
+        {
+            JointFile file = HostJoint.Load("clipangle-doubleside.joint");
+            string[][] rows = null;
+            ShowLoadsPage(file, page => {
+                DataGridView grid = Inner<DataGridView>(Named(page, "axSimpleTorsors"));
+                rows = grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToArray()).ToArray();
+                grid.CurrentCell = grid.Rows[1].Cells[2];
+                Assert.True(grid.BeginEdit(true));
+                grid.EditingControl.Text = "90000";
+                Assert.True(grid.EndEdit());
+            });
+            Assert.Equal(new[] { new[] { "0", "0", "100000" }, new[] { "0", "0", "80000" } }, rows);
+            IJointLoadingCase second = file.Joint.ModuleLoadingCases("DoubleSideClipAngleDesign").Cases.Single(c => c.Name == "SimpleMaxTorsor2");
+            Assert.Equal(90000.0, (double)second.JointEfforts[2].Value);
+        }
+
+        [Fact]
+        public void SettingsPageSwitchedToHtmlAndDetailedLoadsPageListTheJointsValues()
+        {
+            JointFile file = HostJoint.Load("clipangle-skewed.joint");
+            RulePageArray pages = new RulePageArray();
+            file.Module.GetUserPages(pages, new PropertySheetData());
+            ListView cases = Control.FromHandle(new IntPtr(pages.Single().hWnd)).Controls.OfType<ListView>().Single();
+            Assert.Equal(new[] { "ULS1|0|0|100000", "ULS2|0|20000|60000" },
+                cases.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))));
+
+            pages = new RulePageArray();
+            file.Module.GetUserSettingsPages(pages, new PropertySheetData());
+            ComboBox format = Control.FromHandle(new IntPtr(pages.Single().hWnd)).Controls.OfType<ComboBox>().Single(b => b.Name == "ReportFormat");
+            Assert.Equal("RTF", format.Text);
+            format.SelectedIndex = format.FindString("HTML");
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            Assert.Equal(file.Joint.OutputFileName + ".html", file.Module.GetLastReportFilename(false));
+            Assert.Contains("ULS2", File.ReadAllText(file.Joint.OutputFileName + ".html"));
+        }
+    }
+}
