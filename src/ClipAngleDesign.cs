@@ -1369,18 +1369,19 @@ namespace NAJointDesign
                 }
             }
 
-            // At the second end the beam X axis points the other way. Both direction vectors are
-            // reversed so the projections and sorts below run the same way at either end.
-            if (beamEnd == SecondBeamEnd)
+            // At the first end the beam X axis points into the beam. Both direction vectors are
+            // reversed there, so at either end they point out of the connected end.
+            if (beamEnd != SecondBeamEnd)
             {
                 vBeamDir.Multiply(-1);
                 vOffset.Multiply(-1);
             }
 
             AstSTEELAUTOMATIONLib.IPoint3d ptEnd = csEnd.Origin;
-            // The offset vector is scaled to 0.001 model units, so the end-plane origin moves that
-            // small distance into the beam. Because of the flip above, this holds at either end.
-            vOffset.Multiply(0.001);
+            // The offset vector is reversed and scaled to 0.001 model units, so the end-plane
+            // origin moves that small distance along the beam axis. Because of the flip above, its
+            // sign follows whichever end meets the main beam.
+            vOffset.Multiply(-0.001);
             ptEnd.Add(vOffset);
             endPlane.CreateFromPointAndNormal((DSCGEOMCOMLib.Point3d)ptEnd, (DSCGEOMCOMLib.Vector3d)vEndNormal);
             midXPlane.CreateFromPointAndNormal((DSCGEOMCOMLib.Point3d)secBeam.PhysicalCSMid.Origin, (DSCGEOMCOMLib.Vector3d)secBeam.PhysicalCSMid.XAxis);

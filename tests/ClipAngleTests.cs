@@ -73,6 +73,21 @@ namespace NAJointDesign.Tests
         }
 
         [Fact]
+        public void TheCopedGirderBeamIsCheckedInTheHtmlReport()
+        {
+            JointFile file = HostJoint.Load("clipangle-girder.joint");
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            Assert.Equal(file.Joint.OutputFileName + ".html", file.Module.GetLastReportFilename(false));
+            string html = File.ReadAllText(file.Joint.OutputFileName + ".html");
+            Assert.Contains("<h3>" + Texts.GetString("JCheck_CopedBeamWebStrengthChecking") + "</h3>", html);
+            // The cope measured on the beam's body: P e = 33.72 kips x (3.5 in. cope + 0.5 in. cut-back) = 11.24 kip·ft
+            // against phi Mn = 0.9 x 50 ksi x Snet 14.8 in³ (Manual Part 9).
+            Assert.Contains("11.24 kip&#183;ft &#8804; 55.51 kip&#183;ft", html);
+            // J4.2 on the web left under the cope: 1.0 x 0.6 x 50 ksi x (15.9 - 1.25) in. x 0.275 in. = 120.86 kips.
+            Assert.Contains("33.72 kips &#8804; 120.86 kips", html);
+        }
+
+        [Fact]
         public void SkewedBeamsForcesAreProjectedOnTheMainMember()
         {
             // ULS2: N = 20 kN along a beam at 30 degrees to the girder's web normal: 20 cos 30 = 17.32 kN pulls on the
@@ -84,6 +99,10 @@ namespace NAJointDesign.Tests
             Assert.Equal(60.83, Inequality(uls2, "JCheck_BoltCheckingOnMain", "JCheck_BoltStrengthVerification")[0]);
             Assert.Equal(63.25, Inequality(uls2, "JCheck_BoltCheckingOnSecondary", "JCheck_BoltStrengthVerification")[0]);
             Assert.Matches(@"17\.32 kN \S+ 142\.28 kN", uls2);
+            // The skew stretches the beam web and the cut-back across the bolt lines: edge distance on the main leg
+            // 4 in. - (5.5 in. - 0.275 in. / sin 60) / 2 = 35.8 mm, end distance on the beam 2.5 in. - 0.5 in. / sin 60 = 48.8 mm.
+            Assert.Matches(@"35\.8 mm \S+ 114\.3 mm", uls2);
+            Assert.Matches(@"48\.8 mm \S+ 83\.8 mm", uls2);
         }
 
         [Theory]
