@@ -183,6 +183,7 @@ namespace NAJointDesign.Tests
                 side = Inner<ComboBox>(Named(dlg, "axLongLegSide")).Text;
                 Inner<TextBox>(Named(dlg, "axClearance")).Text = "12.5";
                 ((CheckBox)Named(dlg, "axCheckLongLegSide")).Checked = true;
+                ((CheckBox)Named(dlg, "axCheckClearance")).Checked = true;
             };
             if (file.Module is ClipAngleDesign) {
                 ShowDialog<ClipAngleParametersDlg>(file, act);
@@ -195,6 +196,11 @@ namespace NAJointDesign.Tests
             Assert.Equal(12.5, file.Joint.OvrdParams[cutBack]);
             Assert.Equal(0, file.Joint.OvrdParams[longLegSide]);
             Assert.Equal(1, file.Joint.OvrdAttrs[longLegSide]);
+            if (!(file.Module is DoubleSideClipAngleDesign)) {
+                // Presize takes the situation's cut-back in force instead of the joint's 12.7 mm.
+                file.Module.PresizeJoint();
+                Assert.Equal(12.5, file.Joint.WrittenParams.Last(p => p.Key == "CutBack").Value);
+            }
         }
 
         [Fact]
