@@ -72,6 +72,21 @@ namespace NAJointDesign.Tests
             Assert.True(Inequality(text, "JCheck_BoltCheckingOnMain", "JCheck_BoltBearingChecking")[1] > V);
         }
 
+        [Theory]
+        [InlineData("clipangle-column.joint")]
+        [InlineData("clipangle-skewed.joint")]
+        public void TheCreatedAnglesMaterialGivesTheAnglesStrength(string joint)
+        {
+            // J4.2 with the cleats (Angle_Cleat#n, FoldedCleat#n) in A572 Gr50: 2 x 0.6 x 50 ksi x 8.5 in. x 0.375 in. = 850.72 kN.
+            JointFile file = HostJoint.Load(joint, f => {
+                for (int i = 0; i < f.Joint.CreatedObjects.Count; i++) {
+                    ((AstObjectClass)(object)f.Joint.CreatedObjects[i]).Material = "A572 Gr50";
+                }
+            });
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            Assert.Equal(850.72, Inequality(Report(file), "JCheck_AngleCheckingOnSecBeam", "JCheck_ShearYieldingStrength")[1]);
+        }
+
         [Fact]
         public void TheCopedGirderBeamIsCheckedInTheHtmlReport()
         {
