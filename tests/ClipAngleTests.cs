@@ -62,6 +62,7 @@ namespace NAJointDesign.Tests
                 Assert.Contains(Texts.GetString(titleKey), report);
                 Assert.Contains(main, report);
                 Assert.Contains("W16X31", report);
+                Assert.Contains("583.5", report);
             }
             // J4.2 shear yielding of the two angles: 2 x 1.0 x 0.6 x 36 ksi x 8.5 in. x 0.375 in. = 612.52 kN.
             Assert.Equal(new[] { V, 612.52 }, Inequality(text, "JCheck_AngleCheckingOnMainBeam", "JCheck_ShearYieldingStrength"));
