@@ -1318,8 +1318,8 @@ namespace NAJointDesign
             sAngleType = (string)Utils.getJointParameter(m_joint, "AngleType", sAngleType);
             sAngleSize = (string)Utils.getJointParameter(m_joint, "AngleSize", sAngleSize);
 
-            // Angle geometry comes from a profile-type COM object created by class id. Its flange
-            // value is used as the leg thickness.
+            // Angle geometry comes from a profile-type COM object. Its flange value is used as the
+            // leg thickness.
             ProfType profType = new DSCPROFILESACCESSCOMLib.ProfType();
             profType.createProfType(sAngleType, sAngleSize);
             m_dfAngleThickness = profType.getGeometricalData(eProfCommonData.kFlange);
