@@ -273,9 +273,11 @@ namespace AstSTEELAUTOMATIONLib
         }
 
         /// <summary>
-        /// The CS at the end of this beam nearer to the other beam's system line: origin on the system
-        /// line at the physical end, Z the beam's height direction, X along the axis out of the beam,
-        /// Y = Z x X. The outer flag and the index do not change it in the stand-in, which never fails.
+        /// The CS of the end cut of this beam nearer to the other beam's system line: origin on the system
+        /// line at the physical end, Z the cut's normal along the axis out of the beam (the callers
+        /// build the cut plane and the line along the secondary's axis from it), X the beam's height
+        /// direction, Y = Z x X. The outer flag and the index do not change it in the stand-in, which
+        /// never fails.
         /// </summary>
         public bool getCutOuterCS(bool outer, IBeam other, int index, out ICS3d cs, out eBeamEnd end, bool throwExceptionOnFailure = false)
         {
@@ -283,8 +285,8 @@ namespace AstSTEELAUTOMATIONLib
             ICS3d endCS = get_PhysicalCSAt(end);
             var result = new DSCGEOMCOMLib.CS3dClass();
             result.Origin = endCS.Origin;
-            IVector3d xAxis = OutwardAxis(end);
-            IVector3d zAxis = endCS.ZAxis;
+            IVector3d zAxis = OutwardAxis(end);
+            IVector3d xAxis = endCS.ZAxis;
             result.XAxis = xAxis;
             result.ZAxis = zAxis;
             result.YAxis = zAxis.CrossProduct(xAxis);
