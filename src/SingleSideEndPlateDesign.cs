@@ -2293,7 +2293,7 @@ namespace NAJointDesign
             else
             {
                 double dStandardDiam = ASDefaultsProvider.Instance.GetDefaultDouble(401, "Diameter");
-                double dfBoltDistMinRows = Utils.roundValueUp(ASDefaultsProvider.Instance.GetDefaultDouble(0, "MinIntermedDistanceHoles"), 5.0);
+                double dfBoltDistMinRows = Utils.roundValueUp(ASDefaultsProvider.Instance.GetDefaultDouble(0, "MinIntermedDistanceHoles") * dStandardDiam, 5.0);
                 double dfBoltEdgesMinDist = Utils.roundValueUp(ASDefaultsProvider.Instance.GetDefaultDouble(0, "MinEdgeDistanceHoles") * dStandardDiam, 5.0);
                 int ModuleLayout = (int)Utils.getJointParameter(m_joint, "PlateHeightBy", 0);
                 int nLayoutMode = (int)Utils.getJointParameter(m_joint, "VertLayout", 0);

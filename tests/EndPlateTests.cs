@@ -1,0 +1,260 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Resources;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using AstSTEELAUTOMATIONLib;
+using NAJointDesignHost;
+using Xunit;
+using static NAJointDesign.Tests.HostPages;
+
+namespace NAJointDesign.Tests
+{
+    /// <summary>
+    /// The end plate joints (single-sided, double-sided) and the through plate joint, checked, presized and shown
+    /// as the host does through the example's loader.
+    /// </summary>
+    public class EndPlateTests
+    {
+        static readonly ResourceManager Texts = new ResourceManager("NAJointDesign.Properties.Resources", typeof(ShearPlateDesign).Assembly);
+
+        static string Text(JointFile file)
+        {
+            return File.ReadAllText(file.Joint.OutputFileName + ".txt");
+        }
+
+        /// <summary>Demand and capacity (kN) of the first inequality after the n-th line holding a check's title.</summary>
+        static double[] Inequality(string report, string titleKey, int occurrence = 0)
+        {
+            string[] lines = report.Split('\n').Select(l => l.Trim()).ToArray();
+            int at = Enumerable.Range(0, lines.Length).Where(i => lines[i] == Texts.GetString(titleKey)).Skip(occurrence).First();
+            Regex pair = new Regex(@"(-?[0-9.]+) kN\D+(-?[0-9.]+) kN");
+            Match match = lines.Skip(at + 1).Select(l => pair.Match(l)).First(m => m.Success);
+            return new[] { double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture), double.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture) };
+        }
+
+        /// <summary>Sets the shear of the loading case of that name.</summary>
+        static void SetShear(JointFile file, string caseName, double V)
+        {
+            JointEfforts efforts = file.Joint.ModuleLoadingCases(file.Module.GetType().Name).Cases.Single(c => c.Name == caseName).JointEfforts;
+            for (int i = 0; i < efforts.Count; i++) {
+                if (efforts[i].Name.StartsWith("V")) {
+                    efforts[i].Value = V;
+                }
+            }
+        }
+
+        [Fact]
+        public void SingleSideCheckWritesTheReportsWithTheComputedValues()
+        {
+            JointFile file = HostJoint.Load("endplate-column.joint");
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            Assert.Equal(file.Joint.OutputFileName + ".rtf", file.Module.GetLastReportFilename(false));
+            string text = Text(file);
+            string rtf = File.ReadAllText(file.Joint.OutputFileName + ".rtf");
+            foreach (string report in new[] { text, rtf }) {
+                Assert.Contains(Texts.GetString("SingleSideEndPlate_ReportTitle"), report);
+                Assert.Contains("W14X90", report);
+                Assert.Contains("W16X31", report);
+            }
+            // J3.6: 6 bolts x 0.75 x 54 ksi x 0.4418 in² (3/4 in. A325-N) = 477.53 kN.
+            Assert.Equal(new[] { 150.0, 477.53 }, Inequality(text, "JCheck_BoltStrengthVerification"));
+            // J3.10 at the top bolts of the plate: 6 x 0.75 x 1.2 x (38.1 - 20.64 / 2) mm x 9.525 mm x 58 ksi = 571.42 kN.
+            Assert.Equal(new[] { 150.0, 571.42 }, Inequality(text, "JCheck_BoltBearingChecking"));
+            // J4.2: 1.0 x 2 x 0.6 x 36 ksi x 228.6 mm x 9.525 mm (the plate height the rows give: 38.1 + 2 x 76.2 + 38.1).
+            Assert.Equal(new[] { 150.0, 648.55 }, Inequality(text, "JCheck_ShearYieldingStrength"));
+            // J2.4: 0.75 x 0.6 x 70 ksi x 0.707 x 6 mm x 2 x 228.6 mm, reduced by the W16X31 web: tw / tmin = 6.99 / 9.14.
+            Assert.Equal(new[] { 150.0, 322.02 }, Inequality(text, "JCheck_WeldStrengthCheck"));
+            Assert.Equal(322.02, Convert.ToDouble(file.Joint.JointParams["ConnectionCapacityMaxV"]) / 1000.0, 2);
+        }
+
+        [Theory]
+        [InlineData(76.2, 38.1, 228.6)]
+        [InlineData(null, null, 308.1)]
+        public void PlateHeightFollowsTheBoltRows(double? pitch, double? endDistance, double height)
+        {
+            // Plate height = EdgeDistance + (rows - 1) x SpacingGr1 + EndDistance; without them the defaults of the
+            // bolt pattern: pitch 2 x 3d rounded up to 5 mm (2 x 60), end distance 1.5d rounded up (30).
+            JointFile file = HostJoint.Load("endplate-column.joint", f => {
+                f.Joint.JointParams.Remove("SpacingGr1");
+                f.Joint.JointParams.Remove("EndDistance");
+                if (pitch.HasValue) {
+                    f.Joint.JointParams["SpacingGr1"] = pitch.Value;
+                    f.Joint.JointParams["EndDistance"] = endDistance.Value;
+                }
+            });
+            file.Module.CheckJoint();
+            Assert.Matches(@"201\.9 mm\D+" + height.ToString(CultureInfo.InvariantCulture).Replace(".", @"\.") + " mm", Text(file));
+        }
+
+        [Theory]
+        [InlineData("endplate-column.joint", "SimpleMaxTorsor", "JCheck_BoltStrengthVerification", 600.0, 477.53)]
+        [InlineData("endplate-double.joint", "SimpleMaxTorsor2", "JCheck_WeldStrengthCheck", 400.0, 322.02)]
+        [InlineData("throughplate.joint", "SimpleMaxTorsor", "JCheck_BoltStrengthVerification", 160.0, 139.3)]
+        public void ALoadAboveACapacityTurnsTheStatusToCheck(string joint, string caseName, string titleKey, double load, double capacity)
+        {
+            JointFile file = HostJoint.Load(joint, f => SetShear(f, caseName, load * 1000.0));
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            string text = Text(file);
+            Assert.Contains(new[] { load, capacity }, Enumerable.Range(0, 2).Select(n => Inequality(text, titleKey, n)), new ArrayComparer());
+            Assert.Contains(JointDesignUtils.PromptsBase.LoadString("Conclusion_Failed", true), text);
+        }
+
+        class ArrayComparer : IEqualityComparer<double[]>
+        {
+            public bool Equals(double[] a, double[] b) => a.SequenceEqual(b);
+            public int GetHashCode(double[] a) => a.Length;
+        }
+
+        [Theory]
+        [InlineData("endplate-column.joint")]
+        [InlineData("endplate-girder.joint")]
+        [InlineData("endplate-double.joint")]
+        [InlineData("throughplate.joint")]
+        public void WithoutALoadingCaseTheCheckIsUnknownAndWritesNothing(string joint)
+        {
+            JointFile file = HostJoint.Load(joint, f => f.Joint.ModuleLoadingCases(f.Module.GetType().Name).Cases.Clear());
+            Assert.Equal(eJointStatus.eJointStatus_UNKNOWN, file.Module.CheckJoint());
+            Assert.Empty(Directory.GetFiles(Path.GetDirectoryName(file.Joint.OutputFileName)));
+        }
+
+        [Fact]
+        public void GirderJointChecksBothCasesWithTheBoltsOnTheGirderWeb()
+        {
+            JointFile file = HostJoint.Load("endplate-girder.joint");
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            Assert.Equal(file.Joint.OutputFileName + ".html", file.Module.GetLastReportFilename(false));
+            string text = Text(file);
+            // 150 kN = 33.72 kips against 6 x 0.75 x 54 ksi x 0.4418 in².
+            Assert.Contains("33.72 kips ≤ 107.35 kips", text);
+            // J3.10: the girder web's top bolts lie 3 in. below its top, so the plate's top bolts govern:
+            // 6 x 0.75 x 1.2 x (1.5 - 0.8125 / 2) in. x 0.375 in. x 58 ksi = 128.46 kips.
+            Assert.Contains("33.72 kips ≤ 128.46 kips", text);
+            // The second case's 4.5 kips tension brings in the bolts' combined check and prying.
+            Assert.Contains(Texts.GetString("BoltStrengthVerificationAtCombinedForces"), File.ReadAllText(file.Joint.OutputFileName + ".html"));
+        }
+
+        [Fact]
+        public void BothSidesOfADoubleJointAreCheckedWithTheirOwnCase()
+        {
+            JointFile file = HostJoint.Load("endplate-double.joint");
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            string text = Text(file);
+            // The bolts through the girder web carry both beams in double shear: 150 + 120 kN against
+            // 2 x 6 x 0.75 x 54 ksi x 0.4418 in².
+            Assert.Equal(new[] { 270.0, 955.07 }, Inequality(text, "JCheck_BoltStrengthVerification"));
+            // Each side's plate and welds take its own beam's shear.
+            Assert.Equal(new[] { 150.0, 322.02 }, Inequality(text, "JCheck_WeldStrengthCheck", 0));
+            Assert.Equal(new[] { 120.0, 322.02 }, Inequality(text, "JCheck_WeldStrengthCheck", 1));
+        }
+
+        [Fact]
+        public void ThroughPlateBoltsTakeTheEccentricShearOfEachSide()
+        {
+            JointFile file = HostJoint.Load("throughplate.joint");
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            string text = Text(file);
+            // J3.6 with the instantaneous-centre coefficient C = 1.75 (3 bolts at 3 in., ex = 13 + 63.5 mm = 3 in.):
+            // 0.75 x 1.75 x 54 ksi x 0.4418 in² = 139.3 kN; plate welds J2.4 on the web, 2 x 228.6 mm of 6 mm fillet.
+            Assert.Equal(new[] { 100.0, 139.3 }, Inequality(text, "JCheck_BoltStrengthVerification", 0));
+            Assert.Equal(new[] { 80.0, 139.3 }, Inequality(text, "JCheck_BoltStrengthVerification", 1));
+            Assert.Equal(new[] { 100.0, 421.28 }, Inequality(text, "JCheck_WeldStrengthCheck", 0));
+        }
+
+        [Theory]
+        [InlineData("endplate-column.joint", "NoBoltsGr1", 4, "PlateThickness")]
+        [InlineData("endplate-girder.joint", "NoBoltsGr1", 4, "PlateThickness")]
+        [InlineData("endplate-double.joint", "NoBoltsGr1", 4, "PlateThick2")]
+        [InlineData("throughplate.joint", "Gr1Lines2", 4, "PlateThickness")]
+        public void PresizeWritesTheSizesItFinds(string joint, string rowsKey, int rows, string thicknessKey)
+        {
+            JointFile file = HostJoint.Load(joint);
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint());
+            var written = file.Joint.WrittenParams.ToLookup(p => p.Key, p => p.Value);
+            // A W16 beam gets four rows of 3/4 in. bolts and a 3/8 in. plate (the presize and end-plate gauge tables).
+            Assert.Equal(rows, written[rowsKey].Last());
+            Assert.Equal(19.05, written["BoltsDiameter"].Last());
+            // Every thickness written, the gauge table's starting one included, is the 3/8 in. plate.
+            Assert.All(written[thicknessKey], t => Assert.Equal(9.525, t));
+            Assert.True(File.Exists(file.Joint.OutputFileName + ".txt"));
+        }
+
+        [Theory]
+        [InlineData("endplate-column.joint", "PlateClearance")]
+        [InlineData("endplate-double.joint", "PlateClearance1")]
+        [InlineData("throughplate.joint", "CutBack1")]
+        public void DialogWritesAnEditAndAnOverrideToggle(string joint, string clearanceKey)
+        {
+            JointFile file = HostJoint.Load(joint);
+            double diameter = 0.0;
+            Action<Form> act = dlg => {
+                AssertLaidOut(dlg);
+                diameter = ((AxASTCONTROLSLib.AxBoltStandards)Named(dlg, "axBolts")).BoltDiameter;
+                Control clearance = dlg.Controls.Find("axClearance", true).Concat(dlg.Controls.Find("axClearance1", true)).Single();
+                Inner<TextBox>(clearance).Text = "2.5";
+                ((CheckBox)Named(dlg, "axCheckBolts")).Checked = true;
+            };
+            if (file.Module is SingleSideEndPlateDesign) {
+                ShowDialog<SingleSideEndPlateParametersDlg>(file, act);
+            } else if (file.Module is DoubleSideEndPlateDesign) {
+                ShowDialog<DoubleSideEndPlateParametersDlg>(file, act);
+            } else {
+                ShowDialog<ThroughPlateParametersDlg>(file, act);
+            }
+            Assert.Equal(19.05, diameter);
+            Assert.Equal(2.5, file.Joint.OvrdParams[clearanceKey]);
+            Assert.Equal(19.05, file.Joint.OvrdParams["BoltsDiameter"]);
+            Assert.Equal(1, file.Joint.OvrdAttrs["BoltsDiameter"]);
+        }
+
+        [Fact]
+        public void LoadsPageShowsBothBeamsAndAnEditReachesTheCheck()
+        {
+            JointFile file = HostJoint.Load("endplate-double.joint");
+            string[][] rows = null;
+            ShowLoadsPage(file, page => {
+                AssertLaidOut(page);
+                Assert.False(Inner<CheckBox>(Named(page, "axCheckAutomaticValues")).Checked);
+                DataGridView grid = Inner<DataGridView>(Named(page, "axSimpleTorsors"));
+                rows = grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToArray()).ToArray();
+                grid.CurrentCell = grid.Rows[1].Cells[2];
+                Assert.True(grid.BeginEdit(true));
+                grid.EditingControl.Text = "400000";
+                Assert.True(grid.EndEdit());
+            });
+            Assert.Equal(new[] { "0", "0", "150000" }, rows[0]);
+            Assert.Equal(new[] { "0", "0", "120000" }, rows[1]);
+            // 400 kN on beam 2 is more than its welds' 322.02 kN.
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            Assert.Equal(new[] { 400.0, 322.02 }, Inequality(Text(file), "JCheck_WeldStrengthCheck", 1));
+        }
+
+        [Theory]
+        [InlineData("endplate-girder.joint", "HTML")]
+        [InlineData("endplate-double.joint", "RTF")]
+        [InlineData("throughplate.joint", "RTF")]
+        public void SettingsPageOpensWithTheJointsValues(string joint, string format)
+        {
+            JointFile file = HostJoint.Load(joint);
+            RulePageArray pages = new RulePageArray();
+            file.Module.GetUserSettingsPages(pages, new PropertySheetData());
+            Control page = Control.FromHandle(new IntPtr(pages.Single().hWnd));
+            Assert.StartsWith("LRFD", page.Controls.OfType<ComboBox>().Single(b => b.Name == "DefaultNAStandard").Text);
+            Assert.Equal(format, page.Controls.OfType<ComboBox>().Single(b => b.Name == "ReportFormat").Text);
+        }
+
+        [Fact]
+        public void DetailedLoadsPageListsTheGirderJointsCases()
+        {
+            JointFile file = HostJoint.Load("endplate-girder.joint");
+            RulePageArray pages = new RulePageArray();
+            file.Module.GetUserPages(pages, new PropertySheetData());
+            ListView cases = Control.FromHandle(new IntPtr(pages.Single().hWnd)).Controls.OfType<ListView>().Single();
+            Assert.Equal(new[] { "ULS1|0|0|150000", "ULS2|0|20000|90000" },
+                cases.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))));
+        }
+    }
+}
