@@ -260,12 +260,12 @@ namespace NAJointDesign
 
       double[] dfOtherSideV;
       double[] dfOtherSideP;
-      dfOtherSideV = new double[m_sCaseName1.Length];
-      dfOtherSideP = new double[m_sCaseName2.Length];
       bool bShowLoadCaseName;
       // Defaults must load before the report header, because the subtitle depends on m_NAStandard
       // and GenericString is created there.
       setDefaultValues(true, out bShowLoadCaseName);
+      dfOtherSideV = new double[m_sCaseName1.Length];
+      dfOtherSideP = new double[m_sCaseName2.Length];
 
       JointDesignReport Report = GenerateReportDescription();
       UtilsBase.addConnectedElements(Report, m_joint, m_UnitFormattableString, new List<string> { AstCrtDb.Instance.readUPS_PRP(130001),
@@ -314,9 +314,11 @@ namespace NAJointDesign
 
         Report.AddChapter(Prompts.Instance["ProfileStrengthCheck"]);
         checkSecondaryBeamProfile(Report, 1, false);
-        // The bolt check sets the starting status for the case. Later checks can only lower it to
-        // eJointStatus_CHECK.
-        ReturnValue = checkBolts(Report, BoltPattern1, 1);
+        // The first case's bolt check sets the starting status. Later checks, and the later cases,
+        // can only lower it to eJointStatus_CHECK.
+        eJointStatus boltStatus = checkBolts(Report, BoltPattern1, 1);
+        if (nIndex == 0 || boltStatus == eJointStatus.eJointStatus_CHECK)
+          ReturnValue = boltStatus;
         if (checkPlate(Report, BoltPattern1, 1) == eJointStatus.eJointStatus_CHECK)
           ReturnValue = eJointStatus.eJointStatus_CHECK;
         if (checkBeam(Report, BoltPattern1, 1) == eJointStatus.eJointStatus_CHECK)
@@ -381,11 +383,11 @@ namespace NAJointDesign
 
       double[] dfOtherSideV;
       double[] dfOtherSideP;
-      dfOtherSideV = new double[m_sCaseName1.Length];
-      dfOtherSideP = new double[m_sCaseName2.Length];
 
       bool bShowLoadCaseName;
       setDefaultValues(true, out bShowLoadCaseName);
+      dfOtherSideV = new double[m_sCaseName1.Length];
+      dfOtherSideP = new double[m_sCaseName2.Length];
 
       // Presizing needs at least one load case on each side. Otherwise the input-force check is
       // still run with an empty list before returning an error.

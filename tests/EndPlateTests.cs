@@ -93,7 +93,7 @@ namespace NAJointDesign.Tests
         [Theory]
         [InlineData("endplate-column.joint", "SimpleMaxTorsor", "JCheck_BoltStrengthVerification", 600.0, 477.53)]
         [InlineData("endplate-double.joint", "SimpleMaxTorsor2", "JCheck_WeldStrengthCheck", 400.0, 322.02)]
-        [InlineData("throughplate.joint", "SimpleMaxTorsor", "JCheck_BoltStrengthVerification", 160.0, 139.3)]
+        [InlineData("throughplate.joint", "ULS1", "JCheck_BoltStrengthVerification", 160.0, 139.3)]
         public void ALoadAboveACapacityTurnsTheStatusToCheck(string joint, string caseName, string titleKey, double load, double capacity)
         {
             JointFile file = HostJoint.Load(joint, f => SetShear(f, caseName, load * 1000.0));
@@ -162,6 +162,9 @@ namespace NAJointDesign.Tests
             Assert.Equal(new[] { 100.0, 139.3 }, Inequality(text, "JCheck_BoltStrengthVerification", 0));
             Assert.Equal(new[] { 80.0, 139.3 }, Inequality(text, "JCheck_BoltStrengthVerification", 1));
             Assert.Equal(new[] { 100.0, 421.28 }, Inequality(text, "JCheck_WeldStrengthCheck", 0));
+            // Every case of each side is listed with its moment, the second ones too.
+            Assert.Matches(@"ULS2\s+0 kN·m\s+0 kN\s+60 kN", text);
+            Assert.Matches(@"ULS2\s+0 kN·m\s+0 kN\s+110 kN", text);
         }
 
         [Theory]
@@ -247,14 +250,16 @@ namespace NAJointDesign.Tests
         }
 
         [Fact]
-        public void DetailedLoadsPageListsTheGirderJointsCases()
+        public void DetailedLoadsPagesListEachBeamsCases()
         {
-            JointFile file = HostJoint.Load("endplate-girder.joint");
+            JointFile file = HostJoint.Load("throughplate.joint");
             RulePageArray pages = new RulePageArray();
             file.Module.GetUserPages(pages, new PropertySheetData());
-            ListView cases = Control.FromHandle(new IntPtr(pages.Single().hWnd)).Controls.OfType<ListView>().Single();
-            Assert.Equal(new[] { "ULS1|0|0|150000", "ULS2|0|20000|90000" },
-                cases.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))));
+            string[][] lists = Enumerable.Range(0, pages.Count).Select(i => Control.FromHandle(new IntPtr(pages[i].hWnd)).Controls.OfType<ListView>().Single())
+                .Select(cases => cases.Items.Cast<ListViewItem>().Select(item => string.Join("|", item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text))).ToArray())
+                .ToArray();
+            Assert.Equal(new[] { "ULS1|0|0|100000", "ULS2|0|0|60000" }, lists[0]);
+            Assert.Equal(new[] { "ULS1|0|0|80000", "ULS2|0|0|110000" }, lists[1]);
         }
     }
 }
