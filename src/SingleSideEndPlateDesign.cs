@@ -1782,7 +1782,7 @@ namespace NAJointDesign
             // the projected axial force. M 50, H 400, tf 20 and P 20 give 50·1000/380 + 10 ≈
             // 141.6. checkPlate4ColumnFlange, checkColumn and both column-flange weld routines use
             // the same formula.
-            double dfMaxV = m_dfM[nTorsorsIndex] * 1000 / (m_ProfilesData[1].H - m_ProfilesData[1].tf) + m_dfP_proj[nTorsorsIndex] / 2;
+            double dfMaxV = Math.Abs(m_dfM[nTorsorsIndex]) * 1000 / (m_ProfilesData[1].H - m_ProfilesData[1].tf) + m_dfP_proj[nTorsorsIndex] / 2;
             double dfSecBeamHeight = m_ProfilesData[1].H;
             JointDesignReport saveReport = new JointDesignReport(new UnitsManager(m_joint.Units));
             saveReport.Name = Prompts.Instance["CurrentReport"];
@@ -1961,7 +1961,7 @@ namespace NAJointDesign
         private eJointStatus presizeWeld4ColumnFlange_BeamSituation(JointDesignReport Report, bool bCheckWeldOnWeb, int nTorsorsIndex)
         {
             eJointStatus status = eJointStatus.eJointStatus_UNKNOWN;
-            double dfMaxV = m_dfM[nTorsorsIndex] * 1000 / (m_ProfilesData[1].H - m_ProfilesData[1].tf) + m_dfP_proj[nTorsorsIndex] / 2;
+            double dfMaxV = Math.Abs(m_dfM[nTorsorsIndex]) * 1000 / (m_ProfilesData[1].H - m_ProfilesData[1].tf) + m_dfP_proj[nTorsorsIndex] / 2;
             double dfLayerWeldThickness = (double)Utils.getJointParameter(m_joint, "Sec1Web", m_dfDefaultWeldThickness);
             double dfLayerWeldThickness2 = (double)Utils.getJointParameter(m_joint, "Sec1FlTop", m_dfDefaultWeldThickness);
             double dfSavedLayerWeldThickness = dfLayerWeldThickness;
@@ -2783,7 +2783,7 @@ namespace NAJointDesign
         private eJointStatus checkPlate4ColumnFlange_BeamSituation(JointDesignReport Report, RectangularBoltPattern BoltPattern, int nTorsorsIndex)
         {
             double dfTopFlangeThickness = getMainBeamFaceThickness();
-            double dfMaxV = m_dfM[nTorsorsIndex] * 1000 / (m_ProfilesData[1].H - m_ProfilesData[1].tf) + m_dfP_proj[nTorsorsIndex] / 2;
+            double dfMaxV = Math.Abs(m_dfM[nTorsorsIndex]) * 1000 / (m_ProfilesData[1].H - m_ProfilesData[1].tf) + m_dfP_proj[nTorsorsIndex] / 2;
             double dfSecBeamHeight = m_ProfilesData[1].H;
 
             Report.AddChapter(Prompts.Instance["JCheck_PlateChecking"]);
@@ -2798,7 +2798,7 @@ namespace NAJointDesign
         }
         private eJointStatus checkColumn(JointDesignReport Report, int nTorsorsIndex)
         {
-            double dfMaxV = m_dfM[nTorsorsIndex] * 1000 / (m_ProfilesData[1].H - m_ProfilesData[1].tf) + m_dfP_proj[nTorsorsIndex] / 2;
+            double dfMaxV = Math.Abs(m_dfM[nTorsorsIndex]) * 1000 / (m_ProfilesData[1].H - m_ProfilesData[1].tf) + m_dfP_proj[nTorsorsIndex] / 2;
 
             // general data for primary beam 
             double dfPrimaryBeamArea = m_ProfilesData[0].SectionalArea;
@@ -2834,7 +2834,7 @@ namespace NAJointDesign
 
         private eJointStatus checkWeld4ColumnFlange_BeamSituation(JointDesignReport Report, bool bCheckWeldOnWeb, int nTorsorsIndex)
         {
-            double dfMaxV = m_dfM[nTorsorsIndex] * 1000 / (m_ProfilesData[1].H - m_ProfilesData[1].tf) + m_dfP_proj[nTorsorsIndex] / 2;
+            double dfMaxV = Math.Abs(m_dfM[nTorsorsIndex]) * 1000 / (m_ProfilesData[1].H - m_ProfilesData[1].tf) + m_dfP_proj[nTorsorsIndex] / 2;
 
             double dfLayerWeldThickness = (double)Utils.getJointParameter(m_joint, "Sec1Web", m_dfDefaultWeldThickness);
             double dfLayerWeldThickness2 = (double)Utils.getJointParameter(m_joint, "Sec1FlTop", m_dfDefaultWeldThickness);

@@ -36,13 +36,13 @@ namespace NAJointDesign.Tests
             return new[] { double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture), double.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture) };
         }
 
-        /// <summary>Sets the shear of the loading case of that name.</summary>
-        static void SetShear(JointFile file, string caseName, double V)
+        /// <summary>Sets the efforts of one kind (M, N or V, on every member) of the loading case of that name.</summary>
+        static void SetEffort(JointFile file, string caseName, string kind, double value)
         {
             JointEfforts efforts = file.Joint.ModuleLoadingCases(file.Module.GetType().Name).Cases.Single(c => c.Name == caseName).JointEfforts;
             for (int i = 0; i < efforts.Count; i++) {
-                if (efforts[i].Name.StartsWith("V")) {
-                    efforts[i].Value = V;
+                if (efforts[i].Name.StartsWith(kind)) {
+                    efforts[i].Value = value;
                 }
             }
         }
@@ -96,7 +96,7 @@ namespace NAJointDesign.Tests
         [InlineData("throughplate.joint", "ULS1", "JCheck_BoltStrengthVerification", 160.0, 139.3)]
         public void ALoadAboveACapacityTurnsTheStatusToCheck(string joint, string caseName, string titleKey, double load, double capacity)
         {
-            JointFile file = HostJoint.Load(joint, f => SetShear(f, caseName, load * 1000.0));
+            JointFile file = HostJoint.Load(joint, f => SetEffort(f, caseName, "V", load * 1000.0));
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
             string text = Text(file);
             Assert.Contains(new[] { load, capacity }, Enumerable.Range(0, 2).Select(n => Inequality(text, titleKey, n)), new ArrayComparer());
@@ -112,6 +112,7 @@ namespace NAJointDesign.Tests
         [Theory]
         [InlineData("endplate-column.joint")]
         [InlineData("endplate-girder.joint")]
+        [InlineData("endplate-extended.joint")]
         [InlineData("endplate-double.joint")]
         [InlineData("throughplate.joint")]
         public void WithoutALoadingCaseTheCheckIsUnknownAndWritesNothing(string joint)
@@ -119,6 +120,25 @@ namespace NAJointDesign.Tests
             JointFile file = HostJoint.Load(joint, f => f.Joint.ModuleLoadingCases(f.Module.GetType().Name).Cases.Clear());
             Assert.Equal(eJointStatus.eJointStatus_UNKNOWN, file.Module.CheckJoint());
             Assert.Empty(Directory.GetFiles(Path.GetDirectoryName(file.Joint.OutputFileName)));
+        }
+
+        [Theory]
+        [InlineData(40000.0)]
+        [InlineData(-40000.0)]
+        public void ExtendedPlateTakesTheFlangeForceOfEitherMomentSign(double moment)
+        {
+            // Bolts above the beam's top flange: the column-flange situation, checked for the flange force
+            // M / (d - tf) = 40 kN·m / (403.9 - 11.2) mm = 101.86 kN, whichever flange the moment pulls.
+            JointFile file = HostJoint.Load("endplate-extended.joint", f => SetEffort(f, "SimpleMaxTorsor", "M", moment));
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            string text = Text(file);
+            // J10.6 panel zone of the W14X90 column.
+            Assert.Contains("101.86 kN ≤ 739.83 kN", text);
+            if (moment > 0) {
+                // The plate spans 2 x 38.1 mm across the top flange between the rows: 0.9 x 101.86 kN x 76.2 mm / 4
+                // against 0.9 x 215.9 mm x (19.05 mm)² / 4 x 36 ksi.
+                Assert.Contains("1.75 kN·m ≤ 4.38 kN·m", text);
+            }
         }
 
         [Fact]
