@@ -305,10 +305,11 @@ namespace AstSTEELAUTOMATIONLib
         /// <summary>
         /// The CSs of this beam's end cut against another beam's end (a splice or miter): the ends of
         /// the two beams that are nearest each other (the end asked for does not change which is
-        /// found), this beam's physical CS at its end, and the CS of the miter plane between the two
-        /// ends: origin halfway between them, X normal to the miter plane (bisecting this beam's
-        /// outward axis and the other's inward one), Z this beam's height direction made normal to
-        /// X, Y = Z x X.
+        /// found), the CS of this beam's cut face (origin at its physical end, Z the cut's outward
+        /// normal, X the height direction in the cut, Y = Z x X), and the CS of the miter plane
+        /// between the two ends: origin halfway between them, X normal to the miter plane (bisecting
+        /// this beam's outward axis and the other's inward one), Z this beam's height direction made
+        /// normal to X, Y = Z x X.
         /// </summary>
         public void getCutMiterCS(int end, IBeam other, out ICS3d csProfile, out ICS3d csIntersection, out eBeamEnd endThis, out eBeamEnd endOther)
         {
@@ -354,6 +355,12 @@ namespace AstSTEELAUTOMATIONLib
             miter.ZAxis = zAxis;
             miter.YAxis = zAxis.CrossProduct(xAxis);
             csIntersection = miter;
+            var cut = new DSCGEOMCOMLib.CS3dClass();
+            cut.Origin = csProfile.Origin;
+            cut.XAxis = Vector(zAxis.x, zAxis.y, zAxis.z);
+            cut.ZAxis = Vector(xAxis.x, xAxis.y, xAxis.z);
+            cut.YAxis = xAxis.CrossProduct(zAxis);
+            csProfile = cut;
         }
 
         /// <summary>
