@@ -98,6 +98,24 @@ namespace NAJointDesign.Tests
         }
 
         [Theory]
+        [InlineData(-1, 852.72)]
+        [InlineData(0, 708.6)]
+        [InlineData(1, 708.6)]
+        public void AutomaticValuesTakeTheWeakerBeamEachTakenAsTheMainInTurn(int lighter, double shear)
+        {
+            // Shear strength of the beam, G2.1 (Cv = 1): 0.6 x 50 ksi x d x tw, W18X50 18.0 x 0.355 in. = 852.72 kN,
+            // W18X35 17.7 x 0.300 in. = 708.6 kN, whichever of the two members is the lighter.
+            JointFile file = HostJoint.Load("splice-beam.joint", f => {
+                Data(f)["AutomaticValues"] = 1;
+                if (lighter >= 0) {
+                    ((BeamClass)(object)f.Joint.InputObjects[lighter]).Profile = ProfileCatalogue.Find(null, "W18X35");
+                }
+            });
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            Assert.Equal(shear, Inequality(Text(file), "JCheck_BoltStrengthVerification")[0]);
+        }
+
+        [Theory]
         [InlineData("splice-beam.joint", 0, 0, 700000, "JCheck_BoltStrengthVerification")]
         [InlineData("splice-moment.joint", 150000, 0, 100000, "JCheck_EndPlateResistanceAtBending")]
         [InlineData("gablewall.joint", 0, 0, 400000, "JCheck_BoltStrengthVerification")]
