@@ -326,10 +326,10 @@ namespace NAJointDesign
 
             var mainBeamFaceThickness = getMainBeamFaceThickness();
 
-            double dBeamWidth = m_ProfilesData[1].W;
+            double dBeamWidth = m_ProfilesData[1].H;
 
             // Flange force from the moment couple plus half the axial force. The factor 1000
-            // matches the moment unit to the length unit. For example, M 100 with W 300, tf 10 and
+            // matches the moment unit to the length unit. For example, M 100 with H 300, tf 10 and
             // P 20 gives 100000/290 + 10 ≈ 354.8.
             var requiredForce = (m_dfM[nTorsorsIndex] * 1000.0) / (dBeamWidth - m_ProfilesData[1].tf) + m_dfP_proj[nTorsorsIndex] / 2.0;
 
@@ -415,8 +415,7 @@ namespace NAJointDesign
             double dBeamWidth = 0;
 
             dBeamTf = m_ProfilesData[1].tf;
-            // The section height H is used here as the lever arm, not the width W used in the
-            // plate presizing.
+            // The section height H is used here as the lever arm, as in the plate presizing.
             dBeamWidth = m_ProfilesData[1].H;
 
             // Same flange-force form as for the plate: moment over lever arm plus half the axial

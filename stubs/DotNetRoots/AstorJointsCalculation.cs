@@ -147,14 +147,14 @@ namespace Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess
             return columnSituation ? 1 : 0;
         }
 
-        public void GetGaugeValues4EndPlateJoints(int type, out double horizDist, out int gaugeMode, out double vertDistColumns, out int boltsPerSide, out double vertDistRows)
+        public void GetGaugeValues4EndPlateJoints(int type, out double plateThickness, out int gaugeMode, out double centerDistance, out int boltsPerSide, out double intermediateDistance)
         {
             string[] cells = GaugeRow("gauges_end_plates.tsv", type);
-            horizDist = Number(cells[1]);
+            plateThickness = Number(cells[1]);
             gaugeMode = Integer(cells[2]);
-            vertDistColumns = Number(cells[3]);
+            centerDistance = Number(cells[3]);
             boltsPerSide = Integer(cells[4]);
-            vertDistRows = Number(cells[5]);
+            intermediateDistance = Number(cells[5]);
         }
 
         /// <summary>
