@@ -649,12 +649,12 @@ namespace NAJointDesign
             m_Report.AddSubSection(Prompts.Instance["Conditions_TraStiff_LocalBuck"]);
             m_Report.AddParagraph(Prompts.Instance["Conditions_TraStiff_LocalBuckFormula"]);
             m_Report.AddParagraph(GenericString.Format(
-                Prompts.Instance["Conditions_TraStiff_LocalBuckVals"], traStiff.dLength, traStiff.dThick, traStiff.sMaterial.E, traStiff.sMaterial.Fy),
+                Prompts.Instance["Conditions_TraStiff_LocalBuckVals"], traStiff.dWidth, traStiff.dThick, traStiff.sMaterial.E, traStiff.sMaterial.Fy),
                 ParagraphStatus.Normal);
-            // Width-to-thickness limit for the stiffener plate: dLength / dThick must not exceed
+            // Width-to-thickness limit for the stiffener plate: dWidth / dThick must not exceed
             // 0.56 * sqrt(E / Fy).
             sts |= m_Report.Inequality1_GR("Inequality",
-                traStiff.dLength / traStiff.dThick, 0.56 * Math.Sqrt(traStiff.sMaterial.E / traStiff.sMaterial.Fy));
+                traStiff.dWidth / traStiff.dThick, 0.56 * Math.Sqrt(traStiff.sMaterial.E / traStiff.sMaterial.Fy));
             #endregion
 
             //Applied Load

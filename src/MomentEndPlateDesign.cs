@@ -799,11 +799,11 @@ namespace NAJointDesign
 
             Utils.addLoadingCases(JointReportDesc, GenericString, m_dfM, m_dfP, m_dfV, m_sCaseName);
 
-            // When the input forces are rejected, the method returns eJointStatus_OK before any check
-            // runs or any report file is written here.
+            // When the input forces are rejected, the method returns eJointStatus_UNKNOWN before any
+            // check runs or any report file is written here.
             if (!Utils.checkInputForces(JointReportDesc, m_joint, this, m_DetailedReportFormat, m_sCaseName))
             {
-                return eJointStatus.eJointStatus_OK;
+                return eJointStatus.eJointStatus_UNKNOWN;
             }
 
             Utils.addJointDescription(JointReportDesc, this, m_UnitFormattableString);
