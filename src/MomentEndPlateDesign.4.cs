@@ -33,8 +33,9 @@ namespace NAJointDesign
                 // would loop forever. Only the plate presizing sets it back to true.
                 m_bRedoAllChecking = false;
 
-                // A fresh report is built on each pass, so the files written at the end only hold
-                // the last, consistent pass.
+                // A fresh report and weld list are built on each pass, so the files written at the
+                // end only hold the last, consistent pass.
+                m_WeldsThickness.Clear();
                 JointDesignReport Report = GenerateReportDescription();
 
                 UtilsBase.addConnectedElements(Report, m_joint, m_UnitFormattableString, new List<string>() { AstCrtlDb.Instance.readUPS_PRP(130001), AstCrtlDb.Instance.readUPS_PRP(96842) });

@@ -130,13 +130,17 @@ namespace NAJointDesign.Tests
             JointFile file = HostJoint.Load("momentendplate-extended.joint", f => f.Joint.JointParams["PlateThickness"] = 19.05);
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint());
             var written = file.Joint.WrittenParams.ToLookup(p => p.Key, p => p.Value);
-            // The column's 5 1/2 in. gauge; 3/4 in. bolts for a W16 beam, inner row 3 in. below the top.
+            // The column's 5 1/2 in. gauge; 3/4 in. bolts for a W16 beam, inner row 3 in. below the top; the end
+            // plate preset for a column starts the plate at 3/4 in.
             Assert.Equal(139.7, written["CenterDistance"].Last());
             Assert.Equal(19.05, written["BoltDiameter"].Last());
             Assert.Equal(76.2, written["Gr1StartDistance"].Last());
             // 1 mm steps from 19.05 mm until 0.9 x 9 in. x t² / 4 x 36 ksi reaches 0.9 x 203.73 kN x 127 mm / 4.
+            Assert.Equal(19.05, written["PlateThickness"].First());
             Assert.Equal(22.05, (double)written["PlateThickness"].Last(), 6);
-            Assert.True(File.Exists(file.Joint.OutputFileName + ".txt"));
+            // The thicker plate sends presizing round once more; the report lists each weld once.
+            string text = Text(file);
+            Assert.Single(Regex.Matches(text, Regex.Escape(Texts.GetString("JCheck_WeldCheckingOnFlange")) + @" +7\.9 mm"));
         }
 
         [Fact]
