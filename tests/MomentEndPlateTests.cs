@@ -59,10 +59,6 @@ namespace NAJointDesign.Tests
                 Assert.Contains("W16X31", report);
                 Assert.Contains(Texts.GetString("JCheck_ColumnChecking"), report);
             }
-            // Bolts (J3.7): 2 rows of 2 take the moment over the lever arm dm = 392.68 mm between the row groups:
-            // Tu = 80 kN·m / (392.68 mm x 4) / Ab (7/8 in.) = 131 MPa, so F'nv stays at Fnv = 54 ksi, and
-            // 0.75 x 8 x 54 ksi x 0.601 in² = 866.64 kN.
-            Assert.Equal(new[] { 80.0, 866.64 }, Inequality(text, "JCheck_BoltChecking"));
             // Plate: 0.9 x 203.73 kN x 112.78 mm (outer to inner row) / 4 against 0.9 x 7 in. x (1 in.)² / 4 x 36 ksi.
             Assert.Equal(new[] { 5.17, 6.41 }, Inequality(text, "JCheck_EndPlateResistanceAtBending"));
             // W14X90 column: J10.1 0.9 x 6.25 x 50 ksi x (0.71 in.)²; J10.6 0.9 x 0.6 x 50 ksi x 14.0 in. x 0.44 in.;
@@ -70,6 +66,25 @@ namespace NAJointDesign.Tests
             Assert.Equal(new[] { 203.73, 630.66 }, Inequality(text, "JCheck_ColumnFlangeLocalBending"));
             Assert.Equal(new[] { 203.73, 739.83 }, Inequality(text, "JCheck_ColumnWebPanelShear"));
             Assert.Equal(new[] { 203.73, 940.93 }, Inequality(text, "JCheck_ColumnWebLocalYielding"));
+        }
+
+        /// <summary>
+        /// J3.7: the 4 bolts of the 2 rows nearest the tension flange take ft = M / (dm x 4) / Ab, dm = 392.68 mm between
+        /// the row groups' centres, and their shear stress drops to F'nv = 1.3 Fnv - Fnv ft / (0.75 Fnt) (LRFD) or
+        /// 1.3 Fnv - 2 Fnv ft / Fnt (ASD), at most Fnv; the other 4 keep Fnv. 7/8 in. A325-N: Fnv 54 ksi, Fnt 90 ksi.
+        /// </summary>
+        [Theory]
+        [InlineData(0, 80000, 866.64)]  // ft = 131 MPa: F'nv capped at Fnv, 0.75 x 8 x 54 ksi x 0.601 in²
+        [InlineData(0, 200000, 691.04)] // ft = 328 MPa: F'nv = 32.1 ksi, 0.75 x 4 x (54 + 32.1) ksi x 0.601 in²
+        [InlineData(1, 80000, 542.19)]  // ASD: F'nv = 47.3 ksi, 4 x (54 + 47.3) ksi x 0.601 in² / 2
+        public void BoltShearDropsWithTheTensionTheMomentPutsOnThem(int standard, double M, double capacity)
+        {
+            JointFile file = HostJoint.Load("momentendplate-extended.joint", f => {
+                f.Joint.ModuleData("MomentEndPlateDesign")["DefaultNAStandard"] = standard;
+                SetEffort(f, "M", M);
+            });
+            file.Module.CheckJoint();
+            Assert.Equal(new[] { 80.0, capacity }, Inequality(Text(file), "JCheck_BoltChecking"));
         }
 
         [Fact]
