@@ -1417,7 +1417,7 @@ namespace NAJointDesign
             double dWeldSize = fillerData.dWeldWebValue;
             double dInitialWeld = dWeldSize;
 
-            double dThickness = m_BeamData.tw;
+            double dThickness = m_BeamData.H - (m_BeamData.SectionShape == "T" || m_BeamData.SectionShape == "W" ? 1 : 2) * m_BeamData.tf; // weld length, as checkWebWeldOnBeam takes it
             int numSides = 1;
 
             double[] tens = new double[2];
@@ -1562,7 +1562,7 @@ namespace NAJointDesign
             double dWeldSize = fillerData.dWeldFlangeTopValue;
             double dInitialWeld = dWeldSize;
 
-            double dThickness = m_BeamData.tf;
+            double dThickness = (2 * m_BeamData.W) - m_BeamData.tw + (2 * m_BeamData.tf); // weld length, as checkFlangeTopWeldOnBeam takes it
             int numSides = 1;
             double[] tens = new double[2];
             tens[1] = m_BeamData.tf;
@@ -1697,7 +1697,7 @@ namespace NAJointDesign
             double dWeldSize = fillerData.dWeldFlangeBottomValue;
             double dInitialWeld = dWeldSize;
 
-            double dThickness = m_BeamData.tf;
+            double dThickness = (2 * m_BeamData.W) - m_BeamData.tw + (2 * m_BeamData.tf); // weld length, as checkFlangeBottomWeldOnBeam takes it
             int numSides = 1;
             double[] tens = new double[2];
             tens[1] = m_BeamData.tf;

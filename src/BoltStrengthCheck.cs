@@ -1293,7 +1293,7 @@ namespace NAJointDesign
             dRN1 = (m_nNumberOfBolts * dshear_RN);
 
             double dRN;
-            dRN = (m_nNumberOfBolts * ndshear_stress + dRN1);
+            dRN = (m_nNumberOfBolts * ndshear_stress * barea + dRN1);
 
             if (m_CheckStandard == NAStandard.LRFD)
             {
@@ -1315,8 +1315,8 @@ namespace NAJointDesign
                 m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BasePlateBoltsFormulaVals"], ndshear_stress, Omega, ndshear_stress, FRxy, ns, ndshear_stress));
                 m_Report.Inequality2_GO("Inequality_Stress", dshear_stress, ndshear_stress);
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_MomentEndPlateBoltsFormula2"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_MomentEndPlateBoltsFormulaVals"], Vproj, Phi, dRN), AstDocReport.ParagraphStatus.Normal);
-                cs |= m_Report.Inequality1_GR("Inequality_Force", Vproj, Phi * dRN);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_MomentEndPlateBoltsFormulaVals"], Vproj, dRN, Omega), AstDocReport.ParagraphStatus.Normal);
+                cs |= m_Report.Inequality1_GR("Inequality_Force", Vproj, dRN / Omega);
             }
 
             return cs;

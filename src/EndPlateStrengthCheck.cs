@@ -487,8 +487,8 @@ namespace NAJointDesign
 
             if (m_NAJoint == NAJoints.BasePlate || m_NAJoint == NAJoints.CornerBasePlate)
             {
-                // Ymin is the largest of the two cantilevers and the tw·bf/4 term.
-                Ymin = Math.Max(Math.Max(n, n_), tw * bf / 4);
+                // Ymin is the largest of the two cantilevers and λn' = √(tw·bf)/4 (AISC Design Guide 1).
+                Ymin = Math.Max(Math.Max(n, n_), Math.Sqrt(tw * bf) / 4);
             }
             else if (m_NAJoint == NAJoints.TubeBasePlate)
             {
@@ -521,8 +521,8 @@ namespace NAJointDesign
 
 
 
-            // This is the cantilever moment fp·Ymin²/2, divided by 1000.
-            m = fp * Math.Pow(Ymin, 2.0) / (2.0) / 1000.0; // kN * mm  
+            // This is the cantilever moment fp·Ymin²/2 per unit width, in the unit of T_col below.
+            m = fp * Math.Pow(Ymin, 2.0) / (2.0);
             T_col = 0;
 
             if (m_NAJoint == NAJoints.BasePlate || m_NAJoint == NAJoints.CornerBasePlate)
@@ -981,7 +981,7 @@ namespace NAJointDesign
 
             if (m_NAJoint == NAJoints.BasePlate || m_NAJoint == NAJoints.CornerBasePlate)
             {
-                Ymin = Math.Max(Math.Max(n, n_), tw * bf / 4);
+                Ymin = Math.Max(Math.Max(n, n_), Math.Sqrt(tw * bf) / 4);
             }
             else if (m_NAJoint == NAJoints.TubeBasePlate)
             {

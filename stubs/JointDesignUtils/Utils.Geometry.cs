@@ -124,11 +124,14 @@ namespace JointDesignUtils
 
         /// <summary>
         /// The member's end forces (V along its section height, P along its axis) projected on a plate whose
-        /// coordinate system is given: P normal to the plate, V in its plane.
+        /// coordinate system is given: P normal to the plate, V in its plane. With flag false (the base plates,
+        /// which pass their column twice) the plate is under the column's foot, its Z pointing into the column:
+        /// a compression P (positive, as their bearing check takes it) presses against Z, so the anchors get -P.
         /// </summary>
         public static void getCombinedForcesDataForFrontPlSplice(IBeam member, IBeam other, ICS3d plateCS, bool flag, double V, double P, out double Vproj, out double Pproj)
         {
             ProjectOnFace(member, Unit(plateCS.ZAxis), P, V, out Pproj, out Vproj);
+            Pproj = flag ? Pproj : -Pproj;
         }
 
         /// <summary>The point moved along the member's axis onto the plane (through pointOnPlane).</summary>

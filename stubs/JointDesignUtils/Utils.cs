@@ -197,7 +197,8 @@ namespace JointDesignUtils
             string s = ((standard ?? string.Empty) + " " + (material ?? string.Empty)).ToUpperInvariant().Replace(" ", "");
             double ksi = 58.0;
             if (s.Contains("F1554")) {
-                ksi = s.Contains("105") ? 125.0 : s.Contains("55") ? 75.0 : 58.0;
+                string grade = s.Replace("F1554", string.Empty); // the standard's own digits hold a 55
+                ksi = grade.Contains("105") ? 125.0 : grade.Contains("55") ? 75.0 : 58.0;
             } else if (s.Contains("A449")) {
                 ksi = diameter <= 25.4 + Epsilon ? 120.0 : diameter <= 38.1 + Epsilon ? 105.0 : 90.0;
             } else if (s.Contains("A193")) {
