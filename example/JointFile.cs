@@ -212,9 +212,12 @@ namespace NAJointDesignHost
             return loadingCase;
         }
 
-        /// <summary>1 is an int, 1.0 a double, anything else a string.</summary>
+        /// <summary>1 is an int, 1.0 a double, "250000" (in quotes) and anything else a string.</summary>
         public static object ParseValue(string text)
         {
+            if (text.Length > 1 && text[0] == '"' && text[text.Length - 1] == '"') {
+                return text.Substring(1, text.Length - 2);
+            }
             if (int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) {
                 return i;
             }

@@ -59,7 +59,7 @@ namespace JointDesignUtils
         /// <summary>Shows the loads of the one member that the cases load (input 1 when their efforts name none).</summary>
         public void setJoint(INodeStressAppModule module)
         {
-            setJoint(module, LoadedMember(module.Joint.GetJointNSAModuleLoadingCases(module)));
+            setJoint(module, LoadedMember(module.Joint.GetJointNSAModuleLoadingCases(module), module.Joint.InputObjects));
         }
 
         public void setJoint(INodeStressAppModule module, int memberIndex)
@@ -71,9 +71,10 @@ namespace JointDesignUtils
 
         /// <summary>
         /// The input index that the efforts of the cases name (M2, N2, V2 act on input 2) when they name one
-        /// member only; else 1, the secondary member of most joints.
+        /// member only; else the joint's one member when it has one (a column on its base plate), or 1, the
+        /// secondary member of most joints.
         /// </summary>
-        static int LoadedMember(IJointLoadingCases cases)
+        static int LoadedMember(IJointLoadingCases cases, IAstObjectsArr inputs)
         {
             HashSet<int> members = new HashSet<int>();
             for (int i = 0; i < cases.Count; i++) {
@@ -89,7 +90,8 @@ namespace JointDesignUtils
                     }
                 }
             }
-            return members.Count == 1 ? members.First() : 1;
+            List<int> beams = Enumerable.Range(0, inputs.Count).Where(i => inputs[i] is IBeam).ToList();
+            return members.Count == 1 ? members.First() : beams.Count == 1 ? beams[0] : 1;
         }
 
         /// <summary>Lists the loading cases of the module's joint on the page's member.</summary>
@@ -215,6 +217,12 @@ namespace JointDesignUtils
         public void setJoint(INodeStressAppModule module)
         {
             m_module = module;
+            // The base plate modules also read the concrete under the plate: its class and the support area A2.
+            if (module.GetType().Name.EndsWith("BasePlateDesign", StringComparison.Ordinal) && !m_settings.Any(s => s.Key == "ConcreteClass")) {
+                AddSetting("Concrete class", "ConcreteClass", () => Utils.getDefaultConcreteClass(), ConcreteChoices().ToArray());
+                AddElectrodeSetting("Support area A2 (mm²)", "SupportArea", () => "0");
+                Size = new Size(440, 12 + m_settings.Count * RowHeight + 6);
+            }
             m_filling = true;
             try {
                 foreach (Setting setting in m_settings) {
@@ -232,6 +240,14 @@ namespace JointDesignUtils
             AstorJointsCalculation.Instance.getConfigurationData((int)ASDefaultsData.NODE, out string weldElectrode, out int naStandard,
                 out int defaultUniformLoad, out int uflType, out int momentType, out int _);
             return (weldElectrode, naStandard, defaultUniformLoad, uflType, momentType);
+        }
+
+        /// <summary>The classes of the concrete table, each stored as its place in the table.</summary>
+        static IEnumerable<Choice> ConcreteChoices()
+        {
+            for (int i = 0; ASDefaultsProvider.Instance.ConcreteName(i).Length > 0; i++) {
+                yield return new Choice(ASDefaultsProvider.Instance.ConcreteName(i), i);
+            }
         }
 
         /// <summary>Adds a row whose value is one of a list of choices.</summary>

@@ -1,0 +1,227 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Resources;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using AstSTEELAUTOMATIONLib;
+using NAJointDesignHost;
+using Xunit;
+using static NAJointDesign.Tests.HostPages;
+
+namespace NAJointDesign.Tests
+{
+    /// <summary>
+    /// The base plate modules (a W column, a column at a corner, an HSS column) on their concrete support, as the
+    /// host runs them: the sample joints of example/joints through the example's loader.
+    /// </summary>
+    public class BasePlateTests
+    {
+        static readonly ResourceManager Texts = new ResourceManager("NAJointDesign.Properties.Resources", typeof(BasePlateDesign).Assembly);
+
+        static Dictionary<string, object> Data(JointFile file)
+        {
+            return file.Joint.ModuleData(file.Module.GetType().Name);
+        }
+
+        /// <summary>Sets an effort (M, N or V) of the joint's first loading case.</summary>
+        static void SetEffort(JointFile file, string name, double value)
+        {
+            JointEfforts efforts = file.Joint.ModuleLoadingCases(file.Module.GetType().Name).Cases[0].JointEfforts;
+            for (int i = 0; i < efforts.Count; i++) {
+                if (efforts[i].Name == name) {
+                    efforts[i].Value = value;
+                }
+            }
+        }
+
+        static string Report(JointFile file)
+        {
+            return File.ReadAllText(file.Joint.OutputFileName + ".txt");
+        }
+
+        /// <summary>The two values (kN, kN·m or mm) of the first inequality after a heading (its text key) of the .txt report.</summary>
+        static double[] Inequality(string report, string heading)
+        {
+            string title = Texts.GetString(heading) ?? JointDesignUtils.PromptsBase.LoadString(heading, true);
+            string[] lines = report.Split('\n').Select(l => l.Trim()).ToArray();
+            int at = Array.FindIndex(lines, l => l == title || l.StartsWith(title + ":", StringComparison.Ordinal));
+            Assert.True(at >= 0, heading + " is not in the report");
+            Regex pair = new Regex(@"^(-?[0-9.]+) (?:kN|kN·m|mm) ≤ (-?[0-9.]+) ");
+            Match match = lines.Skip(at + 1).Select(l => pair.Match(l + " ")).First(m => m.Success);
+            return new[] { double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture), double.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture) };
+        }
+
+        [Fact]
+        public void CheckWritesTheReportsWithTheComputedValues()
+        {
+            JointFile file = HostJoint.Load("baseplate-column.joint");
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            string text = Report(file);
+            string rtf = File.ReadAllText(file.Joint.OutputFileName + ".rtf");
+            foreach (string report in new[] { text, rtf }) {
+                Assert.Contains(JointDesignUtils.PromptsBase.LoadString("BasePlate_ReportTitle", true), report);
+                Assert.Contains("W8X31", report);
+                Assert.Contains("C30/37", report);
+            }
+            // J8: phi Pp = 0.60 x 0.85 x f'c x A1 x sqrt(A2 / A1), A1 = 355.6² mm², A2 = 250000 mm², f'c = 30 MPa.
+            Assert.Equal(new[] { 250.0, 2720.34 }, Inequality(text, "ColumnBasesAndBearingConcrete"));
+            // Anchors (J3.6, J3.7): 0.75 x 4 x Fnv x Ab, Fnv = 0.45 x Fu = 0.45 x 58 ksi (F1554 Gr36, Table J3.2),
+            // Ab of 3/4 in.; the compression leaves Fnv unreduced.
+            Assert.Equal(new[] { 30.0, 153.87 }, Inequality(text, "BoltStrengthVerificationAtCombinedForces"));
+            // Plate (Design Guide 1): l = n' = (B - 0.8 bf) / 2 = 96.52 mm, fp = P / A1; fp l² / 2 against
+            // 0.9 Fy tp² / 4 (36 ksi, 1 in.), per unit width; tp,req = 1.49 l sqrt(fp / Fy) = 12.8 mm.
+            Assert.Equal(new[] { 9.21, 36.03 }, Inequality(text, "JCheck_BasePlateTensionResistance_Formula2"));
+            Assert.Equal(new[] { 12.8, 25.4 }, Inequality(text, "JCheck_MomentCase2"));
+            // Web weld (J2.4): 0.75 x 0.6 x 70 ksi x 0.707 x 10 mm x (d - 2 tf) of the W8X31.
+            Assert.Equal(new[] { 251.79, 278.12 }, Inequality(text, "JCheck_WeldStrengthCheck"));
+        }
+
+        [Fact]
+        public void ALoadAboveACapacityTurnsTheStatusToCheck()
+        {
+            JointFile file = HostJoint.Load("baseplate-column.joint", f => SetEffort(f, "N", 400000));
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            Assert.Equal(new[] { 401.12, 278.12 }, Inequality(Report(file), "JCheck_WeldStrengthCheck"));
+            Assert.Contains(JointDesignUtils.PromptsBase.LoadString("Conclusion_Failed", true), Report(file));
+        }
+
+        [Theory]
+        [InlineData("baseplate-column.joint")]
+        public void WithoutALoadingCaseCheckAndPresizeAreUnknown(string joint)
+        {
+            JointFile file = HostJoint.Load(joint, f => f.Joint.ModuleLoadingCases(f.Module.GetType().Name).Cases.Clear());
+            Assert.Equal(eJointStatus.eJointStatus_UNKNOWN, file.Module.CheckJoint());
+            Assert.Equal(eJointStatus.eJointStatus_UNKNOWN, file.Module.PresizeJoint());
+            Assert.Empty(file.Joint.WrittenParams);
+        }
+
+        [Fact]
+        public void PresizeWritesThePlateThicknessAndTheAnchorsItFinds()
+        {
+            JointFile file = HostJoint.Load("baseplate-column.joint");
+            file.Module.PresizeJoint();
+            var written = file.Joint.WrittenParams.ToLookup(p => p.Key, p => p.Value);
+            // tp = 1.49 x l x sqrt(fp / Fy) (Design Guide 1), as in the check above.
+            Assert.Equal(12.835, (double)written["BaseThickness"].Last(), 3);
+            Assert.Equal(19.05, written["AnchorDiameter"].Last());
+            Assert.Equal(10.0, written["WeldWebValue"].Last());
+            Assert.True(File.Exists(file.Joint.OutputFileName + ".txt"));
+        }
+
+        [Fact]
+        public void PresizeStepsTheAnchorsUpUntilTheyPassEveryCheck()
+        {
+            // 200 kN is more than four 3/4 in. anchors take (153.87 kN). A 7/8 or 1 in. rod needs d + 10 mm from the
+            // column flange, more than the 30.4 mm there; above 1 in. 20 mm will do: 1-1/8 in. rods,
+            // 0.75 x 4 x 0.45 x 58 ksi x 0.994 in² = 346.21 kN.
+            JointFile file = HostJoint.Load("baseplate-column.joint", f => SetEffort(f, "V", 200000));
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint() & eJointStatus.eJointStatus_OK);
+            Assert.Equal(new object[] { 22.225, 25.4, 28.575, 28.575 }, file.Joint.WrittenParams.Where(p => p.Key == "AnchorDiameter").Select(p => p.Value));
+            Assert.Equal(new[] { 200.0, 346.21 }, Inequality(Report(file), "BoltStrengthVerificationAtCombinedForces"));
+        }
+
+        [Theory]
+        // J8 with A2 > A1, LRFD (phi 0.60) and ASD (0.35 f'c, Omega 2.5), and with A2 = A1 (no confinement).
+        [InlineData(0, "250000", 2720.34)]
+        [InlineData(1, "250000", 746.76)]
+        [InlineData(0, "126451.4", 1934.71)]
+        public void BearingFollowsTheStandardAndTheSupportArea(int standard, string supportArea, double capacity)
+        {
+            JointFile file = HostJoint.Load("baseplate-column.joint", f => { Data(f)["DefaultNAStandard"] = standard; Data(f)["SupportArea"] = supportArea; });
+            file.Module.CheckJoint();
+            Assert.Equal(capacity, Inequality(Report(file), "ColumnBasesAndBearingConcrete")[1]);
+        }
+
+        [Fact]
+        public void ASupportSmallerThanThePlateFailsTheBearingCheck()
+        {
+            JointFile file = HostJoint.Load("baseplate-column.joint", f => Data(f)["SupportArea"] = "100000");
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            Assert.Contains(JointDesignUtils.PromptsBase.LoadString("JCheck_BasePlateAreaCondition", true), Report(file));
+        }
+
+        [Theory]
+        // Compression leaves Fnv whole: 0.75 x 4 x Fnv x Ab; ASD: 4 x Fnv x Ab / 2. An uplift of 100 kN on the
+        // two anchors of a side: frt = 175.4 MPa, F'nv = 1.3 Fnv - Fnv frt / (0.75 Fnt) = 93.6 MPa (J3-3a),
+        // 0.75 x (2 x Fnv + 2 x F'nv) x Ab.
+        [InlineData(0, 250000, 153.87)]
+        [InlineData(1, 250000, 102.58)]
+        [InlineData(0, -100000, 116.95)]
+        public void AnchorShearFollowsTheStandardAndTheAxialForce(int standard, double N, double capacity)
+        {
+            JointFile file = HostJoint.Load("baseplate-column.joint", f => { Data(f)["DefaultNAStandard"] = standard; SetEffort(f, "N", N); });
+            file.Module.CheckJoint();
+            Assert.Equal(capacity, Inequality(Report(file), "BoltStrengthVerificationAtCombinedForces")[1]);
+        }
+
+        [Fact]
+        public void DialogShowsTheAnchorsAndWritesAnEditAndAnOverrideToggle()
+        {
+            JointFile file = HostJoint.Load("baseplate-column.joint");
+            string title = null, diameter = null;
+            ShowDialog<BasePlateParametersDlg>(file, dlg => {
+                AssertLaidOut(dlg);
+                title = dlg.Text;
+                ComboBox box = Named(dlg, "axBolts").Controls.OfType<ComboBox>().Last();
+                diameter = box.Text;
+                box.Text = "15.875";
+                ((CheckBox)Named(dlg, "axCheckBolts")).Checked = true;
+            });
+            Assert.Equal("Base Plate", title);
+            Assert.Equal("19.05", diameter);
+            Assert.Equal(15.875, file.Joint.OvrdParams["AnchorDiameter"]);
+            Assert.Equal("ASTM F1554", file.Joint.OvrdParams["AnchorType"]);
+            Assert.Equal(1, file.Joint.OvrdAttrs["AnchorDiameter"]);
+        }
+
+        [Fact]
+        public void LoadsPageShowsTheColumnsLoadsAndAnEditReplacesTheCase()
+        {
+            JointFile file = HostJoint.Load("baseplate-column.joint");
+            string[] row = null;
+            ShowLoadsPage(file, page => {
+                AssertLaidOut(page);
+                DataGridView grid = Inner<DataGridView>(Named(page, "axSimpleTorsors"));
+                row = grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToArray();
+                grid.CurrentCell = grid.Rows[0].Cells[1];
+                Assert.True(grid.BeginEdit(true));
+                grid.EditingControl.Text = "400000";
+                Assert.True(grid.EndEdit());
+            });
+            Assert.Equal(new[] { "0", "250000", "30000" }, row);
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            Assert.Equal(401.12, Inequality(Report(file), "JCheck_WeldStrengthCheck")[0]);
+        }
+
+        [Fact]
+        public void SettingsPageShowsTheConcreteAndTheCheckTakesItsSupportArea()
+        {
+            JointFile file = HostJoint.Load("baseplate-column.joint");
+            RulePageArray pages = new RulePageArray();
+            file.Module.GetUserSettingsPages(pages, new PropertySheetData());
+            Control page = Control.FromHandle(new IntPtr(pages.Single().hWnd));
+            ComboBox concrete = page.Controls.OfType<ComboBox>().Single(b => b.Name == "ConcreteClass");
+            ComboBox area = page.Controls.OfType<ComboBox>().Single(b => b.Name == "SupportArea");
+            Assert.Equal("C30/37", concrete.Text);
+            Assert.Equal("250000", area.Text);
+            area.Text = "126451.4";
+            file.Module.CheckJoint();
+            Assert.Equal(1934.71, Inequality(Report(file), "ColumnBasesAndBearingConcrete")[1]);
+        }
+
+        [Fact]
+        public void DetailedLoadsPageListsTheColumnsCases()
+        {
+            JointFile file = HostJoint.Load("baseplate-column.joint");
+            RulePageArray pages = new RulePageArray();
+            file.Module.GetUserPages(pages, new PropertySheetData());
+            Control page = Control.FromHandle(new IntPtr(pages.Single().hWnd));
+            Assert.StartsWith("Loading cases on member 0", page.Controls.OfType<Label>().First().Text);
+            Assert.Equal(new[] { "SimpleMaxTorsor|0|250000|30000" }, page.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>()
+                .Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))));
+        }
+    }
+}
