@@ -628,6 +628,17 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
             m_BasePlateMaterial = new JointDesignUtils.Material(ASDefaultsProvider.Instance.GetDefaultString(300, "Material"));
     }
 
+    /// <summary>The pattern of the group that CheckJoint checks: upper or side on a rectangular plate, else the round one.</summary>
+    private void getBoltPattern(TubeBasePlateDesign.JointFillerData fillerData, bool bUpper, out RectangularBoltPattern boltPattern)
+    {
+        if (fillerData.nPlateShape != 0)
+            getBoltPatternRound(fillerData, out boltPattern);
+        else if (bUpper)
+            getBoltPatternUpper(fillerData, out boltPattern);
+        else
+            getBoltPatternSide(fillerData, out boltPattern);
+    }
+
     private void getBoltPatternSide(
         TubeBasePlateDesign.JointFillerData fillerData,
         out RectangularBoltPattern boltPattern)
@@ -1096,7 +1107,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         // the pattern is rebuilt from fillerData at the top of the loop.
         while (!(eJointStatus == eJointStatus.eJointStatus_OK) & flag)
         {
-            getBoltPatternRound(fillerData, out BoltPattern);
+            getBoltPattern(fillerData, bUpper, out BoltPattern);
             if (fillerData.nPlateShape == 0)
             {
                 if (bUpper)
@@ -1151,7 +1162,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
 
         // One more check with the final diameter. It produces the single chapter that is copied
         // into the main report and the status that is returned.
-        getBoltPatternRound(fillerData, out BoltPattern);
+        getBoltPattern(fillerData, bUpper, out BoltPattern);
         if (fillerData.nPlateShape == 0)
         {
             if (bUpper)

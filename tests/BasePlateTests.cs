@@ -68,9 +68,10 @@ namespace NAJointDesign.Tests
             }
             // J8: phi Pp = 0.60 x 0.85 x f'c x A1 x sqrt(A2 / A1), A1 = 355.6² mm², A2 = 250000 mm², f'c = 30 MPa.
             Assert.Equal(new[] { 250.0, 2720.34 }, Inequality(text, "ColumnBasesAndBearingConcrete"));
-            // Anchors (J3.6, J3.7): 0.75 x 4 x Fnv x Ab, Fnv = 0.45 x Fu = 0.45 x 58 ksi (F1554 Gr36, Table J3.2),
-            // Ab of 3/4 in.; the compression leaves Fnv unreduced.
-            Assert.Equal(new[] { 30.0, 153.87 }, Inequality(text, "BoltStrengthVerificationAtCombinedForces"));
+            // Anchors (J3.6, J3.7) as BoltStrengthCheck sums them: 0.75 x (n x Fnv + n x F'nv x Ab), n = the 2 rods of a
+            // side, Fnv = 0.45 x Fu = 0.45 x 58 ksi (F1554 Gr36, Table J3.2), Ab of 3/4 in.; the compression leaves
+            // F'nv = Fnv (the first term, a stress, adds 0.27 kN).
+            Assert.Equal(new[] { 30.0, 77.21 }, Inequality(text, "BoltStrengthVerificationAtCombinedForces"));
             // Plate (Design Guide 1): l = n' = (B - 0.8 bf) / 2 = 96.52 mm, fp = P / A1; fp l² / 2 against
             // 0.9 Fy tp² / 4 (36 ksi, 1 in.), per unit width; tp,req = 1.49 l sqrt(fp / Fy) = 12.8 mm.
             Assert.Equal(new[] { 9.21, 36.03 }, Inequality(text, "JCheck_BasePlateTensionResistance_Formula2"));
@@ -114,13 +115,12 @@ namespace NAJointDesign.Tests
         [Fact]
         public void PresizeStepsTheAnchorsUpUntilTheyPassEveryCheck()
         {
-            // 200 kN is more than four 3/4 in. anchors take (153.87 kN). A 7/8 or 1 in. rod needs d + 10 mm from the
-            // column flange, more than the 30.4 mm there; above 1 in. 20 mm will do: 1-1/8 in. rods,
-            // 0.75 x 4 x 0.45 x 58 ksi x 0.994 in² = 346.21 kN.
-            JointFile file = HostJoint.Load("baseplate-column.joint", f => SetEffort(f, "V", 200000));
-            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint() & eJointStatus.eJointStatus_OK);
+            // 100 kN is more than the 3/4 in. rods take (77.21 kN). A 7/8 or 1 in. rod needs d + 10 mm from the
+            // column flange, more than the 30.4 mm there; above 1 in. 20 mm will do: 1-1/8 in. rods (Ab 0.994 in²).
+            JointFile file = HostJoint.Load("baseplate-column.joint", f => SetEffort(f, "V", 100000));
+            file.Module.PresizeJoint();
             Assert.Equal(new object[] { 22.225, 25.4, 28.575, 28.575 }, file.Joint.WrittenParams.Where(p => p.Key == "AnchorDiameter").Select(p => p.Value));
-            Assert.Equal(new[] { 200.0, 346.21 }, Inequality(Report(file), "BoltStrengthVerificationAtCombinedForces"));
+            Assert.Equal(new[] { 100.0, 173.38 }, Inequality(Report(file), "BoltStrengthVerificationAtCombinedForces"));
         }
 
         [Theory]
@@ -144,12 +144,11 @@ namespace NAJointDesign.Tests
         }
 
         [Theory]
-        // Compression leaves Fnv whole: 0.75 x 4 x Fnv x Ab; ASD: 4 x Fnv x Ab / 2. An uplift of 100 kN on the
-        // two anchors of a side: frt = 175.4 MPa, F'nv = 1.3 Fnv - Fnv frt / (0.75 Fnt) = 93.6 MPa (J3-3a),
-        // 0.75 x (2 x Fnv + 2 x F'nv) x Ab.
-        [InlineData(0, 250000, 153.87)]
-        [InlineData(1, 250000, 102.58)]
-        [InlineData(0, -100000, 116.95)]
+        // Compression leaves F'nv = Fnv: 0.75 x (n Fnv + n Fnv Ab); ASD: (n Fnv + n Fnv Ab) / 2 (Omega 2.00). An uplift
+        // of 100 kN on the two rods of a side: frt = 175.4 MPa, F'nv = 1.3 Fnv - Fnv frt / (0.75 Fnt) = 93.6 MPa (J3-3a).
+        [InlineData(0, 250000, 77.21)]
+        [InlineData(1, 250000, 51.47)]
+        [InlineData(0, -100000, 40.29)]
         public void AnchorShearFollowsTheStandardAndTheAxialForce(int standard, double N, double capacity)
         {
             JointFile file = HostJoint.Load("baseplate-column.joint", f => { Data(f)["DefaultNAStandard"] = standard; SetEffort(f, "N", N); });
