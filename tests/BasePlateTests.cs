@@ -42,13 +42,19 @@ namespace NAJointDesign.Tests
             return File.ReadAllText(file.Joint.OutputFileName + ".txt");
         }
 
-        /// <summary>The two values (kN, kN·m or mm) of the first inequality after a heading (its text key) of the .txt report.</summary>
-        static double[] Inequality(string report, string heading)
+        /// <summary>
+        /// The two values (kN, kN·m or mm) of the first inequality after a heading of the .txt report, or after the
+        /// next heading under it; headings by their text keys.
+        /// </summary>
+        static double[] Inequality(string report, params string[] headings)
         {
-            string title = Texts.GetString(heading) ?? JointDesignUtils.PromptsBase.LoadString(heading, true);
             string[] lines = report.Split('\n').Select(l => l.Trim()).ToArray();
-            int at = Array.FindIndex(lines, l => l == title || l.StartsWith(title + ":", StringComparison.Ordinal));
-            Assert.True(at >= 0, heading + " is not in the report");
+            int at = -1;
+            foreach (string heading in headings) {
+                string title = Texts.GetString(heading) ?? JointDesignUtils.PromptsBase.LoadString(heading, true);
+                at = Array.FindIndex(lines, at + 1, l => l == title || l.StartsWith(title + ":", StringComparison.Ordinal));
+                Assert.True(at >= 0, heading + " is not in the report");
+            }
             Regex pair = new Regex(@"^(-?[0-9.]+) (?:kN|kN·m|mm) ≤ (-?[0-9.]+) ");
             Match match = lines.Skip(at + 1).Select(l => pair.Match(l + " ")).First(m => m.Success);
             return new[] { double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture), double.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture) };
@@ -81,6 +87,29 @@ namespace NAJointDesign.Tests
         }
 
         [Fact]
+        public void TubeCheckWritesTheReportsWithTheComputedValues()
+        {
+            JointFile file = HostJoint.Load("baseplate-tube.joint");
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            string text = Report(file);
+            Assert.Contains(JointDesignUtils.PromptsBase.LoadString("TubeBasePlate_ReportTitle", true), text);
+            Assert.Contains("HSS6X6X3/8", File.ReadAllText(file.Joint.OutputFileName + ".rtf"));
+            // J8: 0.60 x 0.85 x 30 MPa x sqrt(A1 x A2), A1 = 300 x 300 mm², A2 = 250000 mm².
+            Assert.Equal(new[] { 250.0, 2295.0 }, Inequality(text, "ColumnBasesAndBearingConcrete"));
+            // One rod off each face, n = 2 a group: 0.75 x (n Fnv + n Fnv Ab) as the code sums them.
+            Assert.Equal(new[] { 30.0, 77.21 }, Inequality(text, "JCheck_SideBoltChecking", "BoltStrengthVerificationAtCombinedForces"));
+            // l = (N - 0.8 B) / 2 = 89.04 mm, fp = P / A1: fp l² / 2 against 0.9 Fy tp² / 4; tp,req = 1.82 l sqrt(fp / Fy).
+            Assert.Equal(new[] { 11.01, 36.03 }, Inequality(text, "JCheck_BasePlateVerificationSide"));
+            Assert.Equal(new[] { 17.1, 25.4 }, Inequality(text, "JCheck_MomentCase2"));
+            // The weld all round, taken as pi x B long: 0.75 x 0.6 x 70 ksi x 0.707 x 8 mm x pi x 152.4 mm.
+            Assert.Equal(new[] { 251.79, 588.22 }, Inequality(text, "JCheck_WeldStrengthCheck"));
+
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint());
+            Assert.Equal(17.143, (double)file.Joint.WrittenParams.Last(p => p.Key == "PlateThick1").Value, 3);
+            Assert.Equal(19.05, file.Joint.WrittenParams.Last(p => p.Key == "AnchorDiameter").Value);
+        }
+
+        [Fact]
         public void ALoadAboveACapacityTurnsTheStatusToCheck()
         {
             JointFile file = HostJoint.Load("baseplate-column.joint", f => SetEffort(f, "N", 400000));
@@ -91,6 +120,7 @@ namespace NAJointDesign.Tests
 
         [Theory]
         [InlineData("baseplate-column.joint")]
+        [InlineData("baseplate-tube.joint")]
         public void WithoutALoadingCaseCheckAndPresizeAreUnknown(string joint)
         {
             JointFile file = HostJoint.Load(joint, f => f.Joint.ModuleLoadingCases(f.Module.GetType().Name).Cases.Clear());
@@ -156,43 +186,55 @@ namespace NAJointDesign.Tests
             Assert.Equal(capacity, Inequality(Report(file), "BoltStrengthVerificationAtCombinedForces")[1]);
         }
 
-        [Fact]
-        public void DialogShowsTheAnchorsAndWritesAnEditAndAnOverrideToggle()
+        [Theory]
+        [InlineData("baseplate-column.joint", "Base Plate", "Anchor")]
+        [InlineData("baseplate-tube.joint", "Tube Base Plate", "Anchor")]
+        public void DialogShowsTheAnchorsAndWritesAnEditAndAnOverrideToggle(string joint, string expectedTitle, string prefix)
         {
-            JointFile file = HostJoint.Load("baseplate-column.joint");
+            JointFile file = HostJoint.Load(joint);
             string title = null, diameter = null;
-            ShowDialog<BasePlateParametersDlg>(file, dlg => {
+            Action<Form> act = dlg => {
                 AssertLaidOut(dlg);
                 title = dlg.Text;
                 ComboBox box = Named(dlg, "axBolts").Controls.OfType<ComboBox>().Last();
                 diameter = box.Text;
                 box.Text = "15.875";
                 ((CheckBox)Named(dlg, "axCheckBolts")).Checked = true;
-            });
-            Assert.Equal("Base Plate", title);
+            };
+            if (file.Module is BasePlateDesign) {
+                ShowDialog<BasePlateParametersDlg>(file, act);
+            } else if (file.Module is TubeBasePlateDesign) {
+                ShowDialog<TubeBasePlateParametersDlg>(file, act);
+            } else {
+                ShowDialog<CornerBasePlateParametersDlg>(file, act);
+            }
+            Assert.Equal(expectedTitle, title);
             Assert.Equal("19.05", diameter);
-            Assert.Equal(15.875, file.Joint.OvrdParams["AnchorDiameter"]);
-            Assert.Equal("ASTM F1554", file.Joint.OvrdParams["AnchorType"]);
-            Assert.Equal(1, file.Joint.OvrdAttrs["AnchorDiameter"]);
+            Assert.Equal(15.875, file.Joint.OvrdParams[prefix + "Diameter"]);
+            Assert.Equal("ASTM F1554", file.Joint.OvrdParams[prefix + (prefix == "Anchor" ? "Type" : "Standard")]);
+            Assert.Equal(1, file.Joint.OvrdAttrs[prefix + "Diameter"]);
         }
 
-        [Fact]
-        public void LoadsPageShowsTheColumnsLoadsAndAnEditReplacesTheCase()
+        [Theory]
+        // The column's web weld takes a 400 kN compression no more; the tube's anchors no 100 kN shear.
+        [InlineData("baseplate-column.joint", 1, "400000", "JCheck_WeldStrengthCheck", 401.12)]
+        [InlineData("baseplate-tube.joint", 2, "100000", "BoltStrengthVerificationAtCombinedForces", 100.0)]
+        public void LoadsPageShowsTheColumnsLoadsAndAnEditReplacesTheCase(string joint, int cell, string value, string heading, double demand)
         {
-            JointFile file = HostJoint.Load("baseplate-column.joint");
+            JointFile file = HostJoint.Load(joint);
             string[] row = null;
             ShowLoadsPage(file, page => {
                 AssertLaidOut(page);
                 DataGridView grid = Inner<DataGridView>(Named(page, "axSimpleTorsors"));
                 row = grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToArray();
-                grid.CurrentCell = grid.Rows[0].Cells[1];
+                grid.CurrentCell = grid.Rows[0].Cells[cell];
                 Assert.True(grid.BeginEdit(true));
-                grid.EditingControl.Text = "400000";
+                grid.EditingControl.Text = value;
                 Assert.True(grid.EndEdit());
             });
             Assert.Equal(new[] { "0", "250000", "30000" }, row);
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
-            Assert.Equal(401.12, Inequality(Report(file), "JCheck_WeldStrengthCheck")[0]);
+            Assert.Equal(demand, Inequality(Report(file), heading)[0]);
         }
 
         [Fact]
