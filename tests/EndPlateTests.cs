@@ -188,20 +188,23 @@ namespace NAJointDesign.Tests
         }
 
         [Theory]
-        [InlineData("endplate-column.joint", "NoBoltsGr1", 4, "PlateThickness")]
-        [InlineData("endplate-girder.joint", "NoBoltsGr1", 4, "PlateThickness")]
-        [InlineData("endplate-double.joint", "NoBoltsGr1", 4, "PlateThick2")]
-        [InlineData("throughplate.joint", "Gr1Lines2", 4, "PlateThickness")]
-        public void PresizeWritesTheSizesItFinds(string joint, string rowsKey, int rows, string thicknessKey)
+        [InlineData("endplate-column.joint", "NoBoltsGr1", 4, "PlateThickness", 19.05, 9.525)]
+        [InlineData("endplate-girder.joint", "NoBoltsGr1", 4, "PlateThickness", 12.7, 9.525)]
+        [InlineData("endplate-double.joint", "NoBoltsGr1", 4, "PlateThick2", 12.7, 19.05)]
+        [InlineData("throughplate.joint", "Gr1Lines2", 4, "PlateThickness", 9.525, 9.525)]
+        public void PresizeWritesTheSizesItFinds(string joint, string rowsKey, int rows, string thicknessKey, double preset, double thickness)
         {
             JointFile file = HostJoint.Load(joint);
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint());
             var written = file.Joint.WrittenParams.ToLookup(p => p.Key, p => p.Value);
-            // A W16 beam gets four rows of 3/4 in. bolts and a 3/8 in. plate (the presize and end-plate gauge tables).
+            // A W16 beam gets four rows of 3/4 in. bolts (the presize table).
             Assert.Equal(rows, written[rowsKey].Last());
             Assert.Equal(19.05, written["BoltsDiameter"].Last());
-            // Every thickness written, the gauge table's starting one included, is the 3/8 in. plate.
-            Assert.All(written[thicknessKey], t => Assert.Equal(9.525, t));
+            // The end plates start from the gauge preset's plate (1/2 in. on a girder, 3/4 in. on a column; the
+            // girder's 1 1/4 in. edges are below 1.75 d, so the double joint takes the column's) and the single
+            // plate is presized down to 3/8 in.; the through plate starts from its own presize table.
+            Assert.Equal(preset, written[thicknessKey].First());
+            Assert.Equal(thickness, written[thicknessKey].Last());
             Assert.True(File.Exists(file.Joint.OutputFileName + ".txt"));
         }
 
