@@ -44,12 +44,20 @@ namespace NAJointDesign.Tests
         /// <summary>The demand and capacity of the first inequality under a check's title in the .txt report (kN or kN·m).</summary>
         static double[] Inequality(string report, string titleKey)
         {
+            return Inequalities(report, titleKey).First();
+        }
+
+        /// <summary>The first inequality under each occurrence of a check's title, in report order.</summary>
+        static IEnumerable<double[]> Inequalities(string report, string titleKey)
+        {
             string[] lines = report.Split('\n').Select(l => l.Trim()).ToArray();
-            int at = Array.IndexOf(lines, Texts.GetString(titleKey));
-            Assert.True(at >= 0, titleKey + " is not in the report");
             Regex pair = new Regex(@"(-?[0-9.]+) kN(?:·m)? ≤ (-?[0-9.]+) kN");
-            Match match = lines.Skip(at + 1).Select(l => pair.Match(l)).First(m => m.Success);
-            return new[] { double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture), double.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture) };
+            int[] titles = Enumerable.Range(0, lines.Length).Where(i => lines[i] == Texts.GetString(titleKey)).ToArray();
+            Assert.True(titles.Length > 0, titleKey + " is not in the report");
+            foreach (int at in titles) {
+                Match match = lines.Skip(at + 1).Select(l => pair.Match(l)).First(m => m.Success);
+                yield return new[] { double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture), double.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture) };
+            }
         }
 
         [Fact]
@@ -73,6 +81,23 @@ namespace NAJointDesign.Tests
             Assert.Equal(180.28, Inequality(text, "JCheck_WeldStrengthCheck")[0]);
             Assert.Equal(100.0, Inequality(text, "JCheck_PryingCheck")[0]);
             Assert.Equal(636.71, Convert.ToDouble(file.Joint.JointParams["ConnectionCapacityMaxV"]) / 1000.0, 2);
+        }
+
+        [Theory]
+        [InlineData("Endplate#1", 2341.99, 2089.77)]
+        [InlineData("Endplate#2", 2089.77, 2341.99)]
+        [InlineData("Plate", 2089.77, 2089.77)]
+        public void EachSidesPlateTakesTheMaterialOfItsRole(string role, double first, double second)
+        {
+            // Bearing, J3.10 with Fu of the side's plate: A36 58 ksi, A572 Gr50 65 ksi (2089.77 x 65 / 58). The right
+            // side (input 0) is reported first; a plate of another role is not read: its side keeps the default A36.
+            JointFile file = HostJoint.Load("splice-beam.joint", f => {
+                PlateClass plate = (PlateClass)(object)f.Joint.CreatedObjects[role == "Endplate#2" ? 1 : 0];
+                plate.Material = "A572 Gr50";
+                plate.RoleObject = new RoleClass(role);
+            });
+            file.Module.CheckJoint();
+            Assert.Equal(new[] { first, second }, Inequalities(Text(file), "JCheck_BoltBearingChecking").Select(b => b[1]));
         }
 
         [Fact]
