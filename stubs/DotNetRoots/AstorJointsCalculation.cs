@@ -147,14 +147,14 @@ namespace Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess
             return columnSituation ? 1 : 0;
         }
 
-        public void GetGaugeValues4EndPlateJoints(int type, out double plateThickness, out int gaugeMode, out double centerDistance, out int boltsPerSide, out double intermDistance)
+        public void GetGaugeValues4EndPlateJoints(int type, out double plateThickness, out int gaugeMode, out double vertDistColumns, out int boltsPerSide, out double vertDistRows)
         {
             string[] cells = GaugeRow("gauges_end_plates.tsv", type);
             plateThickness = Number(cells[1]);
             gaugeMode = Integer(cells[2]);
-            centerDistance = Number(cells[3]);
+            vertDistColumns = Number(cells[3]);
             boltsPerSide = Integer(cells[4]);
-            intermDistance = Number(cells[5]);
+            vertDistRows = Number(cells[5]);
         }
 
         /// <summary>
