@@ -1927,8 +1927,8 @@ namespace NAJointDesign
 			double dfLeg1 = fillerData.dLegLength2;
 			double dfAreaPlate;
 			double alpha = (fillerData.dPlateLegAngle - 90.0) / 2.0;
-			double dfH1 = (dfLeg2 - fillerData.dLegWidth1 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth2 * Math.Tan(alpha - 90.0));
-			double dfH2 = (dfLeg1 - fillerData.dLegWidth2 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth1 * Math.Tan(alpha - 90.0));
+			double dfH1 = (dfLeg2 - fillerData.dLegWidth1 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth2 * Math.Tan(alpha * Math.PI / 180.0));
+			double dfH2 = (dfLeg1 - fillerData.dLegWidth2 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth1 * Math.Tan(alpha * Math.PI / 180.0));
 
 			// Plate area as two trapezoids, one per leg: (long side + short side) × width / 2.
 			dfAreaPlate = (dfLeg1 + dfH1) * fillerData.dLegWidth1 / 2.0 + (dfLeg2 + dfH2) * fillerData.dLegWidth2 / 2.0;
@@ -2162,8 +2162,8 @@ namespace NAJointDesign
 			BoltStrengthCheck BoltBoltStrengthCheck = new BoltStrengthCheck(NAJoints.CornerBasePlate, new UnitsManager(Joint.Units), Report, m_NAStandard, m_DesignSystem, BoltPattern, dfTensileStrength, dfRepTheckness, true, 0.0);
 			BoltBoltStrengthCheck.NumberOfIdenticalConnObjs = 1;
 			double alpha = (fillerData.dPlateLegAngle - 90.0) / 2.0;
-			double dfH1 = (dfLeg2 - fillerData.dLegWidth1 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth2 * Math.Tan(alpha - 90.0));
-			double dfH2 = (dfLeg1 - fillerData.dLegWidth2 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth1 * Math.Tan(alpha - 90.0));
+			double dfH1 = (dfLeg2 - fillerData.dLegWidth1 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth2 * Math.Tan(alpha * Math.PI / 180.0));
+			double dfH2 = (dfLeg1 - fillerData.dLegWidth2 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth1 * Math.Tan(alpha * Math.PI / 180.0));
 
 			double dfAreaPlate = (dfLeg1 + dfH1) * fillerData.dLegWidth1 / 2.0 + (dfLeg2 + dfH2) * fillerData.dLegWidth2 / 2.0;
 			BoltBoltStrengthCheck.BoltVerticalTopOffset[0] = 0.0;
@@ -2229,8 +2229,8 @@ namespace NAJointDesign
 			dfTensileStrength[0] = m_BasePlateMaterial.Fu;
 			dfTensileStrength[1] = this.m_BeamData.Material.Fu;
 			double alpha = (fillerData.dPlateLegAngle - 90.0) / 2.0;
-			double dfH1 = (dfLeg2 - fillerData.dLegWidth1 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth2 * Math.Tan(alpha - 90.0));
-			double dfH2 = (dfLeg1 - fillerData.dLegWidth2 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth1 * Math.Tan(alpha - 90.0));
+			double dfH1 = (dfLeg2 - fillerData.dLegWidth1 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth2 * Math.Tan(alpha * Math.PI / 180.0));
+			double dfH2 = (dfLeg1 - fillerData.dLegWidth2 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth1 * Math.Tan(alpha * Math.PI / 180.0));
 
 			double dfAreaPlate = (dfLeg1 + dfH1) * fillerData.dLegWidth1 / 2.0 + (dfLeg2 + dfH2) * fillerData.dLegWidth2 / 2.0;
 
@@ -2335,7 +2335,7 @@ namespace NAJointDesign
 				dfWeldStart = fillerData.dWebWeldSize;
 			}
 			double dfStartWeldSize = dfWeldStart;
-			double dfPlateThickness = this.m_BeamData.tw;
+			double dfPlateThickness = this.m_BeamData.H - ((string)this.m_BeamData.SectionShape == "T" || (string)this.m_BeamData.SectionShape == "W" ? 1 : 2) * this.m_BeamData.tf; // weld length, as BasePlateDesign takes it
 
 
 
@@ -2473,7 +2473,7 @@ namespace NAJointDesign
 			{
 				dfWeldStart = fillerData.dWebWeldSize;
 			}
-			double dfPlateThickness = this.m_BeamData.tw;
+			double dfPlateThickness = this.m_BeamData.H - ((string)this.m_BeamData.SectionShape == "T" || (string)this.m_BeamData.SectionShape == "W" ? 1 : 2) * this.m_BeamData.tf; // weld length, as BasePlateDesign takes it
 			int nFayingPlanesNumber = 1;
 
 			double[] dfParameters = new double[2];
@@ -2518,7 +2518,7 @@ namespace NAJointDesign
 
 			double dfWeldStart = fillerData.dTopFlangeWeldSize;
 			double dfStartWeldSize = dfWeldStart;
-			double dfPlateThickness = this.m_BeamData.tf;
+			double dfPlateThickness = (2 * this.m_BeamData.W) - this.m_BeamData.tw + (2 * this.m_BeamData.tf); // weld length, as BasePlateDesign takes it
 			int nFayingPlanesNumber = 1;
 
 			double[] dfParameters = new double[2];
@@ -2626,7 +2626,7 @@ namespace NAJointDesign
 
 				double dfWeldStart = fillerData.dTopFlangeWeldSize;
 
-				double dfPlateThickness = this.m_BeamData.tf;
+				double dfPlateThickness = (2 * this.m_BeamData.W) - this.m_BeamData.tw + (2 * this.m_BeamData.tf); // weld length, as BasePlateDesign takes it
 				int nFayingPlanesNumber = 1;
 
 				double[] dfParameters = new double[2];
@@ -2659,7 +2659,7 @@ namespace NAJointDesign
 
 			double dfWeldStart = fillerData.dBottomFlangeWeldSize;
 			double dfStartWeldSize = dfWeldStart;
-			double dfPlateThickness = this.m_BeamData.tf;
+			double dfPlateThickness = (2 * this.m_BeamData.W) - this.m_BeamData.tw + (2 * this.m_BeamData.tf); // weld length, as BasePlateDesign takes it
 			int nFayingPlanesNumber = 1;
 
 			double[] dfParameters = new double[2];
@@ -2771,7 +2771,7 @@ namespace NAJointDesign
 				Report.AddChapter(Prompts.Instance["JCheck_WeldCheckingOnBottomFlange"]);
 
 				double dfWeldStart = fillerData.dBottomFlangeWeldSize;
-				double dfPlateThickness = this.m_BeamData.tf;
+				double dfPlateThickness = (2 * this.m_BeamData.W) - this.m_BeamData.tw + (2 * this.m_BeamData.tf); // weld length, as BasePlateDesign takes it
 				int nFayingPlanesNumber = 1;
 
 				double[] dfParameters = new double[2];

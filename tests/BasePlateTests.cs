@@ -110,17 +110,69 @@ namespace NAJointDesign.Tests
         }
 
         [Fact]
-        public void ALoadAboveACapacityTurnsTheStatusToCheck()
+        public void CornerCheckWritesTheReportsWithTheComputedValues()
         {
-            JointFile file = HostJoint.Load("baseplate-column.joint", f => SetEffort(f, "N", 400000));
+            JointFile file = HostJoint.Load("baseplate-corner.joint");
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            string text = Report(file);
+            Assert.Contains(JointDesignUtils.PromptsBase.LoadString("CornerBasePlate_ReportTitle", true), text);
+            Assert.Contains("W8X31", File.ReadAllText(file.Joint.OutputFileName + ".rtf"));
+            // J8 on the L-shaped plate: A1 = 2 x 700 x 353.2 - 353.2² mm², A2 = 600000 mm²:
+            // 0.60 x 0.85 x 30 MPa x sqrt(A1 x A2).
+            Assert.Equal(new[] { 250.0, 7206.25 }, Inequality(text, "ColumnBasesAndBearingConcrete"));
+            // The anchors of each leg, 0.75 x (n Fnv + n Fnv Ab) as the code sums them: leg 1 counts its 2 rods,
+            // leg 2 the 1 rod on the side that M = 0 takes.
+            Assert.Equal(new[] { 30.0, 77.21 }, Inequality(text, "JCheck_BoltLeg1Checking", "BoltStrengthVerificationAtCombinedForces"));
+            Assert.Equal(new[] { 30.0, 38.6 }, Inequality(text, "JCheck_BoltLeg2Checking", "BoltStrengthVerificationAtCombinedForces"));
+            // Welds (J2.4), 0.75 x 0.6 x 70 ksi x 0.707 x w x L: web 10 mm on d - 2 tf, flanges 8 mm on 2 bf - tw + 2 tf.
+            Assert.Equal(new[] { 251.79, 278.12 }, Inequality(text, "JCheck_WeldCheckingOnWeb", "JCheck_WeldStrengthCheck"));
+            Assert.Equal(new[] { 251.79, 517.55 }, Inequality(text, "JCheck_WeldCheckingOnTopFlange", "JCheck_WeldStrengthCheck"));
+        }
+
+        [Fact]
+        public void CornerPresizeLeavesTheAnchorsWhenNoDiameterMeetsTheDetailing()
+        {
+            // Each leg's rods lie 526.6 mm from the leg's inner end, more than the 150 mm edge distance of J3.5 for
+            // any diameter: presize tries them all, then writes the first one back.
+            JointFile file = HostJoint.Load("baseplate-corner.joint");
+            file.Module.PresizeJoint();
+            List<object> diameters = file.Joint.WrittenParams.Where(p => p.Key == "BoltsDiameter").Select(p => p.Value).ToList();
+            Assert.Equal(22.225, diameters.First());
+            Assert.Equal(19.05, diameters.Last());
+            Assert.Equal(10.0, file.Joint.WrittenParams.Last(p => p.Key == "WebWeldSize").Value);
+            Assert.Equal(25.4, file.Joint.WrittenParams.Last(p => p.Key == "PlateThickness").Value);
+        }
+
+        [Fact]
+        public void CornerLegsAreCheckedInBendingOnlyWithAnchorsOutsideTheColumn()
+        {
+            // Without a moment the rods sit on the side that has none outside the column: no bending check.
+            JointFile file = HostJoint.Load("baseplate-corner.joint");
+            file.Module.CheckJoint();
+            Assert.Contains(JointDesignUtils.PromptsBase.LoadString("Message_OuterBolts", true), File.ReadAllText(file.Joint.OutputFileName + ".rtf"));
+            // A positive moment takes the rods at the legs' ends. Each leg as a 700 x 700 mm plate (the code's area):
+            // fp = P / 700², m = (N - 0.95 d) / 2 = 253.48 mm; fp m² / 2 against 0.9 Fy tp² / 4.
+            JointFile moment = HostJoint.Load("baseplate-corner.joint", f => SetEffort(f, "M", 20000));
+            moment.Module.CheckJoint();
+            Assert.Equal(new[] { 16.39, 36.03 }, Inequality(Report(moment), "JCheck_BasePlateLeg1Verification"));
+        }
+
+        [Theory]
+        // The column's web weld, 0.75 x 0.6 x 70 ksi x 0.707 x 10 mm x (d - 2 tf), takes no 400 kN compression.
+        [InlineData("baseplate-column.joint")]
+        [InlineData("baseplate-corner.joint")]
+        public void ALoadAboveACapacityTurnsTheStatusToCheck(string joint)
+        {
+            JointFile file = HostJoint.Load(joint, f => SetEffort(f, "N", 400000));
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
-            Assert.Equal(new[] { 401.12, 278.12 }, Inequality(Report(file), "JCheck_WeldStrengthCheck"));
+            Assert.Equal(new[] { 401.12, 278.12 }, Inequality(Report(file), "JCheck_WeldCheckingOnWeb", "JCheck_WeldStrengthCheck"));
             Assert.Contains(JointDesignUtils.PromptsBase.LoadString("Conclusion_Failed", true), Report(file));
         }
 
         [Theory]
         [InlineData("baseplate-column.joint")]
         [InlineData("baseplate-tube.joint")]
+        [InlineData("baseplate-corner.joint")]
         public void WithoutALoadingCaseCheckAndPresizeAreUnknown(string joint)
         {
             JointFile file = HostJoint.Load(joint, f => f.Joint.ModuleLoadingCases(f.Module.GetType().Name).Cases.Clear());
@@ -189,6 +241,7 @@ namespace NAJointDesign.Tests
         [Theory]
         [InlineData("baseplate-column.joint", "Base Plate", "Anchor")]
         [InlineData("baseplate-tube.joint", "Tube Base Plate", "Anchor")]
+        [InlineData("baseplate-corner.joint", "Corner Base Plate", "Bolts")]
         public void DialogShowsTheAnchorsAndWritesAnEditAndAnOverrideToggle(string joint, string expectedTitle, string prefix)
         {
             JointFile file = HostJoint.Load(joint);
@@ -219,6 +272,7 @@ namespace NAJointDesign.Tests
         // The column's web weld takes a 400 kN compression no more; the tube's anchors no 100 kN shear.
         [InlineData("baseplate-column.joint", 1, "400000", "JCheck_WeldStrengthCheck", 401.12)]
         [InlineData("baseplate-tube.joint", 2, "100000", "BoltStrengthVerificationAtCombinedForces", 100.0)]
+        [InlineData("baseplate-corner.joint", 2, "100000", "BoltStrengthVerificationAtCombinedForces", 100.0)]
         public void LoadsPageShowsTheColumnsLoadsAndAnEditReplacesTheCase(string joint, int cell, string value, string heading, double demand)
         {
             JointFile file = HostJoint.Load(joint);
