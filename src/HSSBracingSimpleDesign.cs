@@ -1491,7 +1491,9 @@ namespace NAJointDesign
 			IVector3d TempVector2 = (IVector3d)new DSCGEOMCOMLib.Vector3dClass();
 			bool bMainRotated;
 			Utils.isMainBeamRotated(SecondaryProfile, MainProfile, out bMainRotated, false);
-			if (bMainRotated)
+			// The gusset holds the brace's cross axis nearer the main member's axis, the plane
+			// checkBrace and readButStrapInfo take too.
+			if (!bMainRotated)
 				TempVector2 = SecondaryProfile.PhysicalCSMid.ZAxis;
 			else
 				TempVector2 = SecondaryProfile.PhysicalCSMid.YAxis;
@@ -1618,8 +1620,8 @@ namespace NAJointDesign
 				m_dHb[j] = m_dfP[j] * Math.Sin(dfAngleBtwMBZAAndMCCSX);
 				m_dMb[j] = m_dVb[j] * dDistance / 1000;
 
-				m_dVc[j] = m_dfP[0] * Math.Cos(dfAngleBtwMBZAAndMCCSX);
-				m_dHc[j] = m_dfP[0] * Math.Sin(dfAngleBtwMBZAAndMCCSX);
+				m_dVc[j] = m_dfP[j] * Math.Cos(dfAngleBtwMBZAAndMCCSX);
+				m_dHc[j] = m_dfP[j] * Math.Sin(dfAngleBtwMBZAAndMCCSX);
 				// The column side moment comes from the horizontal component Hc and the beam side
 				// moment from Vb. The weld and column checks read only the c values.
 				m_dMc[j] = m_dHc[j] * dDistance / 1000;
@@ -1815,7 +1817,7 @@ namespace NAJointDesign
 			Utils.useSituationParameter(m_joint, "BoltsStandard");
 			Utils.useSituationParameter(m_joint, "BoltsMaterial");
 			Utils.useSituationParameter(m_joint, "BoltsSet");
-			Utils.useSituationParameter(m_joint, "Diameter");
+			Utils.useSituationParameter(m_joint, "BoltsDiameter");
 
 			// Runs after readFillerData, so the situation diameter replaces the one read there and
 			// is used to build the patterns.

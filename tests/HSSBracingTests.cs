@@ -1,0 +1,294 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Resources;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using AstSTEELAUTOMATIONLib;
+using JointDesignUtils;
+using NAJointDesignHost;
+using Xunit;
+using static NAJointDesign.Tests.HostPages;
+
+namespace NAJointDesign.Tests
+{
+    /// <summary>
+    /// HSS bracing joints (a brace slotted onto a butt strap, spliced to a gusset by sandwich plates) checked,
+    /// presized and shown as the host does: the sample joints of example/joints through the example's loader.
+    /// </summary>
+    public class HSSBracingTests
+    {
+        static readonly ResourceManager Texts = new ResourceManager("NAJointDesign.Properties.Resources", typeof(HSSBracingSimpleDesign).Assembly);
+
+        /// <summary>A report text: the support library's, else the module's resources.</summary>
+        static string T(string key)
+        {
+            return PromptsBase.LoadString(key, false) ?? Texts.GetString(key);
+        }
+
+        /// <summary>The axial force N of every loading case of the joint's module.</summary>
+        static void SetAxial(JointFile file, double N)
+        {
+            foreach (IJointLoadingCase loadingCase in file.Joint.ModuleLoadingCases(file.Module.GetType().Name).Cases) {
+                for (int i = 0; i < loadingCase.JointEfforts.Count; i++) {
+                    if (loadingCase.JointEfforts[i].Name == "N") {
+                        loadingCase.JointEfforts[i].Value = N;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Demand and capacity of the first inequality after the given report lines, each looked up (by the start of
+        /// its text) after the one before it: a loading case, a chapter, a section.
+        /// </summary>
+        static double[] Inequality(string report, params string[] after)
+        {
+            string[] lines = report.Split('\n').Select(l => l.Trim()).ToArray();
+            int at = 0;
+            foreach (string text in after) {
+                at = Array.FindIndex(lines, at, l => l.StartsWith(text, StringComparison.Ordinal));
+                Assert.True(at >= 0, text + " is not in the report");
+            }
+            Regex pair = new Regex(@"^(-?[0-9.]+) (kN|MPa|kips|ksi) ≤ (-?[0-9.]+) ");
+            Match match = lines.Skip(at + 1).Select(l => pair.Match(l)).First(m => m.Success);
+            return new[] { double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture), double.Parse(match.Groups[3].Value, CultureInfo.InvariantCulture) };
+        }
+
+        static string Text(JointFile file)
+        {
+            return File.ReadAllText(file.Joint.OutputFileName + ".txt");
+        }
+
+        /// <summary>The detailed report (.rtf or .html) with its characters decoded.</summary>
+        static string Detailed(JointFile file)
+        {
+            string report = File.ReadAllText(file.Module.GetLastReportFilename(false));
+            return WebUtility.HtmlDecode(Regex.Replace(report, @"\\u([0-9]+)\?", m => ((char)int.Parse(m.Groups[1].Value)).ToString()));
+        }
+
+        [Fact]
+        public void CheckWritesBothReportsWithTheComputedValues()
+        {
+            JointFile file = HostJoint.Load("hssbracing-column.joint");
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            string prefix = file.Joint.OutputFileName;
+            Assert.Equal(prefix + ".rtf", file.Module.GetLastReportFilename(false));
+            string text = Text(file);
+            foreach (string report in new[] { text, File.ReadAllText(prefix + ".rtf") }) {
+                Assert.Contains(T("HSSBracingSimple_ReportTitle"), report);
+                Assert.Contains("HSS6X6X3/8", report);
+                Assert.Contains("W14X90", report);
+                Assert.Contains(T("JCheck_WeldOnColumnGusset"), report);
+            }
+            // J3.6: 0.75 x 4 bolts x 54 ksi x 0.4418 in² (3/4 in. A325-N) against N projected on the column face, 150 x cos 45°.
+            Assert.Equal(new[] { 106.07, 318.36 }, Inequality(text, T("JCheck_BoltsOnGusset"), T("JCheck_BoltStrengthVerification")));
+            // J3.10: the sandwich plate's edge bolts govern, 1.2 x (38.1 − 20.64 / 2) mm x 9.525 mm x 58 ksi = 126.98 kN a bolt, x 4 x 0.75.
+            Assert.Equal(new[] { 150.0, 380.95 }, Inequality(text, T("JCheck_BoltsOnGusset"), T("JCheck_BoltBearingChecking")));
+            // J4.1: 0.9 x 46 ksi x 7.58 in²; rupture 0.75 x U x 58 ksi x (Ag − 2 x (12.7 + 1.6) mm x 0.349 in.), with the shear lag
+            // of Table D3.1 case 6, U = 1 − (B² + 2BH) / (4 (B + H)) / l = 1 − 2.25 in. / 8 in.
+            Assert.Equal(new[] { 150.0, 1395.91 }, Inequality(text, T("JCheck_BraceTensionStrength"), T("JCheck_TensionYieldingStrength")));
+            Assert.Equal(new[] { 150.0, 999.55 }, Inequality(text, T("JCheck_BraceTensionStrength"), T("JCheck_TensionRuptureStrength")));
+            // Whitmore width 2 x 76.2 mm x tan 30° + 76.2 mm = 164.2 mm; 0.75 x 164.2 mm x 12.7 mm x 36 ksi.
+            Assert.Equal(new[] { 150.0, 388.18 }, Inequality(text, T("JCheck_GussetTensionStrength"), T("JCheck_WhitmoreSection")));
+            // Two 300 mm welds of 7.9375 mm take H = V = 106.07 kN and H x 175.4 mm, from the gusset's middle on the face (the
+            // bolts' lowest corner up 300 mm) to the work point: √((22.3 + 78.1)² + 22.3²) MPa against 0.75 x 0.6 x 70 ksi.
+            Assert.Equal(new[] { 102.8, 217.2 }, Inequality(text, T("JCheck_WeldOnColumnGusset"), T("JCheck_WeldStrengthCheck")));
+            // The sandwich plate's rupture, 0.75 x 36 ksi x (152.4 − 2 x (20.64 + 2)) mm x 9.525 mm, is the least capacity.
+            Assert.Equal(189.95, Convert.ToDouble(file.Joint.JointParams["ConnectionCapacityMaxV"]) / 1000.0, 2);
+        }
+
+        [Fact]
+        public void ALoadAboveACapacityTurnsTheStatusToCheck()
+        {
+            JointFile file = HostJoint.Load("hssbracing-column.joint", f => SetAxial(f, 300000));
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            string text = Text(file);
+            Assert.Equal(new[] { 300.0, 189.95 }, Inequality(text, T("JTensionStrengthSandwichPlate"), T("JCheck_TensionRuptureStrength")));
+            Assert.Contains(PromptsBase.LoadString("Conclusion_Failed", true), text);
+        }
+
+        [Fact]
+        public void WithoutALoadingCaseTheCheckIsUnknownAndWritesNothing()
+        {
+            JointFile file = HostJoint.Load("hssbracing-column.joint", f => f.Joint.ModuleLoadingCases("HSSBracingSimpleDesign").Cases.Clear());
+            Assert.Equal(eJointStatus.eJointStatus_UNKNOWN, file.Module.CheckJoint());
+            Assert.Equal(eJointStatus.eJointStatus_UNKNOWN, file.Module.PresizeJoint());
+            Assert.Empty(Directory.GetFiles(Path.GetDirectoryName(file.Joint.OutputFileName)));
+            Assert.Empty(file.Joint.WrittenParams);
+        }
+
+        [Fact]
+        public void CompressionAddsTheGussetBucklingCheck()
+        {
+            // Thornton's length from the gusset's edges: (132.26 + 32.21 + 68.13 / 3) mm, K = 0.65, r = t / √12: KL/r = 33.2,
+            // Fcr = 0.658^(Fy / Fe) Fy = 234.2 MPa (E3-2), 0.75 x Fcr x 164.2 mm x 12.7 mm.
+            JointFile file = HostJoint.Load("hssbracing-column.joint", f => SetAxial(f, -150000));
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            Assert.Equal(new[] { 150.0, 366.31 }, Inequality(Text(file), T("JCheck_GussetTensionStrength"), T("JCheck_GussetBuckling")));
+        }
+
+        [Fact]
+        public void PresizeRaisesTheBoltsAndTheWeldUntilTheyPass()
+        {
+            JointFile file = HostJoint.Load("hssbracing-column.joint", f => {
+                f.Joint.JointParams["BoltsDiameter"] = 12.7;
+                f.Joint.JointParams["WeldColumnGusset"] = 4.0;
+                f.Joint.JointParams["Sw1Thick"] = 12.7;
+                SetAxial(f, 220000);
+            });
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint());
+            var written = file.Joint.WrittenParams.ToLookup(p => p.Key, p => p.Value);
+            // 1/2 in. bolts carry 0.75 x 4 x 54 ksi x 0.196 in² = 141.5 kN < 220 x cos 45° = 155.6 kN; 5/8 in. carry 221.08 kN.
+            Assert.Equal(new object[] { 15.875, 15.875 }, written["BoltsDiameter"].ToArray());
+            // The weld grows by 1 mm a try (metric) until the elastic stress passes: 5 mm gives 239 MPa, 6 mm 199.5 MPa.
+            Assert.Equal(6.0, written["WeldColumnGusset"].Single());
+            Assert.Equal(new[] { 155.56, 221.08 }, Inequality(Text(file), T("JCheck_BoltsOnGusset"), T("JCheck_BoltStrengthVerification")));
+        }
+
+        [Fact]
+        public void EachLoadingCaseLoadsTheBoltedEndPlateWithItsOwnForce()
+        {
+            // Round brace, gusset on an end plate bolted to the column flange; ULS1 120 kN compression, ULS2 150 kN tension.
+            JointFile file = HostJoint.Load("hssbracing-round-endplate.joint");
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            Assert.Equal(file.Joint.OutputFileName + ".html", file.Module.GetLastReportFilename(false));
+            string text = Text(file);
+            // The end plate's 8 bolts (0.75 x 8 x 23.86 kips) take the force's component along the column, N x cos 45°.
+            Assert.Equal(new[] { -19.08, 143.14 }, Inequality(text, "Loading case: ULS1", T("JCheck_ColumnEp2"), T("JCheck_BoltStrengthVerification")));
+            Assert.Equal(new[] { 23.84, 143.14 }, Inequality(text, "Loading case: ULS2", T("JCheck_ColumnEp2"), T("JCheck_BoltStrengthVerification")));
+            // Only the compression case checks the gusset's buckling.
+            Assert.Single(Regex.Matches(text, Regex.Escape(T("JCheck_GussetBuckling"))).Cast<Match>());
+            string html = Detailed(file);
+            Assert.Contains("HSS6.625X0.280", html);
+            Assert.Contains("ULS2", html);
+        }
+
+        [Theory]
+        // Rectangular HSS, Table D3.1 case 6, l ≥ H: U = 1 − x̄ / l, x̄ = (B² + 2BH) / (4 (B + H)) = 2.25 in., l = 8 in.
+        [InlineData("hssbracing-column.joint", 203.2, 0.719)]
+        // Round HSS, case 5: l ≥ 1.3 D gives U = 1; D ≤ l < 1.3 D gives 1 − D / (π l) (7.5 in.); a slot shorter than D, none.
+        [InlineData("hssbracing-round-endplate.joint", 228.6, 1.0)]
+        [InlineData("hssbracing-round-endplate.joint", 190.5, 0.719)]
+        [InlineData("hssbracing-round-endplate.joint", 152.4, 0.0)]
+        public void TheBracesShearLagFollowsItsShapeAndTheSlotLength(string joint, double slot, double U)
+        {
+            JointFile file = HostJoint.Load(joint, f => f.Joint.JointParams["Bs1SlotLength"] = slot);
+            eJointStatus status = file.Module.CheckJoint();
+            Assert.Equal(U == 0.0 ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK, status);
+            Match values = Regex.Match(Detailed(file), @"0\.75 × 1 × ([0-9.]+) × ");
+            Assert.True(values.Success, "no rupture values in the reports");
+            Assert.Equal(U, double.Parse(values.Groups[1].Value, CultureInfo.InvariantCulture), 3);
+        }
+
+        [Fact]
+        public void AutomaticValuesTakeTheBracesTensileYieldStrength()
+        {
+            // 0.9 x 46 ksi x 7.58 in² = 1395.91 kN: the brace yields, the connection does not hold it.
+            JointFile file = HostJoint.Load("hssbracing-column.joint", f => f.Joint.ModuleData("HSSBracingSimpleDesign")["AutomaticValues"] = 1);
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            Assert.Equal(new[] { 1395.91, 1395.91 }, Inequality(Text(file), T("JCheck_BraceTensionStrength"), T("JCheck_TensionYieldingStrength")));
+        }
+
+        [Theory]
+        [InlineData("hssbracing-column.joint", "HSS Bracing Simple", "19.05", false)]
+        [InlineData("hssbracing-complex.joint", "HSS Bracing Complex", "22.225", true)]
+        public void DialogShowsTheBoltsAndWritesAnEditAndTheOverrideToggle(string joint, string title, string diameter, bool inForce)
+        {
+            JointFile file = HostJoint.Load(joint);
+            string shownTitle = null, shownDiameter = null;
+            bool shownInForce = false;
+            Action<Form> act = dlg => {
+                AssertLaidOut(dlg);
+                shownTitle = dlg.Text;
+                Control bolts = Named(dlg, "axBolts");
+                ComboBox diameterBox = bolts.Controls.OfType<ComboBox>().Last();
+                shownDiameter = diameterBox.Text;
+                diameterBox.Text = "25.4";
+                CheckBox toggle = (CheckBox)Named(dlg, "axCheckBolts");
+                shownInForce = toggle.Checked;
+                toggle.Checked = !toggle.Checked;
+            };
+            if (file.Module is HSSBracingSimpleDesign) {
+                ShowDialog<HSSBracingSimpleParametersDlg>(file, act);
+            } else {
+                ShowDialog<HSSBracingComplexParametersDlg>(file, act);
+            }
+            Assert.Equal(title, shownTitle);
+            Assert.Equal(diameter, shownDiameter);
+            Assert.Equal(inForce, shownInForce);
+            Assert.Equal(25.4, file.Joint.OvrdParams["BoltsDiameter"]);
+            Assert.Equal("ASTM A325", file.Joint.OvrdParams["BoltsStandard"]);
+            foreach (string name in new[] { "BoltsDiameter", "BoltsStandard", "BoltsMaterial", "BoltsSet" }) {
+                Assert.Equal(inForce ? 0 : 1, file.Joint.OvrdAttrs[name]);
+            }
+        }
+
+        [Fact]
+        public void PresizeStartsFromTheDiameterTheDialogPutInForce()
+        {
+            JointFile file = HostJoint.Load("hssbracing-column.joint");
+            ShowDialog<HSSBracingSimpleParametersDlg>(file, dlg => {
+                Named(dlg, "axBolts").Controls.OfType<ComboBox>().Last().Text = "22.225";
+                ((CheckBox)Named(dlg, "axCheckBolts")).Checked = true;
+            });
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint());
+            Assert.Equal(22.225, file.Joint.WrittenParams.First(p => p.Key == "BoltsDiameter").Value);
+        }
+
+        [Theory]
+        [InlineData("hssbracing-column.joint", "150000")]
+        [InlineData("hssbracing-complex.joint", "250000")]
+        public void LoadsPageShowsTheBracesForceAndAnEditReplacesTheCase(string joint, string shown)
+        {
+            JointFile file = HostJoint.Load(joint);
+            string[] row = null;
+            ShowLoadsPage(file, page => {
+                AssertLaidOut(page);
+                Assert.False(Inner<CheckBox>(Named(page, "axCheckAutomaticValues")).Checked);
+                DataGridView grid = Inner<DataGridView>(Named(page, "axSimpleTorsors"));
+                row = grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToArray();
+                grid.CurrentCell = grid.Rows[0].Cells[1];
+                Assert.True(grid.BeginEdit(true));
+                grid.EditingControl.Text = "300000";
+                Assert.True(grid.EndEdit());
+            });
+            Assert.Equal(new[] { "0", shown, "0" }, row);
+            IJointLoadingCase simple = file.Joint.ModuleLoadingCases(file.Module.GetType().Name).Cases.Single(c => c.Name == "SimpleMaxTorsor");
+            Assert.Equal(300000.0, (double)simple.JointEfforts[1].Value);
+            if (file.Module is HSSBracingSimpleDesign) {
+                Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+                Assert.Contains("300 kN", Text(file));
+            }
+        }
+
+        [Fact]
+        public void SettingsPageElectrodeSetsTheWeldsCapacity()
+        {
+            JointFile file = HostJoint.Load("hssbracing-column.joint");
+            RulePageArray pages = new RulePageArray();
+            file.Module.GetUserSettingsPages(pages, new PropertySheetData());
+            Control page = Control.FromHandle(new IntPtr(pages.Single().hWnd));
+            ComboBox electrode = page.Controls.OfType<ComboBox>().Single(b => b.Name == "WeldElectrode");
+            Assert.Equal("E70XX", electrode.Text);
+            Assert.Equal("RTF", page.Controls.OfType<ComboBox>().Single(b => b.Name == "ReportFormat").Text);
+            electrode.SelectedIndex = electrode.FindStringExact("E80XX");
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            // 0.75 x 0.6 x 80 ksi
+            Assert.Equal(new[] { 102.8, 248.2 }, Inequality(Text(file), T("JCheck_WeldOnColumnGusset"), T("JCheck_WeldStrengthCheck")));
+        }
+
+        [Fact]
+        public void DetailedLoadsPageListsTheBracesCases()
+        {
+            JointFile file = HostJoint.Load("hssbracing-round-endplate.joint");
+            RulePageArray pages = new RulePageArray();
+            file.Module.GetUserPages(pages, new PropertySheetData());
+            ListView cases = Control.FromHandle(new IntPtr(pages.Single().hWnd)).Controls.OfType<ListView>().Single();
+            Assert.Equal(new[] { "ULS1|0|-120000|0", "ULS2|0|150000|0" },
+                cases.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))));
+        }
+    }
+}
