@@ -1318,9 +1318,9 @@ namespace NAJointDesign
             sAngleType = (string)Utils.getJointParameter(m_joint, "AngleType", sAngleType);
             sAngleSize = (string)Utils.getJointParameter(m_joint, "AngleSize", sAngleSize);
 
-            // Angle geometry comes from a profile-type COM object created by class id. Its flange
-            // value is used as the leg thickness.
-            ProfType profType = (ProfType)Activator.CreateInstance(System.Runtime.InteropServices.Marshal.GetTypeFromCLSID(new Guid("3E53EA3B-BA1F-4619-8948-D531F759105B")));
+            // Angle geometry comes from a profile-type COM object. Its flange value is used as the
+            // leg thickness.
+            ProfType profType = new DSCPROFILESACCESSCOMLib.ProfType();
             profType.createProfType(sAngleType, sAngleSize);
             m_dfAngleThickness = profType.getGeometricalData(eProfCommonData.kFlange);
 
@@ -1369,9 +1369,9 @@ namespace NAJointDesign
                 }
             }
 
-            // At the second end the beam X axis points the other way. Both direction vectors are
-            // reversed so the projections and sorts below run the same way at either end.
-            if (beamEnd == SecondBeamEnd)
+            // At the first end the beam X axis points into the beam. Both direction vectors are
+            // reversed there, so at either end they point out of the connected end.
+            if (beamEnd != SecondBeamEnd)
             {
                 vBeamDir.Multiply(-1);
                 vOffset.Multiply(-1);
@@ -1770,7 +1770,7 @@ namespace NAJointDesign
         /// </summary>
         private double computeDistCleat2Sec()
         {
-            ProfType profType = (ProfType)Activator.CreateInstance(System.Runtime.InteropServices.Marshal.GetTypeFromCLSID(new Guid("3E53EA3B-BA1F-4619-8948-D531F759105B")));
+            ProfType profType = new DSCPROFILESACCESSCOMLib.ProfType();
             string sAngleType, sAngleSize;
             Utils.splitBeamsInternalName(ASDefaultsProvider.Instance.GetDefaultString(0, "HyperSectionW"), out sAngleType, out sAngleSize);
             sAngleType = (string)Utils.getJointParameter(m_joint, "AngleType", sAngleType);

@@ -33,8 +33,9 @@ namespace NAJointDesign
                 // would loop forever. Only the plate presizing sets it back to true.
                 m_bRedoAllChecking = false;
 
-                // A fresh report is built on each pass, so the files written at the end only hold
-                // the last, consistent pass.
+                // A fresh report and weld list are built on each pass, so the files written at the
+                // end only hold the last, consistent pass.
+                m_WeldsThickness.Clear();
                 JointDesignReport Report = GenerateReportDescription();
 
                 UtilsBase.addConnectedElements(Report, m_joint, m_UnitFormattableString, new List<string>() { AstCrtlDb.Instance.readUPS_PRP(130001), AstCrtlDb.Instance.readUPS_PRP(96842) });
@@ -326,10 +327,10 @@ namespace NAJointDesign
 
             var mainBeamFaceThickness = getMainBeamFaceThickness();
 
-            double dBeamWidth = m_ProfilesData[1].W;
+            double dBeamWidth = m_ProfilesData[1].H;
 
             // Flange force from the moment couple plus half the axial force. The factor 1000
-            // matches the moment unit to the length unit. For example, M 100 with W 300, tf 10 and
+            // matches the moment unit to the length unit. For example, M 100 with H 300, tf 10 and
             // P 20 gives 100000/290 + 10 ≈ 354.8.
             var requiredForce = (m_dfM[nTorsorsIndex] * 1000.0) / (dBeamWidth - m_ProfilesData[1].tf) + m_dfP_proj[nTorsorsIndex] / 2.0;
 
@@ -415,8 +416,7 @@ namespace NAJointDesign
             double dBeamWidth = 0;
 
             dBeamTf = m_ProfilesData[1].tf;
-            // The section height H is used here as the lever arm, not the width W used in the
-            // plate presizing.
+            // The section height H is used here as the lever arm, as in the plate presizing.
             dBeamWidth = m_ProfilesData[1].H;
 
             // Same flange-force form as for the plate: moment over lever arm plus half the axial

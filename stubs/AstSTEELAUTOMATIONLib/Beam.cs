@@ -273,10 +273,11 @@ namespace AstSTEELAUTOMATIONLib
         }
 
         /// <summary>
-        /// The CS at the end of this beam nearer to the other beam's system line: origin on the system
-        /// line at the physical end, Z the cut face's normal along the axis out of the beam (the
-        /// callers step back from the cut along it), X the beam's height direction, Y = Z x X. The
-        /// outer flag and the index do not change it in the stand-in, which never fails.
+        /// The CS of the end cut of this beam nearer to the other beam's system line: origin on the system
+        /// line at the physical end, Z the cut's normal along the axis out of the beam (the callers
+        /// build the cut plane and the line along the secondary's axis from it), X the beam's height
+        /// direction, Y = Z x X. The outer flag and the index do not change it in the stand-in, which
+        /// never fails.
         /// </summary>
         public bool getCutOuterCS(bool outer, IBeam other, int index, out ICS3d cs, out eBeamEnd end, bool throwExceptionOnFailure = false)
         {
@@ -284,8 +285,8 @@ namespace AstSTEELAUTOMATIONLib
             ICS3d endCS = get_PhysicalCSAt(end);
             var result = new DSCGEOMCOMLib.CS3dClass();
             result.Origin = endCS.Origin;
-            IVector3d xAxis = endCS.ZAxis;
             IVector3d zAxis = OutwardAxis(end);
+            IVector3d xAxis = endCS.ZAxis;
             result.XAxis = xAxis;
             result.ZAxis = zAxis;
             result.YAxis = zAxis.CrossProduct(xAxis);
@@ -306,10 +307,11 @@ namespace AstSTEELAUTOMATIONLib
         /// <summary>
         /// The CSs of this beam's end cut against another beam's end (a splice or miter): the ends of
         /// the two beams that are nearest each other (the end asked for does not change which is
-        /// found), this beam's physical CS at its end, and the CS of the miter plane between the two
-        /// ends: origin halfway between them, X normal to the miter plane (bisecting this beam's
-        /// outward axis and the other's inward one), Z this beam's height direction made normal to
-        /// X, Y = Z x X.
+        /// found), the CS of this beam's cut face (origin at its physical end, Z the cut's outward
+        /// normal, X the height direction in the cut, Y = Z x X), and the CS of the miter plane
+        /// between the two ends: origin halfway between them, X normal to the miter plane (bisecting
+        /// this beam's outward axis and the other's inward one), Z this beam's height direction made
+        /// normal to X, Y = Z x X.
         /// </summary>
         public void getCutMiterCS(int end, IBeam other, out ICS3d csProfile, out ICS3d csIntersection, out eBeamEnd endThis, out eBeamEnd endOther)
         {
@@ -355,6 +357,12 @@ namespace AstSTEELAUTOMATIONLib
             miter.ZAxis = zAxis;
             miter.YAxis = zAxis.CrossProduct(xAxis);
             csIntersection = miter;
+            var cut = new DSCGEOMCOMLib.CS3dClass();
+            cut.Origin = csProfile.Origin;
+            cut.XAxis = Vector(zAxis.x, zAxis.y, zAxis.z);
+            cut.ZAxis = Vector(xAxis.x, xAxis.y, xAxis.z);
+            cut.YAxis = xAxis.CrossProduct(zAxis);
+            csProfile = cut;
         }
 
         /// <summary>
