@@ -388,6 +388,7 @@ namespace NAJointDesign
                         jointDesignReport.AddChapter(Prompts.Instance["JCheck_WeldOnColumnGusset"]);
                         jointStatus |= checkWeldOnColumn(jointFillerData, jointDesignReport, i);
                     }
+                }
                     else
                     {
                         jointDesignReport.AddChapter(Prompts.Instance["JCheck_ColumnEp2"]);
@@ -416,7 +417,6 @@ namespace NAJointDesign
                             jointStatus |= checkPlateOnColumn(jointFillerData, jointDesignReport, epBoltPattern2, ((int)eBoltsOnGaugeLin.bglTrimColumn != jointFillerData.nCreateEndPlatePg9), i);
                         }
                     }
-                }
 
                 RectangularBoltPattern colBoltPattern;
                 // A column bolt pattern is built and checked only for bolted or welded-and-bolted plate

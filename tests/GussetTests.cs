@@ -129,6 +129,19 @@ namespace NAJointDesign.Tests
         [Theory]
         [InlineData("doublegusset.joint")]
         [InlineData("triplegusset.joint")]
+        public void AGussetOnAWeldedEndPlateChecksItsConnectionToTheMember(string joint)
+        {
+            // The gusset welded to a 1/2 in. end plate that is welded to the member (CreateEndPlatePg9 = 1).
+            JointFile file = HostJoint.Load(joint, f => { f.Joint.JointParams["CreateEndPlatePg9"] = 1; f.Joint.JointParams["ThicknessPg9"] = 12.7; });
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            string text = Text(file);
+            // Table J2.4: the thinner part joined, the 1/2 in. end plate, takes a 3/16 in. (5 mm) weld at least.
+            Assert.Equal(new[] { 5.0, 8.0 }, Inequality(text, "JCheck_ColumnEp2"));
+        }
+
+        [Theory]
+        [InlineData("doublegusset.joint")]
+        [InlineData("triplegusset.joint")]
         public void WithoutALoadingCaseCheckAndPresizeAreUnknownAndWriteNothing(string joint)
         {
             JointFile file = HostJoint.Load(joint, f => f.Joint.ModuleLoadingCases(Module(joint)).Cases.Clear());
