@@ -51,6 +51,27 @@ namespace NAJointDesign.Tests
 
         static string Text(JointFile file) => File.ReadAllText(file.Joint.OutputFileName + ".txt");
 
+        /// <summary>Replaces the joint's cases by detailed cases, each with the axial forces N1 and N2 of the two braces.</summary>
+        static void DetailedCases(JointFile file, params (string name, double n1, double n2)[] cases)
+        {
+            file.Joint.UseDetailedTorsors = true;
+            var list = file.Joint.ModuleLoadingCases("DoubleGussetDesign");
+            list.Cases.Clear();
+            foreach (var c in cases) {
+                JointLoadingCase loadingCase = file.Joint.CreateJointLoadingCase();
+                loadingCase.Name = c.name;
+                JointEfforts efforts = file.Joint.CreateJointEfforts();
+                foreach (var (name, value) in new[] { ("N1", c.n1), ("N2", c.n2) }) {
+                    JointEffort effort = file.Joint.CreateJointEffort();
+                    effort.Name = name;
+                    effort.Value = value;
+                    efforts.Add(effort);
+                }
+                loadingCase.JointEfforts = efforts;
+                list.Add(loadingCase);
+            }
+        }
+
         [Theory]
         [InlineData("doublegusset.joint", "DoubleGusset_ReportTitle", "W14X90", 2, 37.2)]
         [InlineData("triplegusset.joint", "TripleGusset_ReportTitle", "W18X35", 3, 46.3)]
@@ -106,9 +127,9 @@ namespace NAJointDesign.Tests
         }
 
         [Theory]
-        [InlineData("doublegusset.joint", 375.6, 17.6)]
-        [InlineData("triplegusset.joint", 419.3, 19.7)]
-        public void AWeldedBraceIsCheckedByItsOwnWeld(string joint, double freeEdge, double thickness)
+        [InlineData("doublegusset.joint", 17.6)]
+        [InlineData("triplegusset.joint", 19.7)]
+        public void AWeldedBraceIsCheckedByItsOwnWeld(string joint, double thickness)
         {
             // Brace 1 welded along both edges of its leg (2 x 150 mm, 6 mm fillets) instead of bolted.
             JointFile file = HostJoint.Load(joint, f => {
@@ -121,8 +142,8 @@ namespace NAJointDesign.Tests
             string text = Text(file);
             // J2.4: 0.75 x 2 x 0.707 x 6 mm x (150 + 150) mm x 0.6 x 70 ksi = 552.86 kN for the one brace the weld joins.
             Assert.Equal(new[] { 150.0, 552.86 }, Inequality(text, "JCheck_WeldStrengthCheck"));
-            // The free edge runs from the weld's far end to the other outer brace's last bolt: t >= Lfg / (0.75 sqrt(E / Fy)).
-            Assert.Equal(thickness, Math.Round(freeEdge / (0.75 * Math.Sqrt(199948 / 248.2)), 1));
+            // The free edge runs from the weld's far end to the other outer brace's last bolt, Lfg = 375.6 mm (double)
+            // or 419.3 mm (triple): t >= Lfg / (0.75 sqrt(E / Fy)) = Lfg / 21.29.
             Assert.Equal(new[] { thickness, 22.2 }, Inequality(text, "JCheck_GussetFreeEdgeBuckling"));
         }
 
@@ -243,26 +264,6 @@ namespace NAJointDesign.Tests
             // 300 kN on the second brace is more than its three bolts carry.
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
             Assert.Equal(new[] { 300.0, 238.77 }, Inequality(Text(file), "JCheck_BoltStrengthVerification", 1));
-        }
-        /// <summary>Replaces the joint's cases by detailed cases, each with the axial forces N1 and N2 of the two braces.</summary>
-        static void DetailedCases(JointFile file, params (string name, double n1, double n2)[] cases)
-        {
-            file.Joint.UseDetailedTorsors = true;
-            var list = file.Joint.ModuleLoadingCases("DoubleGussetDesign");
-            list.Cases.Clear();
-            foreach (var c in cases) {
-                JointLoadingCase loadingCase = file.Joint.CreateJointLoadingCase();
-                loadingCase.Name = c.name;
-                JointEfforts efforts = file.Joint.CreateJointEfforts();
-                foreach (var (name, value) in new[] { ("N1", c.n1), ("N2", c.n2) }) {
-                    JointEffort effort = file.Joint.CreateJointEffort();
-                    effort.Name = name;
-                    effort.Value = value;
-                    efforts.Add(effort);
-                }
-                loadingCase.JointEfforts = efforts;
-                list.Add(loadingCase);
-            }
         }
 
         [Fact]
