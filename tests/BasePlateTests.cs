@@ -291,26 +291,33 @@ namespace NAJointDesign.Tests
             Assert.Equal(demand, Inequality(Report(file), heading)[0]);
         }
 
-        [Fact]
-        public void SettingsPageShowsTheConcreteAndTheCheckTakesItsSupportArea()
+        [Theory]
+        // A2 = A1 takes no confinement: 0.60 x 0.85 x 30 MPa x A1 (A1 of the L plate: 2 x 700 x 353.2 - 353.2² mm²).
+        [InlineData("baseplate-column.joint", "250000", "126451.4", 1934.71)]
+        [InlineData("baseplate-tube.joint", "250000", "90000", 1377.0)]
+        [InlineData("baseplate-corner.joint", "600000", "369729.8", 5656.87)]
+        public void SettingsPageShowsTheConcreteAndTheCheckTakesItsSupportArea(string joint, string stored, string edited, double capacity)
         {
-            JointFile file = HostJoint.Load("baseplate-column.joint");
+            JointFile file = HostJoint.Load(joint);
             RulePageArray pages = new RulePageArray();
             file.Module.GetUserSettingsPages(pages, new PropertySheetData());
             Control page = Control.FromHandle(new IntPtr(pages.Single().hWnd));
             ComboBox concrete = page.Controls.OfType<ComboBox>().Single(b => b.Name == "ConcreteClass");
             ComboBox area = page.Controls.OfType<ComboBox>().Single(b => b.Name == "SupportArea");
             Assert.Equal("C30/37", concrete.Text);
-            Assert.Equal("250000", area.Text);
-            area.Text = "126451.4";
+            Assert.Equal(stored, area.Text);
+            area.Text = edited;
             file.Module.CheckJoint();
-            Assert.Equal(1934.71, Inequality(Report(file), "ColumnBasesAndBearingConcrete")[1]);
+            Assert.Equal(capacity, Inequality(Report(file), "ColumnBasesAndBearingConcrete")[1]);
         }
 
-        [Fact]
-        public void DetailedLoadsPageListsTheColumnsCases()
+        [Theory]
+        [InlineData("baseplate-column.joint")]
+        [InlineData("baseplate-tube.joint")]
+        [InlineData("baseplate-corner.joint")]
+        public void DetailedLoadsPageListsTheColumnsCases(string joint)
         {
-            JointFile file = HostJoint.Load("baseplate-column.joint");
+            JointFile file = HostJoint.Load(joint);
             RulePageArray pages = new RulePageArray();
             file.Module.GetUserPages(pages, new PropertySheetData());
             Control page = Control.FromHandle(new IntPtr(pages.Single().hWnd));
