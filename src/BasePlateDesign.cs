@@ -1431,8 +1431,8 @@ namespace NAJointDesign
             {
                 double dFactor = 0.75;
                 // The starting weld size is the resultant divided by 0.75 · 0.6 · FEXX · cos 45° ·
-                // dThickness for LRFD; for ASD the 0.75 is dropped and the result is doubled.
-                // Example: resultant 5000, FEXX 413.685, dThickness 10 give about 3.80 under LRFD
+                // dThickness (the weld length) for LRFD; for ASD the 0.75 is dropped and the result
+                // is doubled. Example: resultant 5000, FEXX 413.685, dThickness 10 give about 3.80 under LRFD
                 // and 5.70 under ASD. A smaller stored size is raised to this value, and a larger
                 // one is kept.
                 dSigma_min = Math.Sqrt(m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex] + m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex]) / (dFactor * numSides * 0.6 * m_dfFEXX * Math.Cos(Math.PI / 4) * dThickness);

@@ -2325,9 +2325,9 @@ namespace NAJointDesign
 		private AstSTEELAUTOMATIONLib.eJointStatus presizeWebWeldOnBeam(JointDesignReport Report, JointFillerData fillerData, int nTorsorsIndex)
 		{
 			// The starting size is the larger of the stored size and the size the resultant
-			// sqrt(P² + V²) needs. Example with FEXX 413.685, web thickness 10 and resultant
-			// 50000: LRFD gives 50000 / (0.75 × 0.6 × 413.685 × 0.7071 × 10) ≈ 38.0, and ASD gives
-			// 50000 / (0.6 × 413.685 × 0.7071 × 10 / 2) ≈ 57.0.
+			// sqrt(P² + V²) needs. Example with FEXX 413.685, weld length 100 and resultant
+			// 50000: LRFD gives 50000 / (0.75 × 0.6 × 413.685 × 0.7071 × 100) ≈ 3.80, and ASD gives
+			// 50000 / (0.6 × 413.685 × 0.7071 × 100 / 2) ≈ 5.70.
 			eJointStatus retVal = eJointStatus.eJointStatus_UNKNOWN;
 			double dfWeldStart = fillerData.dWeldSize;
 			if (1 == fillerData.nNoWelds)
@@ -2669,8 +2669,8 @@ namespace NAJointDesign
 			dfTensileStrength[0] = m_BasePlateMaterial.Fu;
 			dfTensileStrength[1] = this.m_BeamData.Material.Fu;
 
-			// Same starting-size rule as the web weld, with the flange thickness tf in place of
-			// tw.
+			// Same starting-size rule as the web weld, with the flange weld length in place of the
+			// web's.
 			double dfV_or_P = Math.Sqrt(Math.Pow(m_dfP[nTorsorsIndex], 2.0) + Math.Pow(m_dfV[nTorsorsIndex], 2.0));
 			double dfCosineOfWeldAngle = Math.Cos(45.0 * Math.PI / 180.0);
 
