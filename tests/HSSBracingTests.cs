@@ -265,6 +265,20 @@ namespace NAJointDesign.Tests
         }
 
         [Fact]
+        public void LoadsPageOfADetailedJointShowsTheLargestOfItsCases()
+        {
+            JointFile file = HostJoint.Load("hssbracing-round-endplate.joint");
+            string[] row = null;
+            ShowLoadsPage(file, page => {
+                DataGridView grid = Inner<DataGridView>(Named(page, "axSimpleTorsors"));
+                row = grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToArray();
+                Assert.True(grid.Rows[0].Cells.Cast<DataGridViewCell>().All(c => c.ReadOnly));
+            });
+            // ULS1 −120 kN, ULS2 150 kN on the brace.
+            Assert.Equal(new[] { "0", "150000", "0" }, row);
+        }
+
+        [Fact]
         public void SettingsPageElectrodeSetsTheWeldsCapacity()
         {
             JointFile file = HostJoint.Load("hssbracing-column.joint");

@@ -156,23 +156,30 @@ namespace JointDesignUtils
         }
 
         /// <summary>
-        /// The simple loads page's values of a row, from the uniform-load capacity of its secondary beam: no
-        /// moment, no axial force, the end reaction of the plastic uniform load limited by the shear strength.
+        /// The simple loads page's values of a row when the joint's loads are detailed: the largest moment, axial
+        /// force and shear (by size, with their signs) that the joint's detailed loading cases put on the row's
+        /// member (its input index; the row's number when it is no input of the joint). Zeros without a case.
         /// </summary>
         public static void ComputeSimpleMaxTorsorsValues(INodeStressAppModule module, IBeam secBeam, int rowIndex, ref double M, ref double N, ref double T)
         {
             if (secBeam == null) {
                 return;
             }
-            NAStandard standard = NAStandard.LRFD;
-            try {
-                standard = (NAStandard)Convert.ToInt32(module.Joint.GetJointNSAModuleSpecificData(module, "DefaultNAStandard"), CultureInfo.InvariantCulture);
-            } catch (Exception) {
+            int member = rowIndex;
+            for (int i = 0; i < module.Joint.InputObjects.Count; i++) {
+                if (ReferenceEquals(module.Joint.InputObjects[i], secBeam)) {
+                    member = i;
+                }
             }
-            getBeamUniformLoadEffort(secBeam, secBeam, standard, out double trPlastic, out double trElastic, out double vr, out double _, out double _, out double _);
-            M = 0.0;
-            N = 0.0;
-            T = Math.Min(trPlastic, vr);
+            computeTheEfforts(module.Joint, module.Joint.GetJointNSAModuleLoadingCases(module), true, out double[] m, out double[] p, out double[] v, out string[] _, member);
+            M = Largest(m);
+            N = Largest(p);
+            T = Largest(v);
+        }
+
+        static double Largest(double[] values)
+        {
+            return values.Length == 0 ? 0.0 : values.OrderByDescending(Math.Abs).First();
         }
 
         #endregion
