@@ -1,0 +1,322 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Resources;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using AstSTEELAUTOMATIONLib;
+using NAJointDesignHost;
+using Xunit;
+using static NAJointDesign.Tests.HostPages;
+
+namespace NAJointDesign.Tests
+{
+    /// <summary>
+    /// The base plate modules (a W column, a column at a corner, an HSS column) on their concrete support, as the
+    /// host runs them: the sample joints of example/joints through the example's loader.
+    /// </summary>
+    public class BasePlateTests
+    {
+        static readonly ResourceManager Texts = new ResourceManager("NAJointDesign.Properties.Resources", typeof(BasePlateDesign).Assembly);
+
+        static Dictionary<string, object> Data(JointFile file)
+        {
+            return file.Joint.ModuleData(file.Module.GetType().Name);
+        }
+
+        /// <summary>Sets an effort (M, N or V) of the joint's first loading case.</summary>
+        static void SetEffort(JointFile file, string name, double value)
+        {
+            JointEfforts efforts = file.Joint.ModuleLoadingCases(file.Module.GetType().Name).Cases[0].JointEfforts;
+            for (int i = 0; i < efforts.Count; i++) {
+                if (efforts[i].Name == name) {
+                    efforts[i].Value = value;
+                }
+            }
+        }
+
+        static string Report(JointFile file)
+        {
+            return File.ReadAllText(file.Joint.OutputFileName + ".txt");
+        }
+
+        /// <summary>
+        /// The two values (kN, kN·m or mm) of the first inequality after a heading of the .txt report, or after the
+        /// next heading under it; headings by their text keys.
+        /// </summary>
+        static double[] Inequality(string report, params string[] headings)
+        {
+            string[] lines = report.Split('\n').Select(l => l.Trim()).ToArray();
+            int at = -1;
+            foreach (string heading in headings) {
+                string title = Texts.GetString(heading) ?? JointDesignUtils.PromptsBase.LoadString(heading, true);
+                at = Array.FindIndex(lines, at + 1, l => l == title || l.StartsWith(title + ":", StringComparison.Ordinal));
+                Assert.True(at >= 0, heading + " is not in the report");
+            }
+            Regex pair = new Regex(@"^(-?[0-9.]+) (?:kN|kN·m|mm) ≤ (-?[0-9.]+) ");
+            Match match = lines.Skip(at + 1).Select(l => pair.Match(l + " ")).First(m => m.Success);
+            return new[] { double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture), double.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture) };
+        }
+
+        [Fact]
+        public void CheckWritesTheReportsWithTheComputedValues()
+        {
+            JointFile file = HostJoint.Load("baseplate-column.joint");
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            string text = Report(file);
+            string rtf = File.ReadAllText(file.Joint.OutputFileName + ".rtf");
+            foreach (string report in new[] { text, rtf }) {
+                Assert.Contains(JointDesignUtils.PromptsBase.LoadString("BasePlate_ReportTitle", true), report);
+                Assert.Contains("W8X31", report);
+                Assert.Contains("C30/37", report);
+            }
+            // J8: phi Pp = 0.60 x 0.85 x f'c x A1 x sqrt(A2 / A1), A1 = 355.6² mm², A2 = 250000 mm², f'c = 30 MPa.
+            Assert.Equal(new[] { 250.0, 2720.34 }, Inequality(text, "ColumnBasesAndBearingConcrete"));
+            // Anchors (J3.6, J3.7) as BoltStrengthCheck sums them: 0.75 x (n x Fnv + n x F'nv x Ab), n = the 2 rods of a
+            // side, Fnv = 0.45 x Fu = 0.45 x 58 ksi (F1554 Gr36, Table J3.2), Ab of 3/4 in.; the compression leaves
+            // F'nv = Fnv (the first term, a stress, adds 0.27 kN).
+            Assert.Equal(new[] { 30.0, 77.21 }, Inequality(text, "BoltStrengthVerificationAtCombinedForces"));
+            // Plate (Design Guide 1): l = n' = (B - 0.8 bf) / 2 = 96.52 mm, fp = P / A1; fp l² / 2 against
+            // 0.9 Fy tp² / 4 (36 ksi, 1 in.), per unit width; tp,req = 1.49 l sqrt(fp / Fy) = 12.8 mm.
+            Assert.Equal(new[] { 9.21, 36.03 }, Inequality(text, "JCheck_BasePlateTensionResistance_Formula2"));
+            Assert.Equal(new[] { 12.8, 25.4 }, Inequality(text, "JCheck_MomentCase2"));
+            // Web weld (J2.4): 0.75 x 0.6 x 70 ksi x 0.707 x 10 mm x (d - 2 tf) of the W8X31.
+            Assert.Equal(new[] { 251.79, 278.12 }, Inequality(text, "JCheck_WeldStrengthCheck"));
+        }
+
+        [Fact]
+        public void TubeCheckWritesTheReportsWithTheComputedValues()
+        {
+            JointFile file = HostJoint.Load("baseplate-tube.joint");
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            string text = Report(file);
+            Assert.Contains(JointDesignUtils.PromptsBase.LoadString("TubeBasePlate_ReportTitle", true), text);
+            Assert.Contains("HSS6X6X3/8", File.ReadAllText(file.Joint.OutputFileName + ".rtf"));
+            // J8: 0.60 x 0.85 x 30 MPa x sqrt(A1 x A2), A1 = 300 x 300 mm², A2 = 250000 mm².
+            Assert.Equal(new[] { 250.0, 2295.0 }, Inequality(text, "ColumnBasesAndBearingConcrete"));
+            // One rod off each face, n = 2 a group: 0.75 x (n Fnv + n Fnv Ab) as the code sums them.
+            Assert.Equal(new[] { 30.0, 77.21 }, Inequality(text, "JCheck_SideBoltChecking", "BoltStrengthVerificationAtCombinedForces"));
+            // l = (N - 0.8 B) / 2 = 89.04 mm, fp = P / A1: fp l² / 2 against 0.9 Fy tp² / 4; tp,req = 1.82 l sqrt(fp / Fy).
+            Assert.Equal(new[] { 11.01, 36.03 }, Inequality(text, "JCheck_BasePlateVerificationSide"));
+            Assert.Equal(new[] { 17.1, 25.4 }, Inequality(text, "JCheck_MomentCase2"));
+            // The weld all round, taken as pi x B long: 0.75 x 0.6 x 70 ksi x 0.707 x 8 mm x pi x 152.4 mm.
+            Assert.Equal(new[] { 251.79, 588.22 }, Inequality(text, "JCheck_WeldStrengthCheck"));
+
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint());
+            Assert.Equal(17.143, (double)file.Joint.WrittenParams.Last(p => p.Key == "PlateThick1").Value, 3);
+            Assert.Equal(19.05, file.Joint.WrittenParams.Last(p => p.Key == "AnchorDiameter").Value);
+        }
+
+        [Fact]
+        public void CornerCheckWritesTheReportsWithTheComputedValues()
+        {
+            JointFile file = HostJoint.Load("baseplate-corner.joint");
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            string text = Report(file);
+            Assert.Contains(JointDesignUtils.PromptsBase.LoadString("CornerBasePlate_ReportTitle", true), text);
+            Assert.Contains("W8X31", File.ReadAllText(file.Joint.OutputFileName + ".rtf"));
+            // J8 on the L-shaped plate: A1 = 2 x 700 x 353.2 - 353.2² mm², A2 = 600000 mm²:
+            // 0.60 x 0.85 x 30 MPa x sqrt(A1 x A2).
+            Assert.Equal(new[] { 250.0, 7206.25 }, Inequality(text, "ColumnBasesAndBearingConcrete"));
+            // The anchors of each leg, 0.75 x (n Fnv + n Fnv Ab) as the code sums them: leg 1 counts its 2 rods,
+            // leg 2 the 1 rod on the side that M = 0 takes.
+            Assert.Equal(new[] { 30.0, 77.21 }, Inequality(text, "JCheck_BoltLeg1Checking", "BoltStrengthVerificationAtCombinedForces"));
+            Assert.Equal(new[] { 30.0, 38.6 }, Inequality(text, "JCheck_BoltLeg2Checking", "BoltStrengthVerificationAtCombinedForces"));
+            // Welds (J2.4), 0.75 x 0.6 x 70 ksi x 0.707 x w x L: web 10 mm on d - 2 tf, flanges 8 mm on 2 bf - tw + 2 tf.
+            Assert.Equal(new[] { 251.79, 278.12 }, Inequality(text, "JCheck_WeldCheckingOnWeb", "JCheck_WeldStrengthCheck"));
+            Assert.Equal(new[] { 251.79, 517.55 }, Inequality(text, "JCheck_WeldCheckingOnTopFlange", "JCheck_WeldStrengthCheck"));
+        }
+
+        [Fact]
+        public void CornerPresizeLeavesTheAnchorsWhenNoDiameterMeetsTheDetailing()
+        {
+            // Each leg's rods lie 526.6 mm from the leg's inner end, more than the 150 mm edge distance of J3.5 for
+            // any diameter: presize tries them all, then writes the first one back.
+            JointFile file = HostJoint.Load("baseplate-corner.joint");
+            file.Module.PresizeJoint();
+            List<object> diameters = file.Joint.WrittenParams.Where(p => p.Key == "BoltsDiameter").Select(p => p.Value).ToList();
+            Assert.Equal(22.225, diameters.First());
+            Assert.Equal(19.05, diameters.Last());
+            Assert.Equal(10.0, file.Joint.WrittenParams.Last(p => p.Key == "WebWeldSize").Value);
+            Assert.Equal(25.4, file.Joint.WrittenParams.Last(p => p.Key == "PlateThickness").Value);
+        }
+
+        [Fact]
+        public void CornerLegsAreCheckedInBendingOnlyWithAnchorsOutsideTheColumn()
+        {
+            // Without a moment the rods sit on the side that has none outside the column: no bending check.
+            JointFile file = HostJoint.Load("baseplate-corner.joint");
+            file.Module.CheckJoint();
+            Assert.Contains(JointDesignUtils.PromptsBase.LoadString("Message_OuterBolts", true), File.ReadAllText(file.Joint.OutputFileName + ".rtf"));
+            // A positive moment takes the rods at the legs' ends. Each leg as a 700 x 700 mm plate (the code's area):
+            // fp = P / 700², m = (N - 0.95 d) / 2 = 253.48 mm; fp m² / 2 against 0.9 Fy tp² / 4.
+            JointFile moment = HostJoint.Load("baseplate-corner.joint", f => SetEffort(f, "M", 20000));
+            moment.Module.CheckJoint();
+            Assert.Equal(new[] { 16.39, 36.03 }, Inequality(Report(moment), "JCheck_BasePlateLeg1Verification"));
+        }
+
+        [Theory]
+        // The column's web weld, 0.75 x 0.6 x 70 ksi x 0.707 x 10 mm x (d - 2 tf), takes no 400 kN compression.
+        [InlineData("baseplate-column.joint")]
+        [InlineData("baseplate-corner.joint")]
+        public void ALoadAboveACapacityTurnsTheStatusToCheck(string joint)
+        {
+            JointFile file = HostJoint.Load(joint, f => SetEffort(f, "N", 400000));
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            Assert.Equal(new[] { 401.12, 278.12 }, Inequality(Report(file), "JCheck_WeldCheckingOnWeb", "JCheck_WeldStrengthCheck"));
+            Assert.Contains(JointDesignUtils.PromptsBase.LoadString("Conclusion_Failed", true), Report(file));
+        }
+
+        [Theory]
+        [InlineData("baseplate-column.joint")]
+        [InlineData("baseplate-tube.joint")]
+        [InlineData("baseplate-corner.joint")]
+        public void WithoutALoadingCaseCheckAndPresizeAreUnknown(string joint)
+        {
+            JointFile file = HostJoint.Load(joint, f => f.Joint.ModuleLoadingCases(f.Module.GetType().Name).Cases.Clear());
+            Assert.Equal(eJointStatus.eJointStatus_UNKNOWN, file.Module.CheckJoint());
+            Assert.Equal(eJointStatus.eJointStatus_UNKNOWN, file.Module.PresizeJoint());
+            Assert.Empty(file.Joint.WrittenParams);
+        }
+
+        [Fact]
+        public void PresizeWritesThePlateThicknessAndTheAnchorsItFinds()
+        {
+            JointFile file = HostJoint.Load("baseplate-column.joint");
+            file.Module.PresizeJoint();
+            var written = file.Joint.WrittenParams.ToLookup(p => p.Key, p => p.Value);
+            // tp = 1.49 x l x sqrt(fp / Fy) (Design Guide 1), as in the check above.
+            Assert.Equal(12.835, (double)written["BaseThickness"].Last(), 3);
+            Assert.Equal(19.05, written["AnchorDiameter"].Last());
+            Assert.Equal(10.0, written["WeldWebValue"].Last());
+            Assert.True(File.Exists(file.Joint.OutputFileName + ".txt"));
+        }
+
+        [Fact]
+        public void PresizeStepsTheAnchorsUpUntilTheyPassEveryCheck()
+        {
+            // 100 kN is more than the 3/4 in. rods take (77.21 kN). A 7/8 or 1 in. rod needs d + 10 mm from the
+            // column flange, more than the 30.4 mm there; above 1 in. 20 mm will do: 1-1/8 in. rods (Ab 0.994 in²).
+            JointFile file = HostJoint.Load("baseplate-column.joint", f => SetEffort(f, "V", 100000));
+            file.Module.PresizeJoint();
+            Assert.Equal(new object[] { 22.225, 25.4, 28.575, 28.575 }, file.Joint.WrittenParams.Where(p => p.Key == "AnchorDiameter").Select(p => p.Value));
+            Assert.Equal(new[] { 100.0, 173.38 }, Inequality(Report(file), "BoltStrengthVerificationAtCombinedForces"));
+        }
+
+        [Theory]
+        // J8 with A2 > A1, LRFD (phi 0.60) and ASD (0.35 f'c, Omega 2.5), and with A2 = A1 (no confinement).
+        [InlineData(0, "250000", 2720.34)]
+        [InlineData(1, "250000", 746.76)]
+        [InlineData(0, "126451.4", 1934.71)]
+        public void BearingFollowsTheStandardAndTheSupportArea(int standard, string supportArea, double capacity)
+        {
+            JointFile file = HostJoint.Load("baseplate-column.joint", f => { Data(f)["DefaultNAStandard"] = standard; Data(f)["SupportArea"] = supportArea; });
+            file.Module.CheckJoint();
+            Assert.Equal(capacity, Inequality(Report(file), "ColumnBasesAndBearingConcrete")[1]);
+        }
+
+        [Fact]
+        public void ASupportSmallerThanThePlateFailsTheBearingCheck()
+        {
+            JointFile file = HostJoint.Load("baseplate-column.joint", f => Data(f)["SupportArea"] = "100000");
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            Assert.Contains(JointDesignUtils.PromptsBase.LoadString("JCheck_BasePlateAreaCondition", true), Report(file));
+        }
+
+        [Theory]
+        // Compression leaves F'nv = Fnv: 0.75 x (n Fnv + n Fnv Ab); ASD: (n Fnv + n Fnv Ab) / 2 (Omega 2.00). An uplift
+        // of 100 kN on the two rods of a side: frt = 175.4 MPa, F'nv = 1.3 Fnv - Fnv frt / (0.75 Fnt) = 93.6 MPa (J3-3a).
+        [InlineData(0, 250000, 77.21)]
+        [InlineData(1, 250000, 51.47)]
+        [InlineData(0, -100000, 40.29)]
+        public void AnchorShearFollowsTheStandardAndTheAxialForce(int standard, double N, double capacity)
+        {
+            JointFile file = HostJoint.Load("baseplate-column.joint", f => { Data(f)["DefaultNAStandard"] = standard; SetEffort(f, "N", N); });
+            file.Module.CheckJoint();
+            Assert.Equal(capacity, Inequality(Report(file), "BoltStrengthVerificationAtCombinedForces")[1]);
+        }
+
+        [Theory]
+        [InlineData("baseplate-column.joint", "Base Plate", "Anchor")]
+        [InlineData("baseplate-tube.joint", "Tube Base Plate", "Anchor")]
+        [InlineData("baseplate-corner.joint", "Corner Base Plate", "Bolts")]
+        public void DialogShowsTheAnchorsAndWritesAnEditAndAnOverrideToggle(string joint, string expectedTitle, string prefix)
+        {
+            JointFile file = HostJoint.Load(joint);
+            string title = null, diameter = null;
+            Action<Form> act = dlg => {
+                AssertLaidOut(dlg);
+                title = dlg.Text;
+                ComboBox box = Named(dlg, "axBolts").Controls.OfType<ComboBox>().Last();
+                diameter = box.Text;
+                box.Text = "15.875";
+                ((CheckBox)Named(dlg, "axCheckBolts")).Checked = true;
+            };
+            if (file.Module is BasePlateDesign) {
+                ShowDialog<BasePlateParametersDlg>(file, act);
+            } else if (file.Module is TubeBasePlateDesign) {
+                ShowDialog<TubeBasePlateParametersDlg>(file, act);
+            } else {
+                ShowDialog<CornerBasePlateParametersDlg>(file, act);
+            }
+            Assert.Equal(expectedTitle, title);
+            Assert.Equal("19.05", diameter);
+            Assert.Equal(15.875, file.Joint.OvrdParams[prefix + "Diameter"]);
+            Assert.Equal("ASTM F1554", file.Joint.OvrdParams[prefix + (prefix == "Anchor" ? "Type" : "Standard")]);
+            Assert.Equal(1, file.Joint.OvrdAttrs[prefix + "Diameter"]);
+        }
+
+        [Theory]
+        // The column's web weld takes a 400 kN compression no more; the tube's anchors no 100 kN shear.
+        [InlineData("baseplate-column.joint", 1, "400000", "JCheck_WeldStrengthCheck", 401.12)]
+        [InlineData("baseplate-tube.joint", 2, "100000", "BoltStrengthVerificationAtCombinedForces", 100.0)]
+        [InlineData("baseplate-corner.joint", 2, "100000", "BoltStrengthVerificationAtCombinedForces", 100.0)]
+        public void LoadsPageShowsTheColumnsLoadsAndAnEditReplacesTheCase(string joint, int cell, string value, string heading, double demand)
+        {
+            JointFile file = HostJoint.Load(joint);
+            string[] row = null;
+            ShowLoadsPage(file, page => {
+                AssertLaidOut(page);
+                DataGridView grid = Inner<DataGridView>(Named(page, "axSimpleTorsors"));
+                row = grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToArray();
+                grid.CurrentCell = grid.Rows[0].Cells[cell];
+                Assert.True(grid.BeginEdit(true));
+                grid.EditingControl.Text = value;
+                Assert.True(grid.EndEdit());
+            });
+            Assert.Equal(new[] { "0", "250000", "30000" }, row);
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            Assert.Equal(demand, Inequality(Report(file), heading)[0]);
+        }
+
+        [Fact]
+        public void SettingsPageShowsTheConcreteAndTheCheckTakesItsSupportArea()
+        {
+            JointFile file = HostJoint.Load("baseplate-column.joint");
+            RulePageArray pages = new RulePageArray();
+            file.Module.GetUserSettingsPages(pages, new PropertySheetData());
+            Control page = Control.FromHandle(new IntPtr(pages.Single().hWnd));
+            ComboBox concrete = page.Controls.OfType<ComboBox>().Single(b => b.Name == "ConcreteClass");
+            ComboBox area = page.Controls.OfType<ComboBox>().Single(b => b.Name == "SupportArea");
+            Assert.Equal("C30/37", concrete.Text);
+            Assert.Equal("250000", area.Text);
+            area.Text = "126451.4";
+            file.Module.CheckJoint();
+            Assert.Equal(1934.71, Inequality(Report(file), "ColumnBasesAndBearingConcrete")[1]);
+        }
+
+        [Fact]
+        public void DetailedLoadsPageListsTheColumnsCases()
+        {
+            JointFile file = HostJoint.Load("baseplate-column.joint");
+            RulePageArray pages = new RulePageArray();
+            file.Module.GetUserPages(pages, new PropertySheetData());
+            Control page = Control.FromHandle(new IntPtr(pages.Single().hWnd));
+            Assert.StartsWith("Loading cases on member 0", page.Controls.OfType<Label>().First().Text);
+            Assert.Equal(new[] { "SimpleMaxTorsor|0|250000|30000" }, page.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>()
+                .Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))));
+        }
+    }
+}
