@@ -130,6 +130,18 @@ namespace NAJointDesign.Tests
             Assert.Equal(new[] { 150.0, 366.31 }, Inequality(Text(file), T("JCheck_GussetTensionStrength"), T("JCheck_GussetBuckling")));
         }
 
+        [Theory]
+        [InlineData(0.0)]
+        [InlineData(90.0)]
+        public void TheGussetLiesInThePlaneOfTheBraceAndTheColumnHoweverTheBraceIsTurned(double rotation)
+        {
+            // The gusset's edge on the column face runs along the column (300 mm from the bolts' lowest corner up), so
+            // its weld takes H x 175.4 mm with either of the square brace's sides in the frame's plane.
+            JointFile file = HostJoint.Load("hssbracing-column.joint", f => ((BeamClass)((AstObjectsArrClass)f.Joint.InputObjects).Items[1]).Rotation = rotation);
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            Assert.Equal(new[] { 102.8, 217.2 }, Inequality(Text(file), T("JCheck_WeldOnColumnGusset"), T("JCheck_WeldStrengthCheck")));
+        }
+
         [Fact]
         public void PresizeRaisesTheBoltsAndTheWeldUntilTheyPass()
         {
