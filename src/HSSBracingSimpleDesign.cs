@@ -1758,6 +1758,13 @@ namespace NAJointDesign
 			fillerData.nSlotDirection = (int)Utils.getJointParameter(m_joint, "SlotDirection", 0);
 			fillerData.dSlotOffset = (double)Utils.getJointParameter(m_joint, "SlotOffset", 0.0);
 			fillerData.dSlotLength = (double)Utils.getJointParameter(m_joint, "SlotLength", Utils.getDefaultDouble(401, "Diameter") * fillerData.dSlotLength);
+			// The welds on the end plate take its height as its layout gives it (1 is the typed height).
+			if (fillerData.nEndPlateHeightLayout == 0)
+				fillerData.dEndPlateHeight = fillerData.dGussetHeight;
+			else if (fillerData.nEndPlateHeightLayout == 2)
+				fillerData.dEndPlateHeight = fillerData.dGussetHeight + fillerData.dEndPlateHeightOffset1 + fillerData.dEndPlateHeightOffset2;
+			else if (fillerData.nEndPlateHeightLayout == 3)
+				fillerData.dEndPlateHeight = fillerData.dEdgeDistance3 + fillerData.dEdgeDistance4 + (fillerData.nNumberOfBolts - 1) * fillerData.dIntermediateDistance;
 		}
 		private void readButStrapInfo(ref JointFillerData fillerData)
 		{

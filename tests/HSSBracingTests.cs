@@ -179,6 +179,25 @@ namespace NAJointDesign.Tests
         }
 
         [Theory]
+        // The gusset-to-end-plate weld runs along the shorter of the two plates: the typed 304.8 mm (layout 1), the gusset's
+        // 304.8 mm (layout 0), or 2 x 38.1 + 2 x 76.2 = 228.6 mm from three bolt rows (layout 3); fH and fV go as 1 / L,
+        // fM as 1 / L².
+        [InlineData(1, 4, 14.66)]
+        [InlineData(0, 4, 14.66)]
+        [InlineData(3, 3, 24.39)]
+        public void TheEndPlateWeldTakesThePlatesHeightByItsLayout(int layout, int bolts, double stress)
+        {
+            JointFile file = HostJoint.Load("hssbracing-round-endplate.joint", f => {
+                f.Joint.JointParams["HeightLayoutPg9"] = layout;
+                f.Joint.JointParams["NumberOfBolts"] = bolts;
+                f.Joint.JointParams["EdgeDistance3"] = 38.1;
+                f.Joint.JointParams["EdgeDistance4"] = 38.1;
+            });
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            Assert.Equal(new[] { stress, 31.5 }, Inequality(Text(file), "Loading case: ULS2", T("JCheck_ColumnGuss2"), T("JCheck_WeldStrengthCheck")));
+        }
+
+        [Theory]
         // Rectangular HSS, Table D3.1 case 6, l ≥ H: U = 1 − x̄ / l, x̄ = (B² + 2BH) / (4 (B + H)) = 2.25 in., l = 8 in.
         [InlineData("hssbracing-column.joint", 203.2, 0.719)]
         // Round HSS, case 5: l ≥ 1.3 D gives U = 1; D ≤ l < 1.3 D gives 1 − D / (π l) (7.5 in.); a slot shorter than D, none.
