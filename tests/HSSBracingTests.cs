@@ -130,6 +130,18 @@ namespace NAJointDesign.Tests
             Assert.Equal(new[] { 150.0, 366.31 }, Inequality(Text(file), T("JCheck_GussetTensionStrength"), T("JCheck_GussetBuckling")));
         }
 
+        [Theory]
+        [InlineData(0.0)]
+        [InlineData(90.0)]
+        public void TheGussetLiesInThePlaneOfTheBraceAndTheColumnHoweverTheBraceIsTurned(double rotation)
+        {
+            // The gusset's edge on the column face runs along the column (300 mm from the bolts' lowest corner up), so
+            // its weld takes H x 175.4 mm with either of the square brace's sides in the frame's plane.
+            JointFile file = HostJoint.Load("hssbracing-column.joint", f => ((BeamClass)((AstObjectsArrClass)f.Joint.InputObjects).Items[1]).Rotation = rotation);
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            Assert.Equal(new[] { 102.8, 217.2 }, Inequality(Text(file), T("JCheck_WeldOnColumnGusset"), T("JCheck_WeldStrengthCheck")));
+        }
+
         [Fact]
         public void PresizeRaisesTheBoltsAndTheWeldUntilTheyPass()
         {
@@ -164,6 +176,25 @@ namespace NAJointDesign.Tests
             string html = Detailed(file);
             Assert.Contains("HSS6.625X0.280", html);
             Assert.Contains("ULS2", html);
+        }
+
+        [Theory]
+        // The gusset-to-end-plate weld runs along the shorter of the two plates: the typed 304.8 mm (layout 1), the gusset's
+        // 304.8 mm (layout 0), or 2 x 38.1 + 2 x 76.2 = 228.6 mm from three bolt rows (layout 3); fH and fV go as 1 / L,
+        // fM as 1 / L².
+        [InlineData(1, 4, 14.66)]
+        [InlineData(0, 4, 14.66)]
+        [InlineData(3, 3, 24.39)]
+        public void TheEndPlateWeldTakesThePlatesHeightByItsLayout(int layout, int bolts, double stress)
+        {
+            JointFile file = HostJoint.Load("hssbracing-round-endplate.joint", f => {
+                f.Joint.JointParams["HeightLayoutPg9"] = layout;
+                f.Joint.JointParams["NumberOfBolts"] = bolts;
+                f.Joint.JointParams["EdgeDistance3"] = 38.1;
+                f.Joint.JointParams["EdgeDistance4"] = 38.1;
+            });
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            Assert.Equal(new[] { stress, 31.5 }, Inequality(Text(file), "Loading case: ULS2", T("JCheck_ColumnGuss2"), T("JCheck_WeldStrengthCheck")));
         }
 
         [Theory]
@@ -262,6 +293,20 @@ namespace NAJointDesign.Tests
                 Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
                 Assert.Contains("300 kN", Text(file));
             }
+        }
+
+        [Fact]
+        public void LoadsPageOfADetailedJointShowsTheLargestOfItsCases()
+        {
+            JointFile file = HostJoint.Load("hssbracing-round-endplate.joint");
+            string[] row = null;
+            ShowLoadsPage(file, page => {
+                DataGridView grid = Inner<DataGridView>(Named(page, "axSimpleTorsors"));
+                row = grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToArray();
+                Assert.True(grid.Rows[0].Cells.Cast<DataGridViewCell>().All(c => c.ReadOnly));
+            });
+            // ULS1 −120 kN, ULS2 150 kN on the brace.
+            Assert.Equal(new[] { "0", "150000", "0" }, row);
         }
 
         [Fact]
