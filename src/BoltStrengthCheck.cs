@@ -1261,10 +1261,10 @@ namespace NAJointDesign
             double barea = (Math.PI * (Math.Pow(m_BoltPattern.BoltDiameter, 2) / 4)); //Ab
 
             double FRxy;
-            // Bolt stress from moment and axial load: (dMu / (arm × n) + Pproj / n) / Ab. Only
-            // NaN, for example when everything is zero, is reset to 0; an infinite value passes
-            // on.
-            FRxy = (((dMu / (m_dMomentArm * m_nNumberOfBolts)) + (Pproj / m_nNumberOfBolts)) / barea);
+            // Bolt stress from moment and axial load: (dMu / (arm × n) + Pproj / n) / Ab, dMu in N·m
+            // and the arm in mm. Only NaN, for example when everything is zero, is reset to 0; an
+            // infinite value passes on.
+            FRxy = (((dMu * 1000.0 / (m_dMomentArm * m_nNumberOfBolts)) + (Pproj / m_nNumberOfBolts)) / barea);
 
             if (double.IsNaN(FRxy))
                 FRxy = 0;

@@ -406,6 +406,7 @@ namespace NAJointDesign
         /// </summary>
         public CheckState Check_BasePlateResistanceAtBending(double m_dfP, double m_dfM)
         {
+            m_dfM *= 1000.0; // N·m, as the joint's cases give it, to N·mm, the unit of the lengths below
             CheckState State = new CheckState();
             // Balanced condition
             double m_dfPaxis = 0;

@@ -228,12 +228,15 @@ namespace NAJointDesign.Tests
         [Theory]
         // Compression leaves F'nv = Fnv: 0.75 x (n Fnv + n Fnv Ab); ASD: (n Fnv + n Fnv Ab) / 2 (Omega 2.00). An uplift
         // of 100 kN on the two rods of a side: frt = 175.4 MPa, F'nv = 1.3 Fnv - Fnv frt / (0.75 Fnt) = 93.6 MPa (J3-3a).
-        [InlineData(0, 250000, 77.21)]
-        [InlineData(1, 250000, 51.47)]
-        [InlineData(0, -100000, 40.29)]
-        public void AnchorShearFollowsTheStandardAndTheAxialForce(int standard, double N, double capacity)
+        // A moment of 40 kN·m on the rods 132 mm from the column's axis, less the compression:
+        // frt = (40 kN·m / 132 mm - 250 kN) / 2 / Ab = 93.0 MPa, F'nv = 159.5 MPa.
+        [InlineData(0, 0, 250000, 77.21)]
+        [InlineData(1, 0, 250000, 51.47)]
+        [InlineData(0, 0, -100000, 40.29)]
+        [InlineData(0, 40000, 250000, 68.47)]
+        public void AnchorShearFollowsTheStandardAndTheAxialForceAndMoment(int standard, double M, double N, double capacity)
         {
-            JointFile file = HostJoint.Load("baseplate-column.joint", f => { Data(f)["DefaultNAStandard"] = standard; SetEffort(f, "N", N); });
+            JointFile file = HostJoint.Load("baseplate-column.joint", f => { Data(f)["DefaultNAStandard"] = standard; SetEffort(f, "M", M); SetEffort(f, "N", N); });
             file.Module.CheckJoint();
             Assert.Equal(capacity, Inequality(Report(file), "BoltStrengthVerificationAtCombinedForces")[1]);
         }
