@@ -430,7 +430,7 @@ namespace AstSTEELAUTOMATIONLib
                 x = b; y = -d;
                 break;
             default:
-                throw new NotImplementedException("Profile reference axis " + axis + " is not in the stand-in yet");
+                throw new ArgumentException("No profile reference axis " + axis);
             }
             ICS3d cs = PhysicalCSStart;
             IPoint3d origin = cs.Origin;
