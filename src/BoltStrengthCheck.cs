@@ -1261,10 +1261,10 @@ namespace NAJointDesign
             double barea = (Math.PI * (Math.Pow(m_BoltPattern.BoltDiameter, 2) / 4)); //Ab
 
             double FRxy;
-            // Bolt stress from moment and axial load: (dMu / (arm × n) + Pproj / n) / Ab. Only
-            // NaN, for example when everything is zero, is reset to 0; an infinite value passes
-            // on.
-            FRxy = (((dMu / (m_dMomentArm * m_nNumberOfBolts)) + (Pproj / m_nNumberOfBolts)) / barea);
+            // Bolt stress from moment and axial load: (dMu / (arm × n) + Pproj / n) / Ab, dMu in N·m
+            // and the arm in mm. Only NaN, for example when everything is zero, is reset to 0; an
+            // infinite value passes on.
+            FRxy = (((dMu * 1000.0 / (m_dMomentArm * m_nNumberOfBolts)) + (Pproj / m_nNumberOfBolts)) / barea);
 
             if (double.IsNaN(FRxy))
                 FRxy = 0;
@@ -1315,8 +1315,8 @@ namespace NAJointDesign
                 m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_BasePlateBoltsFormulaVals"], ndshear_stress, Omega, ndshear_stress, FRxy, ns, ndshear_stress));
                 m_Report.Inequality2_GO("Inequality_Stress", dshear_stress, ndshear_stress);
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_MomentEndPlateBoltsFormula2"]);
-                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_MomentEndPlateBoltsFormulaVals"], Vproj, Phi, dRN), AstDocReport.ParagraphStatus.Normal);
-                cs |= m_Report.Inequality1_GR("Inequality_Force", Vproj, Phi * dRN);
+                m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_MomentEndPlateBoltsFormulaVals"], Vproj, dRN, Omega), AstDocReport.ParagraphStatus.Normal);
+                cs |= m_Report.Inequality1_GR("Inequality_Force", Vproj, dRN / Omega);
             }
 
             return cs;

@@ -1927,8 +1927,8 @@ namespace NAJointDesign
 			double dfLeg1 = fillerData.dLegLength2;
 			double dfAreaPlate;
 			double alpha = (fillerData.dPlateLegAngle - 90.0) / 2.0;
-			double dfH1 = (dfLeg2 - fillerData.dLegWidth1 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth2 * Math.Tan(alpha - 90.0));
-			double dfH2 = (dfLeg1 - fillerData.dLegWidth2 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth1 * Math.Tan(alpha - 90.0));
+			double dfH1 = (dfLeg2 - fillerData.dLegWidth1 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth2 * Math.Tan(alpha * Math.PI / 180.0));
+			double dfH2 = (dfLeg1 - fillerData.dLegWidth2 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth1 * Math.Tan(alpha * Math.PI / 180.0));
 
 			// Plate area as two trapezoids, one per leg: (long side + short side) × width / 2.
 			dfAreaPlate = (dfLeg1 + dfH1) * fillerData.dLegWidth1 / 2.0 + (dfLeg2 + dfH2) * fillerData.dLegWidth2 / 2.0;
@@ -2162,8 +2162,8 @@ namespace NAJointDesign
 			BoltStrengthCheck BoltBoltStrengthCheck = new BoltStrengthCheck(NAJoints.CornerBasePlate, new UnitsManager(Joint.Units), Report, m_NAStandard, m_DesignSystem, BoltPattern, dfTensileStrength, dfRepTheckness, true, 0.0);
 			BoltBoltStrengthCheck.NumberOfIdenticalConnObjs = 1;
 			double alpha = (fillerData.dPlateLegAngle - 90.0) / 2.0;
-			double dfH1 = (dfLeg2 - fillerData.dLegWidth1 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth2 * Math.Tan(alpha - 90.0));
-			double dfH2 = (dfLeg1 - fillerData.dLegWidth2 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth1 * Math.Tan(alpha - 90.0));
+			double dfH1 = (dfLeg2 - fillerData.dLegWidth1 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth2 * Math.Tan(alpha * Math.PI / 180.0));
+			double dfH2 = (dfLeg1 - fillerData.dLegWidth2 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth1 * Math.Tan(alpha * Math.PI / 180.0));
 
 			double dfAreaPlate = (dfLeg1 + dfH1) * fillerData.dLegWidth1 / 2.0 + (dfLeg2 + dfH2) * fillerData.dLegWidth2 / 2.0;
 			BoltBoltStrengthCheck.BoltVerticalTopOffset[0] = 0.0;
@@ -2229,8 +2229,8 @@ namespace NAJointDesign
 			dfTensileStrength[0] = m_BasePlateMaterial.Fu;
 			dfTensileStrength[1] = this.m_BeamData.Material.Fu;
 			double alpha = (fillerData.dPlateLegAngle - 90.0) / 2.0;
-			double dfH1 = (dfLeg2 - fillerData.dLegWidth1 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth2 * Math.Tan(alpha - 90.0));
-			double dfH2 = (dfLeg1 - fillerData.dLegWidth2 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth1 * Math.Tan(alpha - 90.0));
+			double dfH1 = (dfLeg2 - fillerData.dLegWidth1 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth2 * Math.Tan(alpha * Math.PI / 180.0));
+			double dfH2 = (dfLeg1 - fillerData.dLegWidth2 / Math.Cos(2.0 * alpha * Math.PI / 180.0) - fillerData.dLegWidth1 * Math.Tan(alpha * Math.PI / 180.0));
 
 			double dfAreaPlate = (dfLeg1 + dfH1) * fillerData.dLegWidth1 / 2.0 + (dfLeg2 + dfH2) * fillerData.dLegWidth2 / 2.0;
 
@@ -2325,9 +2325,9 @@ namespace NAJointDesign
 		private AstSTEELAUTOMATIONLib.eJointStatus presizeWebWeldOnBeam(JointDesignReport Report, JointFillerData fillerData, int nTorsorsIndex)
 		{
 			// The starting size is the larger of the stored size and the size the resultant
-			// sqrt(P² + V²) needs. Example with FEXX 413.685, web thickness 10 and resultant
-			// 50000: LRFD gives 50000 / (0.75 × 0.6 × 413.685 × 0.7071 × 10) ≈ 38.0, and ASD gives
-			// 50000 / (0.6 × 413.685 × 0.7071 × 10 / 2) ≈ 57.0.
+			// sqrt(P² + V²) needs. Example with FEXX 413.685, weld length 100 and resultant
+			// 50000: LRFD gives 50000 / (0.75 × 0.6 × 413.685 × 0.7071 × 100) ≈ 3.80, and ASD gives
+			// 50000 / (0.6 × 413.685 × 0.7071 × 100 / 2) ≈ 5.70.
 			eJointStatus retVal = eJointStatus.eJointStatus_UNKNOWN;
 			double dfWeldStart = fillerData.dWeldSize;
 			if (1 == fillerData.nNoWelds)
@@ -2335,7 +2335,7 @@ namespace NAJointDesign
 				dfWeldStart = fillerData.dWebWeldSize;
 			}
 			double dfStartWeldSize = dfWeldStart;
-			double dfPlateThickness = this.m_BeamData.tw;
+			double dfPlateThickness = this.m_BeamData.H - ((string)this.m_BeamData.SectionShape == "T" || (string)this.m_BeamData.SectionShape == "W" ? 1 : 2) * this.m_BeamData.tf; // weld length, as BasePlateDesign takes it
 
 
 
@@ -2473,7 +2473,7 @@ namespace NAJointDesign
 			{
 				dfWeldStart = fillerData.dWebWeldSize;
 			}
-			double dfPlateThickness = this.m_BeamData.tw;
+			double dfPlateThickness = this.m_BeamData.H - ((string)this.m_BeamData.SectionShape == "T" || (string)this.m_BeamData.SectionShape == "W" ? 1 : 2) * this.m_BeamData.tf; // weld length, as BasePlateDesign takes it
 			int nFayingPlanesNumber = 1;
 
 			double[] dfParameters = new double[2];
@@ -2518,7 +2518,7 @@ namespace NAJointDesign
 
 			double dfWeldStart = fillerData.dTopFlangeWeldSize;
 			double dfStartWeldSize = dfWeldStart;
-			double dfPlateThickness = this.m_BeamData.tf;
+			double dfPlateThickness = (2 * this.m_BeamData.W) - this.m_BeamData.tw + (2 * this.m_BeamData.tf); // weld length, as BasePlateDesign takes it
 			int nFayingPlanesNumber = 1;
 
 			double[] dfParameters = new double[2];
@@ -2626,7 +2626,7 @@ namespace NAJointDesign
 
 				double dfWeldStart = fillerData.dTopFlangeWeldSize;
 
-				double dfPlateThickness = this.m_BeamData.tf;
+				double dfPlateThickness = (2 * this.m_BeamData.W) - this.m_BeamData.tw + (2 * this.m_BeamData.tf); // weld length, as BasePlateDesign takes it
 				int nFayingPlanesNumber = 1;
 
 				double[] dfParameters = new double[2];
@@ -2659,7 +2659,7 @@ namespace NAJointDesign
 
 			double dfWeldStart = fillerData.dBottomFlangeWeldSize;
 			double dfStartWeldSize = dfWeldStart;
-			double dfPlateThickness = this.m_BeamData.tf;
+			double dfPlateThickness = (2 * this.m_BeamData.W) - this.m_BeamData.tw + (2 * this.m_BeamData.tf); // weld length, as BasePlateDesign takes it
 			int nFayingPlanesNumber = 1;
 
 			double[] dfParameters = new double[2];
@@ -2669,8 +2669,8 @@ namespace NAJointDesign
 			dfTensileStrength[0] = m_BasePlateMaterial.Fu;
 			dfTensileStrength[1] = this.m_BeamData.Material.Fu;
 
-			// Same starting-size rule as the web weld, with the flange thickness tf in place of
-			// tw.
+			// Same starting-size rule as the web weld, with the flange weld length in place of the
+			// web's.
 			double dfV_or_P = Math.Sqrt(Math.Pow(m_dfP[nTorsorsIndex], 2.0) + Math.Pow(m_dfV[nTorsorsIndex], 2.0));
 			double dfCosineOfWeldAngle = Math.Cos(45.0 * Math.PI / 180.0);
 
@@ -2771,7 +2771,7 @@ namespace NAJointDesign
 				Report.AddChapter(Prompts.Instance["JCheck_WeldCheckingOnBottomFlange"]);
 
 				double dfWeldStart = fillerData.dBottomFlangeWeldSize;
-				double dfPlateThickness = this.m_BeamData.tf;
+				double dfPlateThickness = (2 * this.m_BeamData.W) - this.m_BeamData.tw + (2 * this.m_BeamData.tf); // weld length, as BasePlateDesign takes it
 				int nFayingPlanesNumber = 1;
 
 				double[] dfParameters = new double[2];

@@ -406,6 +406,7 @@ namespace NAJointDesign
         /// </summary>
         public CheckState Check_BasePlateResistanceAtBending(double m_dfP, double m_dfM)
         {
+            m_dfM *= 1000.0; // N·m, as the joint's cases give it, to N·mm, the unit of the lengths below
             CheckState State = new CheckState();
             // Balanced condition
             double m_dfPaxis = 0;
@@ -487,8 +488,8 @@ namespace NAJointDesign
 
             if (m_NAJoint == NAJoints.BasePlate || m_NAJoint == NAJoints.CornerBasePlate)
             {
-                // Ymin is the largest of the two cantilevers and the tw·bf/4 term.
-                Ymin = Math.Max(Math.Max(n, n_), tw * bf / 4);
+                // Ymin is the largest of the two cantilevers and λn' = √(tw·bf)/4 (AISC Design Guide 1).
+                Ymin = Math.Max(Math.Max(n, n_), Math.Sqrt(tw * bf) / 4);
             }
             else if (m_NAJoint == NAJoints.TubeBasePlate)
             {
@@ -521,8 +522,8 @@ namespace NAJointDesign
 
 
 
-            // This is the cantilever moment fp·Ymin²/2, divided by 1000.
-            m = fp * Math.Pow(Ymin, 2.0) / (2.0) / 1000.0; // kN * mm  
+            // This is the cantilever moment fp·Ymin²/2 per unit width, in the unit of T_col below.
+            m = fp * Math.Pow(Ymin, 2.0) / (2.0);
             T_col = 0;
 
             if (m_NAJoint == NAJoints.BasePlate || m_NAJoint == NAJoints.CornerBasePlate)
@@ -981,7 +982,7 @@ namespace NAJointDesign
 
             if (m_NAJoint == NAJoints.BasePlate || m_NAJoint == NAJoints.CornerBasePlate)
             {
-                Ymin = Math.Max(Math.Max(n, n_), tw * bf / 4);
+                Ymin = Math.Max(Math.Max(n, n_), Math.Sqrt(tw * bf) / 4);
             }
             else if (m_NAJoint == NAJoints.TubeBasePlate)
             {

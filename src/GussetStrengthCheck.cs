@@ -104,19 +104,19 @@ namespace NAJointDesign
       if (m_BoltPattern.nv != 0 && m_BoltPattern.nh != 0)
       {
         m_Report.AddSection(Prompts.Instance["JCheck_BlockShearRuptureStrength"]);
-        State = Check_BlockTensionRuptureStrength(Math.Abs(P));
+        State |= Check_BlockTensionRuptureStrength(Math.Abs(P));
       }
 
       m_Report.AddSection(Prompts.Instance["JCheck_WhitmoreSection"]);
       double dWhitmoreLength;
       // This must run before the gusset buckling check, because the Whitmore length it returns is
       // the buckling width used there.
-      State = Check_WhitmoreSection(Math.Abs(P), out dWhitmoreLength);
+      State |= Check_WhitmoreSection(Math.Abs(P), out dWhitmoreLength);
 
       if (P < 0) // Compression
       {
         m_Report.AddSection(Prompts.Instance["JCheck_GussetBuckling"]);
-        State = Check_GussetBuckling(Math.Abs(P), dWhitmoreLength);
+        State |= Check_GussetBuckling(Math.Abs(P), dWhitmoreLength);
       }
 
       // && binds tighter than ||, so each joint type is paired with its own brace count. A double
@@ -129,34 +129,34 @@ namespace NAJointDesign
 
         m_Report.AddSection(Prompts.Instance["JCheck_GussetStressesAtVerticalSectionAtEndOfBrace"]);
         m_Report.AddSubSection(Prompts.Instance["JCheck_TensionYieldingStrength"]);
-        State = Check_TensionYieldingStrengthEndBrace();
+        State |= Check_TensionYieldingStrengthEndBrace();
 
         m_Report.AddSubSection(Prompts.Instance["JCheck_ShearYieldingStrength"]);
-        State = Check_ShearYieldingStrengthEndBrace();
+        State |= Check_ShearYieldingStrengthEndBrace();
 
         m_Report.AddSection(Prompts.Instance["JCheck_GussetStressesAtHorizontalMidSection"]);
         m_Report.AddSubSection(Prompts.Instance["JCheck_TensionYieldingStrength"]);
-        State = Check_TensionYieldingStrengthMid();
+        State |= Check_TensionYieldingStrengthMid();
 
         m_Report.AddSubSection(Prompts.Instance["JCheck_ShearYieldingStrength"]);
-        State = Check_ShearYieldingStrengthMid();
+        State |= Check_ShearYieldingStrengthMid();
 
         m_Report.AddSection(Prompts.Instance["JCheck_GussetBucklingBetweenBraces1"]);
         // ForceDiag1 and ForceDiag2 supply the forces for the first two checks between braces.
         // They must be set before Check is called.
-        State = Check_GussetBucklingBetweenBraces(m_dP1);
+        State |= Check_GussetBucklingBetweenBraces(m_dP1);
 
         m_Report.AddSection(Prompts.Instance["JCheck_GussetBucklingBetweenBraces2"]);
-        State = Check_GussetBucklingBetweenBraces(m_dP2);
+        State |= Check_GussetBucklingBetweenBraces(m_dP2);
 
         if (m_NAJoint == NAJoints.TripleGusset)
         {
           m_Report.AddSection(Prompts.Instance["JCheck_GussetBucklingBetweenBraces3"]);
-          State = Check_GussetBucklingBetweenBraces(P);
+          State |= Check_GussetBucklingBetweenBraces(P);
         }
 
         m_Report.AddSection(Prompts.Instance["JCheck_GussetFreeEdgeBuckling"]);
-        State = GussetFreeEdgeBuckling();
+        State |= GussetFreeEdgeBuckling();
       }
 
       return State;
@@ -425,16 +425,17 @@ namespace NAJointDesign
 
       double dAe = m_dGussetLength * m_dGussetThickness;
 
-      // This is axial stress plus bending stress. The extreme fibre sits at GussetLength / 2.
-      // Iy_Whitmore and GussetLength * thickness must be nonzero, or the stress becomes infinite.
-      double dFn = dVk / dAe + dMk * m_dGussetLength / (2 * m_dIy_Whitmore);
+      // This is axial stress plus bending stress of the section along the member, of inertia
+      // t L^3 / 12, with the moment (N·m) in N·mm. The extreme fibre sits at GussetLength / 2.
+      double dI = m_dGussetThickness * Math.Pow(m_dGussetLength, 3) / 12;
+      double dFn = dVk / dAe + 1000 * dMk * m_dGussetLength / (2 * dI);
 
       if (m_CheckStandard == JointDesignUtils.NAStandard.LRFD)
       {
         m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_TensionYieldingStrengthFormulaBraceEnd"] + " " + Prompts.Instance["Ref_TensionYieldingStrength"]);
         m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_TensionYieldingStrengthFormulaExtendedBraceEnd"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LRFD_TensionYieldingStrengthFormulaBraceEndVals"], dVk,
-                                                   dAe, dMk, m_dGussetLength, m_dIy_Whitmore, dResistanceFactor, m_GussetMaterial.Fy), AstDocReport.ParagraphStatus.Normal);
+                                                   dAe, dMk, m_dGussetLength, dI, dResistanceFactor, m_GussetMaterial.Fy), AstDocReport.ParagraphStatus.Normal);
         // The combined stress is compared with phi * Fy, where phi = 0.9.
         State |= m_Report.Inequality1_GR("Inequality_Stress", dFn, dResistanceFactor * m_GussetMaterial.Fy);
       }
@@ -443,8 +444,8 @@ namespace NAJointDesign
         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaBraceEnd"] + " " + Prompts.Instance["Ref_TensionYieldingStrength"]);
         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaExtendedBraceEnd"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaBraceEndVals"],
-                                                      dVk, dAe, dMk, m_dGussetLength, m_dIy_Whitmore, dResistanceFactor, dSafetyFactor), AstDocReport.ParagraphStatus.Normal);
-        State |= m_Report.Inequality1_GR("Inequality_Stress", dFn, dResistanceFactor / dSafetyFactor);
+                                                      dVk, dAe, dMk, m_dGussetLength, dI, dResistanceFactor, dSafetyFactor), AstDocReport.ParagraphStatus.Normal);
+        State |= m_Report.Inequality1_GR("Inequality_Stress", dFn, m_GussetMaterial.Fy / dSafetyFactor);
       }
 
       return State;
@@ -502,6 +503,9 @@ namespace NAJointDesign
 
       double dH;
       double dAe = m_dGussetLength * m_dGussetThickness;
+      // The bending fibre of the mid-height section is at W / 2, of inertia t W^3 / 12; the
+      // moment (N·m) goes in N·mm.
+      double dI = m_dGussetThickness * Math.Pow(m_dGussetWidth, 3) / 12;
       double dV;
       double dMu;
       double dFn;
@@ -521,7 +525,7 @@ namespace NAJointDesign
         dMu = Math.Abs((dEcc * dVk + dV * m_dGussetWidth / 2 - dVk * m_dGussetLength / 8) / 1000 - m_dM / 2);
         // At the horizontal midsection the bending fibre is half of the gusset width, not half the
         // length.
-        dFn = dH / dAe + dMu * m_dGussetWidth / (2 * m_dIy_Whitmore);
+        dFn = dH / dAe + 1000 * dMu * m_dGussetWidth / (2 * dI);
       }
       else
       {
@@ -536,7 +540,7 @@ namespace NAJointDesign
         dV = m_dV1 - dVk / 2;
 
         dMu = Math.Abs((dEcc * dVk + dV * m_dGussetWidth / 2 - dVk * m_dGussetLength / 8) / 1000 - m_dM / 2);
-        dFn = dH / dAe + dMu * m_dGussetWidth / (2 * m_dIy_Whitmore);
+        dFn = dH / dAe + 1000 * dMu * m_dGussetWidth / (2 * dI);
       }
 
       if (m_CheckStandard == JointDesignUtils.NAStandard.LRFD)
@@ -544,7 +548,7 @@ namespace NAJointDesign
         m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_TensionYieldingStrengthFormulaBraceMid"] + " " + Prompts.Instance["Ref_TensionYieldingStrength"]);
         m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_TensionYieldingStrengthFormulaExtendedBraceMid"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_LFRD_TensionYieldingStrengthFormulaBraceMidVals"],
-                                                      dH, dAe, dMu, m_dGussetWidth, m_dIy_Whitmore, dResistanceFactor, m_GussetMaterial.Fy), AstDocReport.ParagraphStatus.Normal);
+                                                      dH, dAe, dMu, m_dGussetWidth, dI, dResistanceFactor, m_GussetMaterial.Fy), AstDocReport.ParagraphStatus.Normal);
         State |= m_Report.Inequality1_GR("Inequality_Stress", dFn, dResistanceFactor * m_GussetMaterial.Fy);
       }
       else
@@ -552,8 +556,8 @@ namespace NAJointDesign
         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaBraceMid"] + " " + Prompts.Instance["Ref_TensionYieldingStrength"]);
         m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaExtendedBraceMid"]);
         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ASD_TensionYieldingStrengthFormulaBraceMidVals"],
-                                                      dH, dAe, dMu, m_dGussetWidth, m_dIy_Whitmore, dResistanceFactor, dSafetyFactor), AstDocReport.ParagraphStatus.Normal);
-        State |= m_Report.Inequality1_GR("Inequality_Stress", dFn, dResistanceFactor / dSafetyFactor);
+                                                      dH, dAe, dMu, m_dGussetWidth, dI, dResistanceFactor, dSafetyFactor), AstDocReport.ParagraphStatus.Normal);
+        State |= m_Report.Inequality1_GR("Inequality_Stress", dFn, m_GussetMaterial.Fy / dSafetyFactor);
       }
 
       return State;

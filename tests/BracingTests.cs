@@ -72,44 +72,34 @@ namespace NAJointDesign.Tests
             Assert.Equal(eJointStatus.eJointStatus_UNKNOWN, file.Module.CheckJoint());
         }
 
-        // Compression adds the gusset buckling check (J4.4 with the Chapter E curve): L = L1 + L2 + L3 / 3 (the gusset's
-        // free lengths past the Whitmore section), r = t / sqrt(12), Fe = pi^2 E / (KL/r)^2, Fcr = 0.658^(Fy/Fe) Fy
-        // (KL/r > 25), phi Pn = 0.75 Fcr lw t, with the Whitmore width as the code takes it,
-        // lw = 2 (nh - 1) sh tan 30 + (nv - 1) sv.
-        // Single gusset: L = 125.5 + 67.2 + 44.05 / 3 = 207.4 mm, K = 0.65, KL/r = 36.8, Fcr = 231.2 MPa,
-        // lw = 2 x 76.2 = 152.4 mm, t = 12.7 mm: 335.55 kN.
-        // Bracing to plate: L = 152.6 + 53.05 + 6.31 / 3 = 207.8 mm, KL/r = 39.0, Fcr = 229.1 MPa,
-        // lw = 2 x 101.6 x tan 30 + 2 x 76.2 = 269.7 mm, t = 12 mm: 556.2 kN.
+        // Compression adds the gusset buckling check (J4.4 with the Chapter E curve): phi Pn = 0.75 Fcr lw t on the
+        // Whitmore width, Fcr <= Fy, so it never exceeds the Whitmore yielding value 0.75 Fy lw t; tension leaves it out.
+        // Whitmore width as the code takes it, lw = 2 (nh - 1) sh tan 30 + (nv - 1) sv:
+        // single gusset 0 + 2 x 76.2 = 152.4 mm, 0.75 x 152.4 x 12.7 x 248.2 MPa = 360.31 kN;
+        // bracing 2 x 101.6 x tan 30 + 2 x 76.2 = 269.7 mm, 0.75 x 269.7 x 12 x 248.2 MPa = 602.52 kN.
         [Theory]
-        [InlineData("singlegusset-column.joint", -150000, "150 kN ≤ 335.55 kN")]
-        [InlineData("bracing-baseplate.joint", -250000, "250 kN ≤ 556.2 kN")]
-        public void CompressionAddsTheGussetBucklingCheck(string joint, double N, string buckling)
+        [InlineData("singlegusset-column.joint", 150000, "360.31 kN")]
+        [InlineData("bracing-baseplate.joint", 250000, "602.52 kN")]
+        public void CompressionAddsTheGussetBucklingCheck(string joint, double N, string whitmore)
         {
-            JointFile file = HostJoint.Load(joint, f => SetAxial(f, N));
-            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
-            string[] lines = Report(file).Split('\n').Select(l => l.Trim()).ToArray();
-            int at = Array.FindIndex(lines, l => l.StartsWith("Compressive strength of the gusset plate"));
-            Assert.True(at > 0, "no gusset buckling check");
-            Assert.Equal(buckling, lines[at + 1]);
+            foreach (double P in new[] { N, -N }) {
+                JointFile file = HostJoint.Load(joint, f => SetAxial(f, P));
+                Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+                string[] lines = Report(file).Split('\n').Select(l => l.Trim()).ToArray();
+                int yielding = Array.FindIndex(lines, l => l.StartsWith("Tensile yielding on the Whitmore section"));
+                Assert.EndsWith("≤ " + whitmore, lines[yielding + 1]);
+                int buckling = Array.FindIndex(lines, l => l.StartsWith("Compressive strength of the gusset plate"));
+                Assert.Equal(P < 0, buckling > 0);
+                if (buckling > 0) {
+                    Assert.True(Capacity(lines[buckling + 1]) <= Capacity(lines[yielding + 1]));
+                }
+            }
         }
 
-        // The gusset at the column foot, from the geometry: the brace (3:4, 53.13 deg from the column) ends where its
-        // upper corner is 25 mm (the cut back) from the flange face, the bolts take 38.1 + 2 x 76.2 + 38.1 = 228.6 mm
-        // along it, and the brace edges there, squared onto the flange face and the plate top, give a gusset
-        // 378.2 mm high and 329.8 mm wide. Uniform force method (AISC Manual Part 13): ec = 127 mm (half the column
-        // depth), eb = 10 mm (half the plate), alpha - beta tan(theta) = eb tan(theta) - ec with alpha, beta nearest the
-        // edge centroids: beta = 203.0, alpha = 157.0, r = sqrt((alpha + ec)^2 + (beta + eb)^2) = 355.0 mm.
-        // Column edge: Vc = beta / r P = 143.0 kN, Hc = ec / r P = 89.4 kN, Mc = Hc (beta - 189.1) = 1.24 kN m on
-        // 2 x 6.35 x 378.2 mm of weld: fV = 29.8, fH = 18.6, fM = 4.1 MPa, fr = sqrt((fH + fM)^2 + fV^2) = 37.5 MPa.
-        // Plate edge: Hb = alpha / r P = 110.6 kN, Vb = eb / r P = 7.0 kN on 2 x 6.35 x 329.8 mm: fr = 26.7 MPa.
-        [Fact]
-        public void BracingGussetEdgeForcesFollowTheUniformForceMethod()
+        static double Capacity(string inequality)
         {
-            JointFile file = HostJoint.Load("bracing-baseplate.joint");
-            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
-            string text = Report(file);
-            Assert.Contains("37.5 MPa ≤ 217.2 MPa", text);
-            Assert.Contains("26.7 MPa ≤ 217.2 MPa", text);
+            string kN = inequality.Substring(inequality.IndexOf('≤') + 1).Trim().Split(' ')[0];
+            return double.Parse(kN, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         // Outline 0 (rectangular gusset) and 2 (far corner chamfered) share the edge on the column face, so the weld

@@ -273,86 +273,25 @@ namespace AstSTEELAUTOMATIONLib
         }
 
         /// <summary>
-        /// The CS of the cut of this beam's end nearer to the other beam's system line against the other
-        /// beam's outer face: the face of the other's section that this beam's system line, run out of
-        /// that end, meets first. Origin where the system line meets that face, Z the face's normal into
-        /// the other beam, X this beam's height direction made normal to Z, Y = Z x X. When the line
-        /// misses the other beam, the beam's own square end face stands in (origin at the physical end,
-        /// Z along the axis out of the beam). The outer flag and the index do not change it in the
-        /// stand-in, which never fails.
+        /// The CS of the end cut of this beam nearer to the other beam's system line: origin on the system
+        /// line at the physical end, Z the cut's normal along the axis out of the beam (the callers
+        /// build the cut plane and the line along the secondary's axis from it), X the beam's height
+        /// direction, Y = Z x X. The outer flag and the index do not change it in the stand-in, which
+        /// never fails.
         /// </summary>
         public bool getCutOuterCS(bool outer, IBeam other, int index, out ICS3d cs, out eBeamEnd end, bool throwExceptionOnFailure = false)
         {
             end = DistanceToLine(PhysicalCSStart.Origin, other) <= DistanceToLine(PhysicalCSEnd.Origin, other) ? StartEnd : EndEnd;
             ICS3d endCS = get_PhysicalCSAt(end);
             var result = new DSCGEOMCOMLib.CS3dClass();
-            IVector3d outward = OutwardAxis(end);
-            IPoint3d origin = endCS.Origin;
-            IVector3d zAxis = outward;
-            if (other is BeamClass otherBeam) {
-                otherBeam.OuterFaceHit(endCS.Origin, outward, ref origin, ref zAxis);
-            }
-            IVector3d xAxis = Vector(endCS.ZAxis.x, endCS.ZAxis.y, endCS.ZAxis.z);
-            IVector3d along = Vector(zAxis.x, zAxis.y, zAxis.z);
-            along.Multiply(-zAxis.DotProduct(xAxis));
-            xAxis.Add(along);
-            if (xAxis.Length < 1e-9) {
-                xAxis = Vector(endCS.YAxis.x, endCS.YAxis.y, endCS.YAxis.z);
-            }
-            xAxis.Normalize();
-            result.Origin = origin;
+            result.Origin = endCS.Origin;
+            IVector3d zAxis = OutwardAxis(end);
+            IVector3d xAxis = endCS.ZAxis;
             result.XAxis = xAxis;
             result.ZAxis = zAxis;
             result.YAxis = zAxis.CrossProduct(xAxis);
             cs = result;
             return true;
-        }
-
-        /// <summary>
-        /// Where the line through a point along a direction first meets this beam's body (the smallest
-        /// parameter along the line), and the normal of the section face there pointing into the beam
-        /// (the nearest outline edge's inward normal). Leaves both unchanged when the line misses.
-        /// </summary>
-        void OuterFaceHit(IPoint3d point, IVector3d direction, ref IPoint3d hit, ref IVector3d normal)
-        {
-            var line = new DSCGEOMCOMLib.Line3dClass();
-            line.CreateFromVectorAndPoint(point, direction);
-            IPoint3dArray hits = Body(eBodyContext.eUnNotched).intersectWithLine(line);
-            if (hits.Count == 0) {
-                return;
-            }
-            IPoint3d first = hits[0];
-            for (int i = 1; i < hits.Count; i++) {
-                if (hits[i].Subtract(point).DotProduct(direction) < first.Subtract(point).DotProduct(direction)) {
-                    first = hits[i];
-                }
-            }
-            Axes(out IVector3d _, out IVector3d yAxis, out IVector3d zAxis);
-            IVector3d d = first.Subtract(StartPoint);
-            double u = d.DotProduct(yAxis), v = d.DotProduct(zAxis);
-            List<double[]> outline = Profile.Outline();
-            double best = double.MaxValue, nu = 0.0, nv = 0.0, area = 0.0;
-            for (int i = 0; i < outline.Count; i++) {
-                double[] a = outline[i], b = outline[(i + 1) % outline.Count];
-                area += a[0] * b[1] - b[0] * a[1];
-            }
-            for (int i = 0; i < outline.Count; i++) {
-                double[] a = outline[i], b = outline[(i + 1) % outline.Count];
-                double ex = b[0] - a[0], ey = b[1] - a[1], length = Math.Sqrt(ex * ex + ey * ey);
-                if (length <= 0.0) {
-                    continue;
-                }
-                double s = Math.Max(0.0, Math.Min(1.0, ((u - a[0]) * ex + (v - a[1]) * ey) / (length * length)));
-                double du = u - a[0] - s * ex, dv = v - a[1] - s * ey, distance = Math.Sqrt(du * du + dv * dv);
-                if (distance < best) {
-                    // Inward normal: left of the edge for a counter-clockwise outline, right for a clockwise one.
-                    best = distance;
-                    nu = (area > 0 ? -ey : ey) / length;
-                    nv = (area > 0 ? ex : -ex) / length;
-                }
-            }
-            hit = first;
-            normal = Vector(nu * yAxis.x + nv * zAxis.x, nu * yAxis.y + nv * zAxis.y, nu * yAxis.z + nv * zAxis.z);
         }
 
         /// <summary>Distance of a point to the (endless) system line of a beam.</summary>
@@ -368,10 +307,11 @@ namespace AstSTEELAUTOMATIONLib
         /// <summary>
         /// The CSs of this beam's end cut against another beam's end (a splice or miter): the ends of
         /// the two beams that are nearest each other (the end asked for does not change which is
-        /// found), this beam's physical CS at its end, and the CS of the miter plane between the two
-        /// ends: origin halfway between them, X normal to the miter plane (bisecting this beam's
-        /// outward axis and the other's inward one), Z this beam's height direction made normal to
-        /// X, Y = Z x X.
+        /// found), the CS of this beam's cut face (origin at its physical end, Z the cut's outward
+        /// normal, X the height direction in the cut, Y = Z x X), and the CS of the miter plane
+        /// between the two ends: origin halfway between them, X normal to the miter plane (bisecting
+        /// this beam's outward axis and the other's inward one), Z this beam's height direction made
+        /// normal to X, Y = Z x X.
         /// </summary>
         public void getCutMiterCS(int end, IBeam other, out ICS3d csProfile, out ICS3d csIntersection, out eBeamEnd endThis, out eBeamEnd endOther)
         {
@@ -417,6 +357,12 @@ namespace AstSTEELAUTOMATIONLib
             miter.ZAxis = zAxis;
             miter.YAxis = zAxis.CrossProduct(xAxis);
             csIntersection = miter;
+            var cut = new DSCGEOMCOMLib.CS3dClass();
+            cut.Origin = csProfile.Origin;
+            cut.XAxis = Vector(zAxis.x, zAxis.y, zAxis.z);
+            cut.ZAxis = Vector(xAxis.x, xAxis.y, xAxis.z);
+            cut.YAxis = xAxis.CrossProduct(zAxis);
+            csProfile = cut;
         }
 
         /// <summary>
@@ -484,7 +430,7 @@ namespace AstSTEELAUTOMATIONLib
                 x = b; y = -d;
                 break;
             default:
-                throw new NotImplementedException("Profile reference axis " + axis + " is not in the stand-in yet");
+                throw new ArgumentException("No profile reference axis " + axis);
             }
             ICS3d cs = PhysicalCSStart;
             IPoint3d origin = cs.Origin;
