@@ -355,12 +355,12 @@ namespace NAJointDesign
         dHoleLengthStdDiameter = 1.5875;
 
       // Calculation of the area Agt, Avg and Anv for gusset on brace side
-      double Ant_gusset = m_nNumberOfIdenticalConnObjs * (m_BoltPattern.IntermedDistRows[m_BoltPattern.IntermedDistRows.Length - 1] + (m_BoltPattern.nh - 1) * m_BoltPattern.sh) * m_BraceProfData.tw;
+      double Ant_gusset = m_nNumberOfIdenticalConnObjs * (m_BoltPattern.IntermedDistRows[m_BoltPattern.IntermedDistRows.Length - 1] + (m_BoltPattern.nh - 1) * m_BoltPattern.sh) * m_dGussetThickness;
       // Half a hole is removed at the end row, hence nh - 0.5 holes. Hole.VertLength must have at
       // least one entry.
       double Anv_gusset = m_nNumberOfIdenticalConnObjs * (m_BoltPattern.IntermedDistRows[m_BoltPattern.IntermedDistRows.Length - 1] + (m_BoltPattern.nh - 1) * m_BoltPattern.sh -
-                                                         (m_BoltPattern.nh - 0.5) * (m_BoltPattern.Hole.VertLength[0] + dHoleLengthStdDiameter)) * m_BraceProfData.tw;
-      double Agv_gusset = m_nNumberOfIdenticalConnObjs * ((m_BoltPattern.nv - 1) * m_BoltPattern.sv + (m_BoltPattern.nv - 1) * (m_BoltPattern.Hole.VertLength[0] + dHoleLengthStdDiameter)) * m_BraceProfData.tw;
+                                                         (m_BoltPattern.nh - 0.5) * (m_BoltPattern.Hole.VertLength[0] + dHoleLengthStdDiameter)) * m_dGussetThickness;
+      double Agv_gusset = m_nNumberOfIdenticalConnObjs * ((m_BoltPattern.nv - 1) * m_BoltPattern.sv + (m_BoltPattern.nv - 1) * (m_BoltPattern.Hole.VertLength[0] + dHoleLengthStdDiameter)) * m_dGussetThickness;
 
       // Ubs is 1 only when IntermedDistCols has exactly two entries. Otherwise it is 0.5.
       double Ubs = m_BoltPattern.IntermedDistCols.Length == 2 ? 1 : 0.5;

@@ -73,8 +73,8 @@ namespace NAJointDesign.Tests
         }
 
         [Theory]
-        [InlineData("doublegusset.joint", "DoubleGusset_ReportTitle", "W14X90", 2, 37.2)]
-        [InlineData("triplegusset.joint", "TripleGusset_ReportTitle", "W18X35", 3, 46.3)]
+        [InlineData("doublegusset.joint", "DoubleGusset_ReportTitle", "W14X90", 2, 11.1)]
+        [InlineData("triplegusset.joint", "TripleGusset_ReportTitle", "W18X35", 3, 39.7)]
         public void CheckWritesTheConclusionAndTheDetailedReport(string joint, string title, string main, int sectionCheck, double sectionStress)
         {
             JointFile file = HostJoint.Load(joint);
@@ -93,9 +93,18 @@ namespace NAJointDesign.Tests
             // One L4X4X3/8 brace, A36 (J4.1a): 0.9 x 36 ksi x Ag = 412.1 kN, Ag = 2 x 4 in. x 3/8 in. - (3/8 in.)² = 2.859 in²
             // (not doubled or tripled by the number of braces).
             Assert.Equal(412.1, Inequality(text, "JCheck_TensionYieldingStrength")[1]);
+            // Gusset block shear at brace 1 (J4.3) on the gusset's own 22.225 mm: Rn = 0.6 Fy (30 mm end distance x t)
+            // + Fu (2 x 60 + 2 x (20.64 + 2) mm x t) = 99.29 + 1468.93 = 1568.21 kN, 0.75 Rn = 1176.16 kN.
+            Assert.Contains("150 kN ≤ 1176.16 kN", text);
             Assert.Contains(T("JCheck_AdditionalChecksForGusset"), text);
-            // Vertical section of the gusset along the member (J4.1): fn = V / (L t) + M (L / 2) / (t L³ / 12)
-            // against 0.9 x 36 ksi = 223.4 MPa; e.g. double: 31.42 kN·m x 238.75 mm / (22.225 mm x (477.5 mm)³ / 12).
+            // Vertical section of the gusset on the member's face (J4.1): fn = V / (L t) + M (L / 2) / (t L³ / 12)
+            // against 0.9 x 36 ksi = 223.4 MPa, V = 0 (the braces' components along the member cancel).
+            // Double: the braces' upper corners 20 mm off the flange face (x = 197.8), 180 mm of bolts along each,
+            // squared onto the face, + 2 x 150 mm: L = 2 x 236.2 + 300 = 772.4 mm; the brace axes cross the face
+            // e = 177.8 / 2 = 88.9 mm off its middle; M = 2 x 67.08 kN x 88.9 mm + |H1 - H2| emin = 11.93 + 268.33 kN
+            // x 46.83 mm (20 + 30 cos 26.57°, the first bolt off the face) = 24.49 kN·m; fn = 6 M / (t L²) = 11.1 MPa.
+            // Triple: L = 571.9 mm; the diagonals cross the flange face at e = 449.6 / 2 = 224.8 mm, the post at 0;
+            // M = 2 x 106.07 kN x 224.8 mm + 292.13 kN x 1.21 mm (|20 - 30 cos 45°|) = 48.04 kN·m; fn = 39.7 MPa.
             Assert.Equal(new[] { sectionStress, 223.4 }, Inequality(text, "JCheck_TensionYieldingStrength", sectionCheck));
             Assert.Contains(T("JCheck_WeldOnColumnGusset"), text);
         }
@@ -113,22 +122,22 @@ namespace NAJointDesign.Tests
         }
 
         [Fact]
-        public void AFailingGussetSectionTurnsTheJointToCheckThoughTheLastGussetCheckPasses()
+        public void WithoutTheExtensionsTheGussetEdgeOnTheFaceSpansTheBracesBoltsOnly()
         {
-            // Without the 150 mm extensions the gusset edge on the flange is 177.5 mm long: the vertical
-            // section fails, the free edge (the gusset's last check) still passes.
+            // Without the 150 mm extensions the gusset edge on the flange runs from brace 1's last bolt row to brace
+            // 2's, squared onto the face: L = 2 x 236.2 = 472.4 mm (the same M = 24.49 kN·m as with them), so
+            // fn = 6 M / (t L²) = 6 x 24.49 kN·m / (22.225 mm x (472.4 mm)²) = 29.6 MPa against 0.9 Fy.
             JointFile file = HostJoint.Load("doublegusset.joint", f => { f.Joint.JointParams["Projection5"] = 0.0; f.Joint.JointParams["Projection6"] = 0.0; });
-            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
             string text = Text(file);
-            // fn = M (L / 2) / (t L³ / 12) = 31.42 kN·m x 88.75 mm / (22.225 mm x (177.5 mm)³ / 12) against 0.9 Fy.
-            Assert.Equal(new[] { 269.3, 223.4 }, Inequality(text, "JCheck_TensionYieldingStrength", 2));
-            Assert.Equal(new[] { 19.9, 22.2 }, Inequality(text, "JCheck_GussetFreeEdgeBuckling"));
-            Assert.Contains(JointDesignUtils.PromptsBase.LoadString("Conclusion_Failed", true), text);
+            Assert.Equal(new[] { 29.6, 223.4 }, Inequality(text, "JCheck_TensionYieldingStrength", 2));
+            // The free edge between the braces' last bolts, Lfg = 357.6 mm, does not depend on them: 357.6 / 21.29 = 16.8 mm.
+            Assert.Equal(new[] { 16.8, 22.2 }, Inequality(text, "JCheck_GussetFreeEdgeBuckling"));
         }
 
         [Theory]
-        [InlineData("doublegusset.joint", 17.6)]
-        [InlineData("triplegusset.joint", 19.7)]
+        [InlineData("doublegusset.joint", 14.6)]
+        [InlineData("triplegusset.joint", 18.2)]
         public void AWeldedBraceIsCheckedByItsOwnWeld(string joint, double thickness)
         {
             // Brace 1 welded along both edges of its leg (2 x 150 mm, 6 mm fillets) instead of bolted.
@@ -142,8 +151,9 @@ namespace NAJointDesign.Tests
             string text = Text(file);
             // J2.4: 0.75 x 2 x 0.707 x 6 mm x (150 + 150) mm x 0.6 x 70 ksi = 552.86 kN for the one brace the weld joins.
             Assert.Equal(new[] { 150.0, 552.86 }, Inequality(text, "JCheck_WeldStrengthCheck"));
-            // The free edge runs from the weld's far end to the other outer brace's last bolt, Lfg = 375.6 mm (double)
-            // or 419.3 mm (triple): t >= Lfg / (0.75 sqrt(E / Fy)) = Lfg / 21.29.
+            // The free edge runs from the weld's far end to the other outer brace's last bolt, Lfg = 310.1 mm (double:
+            // from the upper corners 20 mm off the face, 150 mm along brace 1 and 50.8 mm across it to 150 mm along
+            // brace 2 and 101.6 mm across it) or 386.9 mm (triple): t >= Lfg / (0.75 sqrt(E / Fy)) = Lfg / 21.29.
             Assert.Equal(new[] { thickness, 22.2 }, Inequality(text, "JCheck_GussetFreeEdgeBuckling"));
         }
 
@@ -296,8 +306,8 @@ namespace NAJointDesign.Tests
             string text = Text(file);
             // ASD tensile yielding of one L4X4X3/8 (J4.1a): 36 ksi x 2.859 in² / 1.67 = 274.18 kN.
             Assert.Equal(new[] { 150.0, 274.18 }, Inequality(text, "JCheck_TensionYieldingStrength"));
-            // The gusset's vertical section against Fy / 1.67 = 148.6 MPa.
-            Assert.Equal(new[] { 46.3, 148.6 }, Inequality(text, "JCheck_TensionYieldingStrength", 3));
+            // The gusset's vertical section against Fy / 1.67 = 148.6 MPa (the stress as in LRFD, 39.7 MPa).
+            Assert.Equal(new[] { 39.7, 148.6 }, Inequality(text, "JCheck_TensionYieldingStrength", 3));
         }
     }
 }

@@ -273,20 +273,41 @@ namespace AstSTEELAUTOMATIONLib
         }
 
         /// <summary>
-        /// The CS of the end cut of this beam nearer to the other beam's system line: origin on the system
-        /// line at the physical end, Z the cut's normal along the axis out of the beam (the callers
-        /// build the cut plane and the line along the secondary's axis from it), X the beam's height
-        /// direction, Y = Z x X. The outer flag and the index do not change it in the stand-in, which
-        /// never fails.
+        /// The CS of the cut of this beam's end nearer to the other beam's system line against the other
+        /// beam's outer face: the face that this beam's system line, run out of that end, meets first.
+        /// Origin where the line meets that face, Z the face's normal into the other beam, X this beam's
+        /// height direction made normal to Z, Y = Z x X. Where the line misses the other beam, the
+        /// beam's square physical end stands in (Z along the axis out of the beam). The outer flag and
+        /// the index do not change it in the stand-in, which never fails.
+        /// Why, from the callers: TripleGusset.6 names the plane through the origin normal to Z the column
+        /// face plane, and the double and triple gussets measure their edge on the member there; the end
+        /// plate and clip angle modules lay the plate or leg normal to -Z through the origin;
+        /// BracingToPlate.12 takes half the column body's span along Z as ec (half the depth only for a
+        /// face normal); SingleGusset and BracingToPlate.11 guard against Z parallel to the brace, so it
+        /// is not in general along it; the gable wall cuts the column top on the rafter's sloped underside.
         /// </summary>
         public bool getCutOuterCS(bool outer, IBeam other, int index, out ICS3d cs, out eBeamEnd end, bool throwExceptionOnFailure = false)
         {
             end = DistanceToLine(PhysicalCSStart.Origin, other) <= DistanceToLine(PhysicalCSEnd.Origin, other) ? StartEnd : EndEnd;
             ICS3d endCS = get_PhysicalCSAt(end);
             var result = new DSCGEOMCOMLib.CS3dClass();
-            result.Origin = endCS.Origin;
+            IPoint3d origin = endCS.Origin;
             IVector3d zAxis = OutwardAxis(end);
-            IVector3d xAxis = endCS.ZAxis;
+            var line = new DSCGEOMCOMLib.Line3dClass();
+            line.CreateFromVectorAndPoint(endCS.Origin, zAxis);
+            if (other.getAstModeler(eBodyContext.eUnNotched) is PrismBody body && body.Entry(line, out IPoint3d hit, out IVector3d normal)) {
+                origin = hit;
+                zAxis = normal;
+            }
+            IVector3d xAxis = Vector(endCS.ZAxis.x, endCS.ZAxis.y, endCS.ZAxis.z);
+            IVector3d along = Vector(zAxis.x, zAxis.y, zAxis.z);
+            along.Multiply(-zAxis.DotProduct(xAxis));
+            xAxis.Add(along);
+            if (xAxis.Length < 1e-9) {
+                xAxis = Vector(endCS.YAxis.x, endCS.YAxis.y, endCS.YAxis.z);
+            }
+            xAxis.Normalize();
+            result.Origin = origin;
             result.XAxis = xAxis;
             result.ZAxis = zAxis;
             result.YAxis = zAxis.CrossProduct(xAxis);

@@ -146,6 +146,52 @@ namespace AstSTEELAUTOMATIONLib
             return result;
         }
 
+        /// <summary>
+        /// Where a line first meets the body (its smallest crossing parameter) and the normal of the face
+        /// met there, pointing into the body; false when the line misses.
+        /// </summary>
+        internal bool Entry(ILine3d line, out IPoint3d point, out IVector3d normal)
+        {
+            point = null;
+            normal = null;
+            List<double> hits = LineParameters(line);
+            if (hits.Count == 0) {
+                return false;
+            }
+            point = PointOnLine(line, hits[0]);
+            double[] p = ToLocal(point.x, point.y, point.z);
+            double[] n = { 0.0, 0.0, 1.0 };
+            if (Math.Abs(p[2] - m_w1) <= Tol) {
+                n[2] = -1.0;
+            }
+            else if (Math.Abs(p[2] - m_w0) > Tol) {
+                // A side face: the outline edge the point lies on, its normal turned into the outline.
+                double signed = 0.0, best = double.MaxValue;
+                for (int i = 0, j = m_outline.Count - 1; i < m_outline.Count; j = i++) {
+                    signed += (m_outline[j][0] + m_outline[i][0]) * (m_outline[j][1] - m_outline[i][1]);
+                }
+                for (int i = 0; i < m_outline.Count; i++) {
+                    double[] a = m_outline[i], b = m_outline[(i + 1) % m_outline.Count];
+                    double ex = b[0] - a[0], ey = b[1] - a[1], length = Math.Sqrt(ex * ex + ey * ey);
+                    if (length <= 0.0) {
+                        continue;
+                    }
+                    double s = Math.Max(0.0, Math.Min(1.0, ((p[0] - a[0]) * ex + (p[1] - a[1]) * ey) / (length * length)));
+                    double du = p[0] - a[0] - s * ex, dv = p[1] - a[1] - s * ey, distance = Math.Sqrt(du * du + dv * dv);
+                    if (distance < best) {
+                        // signed > 0: a clockwise outline, whose inside lies right of each edge.
+                        best = distance;
+                        n = new[] { (signed > 0 ? ey : -ey) / length, (signed > 0 ? -ex : ex) / length, 0.0 };
+                    }
+                }
+            }
+            var result = new Vector3dClass();
+            result.Create(n[0] * m_u[0] + n[1] * m_v[0] + n[2] * m_w[0], n[0] * m_u[1] + n[1] * m_v[1] + n[2] * m_w[1],
+                n[0] * m_u[2] + n[1] * m_v[2] + n[2] * m_w[2]);
+            normal = result;
+            return true;
+        }
+
         /// <summary>True when the plane lies across the extrusion (normal along w), with its place along w.</summary>
         internal bool IsAcross(IPlane plane, out double w)
         {
