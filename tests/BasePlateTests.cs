@@ -1,15 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Resources;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using AstSTEELAUTOMATIONLib;
 using NAJointDesignHost;
 using Xunit;
 using static NAJointDesign.Tests.HostPages;
+using static NAJointDesign.Tests.HostReports;
 
 namespace NAJointDesign.Tests
 {
@@ -19,53 +17,12 @@ namespace NAJointDesign.Tests
     /// </summary>
     public class BasePlateTests
     {
-        static readonly ResourceManager Texts = new ResourceManager("NAJointDesign.Properties.Resources", typeof(BasePlateDesign).Assembly);
-
-        static Dictionary<string, object> Data(JointFile file)
-        {
-            return file.Joint.ModuleData(file.Module.GetType().Name);
-        }
-
-        /// <summary>Sets an effort (M, N or V) of the joint's first loading case.</summary>
-        static void SetEffort(JointFile file, string name, double value)
-        {
-            JointEfforts efforts = file.Joint.ModuleLoadingCases(file.Module.GetType().Name).Cases[0].JointEfforts;
-            for (int i = 0; i < efforts.Count; i++) {
-                if (efforts[i].Name == name) {
-                    efforts[i].Value = value;
-                }
-            }
-        }
-
-        static string Report(JointFile file)
-        {
-            return File.ReadAllText(file.Joint.OutputFileName + ".txt");
-        }
-
-        /// <summary>
-        /// The two values (kN, kN·m or mm) of the first inequality after a heading of the .txt report, or after the
-        /// next heading under it; headings by their text keys.
-        /// </summary>
-        static double[] Inequality(string report, params string[] headings)
-        {
-            string[] lines = report.Split('\n').Select(l => l.Trim()).ToArray();
-            int at = -1;
-            foreach (string heading in headings) {
-                string title = Texts.GetString(heading) ?? JointDesignUtils.PromptsBase.LoadString(heading, true);
-                at = Array.FindIndex(lines, at + 1, l => l == title || l.StartsWith(title + ":", StringComparison.Ordinal));
-                Assert.True(at >= 0, heading + " is not in the report");
-            }
-            Regex pair = new Regex(@"^(-?[0-9.]+) (?:kN|kN·m|mm) ≤ (-?[0-9.]+) ");
-            Match match = lines.Skip(at + 1).Select(l => pair.Match(l + " ")).First(m => m.Success);
-            return new[] { double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture), double.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture) };
-        }
-
         [Fact]
         public void CheckWritesTheReportsWithTheComputedValues()
         {
             JointFile file = HostJoint.Load("baseplate-column.joint");
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
-            string text = Report(file);
+            string text = Text(file);
             string rtf = File.ReadAllText(file.Joint.OutputFileName + ".rtf");
             foreach (string report in new[] { text, rtf }) {
                 Assert.Contains(JointDesignUtils.PromptsBase.LoadString("BasePlate_ReportTitle", true), report);
@@ -77,7 +34,7 @@ namespace NAJointDesign.Tests
             // Anchors (J3.6, J3.7) as BoltStrengthCheck sums them: 0.75 x (n x Fnv + n x F'nv x Ab), n = the 2 rods of a
             // side, Fnv = 0.45 x Fu = 0.45 x 58 ksi (F1554 Gr36, Table J3.2), Ab of 3/4 in.; the compression leaves
             // F'nv = Fnv (the first term, a stress, adds 0.27 kN).
-            Assert.Equal(new[] { 30.0, 77.21 }, Inequality(text, "BoltStrengthVerificationAtCombinedForces"));
+            Assert.Equal(new[] { 30.0, 77.21 }, Inequality(text, Forces, "BoltStrengthVerificationAtCombinedForces"));
             // Plate (Design Guide 1): l = n' = (B - 0.8 bf) / 2 = 96.52 mm, fp = P / A1; fp l² / 2 against
             // 0.9 Fy tp² / 4 (36 ksi, 1 in.), per unit width; tp,req = 1.49 l sqrt(fp / Fy) = 12.8 mm.
             Assert.Equal(new[] { 9.21, 36.03 }, Inequality(text, "JCheck_BasePlateTensionResistance_Formula2"));
@@ -91,13 +48,13 @@ namespace NAJointDesign.Tests
         {
             JointFile file = HostJoint.Load("baseplate-tube.joint");
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
-            string text = Report(file);
+            string text = Text(file);
             Assert.Contains(JointDesignUtils.PromptsBase.LoadString("TubeBasePlate_ReportTitle", true), text);
             Assert.Contains("HSS6X6X3/8", File.ReadAllText(file.Joint.OutputFileName + ".rtf"));
             // J8: 0.60 x 0.85 x 30 MPa x sqrt(A1 x A2), A1 = 300 x 300 mm², A2 = 250000 mm².
             Assert.Equal(new[] { 250.0, 2295.0 }, Inequality(text, "ColumnBasesAndBearingConcrete"));
             // One rod off each face, n = 2 a group: 0.75 x (n Fnv + n Fnv Ab) as the code sums them.
-            Assert.Equal(new[] { 30.0, 77.21 }, Inequality(text, "JCheck_SideBoltChecking", "BoltStrengthVerificationAtCombinedForces"));
+            Assert.Equal(new[] { 30.0, 77.21 }, Inequality(text, Forces, "JCheck_SideBoltChecking", "BoltStrengthVerificationAtCombinedForces"));
             // l = (N - 0.8 B) / 2 = 89.04 mm, fp = P / A1: fp l² / 2 against 0.9 Fy tp² / 4; tp,req = 1.82 l sqrt(fp / Fy).
             Assert.Equal(new[] { 11.01, 36.03 }, Inequality(text, "JCheck_BasePlateVerificationSide"));
             Assert.Equal(new[] { 17.1, 25.4 }, Inequality(text, "JCheck_MomentCase2"));
@@ -114,7 +71,7 @@ namespace NAJointDesign.Tests
         {
             JointFile file = HostJoint.Load("baseplate-corner.joint");
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
-            string text = Report(file);
+            string text = Text(file);
             Assert.Contains(JointDesignUtils.PromptsBase.LoadString("CornerBasePlate_ReportTitle", true), text);
             Assert.Contains("W8X31", File.ReadAllText(file.Joint.OutputFileName + ".rtf"));
             // J8 on the L-shaped plate: A1 = 2 x 700 x 353.2 - 353.2² mm², A2 = 600000 mm²:
@@ -122,8 +79,8 @@ namespace NAJointDesign.Tests
             Assert.Equal(new[] { 250.0, 7206.25 }, Inequality(text, "ColumnBasesAndBearingConcrete"));
             // The anchors of each leg, 0.75 x (n Fnv + n Fnv Ab) as the code sums them: leg 1 counts its 2 rods,
             // leg 2 the 1 rod on the side that M = 0 takes.
-            Assert.Equal(new[] { 30.0, 77.21 }, Inequality(text, "JCheck_BoltLeg1Checking", "BoltStrengthVerificationAtCombinedForces"));
-            Assert.Equal(new[] { 30.0, 38.6 }, Inequality(text, "JCheck_BoltLeg2Checking", "BoltStrengthVerificationAtCombinedForces"));
+            Assert.Equal(new[] { 30.0, 77.21 }, Inequality(text, Forces, "JCheck_BoltLeg1Checking", "BoltStrengthVerificationAtCombinedForces"));
+            Assert.Equal(new[] { 30.0, 38.6 }, Inequality(text, Forces, "JCheck_BoltLeg2Checking", "BoltStrengthVerificationAtCombinedForces"));
             // Welds (J2.4), 0.75 x 0.6 x 70 ksi x 0.707 x w x L: web 10 mm on d - 2 tf, flanges 8 mm on 2 bf - tw + 2 tf.
             Assert.Equal(new[] { 251.79, 278.12 }, Inequality(text, "JCheck_WeldCheckingOnWeb", "JCheck_WeldStrengthCheck"));
             Assert.Equal(new[] { 251.79, 517.55 }, Inequality(text, "JCheck_WeldCheckingOnTopFlange", "JCheck_WeldStrengthCheck"));
@@ -152,9 +109,9 @@ namespace NAJointDesign.Tests
             Assert.Contains(JointDesignUtils.PromptsBase.LoadString("Message_OuterBolts", true), File.ReadAllText(file.Joint.OutputFileName + ".rtf"));
             // A positive moment takes the rods at the legs' ends. Each leg as a 700 x 700 mm plate (the code's area):
             // fp = P / 700², m = (N - 0.95 d) / 2 = 253.48 mm; fp m² / 2 against 0.9 Fy tp² / 4.
-            JointFile moment = HostJoint.Load("baseplate-corner.joint", f => SetEffort(f, "M", 20000));
+            JointFile moment = HostJoint.Load("baseplate-corner.joint", f => SetEfforts(f, M: 20000));
             moment.Module.CheckJoint();
-            Assert.Equal(new[] { 16.39, 36.03 }, Inequality(Report(moment), "JCheck_BasePlateLeg1Verification"));
+            Assert.Equal(new[] { 16.39, 36.03 }, Inequality(Text(moment), "JCheck_BasePlateLeg1Verification"));
         }
 
         [Theory]
@@ -163,10 +120,10 @@ namespace NAJointDesign.Tests
         [InlineData("baseplate-corner.joint")]
         public void ALoadAboveACapacityTurnsTheStatusToCheck(string joint)
         {
-            JointFile file = HostJoint.Load(joint, f => SetEffort(f, "N", 400000));
+            JointFile file = HostJoint.Load(joint, f => SetEfforts(f, N: 400000));
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
-            Assert.Equal(new[] { 401.12, 278.12 }, Inequality(Report(file), "JCheck_WeldCheckingOnWeb", "JCheck_WeldStrengthCheck"));
-            Assert.Contains(JointDesignUtils.PromptsBase.LoadString("Conclusion_Failed", true), Report(file));
+            Assert.Equal(new[] { 401.12, 278.12 }, Inequality(Text(file), "JCheck_WeldCheckingOnWeb", "JCheck_WeldStrengthCheck"));
+            Assert.Contains(JointDesignUtils.PromptsBase.LoadString("Conclusion_Failed", true), Text(file));
         }
 
         [Theory]
@@ -199,10 +156,10 @@ namespace NAJointDesign.Tests
         {
             // 100 kN is more than the 3/4 in. rods take (77.21 kN). A 7/8 or 1 in. rod needs d + 10 mm from the
             // column flange, more than the 30.4 mm there; above 1 in. 20 mm will do: 1-1/8 in. rods (Ab 0.994 in²).
-            JointFile file = HostJoint.Load("baseplate-column.joint", f => SetEffort(f, "V", 100000));
+            JointFile file = HostJoint.Load("baseplate-column.joint", f => SetEfforts(f, V: 100000));
             file.Module.PresizeJoint();
             Assert.Equal(new object[] { 22.225, 25.4, 28.575, 28.575 }, file.Joint.WrittenParams.Where(p => p.Key == "AnchorDiameter").Select(p => p.Value));
-            Assert.Equal(new[] { 100.0, 173.38 }, Inequality(Report(file), "BoltStrengthVerificationAtCombinedForces"));
+            Assert.Equal(new[] { 100.0, 173.38 }, Inequality(Text(file), Forces, "BoltStrengthVerificationAtCombinedForces"));
         }
 
         [Theory]
@@ -214,7 +171,7 @@ namespace NAJointDesign.Tests
         {
             JointFile file = HostJoint.Load("baseplate-column.joint", f => { Data(f)["DefaultNAStandard"] = standard; Data(f)["SupportArea"] = supportArea; });
             file.Module.CheckJoint();
-            Assert.Equal(capacity, Inequality(Report(file), "ColumnBasesAndBearingConcrete")[1]);
+            Assert.Equal(capacity, Inequality(Text(file), "ColumnBasesAndBearingConcrete")[1]);
         }
 
         [Fact]
@@ -222,7 +179,7 @@ namespace NAJointDesign.Tests
         {
             JointFile file = HostJoint.Load("baseplate-column.joint", f => Data(f)["SupportArea"] = "100000");
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
-            Assert.Contains(JointDesignUtils.PromptsBase.LoadString("JCheck_BasePlateAreaCondition", true), Report(file));
+            Assert.Contains(JointDesignUtils.PromptsBase.LoadString("JCheck_BasePlateAreaCondition", true), Text(file));
         }
 
         [Theory]
@@ -236,9 +193,9 @@ namespace NAJointDesign.Tests
         [InlineData(0, 40000, 250000, 68.47)]
         public void AnchorShearFollowsTheStandardAndTheAxialForceAndMoment(int standard, double M, double N, double capacity)
         {
-            JointFile file = HostJoint.Load("baseplate-column.joint", f => { Data(f)["DefaultNAStandard"] = standard; SetEffort(f, "M", M); SetEffort(f, "N", N); });
+            JointFile file = HostJoint.Load("baseplate-column.joint", f => { Data(f)["DefaultNAStandard"] = standard; SetEfforts(f, M, N); });
             file.Module.CheckJoint();
-            Assert.Equal(capacity, Inequality(Report(file), "BoltStrengthVerificationAtCombinedForces")[1]);
+            Assert.Equal(capacity, Inequality(Text(file), Forces, "BoltStrengthVerificationAtCombinedForces")[1]);
         }
 
         [Theory]
@@ -291,7 +248,7 @@ namespace NAJointDesign.Tests
             });
             Assert.Equal(new[] { "0", "250000", "30000" }, row);
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
-            Assert.Equal(demand, Inequality(Report(file), heading)[0]);
+            Assert.Equal(demand, Inequality(Text(file), Forces, heading)[0]);
         }
 
         [Theory]
@@ -311,7 +268,7 @@ namespace NAJointDesign.Tests
             Assert.Equal(stored, area.Text);
             area.Text = edited;
             file.Module.CheckJoint();
-            Assert.Equal(capacity, Inequality(Report(file), "ColumnBasesAndBearingConcrete")[1]);
+            Assert.Equal(capacity, Inequality(Text(file), "ColumnBasesAndBearingConcrete")[1]);
         }
 
         [Theory]

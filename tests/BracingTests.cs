@@ -6,6 +6,7 @@ using AstSTEELAUTOMATIONLib;
 using NAJointDesignHost;
 using Xunit;
 using static NAJointDesign.Tests.HostPages;
+using static NAJointDesign.Tests.HostReports;
 
 namespace NAJointDesign.Tests
 {
@@ -15,24 +16,6 @@ namespace NAJointDesign.Tests
     /// </summary>
     public class BracingTests
     {
-        /// <summary>The axial force N of the joint's loading cases.</summary>
-        static void SetAxial(JointFile file, double N)
-        {
-            foreach (IJointLoadingCase loadingCase in file.Joint.ModuleLoadingCases(file.Module.GetType().Name).Cases) {
-                JointEfforts efforts = loadingCase.JointEfforts;
-                for (int i = 0; i < efforts.Count; i++) {
-                    if (efforts[i].Name.StartsWith("N")) {
-                        efforts[i].Value = N;
-                    }
-                }
-            }
-        }
-
-        static string Report(JointFile file)
-        {
-            return File.ReadAllText(file.Module.GetLastReportFilename(true));
-        }
-
         // Bolt shear, AISC 360-16 J3.6: phi Rn = 0.75 x Fnv x Ab x n, A325-N Fnv = 54 ksi (372.3 MPa), 3/4" Ab = 0.4418 in2
         // (285.0 mm2): 79.59 kN a bolt; 6 bolts (3 rows x 2 lines) 477.53 kN, 3 bolts 238.77 kN.
         // Brace tension yielding, J4.1(a): phi Fy Ag = 0.9 x 344.7 MPa x 9.13 in2 (5890 mm2) = 1827.55 kN (W8X31, A992).
@@ -46,7 +29,7 @@ namespace NAJointDesign.Tests
             string prefix = file.Joint.OutputFileName;
             Assert.Equal(prefix + ".txt", file.Module.GetLastReportFilename(true));
             Assert.Equal(prefix + ".rtf", file.Module.GetLastReportFilename(false));
-            string text = Report(file);
+            string text = Text(file);
             Assert.Contains(boltShear, text);
             Assert.Contains("≤ 1827.55 kN", text);
             Assert.Contains("Whitmore", text);
@@ -58,9 +41,9 @@ namespace NAJointDesign.Tests
         [InlineData("singlegusset-column.joint")]
         public void CheckOfAnOverloadedBraceFails(string joint)
         {
-            JointFile file = HostJoint.Load(joint, f => SetAxial(f, 600000));
+            JointFile file = HostJoint.Load(joint, f => SetEfforts(f, N: 600000));
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
-            Assert.Contains("[FAILED]", Report(file));
+            Assert.Contains("[FAILED]", Text(file));
         }
 
         [Theory]
@@ -83,9 +66,9 @@ namespace NAJointDesign.Tests
         public void CompressionAddsTheGussetBucklingCheck(string joint, double N, string whitmore)
         {
             foreach (double P in new[] { N, -N }) {
-                JointFile file = HostJoint.Load(joint, f => SetAxial(f, P));
+                JointFile file = HostJoint.Load(joint, f => SetEfforts(f, N: P));
                 Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
-                string[] lines = Report(file).Split('\n').Select(l => l.Trim()).ToArray();
+                string[] lines = Text(file).Split('\n').Select(l => l.Trim()).ToArray();
                 int yielding = Array.FindIndex(lines, l => l.StartsWith("Tensile yielding on the Whitmore section"));
                 Assert.EndsWith("≤ " + whitmore, lines[yielding + 1]);
                 int buckling = Array.FindIndex(lines, l => l.StartsWith("Compressive strength of the gusset plate"));
@@ -112,7 +95,7 @@ namespace NAJointDesign.Tests
         {
             JointFile file = HostJoint.Load("singlegusset-column.joint", f => f.Joint.JointParams["Chamfer"] = chamfer);
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
-            Assert.Contains("70.6 MPa ≤ 217.2 MPa", Report(file));
+            Assert.Contains("70.6 MPa ≤ 217.2 MPa", Text(file));
         }
 
         // 600 kN needs more than six 3/4" bolts (477.53 kN); six 7/8" bolts (Ab = 0.6013 in2, 387.9 mm2) give
@@ -123,7 +106,7 @@ namespace NAJointDesign.Tests
         [InlineData("singlegusset-column.joint", 300000, "GDDiameter")]
         public void PresizeWritesTheBoltDiameterThatCarriesTheLoad(string joint, double N, string diameter)
         {
-            JointFile file = HostJoint.Load(joint, f => SetAxial(f, N));
+            JointFile file = HostJoint.Load(joint, f => SetEfforts(f, N: N));
             file.Module.PresizeJoint();
             Assert.Equal(22.225, (double)file.Joint.JointParams[diameter], 3);
         }
@@ -169,7 +152,7 @@ namespace NAJointDesign.Tests
             });
             Assert.Equal(shown, axial);
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
-            Assert.Contains("600 kN", Report(file));
+            Assert.Contains("600 kN", Text(file));
         }
 
         /// <summary>The bracing module reads the loads of input 2, the brace; so does its detailed loads page.</summary>
@@ -191,7 +174,7 @@ namespace NAJointDesign.Tests
             ListView cases = page.Controls.OfType<ListView>().Single();
             Assert.Equal("ULS1|0|250000|0", string.Join("|", cases.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text)));
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
-            Assert.Contains("ULS1", Report(file));
+            Assert.Contains("ULS1", Text(file));
         }
     }
 }

@@ -1,14 +1,12 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Resources;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using AstSTEELAUTOMATIONLib;
 using NAJointDesignHost;
 using Xunit;
 using static NAJointDesign.Tests.HostPages;
+using static NAJointDesign.Tests.HostReports;
 
 namespace NAJointDesign.Tests
 {
@@ -18,35 +16,6 @@ namespace NAJointDesign.Tests
     /// </summary>
     public class ClipAngleTests
     {
-        static readonly ResourceManager Texts = new ResourceManager("NAJointDesign.Properties.Resources", typeof(ClipAngleDesign).Assembly);
-
-        static string Report(JointFile file)
-        {
-            return File.ReadAllText(file.Joint.OutputFileName + ".txt");
-        }
-
-        /// <summary>The demand and capacity (kN) of the first inequality under a check's title, after the chapter titled chapterKey.</summary>
-        static double[] Inequality(string report, string chapterKey, string titleKey)
-        {
-            string[] lines = report.Split('\n').Select(l => l.Trim()).ToArray();
-            int chapter = Array.FindIndex(lines, l => l.StartsWith(Texts.GetString(chapterKey) + ":"));
-            Assert.True(chapter >= 0, chapterKey + " is not in the report");
-            int at = Array.IndexOf(lines, Texts.GetString(titleKey), chapter);
-            Assert.True(at >= 0, titleKey + " is not under " + chapterKey);
-            Match match = lines.Skip(at + 1).Select(l => Regex.Match(l, @"(-?[0-9.]+) kN\D+(-?[0-9.]+) kN")).First(m => m.Success);
-            return new[] { double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture), double.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture) };
-        }
-
-        static void SetShear(JointFile file, double V)
-        {
-            JointEfforts efforts = file.Joint.ModuleLoadingCases(file.Module.GetType().Name).Cases[0].JointEfforts;
-            for (int i = 0; i < efforts.Count; i++) {
-                if (efforts[i].Name == "V") {
-                    efforts[i].Value = V;
-                }
-            }
-        }
-
         [Theory]
         [InlineData("clipangle-column.joint", "ClipAngle_ReportTitle", "W14X90", 120.0)]
         [InlineData("clipangle-skewed.joint", "ClipAngleSkewed_ReportTitle", "W24X55", 100.0)]
@@ -57,7 +26,7 @@ namespace NAJointDesign.Tests
             string prefix = file.Joint.OutputFileName;
             Assert.Equal(prefix + ".txt", file.Module.GetLastReportFilename(true));
             Assert.Equal(prefix + ".rtf", file.Module.GetLastReportFilename(false));
-            string text = Report(file);
+            string text = Text(file);
             foreach (string report in new[] { text, File.ReadAllText(prefix + ".rtf") }) {
                 Assert.Contains(Texts.GetString(titleKey), report);
                 Assert.Contains(main, report);
@@ -85,7 +54,7 @@ namespace NAJointDesign.Tests
                 }
             });
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
-            Assert.Equal(850.72, Inequality(Report(file), "JCheck_AngleCheckingOnSecBeam", "JCheck_ShearYieldingStrength")[1]);
+            Assert.Equal(850.72, Inequality(Text(file), "JCheck_AngleCheckingOnSecBeam", "JCheck_ShearYieldingStrength")[1]);
         }
 
         [Fact]
@@ -111,7 +80,7 @@ namespace NAJointDesign.Tests
             // bolts the resultant sqrt(60² + 20²) = 63.25 kN.
             JointFile file = HostJoint.Load("clipangle-skewed.joint");
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
-            string uls2 = Report(file).Substring(Report(file).IndexOf("Loading case: ULS2", StringComparison.Ordinal));
+            string uls2 = Text(file).Substring(Text(file).IndexOf("Loading case: ULS2", StringComparison.Ordinal));
             Assert.Equal(60.83, Inequality(uls2, "JCheck_BoltCheckingOnMain", "JCheck_BoltStrengthVerification")[0]);
             Assert.Equal(63.25, Inequality(uls2, "JCheck_BoltCheckingOnSecondary", "JCheck_BoltStrengthVerification")[0]);
             Assert.Matches(@"17\.32 kN \S+ 142\.28 kN", uls2);
@@ -126,9 +95,9 @@ namespace NAJointDesign.Tests
         [InlineData("clipangle-skewed.joint")]
         public void ALoadAboveTheCapacityTurnsTheStatusToCheck(string joint)
         {
-            JointFile file = HostJoint.Load(joint, f => SetShear(f, 450000));
+            JointFile file = HostJoint.Load(joint, f => SetEfforts(f, V: 450000));
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
-            Assert.Contains(JointDesignUtils.PromptsBase.LoadString("Conclusion_Failed", true), Report(file));
+            Assert.Contains(JointDesignUtils.PromptsBase.LoadString("Conclusion_Failed", true), Text(file));
         }
 
         [Theory]
@@ -170,7 +139,7 @@ namespace NAJointDesign.Tests
         {
             JointFile file = HostJoint.Load("clipangle-column.joint", f => { f.Joint.JointParams["WeldedAt"] = weldedAt; f.Joint.JointParams["NoAngles"] = 1; });
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
-            string text = Report(file);
+            string text = Text(file);
             Assert.Equal(boltsOnMain, text.Contains(Texts.GetString("JCheck_BoltCheckingOnMain") + ":"));
             Assert.Equal(boltsOnSec, text.Contains(Texts.GetString("JCheck_BoltCheckingOnSecondary") + ":"));
             Assert.Equal(weldOnMain, text.Contains(Texts.GetString("JCheck_WeldCheckingOnMain") + ":"));
@@ -235,7 +204,7 @@ namespace NAJointDesign.Tests
             });
             Assert.Equal(new[] { "0", "0", "120000" }, row);
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
-            Assert.Contains("450 kN", Report(file));
+            Assert.Contains("450 kN", Text(file));
         }
 
         [Fact]

@@ -3,13 +3,12 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Resources;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using AstSTEELAUTOMATIONLib;
 using NAJointDesignHost;
 using Xunit;
 using static NAJointDesign.Tests.HostPages;
+using static NAJointDesign.Tests.HostReports;
 
 namespace NAJointDesign.Tests
 {
@@ -19,34 +18,6 @@ namespace NAJointDesign.Tests
     /// </summary>
     public class EndPlateTests
     {
-        static readonly ResourceManager Texts = new ResourceManager("NAJointDesign.Properties.Resources", typeof(ShearPlateDesign).Assembly);
-
-        static string Text(JointFile file)
-        {
-            return File.ReadAllText(file.Joint.OutputFileName + ".txt");
-        }
-
-        /// <summary>Demand and capacity (kN) of the first inequality after the n-th line holding a check's title.</summary>
-        static double[] Inequality(string report, string titleKey, int occurrence = 0)
-        {
-            string[] lines = report.Split('\n').Select(l => l.Trim()).ToArray();
-            int at = Enumerable.Range(0, lines.Length).Where(i => lines[i] == Texts.GetString(titleKey)).Skip(occurrence).First();
-            Regex pair = new Regex(@"(-?[0-9.]+) kN\D+(-?[0-9.]+) kN");
-            Match match = lines.Skip(at + 1).Select(l => pair.Match(l)).First(m => m.Success);
-            return new[] { double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture), double.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture) };
-        }
-
-        /// <summary>Sets the efforts of one kind (M, N or V, on every member) of the loading case of that name.</summary>
-        static void SetEffort(JointFile file, string caseName, string kind, double value)
-        {
-            JointEfforts efforts = file.Joint.ModuleLoadingCases(file.Module.GetType().Name).Cases.Single(c => c.Name == caseName).JointEfforts;
-            for (int i = 0; i < efforts.Count; i++) {
-                if (efforts[i].Name.StartsWith(kind)) {
-                    efforts[i].Value = value;
-                }
-            }
-        }
-
         [Fact]
         public void SingleSideCheckWritesTheReportsWithTheComputedValues()
         {
@@ -96,7 +67,7 @@ namespace NAJointDesign.Tests
         [InlineData("throughplate.joint", "ULS1", "JCheck_BoltStrengthVerification", 160.0, 139.3)]
         public void ALoadAboveACapacityTurnsTheStatusToCheck(string joint, string caseName, string titleKey, double load, double capacity)
         {
-            JointFile file = HostJoint.Load(joint, f => SetEffort(f, caseName, "V", load * 1000.0));
+            JointFile file = HostJoint.Load(joint, f => SetEfforts(f, V: load * 1000.0, caseName: caseName));
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
             string text = Text(file);
             Assert.Contains(new[] { load, capacity }, Enumerable.Range(0, 2).Select(n => Inequality(text, titleKey, n)), new ArrayComparer());
@@ -129,7 +100,7 @@ namespace NAJointDesign.Tests
         {
             // Bolts above the beam's top flange: the column-flange situation, checked for the flange force
             // M / (d - tf) = 40 kN·m / (403.9 - 11.2) mm = 101.86 kN, whichever flange the moment pulls.
-            JointFile file = HostJoint.Load("endplate-extended.joint", f => SetEffort(f, "SimpleMaxTorsor", "M", moment));
+            JointFile file = HostJoint.Load("endplate-extended.joint", f => SetEfforts(f, M: moment, caseName: "SimpleMaxTorsor"));
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
             string text = Text(file);
             // J10.6 panel zone of the W14X90 column.

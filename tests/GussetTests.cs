@@ -1,15 +1,12 @@
 using System;
-using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Resources;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using AstSTEELAUTOMATIONLib;
 using NAJointDesignHost;
 using Xunit;
 using static NAJointDesign.Tests.HostPages;
+using static NAJointDesign.Tests.HostReports;
 
 namespace NAJointDesign.Tests
 {
@@ -19,37 +16,7 @@ namespace NAJointDesign.Tests
     /// </summary>
     public class GussetTests
     {
-        static readonly ResourceManager Texts = new ResourceManager("NAJointDesign.Properties.Resources", typeof(DoubleGussetDesign).Assembly);
-
-        /// <summary>A report text of the project's resources or the stand-in library's base texts.</summary>
-        static string T(string key) => Texts.GetString(key) ?? JointDesignUtils.PromptsBase.LoadString(key, true);
-
         static string Module(string joint) => joint.StartsWith("double") ? "DoubleGussetDesign" : "TripleGussetDesign";
-
-        /// <summary>Sets the axial force N of the loading case of that name.</summary>
-        static void SetAxial(JointFile file, string caseName, double N)
-        {
-            IJointLoadingCase loadingCase = file.Joint.ModuleLoadingCases(file.Module.GetType().Name).Cases.Single(c => c.Name == caseName);
-            JointEfforts efforts = loadingCase.JointEfforts;
-            for (int i = 0; i < efforts.Count; i++) {
-                if (efforts[i].Name == "N") {
-                    efforts[i].Value = N;
-                }
-            }
-        }
-
-        /// <summary>The demand and capacity (kN) of the n-th inequality under a title in the .txt report.</summary>
-        static double[] Inequality(string report, string titleKey, int nth = 0)
-        {
-            string[] lines = report.Split('\n').Select(l => l.Trim()).ToArray();
-            int at = Enumerable.Range(0, lines.Length).Where(i => lines[i].StartsWith(T(titleKey))).Skip(nth).DefaultIfEmpty(-1).First();
-            Assert.True(at >= 0, titleKey + " is not in the report");
-            Regex pair = new Regex(@"^(-?[0-9.]+) (?:kN|MPa|mm)\D+(-?[0-9.]+) (?:kN|MPa|mm)$");
-            Match match = lines.Skip(at + 1).Select(l => pair.Match(l)).First(m => m.Success);
-            return new[] { double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture), double.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture) };
-        }
-
-        static string Text(JointFile file) => File.ReadAllText(file.Joint.OutputFileName + ".txt");
 
         /// <summary>Replaces the joint's cases by detailed cases, each with the axial forces N1 and N2 of the two braces.</summary>
         static void DetailedCases(JointFile file, params (string name, double n1, double n2)[] cases)
@@ -103,7 +70,7 @@ namespace NAJointDesign.Tests
         [Fact]
         public void DoubleGussetFailsWhenABraceLoadExceedsItsBolts()
         {
-            JointFile file = HostJoint.Load("doublegusset.joint", f => SetAxial(f, "SimpleMaxTorsor", 400000));
+            JointFile file = HostJoint.Load("doublegusset.joint", f => SetEfforts(f, N: 400000, caseName: "SimpleMaxTorsor"));
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
             string text = Text(file);
             Assert.Equal(new[] { 400.0, 238.77 }, Inequality(text, "JCheck_BoltStrengthVerification"));
@@ -195,7 +162,7 @@ namespace NAJointDesign.Tests
         {
             // 250 kN on brace 1: bearing on the 3/8 in. angle fails for every size up to 1-1/2 in., so the
             // 3/4 in. bolts are written back (brace 2 keeps them too) and the joint stays CHECK.
-            JointFile file = HostJoint.Load("doublegusset.joint", f => SetAxial(f, "SimpleMaxTorsor", 250000));
+            JointFile file = HostJoint.Load("doublegusset.joint", f => SetEfforts(f, N: 250000, caseName: "SimpleMaxTorsor"));
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.PresizeJoint());
             double[] diameters = file.Joint.WrittenParams.Where(p => p.Key == "GDDiameter").Select(p => (double)p.Value).ToArray();
             Assert.Equal(new[] { 22.225, 25.4, 28.575, 31.75, 34.925, 38.1, 38.1, 19.05, 19.05 }, diameters);

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Resources;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using AstSTEELAUTOMATIONLib;
@@ -11,6 +10,7 @@ using JointDesignUtils;
 using NAJointDesignHost;
 using Xunit;
 using static NAJointDesign.Tests.HostPages;
+using static NAJointDesign.Tests.HostReports;
 
 namespace NAJointDesign.Tests
 {
@@ -20,48 +20,6 @@ namespace NAJointDesign.Tests
     /// </summary>
     public class HSSBracingTests
     {
-        static readonly ResourceManager Texts = new ResourceManager("NAJointDesign.Properties.Resources", typeof(HSSBracingSimpleDesign).Assembly);
-
-        /// <summary>A report text: the support library's, else the module's resources.</summary>
-        static string T(string key)
-        {
-            return PromptsBase.LoadString(key, false) ?? Texts.GetString(key);
-        }
-
-        /// <summary>The axial force N of every loading case of the joint's module.</summary>
-        static void SetAxial(JointFile file, double N)
-        {
-            foreach (IJointLoadingCase loadingCase in file.Joint.ModuleLoadingCases(file.Module.GetType().Name).Cases) {
-                for (int i = 0; i < loadingCase.JointEfforts.Count; i++) {
-                    if (loadingCase.JointEfforts[i].Name == "N") {
-                        loadingCase.JointEfforts[i].Value = N;
-                    }
-                }
-            }
-        }
-
-        /// <summary>
-        /// Demand and capacity of the first inequality after the given report lines, each looked up (by the start of
-        /// its text) after the one before it: a loading case, a chapter, a section.
-        /// </summary>
-        static double[] Inequality(string report, params string[] after)
-        {
-            string[] lines = report.Split('\n').Select(l => l.Trim()).ToArray();
-            int at = 0;
-            foreach (string text in after) {
-                at = Array.FindIndex(lines, at, l => l.StartsWith(text, StringComparison.Ordinal));
-                Assert.True(at >= 0, text + " is not in the report");
-            }
-            Regex pair = new Regex(@"^(-?[0-9.]+) (kN|MPa|kips|ksi) ≤ (-?[0-9.]+) ");
-            Match match = lines.Skip(at + 1).Select(l => pair.Match(l)).First(m => m.Success);
-            return new[] { double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture), double.Parse(match.Groups[3].Value, CultureInfo.InvariantCulture) };
-        }
-
-        static string Text(JointFile file)
-        {
-            return File.ReadAllText(file.Joint.OutputFileName + ".txt");
-        }
-
         /// <summary>The detailed report (.rtf or .html) with its characters decoded.</summary>
         static string Detailed(JointFile file)
         {
@@ -84,18 +42,18 @@ namespace NAJointDesign.Tests
                 Assert.Contains(T("JCheck_WeldOnColumnGusset"), report);
             }
             // J3.6: 0.75 x 4 bolts x 54 ksi x 0.4418 in² (3/4 in. A325-N) against N projected on the column face, 150 x cos 45°.
-            Assert.Equal(new[] { 106.07, 318.36 }, Inequality(text, T("JCheck_BoltsOnGusset"), T("JCheck_BoltStrengthVerification")));
+            Assert.Equal(new[] { 106.07, 318.36 }, Inequality(text, "JCheck_BoltsOnGusset", "JCheck_BoltStrengthVerification"));
             // J3.10: the sandwich plate's edge bolts govern, 1.2 x (38.1 − 20.64 / 2) mm x 9.525 mm x 58 ksi = 126.98 kN a bolt, x 4 x 0.75.
-            Assert.Equal(new[] { 150.0, 380.95 }, Inequality(text, T("JCheck_BoltsOnGusset"), T("JCheck_BoltBearingChecking")));
+            Assert.Equal(new[] { 150.0, 380.95 }, Inequality(text, "JCheck_BoltsOnGusset", "JCheck_BoltBearingChecking"));
             // J4.1: 0.9 x 46 ksi x 7.58 in²; rupture 0.75 x U x 58 ksi x (Ag − 2 x (12.7 + 1.6) mm x 0.349 in.), with the shear lag
             // of Table D3.1 case 6, U = 1 − (B² + 2BH) / (4 (B + H)) / l = 1 − 2.25 in. / 8 in.
-            Assert.Equal(new[] { 150.0, 1395.91 }, Inequality(text, T("JCheck_BraceTensionStrength"), T("JCheck_TensionYieldingStrength")));
-            Assert.Equal(new[] { 150.0, 999.55 }, Inequality(text, T("JCheck_BraceTensionStrength"), T("JCheck_TensionRuptureStrength")));
+            Assert.Equal(new[] { 150.0, 1395.91 }, Inequality(text, "JCheck_BraceTensionStrength", "JCheck_TensionYieldingStrength"));
+            Assert.Equal(new[] { 150.0, 999.55 }, Inequality(text, "JCheck_BraceTensionStrength", "JCheck_TensionRuptureStrength"));
             // Whitmore width 2 x 76.2 mm x tan 30° + 76.2 mm = 164.2 mm; 0.75 x 164.2 mm x 12.7 mm x 36 ksi.
-            Assert.Equal(new[] { 150.0, 388.18 }, Inequality(text, T("JCheck_GussetTensionStrength"), T("JCheck_WhitmoreSection")));
+            Assert.Equal(new[] { 150.0, 388.18 }, Inequality(text, "JCheck_GussetTensionStrength", "JCheck_WhitmoreSection"));
             // Two 300 mm welds of 7.9375 mm take H = V = 106.07 kN and H x 175.4 mm, from the gusset's middle on the face (the
             // bolts' lowest corner up 300 mm) to the work point: √((22.3 + 78.1)² + 22.3²) MPa against 0.75 x 0.6 x 70 ksi.
-            Assert.Equal(new[] { 102.8, 217.2 }, Inequality(text, T("JCheck_WeldOnColumnGusset"), T("JCheck_WeldStrengthCheck")));
+            Assert.Equal(new[] { 102.8, 217.2 }, Inequality(text, "JCheck_WeldOnColumnGusset", "JCheck_WeldStrengthCheck"));
             // The sandwich plate's rupture, 0.75 x 36 ksi x (152.4 − 2 x (20.64 + 2)) mm x 9.525 mm, is the least capacity.
             Assert.Equal(189.95, Convert.ToDouble(file.Joint.JointParams["ConnectionCapacityMaxV"]) / 1000.0, 2);
         }
@@ -103,10 +61,10 @@ namespace NAJointDesign.Tests
         [Fact]
         public void ALoadAboveACapacityTurnsTheStatusToCheck()
         {
-            JointFile file = HostJoint.Load("hssbracing-column.joint", f => SetAxial(f, 300000));
+            JointFile file = HostJoint.Load("hssbracing-column.joint", f => SetEfforts(f, N: 300000));
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
             string text = Text(file);
-            Assert.Equal(new[] { 300.0, 189.95 }, Inequality(text, T("JTensionStrengthSandwichPlate"), T("JCheck_TensionRuptureStrength")));
+            Assert.Equal(new[] { 300.0, 189.95 }, Inequality(text, "JTensionStrengthSandwichPlate", "JCheck_TensionRuptureStrength"));
             Assert.Contains(PromptsBase.LoadString("Conclusion_Failed", true), text);
         }
 
@@ -125,9 +83,9 @@ namespace NAJointDesign.Tests
         {
             // Thornton's length from the gusset's edges: (132.26 + 32.21 + 68.13 / 3) mm, K = 0.65, r = t / √12: KL/r = 33.2,
             // Fcr = 0.658^(Fy / Fe) Fy = 234.2 MPa (E3-2), 0.75 x Fcr x 164.2 mm x 12.7 mm.
-            JointFile file = HostJoint.Load("hssbracing-column.joint", f => SetAxial(f, -150000));
+            JointFile file = HostJoint.Load("hssbracing-column.joint", f => SetEfforts(f, N: -150000));
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
-            Assert.Equal(new[] { 150.0, 366.31 }, Inequality(Text(file), T("JCheck_GussetTensionStrength"), T("JCheck_GussetBuckling")));
+            Assert.Equal(new[] { 150.0, 366.31 }, Inequality(Text(file), "JCheck_GussetTensionStrength", "JCheck_GussetBuckling"));
         }
 
         [Theory]
@@ -139,7 +97,7 @@ namespace NAJointDesign.Tests
             // its weld takes H x 175.4 mm with either of the square brace's sides in the frame's plane.
             JointFile file = HostJoint.Load("hssbracing-column.joint", f => ((BeamClass)((AstObjectsArrClass)f.Joint.InputObjects).Items[1]).Rotation = rotation);
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
-            Assert.Equal(new[] { 102.8, 217.2 }, Inequality(Text(file), T("JCheck_WeldOnColumnGusset"), T("JCheck_WeldStrengthCheck")));
+            Assert.Equal(new[] { 102.8, 217.2 }, Inequality(Text(file), "JCheck_WeldOnColumnGusset", "JCheck_WeldStrengthCheck"));
         }
 
         [Fact]
@@ -149,7 +107,7 @@ namespace NAJointDesign.Tests
                 f.Joint.JointParams["BoltsDiameter"] = 12.7;
                 f.Joint.JointParams["WeldColumnGusset"] = 4.0;
                 f.Joint.JointParams["Sw1Thick"] = 12.7;
-                SetAxial(f, 220000);
+                SetEfforts(f, N: 220000);
             });
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint());
             var written = file.Joint.WrittenParams.ToLookup(p => p.Key, p => p.Value);
@@ -157,7 +115,7 @@ namespace NAJointDesign.Tests
             Assert.Equal(new object[] { 15.875, 15.875 }, written["BoltsDiameter"].ToArray());
             // The weld grows by 1 mm a try (metric) until the elastic stress passes: 5 mm gives 239 MPa, 6 mm 199.5 MPa.
             Assert.Equal(6.0, written["WeldColumnGusset"].Single());
-            Assert.Equal(new[] { 155.56, 221.08 }, Inequality(Text(file), T("JCheck_BoltsOnGusset"), T("JCheck_BoltStrengthVerification")));
+            Assert.Equal(new[] { 155.56, 221.08 }, Inequality(Text(file), "JCheck_BoltsOnGusset", "JCheck_BoltStrengthVerification"));
         }
 
         [Fact]
@@ -169,8 +127,8 @@ namespace NAJointDesign.Tests
             Assert.Equal(file.Joint.OutputFileName + ".html", file.Module.GetLastReportFilename(false));
             string text = Text(file);
             // The end plate's 8 bolts (0.75 x 8 x 23.86 kips) take the force's component along the column, N x cos 45°.
-            Assert.Equal(new[] { -19.08, 143.14 }, Inequality(text, "Loading case: ULS1", T("JCheck_ColumnEp2"), T("JCheck_BoltStrengthVerification")));
-            Assert.Equal(new[] { 23.84, 143.14 }, Inequality(text, "Loading case: ULS2", T("JCheck_ColumnEp2"), T("JCheck_BoltStrengthVerification")));
+            Assert.Equal(new[] { -19.08, 143.14 }, Inequality(text, "Loading case: ULS1", "JCheck_ColumnEp2", "JCheck_BoltStrengthVerification"));
+            Assert.Equal(new[] { 23.84, 143.14 }, Inequality(text, "Loading case: ULS2", "JCheck_ColumnEp2", "JCheck_BoltStrengthVerification"));
             // Only the compression case checks the gusset's buckling.
             Assert.Single(Regex.Matches(text, Regex.Escape(T("JCheck_GussetBuckling"))).Cast<Match>());
             string html = Detailed(file);
@@ -194,7 +152,7 @@ namespace NAJointDesign.Tests
                 f.Joint.JointParams["EdgeDistance4"] = 38.1;
             });
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
-            Assert.Equal(new[] { stress, 31.5 }, Inequality(Text(file), "Loading case: ULS2", T("JCheck_ColumnGuss2"), T("JCheck_WeldStrengthCheck")));
+            Assert.Equal(new[] { stress, 31.5 }, Inequality(Text(file), "Loading case: ULS2", "JCheck_ColumnGuss2", "JCheck_WeldStrengthCheck"));
         }
 
         [Theory]
@@ -220,7 +178,7 @@ namespace NAJointDesign.Tests
             // 0.9 x 46 ksi x 7.58 in² = 1395.91 kN: the brace yields, the connection does not hold it.
             JointFile file = HostJoint.Load("hssbracing-column.joint", f => f.Joint.ModuleData("HSSBracingSimpleDesign")["AutomaticValues"] = 1);
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
-            Assert.Equal(new[] { 1395.91, 1395.91 }, Inequality(Text(file), T("JCheck_BraceTensionStrength"), T("JCheck_TensionYieldingStrength")));
+            Assert.Equal(new[] { 1395.91, 1395.91 }, Inequality(Text(file), "JCheck_BraceTensionStrength", "JCheck_TensionYieldingStrength"));
         }
 
         [Theory]
@@ -322,7 +280,7 @@ namespace NAJointDesign.Tests
             electrode.SelectedIndex = electrode.FindStringExact("E80XX");
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
             // 0.75 x 0.6 x 80 ksi
-            Assert.Equal(new[] { 102.8, 248.2 }, Inequality(Text(file), T("JCheck_WeldOnColumnGusset"), T("JCheck_WeldStrengthCheck")));
+            Assert.Equal(new[] { 102.8, 248.2 }, Inequality(Text(file), "JCheck_WeldOnColumnGusset", "JCheck_WeldStrengthCheck"));
         }
 
         [Fact]

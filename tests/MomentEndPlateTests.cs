@@ -1,14 +1,13 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Resources;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using AstSTEELAUTOMATIONLib;
 using NAJointDesignHost;
 using Xunit;
 using static NAJointDesign.Tests.HostPages;
+using static NAJointDesign.Tests.HostReports;
 
 namespace NAJointDesign.Tests
 {
@@ -18,35 +17,6 @@ namespace NAJointDesign.Tests
     /// </summary>
     public class MomentEndPlateTests
     {
-        static readonly ResourceManager Texts = new ResourceManager("NAJointDesign.Properties.Resources", typeof(MomentEndPlateDesign).Assembly);
-
-        static string Text(JointFile file)
-        {
-            return File.ReadAllText(file.Joint.OutputFileName + ".txt");
-        }
-
-        /// <summary>Demand and capacity of the first inequality under a check's title in the .txt report.</summary>
-        static double[] Inequality(string report, string titleKey)
-        {
-            string[] lines = report.Split('\n').Select(l => l.Trim()).ToArray();
-            int at = Array.IndexOf(lines, Texts.GetString(titleKey));
-            Assert.True(at >= 0, titleKey + " is not in the report");
-            Regex pair = new Regex(@"^(-?[0-9.]+)[^0-9≤<-]*[≤<] (-?[0-9.]+)");
-            Match match = lines.Skip(at + 1).Select(l => pair.Match(l)).First(m => m.Success);
-            return new[] { double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture), double.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture) };
-        }
-
-        /// <summary>Sets an effort (M in N·m, N, V in N) of the joint's first loading case.</summary>
-        static void SetEffort(JointFile file, string name, double value)
-        {
-            JointEfforts efforts = file.Joint.ModuleLoadingCases("MomentEndPlateDesign").Cases[0].JointEfforts;
-            for (int i = 0; i < efforts.Count; i++) {
-                if (efforts[i].Name == name) {
-                    efforts[i].Value = value;
-                }
-            }
-        }
-
         [Fact]
         public void ExtendedPlateChecksBoltsPlateWeldsAndColumnIntoBothReports()
         {
@@ -81,16 +51,16 @@ namespace NAJointDesign.Tests
         {
             JointFile file = HostJoint.Load("momentendplate-extended.joint", f => {
                 f.Joint.ModuleData("MomentEndPlateDesign")["DefaultNAStandard"] = standard;
-                SetEffort(f, "M", M);
+                SetEfforts(f, M: M);
             });
             file.Module.CheckJoint();
-            Assert.Equal(new[] { 80.0, capacity }, Inequality(Text(file), "JCheck_BoltChecking"));
+            Assert.Equal(new[] { 80.0, capacity }, Inequality(Text(file), "JCheck_BoltChecking", "JCheck_BoltChecking"));
         }
 
         [Fact]
         public void AMomentAboveThePlateStrengthTurnsTheStatusToCheck()
         {
-            JointFile file = HostJoint.Load("momentendplate-extended.joint", f => SetEffort(f, "M", 200000));
+            JointFile file = HostJoint.Load("momentendplate-extended.joint", f => SetEfforts(f, M: 200000));
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
             // 200 kN·m / 392.68 mm = 509.32 kN; 0.9 x 509.32 kN x 112.78 mm / 4 = 12.92 kN·m.
             Assert.Equal(new[] { 12.92, 6.41 }, Inequality(Text(file), "JCheck_EndPlateResistanceAtBending"));

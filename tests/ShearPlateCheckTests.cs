@@ -1,13 +1,10 @@
 using System;
-using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Resources;
-using System.Text.RegularExpressions;
 using AstSTEELAUTOMATIONLib;
 using NAJointDesignHost;
 using Xunit;
+using static NAJointDesign.Tests.HostReports;
 
 namespace NAJointDesign.Tests
 {
@@ -17,35 +14,6 @@ namespace NAJointDesign.Tests
     /// </summary>
     public class ShearPlateCheckTests
     {
-        static readonly ResourceManager Texts = new ResourceManager("NAJointDesign.Properties.Resources", typeof(ShearPlateDesign).Assembly);
-
-        static Dictionary<string, object> Data(JointFile file)
-        {
-            return file.Joint.ModuleData(file.Module.GetType().Name);
-        }
-
-        /// <summary>The shear V of the joint's first loading case.</summary>
-        static void SetShear(JointFile file, double V)
-        {
-            JointEfforts efforts = file.Joint.ModuleLoadingCases(file.Module.GetType().Name).Cases[0].JointEfforts;
-            for (int i = 0; i < efforts.Count; i++) {
-                if (efforts[i].Name == "V") {
-                    efforts[i].Value = V;
-                }
-            }
-        }
-
-        /// <summary>The demand and capacity (kN) of the first inequality under a check's title in the .txt report.</summary>
-        static double[] Inequality(string report, string titleKey)
-        {
-            string[] lines = report.Split('\n').Select(l => l.Trim()).ToArray();
-            int at = Array.IndexOf(lines, Texts.GetString(titleKey));
-            Assert.True(at >= 0, titleKey + " is not in the report");
-            Regex pair = new Regex(@"(-?[0-9.]+) kN\D+(-?[0-9.]+) kN");
-            Match match = lines.Skip(at + 1).Select(l => pair.Match(l)).First(m => m.Success);
-            return new[] { double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture), double.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture) };
-        }
-
         [Fact]
         public void CheckWritesTheConclusionAndTheDetailedReport()
         {
@@ -103,7 +71,7 @@ namespace NAJointDesign.Tests
         [Fact]
         public void ALoadAboveACapacityTurnsTheStatusToCheck()
         {
-            JointFile file = HostJoint.Load("shearplate-column.joint", f => SetShear(f, 170000));
+            JointFile file = HostJoint.Load("shearplate-column.joint", f => SetEfforts(f, V: 170000));
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
             string text = File.ReadAllText(file.Joint.OutputFileName + ".txt");
             Assert.Equal(new[] { 170.0, 158.36 }, Inequality(text, "JCheck_BoltStrengthVerification"));

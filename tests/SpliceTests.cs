@@ -1,16 +1,13 @@
 using System;
-using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Resources;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using AstSTEELAUTOMATIONLib;
 using NAJointDesignHost;
 using Xunit;
 using static NAJointDesign.Tests.HostPages;
+using static NAJointDesign.Tests.HostReports;
 
 namespace NAJointDesign.Tests
 {
@@ -20,46 +17,6 @@ namespace NAJointDesign.Tests
     /// </summary>
     public class SpliceTests
     {
-        static readonly ResourceManager Texts = new ResourceManager("NAJointDesign.Properties.Resources", typeof(FrontPlateSpliceDesign).Assembly);
-
-        static Dictionary<string, object> Data(JointFile file)
-        {
-            return file.Joint.ModuleData(file.Module.GetType().Name);
-        }
-
-        /// <summary>The joint's first loading case, its efforts replaced (M in N·m, N and V in N).</summary>
-        static void SetCase(JointFile file, double M, double N, double V)
-        {
-            JointEfforts efforts = file.Joint.ModuleLoadingCases(file.Module.GetType().Name).Cases[0].JointEfforts;
-            for (int i = 0; i < efforts.Count; i++) {
-                efforts[i].Value = efforts[i].Name == "M" ? M : efforts[i].Name == "N" ? N : V;
-            }
-        }
-
-        static string Text(JointFile file)
-        {
-            return File.ReadAllText(file.Module.GetLastReportFilename(true));
-        }
-
-        /// <summary>The demand and capacity of the first inequality under a check's title in the .txt report (kN or kN·m).</summary>
-        static double[] Inequality(string report, string titleKey)
-        {
-            return Inequalities(report, titleKey).First();
-        }
-
-        /// <summary>The first inequality under each occurrence of a check's title, in report order.</summary>
-        static IEnumerable<double[]> Inequalities(string report, string titleKey)
-        {
-            string[] lines = report.Split('\n').Select(l => l.Trim()).ToArray();
-            Regex pair = new Regex(@"(-?[0-9.]+) kN(?:·m)? ≤ (-?[0-9.]+) kN");
-            int[] titles = Enumerable.Range(0, lines.Length).Where(i => lines[i] == Texts.GetString(titleKey)).ToArray();
-            Assert.True(titles.Length > 0, titleKey + " is not in the report");
-            foreach (int at in titles) {
-                Match match = lines.Skip(at + 1).Select(l => pair.Match(l)).First(m => m.Success);
-                yield return new[] { double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture), double.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture) };
-            }
-        }
-
         [Fact]
         public void SpliceCheckWritesBothSidesWithTheForcesOnThePlates()
         {
@@ -146,7 +103,7 @@ namespace NAJointDesign.Tests
         [InlineData("gablewall.joint", 0, 0, 400000, "JCheck_BoltStrengthVerification")]
         public void ALoadAboveACapacityTurnsTheStatusToCheck(string joint, double M, double N, double V, string failing)
         {
-            JointFile file = HostJoint.Load(joint, f => SetCase(f, M, N, V));
+            JointFile file = HostJoint.Load(joint, f => SetEfforts(f, M, N, V));
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
             double[] inequality = Inequality(Text(file), failing);
             Assert.True(inequality[0] > inequality[1], string.Join(" > ", inequality));
