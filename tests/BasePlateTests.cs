@@ -236,16 +236,7 @@ namespace NAJointDesign.Tests
         public void LoadsPageShowsTheColumnsLoadsAndAnEditReplacesTheCase(string joint, int cell, string value, string heading, double demand)
         {
             JointFile file = HostJoint.Load(joint);
-            string[] row = null;
-            ShowLoadsPage(file, page => {
-                AssertLaidOut(page);
-                DataGridView grid = Inner<DataGridView>(Named(page, "axSimpleTorsors"));
-                row = grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToArray();
-                grid.CurrentCell = grid.Rows[0].Cells[cell];
-                Assert.True(grid.BeginEdit(true));
-                grid.EditingControl.Text = value;
-                Assert.True(grid.EndEdit());
-            });
+            string[] row = EditLoadsCell(file, 0, cell, value)[0];
             Assert.Equal(new[] { "0", "250000", "30000" }, row);
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
             Assert.Equal(demand, Inequality(Text(file), Forces, heading)[0]);

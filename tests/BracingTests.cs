@@ -139,18 +139,9 @@ namespace NAJointDesign.Tests
         public void LoadsPageEditReplacesTheCaseThatCheckUses(string joint, string shown)
         {
             JointFile file = HostJoint.Load(joint);
-            string axial = null;
-            ShowLoadsPage(file, page => {
-                AssertLaidOut(page);
-                DataGridView grid = Inner<DataGridView>(Named(page, "axSimpleTorsors"));
-                Assert.Equal(1, grid.Rows.Count);
-                axial = (string)grid.Rows[0].Cells[1].Value;
-                grid.CurrentCell = grid.Rows[0].Cells[1];
-                Assert.True(grid.BeginEdit(true));
-                grid.EditingControl.Text = "600000";
-                Assert.True(grid.EndEdit());
-            });
-            Assert.Equal(shown, axial);
+            string[][] rows = EditLoadsCell(file, 0, 1, "600000");
+            Assert.Single(rows);
+            Assert.Equal(shown, rows[0][1]);
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
             Assert.Contains("600 kN", Text(file));
         }

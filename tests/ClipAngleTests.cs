@@ -192,17 +192,7 @@ namespace NAJointDesign.Tests
         public void LoadsPageEditUpdatesTheCaseThatCheckUses()
         {
             JointFile file = HostJoint.Load("clipangle-column.joint");
-            string[] row = null;
-            ShowLoadsPage(file, page => {
-                AssertLaidOut(page);
-                DataGridView grid = Inner<DataGridView>(Named(page, "axSimpleTorsors"));
-                row = grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToArray();
-                grid.CurrentCell = grid.Rows[0].Cells[2];
-                Assert.True(grid.BeginEdit(true));
-                grid.EditingControl.Text = "450000";
-                Assert.True(grid.EndEdit());
-            });
-            Assert.Equal(new[] { "0", "0", "120000" }, row);
+            Assert.Equal(new[] { "0", "0", "120000" }, EditLoadsCell(file, 0, 2, "450000")[0]);
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
             Assert.Contains("450 kN", Text(file));
         }
@@ -211,16 +201,7 @@ namespace NAJointDesign.Tests
         public void DoubleSideLoadsPageHasOneRowABeamAndEditsTheSecondBeamsCase()
         {
             JointFile file = HostJoint.Load("clipangle-doubleside.joint");
-            string[][] rows = null;
-            ShowLoadsPage(file, page => {
-                DataGridView grid = Inner<DataGridView>(Named(page, "axSimpleTorsors"));
-                rows = grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToArray()).ToArray();
-                grid.CurrentCell = grid.Rows[1].Cells[2];
-                Assert.True(grid.BeginEdit(true));
-                grid.EditingControl.Text = "90000";
-                Assert.True(grid.EndEdit());
-            });
-            Assert.Equal(new[] { new[] { "0", "0", "100000" }, new[] { "0", "0", "80000" } }, rows);
+            Assert.Equal(new[] { new[] { "0", "0", "100000" }, new[] { "0", "0", "80000" } }, EditLoadsCell(file, 1, 2, "90000"));
             IJointLoadingCase second = file.Joint.ModuleLoadingCases("DoubleSideClipAngleDesign").Cases.Single(c => c.Name == "SimpleMaxTorsor2");
             Assert.Equal(90000.0, (double)second.JointEfforts[2].Value);
         }

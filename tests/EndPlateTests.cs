@@ -211,17 +211,7 @@ namespace NAJointDesign.Tests
         public void LoadsPageShowsBothBeamsAndAnEditReachesTheCheck()
         {
             JointFile file = HostJoint.Load("endplate-double.joint");
-            string[][] rows = null;
-            ShowLoadsPage(file, page => {
-                AssertLaidOut(page);
-                Assert.False(Inner<CheckBox>(Named(page, "axCheckAutomaticValues")).Checked);
-                DataGridView grid = Inner<DataGridView>(Named(page, "axSimpleTorsors"));
-                rows = grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToArray()).ToArray();
-                grid.CurrentCell = grid.Rows[1].Cells[2];
-                Assert.True(grid.BeginEdit(true));
-                grid.EditingControl.Text = "400000";
-                Assert.True(grid.EndEdit());
-            });
+            string[][] rows = EditLoadsCell(file, 1, 2, "400000", page => Assert.False(Inner<CheckBox>(Named(page, "axCheckAutomaticValues")).Checked));
             Assert.Equal(new[] { "0", "0", "150000" }, rows[0]);
             Assert.Equal(new[] { "0", "0", "120000" }, rows[1]);
             // 400 kN on beam 2 is more than its welds' 322.02 kN.

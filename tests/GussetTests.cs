@@ -223,18 +223,7 @@ namespace NAJointDesign.Tests
         public void LoadsPageShowsARowABraceAndAnEditReplacesTheCaseCheckUses(string joint, string[] rows)
         {
             JointFile file = HostJoint.Load(joint);
-            string[] shown = null;
-            ShowLoadsPage(file, page => {
-                AssertLaidOut(page);
-                DataGridView grid = Inner<DataGridView>(Named(page, "axSimpleTorsors"));
-                shown = grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow)
-                    .Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value))).ToArray();
-                grid.CurrentCell = grid.Rows[1].Cells[1];
-                Assert.True(grid.BeginEdit(true));
-                grid.EditingControl.Text = "-300000";
-                Assert.True(grid.EndEdit());
-            });
-            Assert.Equal(rows, shown);
+            Assert.Equal(rows, EditLoadsCell(file, 1, 1, "-300000").Select(r => string.Join("|", r)));
             IJointLoadingCase second = file.Joint.ModuleLoadingCases(Module(joint)).Cases.Single(c => c.Name == "SimpleMaxTorsor2");
             Assert.Equal(-300000.0, (double)second.JointEfforts[1].Value);
 

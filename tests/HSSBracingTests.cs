@@ -233,17 +233,7 @@ namespace NAJointDesign.Tests
         public void LoadsPageShowsTheBracesForceAndAnEditReplacesTheCase(string joint, string shown)
         {
             JointFile file = HostJoint.Load(joint);
-            string[] row = null;
-            ShowLoadsPage(file, page => {
-                AssertLaidOut(page);
-                Assert.False(Inner<CheckBox>(Named(page, "axCheckAutomaticValues")).Checked);
-                DataGridView grid = Inner<DataGridView>(Named(page, "axSimpleTorsors"));
-                row = grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToArray();
-                grid.CurrentCell = grid.Rows[0].Cells[1];
-                Assert.True(grid.BeginEdit(true));
-                grid.EditingControl.Text = "300000";
-                Assert.True(grid.EndEdit());
-            });
+            string[] row = EditLoadsCell(file, 0, 1, "300000", page => Assert.False(Inner<CheckBox>(Named(page, "axCheckAutomaticValues")).Checked))[0];
             Assert.Equal(new[] { "0", shown, "0" }, row);
             IJointLoadingCase simple = file.Joint.ModuleLoadingCases(file.Module.GetType().Name).Cases.Single(c => c.Name == "SimpleMaxTorsor");
             Assert.Equal(300000.0, (double)simple.JointEfforts[1].Value);

@@ -78,6 +78,26 @@ namespace NAJointDesign.Tests
             }
         }
 
+        /// <summary>
+        /// Shows the simple loads page, asserts it is laid out, lets look see the page, then types text into the
+        /// loads grid's cell at row, column as a user does; returns the rows as shown before the edit.
+        /// </summary>
+        public static string[][] EditLoadsCell(JointFile file, int row, int column, string text, Action<Control> look = null)
+        {
+            string[][] rows = null;
+            ShowLoadsPage(file, page => {
+                AssertLaidOut(page);
+                look?.Invoke(page);
+                DataGridView grid = Inner<DataGridView>(Named(page, "axSimpleTorsors"));
+                rows = grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToArray()).ToArray();
+                grid.CurrentCell = grid.Rows[row].Cells[column];
+                Assert.True(grid.BeginEdit(true));
+                grid.EditingControl.Text = text;
+                Assert.True(grid.EndEdit());
+            });
+            return rows;
+        }
+
         /// <summary>Fails when a shown control sticks out of its parent or overlaps a shown sibling; descends into containers.</summary>
         public static void AssertLaidOut(Control parent)
         {

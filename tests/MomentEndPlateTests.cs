@@ -150,17 +150,7 @@ namespace NAJointDesign.Tests
         public void LoadsPageShowsTheMomentAndAnEditReachesTheCheck()
         {
             JointFile file = HostJoint.Load("momentendplate-extended.joint");
-            string[] row = null;
-            ShowLoadsPage(file, page => {
-                AssertLaidOut(page);
-                DataGridView grid = Inner<DataGridView>(Named(page, "axSimpleTorsors"));
-                row = grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToArray();
-                grid.CurrentCell = grid.Rows[0].Cells[0];
-                Assert.True(grid.BeginEdit(true));
-                grid.EditingControl.Text = "200000";
-                Assert.True(grid.EndEdit());
-            });
-            Assert.Equal(new[] { "80000", "0", "80000" }, row);
+            Assert.Equal(new[] { "80000", "0", "80000" }, EditLoadsCell(file, 0, 0, "200000")[0]);
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
             Assert.Contains("200 kN·m", Text(file));
         }

@@ -57,20 +57,14 @@ namespace NAJointDesign.Tests
         {
             JointFile file = HostJoint.Load("shearplate-column.joint");
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
-            string[] headers = null, row = null;
+            string[] headers = null;
             bool automatic = true;
-            ShowLoadsPage(file, page => {
-                AssertLaidOut(page);
+            string[] row = EditLoadsCell(file, 0, 2, "200000", page => {
                 automatic = Inner<CheckBox>(Named(page, "axCheckAutomaticValues")).Checked;
                 DataGridView grid = Inner<DataGridView>(Named(page, "axSimpleTorsors"));
                 headers = grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText).ToArray();
-                row = grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToArray();
                 Assert.True(grid.Rows[0].Cells[0].ReadOnly);
-                grid.CurrentCell = grid.Rows[0].Cells[2];
-                Assert.True(grid.BeginEdit(true));
-                grid.EditingControl.Text = "200000";
-                Assert.True(grid.EndEdit());
-            });
+            })[0];
             Assert.False(automatic);
             Assert.Equal(new[] { "M (N·m)", "P (N)", "V (N)" }, headers);
             Assert.Equal(new[] { "0", "0", "120000" }, row);

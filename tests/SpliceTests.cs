@@ -250,18 +250,8 @@ namespace NAJointDesign.Tests
         public void LoadsPageShowsTheCaseAndAnEditReplacesIt(string joint, bool momentEditable, string shown)
         {
             JointFile file = HostJoint.Load(joint);
-            string[] row = null;
             bool editable = false;
-            ShowLoadsPage(file, page => {
-                AssertLaidOut(page);
-                DataGridView grid = Inner<DataGridView>(Named(page, "axSimpleTorsors"));
-                row = grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToArray();
-                editable = !grid.Rows[0].Cells[0].ReadOnly;
-                grid.CurrentCell = grid.Rows[0].Cells[2];
-                Assert.True(grid.BeginEdit(true));
-                grid.EditingControl.Text = "700000";
-                Assert.True(grid.EndEdit());
-            });
+            string[] row = EditLoadsCell(file, 0, 2, "700000", page => editable = !Inner<DataGridView>(Named(page, "axSimpleTorsors")).Rows[0].Cells[0].ReadOnly)[0];
             Assert.Equal(shown, string.Join("|", row));
             Assert.Equal(momentEditable, editable);
             IJointLoadingCase simple = file.Joint.ModuleLoadingCases(file.Module.GetType().Name).Cases.Single(c => c.Name == "SimpleMaxTorsor");
