@@ -77,6 +77,10 @@ namespace NAJointDesignHost
         public static void ShowPage(RulePage page)
         {
             Control control = Control.FromHandle(new IntPtr(page.hWnd));
+            if (control == null) { // the module filled no page (FitterJointDesign's loads page)
+                Console.WriteLine("page: none");
+                return;
+            }
             using (Form frame = new Form())
             using (Button close = new Button { Text = "Close", DialogResult = DialogResult.Cancel }) {
                 frame.Text = page.title != 0 ? AstCrtlDb.Instance.readUPS_PRP(page.title) : "Loads";
