@@ -661,14 +661,14 @@ namespace NAJointDesign
             double dfPu = 0.0;
             if (m_CheckStandard == NAStandard.LRFD)
             {
-                // Extra force the stiffeners must carry: P minus the largest factored strength
-                // from the four flange/web checks, using the same phi values those checks use
-                // (0.9, 0.9, 1.0, 0.75). For example, P = 500 with the largest factored strength
+                // Extra force the stiffeners must carry: P minus the governing (smallest) factored
+                // strength of the four flange/web checks, using the same phi values those checks use
+                // (0.9, 0.9, 1.0, 0.75). For example, P = 500 with the smallest factored strength
                 // at 420 gives 80. Math.Abs turns a surplus into a positive demand too, so a
                 // passing column still yields a nonzero value here.
-                dfPu = Math.Abs(P - Math.Max(Math.Max(dRn_web_buck * 0.9,dRn_fl_bend * 0.9), Math.Max(dRn_web_yield * 1.0, dRn_web_cripp * 0.75)));
+                dfPu = Math.Abs(P - Math.Min(Math.Min(dRn_web_buck * 0.9,dRn_fl_bend * 0.9), Math.Min(dRn_web_yield * 1.0, dRn_web_cripp * 0.75)));
             }
-            else dfPu = Math.Abs(P - Math.Max(Math.Max(dRn_web_buck / 1.67, dRn_fl_bend / 1.67), Math.Max(dRn_web_yield / 1.5, dRn_web_cripp / 2.0)));
+            else dfPu = Math.Abs(P - Math.Min(Math.Min(dRn_web_buck / 1.67, dRn_fl_bend / 1.67), Math.Min(dRn_web_yield / 1.5, dRn_web_cripp / 2.0)));
 
             //Load-bearing side bars SHEAR YIELDING
             double dfYieldStrengthBars = 0.0;
@@ -779,7 +779,7 @@ namespace NAJointDesign
             m_Report.AddSubSection(Prompts.Instance["JCheck_WeldStrengthCheck"]);
             if (m_CheckStandard == NAStandard.LRFD)
             {
-                double dfPu = Math.Abs(P - Math.Max(Math.Max(dRn_web_buck * 0.9, dRn_fl_bend * 0.9), Math.Max(dRn_web_yield * 1.0, dRn_web_cripp * 0.75)));
+                double dfPu = Math.Abs(P - Math.Min(Math.Min(dRn_web_buck * 0.9, dRn_fl_bend * 0.9), Math.Min(dRn_web_yield * 1.0, dRn_web_cripp * 0.75)));
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_WeldCompStiffFormula"]);
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_LRFD_WeldCompStiffFormulaVals"], dfPu, dfRw), 
@@ -788,7 +788,7 @@ namespace NAJointDesign
             }
             else
             {
-                double dfPu = Math.Abs(P - Math.Max(Math.Max(dRn_web_buck / 1.67, dRn_fl_bend / 1.67), Math.Max(dRn_web_yield / 1.5, dRn_web_cripp / 2.0)));
+                double dfPu = Math.Abs(P - Math.Min(Math.Min(dRn_web_buck / 1.67, dRn_fl_bend / 1.67), Math.Min(dRn_web_yield / 1.5, dRn_web_cripp / 2.0)));
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_WeldCompStiffFormula"]);
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_ASD_WeldCompStiffFormulaVals"], dfPu, dfRw), 
@@ -842,7 +842,7 @@ namespace NAJointDesign
                 // capacity, the stiffener shear capacity, the panel shear strength and the doubler
                 // capacity. The weld never has to carry more than the weakest of these can
                 // deliver.
-                double dfPu = Math.Min(Math.Min(Math.Min(Math.Abs(P - Math.Max(Math.Max(dRn_web_buck * 0.9, dRn_fl_bend * 0.9), Math.Max(dRn_web_yield * 1.0, dRn_web_cripp * 0.75))), dfPu1), Math.Min(dfPu2, dfPu3)), dfPu4);
+                double dfPu = Math.Min(Math.Min(Math.Min(Math.Abs(P - Math.Min(Math.Min(dRn_web_buck * 0.9, dRn_fl_bend * 0.9), Math.Min(dRn_web_yield * 1.0, dRn_web_cripp * 0.75))), dfPu1), Math.Min(dfPu2, dfPu3)), dfPu4);
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_WeldTraStiffWebFormula"]);
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_LRFD_WeldTraStiffWebVals"], dfPu, dfRw), 
@@ -851,7 +851,7 @@ namespace NAJointDesign
             }
             else
             {
-                double dfPu = Math.Min(Math.Min(Math.Min(Math.Abs(P - Math.Max(Math.Max(dRn_web_buck / 1.67, dRn_fl_bend / 1.67), Math.Max(dRn_web_yield / 1.5, dRn_web_cripp / 2.0))), dfPu1), Math.Min(dfPu2, dfPu3)), dfPu4);
+                double dfPu = Math.Min(Math.Min(Math.Min(Math.Abs(P - Math.Min(Math.Min(dRn_web_buck / 1.67, dRn_fl_bend / 1.67), Math.Min(dRn_web_yield / 1.5, dRn_web_cripp / 2.0))), dfPu1), Math.Min(dfPu2, dfPu3)), dfPu4);
                 m_Report.AddParagraph(Prompts.Instance["JCheck_ASD_WeldTraStiffWebFormula"]);
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_ASD_WeldTraStiffWebVals"], dfPu, dfRw), 
@@ -932,10 +932,10 @@ namespace NAJointDesign
 
             if (m_CheckStandard == NAStandard.LRFD)
             {
-                dfPu2 = Math.Abs(P - Math.Max(Math.Max(dRn_web_buck * 0.9, dRn_fl_bend * 0.9), Math.Max(dRn_web_yield * 1.0, dRn_web_cripp * 0.75)));
+                dfPu2 = Math.Abs(P - Math.Min(Math.Min(dRn_web_buck * 0.9, dRn_fl_bend * 0.9), Math.Min(dRn_web_yield * 1.0, dRn_web_cripp * 0.75)));
             
             }
-            else dfPu2 = Math.Abs(P - Math.Max(Math.Max(dRn_web_buck / 1.67, dRn_fl_bend / 1.67), Math.Max(dRn_web_yield / 1.5, dRn_web_cripp / 2.0)));
+            else dfPu2 = Math.Abs(P - Math.Min(Math.Min(dRn_web_buck / 1.67, dRn_fl_bend / 1.67), Math.Min(dRn_web_yield / 1.5, dRn_web_cripp / 2.0)));
             
             //Only check if there are transverse stiffeners 
             if (m_bTransverseStiff && dfPu2 > 0 && webDbl.dTopOffset > 0)

@@ -182,5 +182,22 @@ namespace NAJointDesign.Tests
             Assert.Equal(new[] { "SimpleMaxTorsor|80000|0|80000" },
                 cases.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))));
         }
+
+        [Fact]
+        public void StiffenersCarryTheFlangeForceLessTheWeakestColumnStrengthAndMoreAsTheMomentRises()
+        {
+            var demands = new[] { 200000.0, 250000.0 }.Select(M => {
+                JointFile file = HostJoint.Load("momentendplate-stiffened.joint", f => SetEfforts(f, M: M));
+                file.Module.CheckJoint();
+                string text = Text(file);
+                double[][] column = new[] { "JCheck_ColumnWebBuckling", "JCheck_ColumnFlangeLocalBending",
+                    "JCheck_ColumnWebLocalYielding", "JCheck_ColumnWebCrippling" }.Select(k => Inequality(text, k)).ToArray();
+                double demand = Inequality(text, "JCheck_TensionCompressionStrength")[0];
+                Assert.Equal(column[0][0] - column.Min(c => c[1]), demand, 0.02);
+                return demand;
+            }).ToArray();
+            // 200 and 250 kN·m / 392.68 mm = 509.32 and 636.64 kN, less J10.5's 301.24 kN, the smallest of the four.
+            Assert.Equal(new[] { 208.07, 335.4 }, demands);
+        }
     }
 }
