@@ -1276,13 +1276,13 @@ namespace NAJointDesign
             double shear_min, dshear_stress;
             if (m_CheckStandard == NAStandard.LRFD)
             {
-                // Reduced stress is 1.3F − F × f / (Phi × ns), capped at the nominal F.
-                dshear_stress = (1.3 * ndshear_stress) - (ndshear_stress * FRxy / (Phi * ns));
+                // Reduced stress is 1.3F − F × f / (Phi × ns), kept between zero and the nominal F.
+                dshear_stress = Math.Max(0, (1.3 * ndshear_stress) - (ndshear_stress * FRxy / (Phi * ns)));
                 shear_min = Math.Min(dshear_stress, ndshear_stress);
             }
             else
             {
-                dshear_stress = ((1.3 * ndshear_stress) - (Omega * ndshear_stress * FRxy / ns));
+                dshear_stress = Math.Max(0, (1.3 * ndshear_stress) - (Omega * ndshear_stress * FRxy / ns));
                 shear_min = Math.Min(dshear_stress, ndshear_stress);
             }
 

@@ -160,10 +160,9 @@ namespace NAJointDesign
             // Shear capacity of a single shear bolt
             double FuV = FnV * Math.PI * Math.Pow(m_BoltPattern.BoltDiameter, 2) / 4;
 
-            // The reduced shear stress of a moment bolt starts at FnV and is capped at FnV. If 1.3
-            // * FnV minus the tension term is zero or less, FuM stays at the full FnV and no
-            // reduction is applied.
-            double FuM = FnV;
+            // The reduced shear stress of a moment bolt is capped at FnV. If 1.3 * FnV minus the
+            // tension term is zero or less, FuM stays at zero: the moment bolts carry no shear.
+            double FuM = 0;
             if (m_CheckStandard == NAStandard.LRFD)
             {
                 // This is the combined tension and shear reduction. For example, with FnV = 372,

@@ -182,5 +182,15 @@ namespace NAJointDesign.Tests
             Assert.Equal(new[] { "SimpleMaxTorsor|80000|0|80000" },
                 cases.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))));
         }
+
+        [Fact]
+        public void BoltsTheMomentPullsHardCarryNoShear()
+        {
+            // 400 kN·m: ft = 400 kN·m / (392.68 mm x 4) / 387.9 mm² = 656.5 MPa, F'nv = 1.3 x 372.3 - 372.3 x 656.5 /
+            // (0.75 x 620.5) < 0 MPa, so F'nv = 0: only the 4 shear bolts, 0.75 x 4 x 54 ksi x 0.601 in² (538.25 at 300).
+            JointFile file = HostJoint.Load("momentendplate-extended.joint", f => SetEfforts(f, M: 400000));
+            file.Module.CheckJoint();
+            Assert.Equal(new[] { 80.0, 433.32 }, Inequality(Text(file), "JCheck_BoltChecking", "JCheck_BoltChecking"));
+        }
     }
 }
