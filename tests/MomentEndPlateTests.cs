@@ -199,5 +199,15 @@ namespace NAJointDesign.Tests
             // 200 and 250 kN·m / 392.68 mm = 509.32 and 636.64 kN, less J10.5's 301.24 kN, the smallest of the four.
             Assert.Equal(new[] { 208.07, 335.4 }, demands);
         }
+
+        [Fact]
+        public void BoltsTheMomentPullsHardCarryNoShear()
+        {
+            // 400 kN·m: ft = 400 kN·m / (392.68 mm x 4) / 387.9 mm² = 656.5 MPa, F'nv = 1.3 x 372.3 - 372.3 x 656.5 /
+            // (0.75 x 620.5) < 0 MPa, so F'nv = 0: only the 4 shear bolts, 0.75 x 4 x 54 ksi x 0.601 in² (538.25 at 300).
+            JointFile file = HostJoint.Load("momentendplate-extended.joint", f => SetEfforts(f, M: 400000));
+            file.Module.CheckJoint();
+            Assert.Equal(new[] { 80.0, 433.32 }, Inequality(Text(file), "JCheck_BoltChecking", "JCheck_BoltChecking"));
+        }
     }
 }
