@@ -2652,9 +2652,9 @@ namespace NAJointDesign
                 }
             }
 
-            // At end 2 the beam X axis points away from the cut, so the working vectors are
-            // reversed.
-            if (eEnd == eBeamEnd.eBeamEndEnd)
+            // At end 1 the beam X axis points into the beam, so the working vectors are reversed
+            // there: at either end they point out of the cut end.
+            if (eEnd != eBeamEnd.eBeamEndEnd)
             {
                 vSecBeamXAxis.Multiply(-1.0);
                 vDirVectAux.Multiply(-1.0);

@@ -933,17 +933,17 @@ namespace NAJointDesign
                     csShortening = ((IBeamShortening)secBeam.getFeatures()[counter]).cs;
                 }
             }
-            // At the end side the beam axis points the other way, so both helper vectors are
-            // reversed to keep the same sense relative to the cut.
-            if (eEnd_shortening == eBeamEnd.eBeamEndEnd)
+            // At the start side the beam axis points into the beam, so both helper vectors are
+            // reversed there: at either end they point out of the cut end.
+            if (eEnd_shortening != eBeamEnd.eBeamEndEnd)
             {
                 vMaxX.Multiply(-1.0);
                 vMinX.Multiply(-1.0);
             }
 
             IPoint3d originForCopeCS = csShortening.Origin;
-            // The cut-plane origin is shifted 0.001 along the sign-corrected beam axis before the
-            // plane is built.
+            // The cut-plane origin is shifted 0.001 into the beam (against the sign-corrected
+            // axis) before the plane is built.
             vMinX.Multiply(-0.001);
             originForCopeCS.Add(vMinX);
 

@@ -287,8 +287,8 @@ namespace NAJointDesign
       // for both sides instead.
       try
       {
-        computeCopeData(m_dfTopCopeLength1, m_dfBottomCopeLength1, m_dfTopCopeDepth1, m_dfBottomCopeDepth1, 1);
-        computeCopeData(m_dfTopCopeLength2, m_dfBottomCopeLength2, m_dfTopCopeDepth2, m_dfBottomCopeDepth2, 2);
+        computeCopeData(ref m_dfTopCopeLength1, ref m_dfBottomCopeLength1, ref m_dfTopCopeDepth1, ref m_dfBottomCopeDepth1, 1);
+        computeCopeData(ref m_dfTopCopeLength2, ref m_dfBottomCopeLength2, ref m_dfTopCopeDepth2, ref m_dfBottomCopeDepth2, 2);
       }
       catch (Exception)
       {
@@ -1158,7 +1158,7 @@ namespace NAJointDesign
     /// This measures cope depths and lengths and the minimum web height from the modelled bodies.
     /// It cuts the cut and uncut bodies with lines in a section plane near the cut end.
     /// </summary>
-    private void computeCopeData(double dTopCopeLength, double dBottomCopeLength, double dTopCopeDepth, double dBottomCopeDepth, int nSide)
+    private void computeCopeData(ref double dTopCopeLength, ref double dBottomCopeLength, ref double dTopCopeDepth, ref double dBottomCopeDepth, int nSide)
     {
       IBeam MainBeam = (IBeam)m_joint.InputObjects[0];
       IBeam SecBeam = (IBeam)m_joint.InputObjects[nSide];
@@ -1181,15 +1181,15 @@ namespace NAJointDesign
           cutaxis = ((IBeamShortening)SecBeam.getFeatures()[i1]).cs;
         }
       }
-      if (SecBeamBottomEnd == eBeamEnd.eBeamEndEnd)
+      if (SecBeamBottomEnd != eBeamEnd.eBeamEndEnd)
       {
         x_max.Multiply(-1);
         x_min.Multiply(-1);
       }
 
-      // The section point is moved 0.001 along the beam axis, with the direction flipped when the
-      // connection is at the beam's end. This keeps the plane off the exact cut face, where the
-      // intersections could be degenerate.
+      // The axis vectors are flipped at the beam's start, so at either end they point out of the
+      // cut end, and the section point is moved 0.001 into the beam. This keeps the plane off the
+      // exact cut face, where the intersections could be degenerate.
       IPoint3d cutpnt = cutaxis.Origin;
       x_min.Multiply(-0.001);
       cutpnt.Add(x_min);

@@ -128,6 +128,21 @@ namespace NAJointDesign.Tests
             Assert.Contains(Texts.GetString("BoltStrengthVerificationAtCombinedForces"), File.ReadAllText(file.Joint.OutputFileName + ".html"));
         }
 
+        [Theory]
+        // Mu = V e, e = the 3.5 in. cope + the 3/8 in. plate: 33.72 kips x 3.875 in. = 10.89 kip·ft, against
+        // phi Mn = 0.9 x 50 ksi x Snet 14.8 in³ (W16X31 less its 1.25 in. top) = 55.51 kip·ft (Manual Part 9).
+        [InlineData("endplate-girder.joint", 10.89, 55.51)]
+        // 150 kN x (88.9 + 9.525) mm = 14.76 kN·m against 0.9 x 345 MPa x 14.8 in³ = 75.27 kN·m.
+        [InlineData("endplate-double-coped.joint", 14.76, 75.27)]
+        // e = the cope + the 13 mm cut-back: 100 kN x (88.9 + 13) mm = 10.19 kN·m.
+        [InlineData("throughplate-coped.joint", 10.19, 75.27)]
+        public void TheCopeMeasuredOnTheBeamIsCheckedForTheCopedWeb(string joint, double moment, double capacity)
+        {
+            JointFile file = HostJoint.Load(joint);
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            Assert.Equal(new[] { moment, capacity }, Inequality(Text(file), "JCheck_CopedBeamWebStrengthChecking", "JCheck_LocalWebFlexuralYielding"));
+        }
+
         [Fact]
         public void BothSidesOfADoubleJointAreCheckedWithTheirOwnCase()
         {
