@@ -92,8 +92,8 @@ namespace NAJointDesign
     JointDesignUtils.UnitFormattableString GenericString => m_UnitFormattableString;
 
     /// <summary>
-    /// P is the brace force. A negative value means compression. Each check except the third
-    /// buckling-between-braces check receives the magnitude of P.
+    /// P is the brace force. A negative value means compression. Each check receives the
+    /// magnitude of P.
     /// </summary>
     public JointDesignUtils.CheckState Check(double P)
     {
@@ -144,15 +144,15 @@ namespace NAJointDesign
         m_Report.AddSection(Prompts.Instance["JCheck_GussetBucklingBetweenBraces1"]);
         // ForceDiag1 and ForceDiag2 supply the forces for the first two checks between braces.
         // They must be set before Check is called.
-        State |= Check_GussetBucklingBetweenBraces(m_dP1);
+        State |= Check_GussetBucklingBetweenBraces(Math.Abs(m_dP1));
 
         m_Report.AddSection(Prompts.Instance["JCheck_GussetBucklingBetweenBraces2"]);
-        State |= Check_GussetBucklingBetweenBraces(m_dP2);
+        State |= Check_GussetBucklingBetweenBraces(Math.Abs(m_dP2));
 
         if (m_NAJoint == NAJoints.TripleGusset)
         {
           m_Report.AddSection(Prompts.Instance["JCheck_GussetBucklingBetweenBraces3"]);
-          State |= Check_GussetBucklingBetweenBraces(P);
+          State |= Check_GussetBucklingBetweenBraces(Math.Abs(P));
         }
 
         m_Report.AddSection(Prompts.Instance["JCheck_GussetFreeEdgeBuckling"]);
@@ -231,7 +231,7 @@ namespace NAJointDesign
       double dSafetyFactor = 2;
       
       // Effective Gusset Length
-      double dEffectiveGussetLength = m_dL1 + m_dL2 + m_dL3 / 3;
+      double dEffectiveGussetLength = (m_dL1 + m_dL2 + m_dL3) / 3;
 
       double dBoundaryConditionFactor;
 

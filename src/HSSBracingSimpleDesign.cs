@@ -810,8 +810,8 @@ namespace NAJointDesign
 			// All three bolt checks run and are ORed, so one failure does not hide the others in
 			// the report.
 			status |= BoltsOnEndPlate.VerifyConditions() == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
-			status |= BoltsOnMainBeam.Check(m_dfM[nTorsorsIndex], m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
-			status |= BoltsOnEndPlate.BoltBearingVerification(m_dVc[nTorsorsIndex], 0.0, m_dHc[nTorsorsIndex], m_dVc[nTorsorsIndex], m_dVc[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+			status |= BoltsOnMainBeam.Check(m_dfM[nTorsorsIndex], Math.Abs(m_dHc[nTorsorsIndex]), Math.Abs(m_dVc[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+			status |= BoltsOnEndPlate.BoltBearingVerification(Math.Abs(m_dVc[nTorsorsIndex]), 0.0, Math.Abs(m_dHc[nTorsorsIndex]), Math.Abs(m_dVc[nTorsorsIndex]), Math.Abs(m_dVc[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 			return status;
 		}
 		private eJointStatus checkPlateOnColumn(JointFillerData fillerData, JointDesignReport Report, RectangularBoltPattern BoltPattern, bool bWeldedAtMain, int nTorsorsIndex)
@@ -859,7 +859,7 @@ namespace NAJointDesign
 				dHeight, m_EndPlateMaterial.Fu, m_GussetMaterial.Fy, true);
 			Angle.NumberOfIdenticalConnObjs = 1;
 			Angle.UseSubSections = true;           // we have to check the plate on sections both AS and NA
-			status |= Angle.Check(m_dVc[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+			status |= Angle.Check(Math.Abs(m_dVc[nTorsorsIndex])) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
 
 			return status;
 		}

@@ -89,6 +89,26 @@ namespace NAJointDesign.Tests
         }
 
         [Fact]
+        public void DoubleGussetFailsBucklingBetweenTheBracesUnderACompressionAboveItsStrength()
+        {
+            // Brace 2's 9000 kN of compression against the 8247.28 kN the gusset carries between the braces (as in tension).
+            JointFile file = HostJoint.Load("doublegusset.joint", f => SetEfforts(f, N: -9000000, caseName: "SimpleMaxTorsor2"));
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            Assert.Equal(new[] { 9000.0, 8247.28 }, Inequality(Text(file), "JCheck_GussetBucklingBetweenBraces2"));
+        }
+
+        [Fact]
+        public void TheGussetsCompressiveStrengthTakesTheMeanOfItsThreeBucklingLengths()
+        {
+            // Diagonal 2 (150 kN compression) on a 1/4 in. gusset: L = (49.08 + 10.92 + 109.08) mm / 3 = 56.36 mm, K = 1.2,
+            // r = t / √12 = 1.833 mm: KL/r = 36.9, Fe = π² x 29000 ksi / 36.9² = 1449.6 MPa, Fcr = 0.658^(Fy / Fe) Fy
+            // = 231.05 MPa (E3-2); 0.75 x Fcr x 120 mm (the Whitmore width the module takes, 2 x 60 mm) x 6.35 mm.
+            JointFile file = HostJoint.Load("triplegusset.joint", f => f.Joint.JointParams["PlateThickness"] = 6.35);
+            file.Module.CheckJoint();
+            Assert.Equal(new[] { 150.0, 132.04 }, Inequality(Text(file), "JCheck_GussetBuckling", 1));
+        }
+
+        [Fact]
         public void WithoutTheExtensionsTheGussetEdgeOnTheFaceSpansTheBracesBoltsOnly()
         {
             // Without the 150 mm extensions the gusset edge on the flange runs from brace 1's last bolt row to brace

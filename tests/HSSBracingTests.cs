@@ -126,14 +126,28 @@ namespace NAJointDesign.Tests
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
             Assert.Equal(file.Joint.OutputFileName + ".html", file.Module.GetLastReportFilename(false));
             string text = Text(file);
-            // The end plate's 8 bolts (0.75 x 8 x 23.86 kips) take the force's component along the column, N x cos 45°.
-            Assert.Equal(new[] { -19.08, 143.14 }, Inequality(text, "Loading case: ULS1", "JCheck_ColumnEp2", "JCheck_BoltStrengthVerification"));
+            // The end plate's 8 bolts (0.75 x 8 x 23.86 kips) take the force's component along the column, |N| x cos 45°.
+            Assert.Equal(new[] { 19.08, 143.14 }, Inequality(text, "Loading case: ULS1", "JCheck_ColumnEp2", "JCheck_BoltStrengthVerification"));
             Assert.Equal(new[] { 23.84, 143.14 }, Inequality(text, "Loading case: ULS2", "JCheck_ColumnEp2", "JCheck_BoltStrengthVerification"));
             // Only the compression case checks the gusset's buckling.
             Assert.Single(Regex.Matches(text, Regex.Escape(T("JCheck_GussetBuckling"))).Cast<Match>());
             string html = Detailed(file);
             Assert.Contains("HSS6.625X0.280", html);
             Assert.Contains("ULS2", html);
+        }
+
+        [Fact]
+        public void ACompressedBraceFailsTheEndPlatesBoltsAsATensionedOneDoes()
+        {
+            // Both cases in compression, the end plate bolted by one row of two 1/2 in. bolts: 0.75 x 2 x 54 ksi x 0.1963 in²
+            // = 15.9 kips against |N| x cos 45° = 150 kN x 0.7071 = 23.84 kips in ULS2.
+            JointFile file = HostJoint.Load("hssbracing-round-endplate.joint", f => {
+                f.Joint.JointParams["NumberOfBolts"] = 1;
+                f.Joint.JointParams["BoltsDiameterPg"] = 12.7;
+                SetEfforts(f, N: -150000, caseName: "ULS2");
+            });
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            Assert.Equal(new[] { 23.84, 15.9 }, Inequality(Text(file), "Loading case: ULS2", "JCheck_ColumnEp2", "JCheck_BoltStrengthVerification"));
         }
 
         [Theory]
