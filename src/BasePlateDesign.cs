@@ -376,10 +376,10 @@ namespace NAJointDesign
             }
 
             JointFillerData fillerData = new JointFillerData();
-            readFillerData(ref fillerData);
-            // fillerData is left as read. The call only hands the four anchor parameter names to
-            // Utils.useSituationParameter.
+            // The call puts the dialog's anchor overrides in force on the joint before
+            // readFillerData reads it; fillerData is not touched.
             setSituationPresizeValues(ref fillerData);
+            readFillerData(ref fillerData);
             RectangularBoltPattern BoltPatternOnBeam;
             getBoltPattern(fillerData, out BoltPatternOnBeam);
             m_bRedoAllChecking = false;

@@ -479,8 +479,8 @@ namespace NAJointDesign
 			}
 
 			JointFillerData fillerData = new JointFillerData();
-			readFillerData(ref fillerData);
 			setSituationPresizeValues(ref fillerData);
+			readFillerData(ref fillerData);
 
 			// Get the model parameters of the bolt pattern for both legs
 			JointDesignUtils.RectangularBoltPattern BoltPatternRight, BoltPatternLeft;

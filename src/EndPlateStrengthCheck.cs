@@ -511,11 +511,11 @@ namespace NAJointDesign
             {
                 if (m_CheckStandard == NAStandard.LRFD)
                 {
-                    m_dfPlateThickness = Math.Max(1.49 * Ymin * Math.Sqrt(fp / m_dfYieldingStress), tp);
+                    m_dfPlateThickness = Math.Max(Math.Sqrt(2 / m_Omega) * Ymin * Math.Sqrt(fp / m_dfYieldingStress), tp);
                 }
                 else
                 {
-                    m_dfPlateThickness = Math.Max(1.82 * Ymin * Math.Sqrt(fp / m_dfYieldingStress), tp);
+                    m_dfPlateThickness = Math.Max(Math.Sqrt(2 * m_Omega_b) * Ymin * Math.Sqrt(fp / m_dfYieldingStress), tp);
                 }
 
             }
@@ -581,9 +581,9 @@ namespace NAJointDesign
             m_Report.AddParagraph(Prompts.Instance["Message_BasePlate"]);
 
             // Tension demand is Fu·da spread over the plate width. T_col is then recomputed over
-            // the plate length and replaces the bearing value above.
+            // the plate length (N·mm, to N·m for the report's moment) and replaces the bearing value above.
             m_dfTens_B_New = (m_dfTensileStrength * da) / Bplate;
-            T_col = (m_dfYieldingStress * Lplate * Math.Pow(m_dfPlateThickness, 2.0)) / (4.0);
+            T_col = (m_dfYieldingStress * Lplate * Math.Pow(m_dfPlateThickness, 2.0)) / (4.0) / 1000.0;
             if (m_CheckStandard == NAStandard.LRFD)
             {
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_BasePlateResistanceAtBendingFormula"]);

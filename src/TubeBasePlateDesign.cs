@@ -333,8 +333,8 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         }
 
         TubeBasePlateDesign.JointFillerData fillerData = new TubeBasePlateDesign.JointFillerData();
-        readFillerData(ref fillerData);
         setSituationPresizeValues(ref fillerData);
+        readFillerData(ref fillerData);
         RectangularBoltPattern BoltPattern1;
         getBoltPatternUpper(fillerData, out BoltPattern1);
         RectangularBoltPattern BoltPattern2;
