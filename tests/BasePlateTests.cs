@@ -144,8 +144,8 @@ namespace NAJointDesign.Tests
             JointFile file = HostJoint.Load("baseplate-column.joint");
             file.Module.PresizeJoint();
             var written = file.Joint.WrittenParams.ToLookup(p => p.Key, p => p.Value);
-            // tp = 1.49 x l x sqrt(fp / Fy) (Design Guide 1), as in the check above.
-            Assert.Equal(12.835, (double)written["BaseThickness"].Last(), 3);
+            // tp = sqrt(2 / 0.9) x l x sqrt(fp / Fy) (Design Guide 1), the factor of the bending check above.
+            Assert.Equal(12.841, (double)written["BaseThickness"].Last(), 3);
             Assert.Equal(19.05, written["AnchorDiameter"].Last());
             Assert.Equal(10.0, written["WeldWebValue"].Last());
             Assert.True(File.Exists(file.Joint.OutputFileName + ".txt"));
@@ -275,6 +275,32 @@ namespace NAJointDesign.Tests
             Assert.StartsWith("Loading cases on member 0", page.Controls.OfType<Label>().First().Text);
             Assert.Equal(new[] { "SimpleMaxTorsor|0|250000|30000" }, page.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>()
                 .Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))));
+        }
+
+        [Fact]
+        public void PresizedPlatePassesItsOwnCheck()
+        {
+            // tp = sqrt(2 / 0.9) x l x sqrt(fp / Fy) = 12.841 mm meets fp l² / 2 against 0.9 Fy tp² / 4 in full.
+            JointFile file = HostJoint.Load("baseplate-column.joint");
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint());
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            // Anchor-tension bending, 0.9 Fy L tp² / 4 = 0.9 x 248.2 MPa x 355.6 mm x 12.841² mm² / 4, in kN·m.
+            Assert.Equal(new[] { 0.19, 3.27 }, Inequality(Text(file), "JCheck_BasePlateTensionResistance_Formula"));
+        }
+
+        [Theory]
+        // Presize starts from the dialog's 1 in. rods: they need d + 10 mm from the flange, more than the column's
+        // 30.4 mm or the tube's 29.8 mm, so 1-1/8 in. rods there; no diameter suits the corner's legs: 1 in. back.
+        [InlineData("baseplate-column.joint", "AnchorDiameter", 28.575)]
+        [InlineData("baseplate-tube.joint", "AnchorDiameter", 28.575)]
+        [InlineData("baseplate-corner.joint", "BoltsDiameter", 25.4)]
+        public void PresizeStartsFromTheAnchorDiameterOverride(string joint, string key, double presized)
+        {
+            JointFile file = HostJoint.Load(joint, f => { f.Joint.OvrdParams[key] = 25.4; f.Joint.OvrdAttrs[key] = 1; });
+            file.Module.PresizeJoint();
+            List<double> diameters = file.Joint.WrittenParams.Where(p => p.Key == key).Select(p => (double)p.Value).ToList();
+            Assert.Equal(25.4, diameters.Min());
+            Assert.Equal(presized, diameters.Last());
         }
     }
 }
