@@ -392,8 +392,8 @@ namespace NAJointDesign
             double omega = 2.0;
             double Fcr = 0.0;
 
-            // Unbraced length is L1 + L2 plus one third of L3. Example: 100 + 50 + 90 / 3 = 180.
-            double Lb = m_dL1 + m_dL2 + m_dL3 / 3.0;
+            // Unbraced length is the mean of L1, L2 and L3. Example: (100 + 50 + 90) / 3 = 80.
+            double Lb = (m_dL1 + m_dL2 + m_dL3) / 3.0;
             double K;
             // Double and triple gusset joints use K = 1.2, and all others use 0.65.
             if (m_NAJoint == NAJoints.DoubleGusset || m_NAJoint == NAJoints.TripleGusset)

@@ -81,11 +81,11 @@ namespace NAJointDesign.Tests
         [Fact]
         public void CompressionAddsTheGussetBucklingCheck()
         {
-            // Thornton's length from the gusset's edges: (132.26 + 32.21 + 68.13 / 3) mm, K = 0.65, r = t / √12: KL/r = 33.2,
-            // Fcr = 0.658^(Fy / Fe) Fy = 234.2 MPa (E3-2), 0.75 x Fcr x 164.2 mm x 12.7 mm.
+            // Thornton's length, the mean of the three from the gusset's edges: (132.26 + 32.21 + 68.13) mm / 3 = 77.53 mm,
+            // K = 0.65, r = t / √12: KL/r = 13.7 ≤ 25, so Fcr = Fy (J4.4), 0.75 x 36 ksi x 164.2 mm x 12.7 mm.
             JointFile file = HostJoint.Load("hssbracing-column.joint", f => SetEfforts(f, N: -150000));
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
-            Assert.Equal(new[] { 150.0, 366.31 }, Inequality(Text(file), "JCheck_GussetTensionStrength", "JCheck_GussetBuckling"));
+            Assert.Equal(new[] { 150.0, 388.18 }, Inequality(Text(file), "JCheck_GussetTensionStrength", "JCheck_GussetBuckling"));
         }
 
         [Theory]
