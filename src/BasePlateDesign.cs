@@ -410,10 +410,10 @@ namespace NAJointDesign
                 {
                     Report.AddLoadCase(GenericString.Format(Prompts.Instance["LoadingCaseName"].ToString(), m_sCaseName[i]));
                     // BoltPatternOnBeam comes back by ref with this case's diameter, and the later
-                    // steps of the case use it. fillerData is passed by value and is identical for
-                    // every case, so each case presizes from the values readFillerData read.
+                    // steps of the case use it. fillerData comes back by ref from presizeColumnBases
+                    // with the grown plate, so checkBasePlate sizes the thickness for that plate.
                     jstatus |= presizeBoltsOnBeam(fillerData, ref BoltPatternOnBeam, Report, i);
-                    jstatus |= presizeColumnBases(Report, BoltPatternOnBeam, fillerData, i);
+                    jstatus |= presizeColumnBases(Report, BoltPatternOnBeam, ref fillerData, i);
                     jstatus |= checkBasePlate(Report, fillerData, BoltPatternOnBeam,false, i);
                     jstatus |= presizeWebWeldOnBeam(Report, fillerData, i);
                     jstatus |= presizeFlangeTopWeldOnBeam(Report, fillerData, i);
@@ -1851,7 +1851,7 @@ namespace NAJointDesign
         /// Checks bearing with the current plate. On failure it derives a new plate area, writes
         /// BaseLength and BaseWidth to the joint, and rechecks straight into Report.
         /// </summary>
-        private eJointStatus presizeColumnBases(JointDesignReport Report, RectangularBoltPattern BoltPattern, JointFillerData fillerData, int nTorsorsIndex)
+        private eJointStatus presizeColumnBases(JointDesignReport Report, RectangularBoltPattern BoltPattern, ref JointFillerData fillerData, int nTorsorsIndex)
         {
             eJointStatus jstatus = eJointStatus.eJointStatus_OK;
             double dRed = fillerData.dBaseLength * fillerData.dBaseWidth;
@@ -1938,8 +1938,8 @@ namespace NAJointDesign
                 double dNewWidth = dNewArea / dNewLength;
 
                 fillerData.dBaseLength = dNewLength;
-                // The new size persists only through these joint parameters; the resized
-                // fillerData copy goes no further.
+                // The new size goes to the joint parameters and, through the ref fillerData,
+                // to the later steps of the presize.
                 Joint.SetJointParam(fillerData.dBaseLength, "BaseLength");
                 fillerData.dBaseWidth = dNewWidth;
                 Joint.SetJointParam(fillerData.dBaseWidth, "BaseWidth");

@@ -292,12 +292,15 @@ namespace NAJointDesign.Tests
         [Fact]
         public void PresizedPlatePassesItsOwnCheck()
         {
-            // tp = sqrt(2 / 0.9) x l x sqrt(fp / Fy) = 12.841 mm meets fp l² / 2 against 0.9 Fy tp² / 4 in full.
-            JointFile file = HostJoint.Load("baseplate-column.joint");
+            // 3500 kN outgrows the bearing of the 355.6 mm plate: presize grows it to 457.52 mm square and sizes the
+            // thickness for that plate, tp = sqrt(2 / 0.9) x l x sqrt(fp / Fy) = 57.06 mm, which its check meets in full.
+            JointFile file = HostJoint.Load("baseplate-column.joint", f => SetEfforts(f, N: 3500000));
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint());
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
-            // Anchor-tension bending, 0.9 Fy L tp² / 4 = 0.9 x 248.2 MPa x 355.6 mm x 12.841² mm² / 4, in kN·m.
-            Assert.Equal(new[] { 0.19, 3.27 }, Inequality(Text(file), "JCheck_BasePlateTensionResistance_Formula"));
+            string text = Text(file);
+            Assert.Equal(new[] { 57.0, 57.1 }, Inequality(text, "JCheck_MomentCase2"));
+            // Anchor-tension bending, 0.9 Fy L tp² / 4 = 0.9 x 248.2 MPa x 457.52 mm x 57.06² mm² / 4, in kN·m.
+            Assert.Equal(new[] { 0.15, 83.19 }, Inequality(text, "JCheck_BasePlateTensionResistance_Formula"));
         }
 
         [Theory]
