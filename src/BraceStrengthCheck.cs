@@ -277,11 +277,11 @@ namespace NAJointDesign
                 dLengthDiffStandardHole = 1.5875;
 
             // Area calculation
-            double Ae = m_dSectionalArea - ((m_BoltPattern.nv - 1) * m_BoltPattern.sv -
-                                            (m_BoltPattern.nv - 1) * (m_BoltPattern.Hole.VertLength[0] + dLengthDiffStandardHole)) * m_BraceProfData.tw;
+            double Ae = m_dSectionalArea - (m_BoltPattern.nh *
+                                            (m_BoltPattern.Hole.VertLength[0] + dLengthDiffStandardHole)) * m_BraceProfData.tw;
 
             m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_BraceNetAreaVals"], Ae, m_dSectionalArea,
-                                                        m_BoltPattern.nv, m_BoltPattern.sv, m_BoltPattern.nv,
+                                                        m_BoltPattern.nv, m_BoltPattern.sv, m_BoltPattern.nh,
                                                         m_BoltPattern.Hole.VertLength[0], dLengthDiffStandardHole, m_BraceProfData.tw),
                                                         ParagraphStatus.Normal);
 
