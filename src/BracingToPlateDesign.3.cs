@@ -89,10 +89,10 @@ namespace NAJointDesign
         double num10 = 0.75;
         // The required size under AISC uses the 0.75 resistance factor. The other branch drops the
         // factor and applies the divide-by-two and times-two weights instead.
-        val1_1 = num9 / num10 / (double) num4 / (0.6 * (double) this.m_dfFEXX * Math.Cos(45.0)) / dGussetHeight;
+        val1_1 = num9 / num10 / (double) num4 / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dGussetHeight;
       }
       else
-        val1_1 = num9 / (double) (num4 * 2) / (0.6 * (double) this.m_dfFEXX * Math.Cos(45.0)) / dGussetHeight * 2.0;
+        val1_1 = num9 / (double) (num4 * 2) / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dGussetHeight * 2.0;
       // The estimate can only raise the size, never lower it below the value stored on the joint.
       if (num2 < val1_1)
         num2 = val1_1;
@@ -139,6 +139,7 @@ namespace NAJointDesign
       {
         this.m_joint.SetJointParam(a, "ColumnGusset");
         fillerData.dWeldColumnGusset = a;
+        num2 = a;
         Report1.AddChapter(Subtitle);
         Report1.ConnectionCapacity.resetValues();
         WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), Report1, this.m_NAStandard, this.m_DesignSystem, dGussetHeight, num2, this.m_dfFEXX, num4, Thicknesses, Fus, false)
@@ -228,10 +229,10 @@ namespace NAJointDesign
       if (this.m_NAStandard == NAStandard.LRFD)
       {
         double num9 = 0.75;
-        val1_1 = num8 / num9 / (double) num3 / (0.6 * (double) this.m_dfFEXX * Math.Cos(45.0)) / dGussetWidth;
+        val1_1 = num8 / num9 / (double) num3 / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dGussetWidth;
       }
       else
-        val1_1 = num8 / (double) num3 / (0.6 * (double) this.m_dfFEXX * Math.Cos(45.0)) / dGussetWidth * 2.0;
+        val1_1 = num8 / (double) num3 / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dGussetWidth * 2.0;
       if (num2 < val1_1)
         num2 = val1_1;
       int index = 0;
@@ -266,6 +267,7 @@ namespace NAJointDesign
       {
         this.m_joint.SetJointParam(a, "PlateBeam_Gusset");
         fillerData.dWeldBasePlateGusset = a;
+        num2 = a;
         Report1.AddChapter(Subtitle);
         Report1.ConnectionCapacity.resetValues();
         WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), Report1, this.m_NAStandard, this.m_DesignSystem, dGussetWidth, num2, this.m_dfFEXX, num3, Thicknesses, Fus, false)
@@ -403,9 +405,9 @@ namespace NAJointDesign
       Thicknesses[0] = fillerData.dGussetThickness;
       Thicknesses[1] = val1_1;
       Fus[0] = this.m_PlateMaterial.Fu;
-      // The second Fu depends only on the member 1 connection type. Types up to 2 use the plate
+      // The second Fu depends on the connection type of the side being sized. Types up to 2 use the plate
       // material and higher types use the angle material.
-      Fus[1] = fillerData.nConnectionAtMember1 <= 2 ? this.m_PlateMaterial.Fu : this.m_AngleMaterial.Fu;
+      Fus[1] = (bAtColumn ? fillerData.nConnectionAtMember1 : fillerData.nConnectionAtMember2) <= 2 ? this.m_PlateMaterial.Fu : this.m_AngleMaterial.Fu;
       int NumberOfGussets = 1;
       // A separate gusset count is kept for each side: types above 2 count two pieces when no
       // angle count is given.
@@ -436,10 +438,10 @@ namespace NAJointDesign
       if (this.m_NAStandard == NAStandard.LRFD)
       {
         double num7 = 0.75;
-        val1_5 = num6 / num7 / (double) num2 / (0.6 * (double) this.m_dfFEXX * Math.Cos(45.0)) / val1_2;
+        val1_5 = num6 / num7 / (double) num2 / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / val1_2;
       }
       else
-        val1_5 = num6 / (double) num2 / (0.6 * (double) this.m_dfFEXX * Math.Cos(45.0)) / val1_2 * 2.0;
+        val1_5 = num6 / (double) num2 / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / val1_2 * 2.0;
       if (dGussetThickness < val1_5)
         dGussetThickness = val1_5;
       int index1 = 0;
@@ -482,6 +484,7 @@ namespace NAJointDesign
           this.m_joint.SetJointParam(num3, "PlateBeam_Gusset");
           fillerData.dWeldBasePlateGusset = num3;
         }
+        dGussetThickness = num3;
         Report1.AddChapter(Subtitle);
         Report1.ConnectionCapacity.resetValues();
         WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), Report1, this.m_NAStandard, this.m_DesignSystem, val1_2, dGussetThickness, this.m_dfFEXX, num2, Thicknesses, Fus, false)
