@@ -248,7 +248,7 @@ namespace NAJointDesign
 					nNumberOfMomentCapableBolts = i + 1;
 					// When the crossing row lies exactly on the centroid, it is left out of the
 					// shear group below.
-					if (Utils.Equals(dfTemp2, dfTemp1_Interm))
+					if (Utils.Equals(dfTemp2, dfTemp1))
 						bGoodResult = true;
 					break;
 				}
@@ -268,7 +268,7 @@ namespace NAJointDesign
 
 			// Distances are summed from the last row upward to get the shear group's centroid,
 			// measured from the last row.
-			for (int i = nHeightNr - 2; i >= nNumberOfShearCapableBolts; i--)
+			for (int i = nHeightNr - 2; i >= nNumberOfShearCapableBolts + (bGoodResult ? 1 : 0); i--)
 			{
 				dfTemp2_Interm += amount[i] + dfTemp3;
 				dfTemp3 += amount[i];
@@ -394,9 +394,9 @@ namespace NAJointDesign
 				{
 					// Here the columns stay on the profile's own gauge line, and the trims are
 					// removed from each edge.
-					BoltPattern.IntermedDistCols[0] = (dfWidth - dfGaugeLine) / 2 - fillerData.dWidthOffset1PWBM1 - fillerData.dOffset1PBM1;
+					BoltPattern.IntermedDistCols[0] = (dfWidth - dfGaugeLine) / 2 - fillerData.dWidthOffset1PWBM1 + fillerData.dOffset1PBM1;
 					BoltPattern.IntermedDistCols[1] = dfGaugeLine;
-					BoltPattern.IntermedDistCols[2] = (dfWidth - dfGaugeLine) / 2 - fillerData.dWidthOffset2PWBM1 + fillerData.dOffset1PBM1;
+					BoltPattern.IntermedDistCols[2] = (dfWidth - dfGaugeLine) / 2 - fillerData.dWidthOffset2PWBM1 - fillerData.dOffset1PBM1;
 				}
 			}
 			else//manual definition
