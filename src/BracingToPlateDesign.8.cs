@@ -160,10 +160,10 @@ namespace NAJointDesign
                 {
                     // In the non-symmetrical case the bolts stay centred on the main width rather
                     // than on the trimmed plate, so each edge gap loses its own width offset, and
-                    // dOffset1PBM2 shifts the bolts the opposite way from the symmetrical branch.
-                    BoltPattern.IntermedDistCols[0] = (dMainWidth - dBackMark) / 2  - fillerData.dWidthOffset1PWBM2 - fillerData.dOffset1PBM2;
+                    // dOffset1PBM2 shifts the bolts as in the symmetrical branch.
+                    BoltPattern.IntermedDistCols[0] = (dMainWidth - dBackMark) / 2  - fillerData.dWidthOffset1PWBM2 + fillerData.dOffset1PBM2;
                     BoltPattern.IntermedDistCols[1] = dBackMark;
-                    BoltPattern.IntermedDistCols[2] = (dMainWidth - dBackMark) / 2 - fillerData.dWidthOffset2PWBM2 + fillerData.dOffset1PBM2;
+                    BoltPattern.IntermedDistCols[2] = (dMainWidth - dBackMark) / 2 - fillerData.dWidthOffset2PWBM2 - fillerData.dOffset1PBM2;
                 }//end else 
             }//end if 
             else//wrt main
@@ -290,8 +290,8 @@ namespace NAJointDesign
             iSideGusset.getProfType().getSectionShape(out strSecShape);
 
             // For W shapes on the gauge line, the DSTV gauge W1 is used, or W3 when the member is
-            // rotated. W1 stands in when W3 is zero. This value only affects the closing column
-            // gap; the first gap stays at dEdgeDistance2.
+            // rotated. W1 stands in when W3 is zero. This value sets both the first and the
+            // closing column gaps.
             if (fillerData.nBoltsOnGaugeLine == (int)JntDsnBoolean.kYes && strSecShape == "W")
             {
                 IProfTypeDSTVValues profTypeDSTVValues = iSideGusset.getProfType().getDSTVValues();
@@ -307,6 +307,7 @@ namespace NAJointDesign
                 }//end else 
             }//end if 
 
+            BoltPattern.IntermedDistCols[0] = dInterDistance2;
             for (int i = 1; i < fillerData.nNumberOfBoltsOblong; i++)
             {
                 BoltPattern.IntermedDistCols[i] = fillerData.dIntermediateDistance2;
