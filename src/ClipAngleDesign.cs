@@ -976,8 +976,7 @@ namespace NAJointDesign
             string sWeldElectrode;
             int nDefaultNAStandard, nUFLType, nBoltThreadCondition, nMomentType;
             // Configuration values come first, and each is then replaced by the value stored with
-            // the joint. Thread condition and bolt check method fall back to 0 rather than to the
-            // configuration value.
+            // the joint. Thread condition falls back to 0, as the configuration holds none.
             AstorJointsCalculation.Instance.getConfigurationData(1, out sWeldElectrode, out nDefaultNAStandard, out m_nDefaultUniformLoad, out nUFLType, out nMomentType, out m_nBoltCheckMethod);
 
             nDefaultNAStandard = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "DefaultNAStandard", nDefaultNAStandard);
@@ -986,7 +985,7 @@ namespace NAJointDesign
             sWeldElectrode = (string)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "WeldElectrode", sWeldElectrode);
             nBoltThreadCondition = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltThreadCondition", 0);
             nMomentType = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "MomentType", nMomentType);
-            m_nBoltCheckMethod = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltCheckMethod", 0);
+            m_nBoltCheckMethod = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltCheckMethod", m_nBoltCheckMethod);
             int nReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignReportFormat"));
             int nConclusionReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ConclusionReportFormat", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignConclusionReportFormat"));
             m_DisplayOptions = (eDisplayOptions)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "DisplayOptions", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignDisplayOptions"));
@@ -1862,6 +1861,15 @@ namespace NAJointDesign
 
             dfThickness[0] = m_dfAngleThickness;
             dfThickness[1] = m_ProfilesData[1].tw;
+            if (bBoltsOnMain)
+            {
+                bool bMainBeamRotated;
+                Utils.isMainBeamRotated((IBeam)m_joint.InputObjects[0], (IBeam)m_joint.InputObjects[1], out bMainBeamRotated, true);
+                if (bMainBeamRotated)
+                    dfThickness[1] = m_ProfilesData[0].tw;
+                else
+                    dfThickness[1] = m_ProfilesData[0].tf;
+            }
             dfFu[0] = m_AngleMaterial.Fu;
             if (bBoltsOnMain)
                 dfFu[1] = m_ProfilesData[0].Material.Fu;
