@@ -1719,7 +1719,7 @@ namespace NAJointDesign
         electrodeStrength);
 
       int nJointThreadType = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltThreadCondition", 0);
-      m_nBoltCheckMethod = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltCheckMethod", 0);
+      m_nBoltCheckMethod = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltCheckMethod", m_nBoltCheckMethod);
 
       int iTemp = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat",
         ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignReportFormat"));
@@ -2182,6 +2182,12 @@ namespace NAJointDesign
 
       dfMemberThickness[0] = m_dfAngleThickness;
       dfMemberThickness[1] = m_ProfilesData[1].tw;
+      if (bBoltsOnMain)
+      {
+        bool bRotatedMainBeam = false;
+        Utils.isMainBeamRotated((IBeam)m_joint.InputObjects[0], (IBeam)m_joint.InputObjects[1], out bRotatedMainBeam, true);
+        dfMemberThickness[1] = bRotatedMainBeam ? m_ProfilesData[0].tw : m_ProfilesData[0].tf;
+      }
       dfTensileStrengthOfConnectedMembers[0] = m_AngleMaterial.Fu;
       if (bBoltsOnMain)
         dfTensileStrengthOfConnectedMembers[1] = m_ProfilesData[0].Material.Fu;
@@ -2486,7 +2492,7 @@ namespace NAJointDesign
         Weld_CurrentReport.ConnectionCapacity.resetValues();
         WeldStrengthCheck WeldCheck = new WeldStrengthCheck(NAJoints.ClipAngleSkewed, new UnitsManager(m_joint.Units),
                                                             Weld_CurrentReport, m_NAStandard, m_DesignSystem,
-                                                            minThickness, dWeldThickness, m_dfFEXX, nElectrodeStrength,
+                                                            dWeldLength, minThickness, m_dfFEXX, nElectrodeStrength,
                                                             memberThickness, tensileStrengthOfConnectedMembers, bOnlySecdClip);
         WeldCheck.NumberOfIdenticalConnObjs = nAngles;
         eState = WeldCheck.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] +
