@@ -183,6 +183,9 @@ namespace NAJointDesign
             // Fn grows with tw cubed, so doubling the web thickness multiplies the buckling
             // strength by 8.
             double Fn = 24 * Math.Pow(m_ColumnProfData.tw, 3d) * Math.Pow(m_ColumnMaterial.E * m_ColumnMaterial.Fy, 0.5d) / h;
+            // Within H/2 of the column top the web buckling strength is halved.
+            if (m_dfDistSecBeam2ColTop < m_ColumnProfData.H / 2)
+                Fn *= 0.5;
 
             if (m_CheckStandard == NAStandard.LRFD)
             {
