@@ -144,7 +144,7 @@ namespace NAJointDesign
             double dfCopeDepth = Math.Max(m_dfTopCopeDepth, m_dfBottomCopeDepth);
 
             double Rk;
-            // Rk and Rl both switch form at c/h = 1. For example, c = 150 and h = 450 give c/h ≈
+            // Rk switches form at c/h = 1 and Rl at c/h0 = 1. For example, c = 150 and h = 450 give c/h ≈
             // 0.333 and Rk = 2 × 0.333 ≈ 0.667.
             if( dfCopeLength / m_dfBeamHeight <= 1)
             {
@@ -156,7 +156,7 @@ namespace NAJointDesign
             }
 
             double Rl;
-            if (dfCopeLength / m_dfBeamHeight <= 1)
+            if (dfCopeLength / (m_dfBeamHeight - dfCopeDepth) <= 1)
             {
                 Rl = 2.2 * Math.Pow((m_dfBeamHeight - dfCopeDepth) / dfCopeLength, 1.65);
             }
@@ -200,7 +200,7 @@ namespace NAJointDesign
             {
                 // L is the web depth left between the two copes.
                 double L = m_dfBeamHeight - m_dfTopCopeDepth - m_dfBottomCopeDepth;
-                double lambda_c = L * Math.Sqrt(m_Material.Fy) / (10 * m_dfBeamWebThick * Math.Sqrt(475 + 280 * (L / Math.Max(m_dfTopCopeLength, m_dfBottomCopeLength))));
+                double lambda_c = L * Math.Sqrt(m_Material.Fy) / (10 * m_dfBeamWebThick * Math.Sqrt(475 + 280 * Math.Pow(L / Math.Max(m_dfTopCopeLength, m_dfBottomCopeLength), 2)));
                 double Qs;
 
                 // The three Qs pieces meet at their bounds. At λc = 0.7, 1.34 − 0.486 × 0.7 = 1.0.
@@ -223,7 +223,7 @@ namespace NAJointDesign
           
             // An out-of-range result is reported through the returned state only. Fcr above has
             // already been set either way.
-            if (m_dfTopCopeLength > 2 * m_dfBeamHeight || m_dfBottomCopeLength > m_dfBeamHeight / 2)
+            if (m_dfTopCopeLength > 2 * m_dfBeamHeight || m_dfBottomCopeDepth > m_dfBeamHeight / 2)
             {
                 return CheckState.KO;
             }
