@@ -517,10 +517,10 @@ namespace NAJointDesign
             // chamfer.
             if (fillerData.nChamfer != (int)eChamferType.FULL && Math.Abs(fillerData.dProjection4) > 0.000001)
             {
-                axisDirB2.Multiply(-1);
-                axisDirB2.Normalize();
-                axisDirB2.Multiply(fillerData.dProjection4);
-                interElementOnGusset2.Add(axisDirB2);
+                IVector3d axisDirCB2 = gussetEdge2.Subtract(interElementOnBeam2);
+                axisDirCB2.Normalize();
+                axisDirCB2.Multiply(fillerData.dProjection4);
+                interElementOnGusset2.Add(axisDirCB2);
             }
 
             IPlane gussetPlaneForPts2 = (IPlane)new planeClass();
