@@ -405,9 +405,10 @@ namespace NAJointDesign
                 axis.Normalize();
                 // A bolt distance of zero leaves axis at unit length, so every later offset along
                 // axis becomes one model unit.
-                if (fillerData.dDistBoltDiag1 != 0)
+                double dDistBoltDiag = (1 == nDiagIndex) ? fillerData.dDistBoltDiag1 : fillerData.dDistBoltDiag2;
+                if (dDistBoltDiag != 0)
                 {
-                    axis.Multiply(fillerData.dDistBoltDiag1);
+                    axis.Multiply(dDistBoltDiag);
                 }
                 pointIn.Add(axis);
                 pointL1To.setFrom(pointIn);
