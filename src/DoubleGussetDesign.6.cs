@@ -304,6 +304,7 @@ namespace NAJointDesign
                     m_joint.SetJointParam(dWELD_NEW, "Diag2GussetWeldTh");
                     fillerData.dDiagGussetWeldTh2 = dWELD_NEW;
                 }
+                dWeldTh = dWELD_NEW;
 
                 // check the capacity again with a new temporary report
                 tempReport = new JointDesignReport(new UnitsManager(m_joint.Units));
@@ -816,6 +817,7 @@ namespace NAJointDesign
                 // assign the initial weld size to joint param and to module property
                 m_joint.SetJointParam(dInitialWeldTh, "BeamGussetWeldTh");
                 fillerData.dBeamGussetWeldTh = dInitialWeldTh;
+                dFilletWeldTh = dInitialWeldTh;
 
                 // check the capacity again with the temporary report
                 tempReport.AddChapter(sFilletWeldDescription);
