@@ -631,7 +631,7 @@ namespace NAJointDesign
             eJointStatus status = eJointStatus.eJointStatus_CHECK;
 
             double thPg9 = 0;
-            double columnContourLength = 0;
+            double columnContourLength = m_dGussetLengthAtColumn;
             double dWeldSize = 0;
             double dOldWeldSize = 0;
             int nLinesNumber = 1;
@@ -760,11 +760,12 @@ namespace NAJointDesign
             }
 
             // No size passed, so the original size is restored on the joint. The report is then
-            // rebuilt using the last size that was tried.
+            // rebuilt using the restored size.
             if (status != eJointStatus.eJointStatus_OK)
             {
                 m_joint.SetJointParam(dOldWeldSize, "BeamGussetWeldTh");
                 fillerData.dBeamGussetWeldTh = dOldWeldSize;
+                dWeldSize = dOldWeldSize;
 
                 reportCurrent.AddChapter(chapterName);
 
@@ -799,8 +800,7 @@ namespace NAJointDesign
             Report.AddChapter(chapterName);
             Report.Chapter[Report.Chapter.Length - 1] = reportCurrent.Chapter[reportCurrent.Chapter.Length - 1];
 
-            // This records dWeldSize, which on failure is the last size tried and not the restored
-            // one.
+            // This records dWeldSize, which on failure is the restored size.
             if (nTorsorsIndex == 0)
                 m_WeldsThickness.Add(new WeldInfo()
                 {
