@@ -114,22 +114,14 @@ namespace NAJointDesign
             else
                 this.axLongLegSide.comboIndex = 0;
 
-            // All three weld keys feed one combo. The WeldAtSec2 lookup runs last and decides the
-            // shown index.
-            if (true == JointDesignUtils.Utils.getOvrdJointParameter(m_pCurSMRule, "WeldAtMain", ref value))
-                this.axConnectionType.comboIndex = (int)value;
-            else
-                this.axConnectionType.comboIndex = 0;
-
-            if (true == JointDesignUtils.Utils.getOvrdJointParameter(m_pCurSMRule, "WeldAtSec1", ref value))
-                this.axConnectionType.comboIndex = (int)value;
-            else
-                this.axConnectionType.comboIndex = 0;
-
-            if (true == JointDesignUtils.Utils.getOvrdJointParameter(m_pCurSMRule, "WeldAtSec2", ref value))
-                this.axConnectionType.comboIndex = (int)value;
-            else
-                this.axConnectionType.comboIndex = 0;
+            // All three weld keys feed one combo. They hold the 0/1 flags the handlers below write
+            // (WeldAtSec2 follows WeldAtSec1), so the shown index is Main + 2 x Sec1.
+            int nWeldIndex = 0;
+            if (true == JointDesignUtils.Utils.getOvrdJointParameter(m_pCurSMRule, "WeldAtMain", ref value) && (int)value != 0)
+                nWeldIndex += 1;
+            if (true == JointDesignUtils.Utils.getOvrdJointParameter(m_pCurSMRule, "WeldAtSec1", ref value) && (int)value != 0)
+                nWeldIndex += 2;
+            this.axConnectionType.comboIndex = nWeldIndex;
 
             if (true == JointDesignUtils.Utils.getOvrdJointParameter(m_pCurSMRule, "StaggerSec1", ref value))
                 this.axBoltStagger.comboIndex = (int)value;
@@ -228,14 +220,14 @@ namespace NAJointDesign
         }
 
         /// <summary>
-        /// Writes the raw index to all three keys. The check-box handler below writes a different
-        /// per-key encoding.
+        /// Writes the combo index to the three keys with the same per-key encoding as the
+        /// check-box handler below.
         /// </summary>
         private void axConnectionType_SelChange(object sender, System.EventArgs e)
         {
-            ((IStressModuleJoint)m_pCurSMRule.Joint).SetOvrdJointParam(this.axConnectionType.comboIndex, "WeldAtMain");
-            ((IStressModuleJoint)m_pCurSMRule.Joint).SetOvrdJointParam(this.axConnectionType.comboIndex, "WeldAtSec1");
-            ((IStressModuleJoint)m_pCurSMRule.Joint).SetOvrdJointParam(this.axConnectionType.comboIndex, "WeldAtSec2");
+            ((IStressModuleJoint)m_pCurSMRule.Joint).SetOvrdJointParam((this.axConnectionType.comboIndex != 0 && this.axConnectionType.comboIndex != 2) ? 1 : 0, "WeldAtMain");
+            ((IStressModuleJoint)m_pCurSMRule.Joint).SetOvrdJointParam((this.axConnectionType.comboIndex != 0 && this.axConnectionType.comboIndex != 1) ? 1 : 0, "WeldAtSec1");
+            ((IStressModuleJoint)m_pCurSMRule.Joint).SetOvrdJointParam((this.axConnectionType.comboIndex != 0 && this.axConnectionType.comboIndex != 1) ? 1 : 0, "WeldAtSec2");
         }
 
         private void axBoltStagger_SelChange(object sender, System.EventArgs e)
