@@ -890,7 +890,7 @@ namespace NAJointDesign
 
             BoltCheckObj.BoltVerticalTopOffset[1] = 0.0;
 
-            BoltCheckObj.BoltVerticalTopOffset[2] = -dfPl2TopOff;
+            BoltCheckObj.BoltVerticalTopOffset[2] = dfPl2TopOff;
 
             BoltCheckObj.ThreadCondition = m_BoltThreadCondition;
             BoltCheckObj.BoltStandard = (string)Utils.getJointParameter(m_joint, "BoltsStandard", ASDefaultsProvider.Instance.GetDefaultString(401, "Norm"));
@@ -1924,6 +1924,8 @@ namespace NAJointDesign
             // then checked once more for the report.
             if (nCheckOutcome != eJointStatus.eJointStatus_OK)
             {
+                dfDlWSizeOnWeb_a = dfDlWSizeOnWeb_initial;
+                dfDlWSizeOnFlange_a = dfDlWSizeOnFlange_initial;
                 ReportToBeErasedLater2.AddChapter(Prompts.Instance["JCheck_WeldChecking"]);
 
                 ReportToBeErasedLater2.ConnectionCapacity.resetValues();
@@ -3588,7 +3590,7 @@ namespace NAJointDesign
                 // the two edge distances.
                 dTopOff = dTopOff_a - proj1;
 
-                dBottomOff = m_dfPlateHeight2 - m_dfPlateHeight1 - proj1;
+                dBottomOff = m_dfPlateHeight2 - m_dfPlateHeight1 - dTopOff;
                 dLeftOff = (m_dfPlateWidth2 - m_dfPlateWidth1) / 2.0 - (edgeDist2 - edgeDist1);
                 dRightOff = (m_dfPlateWidth2 - m_dfPlateWidth1) / 2.0 + (edgeDist2 - edgeDist1);
 
@@ -3757,9 +3759,9 @@ namespace NAJointDesign
                 dfEdgePartPlate2B = (m_dfPlateWidth2 - (dfConstrContrib)) / 2.0 - dfTranslatePart;
             }
 
-            // The largest of the four edge parts of the two plates is compared against the
+            // The smallest of the four edge parts of the two plates is compared against the
             // required distance.
-            double dfMinimEdgeDist = Math.Max(Math.Max(dfEdgePartPlate1A, dfEdgePartPlate1B), Math.Max(dfEdgePartPlate2A, dfEdgePartPlate2B));
+            double dfMinimEdgeDist = Math.Min(Math.Min(dfEdgePartPlate1A, dfEdgePartPlate1B), Math.Min(dfEdgePartPlate2A, dfEdgePartPlate2B));
 
             double dfAuxDist;
             if (m_DesignSystem == DesignSystem.ELMetric)
@@ -4225,6 +4227,7 @@ namespace NAJointDesign
             // step take effect on the next call.
             m_dfPlateThickness1 = (double)Utils.getJointParameter(m_joint, "PlateThick1", ASDefaultsProvider.Instance.GetDefaultDouble(300, "Thickness"));
             m_dfPlateThickness2 = (double)Utils.getJointParameter(m_joint, "PlateThick2", ASDefaultsProvider.Instance.GetDefaultDouble(300, "Thickness"));
+            m_WeldsThickness.Clear();
             m_dfBoltDiameter = (double)Utils.getJointParameter(m_joint, "BoltsDiameter", ASDefaultsProvider.Instance.GetDefaultDouble(401, "Diameter"));
         }
     }
