@@ -468,6 +468,7 @@ namespace NAJointDesign
             JointDesignReport Report = new JointDesignReport(new UnitsManager(m_joint.Units));
             Report.Name = Prompts.Instance["FrontPlateSplice_ReportTitle"];
             m_UnitFormattableString = new UnitFormattableString(new UnitsManager(m_joint.Units));
+            m_WeldsThickness.Clear();
             
             if (m_NAStandard == NAStandard.LRFD)
                 Report.SubTitle = Prompts.Instance["Standard_LRFD"];
@@ -1069,13 +1070,15 @@ namespace NAJointDesign
             {
                 m_joint.SetJointParam(dOldWeldAtWeb, "WeldThickAtWeb");
                 m_joint.SetJointParam(dOldWeldAtFlange, "WeldThickAtFlange");
+                dfWeldAtWeb = dOldWeldAtWeb;
+                dfWeldAtFlange = dOldWeldAtFlange;
                 // Only the last chapter of the temporary report reaches Report, so this final
                 // check decides what the report shows after a failed search.
                 TempReportForWelds.AddChapter(Prompts.Instance["JCheck_WeldChecking"]);
                 TempReportForWelds.ConnectionCapacity.resetValues();
                 WeldStrengthCheck Check4 = new WeldStrengthCheck(NAJoints.FrontPlateSplice, new UnitsManager(m_joint.Units), TempReportForWelds, m_NAStandard, m_DesignSystem, dWebLength, dOldWeldAtWeb, m_dfFEXX, nObjects, dfTotalThickness, dfFu, true);
                 Check4.WeldLengthAdditional = dFlangeLength;
-                Check4.WeldThicknessAdditional = dfWeldAtFlange;
+                Check4.WeldThicknessAdditional = dOldWeldAtFlange;
                 Check4.doCheckMaxWeldSize = false;
                 Check4.StrengthCheck1Obj = true;
                 Status = Check4.Check(dShearForce) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
@@ -1620,6 +1623,8 @@ namespace NAJointDesign
                     m_joint.SetJointParam(dOldWeldAtWeb, "WeldThickAtWeb");
                 else
                     m_joint.SetJointParam(dOldWeldAtFlange, "WeldThickAtFlange");
+                dfWeldAtWeb = dOldWeldAtWeb;
+                dfWeldAtFlange = dOldWeldAtFlange;
                 TempReportForWelds.ConnectionCapacity.resetValues();
                 // Two chapters are added before the check. Only the last one, the web or flange
                 // chapter, is copied into Report.
@@ -1727,7 +1732,7 @@ namespace NAJointDesign
             double dBeamHeight = computeBeamHeightAccordingToPlateDir(0);
 
             if (nCenterGr1 == (int)eBoltPattern.BOLT_PATTERN_CENTERED && nNoLinesGr1 != 0)
-                dfVertStartDist0 = dBeamHeight - (nNoLinesGr1 - 1) * dfVertIntermDist0;
+                dfVertStartDist0 = (dBeamHeight - (nNoLinesGr1 - 1) * dfVertIntermDist0) / 2;
 
             double dfMinDistToFlangeCF = 0.0;
             // Both branches take the start distance of the first non-empty group only. In the
@@ -2038,7 +2043,7 @@ namespace NAJointDesign
                 {
                     dfBoltsAtTopSideW = dfSum2;
                     nNumberOfMomentCapableBolts = i + 1;
-                    if (Utils.Equals(dfSum, dfBoltsAtTopSideW))
+                    if (Utils.Equals(dfSum, dfMediumDist))
                     {
                         bBoltsUnderMediumDist = true;
                         break;
@@ -2057,7 +2062,7 @@ namespace NAJointDesign
                 nNumberOfShearCapableBolts = nNumberOfShearCapableBolts - 1;
             // Adds positions measured upward from the last row. Dividing by the shear count gives
             // the lower centroid as an offset from the last row.
-            for (int i = nBoltLines - 2; i >= nNumberOfShearCapableBolts; i--)
+            for (int i = nBoltLines - 2; i >= nNumberOfShearCapableBolts + (bBoltsUnderMediumDist ? 1 : 0); i--)
             {
                 dfBoltsAtDownSideW += dfDists[i] + dfSum;
                 dfSum += dfDists[i];
