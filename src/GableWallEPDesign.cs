@@ -351,6 +351,7 @@ namespace NAJointDesign
             Report.Name = Prompts.Instance["GableWallEP_ReportTitle"];
 
             m_UnitFormattableString = new UnitFormattableString(new UnitsManager(Joint.Units)); // To print quantities with units
+            m_WeldsThickness.Clear();
 
             //Title
             if (m_NAStandard == NAStandard.LRFD)
@@ -406,10 +407,11 @@ namespace NAJointDesign
             UtilsBase.addJointDetailPictures(Report, Joint, this, m_DetailedReportFormat, "NAGableWallEP_NSAModule");
 
             RectangularBoltPattern BoltPattern;
-            // The pattern is built once from joint parameters and shared by all load cases.
+            // The pattern is built from joint parameters and rebuilt for each load case.
             getBoltPattern(out BoltPattern, false);
             for (int i = 0; i < m_sCaseName.Length; i++)
             {
+                getBoltPattern(out BoltPattern, false);
                 Report.AddLoadCase(GenericString.Format(Prompts.Instance["LoadingCaseName"], m_sCaseName[i]));
 
                 Report.AddChapter(Prompts.Instance["ProfileStrengthCheck"]);
@@ -1378,7 +1380,7 @@ namespace NAJointDesign
                     dLw_flange = 2 * dFlangeWidth - dWebThickness + 2 * dFlangeThickness;
                 }
 
-                if (m_ProfilesData[0].SectionShape != "I")
+                if (m_ProfilesData[1].SectionShape != "I")
                 {
                     dFlangeThickness = 0;
                 }
@@ -1451,6 +1453,8 @@ namespace NAJointDesign
 
                                 dLw_web = augPoly.Perimeter;
                             }
+
+                            return;
                         }
                         dLw_web = 2 * (dWebHeight - 2 * dFlangeThickness);
                         dLw_flange = 2 * (2 * dFlangeWidth - dWebThickness + 2 * dFlangeThickness);
@@ -2114,6 +2118,8 @@ namespace NAJointDesign
                 Joint.SetJointParam(dWeldThicknessEndPlateWebInit, "WeldThicknessEndPlateWeb");
                 Joint.SetJointParam(dWeldThicknessEndPlateFlangeInit, "WeldThicknessEndPlateFlangeTop");
                 Joint.SetJointParam(dWeldThicknessEndPlateFlangeInit, "WeldThicknessEndPlateFlangeBottom");
+                dWeldThicknessEndPlateWeb = dWeldThicknessEndPlateWebInit;
+                dWeldThicknessEndPlateFlange = dWeldThicknessEndPlateFlangeInit;
 
                 TempReport.AddChapter(Prompts.Instance["JCheck_WeldChecking"]);
                 TempReport.ConnectionCapacity.resetValues();
