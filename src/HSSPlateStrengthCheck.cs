@@ -227,11 +227,11 @@ namespace NAJointDesign
                                          2.0), ParagraphStatus.Normal);
                 m_Report.AddParagraph(
                     GenericString.Format(Prompts.Instance["JCheck_LRFD_BraceTensionYieldVals"],
-                                         P, phi, m_nNumberOfIdenticalConnObjs, m_PlateMaterial.Fy, plateAg),
+                                         P, phi, m_nNumberOfIdenticalConnObjs, m_PlateMaterial.Fu, plateAg),
                     ParagraphStatus.Normal);
                 iState |= m_Report.Inequality1_GR("Inequality_Force", P,
                                                   phi * m_nNumberOfIdenticalConnObjs *
-                                                  m_PlateMaterial.Fy * plateAg);
+                                                  m_PlateMaterial.Fu * plateAg);
             }
             else
             {
@@ -246,11 +246,11 @@ namespace NAJointDesign
                                          2.0), ParagraphStatus.Normal);
                 m_Report.AddParagraph(
                     GenericString.Format(Prompts.Instance["JCheck_ASD_BraceTensionYieldVals"],
-                                         P, m_nNumberOfIdenticalConnObjs, m_PlateMaterial.Fy, plateAg, omega),
+                                         P, m_nNumberOfIdenticalConnObjs, m_PlateMaterial.Fu, plateAg, omega),
                     ParagraphStatus.Normal);
                 iState |= m_Report.Inequality1_GR("Inequality_Force", P,
                                                   m_nNumberOfIdenticalConnObjs *
-                                                  m_PlateMaterial.Fy * plateAg / omega);
+                                                  m_PlateMaterial.Fu * plateAg / omega);
             }
 
             return iState;
@@ -266,6 +266,8 @@ namespace NAJointDesign
             double phi = 0.75;
             double omega = 2.0;
             double Ut = 1.0;
+            // Block shear is a tension limit state: a compressed gusset (P < 0) puts no demand on it.
+            P = Math.Max(P, 0.0);
             double emptyDiameter = m_BoltPattern.Hole.VertLength[0] + m_dEps;
             // Only the last entry of IntermedDistRows enters the block-shear lengths. An empty
             // array makes the index -1 and throws IndexOutOfRangeException.
@@ -276,7 +278,7 @@ namespace NAJointDesign
                          m_dPlateThickness,
                    Ant = Math.Min(m_BoltPattern.evT + m_BoltPattern.evB - emptyDiameter,
                                   m_dPlateWidth - m_BoltPattern.evT - m_BoltPattern.evB -
-                                  (m_BoltPattern.nv - 1) * m_BoltPattern.Hole.VertLength[0]) * m_dPlateThickness,
+                                  (m_BoltPattern.nv - 1) * emptyDiameter) * m_dPlateThickness,
                    Agt = 2.0 * ((m_BoltPattern.nh - 1) * m_BoltPattern.sh + lastIntermedDist) * m_dPlateThickness,
                    RnShear=0.0, RnTension = 0.0, Rn;
 
