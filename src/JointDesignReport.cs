@@ -15,12 +15,14 @@ namespace NAJointDesign
         public CheckState Inequality1_GR(string sInequality, double dfVal1, double dfVal2)
         {
             CheckState ret = CheckState.OK;
+            double dfDemand = dfVal1;
             this.AddParagraph(this.GenericString.Format(Prompts.Instance[sInequality],
                 dfVal1, dfVal2), ParagraphStatus.Normal);
             // Only force, moment and axial-force checks get a utilisation line.
             if ("Inequality_Force" == sInequality || "Inequality_Moment" == sInequality || "Inequality_AxialForce" == sInequality)
             {
                 string sVerification;
+                dfDemand = Math.Abs(dfVal1);
                 // A zero capacity prints the not-calculated text instead of dividing by zero.
                 if (Utils.Equals(dfVal2, 0.0))
                     sVerification = this.GenericString.Format(Prompts.Instance["VerificationRatio_NotCalculated"]);
@@ -35,7 +37,7 @@ namespace NAJointDesign
             }
             // A demand equal to the capacity, within the tolerance of Utils.Equals, counts as
             // passed.
-            if (dfVal1 < dfVal2 || Utils.Equals(dfVal1, dfVal2))
+            if (dfDemand < dfVal2 || Utils.Equals(dfDemand, dfVal2))
                 this.AddParagraph(Prompts.Instance["Verification_OK"], ParagraphStatus.OK);
             else
             {
