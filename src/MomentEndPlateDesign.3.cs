@@ -148,14 +148,16 @@ namespace NAJointDesign
 			}
 
 			// When no passing size is found within the limit, the user's original weld sizes are
-			// written back to the joint and checked once more so the report shows them. The flange
-			// values handed to that final check are still the grown ones, while the web value is
-			// the original.
+			// written back to the joint and checked once more so the report shows them. The same
+			// original values are handed to that final check and to the weld summary.
 			if (bResult != eJointStatus.eJointStatus_OK)
 			{
 				m_joint.SetJointParam(dbWeldBU, "EndPlateAtWeb");
 				m_joint.SetJointParam(dbWeldBU_TL, "EndPlateAtFlangeTop");
 				m_joint.SetJointParam(dbWeldBU_BL, "EndPlateAtFlangeBottom");
+				dbWeldThickOnWeb = dbWeldBU;
+				dbWeldThickOnFlangeTop = dbWeldBU_TL;
+				dbWeldThickOnFlangeBottom = dbWeldBU_BL;
 
 
 				curReport.AddChapter(Prompts.Instance["JCheck_WeldChecking"]);
