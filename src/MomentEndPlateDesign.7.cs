@@ -527,10 +527,9 @@ namespace NAJointDesign
                 {
                     BottomRowPos = BottomRowPosFinal;
                     nNumberOfMomentCapableBolts = n + 1;
-                    // This compares the cumulative position against the rolled-back sum. Equalprev
-                    // is set only when the two match, and in that case one row is later removed
-                    // from the shear group.
-                    if (!JointDesignUtils.Utils.Equals(dfTffAux, BottomRowPos))
+                    // Equalprev is set when this row lies exactly on the mean position, and in that
+                    // case the row is later removed from the shear group.
+                    if (!JointDesignUtils.Utils.Equals(dfTffAux, dfDiatanceBetweenRow1))
                     {
                         break;
                     }
@@ -556,10 +555,10 @@ namespace NAJointDesign
                 nNumberOfShearCapableBolts = nNumberOfShearCapableBolts - 1;
             }
 
-            // Sums the cumulative positions from the last interior spacing back to index
-            // nNumberOfShearCapableBolts. This gives the shear group's centroid measured from the
+            // Sums the cumulative positions from the last interior spacing back to the first row
+            // of the shear group. This gives the shear group's centroid measured from the
             // far end.
-            for (int m = (nNumberOfBoltRows - 1) - 1; m >= nNumberOfShearCapableBolts; m--)
+            for (int m = (nNumberOfBoltRows - 1) - 1; m >= nNumberOfShearCapableBolts + (Equalprev ? 1 : 0); m--)
             {
                 TopRowPos = TopRowPos + dfDiatanceBetweenRows[m] + dfTffAux;
                 dfTffAux = dfTffAux + dfDiatanceBetweenRows[m];
@@ -764,7 +763,7 @@ namespace NAJointDesign
             {
                 bFullLength = false;
             }
-            if (tmpLen < dfBottomLen)
+            if (dfBottomLen < tmpLen)
             {
                 bFullLength = true;
                 dTraStiffThick = dfTraStiffThickIndexBottom;
