@@ -64,10 +64,10 @@ namespace NAJointDesign
             // line; the group 2 start distance is the gap between the two groups.
             double dfBeamHeight = 0.0;
             // With no group 1 lines the group gap is left out, since no line precedes group 2.
-            if (lnGr1Lines != 0) dfBeamHeight += ((lnGr1Lines - 1) * dfnGr1IntermedDist + dfnGr2StartDistance);
-            // With no group 2 lines this term goes negative by one group 2 gap, since (0 - 1)
-            // times the distance is subtracted.
-            dfBeamHeight += (lnGr2Lines - 1) * dfnGr2IntermedDist;
+            if (lnGr1Lines != 0) dfBeamHeight += ((lnGr1Lines - 1) * dfnGr1IntermedDist + (lnGr2Lines != 0 ? dfnGr2StartDistance : 0.0));
+            // With no group 2 lines the group gap and this term are both left out, since no
+            // group 2 line follows.
+            if (lnGr2Lines != 0) dfBeamHeight += (lnGr2Lines - 1) * dfnGr2IntermedDist;
             if (lnOutsideBolts == 1 || lnOutsideBolts == 3)
             {
                 if (lnTopLines > 0)
