@@ -136,14 +136,14 @@ namespace NAJointDesign
             // 15.875 / 10, while metric adds 2.
             if (m_DesignSystem == DesignSystem.ELMetric)   //Metric system
             {
-                // Takes the larger of the two expressions for the main plate's net area.
-                dfNetAreaL = Math.Max(0.85 * m_dfThickness * m_dfHeight,
-                                      m_dfHeight - m_BoltPattern.nv * (m_BoltPattern.Hole.VertLength[0] + 2));
+                // Takes the smaller of the two expressions for the main plate's net area.
+                dfNetAreaL = Math.Min(0.85 * m_dfThickness * m_dfHeight,
+                                      (m_dfHeight - m_BoltPattern.nv * (m_BoltPattern.Hole.VertLength[0] + 2)) * m_dfThickness);
             }
             else    // Imperial system
             {
-                dfNetAreaL = Math.Max(0.85 * m_dfThickness * m_dfHeight,
-                                      m_dfHeight - m_BoltPattern.nv * (m_BoltPattern.Hole.VertLength[0] + 15.875 / 10));
+                dfNetAreaL = Math.Min(0.85 * m_dfThickness * m_dfHeight,
+                                      (m_dfHeight - m_BoltPattern.nv * (m_BoltPattern.Hole.VertLength[0] + 15.875 / 10)) * m_dfThickness);
             }
 
             // Additional plates add to the net area only when both thickness and height are
@@ -155,13 +155,13 @@ namespace NAJointDesign
                 {
                     // nv / 2 is integer division, so an odd count rounds down, e.g. nv = 5 gives 2
                     // rows per additional plate.
-                    dfNetAreaLa = Math.Max(0.85 * m_dfAddPlateThickness * m_dfAddPlateHeight,
-                                                    m_dfAddPlateHeight - m_BoltPattern.nv / 2 * (m_BoltPattern.Hole.VertLength[2] + 2));
+                    dfNetAreaLa = Math.Min(0.85 * m_dfAddPlateThickness * m_dfAddPlateHeight,
+                                                    (m_dfAddPlateHeight - m_BoltPattern.nv / 2 * (m_BoltPattern.Hole.VertLength[2] + 2)) * m_dfAddPlateThickness);
                 }
                 else    // Imperial system
                 {
-                    dfNetAreaLa = Math.Max(0.85 * m_dfAddPlateThickness * m_dfAddPlateHeight,
-                                                    m_dfAddPlateHeight - m_BoltPattern.nv / 2 * (m_BoltPattern.Hole.VertLength[2] + 15.875 / 10));
+                    dfNetAreaLa = Math.Min(0.85 * m_dfAddPlateThickness * m_dfAddPlateHeight,
+                                                    (m_dfAddPlateHeight - m_BoltPattern.nv / 2 * (m_BoltPattern.Hole.VertLength[2] + 15.875 / 10)) * m_dfAddPlateThickness);
                 }
             }
 
