@@ -326,6 +326,7 @@ namespace NAJointDesign
             // Must run first. It fills the load cases, projected forces, profile data, plate
             // material, thickness and bolt diameter that every later step reads.
             setDefaultValues(true, out bShowTorsorNames);
+            m_WeldsThickness.Clear();
 
             double[] dfAngle = new double[m_sCaseName.Length];
 
@@ -494,6 +495,7 @@ namespace NAJointDesign
             do
             {
                 m_bRedoAllChecking = false;
+                m_WeldsThickness.Clear();
                 JointStatus = AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_OK;
 
                 JointDesignReport Report = GenerateReportDescription();
@@ -1585,6 +1587,7 @@ namespace NAJointDesign
                   BoltPattern,
                   m_DesignSystem,
                   m_dfPlateThickness, dfSecBeamMaterialThickness, dfLength, m_PlateMaterial);
+                PlateStrengthCheckObject.NumberOfIdenticalConnObjs = (int)Utils.getJointParameter(m_joint, "ChangeSide", 0) > 1 ? 2 : 1;
 
                 nCheckResult = (PlateStrengthCheckObject.Check(m_dfV_proj[nTorsorsIndex])
                     == CheckState.OK)
@@ -1624,6 +1627,7 @@ namespace NAJointDesign
                        BoltPattern,
                        m_DesignSystem,
                        m_dfPlateThickness, dfSecBeamMaterialThickness, dfLength, m_PlateMaterial);
+                PlateStrengthCheckObject.NumberOfIdenticalConnObjs = (int)Utils.getJointParameter(m_joint, "ChangeSide", 0) > 1 ? 2 : 1;
                 nCheckResult = (PlateStrengthCheckObject.Check(m_dfV_proj[nTorsorsIndex])
                     == CheckState.OK)
                           ? AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_OK : AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_CHECK;
@@ -1741,6 +1745,7 @@ namespace NAJointDesign
             if (nCheckResult != AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_OK)
             {
                 m_joint.SetJointParam(dfSizeTemp, "WeldThickMainWeb");
+                dfSize = dfSizeTemp;
 
                 CurrentReport.AddChapter(Prompts.Instance["JCheck_WeldCheckingOnMain"]);
                 CurrentReport.ConnectionCapacity.resetValues();
@@ -1878,6 +1883,7 @@ namespace NAJointDesign
             if (nCheckResult != AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_OK)
             {
                 m_joint.SetJointParam(dfSizeTemp, "WeldThickAtSecBeam");
+                dfSize = dfSizeTemp;
 
                 CurrentReport.AddChapter(Prompts.Instance["JCheck_WeldCheckingOnSecondary"]);
                 CurrentReport.ConnectionCapacity.resetValues();
@@ -1947,7 +1953,7 @@ namespace NAJointDesign
             sWeldElectrode = (string)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "WeldElectrode", sWeldElectrode);
             nBoltThreadCondition = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltThreadCondition", (int)eBoltThreadCondition.eFigureOutBoltThreadCondition);
             nMomentType = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "MomentType", nMomentType);
-            m_nBoltCheckMethod = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltCheckMethod", 0);
+            m_nBoltCheckMethod = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltCheckMethod", m_nBoltCheckMethod);
             int nDetailedReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", ASDefaultsProvider.Instance.GetDefaultInt((int)ASDefaultsData.ALL_APPLICATIONS, "JointDesignReportFormat"));
             int nConclusionReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ConclusionReportFormat", ASDefaultsProvider.Instance.GetDefaultInt((int)ASDefaultsData.ALL_APPLICATIONS, "JointDesignConclusionReportFormat"));
             m_DisplayOptions = (eDisplayOptions)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "DisplayOptions", ASDefaultsProvider.Instance.GetDefaultInt((int)ASDefaultsData.ALL_APPLICATIONS, "JointDesignDisplayOptions"));
