@@ -165,7 +165,7 @@ namespace NAJointDesign
             sWeldElectrodeMaterial = (string)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "WeldElectrode", sWeldElectrodeMaterial);
             m_BoltThreadCondition = (eBoltThreadCondition)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltThreadCondition", (int)eBoltThreadCondition.eFigureOutBoltThreadCondition);
             nDefaultColumnSideBPStiffeners = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "MomentType", nDefaultColumnSideBPStiffeners);
-            m_nBoltCheckMethod = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltCheckMethod", 0);
+            m_nBoltCheckMethod = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltCheckMethod", m_nBoltCheckMethod);
 
             //Report format
             m_DetailedReportFormat = (eDetailedReportFormat)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", ASDefaultsProvider.Instance.GetDefaultInt((int)DefaultsTable.DefaultsTableEnum.JointDesign, "JointDesignReportFormat"));
@@ -556,6 +556,7 @@ namespace NAJointDesign
 
             // true makes the existing lug plate material override the default.
             setDefaultValues(true, out bool bShowLoadCaseName);
+            m_WeldsThickness.Clear();
 
             double[] nCurrentLC = new double[m_sCaseName.Length];
 
@@ -704,6 +705,7 @@ namespace NAJointDesign
             do
             {
                 m_bRedoAllChecking = false;
+                m_WeldsThickness.Clear();
                 result = eJointStatus.eJointStatus_OK;
 
                 JointDesignReport Report = GenerateReportDescription();
@@ -1149,6 +1151,7 @@ namespace NAJointDesign
             if (result != eJointStatus.eJointStatus_OK)//no weld plate for which checks pass, we set the thickness we had
             {
                 m_joint.SetJointParam(dfWeldThicknessAtMain, "WeldThickMainWeb");
+                dfWeldThickMainWeb = dfWeldThicknessAtMain;
 
                 TempReport.AddChapter(Prompts.Instance["JCheck_WeldCheckingOnMain"]);
                 TempReport.ConnectionCapacity.resetValues();
@@ -1305,6 +1308,7 @@ namespace NAJointDesign
             if (result != eJointStatus.eJointStatus_OK)//no weld plate for which checks pass, we set the thickness we had
             {
                 m_joint.SetJointParam(dfWeldThicknessAtSec, "WeldThickAtSecBeam");
+                dfWeldThickAtSecBeam = dfWeldThicknessAtSec;
 
                 TempReport.AddChapter(Prompts.Instance["JCheck_WeldCheckingOnSecondary"]);
                 TempReport.ConnectionCapacity.resetValues();
@@ -1478,6 +1482,7 @@ namespace NAJointDesign
                 TempReport.ConnectionCapacity.resetValues();
                 PlateStrengthCheck PlateChecking = new PlateStrengthCheck(new UnitsManager(m_joint.Units), TempReport, m_NAStandard, boltPattern,
                                                                     m_DesignSystem, m_dfPlateThickness, dfSecondaryWebThickness, dfWeldLength, m_PlateMaterial);
+                PlateChecking.NumberOfIdenticalConnObjs = ((int)Utils.getJointParameter(m_joint, "ChangeSide", 0) > 1) ? 2 : 1;
 
                 result = (PlateChecking.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 if (result != eJointStatus.eJointStatus_OK)
@@ -1503,6 +1508,7 @@ namespace NAJointDesign
                 TempReport.ConnectionCapacity.resetValues();
                 PlateStrengthCheck PlateChecking = new PlateStrengthCheck(new UnitsManager(m_joint.Units), TempReport, m_NAStandard, boltPattern,
                                                 m_DesignSystem, m_dfPlateThickness, dfSecondaryWebThickness, dfWeldLength, m_PlateMaterial);
+                PlateChecking.NumberOfIdenticalConnObjs = ((int)Utils.getJointParameter(m_joint, "ChangeSide", 0) > 1) ? 2 : 1;
 
                 result = (PlateChecking.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
@@ -2100,9 +2106,9 @@ namespace NAJointDesign
                     }
                     else//Vertical
                     {
-                        // A vertical slot stores only the tolerance as its horizontal length,
-                        // unlike the horizontal case, which adds the diameter.
-                        BoltPattern.Hole.HorizLength[i] = ((i == 0) ? dfHtolToleranceOnPlate : dfHtolToleranceOnBeam);
+                        // A vertical slot has bolt diameter plus tolerance across and the free
+                        // slot length along the other axis.
+                        BoltPattern.Hole.HorizLength[i] = dfBoltDiameter + ((i == 0) ? dfHtolToleranceOnPlate : dfHtolToleranceOnBeam);
                         BoltPattern.Hole.VertLength[i] = dfColHorizFreeLength;
                         BoltPattern.Hole.HorizOffset[i] = 0.0;
                         BoltPattern.Hole.VertOffset[i] = dfColMarginSlotedSetting;
