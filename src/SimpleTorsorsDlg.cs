@@ -897,17 +897,21 @@ public class SimpleTorsorsDlg : UserControl
         }
         else if (m_pModule is DoubleSideEndPlateDesign || m_pModule is DoubleSideClipAngleDesign)
         {
-            // Only row 1 is refreshed in this branch.
+            // Row 2 reads index 2, so it is recomputed only with three input objects.
             if (1 < (int)m_pModule.Joint.InputObjects.Count)
                 computeAutomaticValues(m_pModule, (IBeam)m_pModule.Joint.InputObjects[0], (IBeam)m_pModule.Joint.InputObjects[1]);
             m_pModule.Joint.SetJointNSAModuleSpecificData(m_pModule,m_nAutomaticValues,"AutomaticValues");
             setAutomaticValues(1, m_pModule);
+
+            if (2 < (int)m_pModule.Joint.InputObjects.Count)
+                computeAutomaticValues(m_pModule, (IBeam)m_pModule.Joint.InputObjects[0], (IBeam)m_pModule.Joint.InputObjects[2]);
+            setAutomaticValues(2, m_pModule);
         }
 
         else if (m_pModule is FrontPlateSpliceDesign)
         {
             if (1 < (int)m_pModule.Joint.InputObjects.Count)
-                computeAutomaticValues(m_pModule, (IBeam)m_pModule.Joint.InputObjects[1], (IBeam)m_pModule.Joint.InputObjects[0]);
+                computeAutomaticValues(m_pModule, (IBeam)m_pModule.Joint.InputObjects[0], (IBeam)m_pModule.Joint.InputObjects[1]);
             m_pModule.Joint.SetJointNSAModuleSpecificData(m_pModule,m_nAutomaticValues,"AutomaticValues");
             setAutomaticValues(1, m_pModule);
         }
