@@ -438,6 +438,7 @@ namespace NAJointDesign
             // picks the plate material. Passing true takes the material of the existing gusset
             // instead of the default plate material.
             setDefaultValues(true, out bShowLoadCaseName);
+            m_WeldsThickness.Clear();
 
             // The moments passed to the load case table are all zero; only forces come from the
             // load cases.
@@ -613,6 +614,7 @@ namespace NAJointDesign
             do
             {
                 m_bRedoAllChecking = false;
+                m_WeldsThickness.Clear();
                 JointStatus = eJointStatus.eJointStatus_OK;
 
                 JointDesignReport Report = GenerateReportDescription();
@@ -993,6 +995,7 @@ namespace NAJointDesign
             {
                 Joint.SetJointParam(dWeldSize, "BeamGussetWeldTh");
                 fillerData.dBeamGussetWeldTh = dWeldSize;
+                dDefaultWeldSize = dWeldSize;
                 TempReport.AddChapter(sChapterTitle);
                 TempReport.ConnectionCapacity.resetValues();
 
@@ -1498,7 +1501,7 @@ namespace NAJointDesign
                 dftorsorIndex = m_ProfilesData[0].tw;
 
             int nNumberOfWeldedSide = 2;
-            int NumberOfIdenticalConnObjs = (fillerData.nGussetPlCentered == 2) ? 2 : 1;
+            int NumberOfIdenticalConnObjs = (fillerData.nCreateEndPlatePg9 == 0 && fillerData.nGussetPlCentered == 2) ? 2 : 1;
             double[] ThicknessBase = new double[2];
             double[] FuBase = new double[2];
             ThicknessBase[0] = dWeldThickness;
@@ -1507,7 +1510,8 @@ namespace NAJointDesign
             FuBase[1] = m_ProfilesData[0].Material.Fu;
 
             // Same elastic estimate as in presizeWeldOnGusset. Here the number of identical
-            // objects enters the stresses, so the centred value 2 halves each stress.
+            // objects enters the stresses, so the centred value 2 without an end plate halves
+            // each stress.
             double dInertia = dWeldSize * Math.Pow(dWeldLenght, 3.0) / 12.0;
             double tau = m_dHc[nTorsorsIndex] / (NumberOfIdenticalConnObjs * nNumberOfWeldedSide * dWeldLenght * dWeldSize);
             double tauV = m_dVc[nTorsorsIndex] / (NumberOfIdenticalConnObjs * nNumberOfWeldedSide * dWeldLenght * dWeldSize);
@@ -1575,6 +1579,7 @@ namespace NAJointDesign
             {
                 Joint.SetJointParam(dWeldSize, "BeamGussetWeldTh");
                 fillerData.dBeamGussetWeldTh = dWeldSize;
+                dDefaultWeldSize = dWeldSize;
 
                 TempReport.AddChapter(sChapterTitle);
                 TempReport.ConnectionCapacity.resetValues();
@@ -1874,7 +1879,7 @@ namespace NAJointDesign
             double[] FuBase = new double[2];
             ThicknessBase[0] = fillerData.dPlateThickness;
             double dAngleThickness = 0.0;
-            if (m_ProfilesData[0].SectionShape == "F")
+            if (m_ProfilesData[1].SectionShape == "F")
                 dAngleThickness = m_ProfilesData[1].W;
             else
                 dAngleThickness = m_ProfilesData[1].tw;
@@ -1990,6 +1995,7 @@ namespace NAJointDesign
             {
                 Joint.SetJointParam(dRequiredWeldThickness, "DiagGussetWeldTh");
                 fillerData.dDiagGussetWeldTh = dRequiredWeldThickness;
+                dDefaultWeldThickness = dRequiredWeldThickness;
                 // A fresh report, so the trial chapters from the loop are dropped before the final
                 // run.
                 TempReport = new JointDesignReport(new UnitsManager(Joint.Units));
@@ -2205,9 +2211,9 @@ namespace NAJointDesign
                     // Here the bolts stay on the gauge measured from the full brace dimension, and
                     // the width offsets trim only the edge distances. The three distances still
                     // sum to dWidth.
-                    BoltPattern.IntermedDistCols[0] = (dBeamDimension - dBeam2Gauge) / 2.0 - fillerData.dWidthOffset1Pg9 - fillerData.dOffset1;
+                    BoltPattern.IntermedDistCols[0] = (dBeamDimension - dBeam2Gauge) / 2.0 - fillerData.dWidthOffset1Pg9 + fillerData.dOffset1;
                     BoltPattern.IntermedDistCols[1] = dBeam2Gauge;
-                    BoltPattern.IntermedDistCols[2] = (dBeamDimension - dBeam2Gauge) / 2.0 - fillerData.dWidthOffset2Pg9 + fillerData.dOffset1;
+                    BoltPattern.IntermedDistCols[2] = (dBeamDimension - dBeam2Gauge) / 2.0 - fillerData.dWidthOffset2Pg9 - fillerData.dOffset1;
                 }
             }
             else
@@ -2994,10 +3000,13 @@ namespace NAJointDesign
             if ((int)asDraftLines.Count > 0)
             {
                 splitGaugePoints(asDraftLines, pt, plSplit, out ptArr);
+                if ((int)ptArr.Count > 0)
+                {
                 getHighestPt(ptArr, gaugeDir, out ptTemp);
                 pXX.CreateFromPointAndNormal(pt, CheckedStartBeamXAx);
                 ptTemp.Project(pXX, CheckedStartBeamXAx);
                 gaugeDir = pt.Subtract(ptTemp);
+                }
             }
             
             gaugeDir.Project(pYY);
@@ -3223,7 +3232,7 @@ namespace NAJointDesign
             // 0 means threads included; every other value means excluded.
             nBoltThreadCondition = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltThreadCondition", 0);
             nMomentType = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "MomentType", nMomentType);
-            m_nBoltCheckMethod = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltCheckMethod", 0);
+            m_nBoltCheckMethod = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltCheckMethod", m_nBoltCheckMethod);
             int nReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(
                 m_joint, this, "ReportFormat", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignReportFormat"));
             int nConclusionReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(
