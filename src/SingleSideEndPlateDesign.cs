@@ -361,6 +361,7 @@ namespace NAJointDesign
 
             bool dummyForced;
             setDefaultValues(true, out dummyForced);
+            m_WeldsThickness.Clear();
             computeJointSituation();
 
             if (!m_bColumnFlange_BeamSituation)
@@ -387,7 +388,7 @@ namespace NAJointDesign
                 return status;
 
             bool bShowLoadCaseName;
-            setDefaultValues(true, out bShowLoadCaseName);
+            setDefaultValues(false, out bShowLoadCaseName);
 
             // With no load case, only the input-force report is written and nothing is presized.
             if (m_sCaseName.Length == 0)
@@ -1925,12 +1926,14 @@ namespace NAJointDesign
             {
                 m_joint.SetJointParam(dfSavedLayerWeldThickness, "Sec1Web");
                 m_joint.SetJointParam(dfSavedLayerWeldThickness2, "Sec1FlTop");
+                dfLayerWeldThickness = dfSavedLayerWeldThickness;
+                dfLayerWeldThickness2 = dfSavedLayerWeldThickness2;
 
                 saveReport.AddChapter(Prompts.Instance["JCheck_WeldChecking"]);
                 saveReport.ConnectionCapacity.resetValues();
                 WeldStrengthCheck WeldStrengthCheck = new WeldStrengthCheck(NAJoints.SingleSideEndPlate, new UnitsManager(m_joint.Units), saveReport, m_NAStandard, m_DesignSystem, m_dfWeldLengthOnWeb, dfSavedLayerWeldThickness, m_dfFEXX, nNoWeldLayers, dfLayerThicknesses, dfMaterialFu, true);
                 WeldStrengthCheck.WeldLengthAdditional = m_dfWeldLengthOnFlange;
-                WeldStrengthCheck.WeldThicknessAdditional = dfLayerWeldThickness2;
+                WeldStrengthCheck.WeldThicknessAdditional = dfSavedLayerWeldThickness2;
                 WeldStrengthCheck.doCheckMaxWeldSize = false;
                 WeldStrengthCheck.StrengthCheck1Obj = true;
                 status = (WeldStrengthCheck.Check(dfFreq) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
@@ -1943,8 +1946,8 @@ namespace NAJointDesign
             Report.ConnectionCapacity.setNecessaryValuesFrom(saveReport.ConnectionCapacity);
             Report.AddChapter(Prompts.Instance["JCheck_WeldChecking"]);
             Report.Chapter[Report.Chapter.Length - 1] = saveReport.Chapter[saveReport.Chapter.Length - 1];
-            // The recorded sizes are the last ones tried, and only the first load case records
-            // them.
+            // The recorded sizes are the ones left on the joint, and only the first load case
+            // records them.
             if (nTorsorsIndex == 0)
             {
                 m_WeldsThickness.Add(new WeldInfo() { Name = Prompts.Instance["JCheck_WeldVer_OnFlange"], Thickness = dfLayerWeldThickness2 });
@@ -2057,10 +2060,12 @@ namespace NAJointDesign
                 if (bCheckWeldOnWeb)
                 {
                     m_joint.SetJointParam(dfSavedLayerWeldThickness, "Sec1Web");
+                    dfLayerWeldThickness = dfSavedLayerWeldThickness;
                 }
                 else
                 {
                     m_joint.SetJointParam(dfSavedLayerWeldThickness2, "Sec1FlTop");
+                    dfLayerWeldThickness2 = dfSavedLayerWeldThickness2;
                 }
 
                 saveReport.ConnectionCapacity.resetValues();
@@ -2601,6 +2606,7 @@ namespace NAJointDesign
             do
             {
                 m_bRedoAllChecking = false;
+                m_WeldsThickness.Clear();
                 JointDesignReport Report = GenerateReportDescription();
 
                 UtilsBase.addConnectedElements(Report, m_joint, GenericString, new List<string>() { AstCrtlDb.Instance.readUPS_PRP(130001), AstCrtlDb.Instance.readUPS_PRP(96842) });
@@ -2668,6 +2674,7 @@ namespace NAJointDesign
             do
             {
                 m_bRedoAllChecking = false;
+                m_WeldsThickness.Clear();
                 JointDesignReport Report = GenerateReportDescription();
 
                 UtilsBase.addConnectedElements(Report, m_joint, GenericString, new List<string>() { AstCrtlDb.Instance.readUPS_PRP(130001), AstCrtlDb.Instance.readUPS_PRP(96842) });
@@ -3373,8 +3380,9 @@ namespace NAJointDesign
             }
             if (nPlateHeightMode == 2 || nPlateHeightMode == 3)
             {
+                int nTempBolts = nNumberOfMomentCapableBolts;
                 nNumberOfMomentCapableBolts = nNumberOfShearCapableBolts;
-                nNumberOfShearCapableBolts = nNumberOfMomentCapableBolts;
+                nNumberOfShearCapableBolts = nTempBolts;
             }
             dfFlangeBotCounter = dfFlangeBotCounter / nFlangeBotCounter;
             dfFlangeTopCounter = dfFlangeTopCounter / nShearCounter;
@@ -3766,7 +3774,7 @@ namespace NAJointDesign
             }
             else
             {
-                dfPlateWidth = dfHrStartDist1 + dfHrStartDist2 + dfVertSpacing + (nNoBoltsPerSide - 1) * dfBoltDistMinRows;
+                dfPlateWidth = dfHrStartDist1 + dfHrStartDist2 + dfVertSpacing + 2 * (nNoBoltsPerSide - 1) * dfBoltDistMinRows;
             }
             dfMinEdgeDist = Math.Max(dfHrStartDist1, dfHrStartDist2);
 
