@@ -220,8 +220,9 @@ namespace NAJointDesign
 			// With a non-zero bolt distance the X axis now carries that offset; with zero it stays
 			// a unit vector. Lines 213, 246 and 265 add this same vector again, so they reuse the
 			// offset.
-			if (fillerData.dDistBoltDiag1 != 0)
-				vectGussetXAxis.Multiply(fillerData.dDistBoltDiag1);
+			double dDistBolt = (1 == nDiagIndex) ? fillerData.dDistBoltDiag1 : ((2 == nDiagIndex) ? fillerData.dDistBoltDiag2 : fillerData.dDistBoltDiag3);
+			if (dDistBolt != 0)
+				vectGussetXAxis.Multiply(dDistBolt);
 			point1.Add(vectGussetXAxis);
 			point2.setFrom(point1);
 			point2.Project(planeBolt, vectGussetXAxis);
