@@ -292,9 +292,9 @@ namespace NAJointDesign
                 {
                     // Here the gauge stays centred on the angle rather than on the trimmed plate,
                     // so each edge distance loses its own width offset.
-                    BoltPattern.IntermedDistCols[0] = (dAngleHeight - dBoltsGauge) / 2.0 - fillerData.dWidthOffset1Pg9 - fillerData.dOffset1; // dEdgeDist
+                    BoltPattern.IntermedDistCols[0] = (dAngleHeight - dBoltsGauge) / 2.0 - fillerData.dWidthOffset1Pg9 + fillerData.dOffset1; // dEdgeDist
                     BoltPattern.IntermedDistCols[1] = dBoltsGauge;
-                    BoltPattern.IntermedDistCols[2] = (dAngleHeight - dBoltsGauge) / 2.0 - fillerData.dWidthOffset2Pg9 + fillerData.dOffset1; // dEdgeDist
+                    BoltPattern.IntermedDistCols[2] = (dAngleHeight - dBoltsGauge) / 2.0 - fillerData.dWidthOffset2Pg9 - fillerData.dOffset1; // dEdgeDist
                 }
             }
             else //Edges Distance
@@ -568,7 +568,7 @@ namespace NAJointDesign
                 {
                     dfSumArmCoefs = dfBitsOfArmBack;//choose the last coef sum
                     nNumberOfMomentCapableBolts = i + 1; //one side bolt number, there is the single bolts in the center
-                    if (JointDesignUtils.Utils.Equals(dfBitsOfArm, dfSumArmCoefs))
+                    if (JointDesignUtils.Utils.Equals(dfBitsOfArm, dfJointWeightCenter))
                     {
                         bIsAllBoltsFor1Field = true;
                         break;
@@ -590,7 +590,7 @@ namespace NAJointDesign
 
             // This accumulates distances measured back from the last row for the second group. For
             // the example, i runs only over 2, giving 75 / 2 = 37.5.
-            for (i = nNumberOfBolts - 2; i >= nNumberOfShearCapableBolts; --i)
+            for (i = nNumberOfBolts - 2; i >= nNumberOfShearCapableBolts + (bIsAllBoltsFor1Field ? 1 : 0); --i)
             {
                 dfMinMomentArm += dfDistances[i] + dfBitsOfArmBack;
                 dfBitsOfArmBack += dfDistances[i];
