@@ -244,6 +244,8 @@ namespace NAJointDesign
 				// Split gauge lines. Retain only the sector on the side of the plate (Us)
 				// This is expensive but it's needed since the CS of gauge lines of a rolled T is a mess
 				splitGaugePoints(ptsGauge, ptKLowLeft, plSplit, ref ptsGaugeSplitted);
+				if (0 < ptsGaugeSplitted.Count)
+				{
 				// Find the highest point from LHS of the gauge line on Us segment.
 				getHighestPt(ptsGaugeSplitted, vectorYZ, out ptHighestOnU);
 				// Create helper plane to find the distance to highest point in Us direction
@@ -252,6 +254,7 @@ namespace NAJointDesign
 				// offset along the member. Only the cross-section distance is left in vectorYZ.
 				ptHighestOnU.Project(planeUY, xBeamDiagAxis);
 				vectorYZ = ptKLowLeft.Subtract(ptHighestOnU);
+				}
 			}
 			// Projecting onto plYU removes the component along that plane's normal, so only the
 			// gauge direction is measured.
