@@ -148,7 +148,7 @@ namespace NAJointDesign
 
                 // With a zero length the quotient is infinite, or NaN when the force is also zero.
                 // A NaN comparison is false, so the thickness then stays unchanged.
-                minWeldSizeForLoad = dfF / (safetyFactor * NumberOfTransversalConstLines * 0.6 * m_dfFEXX * Math.Cos(45.0) * Length);
+                minWeldSizeForLoad = dfF / (safetyFactor * NumberOfTransversalConstLines * 0.6 * m_dfFEXX * Math.Cos(45.0 * Math.PI / 180.0) * Length);
 
             }
 
@@ -158,7 +158,7 @@ namespace NAJointDesign
 
                 double dLoadFactor = 2;
 
-                minWeldSizeForLoad = dfF / (NumberOfTransversalConstLines * 0.6 * m_dfFEXX * Math.Cos(45.0) * Length / dLoadFactor);
+                minWeldSizeForLoad = dfF / (NumberOfTransversalConstLines * 0.6 * m_dfFEXX * Math.Cos(45.0 * Math.PI / 180.0) * Length / dLoadFactor);
 
             }
 
@@ -293,6 +293,8 @@ namespace NAJointDesign
 
                 }
 
+                DiagGussetWeldTh = dInitialDiagGussetWeldTh;
+
 
 
                 checkReportForPresize = new JointDesignReport(new UnitsManager(m_joint.Units));
@@ -351,9 +353,9 @@ namespace NAJointDesign
 
                 {
 
-                    (m_joint as IStressModuleJoint).SetJointParam(dInitialDiagGussetWeldTh, "Diag1GussetWeldTh");
+                    (m_joint as IStressModuleJoint).SetJointParam(DiagGussetWeldTh, "Diag1GussetWeldTh");
 
-                    fillerData.dDiagGussetWeldTh1 = dInitialDiagGussetWeldTh;
+                    fillerData.dDiagGussetWeldTh1 = DiagGussetWeldTh;
 
                 }
 
@@ -361,9 +363,9 @@ namespace NAJointDesign
 
                 {
 
-                    (m_joint as IStressModuleJoint).SetJointParam(dInitialDiagGussetWeldTh, "Diag2GussetWeldTh");
+                    (m_joint as IStressModuleJoint).SetJointParam(DiagGussetWeldTh, "Diag2GussetWeldTh");
 
-                    fillerData.dDiagGussetWeldTh2 = dInitialDiagGussetWeldTh;
+                    fillerData.dDiagGussetWeldTh2 = DiagGussetWeldTh;
 
                 }
 
@@ -371,9 +373,9 @@ namespace NAJointDesign
 
                 {
 
-                    (m_joint as IStressModuleJoint).SetJointParam(dInitialDiagGussetWeldTh, "Diag3GussetWeldTh");
+                    (m_joint as IStressModuleJoint).SetJointParam(DiagGussetWeldTh, "Diag3GussetWeldTh");
 
-                    fillerData.dDiagGussetWeldTh3 = dInitialDiagGussetWeldTh;
+                    fillerData.dDiagGussetWeldTh3 = DiagGussetWeldTh;
 
                 }
 
@@ -554,7 +556,7 @@ namespace NAJointDesign
 
                 safetyFactor = 0.75;
 
-                minWeldSizeForLoad = unionForce / (safetyFactor * NumberOfTransversalConstLines * 0.6 * m_dfFEXX * Math.Cos(45.0) * length);
+                minWeldSizeForLoad = unionForce / (safetyFactor * NumberOfTransversalConstLines * 0.6 * m_dfFEXX * Math.Cos(45.0 * Math.PI / 180.0) * length);
 
             }
 
@@ -564,7 +566,7 @@ namespace NAJointDesign
 
                 dLoadFactor = 2;
 
-                minWeldSizeForLoad = unionForce / (NumberOfTransversalConstLines * 0.6 * m_dfFEXX * Math.Cos(45.0) * length / dLoadFactor);
+                minWeldSizeForLoad = unionForce / (NumberOfTransversalConstLines * 0.6 * m_dfFEXX * Math.Cos(45.0 * Math.PI / 180.0) * length / dLoadFactor);
 
             }
 
@@ -651,6 +653,8 @@ namespace NAJointDesign
                 (m_joint as IStressModuleJoint).SetJointParam(dInitialWeldGussetToColumn, "BeamGussetWeldTh");
 
                 fillerData.dBeamGussetWeldTh = dInitialWeldGussetToColumn;
+
+                dWeldThickness = dInitialWeldGussetToColumn;
 
                 // Unlike the brace weld, the recheck is appended to the same scratch report. Only
                 // its last chapter is copied below.
