@@ -723,11 +723,10 @@ namespace NAJointDesign
 			m_nDefaultUniformLoad = (int)Utils.GetOrInitJointNSAModuleSpecificData(this.m_joint, this, "DefaultUniformLoad", m_nDefaultUniformLoad);
 			nDefaultUFLType = (int)Utils.GetOrInitJointNSAModuleSpecificData(this.m_joint, this, "UFLType", nDefaultUFLType);
 			sDefaultWeldElectrode = (string)Utils.GetOrInitJointNSAModuleSpecificData(this.m_joint, this, "WeldElectrode", sDefaultWeldElectrode);
-			// BoltThreadCondition and BoltCheckMethod fall back to 0, not to the configuration
-			// value read above.
+			// BoltThreadCondition falls back to 0, as the configuration holds none.
 			nDefaultBoltThreadCondition = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltThreadCondition", 0);
 			nDefaultMomentType = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "MomentType", nDefaultMomentType);
-			m_nBoltCheckMethod = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltCheckMethod", 0);
+			m_nBoltCheckMethod = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltCheckMethod", m_nBoltCheckMethod);
 			int nDefaultDetailedReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", JointDesignUtils.ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignReportFormat"));
 			int nDefaultConclusionReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ConclusionReportFormat", JointDesignUtils.ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignConclusionReportFormat"));
 			m_DisplayOptions = (eDisplayOptions)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "DisplayOptions", JointDesignUtils.ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignDisplayOptions"));

@@ -494,7 +494,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         sWeldElectrode = Conversions.ToString(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "WeldElectrode", sWeldElectrode));
         int num3 = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltThreadCondition", 0));
         int num4 = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "MomentType", result4));
-        m_nBoltCheckMethod = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltCheckMethod", 0));
+        m_nBoltCheckMethod = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltCheckMethod", m_nBoltCheckMethod));
         int num5 = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignReportFormat")));
         int num6 = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ConclusionReportFormat", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignConclusionReportFormat")));
         m_DisplayOptions = (AstDocReport.eDisplayOptions)Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "DisplayOptions", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignDisplayOptions")));
