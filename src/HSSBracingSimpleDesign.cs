@@ -992,12 +992,12 @@ namespace NAJointDesign
 			if (m_NAStandard == NAStandard.LRFD)
 			{
 				double Fi2 = 0.75;     // fi2 for typical welds
-				r1 = tau / (Fi2 * nWeldsGroups * 0.6 * m_dfFEXX * Math.Cos(45) * dWeldLength);
+				r1 = tau / (Fi2 * nWeldsGroups * 0.6 * m_dfFEXX * Math.Cos(45.0 * Math.PI / 180.0) * dWeldLength);
 			}
 			else
 			{
 				double Om2 = 2.0;      // Om2 for typical welds
-				r1 = tau / (nWeldsGroups * 0.6 * m_dfFEXX * Math.Cos(45) * dWeldLength / Om2);
+				r1 = tau / (nWeldsGroups * 0.6 * m_dfFEXX * Math.Cos(45.0 * Math.PI / 180.0) * dWeldLength / Om2);
 			}
 			// The estimate only ever raises the thickness. It reaches fillerData only after the
 			// first failed check, because checkWeld reads fillerData and not this local.
@@ -1250,9 +1250,9 @@ namespace NAJointDesign
 					}
 					else
 					{
-						BoltPattern.IntermedDistCols[0] = (dWidthOfProfile - dGauge) / 2.0 - fillerData.dEndPlateWidthOffset1 - fillerData.dOffset1;
+						BoltPattern.IntermedDistCols[0] = (dWidthOfProfile - dGauge) / 2.0 - fillerData.dEndPlateWidthOffset1 + fillerData.dOffset1;
 						BoltPattern.IntermedDistCols[1] = dGauge;
-						BoltPattern.IntermedDistCols[2] = (dWidthOfProfile - dGauge) / 2.0 - fillerData.dEndPlateWidthOffset1 + fillerData.dOffset1;
+						BoltPattern.IntermedDistCols[2] = (dWidthOfProfile - dGauge) / 2.0 - fillerData.dEndPlateWidthOffset1 - fillerData.dOffset1;
 					}
 					break;
 				default:   // specified edge distance 1 and 2
@@ -1846,7 +1846,7 @@ namespace NAJointDesign
             sDefaultWeldElectrode = (string)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "WeldElectrode", sDefaultWeldElectrode);
             nDefaultBoltThreadCondition = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltThreadCondition", 0);
             nMomentType = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "MomentType", nMomentType);
-            m_nBoltCheckMethod = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltCheckMethod", 0); 
+            m_nBoltCheckMethod = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltCheckMethod", m_nBoltCheckMethod); 
             int nDefaultReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", Utils.getDefaultInt(0, "JointDesignReportFormat"));
 			int nDefaultConclusionReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ConclusionReportFormat", Utils.getDefaultInt(0, "JointDesignConclusionReportFormat"));
 			m_DisplayOptions = (eDisplayOptions)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "DisplayOptions", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignDisplayOptions"));
