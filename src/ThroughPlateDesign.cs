@@ -240,6 +240,7 @@ namespace NAJointDesign
       JointDesignReport Report = new JointDesignReport(new UnitsManager(m_joint.Units));
       Report.Name = Prompts.Instance["ThroughPlate_ReportTitle"];
       m_UnitFormattableString = new UnitFormattableString(new UnitsManager(m_joint.Units));
+      m_WeldsThickness.Clear();
       if (m_NAStandard == NAStandard.LRFD)
         Report.SubTitle = Prompts.Instance["Standard_LRFD"]; 
       else
@@ -1074,14 +1075,14 @@ namespace NAJointDesign
       {
         double dfPhi = 0.75;
         dfForce = Math.Sqrt(m_dfV * m_dfV + m_dfP * m_dfP) /
-                  (dfPhi * nNrAxes * 0.6 * m_dfFEXX * Math.Cos(45) *
+                  (dfPhi * nNrAxes * 0.6 * m_dfFEXX * Math.Cos(45.0 * Math.PI / 180.0) *
                    dfRequired_Weld_Length);
       }
       else
       {
         double dfOmega = 2.0;
         dfForce = Math.Sqrt(m_dfV * m_dfV + m_dfP * m_dfP) /
-                  (nNrAxes * 0.6 * m_dfFEXX * Math.Cos(45) *
+                  (nNrAxes * 0.6 * m_dfFEXX * Math.Cos(45.0 * Math.PI / 180.0) *
                    dfRequired_Weld_Length / dfOmega);
       }
       // An estimate below the current size is ignored; the weld is only ever enlarged here.
@@ -1942,7 +1943,7 @@ namespace NAJointDesign
       nUFL = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "UFLType", nUFL);
       dfFEXX = (string)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "WeldElectrode", dfFEXX);
       nBoltsDiameter = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltThreadCondition", 0);
-      m_nBoltCheckMethod = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltCheckMethod", 0);
+      m_nBoltCheckMethod = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltCheckMethod", m_nBoltCheckMethod);
       int nReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat",
                                                                          ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignReportFormat"));
       int nConclusionReportFormat = (int)Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ConclusionReportFormat",
