@@ -771,6 +771,7 @@ namespace NAJointDesign
             // This also creates m_UnitFormattableString, so GenericString returns null until this
             // method has run.
             m_UnitFormattableString = new UnitFormattableString(new UnitsManager(m_joint.Units));
+            m_WeldsThickness.Clear();
 
             if (m_NAStandard == NAStandard.LRFD)
             {
