@@ -468,6 +468,8 @@ namespace NAJointDesign
             // Rn = 24 * tw^3 * sqrt(E * Fy) / depth term. A depth term of zero, for example when
             // 2k equals H, would make this infinite.
             Rn = (24.0 * Math.Pow(m_ColumnProfData.tw, 3.0) * Math.Pow(m_ColumnMaterial.E * m_ColumnMaterial.Fy, 0.5)) / dfGamma;
+            if (m_dfDistSecBeam2ColTop < m_ColumnProfData.H / 2)
+                Rn = Rn * 0.5;
 
             if (m_CheckStandard == NAStandard.LRFD)
             {
