@@ -261,10 +261,9 @@ namespace NAJointDesign
             Report.Chapter[Report.Chapter.Length - 1] = ReportTmp.Chapter[ReportTmp.Chapter.Length - 1];
 
             // The weld list records this thickness only for the first torsor, so repeated load
-            // cases do not add duplicate entries. Note that on failure this records the last
-            // incremented trial, not the restored size.
+            // cases do not add duplicate entries.
             if (nTorsorsIndex == 0)
-                m_WeldsThickness.Add(new WeldInfo { Name = AstCrtlDb.Instance.readUPS_PRP(89535), Thickness = dWeldDiagonalGussetThickness });
+                m_WeldsThickness.Add(new WeldInfo { Name = AstCrtlDb.Instance.readUPS_PRP(89535), Thickness = fillerData.dWeldThicknessDiagonalGusset });
 
             return status;
         }
