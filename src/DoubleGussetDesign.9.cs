@@ -273,9 +273,9 @@ namespace NAJointDesign
                 {
                     // Here the gauge stays centred on the angle rather than on the trimmed plate,
                     // so each edge distance loses its own width offset.
-                    BoltPattern.IntermedDistCols[0] = (dAngleHeight - dBoltsGauge) / 2.0 - fillerData.dWidthOffset1Pg9 - fillerData.dOffset1; // dEdgeDist
+                    BoltPattern.IntermedDistCols[0] = (dAngleHeight - dBoltsGauge) / 2.0 - fillerData.dWidthOffset1Pg9 + fillerData.dOffset1; // dEdgeDist
                     BoltPattern.IntermedDistCols[1] = dBoltsGauge;
-                    BoltPattern.IntermedDistCols[2] = (dAngleHeight - dBoltsGauge) / 2.0 - fillerData.dWidthOffset2Pg9 + fillerData.dOffset1; // dEdgeDist
+                    BoltPattern.IntermedDistCols[2] = (dAngleHeight - dBoltsGauge) / 2.0 - fillerData.dWidthOffset2Pg9 - fillerData.dOffset1; // dEdgeDist
                 }
             }
             else //Edges Distance
