@@ -277,16 +277,20 @@ namespace NAJointDesign.Tests
                 .Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))));
         }
 
-        [Fact]
-        public void UpliftLeavesTheAnchorsNoShearStrengthBelowZero()
+        [Theory]
+        // The shear's sign is only its direction: -30 kN fails as 30 kN does.
+        [InlineData(30000.0)]
+        [InlineData(-30000.0)]
+        public void UpliftLeavesTheAnchorsNoShearStrengthBelowZero(double shear)
         {
             // 300 kN uplift on the 2 rods of a side: f = 150 kN / 285 mm² = 526.3 MPa, F'nv = 1.3 x 180 - 180 x 526.3 /
             // (0.75 x 299.9) < 0 MPa, so F'nv = 0; 0.75 x (n x Fnv + 0) leaves only the stress term, 0.27 kN.
-            JointFile file = HostJoint.Load("baseplate-column.joint", f => SetEfforts(f, N: -300000));
+            JointFile file = HostJoint.Load("baseplate-column.joint", f => SetEfforts(f, N: -300000, V: shear));
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
             string text = Text(file);
             Assert.Equal(new[] { 0.0, 180.0 }, Inequality(text, "BoltStrengthVerificationAtCombinedForces"));
-            Assert.Equal(new[] { 30.0, 0.27 }, Inequality(text, Forces, "BoltStrengthVerificationAtCombinedForces"));
+            Assert.Equal(new[] { shear / 1000.0, 0.27 }, Inequality(text, Forces, "BoltStrengthVerificationAtCombinedForces"));
+            Assert.Contains(T("JCheck_BoltChecking") + ": FAILED", text);
         }
 
         [Fact]

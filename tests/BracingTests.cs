@@ -36,6 +36,36 @@ namespace NAJointDesign.Tests
             Assert.Contains("W8X31", File.ReadAllText(prefix + ".rtf"));
         }
 
+        // Brace tension rupture, J4.1(b): phi U Fu An with An = Ag - n (dh + 2 mm) tw, n the holes across the brace: the 2
+        // bolt lines (NumberOfBoltsOblong), whatever the number of rows along the brace. 0.75 x 0.6 x 448.2 MPa (65 ksi) x
+        // (5890.3 - 2 x (20.64 + 2) x 7.24) mm2 = 1121.81 kN, with 3 rows as with 1.
+        [Theory]
+        [InlineData(3)]
+        [InlineData(1)]
+        public void BraceRuptureTakesTheHolesAcrossTheBrace(int rows)
+        {
+            JointFile file = HostJoint.Load("bracing-baseplate.joint", f => f.Joint.JointParams["NumberOfBoltsAlong"] = rows);
+            file.Module.CheckJoint();
+            Assert.Equal(new[] { 250.0, 1121.81 }, Inequality(Text(file), "JCheck_BraceTensionStrength", "JCheck_TensionRuptureStrength"));
+        }
+
+        // An end plate bolted to the column (ConnectionAtMember1 2): the rows before the bolt group's centroid resist the
+        // moment, those after it shear, a row on the centroid neither: 3 rows 75 mm apart work as 2 rows 150 mm apart, one
+        // moment row and one shear row with a 150 mm lever arm. 0.75 x (2 x 106.11 kN + 2 x FuM) = 307.47 kN.
+        [Theory]
+        [InlineData(3, 75.0)]
+        [InlineData(2, 150.0)]
+        public void ColumnEndPlateRowOnTheCentroidTakesNeitherMomentNorShear(int rows, double pitch)
+        {
+            JointFile file = HostJoint.Load("bracing-baseplate.joint", f => {
+                f.Joint.JointParams["ConnectionAtMember1"] = 2;
+                f.Joint.JointParams["NumberOfBoltsPBM1"] = rows;
+                f.Joint.JointParams["IntermediateDistancePBM1"] = pitch;
+            });
+            file.Module.CheckJoint();
+            Assert.Equal(new[] { 142.96, 307.47 }, Inequality(Text(file), "JCheck_ColumnEp", "JCheck_BoltStrengthVerification"));
+        }
+
         [Theory]
         [InlineData("bracing-baseplate.joint")]
         [InlineData("singlegusset-column.joint")]
@@ -109,6 +139,20 @@ namespace NAJointDesign.Tests
             JointFile file = HostJoint.Load(joint, f => SetEfforts(f, N: N));
             file.Module.PresizeJoint();
             Assert.Equal(22.225, (double)file.Joint.JointParams[diameter], 3);
+        }
+
+        // A weld presize that finds no size within its ten steps puts back the size it started from (6.35 mm); the report
+        // checks and lists that size, not the last one tried (16.4 mm).
+        [Fact]
+        public void PresizeThatFindsNoWeldReportsTheSizeItLeaves()
+        {
+            JointFile file = HostJoint.Load("bracing-baseplate.joint", f => SetEfforts(f, N: 5000000));
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.PresizeJoint());
+            Assert.Equal(6.35, (double)file.Joint.JointParams["ColumnGusset"]);
+            Assert.Equal(6.35, (double)file.Joint.JointParams["PlateBeam_Gusset"]);
+            string text = Text(file);
+            Assert.Equal(new[] { 5.0, 6.4 }, Inequality(text, "JCheck_WeldOnColumnGusset"));
+            Assert.Equal(new[] { 5.0, 6.4 }, Inequality(text, "JCheck_WeldOnBeamBasePlate"));
         }
 
         [Theory]

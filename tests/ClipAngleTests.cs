@@ -197,6 +197,43 @@ namespace NAJointDesign.Tests
             Assert.Contains("450 kN", Text(file));
         }
 
+        [Theory]
+        [InlineData(1, 1, 0)]
+        [InlineData(2, 0, 1)]
+        [InlineData(3, 1, 1)]
+        public void DoubleSideConnectionTypeIsStoredAsWeldFlagsAndShownAgain(int index, int main, int sec)
+        {
+            // Entries: 0 bolted to both, 1 welded to the main member, 2 welded to the secondary beams, 3 welded to both;
+            // each key holds 0 (bolted) or 1 (welded), as the override box writes them.
+            JointFile file = HostJoint.Load("clipangle-doubleside.joint");
+            string[] keys = { "WeldAtMain", "WeldAtSec1", "WeldAtSec2" };
+            ShowDialog<DoubleSideClipAngleParametersDlg>(file, dlg => {
+                ((CheckBox)Named(dlg, "axCheckConnectionType")).Checked = true;
+                Inner<ComboBox>(Named(dlg, "axConnectionType")).SelectedIndex = index;
+            });
+            Assert.Equal(new[] { main, sec, sec }, keys.Select(k => (int)file.Joint.OvrdParams[k]));
+            int shown = -1;
+            ShowDialog<DoubleSideClipAngleParametersDlg>(file, dlg => shown = Inner<ComboBox>(Named(dlg, "axConnectionType")).SelectedIndex);
+            Assert.Equal(index, shown);
+            Assert.Equal(new[] { main, sec, sec }, keys.Select(k => (int)file.Joint.OvrdParams[k]));
+        }
+
+        [Fact]
+        public void SkewedWeldPresizeThatFindsNoSizeReportsTheInitialWeldItKeeps()
+        {
+            // 1500 kN on angles welded to both members: no size up to ten steps above 1/4 in. carries it, so presize keeps
+            // 6.35 mm and reports that weld, J2.4 over the four-row angle's main leg (292.1 mm + 2 x 101.6 mm = 495.3 mm):
+            // 2 x 0.75 x 0.6 x 70 ksi x 0.707 x 6.35 mm x 495.3 mm = 966.02 kN.
+            JointFile file = HostJoint.Load("clipangle-skewed.joint", f => {
+                SetEfforts(f, V: 1500000);
+                f.Joint.OvrdParams["WeldedAt"] = 3;
+                f.Joint.OvrdAttrs["WeldedAt"] = 1;
+            });
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.PresizeJoint());
+            Assert.Equal(6.35, file.Joint.WrittenParams.First(p => p.Key == "WeldSizeMain").Value);
+            Assert.Equal(new[] { 1500.0, 966.02 }, Inequality(Text(file), "JCheck_WeldCheckingOnMain", "JCheck_WeldStrengthCheck"));
+        }
+
         [Fact]
         public void DoubleSideLoadsPageHasOneRowABeamAndEditsTheSecondBeamsCase()
         {

@@ -113,6 +113,25 @@ namespace NAJointDesign.Tests
         }
 
         [Fact]
+        public void NearTheColumnTopTheWebBucklingStrengthIsHalved()
+        {
+            // The column cut at 3600 mm puts the beam 100 mm below its top, less than d / 2 = 177.8 mm (J10.5):
+            // 0.9 x 0.5 x 24 x (11.18 mm)³ x √(E Fy) / (355.6 - 2 x 33.27) mm, half the 866.04 kN of the 4 m column.
+            JointFile file = HostJoint.Load("endplate-extended.joint", f => ((BeamClass)((AstObjectsArrClass)f.Joint.InputObjects).Items[0]).EndPoint.z = 3600.0);
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            Assert.Equal(new[] { 101.86, 433.02 }, Inequality(Text(file), "JCheck_ColumnWebBuckling"));
+        }
+
+        [Fact]
+        public void ADoubleCopeWithABottomCopeLongerThanHalfTheDepthIsChecked()
+        {
+            // A 250 mm x 31.75 mm bottom cope under the 88.9 mm top cope: within c <= 2d and dc <= d / 2 (Manual Part 9),
+            // so every coped-web check is computed and the joint passes.
+            JointFile file = HostJoint.Load("endplate-girder.joint", f => ((BeamClass)((AstObjectsArrClass)f.Joint.InputObjects).Items[1]).AddCope(eBeamEnd.eEndStart, false, 250.0, 31.75));
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+        }
+
+        [Fact]
         public void GirderJointChecksBothCasesWithTheBoltsOnTheGirderWeb()
         {
             JointFile file = HostJoint.Load("endplate-girder.joint");
@@ -155,6 +174,19 @@ namespace NAJointDesign.Tests
             // Each side's plate and welds take its own beam's shear.
             Assert.Equal(new[] { 150.0, 322.02 }, Inequality(text, "JCheck_WeldStrengthCheck", 0));
             Assert.Equal(new[] { 120.0, 322.02 }, Inequality(text, "JCheck_WeldStrengthCheck", 1));
+        }
+
+        [Fact]
+        public void ASecondPlateInsetAtTheTopBearsOnItsShorterTopEdge()
+        {
+            // LayoutPl2 1 insets plate 2 by Proj1 = 10 mm at the top: its top bolts lie 38.1 - 10 mm below its edge.
+            // J3.10: 1.2 x (28.1 - 20.64 / 2) mm x 9.525 mm x 58 ksi = 81.27 kN a bolt governs: 0.75 x 2 x 6 x 81.27 kN.
+            JointFile file = HostJoint.Load("endplate-double.joint", f => {
+                f.Joint.JointParams["LayoutPl2"] = 1;
+                f.Joint.JointParams["Proj1"] = 10.0;
+            });
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            Assert.Equal(new[] { 270.0, 731.47 }, Inequality(Text(file), "JCheck_BoltBearingChecking"));
         }
 
         [Fact]
@@ -220,6 +252,23 @@ namespace NAJointDesign.Tests
             Assert.Equal(2.5, file.Joint.OvrdParams[clearanceKey]);
             Assert.Equal(19.05, file.Joint.OvrdParams["BoltsDiameter"]);
             Assert.Equal(1, file.Joint.OvrdAttrs["BoltsDiameter"]);
+        }
+
+        [Fact]
+        public void LoadsPageAutomaticValuesFillAndLockBothBeamsRows()
+        {
+            // Each W16X31's shear strength (G2.1): 1.0 x 0.6 x 50 ksi x 15.9 in. x 0.275 in. = 583.5 kN, beam 2's too.
+            JointFile file = HostJoint.Load("endplate-double.joint");
+            bool locked = false;
+            ShowLoadsPage(file, page => {
+                Inner<CheckBox>(Named(page, "axCheckAutomaticValues")).Checked = true;
+                locked = Inner<DataGridView>(Named(page, "axSimpleTorsors")).Rows[1].Cells[2].ReadOnly;
+            });
+            Assert.True(locked);
+            IJointLoadingCase second = file.Joint.ModuleLoadingCases("DoubleSideEndPlateDesign").Cases.Single(c => c.Name == "SimpleMaxTorsor2");
+            Assert.Equal(583495.47, (double)second.JointEfforts[2].Value, 2);
+            file.Module.CheckJoint();
+            Assert.Equal(583.5, Inequality(Text(file), "JCheck_WeldStrengthCheck", 1)[0]);
         }
 
         [Fact]

@@ -97,15 +97,19 @@ namespace NAJointDesign.Tests
             Assert.Equal(new[] { 9000.0, 8247.28 }, Inequality(Text(file), "JCheck_GussetBucklingBetweenBraces2"));
         }
 
-        [Fact]
-        public void TheGussetsCompressiveStrengthTakesTheMeanOfItsThreeBucklingLengths()
+        [Theory]
+        [InlineData(30.0, 132.04)]
+        [InlineData(50.0, 134.17)]
+        public void TheGussetsCompressiveStrengthTakesTheMeanOfItsThreeBucklingLengths(double distBoltDiag3, double strength)
         {
             // Diagonal 2 (150 kN compression) on a 1/4 in. gusset: L = (49.08 + 10.92 + 109.08) mm / 3 = 56.36 mm, K = 1.2,
             // r = t / √12 = 1.833 mm: KL/r = 36.9, Fe = π² x 29000 ksi / 36.9² = 1449.6 MPa, Fcr = 0.658^(Fy / Fe) Fy
             // = 231.05 MPa (E3-2); 0.75 x Fcr x 120 mm (the Whitmore width the module takes, 2 x 60 mm) x 6.35 mm.
-            JointFile file = HostJoint.Load("triplegusset.joint", f => f.Joint.JointParams["PlateThickness"] = 6.35);
+            // Its own first bolt 50 mm from its end (DistBoltDiag3; diagonal 1 keeps 30 mm) moves the Whitmore section
+            // 20 mm along it: L = (29.08 + 30.92 + 89.08) mm / 3 = 49.69 mm, KL/r = 32.5, Fe = 1864.7 MPa, Fcr = 234.76 MPa.
+            JointFile file = HostJoint.Load("triplegusset.joint", f => { f.Joint.JointParams["PlateThickness"] = 6.35; f.Joint.JointParams["DistBoltDiag3"] = distBoltDiag3; });
             file.Module.CheckJoint();
-            Assert.Equal(new[] { 150.0, 132.04 }, Inequality(Text(file), "JCheck_GussetBuckling", 1));
+            Assert.Equal(new[] { 150.0, strength }, Inequality(Text(file), "JCheck_GussetBuckling", 1));
         }
 
         [Fact]
@@ -185,6 +189,39 @@ namespace NAJointDesign.Tests
             Assert.Equal(weld, written.Single(p => p.Key == "BeamGussetWeldTh").Value);
             Assert.Equal(165.81, Convert.ToDouble(written.Single(p => p.Key == "ConnectionCapacityMaxV").Value) / 1000.0, 2);
             Assert.True(File.Exists(file.Joint.OutputFileName + ".txt"));
+        }
+
+        [Theory]
+        [InlineData("doublegusset.joint")]
+        [InlineData("triplegusset.joint")]
+        public void PresizeSizesAWeldedBracesWeldForItsForce(string joint)
+        {
+            // Brace 1 welded with 3 mm fillets of 150 mm: the first estimate, 150 kN / (0.75 x 0.6 x 70 ksi x cos 45° x 150 mm)
+            // = 6.51 mm, passes (0.75 x 0.6 x 482.63 MPa x 0.707 x 6.51 mm x 2 x 150 mm = 300 kN) and is the size written.
+            JointFile file = HostJoint.Load(joint, f => {
+                f.Joint.JointParams["GDNoLinesDiag1"] = 0;
+                f.Joint.JointParams["Diag1GussetWeldLocation"] = 1;
+                f.Joint.JointParams["Diag1WeldLength"] = 150.0;
+                f.Joint.JointParams["Diag1GussetWeldTh"] = 3.0;
+            });
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint());
+            Assert.Equal(6.51, (double)file.Joint.WrittenParams.Single(p => p.Key == "Diag1GussetWeldTh").Value, 2);
+            Assert.Equal(new[] { 150.0, 300.0 }, Inequality(Text(file), "JCheck_GussetBraceWeld1", "JCheck_WeldStrengthCheck"));
+        }
+
+        [Theory]
+        [InlineData("doublegusset.joint")]
+        [InlineData("triplegusset.joint")]
+        public void PresizeKeepsAndReportsTheGussetWeldWhenNoSizeFitsTheGusset(string joint)
+        {
+            // On a 1/4 in. gusset no fillet weld to the member passes: the 8 mm weld and every larger size exceed the
+            // maximum size for the plate's edge (J2.2b), so the 8 mm weld is written back, and the report checks and lists it.
+            JointFile file = HostJoint.Load(joint, f => f.Joint.JointParams["PlateThickness"] = 6.35);
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.PresizeJoint());
+            Assert.Equal(8.0, file.Joint.WrittenParams.Single(p => p.Key == "BeamGussetWeldTh").Value);
+            string text = Text(file);
+            Assert.Equal(new[] { 5.0, 8.0 }, Inequality(text, "JCheck_WeldOnColumnGusset"));
+            Assert.Matches(T("JCheck_WeldOnColumnGusset") + @" +8 mm\n", text);
         }
 
         [Fact]

@@ -54,17 +54,17 @@ namespace NAJointDesign.Tests
             // Two 300 mm welds of 7.9375 mm take H = V = 106.07 kN and H x 175.4 mm, from the gusset's middle on the face (the
             // bolts' lowest corner up 300 mm) to the work point: √((22.3 + 78.1)² + 22.3²) MPa against 0.75 x 0.6 x 70 ksi.
             Assert.Equal(new[] { 102.8, 217.2 }, Inequality(text, "JCheck_WeldOnColumnGusset", "JCheck_WeldStrengthCheck"));
-            // The sandwich plate's rupture, 0.75 x 36 ksi x (152.4 − 2 x (20.64 + 2)) mm x 9.525 mm, is the least capacity.
-            Assert.Equal(189.95, Convert.ToDouble(file.Joint.JointParams["ConnectionCapacityMaxV"]) / 1000.0, 2);
+            // The sandwich plate's rupture (J4.1b, Fu on An), 0.75 x 58 ksi x (152.4 − 2 x (20.64 + 2)) mm x 9.525 mm, is the least capacity.
+            Assert.Equal(306.03, Convert.ToDouble(file.Joint.JointParams["ConnectionCapacityMaxV"]) / 1000.0, 2);
         }
 
         [Fact]
         public void ALoadAboveACapacityTurnsTheStatusToCheck()
         {
-            JointFile file = HostJoint.Load("hssbracing-column.joint", f => SetEfforts(f, N: 300000));
+            JointFile file = HostJoint.Load("hssbracing-column.joint", f => SetEfforts(f, N: 320000));
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
             string text = Text(file);
-            Assert.Equal(new[] { 300.0, 189.95 }, Inequality(text, "JTensionStrengthSandwichPlate", "JCheck_TensionRuptureStrength"));
+            Assert.Equal(new[] { 320.0, 306.03 }, Inequality(text, "JTensionStrengthSandwichPlate", "JCheck_TensionRuptureStrength"));
             Assert.Contains(PromptsBase.LoadString("Conclusion_Failed", true), text);
         }
 
@@ -247,13 +247,13 @@ namespace NAJointDesign.Tests
         public void LoadsPageShowsTheBracesForceAndAnEditReplacesTheCase(string joint, string shown)
         {
             JointFile file = HostJoint.Load(joint);
-            string[] row = EditLoadsCell(file, 0, 1, "300000", page => Assert.False(Inner<CheckBox>(Named(page, "axCheckAutomaticValues")).Checked))[0];
+            string[] row = EditLoadsCell(file, 0, 1, "320000", page => Assert.False(Inner<CheckBox>(Named(page, "axCheckAutomaticValues")).Checked))[0];
             Assert.Equal(new[] { "0", shown, "0" }, row);
             IJointLoadingCase simple = file.Joint.ModuleLoadingCases(file.Module.GetType().Name).Cases.Single(c => c.Name == "SimpleMaxTorsor");
-            Assert.Equal(300000.0, (double)simple.JointEfforts[1].Value);
+            Assert.Equal(320000.0, (double)simple.JointEfforts[1].Value);
             if (file.Module is HSSBracingSimpleDesign) {
                 Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
-                Assert.Contains("300 kN", Text(file));
+                Assert.Contains("320 kN", Text(file));
             }
         }
 

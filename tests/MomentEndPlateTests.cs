@@ -110,6 +110,20 @@ namespace NAJointDesign.Tests
         }
 
         [Fact]
+        public void TheShorterStiffenerPairGivesTheThicknessChecked()
+        {
+            // Top stiffeners 150 mm long, bottom ones 200 mm of 3/4 in.: the shorter top pair sets the length and so
+            // the thickness, 1/2 in. J4.1: 0.9 x 2 x 36 ksi x 85.15 mm x 1/2 in. = 483.17 kN (724.76 kN at 3/4 in.).
+            JointFile file = HostJoint.Load("momentendplate-stiffened.joint", f => {
+                f.Joint.JointParams["ThicknessBottom"] = 19.05;
+                f.Joint.JointParams["ValueTop"] = 150.0;
+                f.Joint.JointParams["ValueBottom"] = 200.0;
+            });
+            file.Module.CheckJoint();
+            Assert.Equal(483.17, Inequality(Text(file), "JCheck_TensionCompressionStrength")[1]);
+        }
+
+        [Fact]
         public void PresizeThickensThePlateAndWritesTheGaugeAndBolts()
         {
             JointFile file = HostJoint.Load("momentendplate-extended.joint", f => f.Joint.JointParams["PlateThickness"] = 19.05);

@@ -68,6 +68,35 @@ namespace NAJointDesign.Tests
             Assert.Equal(4, file.Joint.WrittenParams.Last(p => p.Key == "Gr1NoLines").Value);
         }
 
+        [Theory]
+        [InlineData("shearplate-column.joint")]
+        [InlineData("shearplate-new-column.joint")]
+        public void PresizeSharesTheLoadBetweenPlatesOnBothSides(string joint)
+        {
+            // ChangeSide 2: a plate on each side of the web. Shear rupture (J4.2) of the two 3/8 in. A36 plates with
+            // four rows of 3/4 in. bolts: 2 x 0.75 x 0.6 x 58 ksi x (304.8 - 4 x 20.64) mm x 9.525 mm = 761.9 kN
+            // against 400 kN, so the 3/8 in. plate stays; one plate alone (380.95 kN) would be thickened to 10.525 mm.
+            JointFile file = HostJoint.Load(joint, f => { f.Joint.JointParams["ChangeSide"] = 2; SetEfforts(f, V: 400000); });
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint());
+            Assert.Equal(9.525, file.Joint.WrittenParams.Last(p => p.Key == "PlateThickness").Value);
+            Assert.Contains("400 kN ≤ 761.9 kN", Text(file));
+        }
+
+        [Fact]
+        public void AVerticalSlotIsTheBoltWideAcrossInTheBlockShear()
+        {
+            // A 47.625 mm vertical slot in the plate is 19.05 + 1.5875 = 20.64 mm wide across: J4.3 with
+            // Ant = (44.45 - 20.64 / 2) x 9.525 = 325 mm², Anv = (190.5 - 2.5 x 47.625) x 9.525 = 680 mm²:
+            // 0.75 x (0.6 x 399.9 MPa x 680 mm² + 399.9 MPa x 325 mm²) = 0.75 x 293.27 kN = 219.95 kN.
+            JointFile file = HostJoint.Load("shearplate-new-column.joint", f => {
+                f.Joint.JointParams["SlottedPart"] = 2;
+                f.Joint.JointParams["SlotDirection"] = 1;
+                f.Joint.JointParams["SlotLength"] = 47.625;
+            });
+            file.Module.CheckJoint();
+            Assert.Contains("120 kN ≤ 219.95 kN", Text(file));
+        }
+
         [Fact]
         public void ALoadAboveACapacityTurnsTheStatusToCheck()
         {

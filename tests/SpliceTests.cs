@@ -77,6 +77,18 @@ namespace NAJointDesign.Tests
             Assert.DoesNotContain(Texts.GetString("JCheck_EndPlateResistanceAtBending"), Text(flush));
             Assert.Contains(Texts.GetString("JCheck_EndPlateResistanceAtBending"), Text(raised));
             Assert.DoesNotContain(Texts.GetString("JCheck_PryingCheck"), Text(raised));
+
+            // Three rows centred on the beam, (457.2 - 2 x 110) / 2 = 118.6 mm below its top, and a fourth 400 mm below
+            // it: 118.6 + 281.4 mm of rows fit the depth, so the flush path.
+            JointFile centred = HostJoint.Load("splice-beam.joint", f => {
+                f.Joint.JointParams["CenterGr1"] = 1;
+                f.Joint.JointParams["NoLinesGr1"] = 3;
+                f.Joint.JointParams["NoLinesGr2"] = 1;
+                f.Joint.JointParams["VertStartDistGr2"] = 400.0;
+            });
+            centred.Module.CheckJoint();
+            Assert.DoesNotContain(Texts.GetString("JCheck_EndPlateResistanceAtBending"), Text(centred));
+            Assert.Contains(Texts.GetString("JCheck_PryingCheck"), Text(centred));
         }
 
         [Theory]
