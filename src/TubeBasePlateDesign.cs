@@ -239,11 +239,11 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
     public eJointStatus CheckJoint()
     {
         eJointStatus eJointStatus = eJointStatus.eJointStatus_UNKNOWN;
-        int num1 = Conversions.ToInteger(JointDesignUtils.Utils.getJointParameter(m_joint, "SecondaryConcreteObject", 0));
+        int nSecondaryConcreteObject = Conversions.ToInteger(JointDesignUtils.Utils.getJointParameter(m_joint, "SecondaryConcreteObject", 0));
         // The joint must have exactly one input object (the column), or two when a secondary
         // concrete object is attached. Any other count returns eJointStatus_UNKNOWN and writes no
         // report.
-        if (num1 == 0 && m_joint.InputObjects.Count != 1 || num1 == 1 && m_joint.InputObjects.Count != 2)
+        if (nSecondaryConcreteObject == 0 && m_joint.InputObjects.Count != 1 || nSecondaryConcreteObject == 1 && m_joint.InputObjects.Count != 2)
             return eJointStatus;
         // Must come before GenerateReportDescription and addLoadingCases. It sets m_NAStandard,
         // which picks the subtitle, and it fills the force arrays and case names that the report
@@ -252,7 +252,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         JointDesignReport jointDesignReport = GenerateReportDescription();
         List<string> stringList = new List<string>();
         stringList.Add(AstCrtlDb.Instance.readUPS_PRP(130001));
-        if (num1 == 1)
+        if (nSecondaryConcreteObject == 1)
             stringList.Add(JointDesignUtils.UtilsBase.getConcreteElemNameForTable(m_joint.InputObjects[1]));
         JointDesignUtils.UtilsBase.addConnectedElements(jointDesignReport, m_joint, m_UnitFormattableString, stringList);
         JointDesignUtils.UtilsBase.addForcesAtEdges();
@@ -320,8 +320,8 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
     public eJointStatus PresizeJoint()
     {
         eJointStatus eJointStatus = eJointStatus.eJointStatus_UNKNOWN;
-        int num1 = Conversions.ToInteger(JointDesignUtils.Utils.getJointParameter(m_joint, "SecondaryConcreteObject", 0));
-        if (num1 == 0 && m_joint.InputObjects.Count != 1 || num1 == 1 && m_joint.InputObjects.Count != 2)
+        int nSecondaryConcreteObject = Conversions.ToInteger(JointDesignUtils.Utils.getJointParameter(m_joint, "SecondaryConcreteObject", 0));
+        if (nSecondaryConcreteObject == 0 && m_joint.InputObjects.Count != 1 || nSecondaryConcreteObject == 1 && m_joint.InputObjects.Count != 2)
             return eJointStatus;
         setDefaultValues(false, out bool _);
         // No load cases: checkInputForces is called only so the missing forces are reported.
@@ -355,7 +355,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
             JointDesignReport jointDesignReport = GenerateReportDescription();
             List<string> stringList = new List<string>();
             stringList.Add(AstCrtlDb.Instance.readUPS_PRP(130001));
-            if (num1 == 1)
+            if (nSecondaryConcreteObject == 1)
                 stringList.Add(JointDesignUtils.UtilsBase.getConcreteElemNameForTable(m_joint.InputObjects[1]));
             JointDesignUtils.UtilsBase.addConnectedElements(jointDesignReport, m_joint, m_UnitFormattableString, stringList);
             JointDesignUtils.UtilsBase.addForcesAtEdges();
