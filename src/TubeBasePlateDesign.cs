@@ -443,11 +443,11 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         double geometricalData1 = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
         fillerData.nPlateShape = Conversions.ToInteger(JointDesignUtils.Utils.getJointParameter(m_joint, "PlateShape", 0));
         fillerData.dThicknessPlate1 = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "PlateThick1", ASDefaultsProvider.Instance.GetDefaultDouble(300, "Thickness")));
-        int num = Conversions.ToInteger(JointDesignUtils.Utils.getJointParameter(m_joint, "UseRealAnchor", 0));
+        int nUseRealAnchor = Conversions.ToInteger(JointDesignUtils.Utils.getJointParameter(m_joint, "UseRealAnchor", 0));
         // UseRealAnchor 1 takes anchor defaults from the entry named by AnchorDefaultKey;
         // otherwise they come from defaults table 402. Values stored on the joint override either
         // set.
-        if (1 == num)
+        if (1 == nUseRealAnchor)
         {
             int DefaultsID = ASDefaultsProvider.Instance.GetDefaultInt(407, "AnchorDefaultKey");
             ASDefaultsProvider.Instance.GetAnchorDefaults(DefaultsID, out string strType, out string strAssembly, out string strGrade, out double dfDiameter, out double _);
