@@ -439,8 +439,8 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
     /// </summary>
     private void readFillerData(ref TubeBasePlateDesign.JointFillerData fillerData)
     {
-        double geometricalData2 = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kProfHeight);
-        double geometricalData1 = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
+        double dTubeHeight = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kProfHeight);
+        double dTubeWidth = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
         fillerData.nPlateShape = Conversions.ToInteger(JointDesignUtils.Utils.getJointParameter(m_joint, "PlateShape", 0));
         fillerData.dThicknessPlate1 = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "PlateThick1", ASDefaultsProvider.Instance.GetDefaultDouble(300, "Thickness")));
         int nUseRealAnchor = Conversions.ToInteger(JointDesignUtils.Utils.getJointParameter(m_joint, "UseRealAnchor", 0));
@@ -464,22 +464,22 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
             fillerData.strAnchorAssembly = Conversions.ToString(JointDesignUtils.Utils.getJointParameter(m_joint, "AnchorAssembly", ASDefaultsProvider.Instance.GetDefaultString(402, "Set")));
         }
 
-        fillerData.dPlateLength = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "PlateLength", (3.0 * geometricalData1)));
-        fillerData.dPlateWidth = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "PlateWidth", (3.0 * geometricalData2)));
+        fillerData.dPlateLength = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "PlateLength", (3.0 * dTubeWidth)));
+        fillerData.dPlateWidth = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "PlateWidth", (3.0 * dTubeHeight)));
         fillerData.nUpperVertLayout = Conversions.ToInteger(JointDesignUtils.Utils.getJointParameter(m_joint, "BoltLayoutVert", 1));
-        fillerData.dUpperVertDistance = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "VerticalDistance", (geometricalData2 / 2.0)));
-        fillerData.dUpperVertEdgeDistance = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "VerticalEdge", (geometricalData2 / 2.0)));
+        fillerData.dUpperVertDistance = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "VerticalDistance", (dTubeHeight / 2.0)));
+        fillerData.dUpperVertEdgeDistance = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "VerticalEdge", (dTubeHeight / 2.0)));
         fillerData.nUpperNumberOfBoltsSide1 = Conversions.ToInteger(JointDesignUtils.Utils.getJointParameter(m_joint, "BoltsHoriz", 2));
-        fillerData.dUpperHorizDistance = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "BoltsHorDistance", geometricalData2));
-        fillerData.dUpperHorizEdgeDistance1 = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "Edge1Hor", geometricalData1));
-        fillerData.dUpperHorizEdgeDistance2 = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "Edge2Hor", geometricalData1));
+        fillerData.dUpperHorizDistance = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "BoltsHorDistance", dTubeHeight));
+        fillerData.dUpperHorizEdgeDistance1 = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "Edge1Hor", dTubeWidth));
+        fillerData.dUpperHorizEdgeDistance2 = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "Edge2Hor", dTubeWidth));
         fillerData.nSideHorizLayout = Conversions.ToInteger(JointDesignUtils.Utils.getJointParameter(m_joint, "SideHorizLayout", 1));
-        fillerData.dSideHorizDistance = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "SideHorizDistance", (geometricalData1 / 2.0)));
-        fillerData.dSideHorizEdgeDistance = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "SideHorizEdge", (geometricalData1 / 2.0)));
+        fillerData.dSideHorizDistance = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "SideHorizDistance", (dTubeWidth / 2.0)));
+        fillerData.dSideHorizEdgeDistance = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "SideHorizEdge", (dTubeWidth / 2.0)));
         fillerData.nSideNumberOfBoltsSide1 = Conversions.ToInteger(JointDesignUtils.Utils.getJointParameter(m_joint, "BoltNoAlongS1", 2));
-        fillerData.dSideDistance = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "BoltDistAlongS1", geometricalData2));
-        fillerData.dSideEdgeDistance1 = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "BoltEdgeDist1", (geometricalData2 / 2.0)));
-        fillerData.dSideEdgeDistance2 = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "BoltEdgeDist2", (geometricalData2 / 2.0)));
+        fillerData.dSideDistance = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "BoltDistAlongS1", dTubeHeight));
+        fillerData.dSideEdgeDistance1 = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "BoltEdgeDist1", (dTubeHeight / 2.0)));
+        fillerData.dSideEdgeDistance2 = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "BoltEdgeDist2", (dTubeHeight / 2.0)));
         fillerData.dWeldEndplateTubeValue = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "WeldThick1", ASDefaultsProvider.Instance.GetDefaultDouble(800, "Thickness")));
     }
 
