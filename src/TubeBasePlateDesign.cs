@@ -487,30 +487,30 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
     {
         // Configuration values serve only as seeds. Each setting is then read from the joint's
         // module data, initialised with that seed when absent.
-        AstorJointsCalculation.Instance.getConfigurationData(1, out string sWeldElectrode, out int result1, out m_nDefaultUniformLoad, out int result2, out int result4, out m_nBoltCheckMethod);
-        int num1 = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "DefaultNAStandard", result1));
+        AstorJointsCalculation.Instance.getConfigurationData(1, out string sWeldElectrode, out int nConfigNAStandard, out m_nDefaultUniformLoad, out int nConfigUFLType, out int nConfigMomentType, out m_nBoltCheckMethod);
+        int nDefaultNAStandard = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "DefaultNAStandard", nConfigNAStandard));
         m_nDefaultUniformLoad = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "DefaultUniformLoad", m_nDefaultUniformLoad));
-        int num2 = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "UFLType", result2));
+        int nUFLType = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "UFLType", nConfigUFLType));
         sWeldElectrode = Conversions.ToString(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "WeldElectrode", sWeldElectrode));
-        int num3 = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltThreadCondition", 0));
-        int num4 = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "MomentType", result4));
+        int nBoltThreadCondition = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltThreadCondition", 0));
+        int nMomentType = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "MomentType", nConfigMomentType));
         m_nBoltCheckMethod = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "BoltCheckMethod", m_nBoltCheckMethod));
-        int num5 = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignReportFormat")));
-        int num6 = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ConclusionReportFormat", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignConclusionReportFormat")));
+        int nReportFormat = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ReportFormat", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignReportFormat")));
+        int nConclusionReportFormat = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ConclusionReportFormat", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignConclusionReportFormat")));
         m_DisplayOptions = (AstDocReport.eDisplayOptions)Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "DisplayOptions", ASDefaultsProvider.Instance.GetDefaultInt(0, "JointDesignDisplayOptions")));
-        if (num3 == 0)
+        if (nBoltThreadCondition == 0)
             m_BoltThreadCondition = eBoltThreadCondition.eFigureOutBoltThreadCondition;
         else
             m_BoltThreadCondition = eBoltThreadCondition.eThreadedPartAssumedToLieInTheShearPlane;
-        if (num6 == 0)
+        if (nConclusionReportFormat == 0)
             m_ConclusionReportFormat = eTextReportFormat.eNormalFormat;
         else
             m_ConclusionReportFormat = eTextReportFormat.eShortFormat;
-        if (num1 == 0)
+        if (nDefaultNAStandard == 0)
             m_NAStandard = NAStandard.LRFD;
         else
             m_NAStandard = NAStandard.ASD;
-        if (num5 == 0)
+        if (nReportFormat == 0)
             m_DetailedReportFormat = eDetailedReportFormat.eDetailedRTFReport;
         else
             m_DetailedReportFormat = eDetailedReportFormat.eDetailedHTMLReport;
@@ -527,8 +527,8 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
 
         // The index is read back and turned into a name, so m_sConcreteClass always comes from the
         // class list, even when it was set above from a material name.
-        int num7 = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ConcreteClass", JointDesignUtils.Utils.getDefaultConcreteClass()));
-        m_sConcreteClass = JointDesignUtils.Utils.getConcreteClass(num7);
+        int nConcreteClass = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "ConcreteClass", JointDesignUtils.Utils.getDefaultConcreteClass()));
+        m_sConcreteClass = JointDesignUtils.Utils.getConcreteClass(nConcreteClass);
         try
         {
             // The support area is stored as a string. A value that double.Parse cannot read falls
@@ -545,18 +545,18 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         JointDesignUtils.Utils.getDesignSystem(m_joint, ref m_DesignSystem);
         // Replaces the constructor's default with the strength of the selected electrode.
         m_dfFEXX = JointDesignUtils.Utils.getFEXXValue(sWeldElectrode);
-        int result3 = 1;
+        int nDefaultAutomaticValues = 1;
         // AutomaticValues defaults to 0 (use load cases) when detailed torsors are on, and to 1
         // (use values from the member's uniform-load resistance) otherwise. A value already stored
         // on the joint wins.
         if (m_joint.UseDetailedTorsors)
-            result3 = 0;
-        int num8 = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "AutomaticValues", result3));
+            nDefaultAutomaticValues = 0;
+        int nAutomaticValues = Conversions.ToInteger(JointDesignUtils.Utils.GetOrInitJointNSAModuleSpecificData(m_joint, this, "AutomaticValues", nDefaultAutomaticValues));
         JointDesignUtils.Utils.getBeamUniformLoadEffort((IBeam)m_joint.InputObjects[0], (IBeam)m_joint.InputObjects[0], m_NAStandard, out m_dfTRPlastic, out m_dfTRElastic, out m_dfVR, out m_dfMPlastic, out m_dfMElastic, out double dfAxialForce);
         // Automatic mode builds one unnamed case. Shear is taken from m_dfVR when
         // DefaultUniformLoad is 0, otherwise from the plastic or elastic value chosen by UFLType.
         // Moment is plastic when MomentType is 0. Axial force comes from the same call.
-        if (1 == num8)
+        if (1 == nAutomaticValues)
         {
             bShowLoadCaseName = false;
             m_dfV = new double[1];
@@ -567,11 +567,11 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
             m_sCaseName = new string[1];
             if (m_nDefaultUniformLoad == 0)
                 m_dfV[0] = m_dfVR;
-            else if (num2 == 0)
+            else if (nUFLType == 0)
                 m_dfV[0] = m_dfTRPlastic;
             else
                 m_dfV[0] = m_dfTRElastic;
-            if (num4 == 0)
+            if (nMomentType == 0)
                 m_dfM[0] = m_dfMPlastic;
             else
                 m_dfM[0] = m_dfMElastic;
