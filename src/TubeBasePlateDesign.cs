@@ -594,10 +594,8 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         // Shear and axial force of each case are projected into the plate coordinate system built
         // by computeVectors. The bolt checks use these projected values.
         computeVectors(out ICS3d csPlate);
-        int index1 = 0;
-        int num9 = m_sCaseName.Length - 1;
-        for (int index2 = index1; index2 <= num9; ++index2)
-            JointDesignUtils.Utils.getCombinedForcesDataForFrontPlSplice((IBeam)m_joint.InputObjects[0], (IBeam)m_joint.InputObjects[0], csPlate, false, m_dfV[index2], m_dfP[index2], out m_dfV_proj[index2], out m_dfP_proj[index2]);
+        for (int i = 0; i < m_sCaseName.Length; ++i)
+            JointDesignUtils.Utils.getCombinedForcesDataForFrontPlSplice((IBeam)m_joint.InputObjects[0], (IBeam)m_joint.InputObjects[0], csPlate, false, m_dfV[i], m_dfP[i], out m_dfV_proj[i], out m_dfP_proj[i]);
         m_ColumnMaterial = new JointDesignUtils.Material(((IEqualPartObject)m_joint.InputObjects[0]).Material.ToString());
         // Checking uses the material of the created object whose role is "Baseplate", if there is
         // one; otherwise, and always when presizing, the default plate material.
