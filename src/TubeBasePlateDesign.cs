@@ -601,26 +601,26 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         // one; otherwise, and always when presizing, the default plate material.
         if (bUsedForChecking)
         {
-            string NewValue = ASDefaultsProvider.Instance.GetDefaultString(300, "Material");
-            int index2 = 0;
+            string sBasePlateMaterial = ASDefaultsProvider.Instance.GetDefaultString(300, "Material");
+            int i = 0;
             // The loop runs only when CreatedObjects is non-empty, and stops at the first
             // Baseplate or after the last object.
             if (m_joint.CreatedObjects.Count - 1 >= 0)
             {
                 do
                 {
-                    if (((IRole)m_joint.CreatedObjects[index2].RoleObject).Name.ToString() == "Baseplate")
+                    if (((IRole)m_joint.CreatedObjects[i].RoleObject).Name.ToString() == "Baseplate")
                     {
-                        NewValue = ((IEqualPartObject)m_joint.CreatedObjects[index2]).Material.ToString();
+                        sBasePlateMaterial = ((IEqualPartObject)m_joint.CreatedObjects[i]).Material.ToString();
                         break;
                     }
-                    if (index2 == m_joint.CreatedObjects.Count - 1)
+                    if (i == m_joint.CreatedObjects.Count - 1)
                         break;
-                    ++index2;
+                    ++i;
                 }
                 while (true);
             }
-            m_BasePlateMaterial = new JointDesignUtils.Material(NewValue);
+            m_BasePlateMaterial = new JointDesignUtils.Material(sBasePlateMaterial);
         }
         else
             m_BasePlateMaterial = new JointDesignUtils.Material(ASDefaultsProvider.Instance.GetDefaultString(300, "Material"));
