@@ -664,10 +664,8 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         if (num1 > 1)
         {
             boltPattern.IntermedDistCols[0] = fillerData.dSideEdgeDistance1;
-            int index2 = 1;
-            int num2 = num1 - 1;
-            for (int index3 = index2; index3 <= num2; ++index3)
-                boltPattern.IntermedDistCols[index3] = fillerData.dSideDistance;
+            for (int i = 1; i <= num1 - 1; ++i)
+                boltPattern.IntermedDistCols[i] = fillerData.dSideDistance;
             boltPattern.IntermedDistCols[num1] = fillerData.dSideEdgeDistance2;
         }
         else
@@ -695,10 +693,8 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         if (num1 > 1)
         {
             boltPattern.IntermedDistRows[0] = fillerData.dUpperHorizEdgeDistance1;
-            int index2 = 1;
-            int num2 = num1 - 1;
-            for (int index3 = index2; index3 <= num2; ++index3)
-                boltPattern.IntermedDistRows[index3] = fillerData.dUpperHorizDistance;
+            for (int i = 1; i <= num1 - 1; ++i)
+                boltPattern.IntermedDistRows[i] = fillerData.dUpperHorizDistance;
             boltPattern.IntermedDistRows[num1] = fillerData.dUpperHorizEdgeDistance2;
         }
         else
