@@ -642,16 +642,16 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         out RectangularBoltPattern boltPattern)
     {
         int DistRowsNumber = 2;
-        int num1 = fillerData.nSideNumberOfBoltsSide1;
-        if (num1 > 0)
-            boltPattern = new RectangularBoltPattern(m_DesignSystem, DistRowsNumber, num1, fillerData.dfAnchorDiameter, 1);
+        int nNumberOfBolts = fillerData.nSideNumberOfBoltsSide1;
+        if (nNumberOfBolts > 0)
+            boltPattern = new RectangularBoltPattern(m_DesignSystem, DistRowsNumber, nNumberOfBolts, fillerData.dfAnchorDiameter, 1);
         else
         {
             boltPattern = new RectangularBoltPattern(m_DesignSystem, 0, 0, fillerData.dfAnchorDiameter, 1);
             return;
         }
 
-        double geometricalData = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
+        double dTubeWidth = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
         boltPattern.IntermedDistRows[0] = fillerData.dSideHorizEdgeDistance;
         // Layout 0 takes the distance as the full gap between the two bolt rows. Otherwise the
         // distance is measured from each tube face, giving 2·distance + tube width. Example:
@@ -659,14 +659,14 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         if (fillerData.nSideHorizLayout == 0)
             boltPattern.IntermedDistRows[1] = fillerData.dSideHorizDistance;
         else
-            boltPattern.IntermedDistRows[1] = 2.0 * fillerData.dSideHorizDistance + geometricalData;
+            boltPattern.IntermedDistRows[1] = 2.0 * fillerData.dSideHorizDistance + dTubeWidth;
         boltPattern.IntermedDistRows[2] = fillerData.dSideHorizEdgeDistance;
-        if (num1 > 1)
+        if (nNumberOfBolts > 1)
         {
             boltPattern.IntermedDistCols[0] = fillerData.dSideEdgeDistance1;
-            for (int i = 1; i <= num1 - 1; ++i)
+            for (int i = 1; i <= nNumberOfBolts - 1; ++i)
                 boltPattern.IntermedDistCols[i] = fillerData.dSideDistance;
-            boltPattern.IntermedDistCols[num1] = fillerData.dSideEdgeDistance2;
+            boltPattern.IntermedDistCols[nNumberOfBolts] = fillerData.dSideEdgeDistance2;
         }
         else
         {
@@ -679,23 +679,23 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         TubeBasePlateDesign.JointFillerData fillerData,
         out RectangularBoltPattern boltPattern)
     {
-        int num1 = fillerData.nUpperNumberOfBoltsSide1;
+        int nNumberOfBolts = fillerData.nUpperNumberOfBoltsSide1;
         int DistColsNumber = 2;
-        if (num1 > 0)
-            boltPattern = new RectangularBoltPattern(m_DesignSystem, num1, DistColsNumber, fillerData.dfAnchorDiameter, 1);
+        if (nNumberOfBolts > 0)
+            boltPattern = new RectangularBoltPattern(m_DesignSystem, nNumberOfBolts, DistColsNumber, fillerData.dfAnchorDiameter, 1);
         else
         {
             boltPattern = new RectangularBoltPattern(m_DesignSystem, 0, 0, fillerData.dfAnchorDiameter, 1);
             return;
         }
 
-        double geometricalData = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
-        if (num1 > 1)
+        double dTubeWidth = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
+        if (nNumberOfBolts > 1)
         {
             boltPattern.IntermedDistRows[0] = fillerData.dUpperHorizEdgeDistance1;
-            for (int i = 1; i <= num1 - 1; ++i)
+            for (int i = 1; i <= nNumberOfBolts - 1; ++i)
                 boltPattern.IntermedDistRows[i] = fillerData.dUpperHorizDistance;
-            boltPattern.IntermedDistRows[num1] = fillerData.dUpperHorizEdgeDistance2;
+            boltPattern.IntermedDistRows[nNumberOfBolts] = fillerData.dUpperHorizEdgeDistance2;
         }
         else
         {
@@ -709,7 +709,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         if (fillerData.nUpperVertLayout == 0)
             boltPattern.IntermedDistCols[1] = fillerData.dUpperVertDistance;
         else
-            boltPattern.IntermedDistCols[1] = 2.0 * fillerData.dUpperVertDistance + geometricalData;
+            boltPattern.IntermedDistCols[1] = 2.0 * fillerData.dUpperVertDistance + dTubeWidth;
         boltPattern.IntermedDistCols[2] = fillerData.dUpperVertEdgeDistance;
     }
 
