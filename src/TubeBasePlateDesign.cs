@@ -734,16 +734,12 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         double num2 = fillerData.dPlateWidth / 2.0 - fillerData.dUpperVertEdgeDistance;
         double num3 = 2.0 * num2 * Math.Sin(Math.PI / (double)num1);
         boltPattern.IntermedDistRows[0] = fillerData.dUpperVertEdgeDistance;
-        int num4 = 1;
-        int numberOfBoltsSide1 = fillerData.nUpperNumberOfBoltsSide1;
-        for (int index = num4; index <= numberOfBoltsSide1; ++index)
-            boltPattern.IntermedDistRows[index] = num3;
+        for (int i = 1; i <= fillerData.nUpperNumberOfBoltsSide1; ++i)
+            boltPattern.IntermedDistRows[i] = num3;
         boltPattern.IntermedDistRows[fillerData.nUpperNumberOfBoltsSide1 + 1] = fillerData.dUpperVertEdgeDistance;
         boltPattern.IntermedDistCols[0] = fillerData.dUpperVertEdgeDistance;
-        int num5 = 1;
-        int numberOfBoltsSide2 = fillerData.nUpperNumberOfBoltsSide1;
-        for (int index = num5; index <= numberOfBoltsSide2; ++index)
-            boltPattern.IntermedDistCols[index] = num3;
+        for (int i = 1; i <= fillerData.nUpperNumberOfBoltsSide1; ++i)
+            boltPattern.IntermedDistCols[i] = num3;
         boltPattern.IntermedDistCols[fillerData.nUpperNumberOfBoltsSide1 + 1] = fillerData.dUpperVertEdgeDistance;
     }
 
