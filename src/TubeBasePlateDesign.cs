@@ -717,10 +717,10 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         TubeBasePlateDesign.JointFillerData fillerData,
         out RectangularBoltPattern boltPattern)
     {
-        int num1 = fillerData.nUpperNumberOfBoltsSide1;
+        int nNumberOfBolts = fillerData.nUpperNumberOfBoltsSide1;
         int DistColsNumber = fillerData.nUpperNumberOfBoltsSide1;
-        if (num1 > 0)
-            boltPattern = new RectangularBoltPattern(m_DesignSystem, (num1 + 1), (DistColsNumber + 1), fillerData.dfAnchorDiameter, 1);
+        if (nNumberOfBolts > 0)
+            boltPattern = new RectangularBoltPattern(m_DesignSystem, (nNumberOfBolts + 1), (DistColsNumber + 1), fillerData.dfAnchorDiameter, 1);
         else
         {
             boltPattern = new RectangularBoltPattern(m_DesignSystem, 0, 0, fillerData.dfAnchorDiameter, 1);
@@ -731,15 +731,15 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         // Bolts lie on a circle of radius r = plateWidth/2 − edge distance, and neighbouring bolts
         // are one chord 2·r·sin(π/n) apart. Example: width 600, edge 50 gives r = 250; n = 4 gives
         // a chord of 2·250·sin(45°) ≈ 353.55.
-        double num2 = fillerData.dPlateWidth / 2.0 - fillerData.dUpperVertEdgeDistance;
-        double num3 = 2.0 * num2 * Math.Sin(Math.PI / (double)num1);
+        double dRadius = fillerData.dPlateWidth / 2.0 - fillerData.dUpperVertEdgeDistance;
+        double dChord = 2.0 * dRadius * Math.Sin(Math.PI / (double)nNumberOfBolts);
         boltPattern.IntermedDistRows[0] = fillerData.dUpperVertEdgeDistance;
         for (int i = 1; i <= fillerData.nUpperNumberOfBoltsSide1; ++i)
-            boltPattern.IntermedDistRows[i] = num3;
+            boltPattern.IntermedDistRows[i] = dChord;
         boltPattern.IntermedDistRows[fillerData.nUpperNumberOfBoltsSide1 + 1] = fillerData.dUpperVertEdgeDistance;
         boltPattern.IntermedDistCols[0] = fillerData.dUpperVertEdgeDistance;
         for (int i = 1; i <= fillerData.nUpperNumberOfBoltsSide1; ++i)
-            boltPattern.IntermedDistCols[i] = num3;
+            boltPattern.IntermedDistCols[i] = dChord;
         boltPattern.IntermedDistCols[fillerData.nUpperNumberOfBoltsSide1 + 1] = fillerData.dUpperVertEdgeDistance;
     }
 
