@@ -764,15 +764,15 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         }
         else
             Report.AddChapter(Prompts.Instance["JCheck_BasePlateVerification"]);
-        double geometricalData = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
-        EndPlateStrengthCheck strengthCheck = new EndPlateStrengthCheck(NAJoints.TubeBasePlate, new JointDesignUtils.UnitsManager(m_joint.Units), Report, m_NAStandard, BoltPattern, m_DesignSystem, fillerData.dThicknessPlate1, 1.0, fillerData.dPlateLength, fillerData.dPlateWidth, m_BasePlateMaterial, geometricalData, 0.0);
+        double dTubeWidth = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
+        EndPlateStrengthCheck strengthCheck = new EndPlateStrengthCheck(NAJoints.TubeBasePlate, new JointDesignUtils.UnitsManager(m_joint.Units), Report, m_NAStandard, BoltPattern, m_DesignSystem, fillerData.dThicknessPlate1, 1.0, fillerData.dPlateLength, fillerData.dPlateWidth, m_BasePlateMaterial, dTubeWidth, 0.0);
         strengthCheck.BeamFlange = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kFlange);
         ((IBeam)m_joint.InputObjects[0]).getProfType().getSectionClass(out string _, out string _, out string _);
         strengthCheck.AnchorRod = getMomentArm(fillerData, bUpper);
         // Round plates take the area from the tube's flange-width dimension, π·d²/4. Example: d =
         // 200 gives ≈ 31416. Rectangular plates use length × width.
         if (1 == fillerData.nPlateShape)
-            strengthCheck.PlateArea = 3.1415926535897931 * geometricalData * geometricalData / 4.0;
+            strengthCheck.PlateArea = 3.1415926535897931 * dTubeWidth * dTubeWidth / 4.0;
         else
             strengthCheck.PlateArea = fillerData.dPlateLength * fillerData.dPlateWidth;
         if (fillerData.nPlateShape == 0)
@@ -876,11 +876,11 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         dfPLT[1] = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kFlange);
         dfPPFU[0] = m_BasePlateMaterial.Fu;
         dfPPFU[1] = m_ColumnMaterial.Fu;
-        double geometricalData = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
+        double dTubeWidth = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
         Report.AddChapter(Prompts.Instance["ColumnVerification"]);
         BoltStrengthCheck boltStrengthCheck = new BoltStrengthCheck(NAJoints.TubeBasePlate, new JointDesignUtils.UnitsManager(m_joint.Units), Report, m_NAStandard, m_DesignSystem, BoltPattern, dfPPFU, dfPLT, true, 0.0);
         if (1 == fillerData.nPlateShape)
-            boltStrengthCheck.PlateArea = 3.1415926535897931 * geometricalData * geometricalData / 4.0;
+            boltStrengthCheck.PlateArea = 3.1415926535897931 * dTubeWidth * dTubeWidth / 4.0;
         else
             boltStrengthCheck.PlateArea = fillerData.dPlateLength * fillerData.dPlateWidth;
         // The concrete class and support area come from setDefaultValues. The nominal bearing
