@@ -896,24 +896,24 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         TubeBasePlateDesign.JointFillerData fillerData,
         bool bUpper)
     {
-        double num = 0.0;
-        double geometricalData = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
+        double dMomentArm = 0.0;
+        double dTubeWidth = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
         // Rectangular plates measure the arm from the tube axis: the face distance plus half the
         // tube width. Example: face distance 50, width 200 gives 150.
         if (fillerData.nPlateShape == 0)
-            return getNearestDistance(fillerData, bUpper) + geometricalData / 2.0;
+            return getNearestDistance(fillerData, bUpper) + dTubeWidth / 2.0;
         // Round plates. Layout 1 measures from the tube face and adds half the width; otherwise
         // the distance is already the arm.
         if (1 == fillerData.nUpperVertLayout)
-            num = fillerData.dUpperVertDistance + geometricalData / 2.0;
+            dMomentArm = fillerData.dUpperVertDistance + dTubeWidth / 2.0;
         else
-            num = fillerData.dUpperVertDistance;
-        return num;
+            dMomentArm = fillerData.dUpperVertDistance;
+        return dMomentArm;
     }
 
     private double getNearestDistance(TubeBasePlateDesign.JointFillerData fillerData, bool bUpper)
     {
-        double geometricalData = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
+        double dTubeWidth = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
         if (fillerData.nPlateShape == 0)
         {
             // Rectangular plates. Layout 1 gives the distance from the tube face directly.
@@ -923,20 +923,20 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
             {
                 if (1 == fillerData.nUpperVertLayout)
                     return fillerData.dUpperVertDistance;
-                return fillerData.dUpperVertDistance / 2.0 - geometricalData / 2.0;
+                return fillerData.dUpperVertDistance / 2.0 - dTubeWidth / 2.0;
             }
             if (1 == fillerData.nSideHorizLayout)
                 return fillerData.dSideHorizDistance;
-            return fillerData.dSideHorizDistance / 2.0 - geometricalData / 2.0;
+            return fillerData.dSideHorizDistance / 2.0 - dTubeWidth / 2.0;
         }
-        double num;
+        double dNearestDistance;
         if (1 == fillerData.nUpperVertLayout)
-            num = fillerData.dUpperVertDistance;
+            dNearestDistance = fillerData.dUpperVertDistance;
         else
-            num = (fillerData.dUpperVertDistance - ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth)) / 2.0;
+            dNearestDistance = (fillerData.dUpperVertDistance - ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth)) / 2.0;
         // A negative result (bolts inside the tube outline) becomes double.MaxValue, so callers
         // never get a negative distance.
-        return num < 0.0 ? 1.7976931348623157E+308 : num;
+        return dNearestDistance < 0.0 ? 1.7976931348623157E+308 : dNearestDistance;
     }
 
     private eJointStatus checkWeldOnBeam(
