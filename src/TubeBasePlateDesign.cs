@@ -947,8 +947,8 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         double dWeldThickness = fillerData.dWeldEndplateTubeValue;
         // Weld length is the tube perimeter, π × the flange-width dimension. Example: 200 gives ≈
         // 628.3.
-        double geometricalData = Math.PI * ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
-        int num = 1;
+        double dWeldLength = Math.PI * ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
+        int numSides = 1;
         double[] dPPT = new double[2];
         dPPT[0] = fillerData.dThicknessPlate1;
         dPPT[1] = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWeb);
@@ -956,7 +956,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         dPPFU[0] = m_BasePlateMaterial.Fu;
         dPPFU[1] = m_ColumnMaterial.Fu;
         Report.AddChapter(Prompts.Instance["JCheck_WeldCheckingOnMain"]);
-        WeldStrengthCheck weldStrengthCheck = new WeldStrengthCheck(NAJoints.TubeBasePlate, new JointDesignUtils.UnitsManager(m_joint.Units), Report, m_NAStandard, m_DesignSystem, geometricalData, dWeldThickness, m_dfFEXX, num, dPPT, dPPFU, false);
+        WeldStrengthCheck weldStrengthCheck = new WeldStrengthCheck(NAJoints.TubeBasePlate, new JointDesignUtils.UnitsManager(m_joint.Units), Report, m_NAStandard, m_DesignSystem, dWeldLength, dWeldThickness, m_dfFEXX, numSides, dPPT, dPPFU, false);
         weldStrengthCheck.NumberOfIdenticalConnObjs = 1;
         weldStrengthCheck.doCheckMaxWeldSize = false;
         // The weld is checked against the resultant of shear and axial force. Example: V = 30, P =
@@ -978,8 +978,8 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         eJointStatus eJointStatus1 = eJointStatus.eJointStatus_UNKNOWN;
         double dWeldThickness1 = fillerData.dWeldEndplateTubeValue;
         double dWeldThickness2 = dWeldThickness1;
-        double geometricalData = Math.PI * ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
-        int num1 = 1;
+        double dWeldLength = Math.PI * ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWidth);
+        int numSides = 1;
         double[] dPPT = new double[2];
         dPPT[0] = fillerData.dThicknessPlate1;
         dPPT[1] = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData(eProfCommonData.kWeb);
@@ -993,14 +993,14 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
             // Required weld size from the resultant R and the weld length L (tube perimeter), with
             // the LRFD factor 0.75 and a 45° throat. Example: R = 100000, FEXX = 400, L = 628.3
             // gives 100000 / (0.75·0.6·400·0.7071·628.3) ≈ 1.25.
-            num2 = Math.Sqrt(m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex] + m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex]) / (num3 * (double)num1 * 0.6 * m_dfFEXX * Math.Cos(Math.PI / 4.0) * geometricalData);
+            num2 = Math.Sqrt(m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex] + m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex]) / (num3 * (double)numSides * 0.6 * m_dfFEXX * Math.Cos(Math.PI / 4.0) * dWeldLength);
         }
         else
         {
             double num3 = 2.0;
             // ASD divides the capacity by 2 instead of multiplying by 0.75. With the same numbers,
             // 100000 / (0.6·400·0.7071·628.3 / 2) ≈ 1.88.
-            num2 = Math.Sqrt(m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex] + m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex]) / ((double)num1 * 0.6 * m_dfFEXX * Math.Cos(Math.PI / 4.0) * geometricalData / num3);
+            num2 = Math.Sqrt(m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex] + m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex]) / ((double)numSides * 0.6 * m_dfFEXX * Math.Cos(Math.PI / 4.0) * dWeldLength / num3);
         }
 
         // Never goes below the current thickness; the computed size only raises the starting
@@ -1017,7 +1017,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         {
             Report1.AddChapter(Prompts.Instance["JCheck_WeldCheckingOnMain"]);
             Report1.ConnectionCapacity.resetValues();
-            WeldStrengthCheck weldStrengthCheck = new WeldStrengthCheck(NAJoints.TubeBasePlate, new UnitsManager(m_joint.Units), Report1, m_NAStandard, m_DesignSystem, geometricalData, dWeldThickness1, m_dfFEXX, num1, dPPT, dPPFU, false);
+            WeldStrengthCheck weldStrengthCheck = new WeldStrengthCheck(NAJoints.TubeBasePlate, new UnitsManager(m_joint.Units), Report1, m_NAStandard, m_DesignSystem, dWeldLength, dWeldThickness1, m_dfFEXX, numSides, dPPT, dPPFU, false);
             weldStrengthCheck.NumberOfIdenticalConnObjs = 1;
             weldStrengthCheck.doCheckMaxWeldSize = false;
             eJointStatus1 = weldStrengthCheck.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) != JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
@@ -1042,7 +1042,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
             Report1.AddLoadCase("");
             Report1.AddChapter(Prompts.Instance["JCheck_WeldCheckingOnMain"]);
             Report1.ConnectionCapacity.resetValues();
-            WeldStrengthCheck weldStrengthCheck2 = new WeldStrengthCheck(NAJoints.TubeBasePlate, new UnitsManager(m_joint.Units), Report1, m_NAStandard, m_DesignSystem, geometricalData, dWeldThickness1, m_dfFEXX, num1, dPPT, dPPFU, false);
+            WeldStrengthCheck weldStrengthCheck2 = new WeldStrengthCheck(NAJoints.TubeBasePlate, new UnitsManager(m_joint.Units), Report1, m_NAStandard, m_DesignSystem, dWeldLength, dWeldThickness1, m_dfFEXX, numSides, dPPT, dPPFU, false);
             weldStrengthCheck2.NumberOfIdenticalConnObjs = 1;
             weldStrengthCheck2.doCheckMaxWeldSize = false;
             eJointStatus1 = weldStrengthCheck2.Check(Math.Sqrt(m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex] + m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex])) != JointDesignUtils.CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
