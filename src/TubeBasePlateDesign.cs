@@ -986,27 +986,27 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         double[] dPPFU = new double[2];
         dPPFU[0] = m_BasePlateMaterial.Fu;
         dPPFU[1] = m_ColumnMaterial.Fu;
-        double num2 = 0.0;
+        double dRequiredWeldThickness = 0.0;
         if (m_NAStandard == NAStandard.LRFD)
         {
-            double num3 = 0.75;
+            double dFactor = 0.75;
             // Required weld size from the resultant R and the weld length L (tube perimeter), with
             // the LRFD factor 0.75 and a 45° throat. Example: R = 100000, FEXX = 400, L = 628.3
             // gives 100000 / (0.75·0.6·400·0.7071·628.3) ≈ 1.25.
-            num2 = Math.Sqrt(m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex] + m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex]) / (num3 * (double)numSides * 0.6 * m_dfFEXX * Math.Cos(Math.PI / 4.0) * dWeldLength);
+            dRequiredWeldThickness = Math.Sqrt(m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex] + m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex]) / (dFactor * (double)numSides * 0.6 * m_dfFEXX * Math.Cos(Math.PI / 4.0) * dWeldLength);
         }
         else
         {
-            double num3 = 2.0;
+            double dSecurity = 2.0;
             // ASD divides the capacity by 2 instead of multiplying by 0.75. With the same numbers,
             // 100000 / (0.6·400·0.7071·628.3 / 2) ≈ 1.88.
-            num2 = Math.Sqrt(m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex] + m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex]) / ((double)numSides * 0.6 * m_dfFEXX * Math.Cos(Math.PI / 4.0) * dWeldLength / num3);
+            dRequiredWeldThickness = Math.Sqrt(m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex] + m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex]) / ((double)numSides * 0.6 * m_dfFEXX * Math.Cos(Math.PI / 4.0) * dWeldLength / dSecurity);
         }
 
         // Never goes below the current thickness; the computed size only raises the starting
         // point.
-        if (dWeldThickness1 < num2)
-            dWeldThickness1 = num2;
+        if (dWeldThickness1 < dRequiredWeldThickness)
+            dWeldThickness1 = dRequiredWeldThickness;
         JointDesignReport Report1 = new JointDesignReport(new UnitsManager(m_joint.Units));
         Report1.Name = Prompts.Instance["CurrentReport"];
         Report1.AddLoadCase("");
