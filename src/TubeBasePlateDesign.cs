@@ -732,7 +732,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         // are one chord 2·r·sin(π/n) apart. Example: width 600, edge 50 gives r = 250; n = 4 gives
         // a chord of 2·250·sin(45°) ≈ 353.55.
         double dRadius = fillerData.dPlateWidth / 2.0 - fillerData.dUpperVertEdgeDistance;
-        double dChord = 2.0 * dRadius * Math.Sin(Math.PI / (double)nNumberOfBolts);
+        double dChord = 2.0 * dRadius * Math.Sin(Math.PI / nNumberOfBolts);
         boltPattern.IntermedDistRows[0] = fillerData.dUpperVertEdgeDistance;
         for (int i = 1; i <= fillerData.nUpperNumberOfBoltsSide1; ++i)
             boltPattern.IntermedDistRows[i] = dChord;
@@ -993,14 +993,14 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
             // Required weld size from the resultant R and the weld length L (tube perimeter), with
             // the LRFD factor 0.75 and a 45° throat. Example: R = 100000, FEXX = 400, L = 628.3
             // gives 100000 / (0.75·0.6·400·0.7071·628.3) ≈ 1.25.
-            dRequiredWeldThickness = Math.Sqrt(m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex] + m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex]) / (dFactor * (double)numSides * 0.6 * m_dfFEXX * Math.Cos(Math.PI / 4.0) * dWeldLength);
+            dRequiredWeldThickness = Math.Sqrt(m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex] + m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex]) / (dFactor * numSides * 0.6 * m_dfFEXX * Math.Cos(Math.PI / 4.0) * dWeldLength);
         }
         else
         {
             double dSecurity = 2.0;
             // ASD divides the capacity by 2 instead of multiplying by 0.75. With the same numbers,
             // 100000 / (0.6·400·0.7071·628.3 / 2) ≈ 1.88.
-            dRequiredWeldThickness = Math.Sqrt(m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex] + m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex]) / ((double)numSides * 0.6 * m_dfFEXX * Math.Cos(Math.PI / 4.0) * dWeldLength / dSecurity);
+            dRequiredWeldThickness = Math.Sqrt(m_dfP[nTorsorsIndex] * m_dfP[nTorsorsIndex] + m_dfV[nTorsorsIndex] * m_dfV[nTorsorsIndex]) / (numSides * 0.6 * m_dfFEXX * Math.Cos(Math.PI / 4.0) * dWeldLength / dSecurity);
         }
 
         // Never goes below the current thickness; the computed size only raises the starting
