@@ -1083,7 +1083,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         dfPLFU[0] = m_BasePlateMaterial.Fu;
         dfPLFU[1] = m_ColumnMaterial.Fu;
         double dfBoltDiameter = fillerData.dfAnchorDiameter;
-        bool flag = true;
+        bool bIsValid = true;
         string strBoltStandard = fillerData.strAnchorType;
         // The assembly value is passed as strBoltGrade and the grade as strBoltMaterial, following
         // the parameter order of getNextAvailableBoltDiameter.
@@ -1092,10 +1092,10 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         JointDesignReport Report1 = new JointDesignReport(new UnitsManager(m_joint.Units));
         Report1.Name = Prompts.Instance["CurrentReport"];
         Report1.AddLoadCase("");
-        // Loop until the bolts pass or getNextAvailableBoltDiameter clears flag because no larger
+        // Loop until the bolts pass or getNextAvailableBoltDiameter clears bIsValid because no larger
         // diameter exists. Each step saves the new diameter to the joint and to fillerData, and
         // the pattern is rebuilt from fillerData at the top of the loop.
-        while (!(eJointStatus == eJointStatus.eJointStatus_OK) & flag)
+        while (!(eJointStatus == eJointStatus.eJointStatus_OK) & bIsValid)
         {
             getBoltPattern(fillerData, bUpper, out BoltPattern);
             if (fillerData.nPlateShape == 0)
@@ -1131,7 +1131,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
             if (eJointStatus != eJointStatus.eJointStatus_OK)
             {
                 double diameter = fillerData.dfAnchorDiameter;
-                BoltPattern.BoltDiameter = AstorBase.Instance.getNextAvailableBoltDiameter(strBoltStandard, strBoltGrade, strBoltMaterial, diameter, out flag);
+                BoltPattern.BoltDiameter = AstorBase.Instance.getNextAvailableBoltDiameter(strBoltStandard, strBoltGrade, strBoltMaterial, diameter, out bIsValid);
                 m_joint.SetJointParam(BoltPattern.BoltDiameter, "AnchorDiameter");
                 fillerData.dfAnchorDiameter = BoltPattern.BoltDiameter;
             }
