@@ -1204,11 +1204,11 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
     {
         eJointStatus eJointStatus = eJointStatus.eJointStatus_OK;
         computeBasePlaneAndNormals(out IVector3d _, out IVector3d m_spBaseNormal, out IPlane m_spBasePlane);
-        double num = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "OrigX", 0.0));
+        double dOrigX = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "OrigX", 0.0));
         double dOrigY = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "OrigY", 0.0));
         double dOrigZ = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "OrigZ", 0.0));
         IPoint3d point3dImpl = (IPoint3d)new DSCGEOMCOMLib.Point3dClass();
-        point3dImpl.Create(num, dOrigY, dOrigZ);
+        point3dImpl.Create(dOrigX, dOrigY, dOrigZ);
         IBeam inputObject = (IBeam)m_joint.InputObjects[0];
         eBeamEnd Pos = inputObject.get_EndAt(point3dImpl);
         ICS3d physicalCSat = inputObject.get_PhysicalCSAt(Pos);
@@ -1245,14 +1245,14 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         out IPlane m_spBasePlane)
     {
         eJointStatus eJointStatus = eJointStatus.eJointStatus_OK;
-        double num = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "OrigX", 0.0));
+        double dOrigX = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "OrigX", 0.0));
         double dOrigY = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "OrigY", 0.0));
         double dOrigZ = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "OrigZ", 0.0));
         double dNormX = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "NormX", 0.0));
         double dNormY = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "NormY", 0.0));
         double dNormZ = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "NormZ", 0.0));
         IPoint3d point3dImpl = (IPoint3d)new DSCGEOMCOMLib.Point3dClass();
-        point3dImpl.Create(num, dOrigY, dOrigZ);
+        point3dImpl.Create(dOrigX, dOrigY, dOrigZ);
         IBeam inputObject = (IBeam)m_joint.InputObjects[0];
         eBeamEnd Pos = inputObject.get_EndAt(point3dImpl);
         double num1 = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "PlateThick1", ASDefaultsProvider.Instance.GetDefaultDouble(300, "Thickness")));
