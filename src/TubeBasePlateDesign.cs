@@ -1255,10 +1255,10 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         point3dImpl.Create(dOrigX, dOrigY, dOrigZ);
         IBeam inputObject = (IBeam)m_joint.InputObjects[0];
         eBeamEnd Pos = inputObject.get_EndAt(point3dImpl);
-        double num1 = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "PlateThick1", ASDefaultsProvider.Instance.GetDefaultDouble(300, "Thickness")));
-        int int32 = Conversions.ToInteger(JointDesignUtils.Utils.getJointParameter(m_joint, "Shortening", 1));
-        double num2 = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "ShortenValue", 0.0));
-        int num3 = Conversions.ToInteger(JointDesignUtils.Utils.getJointParameter(m_joint, "Direction", 0));
+        double dBaseThickness = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "PlateThick1", ASDefaultsProvider.Instance.GetDefaultDouble(300, "Thickness")));
+        int nShorten = Conversions.ToInteger(JointDesignUtils.Utils.getJointParameter(m_joint, "Shortening", 1));
+        double dShortenValue = Conversions.ToDouble(JointDesignUtils.Utils.getJointParameter(m_joint, "ShortenValue", 0.0));
+        int nDirection = Conversions.ToInteger(JointDesignUtils.Utils.getJointParameter(m_joint, "Direction", 0));
         ICS3d sysCsat = inputObject.getSysCSAt(Pos);
         IPoint3d origin = sysCsat.Origin;
         m_spBeamNormal = sysCsat.XAxis;
@@ -1270,9 +1270,9 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         m_spBaseNormal = (IVector3d)new DSCGEOMCOMLib.Vector3dClass();
         // Direction 0 uses the column axis. Direction 1 uses the normal given by
         // NormX/NormY/NormZ. Direction 2 projects the column axis onto the plane with that normal.
-        if (num3 == 0)
+        if (nDirection == 0)
             m_spBaseNormal.setFrom(m_spBeamNormal);
-        if (1 == num3)
+        if (1 == nDirection)
         {
             IVector3d vector3dImpl = (IVector3d)new DSCGEOMCOMLib.Vector3dClass();
             vector3dImpl.x = dNormX;
@@ -1283,7 +1283,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
             m_spBaseNormal.setFrom(vector3dImpl);
         }
 
-        if (2 == num3)
+        if (2 == nDirection)
         {
             IVector3d vector3dImpl = (IVector3d)new DSCGEOMCOMLib.Vector3dClass();
             vector3dImpl.x = dNormX;
@@ -1321,10 +1321,10 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         m_spBasePlane.CreateFromPointAndNormal(origin, m_spBaseNormal);
         // Shortening 1 moves the base plane by the plate thickness; Shortening 2 moves it by
         // ShortenValue. A zero value leaves the plane where it is.
-        if (1 == int32 && !JointDesignUtils.Utils.Equals(num1, 0.0))
-            m_spBasePlane.Translate(Math.Abs(num1));
-        if (2 == int32 && !JointDesignUtils.Utils.Equals(num2, 0.0))
-            m_spBasePlane.Translate(num2);
+        if (1 == nShorten && !JointDesignUtils.Utils.Equals(dBaseThickness, 0.0))
+            m_spBasePlane.Translate(Math.Abs(dBaseThickness));
+        if (2 == nShorten && !JointDesignUtils.Utils.Equals(dShortenValue, 0.0))
+            m_spBasePlane.Translate(dShortenValue);
         return eJointStatus;
     }
 
