@@ -1013,7 +1013,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
         // At most 10 attempts, adding 1 per step in the metric system and 1.5875 otherwise. Each
         // attempt writes to the scratch report Report1, so the main report receives only the final
         // chapter.
-        for (int index = 0; eJointStatus1 != eJointStatus.eJointStatus_OK && index < 10; ++index)
+        for (int i = 0; eJointStatus1 != eJointStatus.eJointStatus_OK && i < 10; ++i)
         {
             Report1.AddChapter(Prompts.Instance["JCheck_WeldCheckingOnMain"]);
             Report1.ConnectionCapacity.resetValues();
