@@ -19,13 +19,13 @@ namespace NAJointDesign
       // The thickness defaults to the gusset plate. Connection type 1 takes the plate thickness
       // and height from the PWBM1 fields. Type 5 takes the flange thickness of the section named
       // in fillerData.
-      double num1 = fillerData.dGussetThickness;
+      double dPlateThickness = fillerData.dGussetThickness;
       double dGussetHeight = this.m_dGussetHeight;
-      double num2 = fillerData.dWeldColumnGusset;
-      double a = fillerData.dWeldColumnGusset;
+      double dWeldSize = fillerData.dWeldColumnGusset;
+      double dInitWeldSize = fillerData.dWeldColumnGusset;
       if (fillerData.nConnectionAtMember1 == 1)
       {
-        num1 = fillerData.dThicknessPWBM1;
+        dPlateThickness = fillerData.dThicknessPWBM1;
         if (fillerData.nHeightLayoutPWBM1 == 1)
           dGussetHeight = fillerData.dHeightPWBM1;
         else if (fillerData.nHeightLayoutPWBM1 == 2)
@@ -41,17 +41,17 @@ namespace NAJointDesign
         // strings must name a profile the catalog knows.
         DSCPROFILESACCESSCOMLib.ProfType profType = new DSCPROFILESACCESSCOMLib.ProfType();
         profType.createProfType(fillerData.sSectionTypeC_BB_BW_WB_M1, fillerData.sSectionSizeC_BB_BW_WB_M1);
-        num1 = profType.getGeometricalData(DSCPROFILESACCESSCOMLib.eProfCommonData.kFlange);
+        dPlateThickness = profType.getGeometricalData(DSCPROFILESACCESSCOMLib.eProfCommonData.kFlange);
       }
       bool Rotated;
       Utils.isMainBeamRotated((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 0], (IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 2], out Rotated, true);
       // For a rotated column the web thickness faces the gusset; otherwise the flange thickness
       // does.
-      double num3 = !Rotated ? ((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 0]).getProfType().getGeometricalData(eProfCommonData.kFlange) : ((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 0]).getProfType().getGeometricalData(eProfCommonData.kWeb);
+      double dColumnThickness = !Rotated ? ((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 0]).getProfType().getGeometricalData(eProfCommonData.kFlange) : ((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 0]).getProfType().getGeometricalData(eProfCommonData.kWeb);
       // Type 5 gets one weld line; every other type gets two, one on each face of the plate.
-      int num4 = 1;
+      int nNumberOfIdenticalWeldsSet = 1;
       if (fillerData.nConnectionAtMember1 != 5)
-        num4 = 2;
+        nNumberOfIdenticalWeldsSet = 2;
       int NumberOfGussets;
       // Type 0 doubles the gusset count when nCentered is 2. Types above 2 count two pieces when
       // no angle count is given.
@@ -67,51 +67,51 @@ namespace NAJointDesign
       }
       double[] Thicknesses = new double[2];
       double[] Fus = new double[2];
-      Thicknesses[0] = num1;
-      Thicknesses[1] = num3;
+      Thicknesses[0] = dPlateThickness;
+      Thicknesses[1] = dColumnThickness;
       Fus[0] = this.m_PlateMaterial.Fu;
       Fus[1] = this.m_ColumnMaterial.Fu;
       // Elastic section modulus basis: I = t·h³/12, taken over the weld throat size and weld
       // length. For t = 6 and h = 300 this gives 6 × 27 000 000 / 12 = 13 500 000.
-      double num5 = num2 * Math.Pow(dGussetHeight, 3.0) / 12.0;
+      double dInertia = dWeldSize * Math.Pow(dGussetHeight, 3.0) / 12.0;
       // Force per unit area from each component, split evenly over all gussets and weld lines. The
       // stored weld size must be nonzero, since every term divides by it or by I.
-      double num6 = this.m_dHc[nTorsorsIndex] / (double) (NumberOfGussets * num4) / dGussetHeight / num2;
-      double num7 = this.m_dVc[nTorsorsIndex] / (double) (NumberOfGussets * num4) / dGussetHeight / num2;
+      double dStressH = this.m_dHc[nTorsorsIndex] / (double) (NumberOfGussets * nNumberOfIdenticalWeldsSet) / dGussetHeight / dWeldSize;
+      double dStressV = this.m_dVc[nTorsorsIndex] / (double) (NumberOfGussets * nNumberOfIdenticalWeldsSet) / dGussetHeight / dWeldSize;
       // Bending stress at the weld end, M·(h/2)/I. The moment is scaled by 1000 before use.
-      double num8 = 1000.0 * this.m_dMc[nTorsorsIndex] / (double) (NumberOfGussets * num4) / num5 * 0.5 * dGussetHeight;
+      double dStressM = 1000.0 * this.m_dMc[nTorsorsIndex] / (double) (NumberOfGussets * nNumberOfIdenticalWeldsSet) / dInertia * 0.5 * dGussetHeight;
       // The axial and bending parts act in the same direction and add. The shear is combined with
       // them as a vector sum.
-      double num9 = Math.Pow(Math.Pow(num6 + num8, 2.0) + Math.Pow(num7, 2.0), 0.5);
-      double val1_1 = 0.0;
+      double dResultantStress = Math.Pow(Math.Pow(dStressH + dStressM, 2.0) + Math.Pow(dStressV, 2.0), 0.5);
+      double dCalcWeldSize = 0.0;
       if (this.m_NAStandard == NAStandard.LRFD)
       {
-        double num10 = 0.75;
+        double dPhi = 0.75;
         // The required size under AISC uses the 0.75 resistance factor. The other branch drops the
         // factor and applies the divide-by-two and times-two weights instead.
-        val1_1 = num9 / num10 / (double) num4 / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dGussetHeight;
+        dCalcWeldSize = dResultantStress / dPhi / (double) nNumberOfIdenticalWeldsSet / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dGussetHeight;
       }
       else
-        val1_1 = num9 / (double) (num4 * 2) / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dGussetHeight * 2.0;
+        dCalcWeldSize = dResultantStress / (double) (nNumberOfIdenticalWeldsSet * 2) / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dGussetHeight * 2.0;
       // The estimate can only raise the size, never lower it below the value stored on the joint.
-      if (num2 < val1_1)
-        num2 = val1_1;
-      int index = 0;
+      if (dWeldSize < dCalcWeldSize)
+        dWeldSize = dCalcWeldSize;
+      int nTrial = 0;
       // Each sizing pass adds a chapter to this scratch report rather than to the caller's. A run
       // of failed passes therefore does not pile up in the design report.
-      JointDesignReport Report1 = new JointDesignReport(new UnitsManager(this.m_joint.Units));
-      Report1.Name = Prompts.Instance["CurrentReport"];
-      Report1.AddLoadCase("");
+      JointDesignReport ReportTmp = new JointDesignReport(new UnitsManager(this.m_joint.Units));
+      ReportTmp.Name = Prompts.Instance["CurrentReport"];
+      ReportTmp.AddLoadCase("");
       string Subtitle = Prompts.Instance["JCheck_WeldOnColumnGusset"];
       if (bMemberConnection)
         Subtitle = Prompts.Instance["JCheck_ColumnEp"];
       // At most ten passes. The size grows by 1 per pass in metric, or by 1.5875 (one sixteenth of
       // an inch in millimetres) otherwise. From a start of 6 the metric size can reach at most 16.
-      while (eJointStatus != eJointStatus.eJointStatus_OK && index < 10)
+      while (eJointStatus != eJointStatus.eJointStatus_OK && nTrial < 10)
       {
-        Report1.AddChapter(Subtitle);
-        Report1.ConnectionCapacity.resetValues();
-        WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), Report1, this.m_NAStandard, this.m_DesignSystem, dGussetHeight, num2, this.m_dfFEXX, num4, Thicknesses, Fus, false)
+        ReportTmp.AddChapter(Subtitle);
+        ReportTmp.ConnectionCapacity.resetValues();
+        WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), ReportTmp, this.m_NAStandard, this.m_DesignSystem, dGussetHeight, dWeldSize, this.m_dfFEXX, nNumberOfIdenticalWeldsSet, Thicknesses, Fus, false)
         {
           NumberOfIdenticalConnObjs = NumberOfGussets
         };
@@ -122,27 +122,27 @@ namespace NAJointDesign
         eJointStatus |= weldCheck.CheckMaxWeldSize() != CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
         eJointStatus |= weldCheck.CheckWeldStrength_ElasticMethod_Bracing(this.m_dHc[nTorsorsIndex], this.m_dVc[nTorsorsIndex], this.m_dMc[nTorsorsIndex]) != CheckState.OK ? eJointStatus.eJointStatus_CHECK : eJointStatus.eJointStatus_OK;
         // The size is only increased when a pass did not reach eJointStatus_OK. After a
-        // passing pass num2 is exactly the size that was checked.
+        // passing pass dWeldSize is exactly the size that was checked.
         if (eJointStatus != eJointStatus.eJointStatus_OK)
         {
           if (this.m_DesignSystem == DesignSystem.ELMetric)
-            ++num2;
+            ++dWeldSize;
           else
-            num2 += 1.5875;
+            dWeldSize += 1.5875;
         }
-        ++index;
+        ++nTrial;
       }
       // When no size passed within ten tries, the joint parameter and filler data go back to the
-      // size read on entry (a). The checks are then run once more so the report shows a final
+      // size read on entry (dInitWeldSize). The checks are then run once more so the report shows a final
       // chapter.
       if (eJointStatus != eJointStatus.eJointStatus_OK)
       {
-        this.m_joint.SetJointParam(a, "ColumnGusset");
-        fillerData.dWeldColumnGusset = a;
-        num2 = a;
-        Report1.AddChapter(Subtitle);
-        Report1.ConnectionCapacity.resetValues();
-        WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), Report1, this.m_NAStandard, this.m_DesignSystem, dGussetHeight, num2, this.m_dfFEXX, num4, Thicknesses, Fus, false)
+        this.m_joint.SetJointParam(dInitWeldSize, "ColumnGusset");
+        fillerData.dWeldColumnGusset = dInitWeldSize;
+        dWeldSize = dInitWeldSize;
+        ReportTmp.AddChapter(Subtitle);
+        ReportTmp.ConnectionCapacity.resetValues();
+        WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), ReportTmp, this.m_NAStandard, this.m_DesignSystem, dGussetHeight, dWeldSize, this.m_dfFEXX, nNumberOfIdenticalWeldsSet, Thicknesses, Fus, false)
         {
           NumberOfIdenticalConnObjs = NumberOfGussets
         };
@@ -154,22 +154,22 @@ namespace NAJointDesign
       {
         // On success the grown size is written to both the joint parameter and the filler data.
         // Later steps that read fillerData.dWeldColumnGusset then see the same value as the model.
-        this.m_joint.SetJointParam(num2, "ColumnGusset");
-        fillerData.dWeldColumnGusset = num2;
+        this.m_joint.SetJointParam(dWeldSize, "ColumnGusset");
+        fillerData.dWeldColumnGusset = dWeldSize;
       }
-      Report.ConnectionCapacity.setNecessaryValuesFrom(Report1.ConnectionCapacity);
+      Report.ConnectionCapacity.setNecessaryValuesFrom(ReportTmp.ConnectionCapacity);
       Report.AddChapter(Subtitle);
       // The chapter just added to the caller's report is overwritten with the last chapter of the
       // scratch report. Only the final attempt reaches the design report; the earlier passes stay
-      // in Report1.
-      Report.Chapter[Report.Chapter.Length - 1] = Report1.Chapter[Report1.Chapter.Length - 1];
+      // in ReportTmp.
+      Report.Chapter[Report.Chapter.Length - 1] = ReportTmp.Chapter[ReportTmp.Chapter.Length - 1];
       // The weld is listed only for the first torsor. Calls for further load cases would otherwise
       // add duplicate entries.
       if (nTorsorsIndex == 0)
         this.m_WeldsThickness.Add(new WeldInfo()
         {
           Name = Prompts.Instance["JCheck_WeldOnColumnGusset"],
-          Thickness = num2
+          Thickness = dWeldSize
         });
       return eJointStatus;
     }
