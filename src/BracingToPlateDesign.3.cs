@@ -89,10 +89,10 @@ namespace NAJointDesign
         double dPhi = 0.75;
         // The required size under AISC uses the 0.75 resistance factor. The other branch drops the
         // factor and applies the divide-by-two and times-two weights instead.
-        dCalcWeldSize = dResultantStress / dPhi / (double) nNumberOfIdenticalWeldsSet / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dGussetHeight;
+        dCalcWeldSize = dResultantStress / dPhi / (double) nNumberOfIdenticalWeldsSet / (0.6 * this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dGussetHeight;
       }
       else
-        dCalcWeldSize = dResultantStress / (double) (nNumberOfIdenticalWeldsSet * 2) / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dGussetHeight * 2.0;
+        dCalcWeldSize = dResultantStress / (double) (nNumberOfIdenticalWeldsSet * 2) / (0.6 * this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dGussetHeight * 2.0;
       // The estimate can only raise the size, never lower it below the value stored on the joint.
       if (dWeldSize < dCalcWeldSize)
         dWeldSize = dCalcWeldSize;
