@@ -182,25 +182,25 @@ namespace NAJointDesign
     private eJointStatus presizeWeldOnBasePlate(ref BracingToPlateDesign.JointFillerData fillerData, JointDesignReport Report, bool bMemberConnection, int nTorsorsIndex)
     {
       eJointStatus eJointStatus = eJointStatus.eJointStatus_UNKNOWN;
-      double num1 = 0.0;
+      double dThicknessPlateConnectedToWeld = 0.0;
       double dGussetWidth = this.m_dGussetWidth;
-      double num2 = fillerData.dWeldBasePlateGusset;
-      double a = fillerData.dWeldBasePlateGusset;
+      double dWeldSize = fillerData.dWeldBasePlateGusset;
+      double dInitWeldSize = fillerData.dWeldBasePlateGusset;
       // The second input object may be a plate or a beam. A beam gives its web or flange thickness
       // depending on rotation, the same way as the column side.
       if (((IStressModuleJoint) this.m_joint).InputObjects[(object) 1].IsKindOf(eClassType.kPlateClassType))
       {
-        num1 = ((IPlate) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 1]).Thickness;
+        dThicknessPlateConnectedToWeld = ((IPlate) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 1]).Thickness;
       }
       else
       {
         bool Rotated;
         Utils.isMainBeamRotated((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 1], (IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 2], out Rotated, true);
-        num1 = !Rotated ? ((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 1]).getProfType().getGeometricalData(eProfCommonData.kFlange) : ((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 1]).getProfType().getGeometricalData(eProfCommonData.kWeb);
+        dThicknessPlateConnectedToWeld = !Rotated ? ((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 1]).getProfType().getGeometricalData(eProfCommonData.kFlange) : ((IBeam) ((IStressModuleJoint) this.m_joint).InputObjects[(object) 1]).getProfType().getGeometricalData(eProfCommonData.kWeb);
       }
-      int num3 = 1;
+      int nNumberOfIdenticalWeldsSet = 1;
       if (fillerData.nConnectionAtMember2 != 5)
-        num3 = 2;
+        nNumberOfIdenticalWeldsSet = 2;
       int NumberOfGussets;
       if (fillerData.nConnectionAtMember2 == 0)
       {
@@ -217,36 +217,36 @@ namespace NAJointDesign
       // The gusset thickness comes first and the base member second, with the matching Fu values
       // in the same order. The check pairs the two arrays by index.
       Thicknesses[0] = fillerData.dGussetThickness;
-      Thicknesses[1] = num1;
+      Thicknesses[1] = dThicknessPlateConnectedToWeld;
       Fus[0] = this.m_PlateMaterial.Fu;
       Fus[1] = this.m_BasePlateMaterial.Fu;
-      double num4 = num2 * Math.Pow(dGussetWidth, 3.0) / 12.0;
-      double num5 = this.m_dHb[nTorsorsIndex] / (double) (NumberOfGussets * num3) / dGussetWidth / num2;
-      double num6 = this.m_dVb[nTorsorsIndex] / (double) (NumberOfGussets * num3) / dGussetWidth / num2;
-      double num7 = 1000.0 * this.m_dMb[nTorsorsIndex] / (double) (NumberOfGussets * num3) / num4 * 0.5 * dGussetWidth;
-      double num8 = Math.Pow(Math.Pow(num5 + num7, 2.0) + Math.Pow(num6, 2.0), 0.5);
-      double val1_1 = 0.0;
+      double dInertia = dWeldSize * Math.Pow(dGussetWidth, 3.0) / 12.0;
+      double dStressH = this.m_dHb[nTorsorsIndex] / (double) (NumberOfGussets * nNumberOfIdenticalWeldsSet) / dGussetWidth / dWeldSize;
+      double dStressV = this.m_dVb[nTorsorsIndex] / (double) (NumberOfGussets * nNumberOfIdenticalWeldsSet) / dGussetWidth / dWeldSize;
+      double dStressM = 1000.0 * this.m_dMb[nTorsorsIndex] / (double) (NumberOfGussets * nNumberOfIdenticalWeldsSet) / dInertia * 0.5 * dGussetWidth;
+      double dResultantStress = Math.Pow(Math.Pow(dStressH + dStressM, 2.0) + Math.Pow(dStressV, 2.0), 0.5);
+      double dCalcWeldSize = 0.0;
       if (this.m_NAStandard == NAStandard.LRFD)
       {
-        double num9 = 0.75;
-        val1_1 = num8 / num9 / (double) num3 / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dGussetWidth;
+        double dPhi = 0.75;
+        dCalcWeldSize = dResultantStress / dPhi / (double) nNumberOfIdenticalWeldsSet / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dGussetWidth;
       }
       else
-        val1_1 = num8 / (double) num3 / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dGussetWidth * 2.0;
-      if (num2 < val1_1)
-        num2 = val1_1;
-      int index = 0;
-      JointDesignReport Report1 = new JointDesignReport(new UnitsManager(this.m_joint.Units));
-      Report1.Name = Prompts.Instance["CurrentReport"];
-      Report1.AddLoadCase("");
+        dCalcWeldSize = dResultantStress / (double) nNumberOfIdenticalWeldsSet / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dGussetWidth * 2.0;
+      if (dWeldSize < dCalcWeldSize)
+        dWeldSize = dCalcWeldSize;
+      int nTrial = 0;
+      JointDesignReport ReportTmp = new JointDesignReport(new UnitsManager(this.m_joint.Units));
+      ReportTmp.Name = Prompts.Instance["CurrentReport"];
+      ReportTmp.AddLoadCase("");
       string Subtitle = Prompts.Instance["JCheck_WeldOnBeamBasePlate"];
       if (bMemberConnection)
         Subtitle = Prompts.Instance["JCheck_BasePlConnection"];
-      while (eJointStatus != eJointStatus.eJointStatus_OK && index < 10)
+      while (eJointStatus != eJointStatus.eJointStatus_OK && nTrial < 10)
       {
-        Report1.AddChapter(Subtitle);
-        Report1.ConnectionCapacity.resetValues();
-        WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), Report1, this.m_NAStandard, this.m_DesignSystem, dGussetWidth, num2, this.m_dfFEXX, num3, Thicknesses, Fus, false)
+        ReportTmp.AddChapter(Subtitle);
+        ReportTmp.ConnectionCapacity.resetValues();
+        WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), ReportTmp, this.m_NAStandard, this.m_DesignSystem, dGussetWidth, dWeldSize, this.m_dfFEXX, nNumberOfIdenticalWeldsSet, Thicknesses, Fus, false)
         {
           NumberOfIdenticalConnObjs = NumberOfGussets
         };
@@ -256,21 +256,21 @@ namespace NAJointDesign
         if (eJointStatus != eJointStatus.eJointStatus_OK)
         {
           if (this.m_DesignSystem == DesignSystem.ELMetric)
-            ++num2;
+            ++dWeldSize;
           else
-            num2 += 1.5875;
+            dWeldSize += 1.5875;
         }
-        ++index;
+        ++nTrial;
       }
       // A failed search restores the size read on entry, so the model keeps its previous weld.
       if (eJointStatus != eJointStatus.eJointStatus_OK)
       {
-        this.m_joint.SetJointParam(a, "PlateBeam_Gusset");
-        fillerData.dWeldBasePlateGusset = a;
-        num2 = a;
-        Report1.AddChapter(Subtitle);
-        Report1.ConnectionCapacity.resetValues();
-        WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), Report1, this.m_NAStandard, this.m_DesignSystem, dGussetWidth, num2, this.m_dfFEXX, num3, Thicknesses, Fus, false)
+        this.m_joint.SetJointParam(dInitWeldSize, "PlateBeam_Gusset");
+        fillerData.dWeldBasePlateGusset = dInitWeldSize;
+        dWeldSize = dInitWeldSize;
+        ReportTmp.AddChapter(Subtitle);
+        ReportTmp.ConnectionCapacity.resetValues();
+        WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), ReportTmp, this.m_NAStandard, this.m_DesignSystem, dGussetWidth, dWeldSize, this.m_dfFEXX, nNumberOfIdenticalWeldsSet, Thicknesses, Fus, false)
         {
           NumberOfIdenticalConnObjs = NumberOfGussets
         };
@@ -280,17 +280,17 @@ namespace NAJointDesign
       }
       else
       {
-        this.m_joint.SetJointParam(num2, "PlateBeam_Gusset");
-        fillerData.dWeldBasePlateGusset = num2;
+        this.m_joint.SetJointParam(dWeldSize, "PlateBeam_Gusset");
+        fillerData.dWeldBasePlateGusset = dWeldSize;
       }
-      Report.ConnectionCapacity.setNecessaryValuesFrom(Report1.ConnectionCapacity);
+      Report.ConnectionCapacity.setNecessaryValuesFrom(ReportTmp.ConnectionCapacity);
       Report.AddChapter(Subtitle);
-      Report.Chapter[Report.Chapter.Length - 1] = Report1.Chapter[Report1.Chapter.Length - 1];
+      Report.Chapter[Report.Chapter.Length - 1] = ReportTmp.Chapter[ReportTmp.Chapter.Length - 1];
       if (nTorsorsIndex == 0)
         this.m_WeldsThickness.Add(new WeldInfo()
         {
           Name = Prompts.Instance["JCheck_WeldOnBeamBasePlate"],
-          Thickness = num2
+          Thickness = dWeldSize
         });
       return eJointStatus;
     }
