@@ -308,102 +308,102 @@ namespace NAJointDesign
       int nTorsorsIndex)
     {
       eJointStatus eJointStatus = eJointStatus.eJointStatus_UNKNOWN;
-      double val1_1 = 0.0;
-      double val1_2 = 0.0;
+      double dPlateThickness = 0.0;
+      double dPlateHeight = 0.0;
       double dGussetThickness = 0.0;
       double num1 = 0.0;
-      int num2 = 1;
+      int nNumberOfIdenticalWeldsSet = 1;
       if (bAtColumn)
       {
-        val1_1 = fillerData.dThicknessPWBM1;
-        val1_2 = this.m_dGussetHeight;
+        dPlateThickness = fillerData.dThicknessPWBM1;
+        dPlateHeight = this.m_dGussetHeight;
         dGussetThickness = fillerData.dWeldColumnGusset;
         // Types 3, 4 and 5 take their length from the bolt column and their thickness from the
         // section flange. Type 2 uses the sum of the bolt pattern row distances when there are
         // any. All other types use the PWBM height layout.
         if (fillerData.nConnectionAtMember1 == 5 || fillerData.nConnectionAtMember1 == 4 || fillerData.nConnectionAtMember1 == 3)
         {
-          val1_2 = fillerData.dEdgeDistance2C_BB_BW_WB_M1 + fillerData.dEdgeDistance1C_BB_BW_WB_M1 + (double) (fillerData.nNumberOfBoltsC_BB_BW_WB_M1 - 1) * fillerData.dSpacingC_BB_BW_WB_M1;
+          dPlateHeight = fillerData.dEdgeDistance2C_BB_BW_WB_M1 + fillerData.dEdgeDistance1C_BB_BW_WB_M1 + (double) (fillerData.nNumberOfBoltsC_BB_BW_WB_M1 - 1) * fillerData.dSpacingC_BB_BW_WB_M1;
           DSCPROFILESACCESSCOMLib.ProfType profType = new DSCPROFILESACCESSCOMLib.ProfType();
           profType.createProfType(fillerData.sSectionTypeC_BB_BW_WB_M1, fillerData.sSectionSizeC_BB_BW_WB_M1);
-          val1_1 = profType.getGeometricalData(DSCPROFILESACCESSCOMLib.eProfCommonData.kFlange);
+          dPlateThickness = profType.getGeometricalData(DSCPROFILESACCESSCOMLib.eProfCommonData.kFlange);
         }
         else if (fillerData.nConnectionAtMember1 == 2)
         {
           // With no intermediate rows the gusset height or width read above is kept as the length.
           if (BoltPattern.IntermedDistRows.Length != 0)
           {
-            val1_2 = 0.0;
+            dPlateHeight = 0.0;
             for (int index = 0; index < BoltPattern.IntermedDistRows.Length; ++index)
-              val1_2 += BoltPattern.IntermedDistRows[index];
+              dPlateHeight += BoltPattern.IntermedDistRows[index];
           }
           // Every type except 3, 4 and 5 has two weld lines.
-          num2 = 2;
+          nNumberOfIdenticalWeldsSet = 2;
         }
         else
         {
           switch (fillerData.nHeightLayoutPWBM1)
           {
             case 0:
-              val1_2 = this.m_dGussetHeight;
+              dPlateHeight = this.m_dGussetHeight;
               break;
             case 1:
-              val1_2 = fillerData.dHeightPWBM1;
+              dPlateHeight = fillerData.dHeightPWBM1;
               break;
             default:
               // On the column side the two height offsets are added to the gusset height.
-              val1_2 = this.m_dGussetHeight + fillerData.dHeightOffset1PWBM1 + fillerData.dHeightOffset2PWBM1;
+              dPlateHeight = this.m_dGussetHeight + fillerData.dHeightOffset1PWBM1 + fillerData.dHeightOffset2PWBM1;
               break;
           }
-          num2 = 2;
+          nNumberOfIdenticalWeldsSet = 2;
         }
       }
       else
       {
-        val1_1 = fillerData.dThicknessPWBM2;
-        val1_2 = this.m_dGussetWidth;
+        dPlateThickness = fillerData.dThicknessPWBM2;
+        dPlateHeight = this.m_dGussetWidth;
         dGussetThickness = fillerData.dWeldBasePlateGusset;
         if (fillerData.nConnectionAtMember2 == 5 || fillerData.nConnectionAtMember2 == 4 || fillerData.nConnectionAtMember2 == 3)
         {
-          val1_2 = fillerData.dEdgeDistance2C_BB_BW_WB_M2 + fillerData.dEdgeDistance1C_BB_BW_WB_M2 + (double) (fillerData.nNumberOfBoltsC_BB_BW_WB_M2 - 1) * fillerData.dSpacingC_BB_BW_WB_M2;
+          dPlateHeight = fillerData.dEdgeDistance2C_BB_BW_WB_M2 + fillerData.dEdgeDistance1C_BB_BW_WB_M2 + (double) (fillerData.nNumberOfBoltsC_BB_BW_WB_M2 - 1) * fillerData.dSpacingC_BB_BW_WB_M2;
           DSCPROFILESACCESSCOMLib.ProfType profType = new DSCPROFILESACCESSCOMLib.ProfType();
           profType.createProfType(fillerData.sSectionTypeC_BB_BW_WB_M2, fillerData.sSectionSizeC_BB_BW_WB_M2);
-          val1_1 = profType.getGeometricalData(DSCPROFILESACCESSCOMLib.eProfCommonData.kFlange);
+          dPlateThickness = profType.getGeometricalData(DSCPROFILESACCESSCOMLib.eProfCommonData.kFlange);
         }
         else if (fillerData.nConnectionAtMember2 == 2)
         {
           if (BoltPattern.IntermedDistRows.Length != 0)
           {
-            val1_2 = 0.0;
+            dPlateHeight = 0.0;
             for (int index = 0; index < BoltPattern.IntermedDistRows.Length; ++index)
-              val1_2 += BoltPattern.IntermedDistRows[index];
+              dPlateHeight += BoltPattern.IntermedDistRows[index];
           }
-          num2 = 2;
+          nNumberOfIdenticalWeldsSet = 2;
         }
         else
         {
           switch (fillerData.nHeightLayoutPWBM2)
           {
             case 0:
-              val1_2 = this.m_dGussetWidth;
+              dPlateHeight = this.m_dGussetWidth;
               break;
             case 1:
-              val1_2 = fillerData.dHeightPWBM2;
+              dPlateHeight = fillerData.dHeightPWBM2;
               break;
             default:
               // On the base side the two offsets are subtracted from the gusset width.
-              val1_2 = this.m_dGussetWidth - fillerData.dHeightOffset1PWBM2 - fillerData.dHeightOffset2PWBM2;
+              dPlateHeight = this.m_dGussetWidth - fillerData.dHeightOffset1PWBM2 - fillerData.dHeightOffset2PWBM2;
               break;
           }
-          num2 = 2;
+          nNumberOfIdenticalWeldsSet = 2;
         }
       }
       // The starting size is kept so it can be restored when no size passes.
-      double num3 = dGussetThickness;
+      double dInitWeldSize = dGussetThickness;
       double[] Thicknesses = new double[2];
       double[] Fus = new double[2];
       Thicknesses[0] = fillerData.dGussetThickness;
-      Thicknesses[1] = val1_1;
+      Thicknesses[1] = dPlateThickness;
       Fus[0] = this.m_PlateMaterial.Fu;
       // The second Fu depends on the connection type of the side being sized. Types up to 2 use the plate
       // material and higher types use the angle material.
@@ -415,47 +415,47 @@ namespace NAJointDesign
         NumberOfGussets = fillerData.nNumberOfAnglesC_BB_BW_WB_M1 == 0 ? 2 : 1;
       else if (fillerData.nConnectionAtMember2 > 2 & !bAtColumn)
         NumberOfGussets = fillerData.nNumberOfAnglesC_BB_BW_WB_M2 == 0 ? 2 : 1;
-      double val1_3;
-      double num4;
-      double val1_4;
-      double num5;
+      double dInertia;
+      double dStressH;
+      double dStressV;
+      double dStressM;
       if (bAtColumn)
       {
-        val1_3 = dGussetThickness * Math.Pow(val1_2, 3.0) / 12.0;
-        num4 = this.m_dHc[nTorsorsIndex] / (double) (NumberOfGussets * num2) / val1_2 / dGussetThickness;
-        val1_4 = this.m_dVc[nTorsorsIndex] / (double) (NumberOfGussets * num2) / val1_2 / dGussetThickness;
-        num5 = 1000.0 * this.m_dMc[nTorsorsIndex] / (double) (NumberOfGussets * num2) / val1_3 * 0.5 * val1_2;
+        dInertia = dGussetThickness * Math.Pow(dPlateHeight, 3.0) / 12.0;
+        dStressH = this.m_dHc[nTorsorsIndex] / (double) (NumberOfGussets * nNumberOfIdenticalWeldsSet) / dPlateHeight / dGussetThickness;
+        dStressV = this.m_dVc[nTorsorsIndex] / (double) (NumberOfGussets * nNumberOfIdenticalWeldsSet) / dPlateHeight / dGussetThickness;
+        dStressM = 1000.0 * this.m_dMc[nTorsorsIndex] / (double) (NumberOfGussets * nNumberOfIdenticalWeldsSet) / dInertia * 0.5 * dPlateHeight;
       }
       else
       {
-        val1_3 = dGussetThickness * Math.Pow(val1_2, 3.0) / 12.0;
-        num4 = this.m_dHb[nTorsorsIndex] / (double) (NumberOfGussets * num2) / val1_2 / dGussetThickness;
-        val1_4 = this.m_dVb[nTorsorsIndex] / (double) (NumberOfGussets * num2) / val1_2 / dGussetThickness;
-        num5 = 1000.0 * this.m_dMb[nTorsorsIndex] / (double) (NumberOfGussets * num2) / val1_3 * 0.5 * val1_2;
+        dInertia = dGussetThickness * Math.Pow(dPlateHeight, 3.0) / 12.0;
+        dStressH = this.m_dHb[nTorsorsIndex] / (double) (NumberOfGussets * nNumberOfIdenticalWeldsSet) / dPlateHeight / dGussetThickness;
+        dStressV = this.m_dVb[nTorsorsIndex] / (double) (NumberOfGussets * nNumberOfIdenticalWeldsSet) / dPlateHeight / dGussetThickness;
+        dStressM = 1000.0 * this.m_dMb[nTorsorsIndex] / (double) (NumberOfGussets * nNumberOfIdenticalWeldsSet) / dInertia * 0.5 * dPlateHeight;
       }
-      double num6 = Math.Pow(Math.Pow(num4 + num5, 2.0) + Math.Pow(val1_4, 2.0), 0.5);
-      double val1_5 = 0.0;
+      double dResultantStress = Math.Pow(Math.Pow(dStressH + dStressM, 2.0) + Math.Pow(dStressV, 2.0), 0.5);
+      double dCalcWeldSize = 0.0;
       if (this.m_NAStandard == NAStandard.LRFD)
       {
-        double num7 = 0.75;
-        val1_5 = num6 / num7 / (double) num2 / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / val1_2;
+        double dPhi = 0.75;
+        dCalcWeldSize = dResultantStress / dPhi / (double) nNumberOfIdenticalWeldsSet / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dPlateHeight;
       }
       else
-        val1_5 = num6 / (double) num2 / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / val1_2 * 2.0;
-      if (dGussetThickness < val1_5)
-        dGussetThickness = val1_5;
-      int index1 = 0;
-      JointDesignReport Report1 = new JointDesignReport(new UnitsManager(this.m_joint.Units));
-      Report1.Name = Prompts.Instance["CurrentReport"];
-      Report1.AddLoadCase("");
+        dCalcWeldSize = dResultantStress / (double) nNumberOfIdenticalWeldsSet / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dPlateHeight * 2.0;
+      if (dGussetThickness < dCalcWeldSize)
+        dGussetThickness = dCalcWeldSize;
+      int nTrial = 0;
+      JointDesignReport ReportTmp = new JointDesignReport(new UnitsManager(this.m_joint.Units));
+      ReportTmp.Name = Prompts.Instance["CurrentReport"];
+      ReportTmp.AddLoadCase("");
       string Subtitle = Prompts.Instance["JCheck_ColumnGuss"];
       if (!bAtColumn)
         Subtitle = Prompts.Instance["JCheck_BasePlateGuss"];
-      while (eJointStatus != eJointStatus.eJointStatus_OK && index1 < 10)
+      while (eJointStatus != eJointStatus.eJointStatus_OK && nTrial < 10)
       {
-        Report1.AddChapter(Subtitle);
-        Report1.ConnectionCapacity.resetValues();
-        WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), Report1, this.m_NAStandard, this.m_DesignSystem, val1_2, dGussetThickness, this.m_dfFEXX, num2, Thicknesses, Fus, false)
+        ReportTmp.AddChapter(Subtitle);
+        ReportTmp.ConnectionCapacity.resetValues();
+        WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), ReportTmp, this.m_NAStandard, this.m_DesignSystem, dPlateHeight, dGussetThickness, this.m_dfFEXX, nNumberOfIdenticalWeldsSet, Thicknesses, Fus, false)
         {
           NumberOfIdenticalConnObjs = NumberOfGussets
         };
@@ -470,24 +470,24 @@ namespace NAJointDesign
           else
             dGussetThickness += 1.5875;
         }
-        ++index1;
+        ++nTrial;
       }
       if (eJointStatus != eJointStatus.eJointStatus_OK)
       {
         if (bAtColumn)
         {
-          this.m_joint.SetJointParam(num3, "ColumnGusset");
-          fillerData.dWeldColumnGusset = num3;
+          this.m_joint.SetJointParam(dInitWeldSize, "ColumnGusset");
+          fillerData.dWeldColumnGusset = dInitWeldSize;
         }
         else
         {
-          this.m_joint.SetJointParam(num3, "PlateBeam_Gusset");
-          fillerData.dWeldBasePlateGusset = num3;
+          this.m_joint.SetJointParam(dInitWeldSize, "PlateBeam_Gusset");
+          fillerData.dWeldBasePlateGusset = dInitWeldSize;
         }
-        dGussetThickness = num3;
-        Report1.AddChapter(Subtitle);
-        Report1.ConnectionCapacity.resetValues();
-        WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), Report1, this.m_NAStandard, this.m_DesignSystem, val1_2, dGussetThickness, this.m_dfFEXX, num2, Thicknesses, Fus, false)
+        dGussetThickness = dInitWeldSize;
+        ReportTmp.AddChapter(Subtitle);
+        ReportTmp.ConnectionCapacity.resetValues();
+        WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), ReportTmp, this.m_NAStandard, this.m_DesignSystem, dPlateHeight, dGussetThickness, this.m_dfFEXX, nNumberOfIdenticalWeldsSet, Thicknesses, Fus, false)
         {
           NumberOfIdenticalConnObjs = NumberOfGussets
         };
@@ -505,9 +505,9 @@ namespace NAJointDesign
         this.m_joint.SetJointParam(dGussetThickness, "PlateBeam_Gusset");
         fillerData.dWeldBasePlateGusset = dGussetThickness;
       }
-      Report.ConnectionCapacity.setNecessaryValuesFrom(Report1.ConnectionCapacity);
+      Report.ConnectionCapacity.setNecessaryValuesFrom(ReportTmp.ConnectionCapacity);
       Report.AddChapter(Subtitle);
-      Report.Chapter[Report.Chapter.Length - 1] = Report1.Chapter[Report1.Chapter.Length - 1];
+      Report.Chapter[Report.Chapter.Length - 1] = ReportTmp.Chapter[ReportTmp.Chapter.Length - 1];
       if (nTorsorsIndex == 0)
         this.m_WeldsThickness.Add(new WeldInfo()
         {
