@@ -310,14 +310,14 @@ namespace NAJointDesign
       eJointStatus eJointStatus = eJointStatus.eJointStatus_UNKNOWN;
       double dPlateThickness = 0.0;
       double dPlateHeight = 0.0;
-      double dGussetThickness = 0.0;
+      double dWeldSize = 0.0;
       double num1 = 0.0;
       int nNumberOfIdenticalWeldsSet = 1;
       if (bAtColumn)
       {
         dPlateThickness = fillerData.dThicknessPWBM1;
         dPlateHeight = this.m_dGussetHeight;
-        dGussetThickness = fillerData.dWeldColumnGusset;
+        dWeldSize = fillerData.dWeldColumnGusset;
         // Types 3, 4 and 5 take their length from the bolt column and their thickness from the
         // section flange. Type 2 uses the sum of the bolt pattern row distances when there are
         // any. All other types use the PWBM height layout.
@@ -362,7 +362,7 @@ namespace NAJointDesign
       {
         dPlateThickness = fillerData.dThicknessPWBM2;
         dPlateHeight = this.m_dGussetWidth;
-        dGussetThickness = fillerData.dWeldBasePlateGusset;
+        dWeldSize = fillerData.dWeldBasePlateGusset;
         if (fillerData.nConnectionAtMember2 == 5 || fillerData.nConnectionAtMember2 == 4 || fillerData.nConnectionAtMember2 == 3)
         {
           dPlateHeight = fillerData.dEdgeDistance2C_BB_BW_WB_M2 + fillerData.dEdgeDistance1C_BB_BW_WB_M2 + (double) (fillerData.nNumberOfBoltsC_BB_BW_WB_M2 - 1) * fillerData.dSpacingC_BB_BW_WB_M2;
@@ -399,7 +399,7 @@ namespace NAJointDesign
         }
       }
       // The starting size is kept so it can be restored when no size passes.
-      double dInitWeldSize = dGussetThickness;
+      double dInitWeldSize = dWeldSize;
       double[] Thicknesses = new double[2];
       double[] Fus = new double[2];
       Thicknesses[0] = fillerData.dGussetThickness;
@@ -421,16 +421,16 @@ namespace NAJointDesign
       double dStressM;
       if (bAtColumn)
       {
-        dInertia = dGussetThickness * Math.Pow(dPlateHeight, 3.0) / 12.0;
-        dStressH = this.m_dHc[nTorsorsIndex] / (double) (NumberOfGussets * nNumberOfIdenticalWeldsSet) / dPlateHeight / dGussetThickness;
-        dStressV = this.m_dVc[nTorsorsIndex] / (double) (NumberOfGussets * nNumberOfIdenticalWeldsSet) / dPlateHeight / dGussetThickness;
+        dInertia = dWeldSize * Math.Pow(dPlateHeight, 3.0) / 12.0;
+        dStressH = this.m_dHc[nTorsorsIndex] / (double) (NumberOfGussets * nNumberOfIdenticalWeldsSet) / dPlateHeight / dWeldSize;
+        dStressV = this.m_dVc[nTorsorsIndex] / (double) (NumberOfGussets * nNumberOfIdenticalWeldsSet) / dPlateHeight / dWeldSize;
         dStressM = 1000.0 * this.m_dMc[nTorsorsIndex] / (double) (NumberOfGussets * nNumberOfIdenticalWeldsSet) / dInertia * 0.5 * dPlateHeight;
       }
       else
       {
-        dInertia = dGussetThickness * Math.Pow(dPlateHeight, 3.0) / 12.0;
-        dStressH = this.m_dHb[nTorsorsIndex] / (double) (NumberOfGussets * nNumberOfIdenticalWeldsSet) / dPlateHeight / dGussetThickness;
-        dStressV = this.m_dVb[nTorsorsIndex] / (double) (NumberOfGussets * nNumberOfIdenticalWeldsSet) / dPlateHeight / dGussetThickness;
+        dInertia = dWeldSize * Math.Pow(dPlateHeight, 3.0) / 12.0;
+        dStressH = this.m_dHb[nTorsorsIndex] / (double) (NumberOfGussets * nNumberOfIdenticalWeldsSet) / dPlateHeight / dWeldSize;
+        dStressV = this.m_dVb[nTorsorsIndex] / (double) (NumberOfGussets * nNumberOfIdenticalWeldsSet) / dPlateHeight / dWeldSize;
         dStressM = 1000.0 * this.m_dMb[nTorsorsIndex] / (double) (NumberOfGussets * nNumberOfIdenticalWeldsSet) / dInertia * 0.5 * dPlateHeight;
       }
       double dResultantStress = Math.Pow(Math.Pow(dStressH + dStressM, 2.0) + Math.Pow(dStressV, 2.0), 0.5);
@@ -442,8 +442,8 @@ namespace NAJointDesign
       }
       else
         dCalcWeldSize = dResultantStress / (double) nNumberOfIdenticalWeldsSet / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dPlateHeight * 2.0;
-      if (dGussetThickness < dCalcWeldSize)
-        dGussetThickness = dCalcWeldSize;
+      if (dWeldSize < dCalcWeldSize)
+        dWeldSize = dCalcWeldSize;
       int nTrial = 0;
       JointDesignReport ReportTmp = new JointDesignReport(new UnitsManager(this.m_joint.Units));
       ReportTmp.Name = Prompts.Instance["CurrentReport"];
@@ -455,7 +455,7 @@ namespace NAJointDesign
       {
         ReportTmp.AddChapter(Subtitle);
         ReportTmp.ConnectionCapacity.resetValues();
-        WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), ReportTmp, this.m_NAStandard, this.m_DesignSystem, dPlateHeight, dGussetThickness, this.m_dfFEXX, nNumberOfIdenticalWeldsSet, Thicknesses, Fus, false)
+        WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), ReportTmp, this.m_NAStandard, this.m_DesignSystem, dPlateHeight, dWeldSize, this.m_dfFEXX, nNumberOfIdenticalWeldsSet, Thicknesses, Fus, false)
         {
           NumberOfIdenticalConnObjs = NumberOfGussets
         };
@@ -466,9 +466,9 @@ namespace NAJointDesign
         if (eJointStatus != eJointStatus.eJointStatus_OK)
         {
           if (this.m_DesignSystem == DesignSystem.ELMetric)
-            ++dGussetThickness;
+            ++dWeldSize;
           else
-            dGussetThickness += 1.5875;
+            dWeldSize += 1.5875;
         }
         ++nTrial;
       }
@@ -484,10 +484,10 @@ namespace NAJointDesign
           this.m_joint.SetJointParam(dInitWeldSize, "PlateBeam_Gusset");
           fillerData.dWeldBasePlateGusset = dInitWeldSize;
         }
-        dGussetThickness = dInitWeldSize;
+        dWeldSize = dInitWeldSize;
         ReportTmp.AddChapter(Subtitle);
         ReportTmp.ConnectionCapacity.resetValues();
-        WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), ReportTmp, this.m_NAStandard, this.m_DesignSystem, dPlateHeight, dGussetThickness, this.m_dfFEXX, nNumberOfIdenticalWeldsSet, Thicknesses, Fus, false)
+        WeldStrengthCheck weldCheck = new WeldStrengthCheck(NAJoints.BracingToPlate, new UnitsManager(this.m_joint.Units), ReportTmp, this.m_NAStandard, this.m_DesignSystem, dPlateHeight, dWeldSize, this.m_dfFEXX, nNumberOfIdenticalWeldsSet, Thicknesses, Fus, false)
         {
           NumberOfIdenticalConnObjs = NumberOfGussets
         };
@@ -497,13 +497,13 @@ namespace NAJointDesign
       }
       else if (bAtColumn)
       {
-        this.m_joint.SetJointParam(dGussetThickness, "ColumnGusset");
-        fillerData.dWeldColumnGusset = dGussetThickness;
+        this.m_joint.SetJointParam(dWeldSize, "ColumnGusset");
+        fillerData.dWeldColumnGusset = dWeldSize;
       }
       else
       {
-        this.m_joint.SetJointParam(dGussetThickness, "PlateBeam_Gusset");
-        fillerData.dWeldBasePlateGusset = dGussetThickness;
+        this.m_joint.SetJointParam(dWeldSize, "PlateBeam_Gusset");
+        fillerData.dWeldBasePlateGusset = dWeldSize;
       }
       Report.ConnectionCapacity.setNecessaryValuesFrom(ReportTmp.ConnectionCapacity);
       Report.AddChapter(Subtitle);
@@ -512,7 +512,7 @@ namespace NAJointDesign
         this.m_WeldsThickness.Add(new WeldInfo()
         {
           Name = Prompts.Instance["JCheck_WeldOnColumnGusset"],
-          Thickness = dGussetThickness
+          Thickness = dWeldSize
         });
       return eJointStatus;
     }
