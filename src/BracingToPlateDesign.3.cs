@@ -438,10 +438,10 @@ namespace NAJointDesign
       if (this.m_NAStandard == NAStandard.LRFD)
       {
         double dPhi = 0.75;
-        dCalcWeldSize = dResultantStress / dPhi / (double) nNumberOfIdenticalWeldsSet / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dPlateHeight;
+        dCalcWeldSize = dResultantStress / dPhi / (double) nNumberOfIdenticalWeldsSet / (0.6 * this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dPlateHeight;
       }
       else
-        dCalcWeldSize = dResultantStress / (double) nNumberOfIdenticalWeldsSet / (0.6 * (double) this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dPlateHeight * 2.0;
+        dCalcWeldSize = dResultantStress / (double) nNumberOfIdenticalWeldsSet / (0.6 * this.m_dfFEXX * Math.Cos(Math.PI / 4.0)) / dPlateHeight * 2.0;
       if (dWeldSize < dCalcWeldSize)
         dWeldSize = dCalcWeldSize;
       int nTrial = 0;
