@@ -282,8 +282,8 @@ namespace AstSTEELAUTOMATIONLib
         /// Why, from the callers: TripleGusset.6 names the plane through the origin normal to Z the column
         /// face plane, and the double and triple gussets measure their edge on the member there; the end
         /// plate and clip angle modules lay the plate or leg normal to -Z through the origin;
-        /// BracingToPlate.12 takes half the column body's span along Z as ec (half the depth only for a
-        /// face normal); SingleGusset and BracingToPlate.11 guard against Z parallel to the brace, so it
+        /// BracingToPlateDesign.GussetEdgeForces takes half the column body's span along Z as ec (half the depth only for a
+        /// face normal); SingleGusset and BracingToPlateDesign.GussetBucklingLengths guard against Z parallel to the brace, so it
         /// is not in general along it; the gable wall cuts the column top on the rafter's sloped underside.
         /// </summary>
         public bool getCutOuterCS(bool outer, IBeam other, int index, out ICS3d cs, out eBeamEnd end, bool throwExceptionOnFailure = false)
@@ -394,7 +394,7 @@ namespace AstSTEELAUTOMATIONLib
         /// taken as an angle's (ProfTypeData.Outline): the tip of the vertical leg (web) at the back
         /// top, the heel at the back bottom where the outline starts, and the tip of the horizontal
         /// leg at the front bottom, so web end and start span the depth, web end and end the width
-        /// (BracingToPlateDesign.12.cs measures the brace across with these pairs).
+        /// (BracingToPlateDesign.GussetEdgeForces.cs measures the brace across with these pairs).
         /// </summary>
         public void getRefAxisWCS(eProfRefAxis axis, out IPoint3d point, out IVector3d direction)
         {

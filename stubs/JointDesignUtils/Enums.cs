@@ -81,7 +81,7 @@ namespace JointDesignUtils
         e_Both = 3
     }
 
-    /// <summary>The same slotted-parts setting, as BracingToPlateDesign.7 names it.</summary>
+    /// <summary>The same slotted-parts setting, as BracingToPlateDesign.BasePlateBoltPresizeAndColumnPattern names it.</summary>
     public enum eSlottedType
     {
         kFlange = 1,
