@@ -1,4 +1,4 @@
-// Stand-in for types of the host automation library (AstSTEELAUTOMATIONLib) that DoubleGussetDesign.7.cs
+// Stand-in for types of the host automation library (AstSTEELAUTOMATIONLib) that DoubleGussetDesign.BoltsAndGussetWeld.cs
 // names in using aliases and never uses: declared without members, so that the aliases resolve.
 namespace AstSTEELAUTOMATIONLib
 {

@@ -125,7 +125,7 @@ namespace AstSTEELAUTOMATIONLib
         eRTSTRING_PLATE = 96842
     }
 
-    // Named only by the using aliases at the top of DoubleGussetDesign.7.cs; no member is used.
+    // Named only by the using aliases at the top of DoubleGussetDesign.BoltsAndGussetWeld.cs; no member is used.
     public enum eAnalysisMethod { }
     public enum eBracingType { }
     public enum eColorCode { }
