@@ -279,7 +279,7 @@ namespace AstSTEELAUTOMATIONLib
         /// height direction made normal to Z, Y = Z x X. Where the line misses the other beam, the
         /// beam's square physical end stands in (Z along the axis out of the beam). The outer flag and
         /// the index do not change it in the stand-in, which never fails.
-        /// Why, from the callers: TripleGusset.6 names the plane through the origin normal to Z the column
+        /// Why, from the callers: TripleGussetDesign.DiagonalParametersAndDefaultValues names the plane through the origin normal to Z the column
         /// face plane, and the double and triple gussets measure their edge on the member there; the end
         /// plate and clip angle modules lay the plate or leg normal to -Z through the origin;
         /// BracingToPlateDesign.GussetEdgeForces takes half the column body's span along Z as ec (half the depth only for a
