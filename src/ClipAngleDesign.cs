@@ -1861,6 +1861,7 @@ namespace NAJointDesign
 
             dfThickness[0] = m_dfAngleThickness;
             dfThickness[1] = m_ProfilesData[1].tw;
+            dfFu[0] = m_AngleMaterial.Fu;
             if (bBoltsOnMain)
             {
                 bool bMainBeamRotated;
@@ -1869,10 +1870,8 @@ namespace NAJointDesign
                     dfThickness[1] = m_ProfilesData[0].tw;
                 else
                     dfThickness[1] = m_ProfilesData[0].tf;
-            }
-            dfFu[0] = m_AngleMaterial.Fu;
-            if (bBoltsOnMain)
                 dfFu[1] = m_ProfilesData[0].Material.Fu;
+            }
             else
                 dfFu[1] = m_ProfilesData[1].Material.Fu;
 

@@ -2182,15 +2182,14 @@ namespace NAJointDesign
 
       dfMemberThickness[0] = m_dfAngleThickness;
       dfMemberThickness[1] = m_ProfilesData[1].tw;
+      dfTensileStrengthOfConnectedMembers[0] = m_AngleMaterial.Fu;
       if (bBoltsOnMain)
       {
         bool bRotatedMainBeam = false;
         Utils.isMainBeamRotated((IBeam)m_joint.InputObjects[0], (IBeam)m_joint.InputObjects[1], out bRotatedMainBeam, true);
         dfMemberThickness[1] = bRotatedMainBeam ? m_ProfilesData[0].tw : m_ProfilesData[0].tf;
-      }
-      dfTensileStrengthOfConnectedMembers[0] = m_AngleMaterial.Fu;
-      if (bBoltsOnMain)
         dfTensileStrengthOfConnectedMembers[1] = m_ProfilesData[0].Material.Fu;
+      }
       else
         dfTensileStrengthOfConnectedMembers[1] = m_ProfilesData[1].Material.Fu;
       double angleSecondBeam = 0.0;
