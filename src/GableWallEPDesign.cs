@@ -407,10 +407,9 @@ namespace NAJointDesign
             UtilsBase.addJointDetailPictures(Report, Joint, this, m_DetailedReportFormat, "NAGableWallEP_NSAModule");
 
             RectangularBoltPattern BoltPattern;
-            // The pattern is built from joint parameters and rebuilt for each load case.
-            getBoltPattern(out BoltPattern, false);
             for (int i = 0; i < m_sCaseName.Length; i++)
             {
+                // The pattern is built from joint parameters for each load case.
                 getBoltPattern(out BoltPattern, false);
                 Report.AddLoadCase(GenericString.Format(Prompts.Instance["LoadingCaseName"], m_sCaseName[i]));
 
