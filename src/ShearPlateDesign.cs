@@ -1557,6 +1557,7 @@ namespace NAJointDesign
             double dfPlateThickness = m_dfPlateThickness;
             double dfSecBeamMaterialThickness = m_ProfilesData[1].tw;
             double dfLength = 0.0;
+            int nIdenticalConnObjs = (int)Utils.getJointParameter(m_joint, "ChangeSide", 0) > 1 ? 2 : 1;
 
             int nHorizNoBolts = (int)Utils.getJointParameter(m_joint, "HorizNoBolts", 2);
             int nGr1NoLines = (int)Utils.getJointParameter(m_joint, "Gr1NoLines", 2);
@@ -1587,7 +1588,7 @@ namespace NAJointDesign
                   BoltPattern,
                   m_DesignSystem,
                   m_dfPlateThickness, dfSecBeamMaterialThickness, dfLength, m_PlateMaterial);
-                PlateStrengthCheckObject.NumberOfIdenticalConnObjs = (int)Utils.getJointParameter(m_joint, "ChangeSide", 0) > 1 ? 2 : 1;
+                PlateStrengthCheckObject.NumberOfIdenticalConnObjs = nIdenticalConnObjs;
 
                 nCheckResult = (PlateStrengthCheckObject.Check(m_dfV_proj[nTorsorsIndex])
                     == CheckState.OK)
@@ -1627,7 +1628,7 @@ namespace NAJointDesign
                        BoltPattern,
                        m_DesignSystem,
                        m_dfPlateThickness, dfSecBeamMaterialThickness, dfLength, m_PlateMaterial);
-                PlateStrengthCheckObject.NumberOfIdenticalConnObjs = (int)Utils.getJointParameter(m_joint, "ChangeSide", 0) > 1 ? 2 : 1;
+                PlateStrengthCheckObject.NumberOfIdenticalConnObjs = nIdenticalConnObjs;
                 nCheckResult = (PlateStrengthCheckObject.Check(m_dfV_proj[nTorsorsIndex])
                     == CheckState.OK)
                           ? AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_OK : AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_CHECK;

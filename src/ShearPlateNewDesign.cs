@@ -1454,6 +1454,7 @@ namespace NAJointDesign
 
             double dfPlateThickness = m_dfPlateThickness;
             double dfSecondaryWebThickness = m_ProfilesData[1].tw;
+            int nIdenticalConnObjs = ((int)Utils.getJointParameter(m_joint, "ChangeSide", 0) > 1) ? 2 : 1;
 
             double dfWeldLength = 0.0;
             int nBoltVerticalNoBolts = (int)Utils.getJointParameter(m_joint, "HorizNoBolts", 2);
@@ -1482,7 +1483,7 @@ namespace NAJointDesign
                 TempReport.ConnectionCapacity.resetValues();
                 PlateStrengthCheck PlateChecking = new PlateStrengthCheck(new UnitsManager(m_joint.Units), TempReport, m_NAStandard, boltPattern,
                                                                     m_DesignSystem, m_dfPlateThickness, dfSecondaryWebThickness, dfWeldLength, m_PlateMaterial);
-                PlateChecking.NumberOfIdenticalConnObjs = ((int)Utils.getJointParameter(m_joint, "ChangeSide", 0) > 1) ? 2 : 1;
+                PlateChecking.NumberOfIdenticalConnObjs = nIdenticalConnObjs;
 
                 result = (PlateChecking.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
                 if (result != eJointStatus.eJointStatus_OK)
@@ -1508,7 +1509,7 @@ namespace NAJointDesign
                 TempReport.ConnectionCapacity.resetValues();
                 PlateStrengthCheck PlateChecking = new PlateStrengthCheck(new UnitsManager(m_joint.Units), TempReport, m_NAStandard, boltPattern,
                                                 m_DesignSystem, m_dfPlateThickness, dfSecondaryWebThickness, dfWeldLength, m_PlateMaterial);
-                PlateChecking.NumberOfIdenticalConnObjs = ((int)Utils.getJointParameter(m_joint, "ChangeSide", 0) > 1) ? 2 : 1;
+                PlateChecking.NumberOfIdenticalConnObjs = nIdenticalConnObjs;
 
                 result = (PlateChecking.Check(m_dfV_proj[nTorsorsIndex]) == CheckState.OK) ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             }
