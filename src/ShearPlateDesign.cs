@@ -294,6 +294,7 @@ namespace NAJointDesign
 
             Report.Name = Prompts.Instance["ShearPlate_ReportTitle"];
             m_UnitFormattableString = new UnitFormattableString( new UnitsManager(m_joint.Units));
+            m_WeldsThickness.Clear();
 
             if (m_NAStandard == NAStandard.LRFD)
             {
@@ -326,7 +327,6 @@ namespace NAJointDesign
             // Must run first. It fills the load cases, projected forces, profile data, plate
             // material, thickness and bolt diameter that every later step reads.
             setDefaultValues(true, out bShowTorsorNames);
-            m_WeldsThickness.Clear();
 
             double[] dfAngle = new double[m_sCaseName.Length];
 
@@ -495,7 +495,6 @@ namespace NAJointDesign
             do
             {
                 m_bRedoAllChecking = false;
-                m_WeldsThickness.Clear();
                 JointStatus = AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_OK;
 
                 JointDesignReport Report = GenerateReportDescription();

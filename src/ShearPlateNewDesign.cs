@@ -525,6 +525,7 @@ namespace NAJointDesign
             JointDesignReport Report = new JointDesignReport(new UnitsManager(m_joint.Units));
             Report.Name = Prompts.Instance["ShearPlate_ReportTitle"];
             m_UnitFormattableString = new UnitFormattableString(new UnitsManager(m_joint.Units));
+            m_WeldsThickness.Clear();
 
             if (m_NAStandard == NAStandard.LRFD)
             {
@@ -556,7 +557,6 @@ namespace NAJointDesign
 
             // true makes the existing lug plate material override the default.
             setDefaultValues(true, out bool bShowLoadCaseName);
-            m_WeldsThickness.Clear();
 
             double[] nCurrentLC = new double[m_sCaseName.Length];
 
@@ -705,7 +705,6 @@ namespace NAJointDesign
             do
             {
                 m_bRedoAllChecking = false;
-                m_WeldsThickness.Clear();
                 result = eJointStatus.eJointStatus_OK;
 
                 JointDesignReport Report = GenerateReportDescription();

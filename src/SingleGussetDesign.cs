@@ -412,6 +412,7 @@ namespace NAJointDesign
             Report.Name = Prompts.Instance["SingleGusset_ReportTitle"];
 
             m_UnitFormattableString = new UnitFormattableString(new UnitsManager(Joint.Units));
+            m_WeldsThickness.Clear();
             if (m_NAStandard == NAStandard.LRFD)
             {
                 Report.SubTitle = Prompts.Instance["Standard_LRFD"];
@@ -438,7 +439,6 @@ namespace NAJointDesign
             // picks the plate material. Passing true takes the material of the existing gusset
             // instead of the default plate material.
             setDefaultValues(true, out bShowLoadCaseName);
-            m_WeldsThickness.Clear();
 
             // The moments passed to the load case table are all zero; only forces come from the
             // load cases.
@@ -614,7 +614,6 @@ namespace NAJointDesign
             do
             {
                 m_bRedoAllChecking = false;
-                m_WeldsThickness.Clear();
                 JointStatus = eJointStatus.eJointStatus_OK;
 
                 JointDesignReport Report = GenerateReportDescription();

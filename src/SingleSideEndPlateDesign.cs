@@ -361,7 +361,6 @@ namespace NAJointDesign
 
             bool dummyForced;
             setDefaultValues(true, out dummyForced);
-            m_WeldsThickness.Clear();
             computeJointSituation();
 
             if (!m_bColumnFlange_BeamSituation)
@@ -2418,6 +2417,7 @@ namespace NAJointDesign
             JointDesignReport Report = new JointDesignReport(new UnitsManager(m_joint.Units));
             Report.Name = Prompts.Instance["SingleSideEndPlate_ReportTitle"];
             m_UnitFormattableString = new UnitFormattableString(new UnitsManager(m_joint.Units));
+            m_WeldsThickness.Clear();
             if (m_NAStandard == NAStandard.LRFD)
                 Report.SubTitle = Prompts.Instance["Standard_LRFD"];
             else
@@ -2606,7 +2606,6 @@ namespace NAJointDesign
             do
             {
                 m_bRedoAllChecking = false;
-                m_WeldsThickness.Clear();
                 JointDesignReport Report = GenerateReportDescription();
 
                 UtilsBase.addConnectedElements(Report, m_joint, GenericString, new List<string>() { AstCrtlDb.Instance.readUPS_PRP(130001), AstCrtlDb.Instance.readUPS_PRP(96842) });
@@ -2674,7 +2673,6 @@ namespace NAJointDesign
             do
             {
                 m_bRedoAllChecking = false;
-                m_WeldsThickness.Clear();
                 JointDesignReport Report = GenerateReportDescription();
 
                 UtilsBase.addConnectedElements(Report, m_joint, GenericString, new List<string>() { AstCrtlDb.Instance.readUPS_PRP(130001), AstCrtlDb.Instance.readUPS_PRP(96842) });
