@@ -1782,7 +1782,7 @@ namespace NAJointDesign
 			{
 				if (fillerData.nButtStrapType == 2)   // specify width radio button is checked
 					fillerData.dButtStrapEdgeDistance = (fillerData.dButtStrapWidth
-						+ (fillerData.nBolt1NoBoltsOblong - 1) * fillerData.dBolt1IntermedDistOblong) / 2;
+						- (fillerData.nBolt1NoBoltsOblong - 1) * fillerData.dBolt1IntermedDistOblong) / 2;
 				else
 				{
 					if (fillerData.nButtStrapWidthLayout == 0)

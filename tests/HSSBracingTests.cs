@@ -169,6 +169,16 @@ namespace NAJointDesign.Tests
             Assert.Equal(new[] { stress, 31.5 }, Inequality(Text(file), "Loading case: ULS2", "JCheck_ColumnGuss2", "JCheck_WeldStrengthCheck"));
         }
 
+        [Fact]
+        public void AButtStrapAsWideAsTheBracesInsideCentresItsBoltRows()
+        {
+            // Bs1Type 2: the strap fills the brace's inside, 152.4 − 2 x 8.865 mm = 134.67 mm; its two rows 76.2 mm apart
+            // leave (134.67 − 76.2) / 2 = 29.2 mm to each edge, the least edge distance of the strap's bolts.
+            JointFile file = HostJoint.Load("hssbracing-column.joint", f => f.Joint.JointParams["Bs1Type"] = 2);
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            Assert.Equal(new[] { 26.0, 29.2 }, Inequality(Text(file), "JCheck_BoltsOnButtStrapPlate", "Conditions_Bolts_MinEdgeDist1"));
+        }
+
         [Theory]
         // Rectangular HSS, Table D3.1 case 6, l ≥ H: U = 1 − x̄ / l, x̄ = (B² + 2BH) / (4 (B + H)) = 2.25 in., l = 8 in.
         [InlineData("hssbracing-column.joint", 203.2, 0.719)]
