@@ -1239,9 +1239,9 @@ namespace NAJointDesign
 					BoltPattern.IntermedDistCols[2] = (dWidth - dGauge) / 2.0 - fillerData.dOffset1;
 					break;
 				case 2:    // profile width and offsets
-					dWidth = dWidthOfProfile - fillerData.dEndPlateWidthOffset1 - fillerData.dEndPlateWidthOffset1;
+					dWidth = dWidthOfProfile - fillerData.dEndPlateWidthOffset1 - fillerData.dEndPlateWidthOffset2;
 					dLeftOffset = -fillerData.dEndPlateWidthOffset1;
-					dRightOffset = -fillerData.dEndPlateWidthOffset1;
+					dRightOffset = -fillerData.dEndPlateWidthOffset2;
 					if (fillerData.nBoltLayout == 1)
 					{
 						BoltPattern.IntermedDistCols[0] = (dWidth - dGauge) / 2.0 + fillerData.dOffset1;
@@ -1252,7 +1252,7 @@ namespace NAJointDesign
 					{
 						BoltPattern.IntermedDistCols[0] = (dWidthOfProfile - dGauge) / 2.0 - fillerData.dEndPlateWidthOffset1 + fillerData.dOffset1;
 						BoltPattern.IntermedDistCols[1] = dGauge;
-						BoltPattern.IntermedDistCols[2] = (dWidthOfProfile - dGauge) / 2.0 - fillerData.dEndPlateWidthOffset1 - fillerData.dOffset1;
+						BoltPattern.IntermedDistCols[2] = (dWidthOfProfile - dGauge) / 2.0 - fillerData.dEndPlateWidthOffset2 - fillerData.dOffset1;
 					}
 					break;
 				default:   // specified edge distance 1 and 2

@@ -150,6 +150,19 @@ namespace NAJointDesign.Tests
             Assert.Equal(new[] { 23.84, 15.9 }, Inequality(Text(file), "Loading case: ULS2", "JCheck_ColumnEp2", "JCheck_BoltStrengthVerification"));
         }
 
+        [Fact]
+        public void AnEndPlateCutInOnOneSideOnlyNarrowsThatSidesEdge()
+        {
+            // Width layout 2, the plate 2 in. inside the 12 in. flange on the right only: the bolts on the 5.5 in. gauge keep
+            // (12 − 5.5) / 2 = 3.25 in. on the left and 3.25 − 2 = 1.25 in. on the right, less than the rows' 1.5 in. edges.
+            JointFile file = HostJoint.Load("hssbracing-round-endplate.joint", f => {
+                f.Joint.JointParams["WidthLayoutPg9"] = 2;
+                f.Joint.JointParams["WidthOffset2Pg9"] = 50.8;
+            });
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            Assert.Equal(new[] { 1.0, 1.25 }, Inequality(Text(file), "Loading case: ULS2", "JCheck_ColumnEp2", "Conditions_Bolts_MinEdgeDist1"));
+        }
+
         [Theory]
         // The gusset-to-end-plate weld runs along the shorter of the two plates: the typed 304.8 mm (layout 1), the gusset's
         // 304.8 mm (layout 0), or 2 x 38.1 + 2 x 76.2 = 228.6 mm from three bolt rows (layout 3); fH and fV go as 1 / L,
