@@ -378,10 +378,8 @@ public partial class TripleGussetDesign : INodeStressAppModule, INodeStressAppAu
             BoltCheck.BoltMaterial = fillerData.sBGBoltsMaterial;
             BoltCheck.BoltCheckingOnAdditionalObject = true;
 
-            // The status starts at 0 and is OR-ed across passes without being reset. Once it
-            // reaches 3 it stays 3, because 3|2 and 3|3 are both 3. After that the loop ends only
-            // when bIsUnderdimailand turns false.
-            nJointStatus |= BoltCheck.VerifyConditions() == CheckState.OK ? (eJointStatus)2 : (eJointStatus)3;
+            // Each pass sets the status afresh, so a larger diameter that passes ends the loop.
+            nJointStatus = BoltCheck.VerifyConditions() == CheckState.OK ? (eJointStatus)2 : (eJointStatus)3;
             nJointStatus |= BoltCheck.BoltBearingVerification(m_dfV[nTorsorsIndex], 0, m_dfH[nTorsorsIndex],
                 m_dfV[nTorsorsIndex], m_dfV[nTorsorsIndex]) == CheckState.OK
                 ? (eJointStatus)2

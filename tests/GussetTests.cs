@@ -236,6 +236,27 @@ namespace NAJointDesign.Tests
         }
 
         [Fact]
+        public void TripleGussetPresizeKeepsTheFirstBoltDiameterOnTheMemberThatCarriesTheLoad()
+        {
+            // The gusset bolted to the flange (BGConnectionType 2) by 2 groups of 3 rows of 2 bolts, from 1/2 in.; both
+            // diagonals in 1000 kN tension give V = 2 x 1000 kN x cos 45° = 1414.21 kN along the flange. Bearing on the
+            // 0.425 in. flange (J3.10, 12 x 0.75 x 2.4 d t Fu): 1/2 in. 1327.13 kN fails, 5/8 in. 1658.91 kN passes and is kept.
+            JointFile file = HostJoint.Load("triplegusset.joint", f => {
+                f.Joint.JointParams["BGConnectionType"] = 2;
+                f.Joint.JointParams["BGDiameter"] = 12.7;
+                f.Joint.JointParams["BoltsInGroup1Along"] = 3;
+                f.Joint.JointParams["BoltsInGroup2Along"] = 3;
+                f.Joint.JointParams["BoltsPositionAlong"] = 1;
+                f.Joint.JointParams["DistGussetBoltAlong"] = 115.95;
+                SetEfforts(f, N: 1000000, caseName: "SimpleMaxTorsor");
+                SetEfforts(f, N: 1000000, caseName: "SimpleMaxTorsor3");
+            });
+            file.Module.PresizeJoint();
+            Assert.Equal(new object[] { 15.875, 15.875 }, file.Joint.WrittenParams.Where(p => p.Key == "BGDiameter").Select(p => p.Value));
+            Assert.Equal(new[] { 1414.21, 1658.91 }, Inequality(Text(file), "JCheck_ColumnGuss3", "Bearing strength at bolt holes"));
+        }
+
+        [Fact]
         public void DoubleGussetReadsTheBoltToGussetDistanceOfBrace2()
         {
             // DistBoltGusset2 (the name GetUsedParameters gives) sets brace 2's end distance on the gusset:
