@@ -273,10 +273,11 @@ public partial class TripleGussetDesign : INodeStressAppModule, INodeStressAppAu
 
         if (nJointStatus != (eJointStatus)2)
         {
-            // The joint and filler data get back the weld size read on entry, while the final
-            // check below runs with the local size.
+            // The joint and filler data get back the weld size read on entry, and the final
+            // check below and the weld list use it too.
             m_joint.SetJointParam(dBeamGussetWeldThFirst, "BeamGussetWeldTh");
             fillerData.dBeamGussetWeldTh = dBeamGussetWeldThFirst;
+            dBeamGussetWeldTh = dBeamGussetWeldThFirst;
 
 
             Report1.AddChapter(weldTitle);

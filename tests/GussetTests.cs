@@ -225,6 +225,24 @@ namespace NAJointDesign.Tests
         }
 
         [Fact]
+        public void TripleGussetPresizeKeepsAndReportsTheGussetToEndPlateWeldWhenNoSizeFits()
+        {
+            // A 1/4 in. gusset welded to a 1/2 in. end plate (CreateEndPlatePg9 = 1): the 8 mm weld and every larger size
+            // exceed the maximum size along the gusset's edge (J2.2b, 4.4 mm), so the 8 mm weld is written back, and the
+            // report checks and lists that size, not the last size tried.
+            JointFile file = HostJoint.Load("triplegusset.joint", f => {
+                f.Joint.JointParams["PlateThickness"] = 6.35;
+                f.Joint.JointParams["CreateEndPlatePg9"] = 1;
+                f.Joint.JointParams["ThicknessPg9"] = 12.7;
+            });
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.PresizeJoint());
+            Assert.All(file.Joint.WrittenParams.Where(p => p.Key == "BeamGussetWeldTh"), p => Assert.Equal(8.0, p.Value));
+            string text = Text(file);
+            Assert.Equal(new[] { 8.0, 4.4 }, Inequality(text, "JCheck_ColumnGuss2", "JCheck_MaximumWeldSize"));
+            Assert.Matches(T("JCheck_ColumnGuss2") + @" +8 mm\n", text);
+        }
+
+        [Fact]
         public void PresizeRestoresTheBoltDiameterWhenNoSizeCarriesTheLoad()
         {
             // 250 kN on brace 1: bearing on the 3/8 in. angle fails for every size up to 1-1/2 in., so the
