@@ -2100,7 +2100,7 @@ namespace NAJointDesign
                 int row = 0;
                 int i = BoltPattern.IntermedDistRows.Length - 2;
 
-                for (; i > 1; i--)
+                for (; i > 0; i--)
                 {
                     currentDist += BoltPattern.IntermedDistRows[i];
 

@@ -39,6 +39,9 @@ namespace NAJointDesign.Tests
             // 0.9 Fy tp² / 4 (36 ksi, 1 in.), per unit width; tp,req = 1.49 l sqrt(fp / Fy) = 12.8 mm.
             Assert.Equal(new[] { 9.21, 36.03 }, Inequality(text, "JCheck_BasePlateTensionResistance_Formula2"));
             Assert.Equal(new[] { 12.8, 25.4 }, Inequality(text, "JCheck_MomentCase2"));
+            // Anchor-tension bending, Fu x / B, x = f - d / 2 + tf / 2 = 132 - 101.6 + 5.5 = 35.9 mm from the row
+            // outside the flange (f = 132 mm from the axis) to the flange's centre line.
+            Assert.Equal(new[] { 0.04, 12.81 }, Inequality(text, "JCheck_BasePlateTensionResistance_Formula"));
             // Web weld (J2.4): 0.75 x 0.6 x 70 ksi x 0.707 x 10 mm x (d - 2 tf) of the W8X31.
             Assert.Equal(new[] { 251.79, 278.12 }, Inequality(text, "JCheck_WeldStrengthCheck"));
         }
@@ -303,8 +306,9 @@ namespace NAJointDesign.Tests
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
             string text = Text(file);
             Assert.Equal(new[] { 57.0, 57.1 }, Inequality(text, "JCheck_MomentCase2"));
-            // Anchor-tension bending, 0.9 Fy L tp² / 4 = 0.9 x 248.2 MPa x 457.52 mm x 57.06² mm² / 4, in kN·m.
-            Assert.Equal(new[] { 0.15, 83.19 }, Inequality(text, "JCheck_BasePlateTensionResistance_Formula"));
+            // Anchor-tension bending, 0.9 Fy L tp² / 4 = 0.9 x 248.2 MPa x 457.52 mm x 57.06² mm² / 4, in kN·m; the
+            // demand Fu x / B with x = 35.9 mm, the rods 132 mm from the axis (0.15 took them 264 mm, the rows' gap).
+            Assert.Equal(new[] { 0.03, 83.19 }, Inequality(text, "JCheck_BasePlateTensionResistance_Formula"));
         }
 
         [Theory]
