@@ -2068,7 +2068,7 @@ namespace NAJointDesign
                 int row = 0;
                 int i = 1;
 
-                for (; i < BoltPattern.IntermedDistRows.Length - 2; i++)
+                for (; i < BoltPattern.IntermedDistRows.Length - 1; i++)
                 {
                     currentDist += BoltPattern.IntermedDistRows[i];
 
