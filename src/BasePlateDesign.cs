@@ -1842,7 +1842,7 @@ namespace NAJointDesign
 
             eJointStatus jstatus = BoltStrengh.ColumnBasesAndBearingOnConcrete(m_dfP[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
             // checkBasePlate reads this field, so this method must run first for the same load
-            // case. presizeColumnBases does not set it.
+            // case; in presize, presizeColumnBases sets it for the plate it arrives at.
             m_dNominalBearingStrength = BoltStrengh.NominalBearingStrength;
             return jstatus;
         }
@@ -1882,6 +1882,7 @@ namespace NAJointDesign
                 BoltStrengh.PlateArea = fillerData.dBaseLength * fillerData.dBaseWidth;
 
             jstatus = BoltStrengh.ColumnBasesAndBearingOnConcrete(m_dfP[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+            m_dNominalBearingStrength = BoltStrengh.NominalBearingStrength;
 
             // If the current plate already bears the load, the scratch chapter is copied and the
             // plate keeps its size.
@@ -1945,6 +1946,7 @@ namespace NAJointDesign
                 Joint.SetJointParam(fillerData.dBaseWidth, "BaseWidth");
 
                 jstatus = BoltStrenghRes.ColumnBasesAndBearingOnConcrete(m_dfP[nTorsorsIndex]) == CheckState.OK ? eJointStatus.eJointStatus_OK : eJointStatus.eJointStatus_CHECK;
+                m_dNominalBearingStrength = BoltStrenghRes.NominalBearingStrength;
             }
 
             return jstatus;

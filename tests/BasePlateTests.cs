@@ -323,6 +323,19 @@ namespace NAJointDesign.Tests
             Assert.Equal(new[] { 0.03, 83.19 }, Inequality(text, "JCheck_BasePlateTensionResistance_Formula"));
         }
 
+        [Fact]
+        public void PresizeTakesTheConcreteBearingOfItsPlateForALargeMoment()
+        {
+            // M = 40 kN·m is above P N / 6 = 14.8 kN·m (Design Guide 1, large moment): the bearing length, and so the
+            // required tp, rests on the concrete's bearing strength. Presize must take the J8 value of its own plate, as
+            // the check does (tp = 9.7 mm), not none.
+            JointFile file = HostJoint.Load("baseplate-column.joint", f => SetEfforts(f, M: 40000));
+            file.Module.PresizeJoint();
+            double presized = Inequality(Text(file), "JCheck_MomentCase1")[0];
+            file.Module.CheckJoint();
+            Assert.Equal(Inequality(Text(file), "JCheck_MomentCase1")[0], presized);
+        }
+
         [Theory]
         // Presize starts from the dialog's 1 in. rods: they need d + 10 mm from the flange, more than the column's
         // 30.4 mm or the tube's 29.8 mm, so 1-1/8 in. rods there; no diameter suits the corner's legs: 1 in. back.
