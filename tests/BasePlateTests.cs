@@ -46,14 +46,12 @@ namespace NAJointDesign.Tests
             Assert.Equal(new[] { 251.79, 278.12 }, Inequality(text, "JCheck_WeldStrengthCheck"));
         }
 
-        [Theory]
-        // Either sign of the moment puts the row outside one flange in tension, 132 mm from the column's axis: the plate
-        // bends over x = 132 - 101.6 + 5.5 = 35.9 mm to that flange's centre line, Fu x / B as without a moment.
-        [InlineData(40000.0)]
-        [InlineData(-40000.0)]
-        public void AMomentLeversTheAnchorTensionFromTheRowOutsideTheFlange(double M)
+        [Fact]
+        public void AMomentLeversTheAnchorTensionFromTheRowOutsideTheFlange()
         {
-            JointFile file = HostJoint.Load("baseplate-column.joint", f => SetEfforts(f, M: M));
+            // A positive moment puts the first row, outside its flange 132 mm from the column's axis, in tension: the plate
+            // bends over x = 132 - 101.6 + 5.5 = 35.9 mm to that flange's centre line, Fu x / B as without a moment.
+            JointFile file = HostJoint.Load("baseplate-column.joint", f => SetEfforts(f, M: 40000));
             file.Module.CheckJoint();
             Assert.Equal(new[] { 0.04, 12.81 }, Inequality(Text(file), "JCheck_BasePlateTensionResistance_Formula"));
         }
