@@ -753,14 +753,13 @@ namespace NAJointDesign
             m_Report.AddSubSection(Prompts.Instance["JCheck_WeldStrengthCheck"]);
             if (m_CheckStandard == NAStandard.LRFD)
             {
-                double dfTenStrengthBars = 1.5 * ((traStiff.dWidth - 1 * traStiff.dCornerSize) * traStiff.dThick) * traStiff.sMaterial.Fy;
+                double dfTenStrengthBars = 0.9 * 2.0 * ((traStiff.dWidth - 1 * traStiff.dCornerSize) * traStiff.dThick) * traStiff.sMaterial.Fy;
                 m_Report.AddParagraph(Prompts.Instance["JCheck_LRFD_WeldTensStiffFormula"]);
                 m_Report.AddParagraph(GenericString.Format(
                         Prompts.Instance["JCheck_LRFD_WeldTensStiffVals"],
                         dfTenStrengthBars, dfRw), ParagraphStatus.Normal);
                 // The flange weld must develop the stiffener's own tension strength, not just the
-                // extra force. The LRFD branch uses a factor of 1.5 on the area times Fy, while
-                // the ASD branch uses 2.0 / 1.67.
+                // extra force: 0.9 * 2.0 on the area times Fy, as the ASD branch uses 2.0 / 1.67.
                 sts |= m_Report.Inequality1_GR("Inequality_Force", dfTenStrengthBars, dfRw * 0.75);
             }
             else

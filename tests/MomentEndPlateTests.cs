@@ -88,7 +88,9 @@ namespace NAJointDesign.Tests
         }
 
         [Theory]
-        [InlineData(1, eJointStatus.eJointStatus_OK)]
+        // With stiffeners the status is CHECK: their 5/16 in. flange welds do not develop them (below). It was OK while
+        // the LRFD weld check asked them to develop only 1.5 x A x Fy instead of 0.9 x 2 x A x Fy.
+        [InlineData(1, eJointStatus.eJointStatus_CHECK)]
         [InlineData(0, eJointStatus.eJointStatus_CHECK)]
         public void ColumnStiffenersAreCheckedWhereTheBareColumnFails(int stiffeners, eJointStatus status)
         {
@@ -106,6 +108,9 @@ namespace NAJointDesign.Tests
                 // J4.1 on two stiffeners, each clipped by the column's k - tf: 0.9 x 2 x 36 ksi x 85.15 mm x 1/2 in.
                 Assert.Matches(@"7\.715 ≤ 15\.894", text);
                 Assert.Equal(483.17, Inequality(text, "JCheck_TensionCompressionStrength")[1]);
+                // The tension stiffeners' flange welds develop that same 483.17 kN, against 0.75 x 2 x 2 seams x 0.707 x
+                // 5/16 in. x 0.6 x 70 ksi x 85.15 mm.
+                Assert.Equal(new[] { 483.17, 415.2 }, Inequality(text, "JCheck_WeldTensStiffFl", "JCheck_WeldStrengthCheck"));
             }
         }
 
