@@ -150,7 +150,7 @@ namespace NAJointDesign
             //Web buckling
             m_Report.AddSection(Prompts.Instance["JCheck_ColumnWebBuckling"]);
             // The four checks below OR into sts and store their nominal strengths in fields.
-            // Check_TraStiff and Check_TraStiff_Welds later subtract the largest factored value
+            // Check_TraStiff and Check_TraStiff_Welds later subtract the smallest factored value
             // from P, so these calls must run before the stiffener checks.
             sts |= Check_ColumnWebBuckling(P, out dRn_web_buck);
 
