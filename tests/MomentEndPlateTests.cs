@@ -88,8 +88,7 @@ namespace NAJointDesign.Tests
         }
 
         [Theory]
-        // With stiffeners the status is CHECK: their 5/16 in. flange welds do not develop them (below). It was OK while
-        // the LRFD weld check asked them to develop only 1.5 x A x Fy instead of 0.9 x 2 x A x Fy.
+        // With stiffeners the status is CHECK: their 5/16 in. flange welds do not develop them (below).
         [InlineData(1, eJointStatus.eJointStatus_CHECK)]
         [InlineData(0, eJointStatus.eJointStatus_CHECK)]
         public void ColumnStiffenersAreCheckedWhereTheBareColumnFails(int stiffeners, eJointStatus status)
