@@ -1417,20 +1417,20 @@ namespace NAJointDesign
             double dshear_stress;
             if (m_CheckStandard == NAStandard.LRFD)
             {
-                // If the reduced stress is not positive, the full nominal stress is used instead.
+                // If the reduced stress is not positive, the bolts keep no shear stress (zero).
                 // Example: F = 372, ns = 620, f = 200 gives 483.6 − 160 = 323.6, below the 372
                 // cap, so 323.6 applies.
                 if (((1.3 * ndshear_stress) - (ndshear_stress * FRxy / (Phi * ns))) > 0.0)
                     dshear_stress = Math.Min(((1.3 * ndshear_stress) - (ndshear_stress * FRxy / (Phi * ns))), ndshear_stress);
                 else
-                    dshear_stress = ndshear_stress;
+                    dshear_stress = 0.0;
             }
             else
             {
                 if (((1.3 * ndshear_stress) - (Omega * ndshear_stress * FRxy / ns)) > 0.0)
                     dshear_stress = Math.Min(((1.3 * ndshear_stress) - (Omega * ndshear_stress * FRxy / ns)), ndshear_stress);
                 else
-                    dshear_stress = ndshear_stress;
+                    dshear_stress = 0.0;
             }
 
             double dshear_RN;

@@ -111,6 +111,8 @@ namespace NAJointDesign.Tests
 
         [Theory]
         [InlineData("splice-beam.joint", 0, 0, 700000, "JCheck_BoltStrengthVerification")]
+        // 1400 kN tension on the eight 3/4 in. bolts: ft = 614 MPa, 1.3 Fnv - Fnv ft / (0.75 Fnt) < 0, so F'nv = 0 (J3.7).
+        [InlineData("splice-beam.joint", 0, 1400000, 150000, "BoltStrengthVerificationAtCombinedForces")]
         [InlineData("splice-moment.joint", 150000, 0, 100000, "JCheck_EndPlateResistanceAtBending")]
         [InlineData("gablewall.joint", 0, 0, 400000, "JCheck_BoltStrengthVerification")]
         public void ALoadAboveACapacityTurnsTheStatusToCheck(string joint, double M, double N, double V, string failing)
