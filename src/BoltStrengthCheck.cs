@@ -1345,14 +1345,14 @@ namespace NAJointDesign
             const double Phi = 0.6;
             const double Omega = 2.5;
 
-            // A larger support raises strength by √(A2/A1). Example: A2 = 4 × A1 doubles it. Equal
-            // areas take no factor.
+            // A larger support raises strength by √(A2/A1), at most 2 (J8). Example: A2 = 4 × A1
+            // doubles it, and a larger A2 adds no more. Equal areas take no factor.
             if (m_dSupportArea > m_dPlateArea)
             {
                 if (m_CheckStandard == NAStandard.LRFD)
-                    m_dNominalBearingStrength = (0.85 * dstrenghtConcrete * m_dPlateArea * Math.Sqrt(m_dSupportArea / m_dPlateArea));
+                    m_dNominalBearingStrength = (0.85 * dstrenghtConcrete * m_dPlateArea * Math.Min(Math.Sqrt(m_dSupportArea / m_dPlateArea), 2.0));
                 else
-                    m_dNominalBearingStrength = (0.35 * dstrenghtConcrete * m_dPlateArea * Math.Sqrt(m_dSupportArea / m_dPlateArea));
+                    m_dNominalBearingStrength = (0.35 * dstrenghtConcrete * m_dPlateArea * Math.Min(Math.Sqrt(m_dSupportArea / m_dPlateArea), 2.0));
             }
             else
             {

@@ -177,9 +177,12 @@ namespace NAJointDesign.Tests
 
         [Theory]
         // J8 with A2 > A1, LRFD (phi 0.60) and ASD (0.35 f'c, Omega 2.5), and with A2 = A1 (no confinement).
+        // A2 = 1 m² is more than 4 A1: sqrt(A2 / A1) = 2.81 is capped at 2 (Pp <= 1.7 f'c A1).
         [InlineData(0, "250000", 2720.34)]
         [InlineData(1, "250000", 746.76)]
         [InlineData(0, "126451.4", 1934.71)]
+        [InlineData(0, "1000000", 3869.41)]
+        [InlineData(1, "1000000", 1062.19)]
         public void BearingFollowsTheStandardAndTheSupportArea(int standard, string supportArea, double capacity)
         {
             JointFile file = HostJoint.Load("baseplate-column.joint", f => { Data(f)["DefaultNAStandard"] = standard; Data(f)["SupportArea"] = supportArea; });
