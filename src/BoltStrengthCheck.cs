@@ -1293,7 +1293,7 @@ namespace NAJointDesign
             dRN1 = (m_nNumberOfBolts * dshear_RN);
 
             double dRN;
-            dRN = (m_nNumberOfBolts * ndshear_stress + dRN1);
+            dRN = (dRN1);
 
             if (m_CheckStandard == NAStandard.LRFD)
             {

@@ -31,10 +31,9 @@ namespace NAJointDesign.Tests
             }
             // J8: phi Pp = 0.60 x 0.85 x f'c x A1 x sqrt(A2 / A1), A1 = 355.6² mm², A2 = 250000 mm², f'c = 30 MPa.
             Assert.Equal(new[] { 250.0, 2720.34 }, Inequality(text, "ColumnBasesAndBearingConcrete"));
-            // Anchors (J3.6, J3.7) as BoltStrengthCheck sums them: 0.75 x (n x Fnv + n x F'nv x Ab), n = the 2 rods of a
-            // side, Fnv = 0.45 x Fu = 0.45 x 58 ksi (F1554 Gr36, Table J3.2), Ab of 3/4 in.; the compression leaves
-            // F'nv = Fnv (the first term, a stress, adds 0.27 kN).
-            Assert.Equal(new[] { 30.0, 77.21 }, Inequality(text, Forces, "BoltStrengthVerificationAtCombinedForces"));
+            // Anchors (J3.6, J3.7): 0.75 x n x F'nv x Ab, n = the 2 rods of a side, Fnv = 0.45 x Fu = 0.45 x 58 ksi
+            // (F1554 Gr36, Table J3.2), Ab of 3/4 in.; the compression leaves F'nv = Fnv.
+            Assert.Equal(new[] { 30.0, 76.94 }, Inequality(text, Forces, "BoltStrengthVerificationAtCombinedForces"));
             // Plate (Design Guide 1): l = n' = (B - 0.8 bf) / 2 = 96.52 mm, fp = P / A1; fp l² / 2 against
             // 0.9 Fy tp² / 4 (36 ksi, 1 in.), per unit width; tp,req = 1.49 l sqrt(fp / Fy) = 12.8 mm.
             Assert.Equal(new[] { 9.21, 36.03 }, Inequality(text, "JCheck_BasePlateTensionResistance_Formula2"));
@@ -66,8 +65,8 @@ namespace NAJointDesign.Tests
             Assert.Contains("HSS6X6X3/8", File.ReadAllText(file.Joint.OutputFileName + ".rtf"));
             // J8: 0.60 x 0.85 x 30 MPa x sqrt(A1 x A2), A1 = 300 x 300 mm², A2 = 250000 mm².
             Assert.Equal(new[] { 250.0, 2295.0 }, Inequality(text, "ColumnBasesAndBearingConcrete"));
-            // One rod off each face, n = 2 a group: 0.75 x (n Fnv + n Fnv Ab) as the code sums them.
-            Assert.Equal(new[] { 30.0, 77.21 }, Inequality(text, Forces, "JCheck_SideBoltChecking", "BoltStrengthVerificationAtCombinedForces"));
+            // One rod off each face, n = 2 a group: 0.75 x n x Fnv x Ab.
+            Assert.Equal(new[] { 30.0, 76.94 }, Inequality(text, Forces, "JCheck_SideBoltChecking", "BoltStrengthVerificationAtCombinedForces"));
             // l = (N - 0.8 B) / 2 = 89.04 mm, fp = P / A1: fp l² / 2 against 0.9 Fy tp² / 4; tp,req = 1.82 l sqrt(fp / Fy).
             Assert.Equal(new[] { 11.01, 36.03 }, Inequality(text, "JCheck_BasePlateVerificationSide"));
             Assert.Equal(new[] { 17.1, 25.4 }, Inequality(text, "JCheck_MomentCase2"));
@@ -90,10 +89,10 @@ namespace NAJointDesign.Tests
             // J8 on the L-shaped plate: A1 = 2 x 700 x 353.2 - 353.2² mm², A2 = 600000 mm²:
             // 0.60 x 0.85 x 30 MPa x sqrt(A1 x A2).
             Assert.Equal(new[] { 250.0, 7206.25 }, Inequality(text, "ColumnBasesAndBearingConcrete"));
-            // The anchors of each leg, 0.75 x (n Fnv + n Fnv Ab) as the code sums them: leg 1 counts its 2 rods,
-            // leg 2 the 1 rod on the side that M = 0 takes.
-            Assert.Equal(new[] { 30.0, 77.21 }, Inequality(text, Forces, "JCheck_BoltLeg1Checking", "BoltStrengthVerificationAtCombinedForces"));
-            Assert.Equal(new[] { 30.0, 38.6 }, Inequality(text, Forces, "JCheck_BoltLeg2Checking", "BoltStrengthVerificationAtCombinedForces"));
+            // The anchors of each leg, 0.75 x n x Fnv x Ab: leg 1 counts its 2 rods, leg 2 the 1 rod on the side that
+            // M = 0 takes.
+            Assert.Equal(new[] { 30.0, 76.94 }, Inequality(text, Forces, "JCheck_BoltLeg1Checking", "BoltStrengthVerificationAtCombinedForces"));
+            Assert.Equal(new[] { 30.0, 38.47 }, Inequality(text, Forces, "JCheck_BoltLeg2Checking", "BoltStrengthVerificationAtCombinedForces"));
             // Welds (J2.4), 0.75 x 0.6 x 70 ksi x 0.707 x w x L: web 10 mm on d - 2 tf, flanges 8 mm on 2 bf - tw + 2 tf.
             Assert.Equal(new[] { 251.79, 278.12 }, Inequality(text, "JCheck_WeldCheckingOnWeb", "JCheck_WeldStrengthCheck"));
             Assert.Equal(new[] { 251.79, 517.55 }, Inequality(text, "JCheck_WeldCheckingOnTopFlange", "JCheck_WeldStrengthCheck"));
@@ -167,12 +166,12 @@ namespace NAJointDesign.Tests
         [Fact]
         public void PresizeStepsTheAnchorsUpUntilTheyPassEveryCheck()
         {
-            // 100 kN is more than the 3/4 in. rods take (77.21 kN). A 7/8 or 1 in. rod needs d + 10 mm from the
+            // 100 kN is more than the 3/4 in. rods take (76.94 kN). A 7/8 or 1 in. rod needs d + 10 mm from the
             // column flange, more than the 30.4 mm there; above 1 in. 20 mm will do: 1-1/8 in. rods (Ab 0.994 in²).
             JointFile file = HostJoint.Load("baseplate-column.joint", f => SetEfforts(f, V: 100000));
             file.Module.PresizeJoint();
             Assert.Equal(new object[] { 22.225, 25.4, 28.575, 28.575 }, file.Joint.WrittenParams.Where(p => p.Key == "AnchorDiameter").Select(p => p.Value));
-            Assert.Equal(new[] { 100.0, 173.38 }, Inequality(Text(file), Forces, "BoltStrengthVerificationAtCombinedForces"));
+            Assert.Equal(new[] { 100.0, 173.11 }, Inequality(Text(file), Forces, "BoltStrengthVerificationAtCombinedForces"));
         }
 
         [Theory]
@@ -199,14 +198,14 @@ namespace NAJointDesign.Tests
         }
 
         [Theory]
-        // Compression leaves F'nv = Fnv: 0.75 x (n Fnv + n Fnv Ab); ASD: (n Fnv + n Fnv Ab) / 2 (Omega 2.00). An uplift
+        // Compression leaves F'nv = Fnv: 0.75 x n x Fnv x Ab; ASD: n x Fnv x Ab / 2 (Omega 2.00). An uplift
         // of 100 kN on the two rods of a side: frt = 175.4 MPa, F'nv = 1.3 Fnv - Fnv frt / (0.75 Fnt) = 93.6 MPa (J3-3a).
         // A moment of 40 kN·m on the rods 132 mm from the column's axis, less the compression:
         // frt = (40 kN·m / 132 mm - 250 kN) / 2 / Ab = 93.0 MPa, F'nv = 159.5 MPa.
-        [InlineData(0, 0, 250000, 77.21)]
-        [InlineData(1, 0, 250000, 51.47)]
-        [InlineData(0, 0, -100000, 40.29)]
-        [InlineData(0, 40000, 250000, 68.47)]
+        [InlineData(0, 0, 250000, 76.94)]
+        [InlineData(1, 0, 250000, 51.29)]
+        [InlineData(0, 0, -100000, 40.02)]
+        [InlineData(0, 40000, 250000, 68.2)]
         public void AnchorShearFollowsTheStandardAndTheAxialForceAndMoment(int standard, double M, double N, double capacity)
         {
             JointFile file = HostJoint.Load("baseplate-column.joint", f => { Data(f)["DefaultNAStandard"] = standard; SetEfforts(f, M, N); });
@@ -300,12 +299,12 @@ namespace NAJointDesign.Tests
         public void UpliftLeavesTheAnchorsNoShearStrengthBelowZero(double shear)
         {
             // 300 kN uplift on the 2 rods of a side: f = 150 kN / 285 mm² = 526.3 MPa, F'nv = 1.3 x 180 - 180 x 526.3 /
-            // (0.75 x 299.9) < 0 MPa, so F'nv = 0; 0.75 x (n x Fnv + 0) leaves only the stress term, 0.27 kN.
+            // (0.75 x 299.9) < 0 MPa, so F'nv = 0: 0.75 x n x F'nv x Ab = 0 kN.
             JointFile file = HostJoint.Load("baseplate-column.joint", f => SetEfforts(f, N: -300000, V: shear));
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
             string text = Text(file);
             Assert.Equal(new[] { 0.0, 180.0 }, Inequality(text, "BoltStrengthVerificationAtCombinedForces"));
-            Assert.Equal(new[] { shear / 1000.0, 0.27 }, Inequality(text, Forces, "BoltStrengthVerificationAtCombinedForces"));
+            Assert.Equal(new[] { shear / 1000.0, 0.0 }, Inequality(text, Forces, "BoltStrengthVerificationAtCombinedForces"));
             Assert.Contains(T("JCheck_BoltChecking") + ": FAILED", text);
         }
 
