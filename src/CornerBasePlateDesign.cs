@@ -1900,7 +1900,7 @@ namespace NAJointDesign
 			{
 				for (int i = 1; i < nNumberOfBolts / (boltPattern.IntermedDistCols.Length - 1); ++i)
 				{
-					dfDist += boltPattern.IntermedDistRows[nNumberOfBolts / (boltPattern.IntermedDistRows.Length - 1) - i];
+					dfDist += boltPattern.IntermedDistRows[nNumberOfBolts / (boltPattern.IntermedDistCols.Length - 1) - i];
 				}
 			}
 			double dfLeftDistNeutralAxis = this.getRightDistToNeutralAxis(fillerData, boltPattern, bSignMPositive);

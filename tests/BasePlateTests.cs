@@ -126,6 +126,20 @@ namespace NAJointDesign.Tests
             Assert.Equal(new[] { 16.39, 36.03 }, Inequality(Text(moment), "JCheck_BasePlateLeg1Verification"));
         }
 
+        [Fact]
+        public void CornerNegativeMomentTakesTheOuterRowsOfALegWithMoreRowsThanColumns()
+        {
+            // Leg 1 with 4 rows 70 mm apart in 1 column: a negative moment leaves 2 rows on the far side, whose arm
+            // sums the spacing between them (rows counted as bolts / columns), and the check runs to its conclusion.
+            JointFile file = HostJoint.Load("baseplate-corner.joint", f => {
+                f.Joint.JointParams["Leg1NoRows"] = 4;
+                f.Joint.JointParams["Leg1DistRows"] = 70.0;
+                SetEfforts(f, M: -20000);
+            });
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
+            Assert.Equal(new[] { 30.0, 77.21 }, Inequality(Text(file), Forces, "JCheck_BoltLeg2Checking", "BoltStrengthVerificationAtCombinedForces"));
+        }
+
         [Theory]
         // The column's web weld, 0.75 x 0.6 x 70 ksi x 0.707 x 10 mm x (d - 2 tf), takes no 400 kN compression.
         [InlineData("baseplate-column.joint")]
