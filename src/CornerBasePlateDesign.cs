@@ -1101,7 +1101,7 @@ namespace NAJointDesign
 						nOuterIndex[i, j] = 1;
 					}
 				}
-				dfDist = 0.0;
+				dfDistRows = 0.0;
 			}
 			return;
 		}
@@ -1820,7 +1820,7 @@ namespace NAJointDesign
 				for (int i = 0; i < boltPattern.IntermedDistCols.Length - 1; ++i)
 				{
 					dfHalfHleight = dfHalfHleight - boltPattern.IntermedDistCols[i];
-					dfDist5 = 0.0;
+					dfDist7 = 0.0;
 					for (int j = 0; j < boltPattern.IntermedDistRows.Length - 1; ++j)
 					{
 						dfDist7 += boltPattern.IntermedDistRows[j];

@@ -140,6 +140,24 @@ namespace NAJointDesign.Tests
             Assert.Equal(new[] { 30.0, 77.21 }, Inequality(Text(file), Forces, "JCheck_BoltLeg2Checking", "BoltStrengthVerificationAtCombinedForces"));
         }
 
+        [Fact]
+        public void CornerAngledLegFindsTheAnchorInTheProjectionBeyondTheColumn()
+        {
+            // Legs at 110°, leg 1 with 2 columns 600 mm apart: the second column, 670 mm along the leg, lies in the
+            // projection past the column's flange, 1.7 mm (x cos alpha) beyond its line, and so is the rod nearest the
+            // flange: no wrench clearance, d + 10 mm. The code gives that distance negative, on the projection's side.
+            JointFile file = HostJoint.Load("baseplate-corner.joint", f => {
+                f.Joint.JointParams["PlateLegAngle"] = 110.0;
+                f.Joint.JointParams["Leg2NoCols"] = 2;
+                f.Joint.JointParams["Leg2DistCols"] = 600.0;
+                f.Joint.JointParams["Leg2EccentricityCols"] = -144.0;
+            });
+            file.Module.CheckJoint();
+            double[] clearance = Inequality(Text(file), "JCheck_BoltLeg1Checking", "Conditions_Bolts_DistanceFlangeBolt");
+            Assert.Equal(29.1, clearance[0]);
+            Assert.Equal(1.7, Math.Abs(clearance[1]));
+        }
+
         [Theory]
         // The column's web weld, 0.75 x 0.6 x 70 ksi x 0.707 x 10 mm x (d - 2 tf), takes no 400 kN compression.
         [InlineData("baseplate-column.joint")]
