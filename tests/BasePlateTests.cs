@@ -137,7 +137,7 @@ namespace NAJointDesign.Tests
                 SetEfforts(f, M: -20000);
             });
             Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.CheckJoint());
-            Assert.Equal(new[] { 30.0, 77.21 }, Inequality(Text(file), Forces, "JCheck_BoltLeg2Checking", "BoltStrengthVerificationAtCombinedForces"));
+            Assert.Equal(new[] { 30.0, 76.94 }, Inequality(Text(file), Forces, "JCheck_BoltLeg2Checking", "BoltStrengthVerificationAtCombinedForces"));
         }
 
         [Fact]
