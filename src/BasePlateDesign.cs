@@ -409,10 +409,10 @@ namespace NAJointDesign
                 for (int i = 0; i < m_sCaseName.Length; i++)
                 {
                     Report.AddLoadCase(GenericString.Format(Prompts.Instance["LoadingCaseName"].ToString(), m_sCaseName[i]));
-                    // BoltPatternOnBeam comes back by ref with this case's diameter, and the later
-                    // steps of the case use it. fillerData comes back by ref from presizeColumnBases
+                    // BoltPatternOnBeam and fillerData come back by ref with this case's diameter, and
+                    // the later steps and cases start from it. fillerData comes back by ref from presizeColumnBases
                     // with the grown plate, so checkBasePlate sizes the thickness for that plate.
-                    jstatus |= presizeBoltsOnBeam(fillerData, ref BoltPatternOnBeam, Report, i);
+                    jstatus |= presizeBoltsOnBeam(ref fillerData, ref BoltPatternOnBeam, Report, i);
                     jstatus |= presizeColumnBases(Report, BoltPatternOnBeam, ref fillerData, i);
                     jstatus |= checkBasePlate(Report, fillerData, BoltPatternOnBeam,false, i);
                     jstatus |= presizeWebWeldOnBeam(Report, fillerData, i);
@@ -1180,7 +1180,7 @@ namespace NAJointDesign
         /// Presizes the anchors for one load case by stepping the diameter. It writes the kept
         /// diameter to the joint and returns the status of one final check at that diameter.
         /// </summary>
-        private eJointStatus presizeBoltsOnBeam(JointFillerData fillerData, ref RectangularBoltPattern BoltPattern, JointDesignReport Report, int nTorsorsIndex)
+        private eJointStatus presizeBoltsOnBeam(ref JointFillerData fillerData, ref RectangularBoltPattern BoltPattern, JointDesignReport Report, int nTorsorsIndex)
         {
             eJointStatus jstatus = eJointStatus.eJointStatus_CHECK;
             double dDistEdge = m_BeamData.H;
@@ -1207,8 +1207,8 @@ namespace NAJointDesign
             report.AddLoadCase("");
 
             // Steps to the next library diameter until the bolts pass or no larger diameter exists
-            // (bIsValid false). Each load case restarts from the diameter readFillerData read,
-            // because fillerData arrives by value.
+            // (bIsValid false). Each load case starts from the diameter the cases before it left in
+            // fillerData.
             while (!(jstatus == eJointStatus.eJointStatus_OK) && bIsValid)
             {
                 getBoltPattern(fillerData, out BoltPattern);

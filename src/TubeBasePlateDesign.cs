@@ -370,8 +370,8 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
                     // The patterns are passed by ref and replaced with the resized layout. The
                     // checks that follow in this case, and all later cases, use the resized
                     // pattern.
-                    eJointStatus |= presizeBoltsOnBeam(fillerData, ref BoltPattern2, jointDesignReport, false, nTorsorIndex);
-                    eJointStatus |= presizeBoltsOnBeam(fillerData, ref BoltPattern1, jointDesignReport, true, nTorsorIndex);
+                    eJointStatus |= presizeBoltsOnBeam(ref fillerData, ref BoltPattern2, jointDesignReport, false, nTorsorIndex);
+                    eJointStatus |= presizeBoltsOnBeam(ref fillerData, ref BoltPattern1, jointDesignReport, true, nTorsorIndex);
                     // Runs ahead of checkBasePlate for the same reason as in CheckJoint: it
                     // refreshes m_dNominalBearingStrength for this load case.
                     eJointStatus |= checkColumnBases(jointDesignReport, BoltPattern2, fillerData, nTorsorIndex);
@@ -381,7 +381,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
                 }
                 else
                 {
-                    eJointStatus |= presizeBoltsOnBeam(fillerData, ref BoltPattern3, jointDesignReport, true, nTorsorIndex);
+                    eJointStatus |= presizeBoltsOnBeam(ref fillerData, ref BoltPattern3, jointDesignReport, true, nTorsorIndex);
                     eJointStatus |= checkColumnBases(jointDesignReport, BoltPattern3, fillerData, nTorsorIndex);
                     eJointStatus |= checkBasePlate(jointDesignReport, fillerData, BoltPattern3, true, bCheck, nTorsorIndex);
                     eJointStatus |= presizeWeldOnBeam(jointDesignReport, fillerData, nTorsorIndex);
@@ -1069,7 +1069,7 @@ public class TubeBasePlateDesign : INodeStressAppModule, INodeStressAppAutoConne
     }
 
     private eJointStatus presizeBoltsOnBeam(
-        TubeBasePlateDesign.JointFillerData fillerData,
+        ref TubeBasePlateDesign.JointFillerData fillerData,
         ref RectangularBoltPattern BoltPattern,
         JointDesignReport Report,
         bool bUpper,

@@ -207,6 +207,32 @@ namespace NAJointDesign.Tests
         }
 
         [Theory]
+        [InlineData("baseplate-column.joint")]
+        [InlineData("baseplate-tube.joint")]
+        public void PresizeKeepsTheAnchorsALaterLighterCaseDoesNotNeed(string joint)
+        {
+            // A first case of 100 kN shear needs 1-1/8 in. rods, a second of 30 kN would do with 3/4 in.: the anchors
+            // stay at the larger size, which both cases pass.
+            JointFile file = HostJoint.Load(joint, f => {
+                f.Joint.UseDetailedTorsors = true;
+                SetEfforts(f, V: 100000);
+                f.Joint.ModuleLoadingCases(f.Module.GetType().Name).Cases[0].Name = "Heavy";
+                JointLoadingCase light = f.Joint.CreateJointLoadingCase();
+                light.Name = "Light";
+                light.JointEfforts = f.Joint.CreateJointEfforts();
+                foreach (var (name, value) in new[] { ("M", 0.0), ("N", 250000.0), ("V", 30000.0) }) {
+                    JointEffort effort = f.Joint.CreateJointEffort();
+                    effort.Name = name;
+                    effort.Value = value;
+                    light.JointEfforts.Add(effort);
+                }
+                f.Joint.ModuleLoadingCases(f.Module.GetType().Name).Add(light);
+            });
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint());
+            Assert.Equal(28.575, file.Joint.WrittenParams.Last(p => p.Key == "AnchorDiameter").Value);
+        }
+
+        [Theory]
         // J8 with A2 > A1, LRFD (phi 0.60) and ASD (0.35 f'c, Omega 2.5), and with A2 = A1 (no confinement).
         // A2 = 1 m² is more than 4 A1: sqrt(A2 / A1) = 2.81 is capped at 2 (Pp <= 1.7 f'c A1).
         [InlineData(0, "250000", 2720.34)]
