@@ -470,10 +470,10 @@ namespace NAJointDesign
         }
 
         /// <summary>
-        /// JointFillerData is a struct, so every method that takes it gets its own copy.
-        /// Assignments made inside the presize methods never reach the caller or the later steps of
-        /// the same load case. A presized value carries forward only through the joint parameter
-        /// written with Joint.SetJointParam.
+        /// JointFillerData is a struct, so every method that takes it by value gets its own copy.
+        /// Only presizeBoltsOnBeam and presizeColumnBases take it by ref: their anchors and plate
+        /// carry forward to the later steps and load cases; other presized values carry forward
+        /// only through the joint parameter written with Joint.SetJointParam.
         /// </summary>
         struct JointFillerData
         {
