@@ -267,9 +267,9 @@ namespace NAJointDesign
 					IPoint3dArray concurPoints = ((IBeam)m_joint.InputObjects[1]).getAstModeler(eBodyContext.eUnNotched).intersectWithLine(l1);
 					if (concurPoints.Count>0)
 					{
-						// For a girder, the full span between the first and last hits is used, not
-						// half of it.
-						dGirderLength = concurPoints[0].DistanceTo(concurPoints[concurPoints.Count - 1]);
+						// Half the distance between the first and last points where the cut axis
+						// pierces the girder body is used as the girder eccentricity.
+						dGirderLength = concurPoints[0].DistanceTo(concurPoints[concurPoints.Count - 1]) / 2;
 					}
 					else
 					{

@@ -115,6 +115,25 @@ namespace NAJointDesign.Tests
             return double.Parse(kN, System.Globalization.CultureInfo.InvariantCulture);
         }
 
+        // Uniform force method: the gusset edge forces follow from eb and ec, half the beam and half the column depth.
+        // The column on a W16X31 girder (top face at the column foot) instead of the base plate: eb = 403.86 / 2 =
+        // 201.93 mm, ec = 254 / 2 = 127 mm, tan 53.13 = 4/3, which gives Vc = 38.0, Hc = 70.4, Vb = 112.0,
+        // Hb = 129.6 kN (Vc + Vb = 150 kN and Hc + Hb = 200 kN, the brace's 250 kN at 3:4).
+        [Theory]
+        [InlineData(43.4, 69.7)]
+        public void GussetEdgeForcesTakeHalfTheBeamAndColumnDepths(double columnWeld, double beamWeld)
+        {
+            JointFile file = HostJoint.Load("bracing-baseplate.joint", f => ((AstObjectsArrClass)f.Joint.InputObjects).Items[1] = new BeamClass {
+                Profile = ProfileCatalogue.Find(null, "W16X31"), Material = "A992",
+                StartPoint = new DSCGEOMCOMLib.Point3dClass { x = -1500.0, z = -181.93 },
+                EndPoint = new DSCGEOMCOMLib.Point3dClass { x = 1500.0, z = -181.93 }
+            });
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
+            string text = Text(file);
+            Assert.Equal(columnWeld, Inequality(text, "JCheck_WeldOnColumnGusset", "JCheck_WeldStrengthCheck")[0]);
+            Assert.Equal(beamWeld, Inequality(text, "JCheck_WeldOnBeamBasePlate", "JCheck_WeldStrengthCheck")[0]);
+        }
+
         // Outline 0 (rectangular gusset) and 2 (far corner chamfered) share the edge on the column face, so the weld
         // there takes the same stresses: fr = sqrt((fH + fM)^2 + fV^2) (Eq. J2-4 on the elastic method), with
         // Vc = P cos 53.13 = 90 kN along the column and Hc = P sin 53.13 = 120 kN across it.
