@@ -58,7 +58,7 @@ namespace NAJointDesign
 				}
 				else
 				{
-					dBraceHeight = braceLeft.getProfType().getGeometricalData(eProfCommonData.kProfHeight);
+					dBraceHeight = braceLeft.getProfType().getGeometricalData(eProfCommonData.kProfHeight) / 2;
 				}
 			}
 			catch (Exception exception)

@@ -119,14 +119,23 @@ namespace NAJointDesign.Tests
         // The column on a W16X31 girder (top face at the column foot) instead of the base plate: eb = 403.86 / 2 =
         // 201.93 mm, ec = 254 / 2 = 127 mm, tan 53.13 = 4/3, which gives Vc = 38.0, Hc = 70.4, Vb = 112.0,
         // Hb = 129.6 kN (Vc + Vb = 150 kN and Hc + Hb = 200 kN, the brace's 250 kN at 3:4).
+        // The column starting 180 mm above the base plate, so that the brace's line misses it: ec is still 127 mm,
+        // with eb = 10 mm (half the plate), Vc = 142.2, Hc = 98.8, Vb = 7.8, Hb = 101.2 kN.
         [Theory]
-        [InlineData(43.4, 69.7)]
-        public void GussetEdgeForcesTakeHalfTheBeamAndColumnDepths(double columnWeld, double beamWeld)
+        [InlineData(true, 43.4, 69.7)]
+        [InlineData(false, 39.2, 30.4)]
+        public void GussetEdgeForcesTakeHalfTheBeamAndColumnDepths(bool girder, double columnWeld, double beamWeld)
         {
-            JointFile file = HostJoint.Load("bracing-baseplate.joint", f => ((AstObjectsArrClass)f.Joint.InputObjects).Items[1] = new BeamClass {
-                Profile = ProfileCatalogue.Find(null, "W16X31"), Material = "A992",
-                StartPoint = new DSCGEOMCOMLib.Point3dClass { x = -1500.0, z = -181.93 },
-                EndPoint = new DSCGEOMCOMLib.Point3dClass { x = 1500.0, z = -181.93 }
+            JointFile file = HostJoint.Load("bracing-baseplate.joint", f => {
+                if (girder) {
+                    ((AstObjectsArrClass)f.Joint.InputObjects).Items[1] = new BeamClass {
+                        Profile = ProfileCatalogue.Find(null, "W16X31"), Material = "A992",
+                        StartPoint = new DSCGEOMCOMLib.Point3dClass { x = -1500.0, z = -181.93 },
+                        EndPoint = new DSCGEOMCOMLib.Point3dClass { x = 1500.0, z = -181.93 }
+                    };
+                } else {
+                    ((BeamClass)((AstObjectsArrClass)f.Joint.InputObjects).Items[0]).StartPoint.z = 200.0;
+                }
             });
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.CheckJoint());
             string text = Text(file);
