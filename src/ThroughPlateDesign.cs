@@ -1677,8 +1677,8 @@ namespace NAJointDesign
       dVector.Create(0, 0, 1);
       double angle_z = dVector.GetAngle((DSCGEOMCOMLib.Vector3d)cs);
       double delta = 0.00001;
-      // An angle under 1e-5 radians to global Z counts as vertical.
-      if ((angle_z < delta) || ((angle_z - 2 * Math.PI) < delta))
+      // An angle within 1e-5 radians of global Z, either way, counts as vertical.
+      if ((angle_z < delta) || ((Math.PI - angle_z) < delta))
       {
         return true;
       }

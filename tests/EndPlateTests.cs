@@ -162,6 +162,21 @@ namespace NAJointDesign.Tests
             Assert.Equal(new[] { moment, capacity }, Inequality(Text(file), "JCheck_CopedBeamWebStrengthChecking", "JCheck_LocalWebFlexuralYielding"));
         }
 
+        // Through plate presize on a horizontal W16X31 girder, beam tops flush with its top: the automatic top cope
+        // (TopCopeTS 0) clears the girder flange, 10 mm + tf 11.2 mm deep and 5 + (140.5 - 7.0) / 2 - 13 = 58.7 mm long,
+        // so the coped web is checked: 100 kN x (58.7 + 13) mm = 7.17 kN·m against 0.9 x 345 MPa x Snet (Manual Part 9).
+        [Fact]
+        public void ThroughPlatePresizeCopesBeamsFlushWithTheGirderTop()
+        {
+            JointFile file = HostJoint.Load("throughplate.joint", f => {
+                BeamClass girder = (BeamClass)((AstObjectsArrClass)f.Joint.InputObjects).Items[0];
+                girder.Profile = ProfileCatalogue.Find(null, "W16X31");
+                girder.StartPoint.z = girder.EndPoint.z = 3497.79;
+            });
+            Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint());
+            Assert.Equal(new[] { 7.17, 47.2 }, Inequality(Text(file), "JCheck_CopedBeamWebStrengthChecking", "JCheck_LocalWebFlexuralYielding"));
+        }
+
         [Fact]
         public void BothSidesOfADoubleJointAreCheckedWithTheirOwnCase()
         {
