@@ -1806,8 +1806,8 @@ namespace NAJointDesign
         m_dfTopCopeDepth2 = (double)Utils.getJointParameter(m_joint, "CopeDepthTS2", (double)10);
         m_dfBottomCopeLength2 = (double)Utils.getJointParameter(m_joint, "CopeLengthBS2", (double)5);
         m_dfBottomCopeDepth2 = (double)Utils.getJointParameter(m_joint, "CopeDepthBS2", (double)10);
-        nTS_Top = (int)Utils.getJointParameter(m_joint, "TopCopeTS1", 0);
-        nTS_Bottom = (int)Utils.getJointParameter(m_joint, "TopCopeBS1", 0);
+        nTS_Top = (int)Utils.getJointParameter(m_joint, "TopCopeTS2", 0);
+        nTS_Bottom = (int)Utils.getJointParameter(m_joint, "TopCopeBS2", 0);
 
         int nCS_h = (int)Utils.getJointParameter(m_joint, "CopeSettGapForFlangeTS2", 1);
         int nCS_v = (int)Utils.getJointParameter(m_joint, "CopeSettVerticalGapFlangeTS2", 1);

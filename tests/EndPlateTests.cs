@@ -162,19 +162,27 @@ namespace NAJointDesign.Tests
             Assert.Equal(new[] { moment, capacity }, Inequality(Text(file), "JCheck_CopedBeamWebStrengthChecking", "JCheck_LocalWebFlexuralYielding"));
         }
 
-        // Through plate presize on a horizontal W16X31 girder, beam tops flush with its top: the automatic top cope
-        // (TopCopeTS 0) clears the girder flange, 10 mm + tf 11.2 mm deep and 5 + (140.5 - 7.0) / 2 - 13 = 58.7 mm long,
-        // so the coped web is checked: 100 kN x (58.7 + 13) mm = 7.17 kN·m against 0.9 x 345 MPa x Snet (Manual Part 9).
-        [Fact]
-        public void ThroughPlatePresizeCopesBeamsFlushWithTheGirderTop()
+        // Through plate presize on a horizontal W16X31 girder, the W16X31 beams flush with it: the automatic copes
+        // (TopCopeTS and TopCopeBS 0) clear both girder flanges, each 10 mm + tf 11.2 mm deep and
+        // 5 + (140.5 - 7.0) / 2 - 13 = 58.7 mm long, so the coped web is checked (Manual Part 9): beam 1 takes
+        // 100 kN x (58.7 + 13) mm = 7.17 kN·m, beam 2 80 kN x 71.7 mm = 5.74 kN·m, against 0.9 x 345 MPa x Snet, the web
+        // 403.9 - 2 x 21.2 = 361.5 mm deep: 6.99 x 361.5² / 6 mm³ gives 47.2 kN·m. With beam 1's top cope turned off
+        // (TopCopeTS1 2) beam 1 keeps its top flange (79.31 kN·m) and beam 2 still takes its own setting.
+        [Theory]
+        [InlineData(0, 47.2)]
+        [InlineData(2, 79.31)]
+        public void ThroughPlatePresizeCopesBeamsFlushWithTheGirderTop(int topCope1, double capacity1)
         {
             JointFile file = HostJoint.Load("throughplate.joint", f => {
                 BeamClass girder = (BeamClass)((AstObjectsArrClass)f.Joint.InputObjects).Items[0];
                 girder.Profile = ProfileCatalogue.Find(null, "W16X31");
                 girder.StartPoint.z = girder.EndPoint.z = 3497.79;
+                f.Joint.JointParams["TopCopeTS1"] = topCope1;
             });
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint());
-            Assert.Equal(new[] { 7.17, 47.2 }, Inequality(Text(file), "JCheck_CopedBeamWebStrengthChecking", "JCheck_LocalWebFlexuralYielding"));
+            string text = Text(file);
+            Assert.Equal(new[] { 7.17, capacity1 }, Inequality(text, "JCheck_CopedBeamWebStrengthChecking", 0));
+            Assert.Equal(new[] { 5.74, 47.2 }, Inequality(text, "JCheck_CopedBeamWebStrengthChecking", 1));
         }
 
         [Fact]
