@@ -410,8 +410,9 @@ namespace NAJointDesign
                 {
                     Report.AddLoadCase(GenericString.Format(Prompts.Instance["LoadingCaseName"].ToString(), m_sCaseName[i]));
                     // BoltPatternOnBeam and fillerData come back by ref with this case's diameter, and
-                    // the later steps and cases start from it. fillerData comes back by ref from presizeColumnBases
-                    // with the grown plate, so checkBasePlate sizes the thickness for that plate.
+                    // the later steps and cases start from it. fillerData comes back by ref from
+                    // presizeColumnBases with the grown plate, so checkBasePlate sizes the thickness
+                    // for that plate.
                     jstatus |= presizeBoltsOnBeam(ref fillerData, ref BoltPatternOnBeam, Report, i);
                     jstatus |= presizeColumnBases(Report, BoltPatternOnBeam, ref fillerData, i);
                     jstatus |= checkBasePlate(Report, fillerData, BoltPatternOnBeam,false, i);
