@@ -217,16 +217,7 @@ namespace NAJointDesign.Tests
                 f.Joint.UseDetailedTorsors = true;
                 SetEfforts(f, V: 100000);
                 f.Joint.ModuleLoadingCases(f.Module.GetType().Name).Cases[0].Name = "Heavy";
-                JointLoadingCase light = f.Joint.CreateJointLoadingCase();
-                light.Name = "Light";
-                light.JointEfforts = f.Joint.CreateJointEfforts();
-                foreach (var (name, value) in new[] { ("M", 0.0), ("N", 250000.0), ("V", 30000.0) }) {
-                    JointEffort effort = f.Joint.CreateJointEffort();
-                    effort.Name = name;
-                    effort.Value = value;
-                    light.JointEfforts.Add(effort);
-                }
-                f.Joint.ModuleLoadingCases(f.Module.GetType().Name).Add(light);
+                AddCase(f, f.Module.GetType().Name, "Light", ("M", 0.0), ("N", 250000.0), ("V", 30000.0));
             });
             Assert.Equal(eJointStatus.eJointStatus_OK, file.Module.PresizeJoint());
             Assert.Equal(28.575, file.Joint.WrittenParams.Last(p => p.Key == "AnchorDiameter").Value);
@@ -377,7 +368,7 @@ namespace NAJointDesign.Tests
             string text = Text(file);
             Assert.Equal(new[] { 57.0, 57.1 }, Inequality(text, "JCheck_MomentCase2"));
             // Anchor-tension bending, 0.9 Fy L tp² / 4 = 0.9 x 248.2 MPa x 457.52 mm x 57.06² mm² / 4, in kN·m; the
-            // demand Fu x / B with x = 35.9 mm, the rods 132 mm from the axis (0.15 took them 264 mm, the rows' gap).
+            // demand Fu x / B with x = 35.9 mm, the rods 132 mm from the axis.
             Assert.Equal(new[] { 0.03, 83.19 }, Inequality(text, "JCheck_BasePlateTensionResistance_Formula"));
         }
 

@@ -22,20 +22,9 @@ namespace NAJointDesign.Tests
         static void DetailedCases(JointFile file, params (string name, double n1, double n2)[] cases)
         {
             file.Joint.UseDetailedTorsors = true;
-            var list = file.Joint.ModuleLoadingCases("DoubleGussetDesign");
-            list.Cases.Clear();
+            file.Joint.ModuleLoadingCases("DoubleGussetDesign").Cases.Clear();
             foreach (var c in cases) {
-                JointLoadingCase loadingCase = file.Joint.CreateJointLoadingCase();
-                loadingCase.Name = c.name;
-                JointEfforts efforts = file.Joint.CreateJointEfforts();
-                foreach (var (name, value) in new[] { ("N1", c.n1), ("N2", c.n2) }) {
-                    JointEffort effort = file.Joint.CreateJointEffort();
-                    effort.Name = name;
-                    effort.Value = value;
-                    efforts.Add(effort);
-                }
-                loadingCase.JointEfforts = efforts;
-                list.Add(loadingCase);
+                AddCase(file, "DoubleGussetDesign", c.name, ("N1", c.n1), ("N2", c.n2));
             }
         }
 

@@ -42,6 +42,21 @@ namespace NAJointDesign.Tests
             }
         }
 
+        /// <summary>Adds a loading case of that name, with the efforts given (name and value), to the module's cases of the joint.</summary>
+        public static void AddCase(JointFile file, string module, string name, params (string name, double value)[] efforts)
+        {
+            JointLoadingCase loadingCase = file.Joint.CreateJointLoadingCase();
+            loadingCase.Name = name;
+            loadingCase.JointEfforts = file.Joint.CreateJointEfforts();
+            foreach (var (effortName, value) in efforts) {
+                JointEffort effort = file.Joint.CreateJointEffort();
+                effort.Name = effortName;
+                effort.Value = value;
+                loadingCase.JointEfforts.Add(effort);
+            }
+            file.Joint.ModuleLoadingCases(module).Add(loadingCase);
+        }
+
         /// <summary>An inequality line: "demand [unit] ≤ capacity [unit]" (or "&lt;").</summary>
         static readonly Regex Pair = new Regex(@"^(-?[0-9.]+)[^0-9≤<-]*[≤<] (-?[0-9.]+)");
 
