@@ -1117,11 +1117,11 @@ namespace NAJointDesign
             arm += 1.0 / 16.0 * 25.4;
         }
       }
-      // The reported size below is still arm, which has already been stepped past the last tried
-      // value.
+      // When no size passes, the stored size is restored, re-checked and listed below.
       if (ReturnValue != eJointStatus.eJointStatus_OK)
       {
         m_joint.SetJointParam(saved_thickness, "ThicknessAtMain");
+        arm = saved_thickness;
         objReport.AddChapter(Prompts.Instance["JCheck_WeldChecking"]);
         objReport.ConnectionCapacity.resetValues();
         WeldStrengthCheck objWeldStrengthCheck = new WeldStrengthCheck(NAJoints.ThroughPlate, new UnitsManager(m_joint.Units), objReport,

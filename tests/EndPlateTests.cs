@@ -186,6 +186,20 @@ namespace NAJointDesign.Tests
         }
 
         [Fact]
+        public void ThroughPlateWeldPresizeKeepsAndListsTheStoredSizeWhenNoSizeFits()
+        {
+            // 600 kN on beam 1: past 4.55 mm the weld to the 6.99 mm web carries at most the base metal's
+            // 0.75 x 0.6 x 450 MPa x 6.99 mm x 304.8 mm = 431.4 kN, so no size fits and the 6 mm weld is written
+            // back, re-checked (0.75 x 0.6 x 70 ksi x 0.707 x 6 mm x 304.8 mm) and listed, not the last size tried.
+            JointFile file = HostJoint.Load("throughplate.joint", f => SetEfforts(f, V: 600000));
+            Assert.Equal(eJointStatus.eJointStatus_CHECK, file.Module.PresizeJoint());
+            Assert.All(file.Joint.WrittenParams.Where(p => p.Key == "ThicknessAtMain"), p => Assert.Equal(6.0, p.Value));
+            string text = Text(file);
+            Assert.Equal(new[] { 600.0, 280.85 }, Inequality(text, "JCheck_WeldStrengthCheck", 0));
+            Assert.Matches(T("JCheck_WeldChecking") + @" +6 mm\n +" + T("JCheck_WeldChecking") + @" +6 mm\n", text);
+        }
+
+        [Fact]
         public void BothSidesOfADoubleJointAreCheckedWithTheirOwnCase()
         {
             JointFile file = HostJoint.Load("endplate-double.joint");
